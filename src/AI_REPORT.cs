@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum AI_REPORT
+{
+    eAR_NONE = 0,
+    eAR_FLY_CATCH,
+    eAR_DEFENDER_BASE_CATCH,
+    eAR_ATTACKER_BASE_REACH,
+    eAR_DEFENDER_BASE_REACH,
+    eAR_DEFENDER_BASE_TAG,
+    eAR_ERRORBALL_CATCH
+}

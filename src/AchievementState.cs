@@ -1,0 +1,6 @@
+public enum AchievementState
+{
+    Reward = 0,
+    Progress,
+    Complete
+}

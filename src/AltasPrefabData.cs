@@ -1,0 +1,6 @@
+public struct AltasPrefabData
+{
+    public int uID;
+    public string rootName;
+    public string fileName;
+}

@@ -1,0 +1,9 @@
+public enum AnimationShadowType
+{
+    none = 0,
+    attacker,
+    defenser,
+    judge,
+    coach,
+    max
+}

@@ -1,0 +1,8 @@
+public enum BallType
+{
+    PitchBall = 0,
+    ThrowBall,
+    HitBall,
+    CatchBall,
+    None
+}

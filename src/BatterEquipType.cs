@@ -1,0 +1,10 @@
+public enum BatterEquipType
+{
+    goggle = 0,
+    bat,
+    battingglove,
+    glove,
+    guard,
+    spike,
+    max
+}

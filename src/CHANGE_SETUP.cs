@@ -1,0 +1,4 @@
+internal enum CHANGE_SETUP
+{
+    Name = 1
+}

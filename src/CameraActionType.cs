@@ -1,0 +1,9 @@
+public enum CameraActionType
+{
+    None = 0,
+    TraceTarget,
+    TraceHit,
+    TraceHomerun,
+    BatterLink,
+    Max
+}

@@ -1,0 +1,6 @@
+public enum ClubNoticeType
+{
+    None = -1,
+    ClubWeeklyMission = 0,
+    Max
+}

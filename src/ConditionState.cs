@@ -1,0 +1,9 @@
+public enum ConditionState
+{
+    Worst = 0,
+    Bad,
+    Normal,
+    Good,
+    Best,
+    Max
+}

@@ -1,0 +1,7 @@
+public enum DOUBLE_PLAY_TRY_LEVEL
+{
+    NONE = 0,
+    FIRST_OUT_POSSIBLE,
+    SECOND_OUT_POSSIBLE,
+    POSSIBLE
+}

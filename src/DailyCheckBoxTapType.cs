@@ -1,0 +1,7 @@
+public enum DailyCheckBoxTapType
+{
+    DailyCheck = 0,
+    NewDailyCheck,
+    NewDailyCheckMission,
+    None
+}

@@ -1,0 +1,4 @@
+public enum DailyCheckDefine
+{
+    MAX_CHECK_DAY = 28
+}

@@ -1,0 +1,5 @@
+public enum DayNightStadiumType
+{
+    Day = 0,
+    Night
+}

@@ -1,0 +1,8 @@
+public enum DecreaseStaminaType
+{
+    Throw = 0,
+    Hit,
+    Homerun,
+    Hold,
+    Max
+}

@@ -1,0 +1,7 @@
+public enum ELEMENT_ACHIEVEMENT_TYPE
+{
+    Large = 0,
+    Middle,
+    Small,
+    Max
+}

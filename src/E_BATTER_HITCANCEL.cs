@@ -1,0 +1,7 @@
+public enum E_BATTER_HITCANCEL
+{
+    None = 0,
+    InPlace,
+    OutPlace,
+    TOTAL
+}

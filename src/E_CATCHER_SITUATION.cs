@@ -1,0 +1,10 @@
+public enum E_CATCHER_SITUATION
+{
+    None = 0,
+    Win,
+    Change,
+    So,
+    Rest,
+    IBB,
+    TOTAL
+}

@@ -1,0 +1,5 @@
+public enum E_DEFENDER_SITUATION
+{
+    None = 0,
+    Change
+}

@@ -1,0 +1,28 @@
+public enum E_DEF_ANIMATOR_PARAM
+{
+    TurnType = 0,
+    RunType,
+    StepType,
+    StopRunType,
+    CatchType,
+    SpecialCatchEnd,
+    CatchFail,
+    StepCatch,
+    StepCatchEndType,
+    ThrowType,
+    BaseCatchType,
+    TouchBaseType,
+    RunCatchThrowType,
+    BaseCatchEndMotion,
+    JumpCatchThrowBall,
+    FastBaseCatch,
+    RunBlend,
+    SituationEndType,
+    ChangeRunToFront,
+    TagCatchWaitType,
+    LookHitBallType,
+    WaitToRestType,
+    StepBlend,
+    Pitcher,
+    Catcher
+}

@@ -1,0 +1,28 @@
+public enum E_DEF_ANIMATOR_TRIGGER
+{
+    Wait = 0,
+    StartTurn,
+    Ready,
+    StartRun,
+    StartStep,
+    StopRun,
+    StartCatch,
+    StartThrow,
+    WaitBaseCatch,
+    StartBaseCatch,
+    StartBaseTagWait,
+    StartBaseTag,
+    TouchBase,
+    RunCatchThrow,
+    PitcherWait,
+    StartPitcherHold,
+    StartStealSituation,
+    StartPitcherLookHitBall,
+    StartCatchFail,
+    ThrowReady,
+    StartCheckRunner,
+    SituationEnd,
+    StartTagCatchWait,
+    LookHitBall,
+    Max
+}

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Garlania.Helper
+{
+	public class StreamHelper
+	{
+		/// <summary>
+		/// Null or empty bytes, or an empty path, are only logged; nothing is written and nothing
+		/// is thrown.
+		/// </summary>
+		public static void SaveToLocal(byte[] bytes, string pathToSave)
+		{
+			try
+			{
+				bool flag = bytes == null || 0 >= bytes.Length;
+				if (flag)
+				{
+					Debug.LogError("[StreamHelper - SaveToLocal] Save Bytes is null or empty");
+				}
+				else
+				{
+					bool flag2 = string.IsNullOrEmpty(pathToSave);
+					if (flag2)
+					{
+						Debug.LogError("[StreamHelper - SaveToLocal] Invalid Path");
+					}
+					else
+					{
+						// FileMode.Create truncates an existing file, so the new bytes replace its
+						// contents entirely.
+						using (FileStream fileStream = new FileStream(pathToSave, FileMode.Create))
+						{
+							fileStream.Seek(0L, SeekOrigin.Begin);
+							fileStream.Write(bytes, 0, bytes.Length);
+							fileStream.Flush();
+							fileStream.Dispose();
+							fileStream.Close();
+						}
+						Debug.LogFormat("[StreamHelper - SaveToLocal] File is Saved : {0}", new object[]
+						{
+							pathToSave
+						});
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				// IO errors are logged and then rethrown to the caller.
+				Debug.LogError(ex.Message);
+				throw ex;
+			}
+		}
+
+		public static void DeleteFromLocal(string pathToDelete)
+		{
+			try
+			{
+				bool flag = string.IsNullOrEmpty(pathToDelete);
+				if (flag)
+				{
+					Debug.LogError("[StreamHelper - DeleteFromLocal] Invalid Path");
+				}
+				else
+				{
+					// A missing file is logged as an error but does not throw.
+					bool flag2 = !File.Exists(pathToDelete);
+					if (flag2)
+					{
+						Debug.LogError("[StreamHelper - DeleteFromLocal] File is Not Exist");
+					}
+					else
+					{
+						File.Delete(pathToDelete);
+						Debug.LogFormat("[StreamHelper - DeleteFromLocal] File is Deleted : {0}", new object[]
+						{
+							pathToDelete
+						});
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Debug.LogError(ex.Message);
+				throw ex;
+			}
+		}
+
+		public static void WriteText(string text, string filePath)
+		{
+			try
+			{
+				bool flag = string.IsNullOrEmpty(filePath);
+				if (flag)
+				{
+					Debug.LogError("[StreamHelper - WriteText] Invalid Path");
+				}
+				else
+				{
+					FileInfo fileInfo = new FileInfo(filePath);
+					// CreateText overwrites any existing file; an empty path is only logged.
+					using (StreamWriter streamWriter = fileInfo.CreateText())
+					{
+						streamWriter.Write(text);
+						streamWriter.Dispose();
+						streamWriter.Close();
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Debug.LogError(ex.Message);
+				throw;
+			}
+		}
+	}
+}

@@ -1,0 +1,18 @@
+namespace Season
+{
+    /// <summary>
+    /// 30 teams in two leagues, ranked by division: six groups of five.
+    /// </summary>
+    public class Config_CYVERA : IConfig
+    {
+        public int maxTeamCount { get { return 30; } }
+
+        public int maxLeagueCount { get { return 2; } }
+
+        public int maxRankCount { get { return 5; } }
+
+        public int maxRankGroup { get { return 6; } }
+
+        public bool isDivisionRank { get { return true; } }
+    }
+}

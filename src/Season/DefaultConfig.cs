@@ -1,0 +1,18 @@
+namespace Season
+{
+    /// <summary>
+    /// Fallback layout: one league of 30 teams ranked as a single group.
+    /// </summary>
+    public class DefaultConfig : IConfig
+    {
+        public int maxTeamCount { get { return 30; } }
+
+        public int maxLeagueCount { get { return 1; } }
+
+        public int maxRankCount { get { return 30; } }
+
+        public int maxRankGroup { get { return 1; } }
+
+        public bool isDivisionRank { get { return false; } }
+    }
+}

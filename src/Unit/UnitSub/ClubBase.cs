@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+namespace Unit.UnitSub
+{
+	/// <summary>
+	/// Labels and nation sprite for a club's summary; every field is assigned in the inspector.
+	/// </summary>
+	[System.Serializable]
+	public class ClubBase
+	{
+		public UILabel label_ClubName;
+
+		public UILabel label_ClubLevel;
+
+		public UILabel label_Exp;
+
+		public UILabel label_AccExp;
+
+		public UILabel label_ClubOverall;
+
+		public UILabel label_ClubMemCount;
+
+		public UILabel label_ClubMaxMemCount;
+
+		public UISprite sprite_Nation;
+
+		public UILabel label_Ranking;
+	}
+}

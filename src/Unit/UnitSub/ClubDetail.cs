@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace Unit.UnitSub
+{
+	/// <summary>
+	/// Club description and creation time labels, assigned in the inspector.
+	/// </summary>
+	[System.Serializable]
+	public class ClubDetail
+	{
+		public UILabel label_ClubDesc;
+
+		public UILabel label_CreateTime;
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for the Unity engine: GameObject, a named holder of components with a Transform.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_Components = new List<Component>();
+		bool m_ActiveSelf = true;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name)
+		{
+			this.name = name;
+			AddComponentInternal(new Transform());
+		}
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		public GameObject gameObject => this;
+		public Transform transform => (Transform)m_Components[0];
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public bool activeSelf => m_ActiveSelf;
+		public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+		public void SetActive(bool value) { m_ActiveSelf = value; }
+		public bool CompareTag(string tag) => this.tag == tag;
+
+		internal Component AddComponentInternal(Component c)
+		{
+			c.m_GameObject = this;
+			c.name = name;
+			m_Components.Add(c);
+			return c;
+		}
+		public Component AddComponent(Type componentType) => AddComponentInternal((Component)Activator.CreateInstance(componentType, true));
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_Components) if (c.GetType().Name == type) return c;
+			return null;
+		}
+		public T[] GetComponents<T>()
+		{
+			var list = new List<T>();
+			foreach (Component c in m_Components) if (c is T t) list.Add(t);
+			return list.ToArray();
+		}
+		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			T[] all = GetComponentsInChildren<T>(includeInactive);
+			return all.Length > 0 ? all[0] : default(T);
+		}
+		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			var list = new List<T>();
+			Collect(transform, includeInactive, list);
+			return list.ToArray();
+		}
+		static void Collect<T>(Transform t, bool includeInactive, List<T> list)
+		{
+			if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+			foreach (Component c in t.gameObject.m_Components) if (c is T x) list.Add(x);
+			foreach (Transform child in t.m_Children) Collect(child, includeInactive, list);
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				T c = t.gameObject.GetComponent<T>();
+				if (c != null) return c;
+			}
+			return default(T);
+		}
+	}
+}

@@ -1,0 +1,98 @@
+// Stand-in for the Unity engine: Transform, the hierarchy and the local/world position, rotation and scale.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> m_Children = new List<Transform>();
+		Transform m_Parent;
+
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
+
+		public Transform parent
+		{
+			get => m_Parent;
+			set => SetParent(value);
+		}
+		public Transform root => m_Parent == null ? this : m_Parent.root;
+		public int childCount => m_Children.Count;
+
+		public void SetParent(Transform p) => SetParent(p, true);
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 pos = position;
+			m_Parent?.m_Children.Remove(this);
+			m_Parent = p;
+			p?.m_Children.Add(this);
+			if (worldPositionStays) position = pos;
+		}
+		public Transform GetChild(int index) => m_Children[index];
+		public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
+		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(0, this); } }
+		public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
+		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null); }
+
+		// Find by name, or by a path of names separated by '/'.
+		public Transform Find(string n)
+		{
+			Transform cur = this;
+			foreach (string part in n.Split('/'))
+			{
+				Transform next = null;
+				foreach (Transform c in cur.m_Children) if (c.gameObject.name == part) { next = c; break; }
+				if (next == null) return null;
+				cur = next;
+			}
+			return cur;
+		}
+		public Transform FindChild(string n) => Find(n);
+
+		public Vector3 lossyScale => m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale);
+		public Quaternion rotation
+		{
+			get => m_Parent == null ? localRotation : m_Parent.rotation * localRotation;
+			set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+		}
+		public Vector3 position
+		{
+			get => m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition);
+			set => localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
+		}
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 local = localRotation * Vector3.Scale(localScale, p) + localPosition;
+			return m_Parent == null ? local : m_Parent.TransformPoint(local);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 local = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
+			Vector3 v = Quaternion.Inverse(localRotation) * (local - localPosition);
+			return new Vector3(localScale.x != 0f ? v.x / localScale.x : 0f, localScale.y != 0f ? v.y / localScale.y : 0f, localScale.z != 0f ? v.z / localScale.z : 0f);
+		}
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+		public void Translate(Vector3 translation) => localPosition += localRotation * translation;
+		public void Translate(Vector3 translation, Space relativeTo) { if (relativeTo == Space.World) position += translation; else Translate(translation); }
+		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
+		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
+		public void LookAt(Transform target) => LookAt(target.position);
+
+		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
+	}
+
+	public enum Space { World, Self }
+}

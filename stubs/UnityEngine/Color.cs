@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public struct Color : IEquatable<Color>
+	public partial struct Color : IEquatable<Color>
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -45,7 +45,7 @@ namespace UnityEngine
 		public override string ToString() => string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
-	public struct Color32
+	public partial struct Color32
 	{
 		public byte r, g, b, a;
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -54,7 +54,7 @@ namespace UnityEngine
 		public override string ToString() => string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a);
 	}
 
-	public struct Vector4
+	public partial struct Vector4
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }

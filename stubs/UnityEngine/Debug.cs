@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Debug
+	public static partial class Debug
 	{
 		public static bool isDebugBuild => true;
 		static void Write(string kind, object message) => Console.Error.WriteLine(kind + message);

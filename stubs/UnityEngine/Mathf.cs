@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Mathf
+	public static partial class Mathf
 	{
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Object
+	public partial class Object
 	{
 		internal bool m_Destroyed;
 		public string name { get; set; }
@@ -30,7 +30,7 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject m_GameObject;
 		public GameObject gameObject => m_GameObject;
@@ -38,13 +38,13 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 	}
 
-	public class Behaviour : Component
+	public partial class Behaviour : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isActiveAndEnabled => enabled && gameObject != null && gameObject.activeInHierarchy;
 	}
 
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 	}
 }

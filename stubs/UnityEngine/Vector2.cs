@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public struct Vector2 : IEquatable<Vector2>
+	public partial struct Vector2 : IEquatable<Vector2>
 	{
 		public const float kEpsilon = 1E-05f;
 		public float x, y;

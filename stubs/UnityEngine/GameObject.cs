@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: GameObject, a named holder of components with a Transform.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Runtime;
 
 namespace UnityEngine
 {
@@ -8,12 +9,17 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> m_Components = new List<Component>();
 		bool m_ActiveSelf = true;
+		internal bool m_IsAsset;        // a prefab or other loaded asset: not in the scene, gets no messages
+		internal bool m_Placeholder;    // made from a placeholder prefab: GetComponent<T> creates the T it would have held
+		internal bool m_DontDestroy;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
+			m_IsAsset = Lifecycle.s_AssetMode > 0;
 			AddComponentInternal(new Transform());
+			if (!m_IsAsset) Lifecycle.Register(this);
 		}
 		public GameObject(string name, params Type[] components) : this(name)
 		{
@@ -24,26 +30,47 @@ namespace UnityEngine
 		public Transform transform => (Transform)m_Components[0];
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
+		public bool isStatic { get; set; }
 		public bool activeSelf => m_ActiveSelf;
 		public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
-		public void SetActive(bool value) { m_ActiveSelf = value; }
+		public void SetActive(bool value)
+		{
+			if (m_ActiveSelf == value) return;
+			bool was = activeInHierarchy;
+			m_ActiveSelf = value;
+			bool now = activeInHierarchy;
+			if (was != now) Lifecycle.HierarchyActiveChanged(this, now);
+		}
 		public bool CompareTag(string tag) => this.tag == tag;
 
 		internal Component AddComponentInternal(Component c)
 		{
 			c.m_GameObject = this;
-			c.name = name;
 			m_Components.Add(c);
 			return c;
 		}
-		public Component AddComponent(Type componentType) => AddComponentInternal((Component)Activator.CreateInstance(componentType, true));
+		public Component AddComponent(Type componentType)
+		{
+			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (req.m_Type0 != null && GetComponentNoCreate(req.m_Type0) == null && !req.m_Type0.IsAbstract) AddComponent(req.m_Type0);
+			Component c = AddComponentInternal((Component)Activator.CreateInstance(componentType, true));
+			Lifecycle.Added(c);
+			return c;
+		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component GetComponent(Type type)
+		internal Component GetComponentNoCreate(Type type)
 		{
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
 			return null;
+		}
+		public Component GetComponent(Type type)
+		{
+			Component found = GetComponentNoCreate(type);
+			if (found == null && m_Placeholder && !m_Destroyed) found = Placeholders.CreateOnDemand(this, type);
+			return found;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(string type)
@@ -57,11 +84,23 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (c is T t) list.Add(t);
 			return list.ToArray();
 		}
+		public void GetComponents<T>(List<T> results)
+		{
+			results.Clear();
+			results.AddRange(GetComponents<T>());
+		}
+		public Component[] GetComponents(Type type)
+		{
+			var list = new List<Component>();
+			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) list.Add(c);
+			return list.ToArray();
+		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
+			if (all.Length > 0) return all[0];
+			return m_Placeholder ? GetComponent<T>() : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -69,6 +108,11 @@ namespace UnityEngine
 			var list = new List<T>();
 			Collect(transform, includeInactive, list);
 			return list.ToArray();
+		}
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+		{
+			results.Clear();
+			results.AddRange(GetComponentsInChildren<T>(includeInactive));
 		}
 		static void Collect<T>(Transform t, bool includeInactive, List<T> list)
 		{
@@ -80,10 +124,20 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
+				foreach (Component c in t.gameObject.m_Components) if (c is T x) return x;
 			}
 			return default(T);
+		}
+		public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
+		public T[] GetComponentsInParent<T>(bool includeInactive)
+		{
+			var list = new List<T>();
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+				foreach (Component c in t.gameObject.m_Components) if (c is T x) list.Add(x);
+			}
+			return list.ToArray();
 		}
 	}
 }

@@ -25,11 +25,22 @@ namespace UnityEngine
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
+			if (p == this) return;
 			Vector3 pos = position;
+			Quaternion rot = rotation;
+			bool was = gameObject.activeInHierarchy;
 			m_Parent?.m_Children.Remove(this);
 			m_Parent = p;
 			p?.m_Children.Add(this);
-			if (worldPositionStays) position = pos;
+			if (worldPositionStays) { position = pos; rotation = rot; }
+			bool now = gameObject.activeInHierarchy;
+			if (was != now) UnityEngine.Runtime.Lifecycle.HierarchyActiveChanged(gameObject, now);
+		}
+		public void SetSiblingIndex(int index)
+		{
+			if (m_Parent == null) return;
+			m_Parent.m_Children.Remove(this);
+			m_Parent.m_Children.Insert(Math.Max(0, Math.Min(index, m_Parent.m_Children.Count)), this);
 		}
 		public Transform GetChild(int index) => m_Children[index];
 		public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);

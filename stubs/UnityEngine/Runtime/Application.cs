@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine: Application (no device here: a desktop player; settings from the environment).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+	}
+
+	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+
+	public enum SystemLanguage
+	{
+		Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7,
+		Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15,
+		Greek = 16, Hebrew = 17, Hungarian = 18, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22,
+		Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29,
+		Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36,
+		Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42,
+	}
+
+	public static class Application
+	{
+		static string s_PersistentDataPath;
+
+		static string Setting(string name, string fallback)
+		{
+			string v = Environment.GetEnvironmentVariable(name);
+			return string.IsNullOrEmpty(v) ? fallback : v;
+		}
+
+		// The editor on Windows by default (the back key is read there; no store market); UNITY_PLATFORM names another.
+		public static RuntimePlatform platform { get; set; } =
+			Enum.TryParse(Setting("UNITY_PLATFORM", ""), out RuntimePlatform p) ? p : RuntimePlatform.WindowsEditor;
+		public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
+		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
+		public static bool isPlaying => true;
+		public static bool isFocused => true;
+		public static bool runInBackground { get; set; }
+		public static string version { get; set; } = Setting("UNITY_APP_VERSION", "1.0.0");
+		public static string unityVersion => "2017.4.0f1";
+		public static string identifier => "com.example.baseball";
+		public static string bundleIdentifier => identifier;
+		public static string productName => "Baseball";
+		public static string companyName => "Example";
+		public static int targetFrameRate { get; set; } = -1;
+		public static SystemLanguage systemLanguage { get; set; } =
+			Enum.TryParse(Setting("UNITY_LANGUAGE", ""), out SystemLanguage l) ? l : SystemLanguage.Korean;
+		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		public static string dataPath => Resources.root;
+		public static string streamingAssetsPath => Path.Combine(Resources.root, "StreamingAssets");
+		public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "unity-player", "cache");
+		// A folder under the temp dir (UNITY_PERSISTENT_PATH names another).
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (s_PersistentDataPath == null)
+				{
+					s_PersistentDataPath = Setting("UNITY_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "unity-player", "persistent"));
+					Directory.CreateDirectory(s_PersistentDataPath);
+				}
+				return s_PersistentDataPath;
+			}
+		}
+
+		public static bool isQuitting { get; private set; }
+		public static event Action quitting;
+		public static void Quit() { isQuitting = true; quitting?.Invoke(); }
+		public static void Quit(int exitCode) => Quit();
+		public static void OpenURL(string url) { }
+		public static void ExternalCall(string functionName, params object[] args) { }
+	}
+}

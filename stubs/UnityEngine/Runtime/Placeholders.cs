@@ -1,0 +1,123 @@
+// Stand-in for the Unity engine: blank placeholders for the prefabs and art that are not shipped,
+// and the wiring a scene or prefab would have given a component (its fields filled with blank widgets).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.Runtime
+{
+	internal static class Placeholders
+	{
+		static readonly HashSet<string> s_StubAssemblies = new HashSet<string> { "UnityEngine", "NGUI", "Plugins" };
+		const int MaxDepth = 6;
+
+		internal static bool IsStubType(Type t) => s_StubAssemblies.Contains(t.Assembly.GetName().Name);
+
+		internal static bool IsSerialized(FieldInfo f)
+		{
+			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) return false;
+			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+		}
+
+		// A blank prefab (an asset: not in the scene).
+		internal static GameObject MakePrefab(string name)
+		{
+			s_AssetMode(+1);
+			try { return new GameObject(name) { m_Placeholder = true }; }
+			finally { s_AssetMode(-1); }
+		}
+		static void s_AssetMode(int d) => Lifecycle.s_AssetMode += d;
+
+		// GetComponent<T> on an object made from a placeholder: the T the prefab would have held.
+		internal static Component CreateOnDemand(GameObject go, Type type)
+		{
+			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
+			return AddWired(go, type);
+		}
+
+		// Adds a component as a scene or prefab holds it: its fields wired to blank children, then woken.
+		internal static Component AddWired(GameObject go, Type type)
+		{
+			Component c;
+			if (go.m_IsAsset) s_AssetMode(+1);
+			Lifecycle.s_Loading++;
+			try
+			{
+				c = go.AddComponent(type);
+				Fill(c, 0, new List<Type> { type });
+			}
+			finally
+			{
+				Lifecycle.s_Loading--;
+				if (go.m_IsAsset) s_AssetMode(-1);
+			}
+			Lifecycle.ActivateTree(go);
+			return c;
+		}
+
+		internal static void Fill(Component c, int depth, List<Type> chain)
+		{
+			if (IsStubType(c.GetType())) return;
+			FillObject(c, c.GetType(), c.gameObject, depth, chain);
+		}
+
+		static void FillObject(object target, Type type, GameObject owner, int depth, List<Type> chain)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			{
+				if (IsStubType(t)) break;
+				foreach (FieldInfo f in Cloner.FieldsOf(t))
+				{
+					if (!IsSerialized(f) || f.GetValue(target) != null) continue;
+					object v = Blank(f.FieldType, f.Name, owner, depth, chain);
+					if (v != null) f.SetValue(target, v);
+				}
+			}
+		}
+
+		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)
+		{
+			if (ft == typeof(string)) return "";
+			if (ft.IsArray) return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
+			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
+			if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters))
+			{
+				if (depth >= MaxDepth || chain.Contains(ft)) return null;
+				var child = new GameObject(name) { m_Placeholder = true };
+				child.transform.SetParent(owner.transform, false);
+				if (ft == typeof(GameObject)) return child;
+				if (ft == typeof(Transform)) return child.transform;
+				Component c = child.AddComponent(ft);
+				chain.Add(ft);
+				Fill(c, depth + 1, chain);
+				chain.RemoveAt(chain.Count - 1);
+				return c;
+			}
+			if (typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft)) return null;
+			if (ft.IsClass && ft.IsSerializable && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
+				&& ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
+			{
+				object o;
+				try { o = Activator.CreateInstance(ft); } catch { return null; }
+				chain.Add(ft);
+				FillObject(o, ft, owner, depth + 1, chain);
+				chain.RemoveAt(chain.Count - 1);
+				return o;
+			}
+			return null;
+		}
+
+		// A blank asset of any other type (texture, sprite, clip, material...), named after its path.
+		internal static Object MakeAsset(Type type, string name)
+		{
+			if (type.IsAbstract || type.IsInterface) return null;
+			Object o;
+			try { o = (Object)Activator.CreateInstance(type, true); }
+			catch (MissingMethodException) { o = (Object)RuntimeHelpers.GetUninitializedObject(type); }
+			o.name = name;
+			return o;
+		}
+	}
+}

@@ -119,7 +119,7 @@ namespace UnityEngine.Runtime
 				foreach (object e in (IList)v) copy.Add(CopyValue(e, map, depth + 1));
 				return copy;
 			}
-			if (t.IsSerializable && !t.IsValueType && t.Namespace?.StartsWith("System") != true && t.GetConstructor(Type.EmptyTypes) != null)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsValueType && t.Namespace?.StartsWith("System") != true && t.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object copy = MemberwiseCopy(v);
 				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

@@ -17,7 +17,7 @@ namespace UnityEngine.Runtime
 
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) return false;
+			if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
@@ -96,7 +96,7 @@ namespace UnityEngine.Runtime
 				return c;
 			}
 			if (typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft)) return null;
-			if (ft.IsClass && ft.IsSerializable && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
+			if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
 				&& ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
 			{
 				object o;

@@ -1,0 +1,254 @@
+// Stand-in for the Unity engine: UnityWebRequest, DownloadHandler and WWW (real http through HttpClient; file paths read from disk).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+	public class DownloadHandler : IDisposable
+	{
+		internal byte[] m_Data;
+		public byte[] data => m_Data;
+		public string text => m_Data == null ? null : Encoding.UTF8.GetString(m_Data);
+		public bool isDone { get; internal set; }
+		public virtual void Dispose() { m_Data = null; }
+		internal virtual void Received(byte[] bytes) { m_Data = bytes; isDone = true; }
+	}
+
+	public sealed class DownloadHandlerBuffer : DownloadHandler { }
+
+	public class UploadHandler : IDisposable
+	{
+		internal byte[] m_Data;
+		public byte[] data => m_Data;
+		public string contentType { get; set; }
+		public virtual void Dispose() { }
+	}
+	public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { m_Data = data; } }
+
+	public class UnityWebRequestAsyncOperation : AsyncOperation
+	{
+		public UnityWebRequest webRequest { get; internal set; }
+		internal UnityWebRequestAsyncOperation(UnityWebRequest r) : base(() => r.isDone) { webRequest = r; m_Progress = () => r.downloadProgress; }
+	}
+
+	public class UnityWebRequest : IDisposable
+	{
+		public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbHEAD = "HEAD", kHttpVerbDELETE = "DELETE";
+		static readonly HttpClient s_Client = new HttpClient();
+
+		readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
+		readonly Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+		volatile bool m_Done;
+		volatile bool m_Started;
+		string m_Error;
+		bool m_NetworkError;
+		long m_Received, m_Length = -1;
+		CancellationTokenSource m_Cancel;
+
+		public string url { get; set; }
+		public string method { get; set; } = kHttpVerbGET;
+		public int timeout { get; set; }
+		public bool chunkedTransfer { get; set; }
+		public bool useHttpContinue { get; set; }
+		public int redirectLimit { get; set; } = 32;
+		public bool disposeDownloadHandlerOnDispose { get; set; } = true;
+		public bool disposeUploadHandlerOnDispose { get; set; } = true;
+		public DownloadHandler downloadHandler { get; set; }
+		public UploadHandler uploadHandler { get; set; }
+		public long responseCode { get; private set; }
+		public bool isDone => m_Done;
+		public bool isModifiable => !m_Started;
+		public bool isNetworkError => m_Done && m_NetworkError;
+		public bool isHttpError => m_Done && !m_NetworkError && responseCode >= 400;
+		public bool isError => isNetworkError;
+		public string error => m_Done ? m_Error : null;
+		public ulong downloadedBytes => (ulong)Interlocked.Read(ref m_Received);
+		public ulong uploadedBytes => m_Done && uploadHandler?.data != null ? (ulong)uploadHandler.data.Length : 0UL;
+		public float uploadProgress => m_Done ? 1f : 0f;
+		public float downloadProgress
+		{
+			get
+			{
+				if (m_Done) return 1f;
+				if (!m_Started) return -1f;
+				long len = Interlocked.Read(ref m_Length);
+				return len > 0 ? (float)Interlocked.Read(ref m_Received) / len : 0f;
+			}
+		}
+
+		public UnityWebRequest() { }
+		public UnityWebRequest(string url) { this.url = url; }
+		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+		public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
+		{
+			this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
+		}
+
+		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
+		public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
+		public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
+		public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
+		public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData));
+		public static UnityWebRequest Post(string uri, string postData)
+		{
+			var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(WWW.EscapeURL(postData ?? ""))));
+			r.uploadHandler.contentType = "application/x-www-form-urlencoded";
+			return r;
+		}
+		public static string EscapeURL(string s) => WWW.EscapeURL(s);
+		public static string UnEscapeURL(string s) => WWW.UnEscapeURL(s);
+
+		public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
+		public string GetRequestHeader(string name) => m_Headers.TryGetValue(name, out string v) ? v : null;
+		public string GetResponseHeader(string name) => m_ResponseHeaders.TryGetValue(name, out string v) ? v : null;
+		public Dictionary<string, string> GetResponseHeaders() => new Dictionary<string, string>(m_ResponseHeaders);
+
+		public AsyncOperation Send() => SendWebRequest();
+		public UnityWebRequestAsyncOperation SendWebRequest()
+		{
+			var op = new UnityWebRequestAsyncOperation(this);
+			if (m_Started) return op;
+			m_Started = true;
+			string path = LocalPath(url);
+			if (path != null)
+			{
+				if (File.Exists(path)) { Finish(200, File.ReadAllBytes(path), null, false); }
+				else Finish(0, null, "Cannot connect to destination host", true);
+				return op;
+			}
+			m_Cancel = new CancellationTokenSource();
+			if (timeout > 0) m_Cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
+			Task.Run(() => Run(m_Cancel.Token));
+			return op;
+		}
+
+		// A file path or file:// URL, read from disk; null for a web address.
+		internal static string LocalPath(string url)
+		{
+			if (string.IsNullOrEmpty(url)) return null;
+			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) return Uri.UnescapeDataString(new Uri(url).LocalPath);
+			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) return null;
+			return url;
+		}
+
+		async Task Run(CancellationToken ct)
+		{
+			try
+			{
+				using (var msg = new HttpRequestMessage(new HttpMethod(method), url))
+				{
+					if (uploadHandler?.data != null)
+					{
+						msg.Content = new ByteArrayContent(uploadHandler.data);
+						if (uploadHandler.contentType != null) msg.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType);
+					}
+					foreach (KeyValuePair<string, string> h in m_Headers)
+						if (!msg.Headers.TryAddWithoutValidation(h.Key, h.Value)) msg.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
+					using (HttpResponseMessage resp = await s_Client.SendAsync(msg, HttpCompletionOption.ResponseHeadersRead, ct))
+					{
+						foreach (var h in resp.Headers) m_ResponseHeaders[h.Key] = string.Join(",", h.Value);
+						foreach (var h in resp.Content.Headers) m_ResponseHeaders[h.Key] = string.Join(",", h.Value);
+						Interlocked.Exchange(ref m_Length, resp.Content.Headers.ContentLength ?? -1);
+						var buffer = new MemoryStream();
+						using (Stream s = await resp.Content.ReadAsStreamAsync(ct))
+						{
+							var chunk = new byte[16384];
+							int n;
+							while ((n = await s.ReadAsync(chunk, 0, chunk.Length, ct)) > 0)
+							{
+								buffer.Write(chunk, 0, n);
+								Interlocked.Add(ref m_Received, n);
+							}
+						}
+						int code = (int)resp.StatusCode;
+						Finish(code, buffer.ToArray(), code >= 400 ? "HTTP/1.1 " + code + " " + resp.ReasonPhrase : null, false);
+					}
+				}
+			}
+			catch (OperationCanceledException) { Finish(0, null, m_Aborted ? "Request aborted" : "Request timeout", true); }
+			catch (Exception e) { Finish(0, null, e is HttpRequestException ? "Cannot connect to destination host" : e.Message, true); }
+		}
+
+		void Finish(long code, byte[] data, string err, bool networkError)
+		{
+			responseCode = code;
+			m_Error = err;
+			m_NetworkError = networkError;
+			if (data != null) Interlocked.Exchange(ref m_Received, data.Length);
+			if (data != null) downloadHandler?.Received(data);
+			m_Done = true;
+		}
+
+		bool m_Aborted;
+		public void Abort() { m_Aborted = true; m_Cancel?.Cancel(); }
+
+		public void Dispose()
+		{
+			if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+			if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
+			m_Cancel?.Dispose();
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.Networking;
+
+	public class WWWForm
+	{
+		readonly List<(string key, string value)> m_Fields = new List<(string, string)>();
+		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
+		public void AddField(string fieldName, string value) => m_Fields.Add((fieldName, value));
+		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+		public byte[] data
+		{
+			get
+			{
+				var parts = new List<string>();
+				foreach (var f in m_Fields) parts.Add(WWW.EscapeURL(f.key) + "=" + WWW.EscapeURL(f.value));
+				return Encoding.UTF8.GetBytes(string.Join("&", parts));
+			}
+		}
+	}
+
+	// WWW: a request started at construction; a coroutine yielding it waits until it is done.
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		readonly UnityWebRequest m_Request;
+
+		public WWW(string url)
+		{
+			m_Request = UnityWebRequest.Get(url);
+			m_Request.SendWebRequest();
+		}
+		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			m_Request = new UnityWebRequest(url, postData == null ? "GET" : "POST", new DownloadHandlerBuffer(), postData == null ? null : new UploadHandlerRaw(postData));
+			if (headers != null) foreach (var h in headers) m_Request.SetRequestHeader(h.Key, h.Value);
+			m_Request.SendWebRequest();
+		}
+
+		public string url => m_Request.url;
+		public bool isDone => m_Request.isDone;
+		public float progress => m_Request.isDone ? 1f : Math.Max(0f, m_Request.downloadProgress);
+		public float uploadProgress => m_Request.uploadProgress;
+		public int bytesDownloaded => (int)m_Request.downloadedBytes;
+		public string error => !m_Request.isDone ? null : m_Request.error;
+		public byte[] bytes => m_Request.isDone ? (m_Request.downloadHandler.data ?? new byte[0]) : new byte[0];
+		public string text => m_Request.isDone ? (m_Request.downloadHandler.text ?? "") : "";
+		public Dictionary<string, string> responseHeaders => m_Request.GetResponseHeaders();
+		public override bool keepWaiting => !m_Request.isDone;
+		public void Dispose() => m_Request.Dispose();
+
+		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
+		public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
+	}
+}

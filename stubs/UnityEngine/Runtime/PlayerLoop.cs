@@ -113,6 +113,13 @@ namespace UnityEngine
 		// Registers a scene: its name and the classes the scene carries (one GameObject each).
 		public static void AddScene(string name, params Type[] components) => UnityEngine.SceneManagement.SceneManager.Register(name, components);
 
+		// A GameObject carrying that class as a scene holds it (its fields wired to blank widgets), woken.
+		public static Component CreateSceneObject(Type type)
+		{
+			var go = new GameObject(type.Name) { m_Placeholder = true };
+			return Placeholders.AddWired(go, type);
+		}
+
 		// Destroys every object, stops every coroutine and resets the clock (between tests).
 		public static void Reset()
 		{

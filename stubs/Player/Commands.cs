@@ -1,0 +1,151 @@
+// Stand-in for the Unity player's input: the typed commands, delivered the way NGUI's UICamera delivers
+// a touch (the OnClick message to the object), and the `screen` listing of what the widgets show.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+class Commands
+{
+	readonly TextWriter m_Out;
+	public Commands(TextWriter output) { m_Out = output; }
+
+	// Runs one command line; false on quit.
+	public bool Run(string line)
+	{
+		string[] parts = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string cmd = parts[0].ToLowerInvariant();
+		switch (cmd)
+		{
+			case "click":
+				if (parts.Length < 2) { m_Out.WriteLine("usage: click NAME"); break; }
+				Click(line.Substring(line.IndexOf(' ') + 1).Trim());
+				PlayerLoop.Step();
+				break;
+			case "type":
+				if (parts.Length < 2) { m_Out.WriteLine("usage: type NAME TEXT"); break; }
+				Type(parts[1], parts.Length > 2 ? parts[2] : "");
+				PlayerLoop.Step();
+				break;
+			case "key":
+				if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out KeyCode key)) { m_Out.WriteLine("unknown key: " + (parts.Length > 1 ? parts[1] : "")); break; }
+				Input.PressKey(key);
+				PlayerLoop.RunFrames(3);
+				break;
+			case "wait":
+				if (parts.Length < 2 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) { m_Out.WriteLine("usage: wait SECONDS"); break; }
+				PlayerLoop.RunFor(seconds);
+				break;
+			case "screen":
+				Screen();
+				break;
+			case "quit":
+			case "exit":
+				Application.Quit();
+				return false;
+			default:
+				m_Out.WriteLine("unknown command: " + cmd + " (click NAME, type NAME TEXT, key KEY, wait SECONDS, screen, quit)");
+				break;
+		}
+		return true;
+	}
+
+	// The active object of that name (the last one made, as the topmost window is the newest), or by path.
+	static GameObject FindActive(string name)
+	{
+		GameObject found = null;
+		foreach (GameObject go in AllActive())
+			if (go.name == name || PathOf(go).EndsWith("/" + name)) found = go;
+		return found;
+	}
+
+	static IEnumerable<GameObject> AllActive()
+	{
+		var list = new List<GameObject>();
+		foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (root.transform.parent == null) Walk(root.transform, list);
+		return list;
+	}
+	static void Walk(Transform t, List<GameObject> list)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		list.Add(t.gameObject);
+		foreach (Transform child in t) Walk(child, list);
+	}
+	static string PathOf(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		return path;
+	}
+
+	// NGUI's UICamera sends OnClick to the touched object; a disabled button ignores it.
+	void Click(string name)
+	{
+		GameObject go = FindActive(name);
+		if (go == null) { m_Out.WriteLine("no active object named " + name); return; }
+		Component button = Widget(go, "UIButton");
+		if (button != null && Get(button, "isEnabled") is bool on && !on) { m_Out.WriteLine("button " + name + " is disabled"); return; }
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	void Type(string name, string text)
+	{
+		GameObject go = FindActive(name);
+		Component input = go != null ? Widget(go, "UIInput") : null;
+		if (input == null) { m_Out.WriteLine("no active input named " + name); return; }
+		Set(input, "value", text);
+		// The keyboard's Done submits the field, as NGUI's UIInput.Submit does.
+		input.GetType().GetMethod("Submit", BindingFlags.Public | BindingFlags.Instance, null, System.Type.EmptyTypes, null)?.Invoke(input, null);
+	}
+
+	// The active scene and, for every active object, what its label, sprite and button show.
+	void Screen()
+	{
+		m_Out.WriteLine("scene " + SceneManager.GetActiveScene().name);
+		foreach (GameObject go in AllActive())
+		{
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is Behaviour b && !b.enabled) continue;
+				switch (c.GetType().Name)
+				{
+					case "UILabel": m_Out.WriteLine("  label  " + PathOf(go) + " = " + Get(c, "text")); break;
+					case "UISprite": m_Out.WriteLine("  sprite " + PathOf(go) + " = " + Get(c, "spriteName")); break;
+					case "UIButton":
+						bool enabled = !(Get(c, "isEnabled") is bool e) || e;
+						m_Out.WriteLine("  button " + PathOf(go) + (enabled ? "" : " (disabled)"));
+						break;
+					case "UIInput": m_Out.WriteLine("  input  " + PathOf(go) + " = " + Get(c, "value")); break;
+				}
+			}
+		}
+		m_Out.Flush();
+	}
+
+	static Component Widget(GameObject go, string typeName)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+			for (Type t = c.GetType(); t != null; t = t.BaseType)
+				if (t.Name == typeName) return c;
+		return null;
+	}
+	static object Get(object o, string member)
+	{
+		Type t = o.GetType();
+		PropertyInfo p = t.GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
+		if (p != null) return p.GetValue(o);
+		FieldInfo f = t.GetField(member, BindingFlags.Public | BindingFlags.Instance);
+		return f?.GetValue(o);
+	}
+	static void Set(object o, string member, object value)
+	{
+		Type t = o.GetType();
+		PropertyInfo p = t.GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
+		if (p != null && p.CanWrite) { p.SetValue(o, value); return; }
+		t.GetField(member, BindingFlags.Public | BindingFlags.Instance)?.SetValue(o, value);
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for the Unity player: the program's start. Starts the game server stand-in and the first
+// scene, runs frames, and reads commands one a line on standard input:
+//   click NAME | type NAME TEXT | key KEY | wait SECONDS | screen | quit
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		Settings.Load();
+		PlayerLoop.frameStep = Settings.Float("FRAME_STEP", 1f / 30f);
+		if (Settings.Get("START_GAME_SERVER", "1") == "1") StartGameServer();
+
+		SceneTable.Register();
+		SceneTable.CreatePersistent();
+		SceneManager.LoadNow(SceneTable.FirstScene);
+		PlayerLoop.Step();
+
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		var commands = new Commands(Console.Out);
+		string line;
+		while (!Application.isQuitting && (line = input.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (!commands.Run(line)) break;
+		}
+		return 0;
+	}
+
+	// The game server stand-in (stubs/GameServer), when it is built: its static Start(host, port).
+	static void StartGameServer()
+	{
+		Assembly server;
+		try { server = Assembly.Load("GameServer"); }
+		catch (FileNotFoundException) { Console.Error.WriteLine("player: no game server stand-in built; connecting to " + Settings.Get("GAME_SERVER_HOST", "127.0.0.1")); return; }
+		foreach (Type t in server.GetExportedTypes())
+		{
+			MethodInfo start = t.GetMethod("Start", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string), typeof(int) }, null);
+			if (start == null) continue;
+			start.Invoke(null, new object[] { Settings.Get("GAME_SERVER_HOST", "127.0.0.1"), Settings.Int("GAME_SERVER_PORT", 19001) });
+			return;
+		}
+		Console.Error.WriteLine("player: the game server stand-in has no static Start(string host, int port)");
+	}
+}
+
+// The player's settings: player.settings (KEY=VALUE) beside the program, an environment variable of
+// the same name wins. Every setting is handed on as an environment variable, for the game's parts to read.
+static class Settings
+{
+	static readonly Dictionary<string, string> s_Values = new Dictionary<string, string>();
+
+	public static void Load()
+	{
+		string file = Environment.GetEnvironmentVariable("PLAYER_SETTINGS") ?? Path.Combine(AppContext.BaseDirectory, "player.settings");
+		if (File.Exists(file))
+		{
+			foreach (string raw in File.ReadAllLines(file))
+			{
+				string line = raw.Trim();
+				int eq = line.IndexOf('=');
+				if (line.StartsWith("#") || eq <= 0) continue;
+				s_Values[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+			}
+		}
+		foreach (string key in new List<string>(s_Values.Keys))
+		{
+			string env = Environment.GetEnvironmentVariable(key);
+			if (!string.IsNullOrEmpty(env)) s_Values[key] = env;
+			else Environment.SetEnvironmentVariable(key, s_Values[key]);
+		}
+	}
+
+	public static string Get(string key, string fallback)
+	{
+		string env = Environment.GetEnvironmentVariable(key);
+		if (!string.IsNullOrEmpty(env)) return env;
+		return s_Values.TryGetValue(key, out string v) ? v : fallback;
+	}
+	public static int Int(string key, int fallback) => int.TryParse(Get(key, ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : fallback;
+	public static float Float(string key, float fallback) => float.TryParse(Get(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : fallback;
+}

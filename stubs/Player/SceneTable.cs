@@ -1,0 +1,46 @@
+// Stand-in for the Unity player's build settings: the scenes (by SceneType name, in build order) and
+// the one class of the game each carries, plus the objects that live across scenes.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+static class SceneTable
+{
+	// Each scene carries the game class of the scene's own name.
+	static readonly string[] s_Scenes =
+	{
+		"LoginScene", "BreakScene", "MainMenuScene", "OptionScene", "GameModeScene", "GamePlayScene",
+		"TeamCreateScene", "TeamManageScene", "PlayerRecruitScene", "MissionScene", "MailBoxScene",
+		"FriendScene", "RouletteScene", "ClubScene", "SeasonScene", "VersusScene", "TurnVersusScene",
+		"HomerunScene",
+	};
+
+	// Created once at start, kept across scenes.
+	static readonly string[] s_Persistent = { "g_AppManager" };
+
+	public const string FirstScene = "LoginScene";
+
+	static Type GameType(string name) => typeof(Singleton<>).Assembly.GetType(name);
+
+	public static void Register()
+	{
+		var missing = new List<string>();
+		foreach (string scene in s_Scenes)
+		{
+			Type t = GameType(scene);
+			if (t == null) missing.Add(scene);
+			PlayerLoop.AddScene(scene, t != null ? new[] { t } : new Type[0]);
+		}
+		if (missing.Count > 0) Console.Error.WriteLine("player: scenes without their class (not built): " + string.Join(", ", missing));
+	}
+
+	public static void CreatePersistent()
+	{
+		foreach (string name in s_Persistent)
+		{
+			Type t = GameType(name);
+			if (t == null) { Console.Error.WriteLine("player: " + name + " is not built"); continue; }
+			UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(t));
+		}
+	}
+}

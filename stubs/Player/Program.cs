@@ -15,6 +15,7 @@ static class Program
 	{
 		Settings.Load();
 		PlayerLoop.frameStep = Settings.Float("FRAME_STEP", 1f / 30f);
+		PlayerLoop.minFrameMilliseconds = Settings.Int("FRAME_MIN_MS", 0);
 		if (Settings.Get("START_GAME_SERVER", "1") == "1") StartGameServer();
 
 		SceneTable.Register();

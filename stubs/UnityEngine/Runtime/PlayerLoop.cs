@@ -9,6 +9,9 @@ namespace UnityEngine
 	{
 		// Game time of one frame. Frames run as fast as the machine allows.
 		public static float frameStep = 1f / 30f;
+		// Real time a frame takes at least (0: as fast as the machine allows), for servers to keep up with game-time timeouts.
+		public static int minFrameMilliseconds;
+		static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 		public static int exceptionCount;
 		public static Exception lastException;
 		// Called for every exception a message, coroutine or callback throws (Unity logs and goes on).
@@ -29,6 +32,7 @@ namespace UnityEngine
 		// Runs one frame: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, Destroy, scene loads.
 		public static void Step()
 		{
+			long started = s_Clock.ElapsedMilliseconds;
 			float step = frameStep;
 			Time.frameCount++;
 			Time.unscaledDeltaTime = step;
@@ -74,6 +78,8 @@ namespace UnityEngine
 			UnityEngine.SceneManagement.SceneManager.ProcessPendingLoad();
 			Input.EndFrame();
 			frameEnded?.Invoke();
+			long left = minFrameMilliseconds - (s_Clock.ElapsedMilliseconds - started);
+			if (left > 0) System.Threading.Thread.Sleep((int)left);
 		}
 
 		static void Send(MonoBehaviour[] list, Func<Messages, System.Reflection.MethodInfo> pick)

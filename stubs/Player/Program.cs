@@ -32,6 +32,8 @@ static class Program
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			if (!commands.Run(line)) break;
 		}
+		// The server stand-in's threads end with the program.
+		Environment.Exit(0);
 		return 0;
 	}
 

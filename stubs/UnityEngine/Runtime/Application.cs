@@ -70,7 +70,7 @@ namespace UnityEngine
 
 		public static bool isQuitting { get; private set; }
 		public static event Action quitting;
-		public static void Quit() { isQuitting = true; quitting?.Invoke(); }
+		public static void Quit() { isQuitting = true; quitting?.Invoke(); PlayerPrefs.Save(); }
 		public static void Quit(int exitCode) => Quit();
 		public static void OpenURL(string url) { }
 		public static void ExternalCall(string functionName, params object[] args) { }

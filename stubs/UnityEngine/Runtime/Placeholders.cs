@@ -95,7 +95,8 @@ namespace UnityEngine.Runtime
 				chain.RemoveAt(chain.Count - 1);
 				return c;
 			}
-			if (typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft)) return null;
+			if (typeof(Object).IsAssignableFrom(ft)) return ft == typeof(Object) ? null : MakeAsset(ft, name);
+			if (typeof(Delegate).IsAssignableFrom(ft)) return null;
 			if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
 				&& ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
 			{

@@ -1,0 +1,301 @@
+// Stand-in for the Unity engine: Animator (parameters, the state last played and the time in it) and its state-machine types. No pose is computed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
+	public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+
+	public partial struct AnimatorStateInfo
+	{
+		internal int m_FullPath, m_Name, m_Tag;
+		internal float m_Time, m_Length, m_Speed;
+		internal bool m_Loop;
+		public int fullPathHash => m_FullPath;
+		public int shortNameHash => m_Name;
+		[Obsolete] public int nameHash => m_FullPath;
+		public int tagHash => m_Tag;
+		public float normalizedTime => m_Length > 0f ? m_Time / m_Length : 0f;
+		public float length => m_Length;
+		public float speed => m_Speed;
+		public float speedMultiplier => 1f;
+		public bool loop => m_Loop;
+		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_Name; }
+		public bool IsTag(string tag) => Animator.StringToHash(tag) == m_Tag;
+	}
+
+	public partial struct AnimatorClipInfo
+	{
+		internal AnimationClip m_Clip;
+		internal float m_Weight;
+		public AnimationClip clip => m_Clip;
+		public float weight => m_Weight;
+	}
+
+	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+
+	public partial class AnimatorControllerParameter
+	{
+		public string name { get; set; }
+		public int nameHash => Animator.StringToHash(name);
+		public AnimatorControllerParameterType type { get; set; }
+		public float defaultFloat { get; set; }
+		public int defaultInt { get; set; }
+		public bool defaultBool { get; set; }
+	}
+
+	// Receives the state callbacks of an Animator. As the controller's graph is not here, every behaviour
+	// of the controller hears every state; each one picks the states it knows by their hashes.
+	public abstract partial class StateMachineBehaviour : Object
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+		public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+	}
+
+	public partial class RuntimeAnimatorController : Object
+	{
+		internal readonly List<AnimationClip> m_Clips = new List<AnimationClip>();
+		// The behaviour types that the controller's states carry; each Animator gets its own instances.
+		internal readonly List<Type> m_BehaviourTypes = new List<Type>();
+		public virtual AnimationClip[] animationClips => m_Clips.ToArray();
+		internal virtual IEnumerable<Type> behaviourTypes => m_BehaviourTypes;
+	}
+
+	public partial class AnimatorOverrideController : RuntimeAnimatorController
+	{
+		readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
+		public AnimatorOverrideController() { name = ""; }
+		public AnimatorOverrideController(RuntimeAnimatorController controller) : this() { runtimeAnimatorController = controller; }
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		// By the name of the controller's original clip.
+		public AnimationClip this[string name]
+		{
+			get
+			{
+				if (m_Overrides.TryGetValue(name, out AnimationClip c)) return c;
+				foreach (AnimationClip o in Originals()) if (o != null && o.name == name) return o;
+				return null;
+			}
+			set => m_Overrides[name] = value;
+		}
+		public AnimationClip this[AnimationClip clip]
+		{
+			get => clip == null ? null : this[clip.name];
+			set { if (clip != null) this[clip.name] = value; }
+		}
+		AnimationClip[] Originals() => runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
+		public override AnimationClip[] animationClips
+		{
+			get
+			{
+				AnimationClip[] orig = Originals();
+				var list = new List<AnimationClip>();
+				foreach (AnimationClip o in orig) list.Add(o != null && m_Overrides.TryGetValue(o.name, out AnimationClip c) && c != null ? c : o);
+				return list.ToArray();
+			}
+		}
+		internal override IEnumerable<Type> behaviourTypes => runtimeAnimatorController != null ? runtimeAnimatorController.behaviourTypes : m_BehaviourTypes;
+		public int overridesCount => Originals().Length;
+	}
+
+	public partial class Animator : Behaviour
+	{
+		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
+		readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
+		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
+		readonly HashSet<int> m_Triggers = new HashSet<int>();
+		readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
+		RuntimeAnimatorController m_Controller;
+		string m_State;                 // full path of the state last played
+		int m_StateHash;
+		float m_StateTime;              // seconds in the current state (scaled by speed)
+
+		public float speed { get; set; } = 1f;
+		public bool applyRootMotion { get; set; }
+		public AnimatorCullingMode cullingMode { get; set; }
+		public AnimatorUpdateMode updateMode { get; set; }
+		public bool isInitialized => m_Controller != null;
+		public bool hasBoundPlayables => m_Controller != null;
+		public int layerCount => 1;
+		public Avatar avatar { get; set; }
+		public bool isHuman => avatar != null;
+
+		// No root motion is computed: the root stays where the object is.
+		public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
+		public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
+		public Vector3 deltaPosition => Vector3.zero;
+		public Quaternion deltaRotation => Quaternion.identity;
+
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get => m_Controller;
+			set
+			{
+				RuntimeAnimatorController old = m_Controller;
+				m_Controller = value;
+				if (!SameTypes(old, value)) CreateBehaviours();
+			}
+		}
+		static bool SameTypes(RuntimeAnimatorController a, RuntimeAnimatorController b)
+		{
+			if (a == null || b == null) return a == null && b == null;
+			return new List<Type>(a.behaviourTypes).SequenceEqual(b.behaviourTypes);
+		}
+		void CreateBehaviours()
+		{
+			m_Behaviours.Clear();
+			if (m_Controller == null) return;
+			foreach (Type t in m_Controller.behaviourTypes)
+				m_Behaviours.Add((StateMachineBehaviour)Activator.CreateInstance(t, true));
+		}
+
+		public T GetBehaviour<T>() where T : StateMachineBehaviour
+		{
+			foreach (StateMachineBehaviour b in m_Behaviours) if (b is T t) return t;
+			return null;
+		}
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+		{
+			var list = new List<T>();
+			foreach (StateMachineBehaviour b in m_Behaviours) if (b is T t) list.Add(t);
+			return list.ToArray();
+		}
+
+		// Unity's hash of a state or parameter name (CRC-32).
+		static readonly uint[] s_Crc = MakeCrc();
+		static uint[] MakeCrc()
+		{
+			var t = new uint[256];
+			for (uint i = 0; i < 256; i++) { uint c = i; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1; t[i] = c; }
+			return t;
+		}
+		public static int StringToHash(string name)
+		{
+			uint crc = 0xFFFFFFFFu;
+			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name ?? "")) crc = s_Crc[(crc ^ b) & 0xFF] ^ (crc >> 8);
+			return (int)(crc ^ 0xFFFFFFFFu);
+		}
+
+		// Parameters
+		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
+		public void SetFloat(int id, float value) => m_Floats[id] = value;
+		public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(name, value);
+		public float GetFloat(string name) => GetFloat(StringToHash(name));
+		public float GetFloat(int id) => m_Floats.TryGetValue(id, out float v) ? v : 0f;
+		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
+		public void SetInteger(int id, int value) => m_Ints[id] = value;
+		public int GetInteger(string name) => GetInteger(StringToHash(name));
+		public int GetInteger(int id) => m_Ints.TryGetValue(id, out int v) ? v : 0;
+		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+		public void SetBool(int id, bool value) => m_Bools[id] = value;
+		public bool GetBool(string name) => GetBool(StringToHash(name));
+		public bool GetBool(int id) => (m_Bools.TryGetValue(id, out bool v) && v) || m_Triggers.Contains(id);
+		public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+		public void SetTrigger(int id) => m_Triggers.Add(id);
+		public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
+		public void ResetTrigger(int id) => m_Triggers.Remove(id);
+		public bool IsParameterControlledByCurve(string name) => false;
+
+		// States
+		public void Play(string stateName) => Play(stateName, -1, 0f);
+		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
+		public void Play(string stateName, int layer, float normalizedTime) => Enter(stateName, StringToHash(stateName), layer, normalizedTime);
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f) => Enter(null, stateNameHash, layer, normalizedTime);
+		public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f) { Play(stateName, layer); m_StateTime = fixedTime; }
+		public void CrossFade(string stateName, float normalizedTransitionDuration) => Play(stateName, -1, 0f);
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) => Play(stateName, layer, 0f);
+		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset) => Play(stateName, layer, normalizedTimeOffset);
+		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => Play(stateHashName, layer, normalizedTimeOffset);
+		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => PlayInFixedTime(stateName, layer, fixedTimeOffset);
+		public bool IsInTransition(int layerIndex) => false;
+		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); }
+		public void Update(float deltaTime)
+		{
+			if (!enabled) return;
+			m_StateTime += deltaTime * speed;
+			if (m_StateHash == 0) return;
+			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
+			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateUpdate(this, info, 0);
+			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMove(this, info, 0);
+		}
+
+		void Enter(string path, int hash, int layer, float normalizedTime)
+		{
+			int layerIndex = layer < 0 ? 0 : layer;
+			if (m_StateHash != 0)
+			{
+				AnimatorStateInfo old = GetCurrentAnimatorStateInfo(layerIndex);
+				foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateExit(this, old, layerIndex);
+				string oldMachine = Machine(m_State);
+				if (oldMachine != null && oldMachine != Machine(path))
+					foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMachineExit(this, StringToHash(oldMachine));
+			}
+			string oldM = Machine(m_State);
+			m_State = path;
+			m_StateHash = hash;
+			float len = CurrentLength();
+			m_StateTime = normalizedTime * len;
+			string machine = Machine(path);
+			if (machine != null && machine != oldM)
+				foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMachineEnter(this, StringToHash(machine));
+			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(layerIndex);
+			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateEnter(this, info, layerIndex);
+		}
+		static string Machine(string path)
+		{
+			if (path == null) return null;
+			int i = path.LastIndexOf('.');
+			return i > 0 ? path.Substring(0, i) : null;
+		}
+		static string ShortName(string path) { if (path == null) return null; int i = path.LastIndexOf('.'); return i >= 0 ? path.Substring(i + 1) : path; }
+
+		AnimationClip CurrentClip()
+		{
+			string shortName = ShortName(m_State);
+			if (m_Controller == null || shortName == null) return null;
+			foreach (AnimationClip c in m_Controller.animationClips) if (c != null && c.name == shortName) return c;
+			return null;
+		}
+		// Without the clip a state lasts one second.
+		float CurrentLength() { AnimationClip c = CurrentClip(); return c != null && c.length > 0f ? c.length : 1f; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			AnimationClip c = CurrentClip();
+			return new AnimatorStateInfo
+			{
+				m_FullPath = m_StateHash,
+				m_Name = m_State != null ? StringToHash(ShortName(m_State)) : m_StateHash,
+				m_Time = m_StateTime,
+				m_Length = CurrentLength(),
+				m_Speed = speed,
+				m_Loop = c != null && c.wrapMode == WrapMode.Loop,
+			};
+		}
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default(AnimatorStateInfo);
+		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+		{
+			AnimationClip c = CurrentClip();
+			return c == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { m_Clip = c, m_Weight = 1f } };
+		}
+		public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
+		public int GetLayerIndex(string layerName) => layerName == "Base Layer" ? 0 : -1;
+		public string GetLayerName(int layerIndex) => layerIndex == 0 ? "Base Layer" : null;
+		public float GetLayerWeight(int layerIndex) => layerIndex == 0 ? 1f : 0f;
+		public void SetLayerWeight(int layerIndex, float weight) { }
+		public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
+		public void SetLookAtPosition(Vector3 lookAtPosition) { }
+		public void SetLookAtWeight(float weight) { }
+	}
+
+	public partial class Avatar : Object { }
+	public enum HumanBodyBones { Hips = 0, Spine = 7, Chest = 8, Neck = 9, Head = 10, LeftHand = 17, RightHand = 18 }
+}

@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using Match;
 using UnityEngine;
 using UnityEngine.Rendering;

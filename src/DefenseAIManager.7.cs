@@ -4,7 +4,6 @@ using Common;
 using Match;
 
 using UnityEngine.Events;
-using DG.Tweening;
 
 public partial class DefenseAIManager
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage.Controller.DB;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Match;
 
 /// <summary>

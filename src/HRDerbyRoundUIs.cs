@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SmartMath;
 
 using Match;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Manage.Data;
 using Unit;
 
 /// <summary>

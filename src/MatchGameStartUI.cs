@@ -1,9 +1,6 @@
 using UnityEngine;
 using Unit;
 using Manage;
-using Manage.Contents;
-using Manage.Localization;
-using Manage.Continuous;
 
 /// <summary>
 /// Intro screen for a match: away and home team panels plus the stadium name, shown only while the

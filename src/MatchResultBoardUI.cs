@@ -2,7 +2,6 @@ using UnityEngine;
 using Unit;
 using System;
 
-using SmartMath;
 
 using Match;
 

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Unit;
-using Manage.Main;
-using Manage.Localize;
 
 /// <summary>
 /// Post-game result screen made of eight optional panels, each built from its own prefab under a

@@ -1,5 +1,3 @@
-using Manage.Main;
-using Manage.Localize;
 using Card;
 using Unit;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using Manage;
-using Manage.Main;
-using Manage.Localize;
 
 /// <summary>
 /// Lists a team's standout records for one game, one record type per line.

@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 
 /// <summary>
 /// 대전 승급/강등포인트 연출 UI.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Manage;
-using Manage.Localization;
 
 /// <summary>
 /// The required EffectAniCheck calls EndEffectBegin when an effect event fires.

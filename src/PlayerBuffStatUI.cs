@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataTable;
 
 /// <summary>
 /// Shows seven stat rows for a player, each with an add value (item or buff) and the resulting

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// One row of a pitching or batting record list: index, player card, team and record values.

@@ -1,5 +1,4 @@
 using System.Collections;
-using TeamManage.PlayerTrade;
 using UnityEngine;
 
 /// <summary>

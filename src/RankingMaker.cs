@@ -1,6 +1,3 @@
-using Utility;
-using DataContainer;
-using Manadata;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Shows the five per-category weekly reward rows of the versus reward box, one row per rank kind.

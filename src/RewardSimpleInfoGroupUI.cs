@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Top part of the weekly reward box: final grade icon, final rank, and a short list with an

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// One pooled row that shows either the ranker grade icon or a single reward item, depending on

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Manage.Local;
 
 /// <summary>
 /// Overlay shown during season auto-play with the play counter and a way to stop it.

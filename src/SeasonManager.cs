@@ -1,7 +1,6 @@
 using UnityEngine;
 using Match;
 using Manage;
-using Manage.Record;
 
 using Season;
 

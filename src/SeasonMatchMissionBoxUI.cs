@@ -1,6 +1,5 @@
 using UnityEngine;
 using Unit;
-using UnityExtension;
 using Season;
 using Card;
 using Manage;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Unit;
 using UnityEngine;
-using UnityExtension;
 using Season;
 using Card;
 using Manage;

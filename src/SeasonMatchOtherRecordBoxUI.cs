@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Unit;
 using UnityEngine;
-using UnityExtension;
 
 //--------------------------------------------------
 // @brief : 금일 경기 하이라이트

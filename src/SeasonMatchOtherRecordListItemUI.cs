@@ -1,7 +1,6 @@
 using Card;
 using Manage;
 using UnityEngine;
-using UnityExtension;
 
 public class SeasonMatchOtherRecordListItemUI : UIBase {
 

@@ -1,6 +1,5 @@
 using Unit;
 using UnityEngine;
-using UnityExtension;
 using Card;
 
 //--------------------------------------------------

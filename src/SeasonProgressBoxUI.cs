@@ -1,5 +1,4 @@
 using UnityEngine;
-using Localize.Text;
 
 // 건드리지 말 것...!! 진행되던 시즌에서 중도 종료했을 때 켜지는 UI임
 public class SeasonProgressBoxUI : UIBase

@@ -1,4 +1,3 @@
-using Localize.Text;
 using System;
 using UnityEngine;
 

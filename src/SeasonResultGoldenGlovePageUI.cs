@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Text;
 using System.Collections.Generic;
-using RSG;
 using MiniJSON;
-using DG.Tweening;
 using Season;
 using Unit;
 

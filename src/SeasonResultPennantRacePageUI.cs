@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
-using RSG;
 using MiniJSON;
-using DG.Tweening;
 using Season;
 using Unit;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Localize.Text;
 
 public class SeasonScheduleItemUI : UIDragScrollView
 {

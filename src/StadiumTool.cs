@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using DG.Tweening;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Rendering;

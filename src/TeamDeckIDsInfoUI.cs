@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.TeamDeckList.Define;
 
 /// <summary>
 /// Shows a team deck's name and total stat bonus, or an empty-state group when the deck is not

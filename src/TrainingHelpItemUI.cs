@@ -1,15 +1,9 @@
 using UnityEngine;
-using EZGUI.Translation;
 using Manage;
 using Unit;
 using App;
-using SKUnity;
 using UnityEngine.SceneManagement;
-using BitBenderGames;
-using SKUnity.Extension;
-using EZGUI.Multimedia;
 using LitJson;
-using DG.Tweening;
 using UnityEngine.UI;
 
 

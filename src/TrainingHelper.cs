@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EZGUI.Translation;
 using Unit;
-using BitBenderGames;
-using SKUnity.Extension;
-using EZGUI.Multimedia;
 using LitJson;
 
 //---------------------------------------------------------------------

@@ -2,20 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EZGUI.Translation;
 using Manage;
 using Unit;
 using App;
-using SKUnity;
 using UnityEngine.SceneManagement;
-using BitBenderGames;
-using SKUnity.Extension;
-using EZGUI.Multimedia;
 using LitJson;
-using DG.Tweening;
 using UnityEngine.UI;
 
-using AppFramework.Scene.Folder;
 
 //---------------------------------------------------------------------
 //	@brief		Training listing-state UI

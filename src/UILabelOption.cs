@@ -1,4 +1,3 @@
-using Assets.Scripts.Framework.Managers;
 using UnityEngine;
 
 public class UILabelOption : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Shows the active uniform's name, icon and bonus, or the team's default uniform icon when no

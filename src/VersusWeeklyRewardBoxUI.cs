@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Weekly versus reward popup made of the summary group and the per-category list; closing it opens

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// One category row in the weekly reward list: title, achieved rank or grade, and up to three

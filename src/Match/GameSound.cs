@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using GalroVan.Sound;
 
 namespace Match
 {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 using UnityEngine.UI;
-using DG.Tweening;
-using GalroVan.Sound;
 
 using BaseballPack;
 

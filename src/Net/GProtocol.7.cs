@@ -5,8 +5,6 @@ using System;
 using System.Reflection.Emit;
 using System.Security.Cryptography;
 
-using i3;
-using i3.Security;
 
 namespace Net
 {    

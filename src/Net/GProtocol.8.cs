@@ -1,6 +1,5 @@
 using UnityEngine;
 using Match;
-using StringExt;
 using WorldMenu;
 
 namespace Net

@@ -2,7 +2,6 @@ namespace Net
 {
     using System.Collections.Generic;
     using UnityEngine;
-    using Protocols;
 
     /// <summary>
     /// 제 3서버와 통신을 위한 프로토콜!!!!

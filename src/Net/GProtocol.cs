@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Gong.Platform;
 using Net.Packet;
-using Ixrenia.Utility;
 using Network;
 using Rank;
 using System.IO;

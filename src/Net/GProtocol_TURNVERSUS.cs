@@ -7,7 +7,6 @@ using Manage;
 using Manage.Record;
 using Message;
 using Match;
-using PokerStrategy;
 using TeamChannel;
 using TurnVersus;
 //////////////////////////////////////////////////////////////////////////

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TeamManage;
-using EquipDefine;
 
 namespace PlayerEquipManage
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 
 namespace Season {
 	public class ExpectedRewardInfo {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Manage.Record;
 using UnityEngine;
 
 namespace Season {

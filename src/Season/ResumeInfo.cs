@@ -1,6 +1,5 @@
 using UnityEngine;
 using Match;
-using Manage.Record;
 
 namespace Season
 {

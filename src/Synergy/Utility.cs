@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Utility;
 using DataContainer;
-using Obdavia_Command;
 using UnityEngine;
 using System.Linq;
 using Manage;
-using Obdavia_Const;
 
 namespace Synergy
 {

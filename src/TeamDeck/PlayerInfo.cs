@@ -1,6 +1,4 @@
-using Obdavia_Const;
 using UnityEngine;
-using DG.Tweening;
 
 namespace TeamDeck
 {

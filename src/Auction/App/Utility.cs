@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Net;
-using Net.App;
 using Auction;
 
 using Manage;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 using System.Runtime.InteropServices;
+using MiniJSON;
 
 using Gong.Platform;
 

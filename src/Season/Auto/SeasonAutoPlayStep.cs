@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Manage.Local;
-using Manage.Global;
 
 namespace Season.Auto
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Manage.Localization;
 using UnitEnum;
-using GameOption;
 using Club;
 using Card;
-using CostEnum;
 using Manage;
 
 public class PlayerEnchantInfoUI : UIBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manage.Global;
 
 public class SeasonAllStarTeamSelectItemUI : UIBase
 {

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of a message box; it picks the default title and the outline colour.
+/// </summary>
+public enum NotiType
+{
+	Notification = 0,
+	Question,
+	Alert,
+}

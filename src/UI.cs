@@ -1,0 +1,56 @@
+/// <summary>
+/// The screens and boxes that MainUI holds, one slot each. Scene screens come first, then the
+/// top and bottom bars, the boxes, and last the system boxes that lie over everything.
+/// </summary>
+public enum UI
+{
+	// Scene
+	LoginScene = 0,
+	BreakScene,
+	MainMenuScene,
+	GameModeScene,
+	TurnVersusScene,
+
+	// Common
+	MainTopUI,
+	MainBottomUI,
+
+	// Box
+	PlayerDetailBoxUI,
+	UserLineupViewBox,
+	AuctionLineupViewBox,
+	MatchTeamBox,
+	SeasonProgressBoxUI,
+	SeasonCreateConfirmBoxUI,
+	SeasonAwardBoxUI,
+	SeasonAllStarTeamPreviewBoxUI,
+	SeasonMatchMissionBoxUI,
+	SeasonMatchResultRecordBoxUI,
+	SeasonMatchOtherRecordBoxUI,
+	SeasonMatchResultMVPBoxUI,
+	ClubInfomationBoxUI,
+	ClubCommunityBoxUI,
+	CollectionDetailBoxUI,
+	MissionPackageBoxUI,
+	ItemExchangeBoxUI,
+	DirectChargeEventBox,
+	VersusWeeklyRewardBox,
+	VersusGrade,
+	TurnVersusGradeResultBoxUI,
+	FriendMatchAcceptBoxUI,
+	EventPopupUI,
+	ShopProductUI,
+	ShopPopUp,
+	AutoPlayUI,
+	TutorialUI,
+
+	// System
+	MessageItemBox,
+	MessageItemBoxEx,
+	MessageLogoBox,
+	MessageBoxUI,
+	MessageUI,
+	WaitingUI,
+
+	Max
+}

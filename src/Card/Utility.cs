@@ -1,4 +1,3 @@
-using PlayerData;
 using UnitEnum;
 using Runtime;
 
@@ -125,15 +124,15 @@ namespace Card
             // player must be non-null, since its playerData is read before forwarding.
             return GetPlayerYearAndName(player.playerData);
         }
-        public static string GetPlayerYearAndName(PlayerData.PlayerData player)
+        public static string GetPlayerYearAndName(PlayerData player)
         {
             return Utility.Inst.cardAdjust.GetPlayerYearAndName(player);
         }
-        public static string GetYearText(PlayerData.PlayerData player)
+        public static string GetYearText(PlayerData player)
         {
             return Utility.Inst.cardAdjust.GetYearText(player);
         }
-        public static string GetYearIcon(PlayerData.PlayerData player, Size sizeType = Size.Small)
+        public static string GetYearIcon(PlayerData player, Size sizeType = Size.Small)
         {
             return Utility.Inst.cardAdjust.GetYearIcon(player,sizeType);
         }

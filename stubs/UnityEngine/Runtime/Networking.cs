@@ -21,6 +21,25 @@ namespace UnityEngine.Networking
 
 	public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
+	// A downloaded bundle opens as a bundle (no asset can be read out of one here).
+	public sealed class DownloadHandlerAssetBundle : DownloadHandler
+	{
+		readonly string m_Url;
+		AssetBundle m_Bundle;
+		public DownloadHandlerAssetBundle(string url, uint crc) { m_Url = url; }
+		public DownloadHandlerAssetBundle(string url, uint version, uint crc) { m_Url = url; }
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (m_Bundle == null && isDone && m_Data != null)
+					m_Bundle = new AssetBundle { name = Path.GetFileName(new Uri(new Uri("file:///"), m_Url ?? "").AbsolutePath) };
+				return m_Bundle;
+			}
+		}
+		public override void Dispose() { base.Dispose(); m_Bundle = null; }
+	}
+
 	public class UploadHandler : IDisposable
 	{
 		internal byte[] m_Data;
@@ -90,6 +109,9 @@ namespace UnityEngine.Networking
 		}
 
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
+		public static UnityWebRequest GetAssetBundle(string uri) => GetAssetBundle(uri, 0u);
+		public static UnityWebRequest GetAssetBundle(string uri, uint crc) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerAssetBundle(uri, crc), null);
+		public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerAssetBundle(uri, version, crc), null);
 		public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
 		public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
 		public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));

@@ -89,7 +89,21 @@ class Commands
 		if (go == null) { m_Out.WriteLine("no active object named " + name); return; }
 		Component button = Widget(go, "UIButton");
 		if (button != null && Get(button, "isEnabled") is bool on && !on) { m_Out.WriteLine("button " + name + " is disabled"); return; }
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		MethodInfo tap = NguiClick();
+		if (tap != null) tap.Invoke(null, new object[] { go });
+		else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// NGUI's UICamera.Click(GameObject): the press, release and click a touch makes.
+	static MethodInfo NguiClick()
+	{
+		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+		{
+			System.Type t = a.GetType("UICamera");
+			MethodInfo m = t?.GetMethod("Click", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(GameObject) }, null);
+			if (m != null) return m;
+		}
+		return null;
 	}
 
 	void Type(string name, string text)

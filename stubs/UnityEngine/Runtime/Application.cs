@@ -70,7 +70,14 @@ namespace UnityEngine
 
 		public static bool isQuitting { get; private set; }
 		public static event Action quitting;
-		public static void Quit() { isQuitting = true; quitting?.Invoke(); PlayerPrefs.Save(); }
+		public static void Quit()
+		{
+			if (isQuitting) return;
+			isQuitting = true;
+			quitting?.Invoke();
+			UnityEngine.Runtime.Lifecycle.SendToAll("OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
 		public static void Quit(int exitCode) => Quit();
 		public static void OpenURL(string url) { }
 		public static void ExternalCall(string functionName, params object[] args) { }

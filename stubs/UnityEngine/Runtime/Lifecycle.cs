@@ -197,6 +197,17 @@ namespace UnityEngine.Runtime
 			if (!go.m_IsAsset) s_Objects.Remove(go);
 		}
 
+		// A message to every active behaviour (OnApplicationQuit and the like).
+		internal static void SendToAll(string name)
+		{
+			foreach (MonoBehaviour mb in s_Live.ToArray())
+			{
+				if (!mb.m_OnEnabled) continue;
+				MethodInfo mi = Messages.FindNamed(mb.GetType(), name, false);
+				if (mi != null && mi.GetParameters().Length == 0) Call(mb, mi);
+			}
+		}
+
 		// The root objects of the scene (not assets, not destroyed).
 		internal static List<GameObject> Roots()
 		{

@@ -82,10 +82,20 @@ namespace UnityEngine.Runtime
 				bool all = Placeholders.IsStubType(t);
 				foreach (FieldInfo f in FieldsOf(t))
 				{
-					if (!all && !Placeholders.IsSerialized(f)) continue;
+					if (!all && (!Placeholders.IsSerialized(f) || !Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			}
+		}
+
+		// What Unity can serialize; a field of another type keeps the value the copy's constructor gave it.
+		static bool Serializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+			if (t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType) return false;
+			return Placeholders.IsStubType(t) || t.IsDefined(typeof(SerializableAttribute), false) && t.Namespace?.StartsWith("System") != true;
 		}
 
 		internal static FieldInfo[] FieldsOf(Type t)

@@ -11,7 +11,7 @@ namespace UnityEngine.Runtime
 	internal static class Placeholders
 	{
 		static readonly HashSet<string> s_StubAssemblies = new HashSet<string> { "UnityEngine", "NGUI", "Plugins" };
-		const int MaxDepth = 6;
+		const int MaxDepth = 4;
 
 		internal static bool IsStubType(Type t) => s_StubAssemblies.Contains(t.Assembly.GetName().Name);
 

@@ -57,7 +57,12 @@ namespace UnityEngine
 			{
 				Transform next = null;
 				foreach (Transform c in cur.m_Children) if (c.gameObject.name == part) { next = c; break; }
-				if (next == null) return null;
+				if (next == null)
+				{
+					// A placeholder holds whatever child its prefab would have had: a blank one.
+					if (!gameObject.m_Placeholder || gameObject.m_Destroyed || part.Length == 0) return null;
+					next = UnityEngine.Runtime.Placeholders.MakeChild(cur, part);
+				}
 				cur = next;
 			}
 			return cur;

@@ -30,6 +30,20 @@ namespace UnityEngine.Runtime
 		}
 		static void s_AssetMode(int d) => Lifecycle.s_AssetMode += d;
 
+		// A blank child of a placeholder (asset or scene object, as its parent).
+		internal static Transform MakeChild(Transform parent, string name)
+		{
+			bool asset = parent.gameObject.m_IsAsset;
+			if (asset) s_AssetMode(+1);
+			try
+			{
+				var child = new GameObject(name) { m_Placeholder = true };
+				child.transform.SetParent(parent, false);
+				return child.transform;
+			}
+			finally { if (asset) s_AssetMode(-1); }
+		}
+
 		// GetComponent<T> on an object made from a placeholder: the T the prefab would have held.
 		internal static Component CreateOnDemand(GameObject go, Type type)
 		{

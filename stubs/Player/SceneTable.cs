@@ -15,6 +15,14 @@ static class SceneTable
 		"HomerunScene",
 	};
 
+	// The named objects a scene holds besides its class (the stadium scenes' roots, light and camera, found by name).
+	static readonly string[] s_StadiumObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
+	static readonly Dictionary<string, string[]> s_SceneObjects = new Dictionary<string, string[]>
+	{
+		{ "GamePlayScene", s_StadiumObjects },
+		{ "HomerunScene", s_StadiumObjects },
+	};
+
 	// Created once at start, kept across scenes.
 	static readonly string[] s_Persistent = { "g_AppManager" };
 
@@ -29,7 +37,7 @@ static class SceneTable
 		{
 			Type t = GameType(scene);
 			if (t == null) missing.Add(scene);
-			PlayerLoop.AddScene(scene, t != null ? new[] { t } : new Type[0]);
+			PlayerLoop.AddScene(scene, t != null ? new[] { t } : new Type[0], s_SceneObjects.TryGetValue(scene, out string[] objects) ? objects : new string[0]);
 		}
 		if (missing.Count > 0) Console.Error.WriteLine("player: scenes without their class (not built): " + string.Join(", ", missing));
 	}

@@ -117,7 +117,9 @@ namespace UnityEngine
 		}
 
 		// Registers a scene: its name and the classes the scene carries (one GameObject each).
-		public static void AddScene(string name, params Type[] components) => UnityEngine.SceneManagement.SceneManager.Register(name, components);
+		public static void AddScene(string name, params Type[] components) => AddScene(name, components, new string[0]);
+		// ... and the blank objects the scene holds, by name (found with GameObject.Find; they give the components asked of them).
+		public static void AddScene(string name, Type[] components, string[] objects) => UnityEngine.SceneManagement.SceneManager.Register(name, components, objects);
 
 		// A GameObject carrying that class as a scene holds it (its fields wired to blank widgets), woken.
 		public static Component CreateSceneObject(Type type)

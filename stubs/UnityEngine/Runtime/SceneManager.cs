@@ -36,7 +36,7 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		static readonly List<(string name, Type[] types)> s_Table = new List<(string, Type[])>();
+		static readonly List<(string name, Type[] types, string[] objects)> s_Table = new List<(string, Type[], string[])>();
 		static readonly Dictionary<int, string> s_Loaded = new Dictionary<int, string>();
 		static int s_NextHandle = 1, s_Active;
 		static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
@@ -45,10 +45,11 @@ namespace UnityEngine.SceneManagement
 		public static event Action<Scene> sceneUnloaded;
 		public static event Action<Scene, Scene> activeSceneChanged;
 
-		internal static void Register(string name, Type[] types)
+		internal static void Register(string name, Type[] types, string[] objects)
 		{
-			s_Table.RemoveAll(e => e.name == name);
-			s_Table.Add((name, types));
+			int i = IndexOf(name);
+			if (i >= 0) s_Table[i] = (name, types, objects);
+			else s_Table.Add((name, types, objects));
 		}
 		internal static string NameOf(int handle) => s_Loaded.TryGetValue(handle, out string n) ? n : null;
 		internal static bool IsLoaded(int handle) => s_Loaded.ContainsKey(handle);
@@ -145,7 +146,10 @@ namespace UnityEngine.SceneManagement
 			Lifecycle.s_Loading++;
 			try
 			{
-				foreach (Type t in s_Table[IndexOf(name)].types)
+				var entry = s_Table[IndexOf(name)];
+				foreach (string objectName in entry.objects)
+					created.Add(new GameObject(objectName) { m_Placeholder = true });
+				foreach (Type t in entry.types)
 				{
 					var go = new GameObject(t.Name) { m_Placeholder = true };
 					Component c = go.AddComponent(t);

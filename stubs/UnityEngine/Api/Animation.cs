@@ -37,6 +37,7 @@ namespace UnityEngine
 	public partial class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> m_States = new List<AnimationState>();
+		public Animation() { Ticker.Add(this); }
 
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
@@ -81,6 +82,20 @@ namespace UnityEngine
 		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
 		public void Rewind(string name) { AnimationState s = Find(name); if (s != null) s.time = 0f; }
 		public void Sample() { }
+
+		// One frame of game time: a state that does not wrap stops at its clip's end.
+		internal void Tick(float deltaTime)
+		{
+			if (!isActiveAndEnabled) return;
+			foreach (AnimationState s in m_States)
+			{
+				if (!s.enabled) continue;
+				s.time += deltaTime * s.speed;
+				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode != WrapMode.Default ? wrapMode : (s.clip != null ? s.clip.wrapMode : WrapMode.Default);
+				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) continue;
+				if (s.speed >= 0f ? s.time >= s.length : s.time <= 0f) { s.enabled = false; s.time = 0f; }
+			}
+		}
 		public IEnumerator GetEnumerator() => m_States.ToArray().GetEnumerator();
 	}
 }

@@ -112,11 +112,15 @@ namespace UnityEngine
 		readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly HashSet<int> m_Triggers = new HashSet<int>();
-		readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
+		// The behaviour instances of this Animator and the controller they were made for (not copied by Instantiate).
+		sealed class BehaviourSet { public RuntimeAnimatorController controller; public readonly List<StateMachineBehaviour> list = new List<StateMachineBehaviour>(); }
+		readonly BehaviourSet m_Set = new BehaviourSet();
 		RuntimeAnimatorController m_Controller;
 		string m_State;                 // full path of the state last played
 		int m_StateHash;
 		float m_StateTime;              // seconds in the current state (scaled by speed)
+
+		public Animator() { Ticker.Add(this); }
 
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
@@ -137,24 +141,31 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
 			get => m_Controller;
-			set
+			set => m_Controller = value;
+		}
+		// Made when first needed for a controller; a controller wrapping the same state machines (an override) keeps them.
+		List<StateMachineBehaviour> m_Behaviours
+		{
+			get
 			{
-				RuntimeAnimatorController old = m_Controller;
-				m_Controller = value;
-				if (!SameTypes(old, value)) CreateBehaviours();
+				if (!ReferenceEquals(m_Set.controller, m_Controller))
+				{
+					if (!SameTypes(m_Set.controller, m_Controller))
+					{
+						m_Set.list.Clear();
+						if (m_Controller != null)
+							foreach (Type t in m_Controller.behaviourTypes)
+								m_Set.list.Add((StateMachineBehaviour)Activator.CreateInstance(t, true));
+					}
+					m_Set.controller = m_Controller;
+				}
+				return m_Set.list;
 			}
 		}
 		static bool SameTypes(RuntimeAnimatorController a, RuntimeAnimatorController b)
 		{
-			if (a == null || b == null) return a == null && b == null;
+			if (a == null || b == null) return ReferenceEquals(a, b);
 			return new List<Type>(a.behaviourTypes).SequenceEqual(b.behaviourTypes);
-		}
-		void CreateBehaviours()
-		{
-			m_Behaviours.Clear();
-			if (m_Controller == null) return;
-			foreach (Type t in m_Controller.behaviourTypes)
-				m_Behaviours.Add((StateMachineBehaviour)Activator.CreateInstance(t, true));
 		}
 
 		public T GetBehaviour<T>() where T : StateMachineBehaviour
@@ -217,9 +228,10 @@ namespace UnityEngine
 		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => PlayInFixedTime(stateName, layer, fixedTimeOffset);
 		public bool IsInTransition(int layerIndex) => false;
 		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); }
+		// One frame: the time in the state advances and the behaviours hear OnStateUpdate and OnStateMove.
 		public void Update(float deltaTime)
 		{
-			if (!enabled) return;
+			if (!isActiveAndEnabled) return;
 			m_StateTime += deltaTime * speed;
 			if (m_StateHash == 0) return;
 			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);

@@ -17,6 +17,8 @@ namespace UnityEngine
 
 	public partial class AudioSource : Behaviour
 	{
+		float m_Delay;
+		public AudioSource() { Ticker.Add(this); }
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
@@ -26,16 +28,29 @@ namespace UnityEngine
 		public float spatialBlend { get; set; }
 		public int priority { get; set; } = 128;
 		public float time { get; set; }
-		// Playing from Play until Stop or Pause: there is no mixer here to run the clip out.
+		// Playing from Play until Stop, Pause or the end of a clip that does not loop (time runs with the frames).
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; time = 0f; }
-		public void Play(ulong delay) => Play();
-		public void PlayDelayed(float delay) => Play();
+		public void Play() { isPlaying = clip != null; time = 0f; m_Delay = 0f; }
+		public void Play(ulong delay) { Play(); m_Delay = clip != null && clip.frequency > 0 ? (float)delay / clip.frequency : 0f; }
+		public void PlayDelayed(float delay) { Play(); m_Delay = delay > 0f ? delay : 0f; }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { isPlaying = false; time = 0f; }
 		public void Pause() { isPlaying = false; }
 		public void UnPause() { isPlaying = clip != null; }
+
+		internal void Tick(float deltaTime)
+		{
+			if (!isPlaying || !isActiveAndEnabled) return;
+			if (m_Delay > 0f) { m_Delay -= deltaTime; if (m_Delay > 0f) return; deltaTime = -m_Delay; m_Delay = 0f; }
+			time += deltaTime * Mathf.Abs(pitch);
+			if (clip == null) { isPlaying = false; return; }
+			if (time >= clip.length)
+			{
+				if (loop && clip.length > 0f) time %= clip.length;
+				else { isPlaying = false; time = 0f; }
+			}
+		}
 	}
 
 	public partial class AudioListener : Behaviour

@@ -15,11 +15,28 @@ namespace UnityEngine
 
 	public partial class Material : Object
 	{
-		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+		// The properties; a copy made by Instantiate (a field-by-field copy) takes its own on first use.
+		sealed class Props
+		{
+			public Material owner;
+			public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+			public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+			public readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+			public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+			public readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+			public Props CopyFor(Material m)
+			{
+				var p = new Props { owner = m };
+				foreach (var kv in colors) p.colors[kv.Key] = kv.Value;
+				foreach (var kv in floats) p.floats[kv.Key] = kv.Value;
+				foreach (var kv in textures) p.textures[kv.Key] = kv.Value;
+				foreach (var kv in offsets) p.offsets[kv.Key] = kv.Value;
+				foreach (var kv in scales) p.scales[kv.Key] = kv.Value;
+				return p;
+			}
+		}
+		Props m_Props;
+		Props P { get { if (m_Props == null) m_Props = new Props { owner = this }; else if (!ReferenceEquals(m_Props.owner, this)) m_Props = m_Props.CopyFor(this); return m_Props; } }
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source)
@@ -39,25 +56,21 @@ namespace UnityEngine
 		public void CopyPropertiesFromMaterial(Material mat)
 		{
 			shader = mat.shader;
-			foreach (var kv in mat.m_Colors) m_Colors[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Floats) m_Floats[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Textures) m_Textures[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Offsets) m_Offsets[kv.Key] = kv.Value;
-			foreach (var kv in mat.m_Scales) m_Scales[kv.Key] = kv.Value;
+			m_Props = mat.P.CopyFor(this);
 		}
-		public bool HasProperty(string name) => m_Colors.ContainsKey(name) || m_Floats.ContainsKey(name) || m_Textures.ContainsKey(name);
-		public void SetColor(string name, Color value) => m_Colors[name] = value;
-		public Color GetColor(string name) => m_Colors.TryGetValue(name, out Color c) ? c : Color.white;
-		public void SetFloat(string name, float value) => m_Floats[name] = value;
-		public float GetFloat(string name) => m_Floats.TryGetValue(name, out float f) ? f : 0f;
-		public void SetInt(string name, int value) => m_Floats[name] = value;
+		public bool HasProperty(string name) => P.colors.ContainsKey(name) || P.floats.ContainsKey(name) || P.textures.ContainsKey(name);
+		public void SetColor(string name, Color value) => P.colors[name] = value;
+		public Color GetColor(string name) => P.colors.TryGetValue(name, out Color c) ? c : Color.white;
+		public void SetFloat(string name, float value) => P.floats[name] = value;
+		public float GetFloat(string name) => P.floats.TryGetValue(name, out float f) ? f : 0f;
+		public void SetInt(string name, int value) => P.floats[name] = value;
 		public int GetInt(string name) => (int)GetFloat(name);
-		public void SetTexture(string name, Texture value) => m_Textures[name] = value;
-		public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out Texture t) ? t : null;
-		public void SetTextureOffset(string name, Vector2 value) => m_Offsets[name] = value;
-		public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
-		public void SetTextureScale(string name, Vector2 value) => m_Scales[name] = value;
-		public Vector2 GetTextureScale(string name) => m_Scales.TryGetValue(name, out Vector2 v) ? v : Vector2.one;
+		public void SetTexture(string name, Texture value) => P.textures[name] = value;
+		public Texture GetTexture(string name) => P.textures.TryGetValue(name, out Texture t) ? t : null;
+		public void SetTextureOffset(string name, Vector2 value) => P.offsets[name] = value;
+		public Vector2 GetTextureOffset(string name) => P.offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
+		public void SetTextureScale(string name, Vector2 value) => P.scales[name] = value;
+		public Vector2 GetTextureScale(string name) => P.scales.TryGetValue(name, out Vector2 v) ? v : Vector2.one;
 	}
 
 	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }

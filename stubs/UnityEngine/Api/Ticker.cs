@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: advances the animators, legacy animations and audio sources each frame.
+// Stand-in for the Unity engine: advances the animators, legacy animations and audio sources at the end of each frame.
 using System;
 using System.Collections.Generic;
 
@@ -7,6 +7,9 @@ namespace UnityEngine
 	internal static class Ticker
 	{
 		static readonly List<WeakReference<Component>> s_All = new List<WeakReference<Component>>();
+
+		// The player loop's frame: game time advanced by Time.deltaTime.
+		static Ticker() { PlayerLoop.frameEnded += () => Tick(Time.deltaTime); }
 
 		internal static void Add(Component c) { lock (s_All) s_All.Add(new WeakReference<Component>(c)); }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the device (SystemInfo, Handheld) and Android's Java bridge; there is no Android here, so Java calls do nothing.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -36,18 +37,36 @@ namespace UnityEngine
 		public static void StopActivityIndicator() { }
 	}
 
+	// There is no Java here. A host may put a native class's stand-in in place by its class name
+	// (RegisterNative): calls, and reads of fields, go to it as (member name, arguments); otherwise they do nothing.
 	public partial class AndroidJavaObject : IDisposable
 	{
+		static readonly Dictionary<string, Func<string, object[], object>> s_Natives = new Dictionary<string, Func<string, object[], object>>();
+		public static void RegisterNative(string className, Func<string, object[], object> handler) { lock (s_Natives) { if (handler == null) s_Natives.Remove(className); else s_Natives[className] = handler; } }
+
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		internal string className { get; }
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) => default(T);
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) => default(T);
-		public T Get<T>(string fieldName) => default(T);
-		public void Set<T>(string fieldName, T val) { }
-		public T GetStatic<T>(string fieldName) => default(T);
-		public void SetStatic<T>(string fieldName, T val) { }
+
+		object Send(string member, object[] args)
+		{
+			Func<string, object[], object> h;
+			lock (s_Natives) s_Natives.TryGetValue(className ?? "", out h);
+			return h?.Invoke(member, args ?? new object[0]);
+		}
+		static T As<T>(object v)
+		{
+			if (v == null) return default(T);
+			if (v is T t) return t;
+			return (T)Convert.ChangeType(v, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+		}
+		public void Call(string methodName, params object[] args) => Send(methodName, args);
+		public T Call<T>(string methodName, params object[] args) => As<T>(Send(methodName, args));
+		public void CallStatic(string methodName, params object[] args) => Send(methodName, args);
+		public T CallStatic<T>(string methodName, params object[] args) => As<T>(Send(methodName, args));
+		public T Get<T>(string fieldName) => As<T>(Send(fieldName, null));
+		public void Set<T>(string fieldName, T val) => Send(fieldName, new object[] { val });
+		public T GetStatic<T>(string fieldName) => As<T>(Send(fieldName, null));
+		public void SetStatic<T>(string fieldName, T val) => Send(fieldName, new object[] { val });
 		public void Dispose() { }
 	}
 

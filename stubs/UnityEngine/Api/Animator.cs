@@ -113,7 +113,15 @@ namespace UnityEngine
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly HashSet<int> m_Triggers = new HashSet<int>();
 		// The behaviour instances of this Animator and the controller they were made for (not copied by Instantiate).
-		sealed class BehaviourSet { public RuntimeAnimatorController controller; public readonly List<StateMachineBehaviour> list = new List<StateMachineBehaviour>(); }
+		sealed class BehaviourSet
+		{
+			public RuntimeAnimatorController controller;
+			public readonly List<StateMachineBehaviour> list = new List<StateMachineBehaviour>();
+			public readonly HashSet<Type> inferred = new HashSet<Type>();
+			public AnimatorStateInfo entered;      // the state the behaviours last heard OnStateEnter for
+			public string enteredPath;
+			public bool changed;                   // a state was played since: the next update tells the behaviours
+		}
 		readonly BehaviourSet m_Set = new BehaviourSet();
 		RuntimeAnimatorController m_Controller;
 		string m_State;                 // full path of the state last played
@@ -153,6 +161,7 @@ namespace UnityEngine
 					if (!SameTypes(m_Set.controller, m_Controller))
 					{
 						m_Set.list.Clear();
+						m_Set.inferred.Clear();
 						if (m_Controller != null)
 							foreach (Type t in m_Controller.behaviourTypes)
 								m_Set.list.Add((StateMachineBehaviour)Activator.CreateInstance(t, true));
@@ -170,13 +179,23 @@ namespace UnityEngine
 
 		public T GetBehaviour<T>() where T : StateMachineBehaviour
 		{
-			foreach (StateMachineBehaviour b in m_Behaviours) if (b is T t) return t;
-			return null;
+			T[] all = GetBehaviours<T>();
+			return all.Length > 0 ? all[0] : null;
 		}
+		// A placeholder controller (no asset here) names no behaviours: it is taken to carry one of each
+		// concrete T that the game declares, as the game's controllers carry its state-machine classes.
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
 		{
+			List<StateMachineBehaviour> have = m_Behaviours;
+			if (m_Controller != null && !m_Controller.behaviourTypes.Any() && m_Set.inferred.Add(typeof(T)))
+			{
+				var types = typeof(T).Assembly.GetTypes()
+					.Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null && !have.Any(b => b.GetType() == t))
+					.OrderBy(t => t.FullName, StringComparer.Ordinal);
+				foreach (Type t in types) have.Add((StateMachineBehaviour)Activator.CreateInstance(t));
+			}
 			var list = new List<T>();
-			foreach (StateMachineBehaviour b in m_Behaviours) if (b is T t) list.Add(t);
+			foreach (StateMachineBehaviour b in have) if (b is T x) list.Add(x);
 			return list.ToArray();
 		}
 
@@ -227,39 +246,52 @@ namespace UnityEngine
 		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => Play(stateHashName, layer, normalizedTimeOffset);
 		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => PlayInFixedTime(stateName, layer, fixedTimeOffset);
 		public bool IsInTransition(int layerIndex) => false;
-		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); }
-		// One frame: the time in the state advances and the behaviours hear OnStateUpdate and OnStateMove.
+		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); m_Set.changed = false; m_Set.enteredPath = null; m_Set.entered = default(AnimatorStateInfo); }
+
+		// One frame: a state played since the last frame is entered (the behaviours hear OnStateExit of the
+		// old one, then OnStateEnter), else the time in the state advances and they hear OnStateUpdate and OnStateMove.
 		public void Update(float deltaTime)
 		{
 			if (!isActiveAndEnabled) return;
-			m_StateTime += deltaTime * speed;
+			if (m_Set.changed)
+			{
+				m_Set.changed = false;
+				StateMachineBehaviour[] bs = m_Behaviours.ToArray();
+				string oldMachine = Machine(m_Set.enteredPath), machine = Machine(m_State);
+				if (m_Set.entered.fullPathHash != 0)
+				{
+					foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateExit(this, m_Set.entered, 0));
+					if (oldMachine != null && oldMachine != machine)
+						foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateMachineExit(this, StringToHash(oldMachine)));
+				}
+				m_Set.enteredPath = m_State;
+				m_Set.entered = GetCurrentAnimatorStateInfo(0);
+				if (machine != null && machine != oldMachine)
+					foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateMachineEnter(this, StringToHash(machine)));
+				AnimatorStateInfo entered = m_Set.entered;
+				foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateEnter(this, entered, 0));
+				return;
+			}
 			if (m_StateHash == 0) return;
-			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
-			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateUpdate(this, info, 0);
-			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMove(this, info, 0);
+			m_StateTime += deltaTime * speed;
+			AnimatorStateInfo info = m_Set.entered = GetCurrentAnimatorStateInfo(0);
+			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) Tell(() => b.OnStateUpdate(this, info, 0));
+			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) Tell(() => b.OnStateMove(this, info, 0));
+		}
+		// As in Unity, a behaviour's exception is logged and the animator goes on.
+		static void Tell(Action call)
+		{
+			try { call(); }
+			catch (Exception e) { PlayerLoop.Report(e); }
 		}
 
+		// The state is current at once; the behaviours hear of it on the next frame.
 		void Enter(string path, int hash, int layer, float normalizedTime)
 		{
-			int layerIndex = layer < 0 ? 0 : layer;
-			if (m_StateHash != 0)
-			{
-				AnimatorStateInfo old = GetCurrentAnimatorStateInfo(layerIndex);
-				foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateExit(this, old, layerIndex);
-				string oldMachine = Machine(m_State);
-				if (oldMachine != null && oldMachine != Machine(path))
-					foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMachineExit(this, StringToHash(oldMachine));
-			}
-			string oldM = Machine(m_State);
 			m_State = path;
 			m_StateHash = hash;
-			float len = CurrentLength();
-			m_StateTime = normalizedTime * len;
-			string machine = Machine(path);
-			if (machine != null && machine != oldM)
-				foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateMachineEnter(this, StringToHash(machine));
-			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(layerIndex);
-			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) b.OnStateEnter(this, info, layerIndex);
+			m_StateTime = normalizedTime * CurrentLength();
+			m_Set.changed = true;
 		}
 		static string Machine(string path)
 		{

@@ -1,0 +1,90 @@
+// Stand-in for NGUI's UICamera: the touches in progress and the UI messages (OnPress, OnClick, ...) sent to objects.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 lastPos;
+		public Vector2 delta;
+		public Vector2 totalDelta;
+		public GameObject last;
+		public GameObject current;
+		public GameObject pressed;
+		public GameObject dragged;
+		public float pressTime = 0f;
+		public bool touchBegan = true;
+		public bool pressStarted = false;
+		public bool dragStarted = false;
+
+		// A touch is over the UI when what it touches sits under a UIRoot.
+		public bool isOverUI => current != null && current != fallThrough && NGUITools.FindInParents<UIRoot>(current) != null;
+	}
+
+	public static List<MouseOrTouch> activeTouches = new List<MouseOrTouch>();
+	public static MouseOrTouch currentTouch = null;
+	public static int currentTouchID = -100;
+	public static GameObject fallThrough;
+	public static GameObject hoveredObject;
+	public static GameObject selectedObject;
+
+	// Sends a UI message to every enabled component of the object that has a method of that name (as NGUI does through SendMessage).
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			if (c == null) continue;
+			if (c is Behaviour b && !b.enabled) continue;
+			MethodInfo mi = FindMessage(c.GetType(), funcName, obj != null);
+			if (mi == null) continue;
+			mi.Invoke(c, mi.GetParameters().Length == 1 ? new[] { obj } : null);
+			if (go == null || !go.activeInHierarchy) break;
+		}
+	}
+
+	static MethodInfo FindMessage(Type t, string name, bool withArg)
+	{
+		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			MethodInfo found = null;
+			foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (mi.Name != name) continue;
+				int n = mi.GetParameters().Length;
+				if (n == (withArg ? 1 : 0)) return mi;
+				if (n == 0) found = mi;
+			}
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	// A tap on the object, as a touch would make it: press, release, then click.
+	public static void Click(GameObject go)
+	{
+		if (go == null) return;
+		var touch = new MouseOrTouch { current = go, pressed = go, last = go, pressStarted = true };
+		MouseOrTouch prev = currentTouch;
+		currentTouch = touch;
+		currentTouchID = 0;
+		activeTouches.Add(touch);
+		try
+		{
+			Notify(go, "OnPress", true);
+			selectedObject = go;
+			Notify(go, "OnPress", false);
+			Notify(go, "OnClick", null);
+		}
+		finally
+		{
+			activeTouches.Remove(touch);
+			currentTouch = prev;
+			currentTouchID = -100;
+		}
+	}
+}

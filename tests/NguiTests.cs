@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[Collection("PlayerLoop")]
+public class NguiTests
+{
+	// The game's action button: Active shows its text on the button's "Label" and makes a click
+	// pass the button's key to the handler; Remove unhooks it, so a later click does nothing.
+	[Fact]
+	public void ActionButtonShowsItsTextAndPassesItsKeyOnClickUntilRemoved()
+	{
+		PlayerLoop.Reset();
+		var root = new GameObject("Btn_Buy");
+		root.AddComponent<UISprite>();
+		root.AddComponent<UIButton>();
+		UILabel label = new GameObject("Label").AddComponent<UILabel>();
+		label.transform.SetParent(root.transform, false);
+		var keys = new List<int>();
+
+		UIActionButton.Active(root, 7, keys.Add, "Buy");
+		PlayerLoop.RunFrames(1);
+		UICamera.Click(root);
+
+		Assert.Equal("Buy", label.text);
+		Assert.Equal(new[] { 7 }, keys);
+
+		UIActionButton.Remove(root);
+		UICamera.Click(root);
+
+		Assert.Equal(new[] { 7 }, keys);
+	}
+}

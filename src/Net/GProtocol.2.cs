@@ -11,25 +11,8 @@ using UnityEngine;
 
 namespace Net
 {
-    public static class GProtocol
+    public static partial class GProtocol
     {
-        #region Property
-
-        private static NetworkManager netMgr
-        {
-            get { return Singleton<NetworkManager>.Inst; }
-        }
-
-        private static UserBase userBase
-        {
-            get { return Singleton<UserBase>.Inst; }
-        }
-
-        private static AuctionManager auctionMgr
-        {
-            get { return Singleton<AuctionManager>.Inst; }
-        }
-        #endregion
 
         /// <summary>
         /// The level is read from the packet here. The Google achievement variant below has no

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Gong.Platform;
-using Net.Packet;
 using Ixrenia.Utility;
 using Network;
 using Rank;
@@ -32,7 +31,7 @@ namespace Net
         /// </summary>
         public static Result OnSend_R_TEAMNAME_CHECK(string teamName)
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_TEAMNAME_CHECK) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_TEAMNAME_CHECK) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -48,7 +47,7 @@ namespace Net
 
         public static Result OnRecv_A_TEAMNAME_CHECK(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_TEAMNAME_CHECK);
+            Packet.Unlock(PROTOCOL_TYPE.R_TEAMNAME_CHECK);
 
             WaitingUI.Active(false, null);
 
@@ -62,7 +61,7 @@ namespace Net
 
         public static Result OnSend_R_TEAM_CREATE(TeamCreateInfo teamInfo)
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_TEAM_CREATE) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_TEAM_CREATE) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -97,7 +96,7 @@ namespace Net
 
         public static Result OnRecv_A_TEAM_CREATE(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_TEAM_CREATE);
+            Packet.Unlock(PROTOCOL_TYPE.R_TEAM_CREATE);
 
             WaitingUI.Active(false, null);
 
@@ -110,10 +109,10 @@ namespace Net
             {
                 // A successful create leads straight into the same four load packets that login
                 // uses, so all four are locked until each handler releases its own.
-                Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
-                Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
-                Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
-                Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
+                Packet.Lock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+                Packet.Lock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+                Packet.Lock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+                Packet.Lock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
 
                 // The ticket is present only when ret is 0; any other result code has no further
                 // payload.
@@ -127,7 +126,7 @@ namespace Net
 
         public static Result OnRecv_E_LOAD_GAMEINFO(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
 
             userBase.TeamNo = reader.ReadByte();
             userBase.TeamName = reader.ReadString();
@@ -201,7 +200,7 @@ namespace Net
             // unconditional credit below, this gives 2 of the 4 steps.
             if (!clubMgr.clubBase.isJoin)
             {
-                Packet.Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
+                Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
                 GServer.OnAddLoadDataCount(1);
             }
             // This credits the game-info step itself; the card, item and club handlers each add
@@ -227,7 +226,7 @@ namespace Net
 
         public static Result OnRecv_E_LOAD_CARDINFO(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
 
             //카드 팀덱 매니저 구성
             byte rosterCount = reader.ReadByte();
@@ -369,7 +368,7 @@ namespace Net
 
         public static Result OnRecv_E_LOAD_ITEMINFO(PacketRead reader, ref List<ItemTBLData> deleteItems)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
 
             // 아이템 개별 리스트 받기
             UInt16 itemCnt = reader.ReadUInt16();
@@ -411,7 +410,7 @@ namespace Net
 
         public static Result OnRecv_E_LOAD_CLUBINFO(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
+            Packet.Unlock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
 
             Club.ClubBase clubbase = clubMgr.clubBase;
             // The club profile fields exist in the packet only for members. The five buff slots
@@ -484,7 +483,7 @@ namespace Net
             double deviceTime
         )
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -529,7 +528,7 @@ namespace Net
 
         public static Result OnRecv_A_GAMEACCOUNT_LOGIN(PacketRead reader, ref string securityToken)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN);
+            Packet.Unlock(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN);
 
             WaitingUI.Active(false, null);
 
@@ -545,10 +544,10 @@ namespace Net
                     // Codes 0 and 77 carry the same payload and begin a full load. The four load
                     // locks are set before the payload is read, so each E_LOAD handler finds its
                     // own lock to release.
-                    Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
-                    Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
-                    Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
-                    Packet.Packet.Lock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
+                    Packet.Lock(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+                    Packet.Lock(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+                    Packet.Lock(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+                    Packet.Lock(PROTOCOL_TYPE.E_LOAD_CLUBINFO);
 
                     int ticketID = reader.ReadInt32();
                     string serverInfo = reader.ReadString();
@@ -717,7 +716,7 @@ namespace Net
 
         public static void OnSend_R_DAILY_UPDATE_ATTENDANCE()
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE) == false)
                 return;
 
             WaitingUI.Active(true, null);
@@ -733,7 +732,7 @@ namespace Net
             ref int rewardItemID,
             ref int rewardCnt)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE);
+            Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE);
 
             WaitingUI.Active(false, null);
 
@@ -763,7 +762,7 @@ namespace Net
 
         public static void OnSend_R_DAILY_GIFT_ADD()
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_DAILY_GIFT_ADD) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_GIFT_ADD) == false)
                 return;
             WaitingUI.Active(true, null);
             // build packet
@@ -783,7 +782,7 @@ namespace Net
             // This handler clears the waiting UI before unlocking, the reverse of the order used
             // elsewhere; neither step depends on the other.
             WaitingUI.Active(false, null);
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_DAILY_GIFT_ADD);
+            Packet.Unlock(PROTOCOL_TYPE.R_DAILY_GIFT_ADD);
             byte resultCode = reader.ReadByte();
             if (resultCode == 0)
             {
@@ -804,7 +803,7 @@ namespace Net
 
         public static void OnSend_R_DAILY_UPDATE_COMEBACK()
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_DAILY_UPDATE_COMEBACK) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_DAILY_UPDATE_COMEBACK) == false)
                 return;   
             WaitingUI.Active(true, null);
 
@@ -819,7 +818,7 @@ namespace Net
             ref int rewardItemCnt,
             ref int rewardCnt)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_COMEBACK);
+            Packet.Unlock(PROTOCOL_TYPE.R_DAILY_UPDATE_COMEBACK);
 
             WaitingUI.Active(false, null);
 
@@ -848,7 +847,7 @@ namespace Net
 
         public static Result OnSend_R_EVENT_POPUP_INFO(byte language, byte upComming = 0)
         {
-            if(Packet.Packet.Lock(PROTOCOL_TYPE.R_EVENT_POPUP_INFO) == false)
+            if(Packet.Lock(PROTOCOL_TYPE.R_EVENT_POPUP_INFO) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -877,7 +876,7 @@ namespace Net
 
         public static Result OnSend_R_ACHIEVEMENT_INFO()
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_INFO) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_INFO) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -890,7 +889,7 @@ namespace Net
 
         public static Result OnRecv_A_ACHIEVEMENT_INFO(PacketRead reader)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_INFO);
+            Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_INFO);
 
             WaitingUI.Active(false, null);
 
@@ -912,7 +911,7 @@ namespace Net
 
         public static Result OnSend_R_ACHIEVEMENT_REWARD(List<int> nAchieveUID, List<int> btLevel)
         {
-            if (Packet.Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD) == false)
+            if (Packet.Lock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD) == false)
                 return Result.Locked;
 
             WaitingUI.Active(true, null);
@@ -934,7 +933,7 @@ namespace Net
 
         public static Result OnRecv_A_ACHIEVEMENT_REWARD(PacketRead reader, ref List<AchievementData> datalist)
         {
-            Packet.Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD);
+            Packet.Unlock(PROTOCOL_TYPE.R_ACHIEVEMENT_REWARD);
 
             WaitingUI.Active(false, null);
 

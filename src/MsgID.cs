@@ -1,6 +1,8 @@
-// 메시지 박스에서 누른 버튼.
+/// <summary>
+/// The button that closed a message box, handed to its dgMsgInvoke.
+/// </summary>
 public enum MsgID
 {
-    Ok = 0,
-    Cancel,
+	Ok = 0,
+	Cancel,
 }

@@ -1,6 +1,8 @@
-// 메시지 박스 버튼 구성.
+/// <summary>
+/// Buttons of a message box: a single Ok, or an Ok/Cancel pair.
+/// </summary>
 public enum MsgType
 {
-    Ok = 0,
-    OkCancel,
+	Ok = 0,
+	OkCancel,
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Gong.Platform;
-using Ixrenia.Utility;
 using Network;
 using Rank;
 using System.IO;

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// The app's shared data: Initialize loads the tables and the strings once (before any screen
+/// reads them); Update runs each frame from g_AppManager.
+/// </summary>
+public static class AppData
+{
+	public static bool isInitialized { get; private set; }
+
+	public static bool Initialize()
+	{
+		if (isInitialized)
+			return true;
+
+		// 테이블
+		AppTables.Initialize();
+		// 스트링
+		AppString.Initialize();
+
+		isInitialized = AppTables.isValid;
+		if (!isInitialized)
+			Debug.LogError("[APP] AppData initialize failed!");
+		return isInitialized;
+	}
+
+	public static void Destroy()
+	{
+		AppString.Destroy();
+		AppTables.Destroy();
+		isInitialized = false;
+	}
+
+	/// <summary>
+	/// g_AppManager's frame call. None of the shared data changes with time (timers compare with
+	/// the clock when read), so there is nothing to advance.
+	/// </summary>
+	public static void Update()
+	{
+	}
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ContentsColorData
+{
+	public int		uID;
+	public int		r;
+	public int		g;
+	public int		b;
+	public int		a;
+
+	public Color	color	{ get { return new Color(r / 255f, g / 255f, b / 255f, a / 255f); } }
+	public UIColor	uiColor	{ get { return new UIColor(r, g, b, a); } }
+}
+
+/// <summary>
+/// The numbered colours of the menus (uID, R, G, B, A in 0 to 255). CustomColor.Color_NN reads
+/// number NN; an unknown number gives white.
+/// </summary>
+public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, ContentsColorData>	dicData;
+
+	public ContentsColorTBL()
+	{
+		dicData = new Dictionary<int, ContentsColorData>();
+	}
+
+	public override string ToString()
+	{
+		return string.Format("{0}({1})", "ContentsColorTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "ContentsColorTBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			ContentsColorData data = new ContentsColorData();
+
+			int index = 0;
+			data.uID	= int.Parse(cols[index++]);
+			data.r		= int.Parse(cols[index++]);
+			data.g		= int.Parse(cols[index++]);
+			data.b		= int.Parse(cols[index++]);
+			data.a		= int.Parse(cols[index++]);
+
+			dicData[data.uID] = data;
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public ContentsColorData GetData(int uID)
+	{
+		ContentsColorData val = null;
+		if(!Singleton<ContentsColorTBL>.Inst.dicData.TryGetValue(uID, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: ContentsColorTBL ({0})", uID);
+			return null;
+		}
+		return val;
+	}
+
+	static public Color GetColor(int uID)
+	{
+		ContentsColorData data = GetData(uID);
+		return (data != null) ? data.color : Color.white;
+	}
+
+	static public UIColor GetUIColor(int uID)
+	{
+		ContentsColorData data = GetData(uID);
+		return (data != null) ? data.uiColor : new UIColor(255, 255, 255);
+	}
+}

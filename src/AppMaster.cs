@@ -21,7 +21,7 @@ public static class AppMaster
 
 	public static void ShowGameExit()
 	{
-		MessageBoxUI.Open(MsgType.OkCancel, 900959, OnGameExit, NotiType.Question);
+		MessageBoxUI.Open(MsgType.OkCancel, 999000, OnGameExit, NotiType.Question, 900959);
 	}
 
 	static void OnGameExit(MsgID id)

@@ -1,0 +1,88 @@
+using UnityEngine;
+
+/// <summary>
+/// The first scene: it runs the login steps (LoginSceneSeq) one after another and, once the
+/// account is logged in, enters the game from the enter button (club connect, then the main
+/// menu).
+/// </summary>
+public class LoginScene : MonoBehaviour, IScene
+{
+    public LoginSceneProtocol sceneProtocol { get; private set; }
+    public LoginSceneUI sceneUI { get; private set; }
+    public TStateManager<LoginSceneSeq> stateMgr { get; private set; }
+
+    void Start()
+    {
+        AppScene.Push(this);
+        Initialize();
+    }
+
+    void Update()
+    {
+        if (stateMgr != null)
+            stateMgr.Update();
+    }
+
+    /// <summary>
+    /// The protocol goes first so that no reply reaches a scene that is being torn down.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (sceneProtocol != null)
+        {
+            sceneProtocol.Destroy();
+            sceneProtocol = null;
+        }
+
+        if (stateMgr != null)
+        {
+            stateMgr.Destroy();
+            stateMgr = null;
+        }
+
+        if (sceneUI != null)
+        {
+            sceneUI = null;
+            MainUI.CleanUIs();
+        }
+    }
+
+    bool Initialize()
+    {
+        // The UI comes first: every step writes its message to it.
+        sceneUI = MainUI.ActiveUI<LoginSceneUI>(UI.LoginScene, new UIResc("Login/LoginSceneUI"));
+        sceneUI.onEnterGame = OnEnterGame;
+
+        sceneProtocol = new LoginSceneProtocol();
+        sceneProtocol.Initialize(this);
+
+        // Resources ship with the app, so there is no patch step: PatchResources moves straight on
+        // to PatchComplete.
+        stateMgr = new TStateManager<LoginSceneSeq>();
+        stateMgr.Add(LoginSceneSeq.CDNCheck,        new LoginStateCDNCheck(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.Authentication,  new Authentication(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.PatchComplete,   new LoginStatePatchComplete(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.ServerConnect,   new LoginStateServerConnect(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.GameServerLogin, new LoginStateAccountLogin(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.Error,           new LoginStateError(stateMgr, this));
+
+        stateMgr.ChangeState(LoginSceneSeq.CDNCheck);
+        return true;
+    }
+
+    void OnEnterGame()
+    {
+        sceneProtocol.OnSend_R_CLUB_CONNECT();
+    }
+
+    public bool OnBack()
+    {
+        AppMaster.ShowGameExit();
+        return true;
+    }
+
+    public bool OnMove(int subScene)
+    {
+        return true;
+    }
+}

@@ -363,8 +363,8 @@ public partial class DefenseAIManager
         // null.
         for (int i = 0; i < 7; ++i)
         {
-            if (gameMgr.defenseTeam.defender[(PlayerPosition)((int)PlayerPosition._1B + i)] != null)
-                m_DefensePlayerList[i + 2] = gameMgr.defenseTeam.defender[(PlayerPosition)((int)PlayerPosition._1B + i)].aiDefense;
+            if (gameMgr.defenseTeam.defender[(PlayerPosition)((int)PlayerPosition.FB + i)] != null)
+                m_DefensePlayerList[i + 2] = gameMgr.defenseTeam.defender[(PlayerPosition)((int)PlayerPosition.FB + i)].aiDefense;
         }
 
         // home run derby, home run mode에서는 defense에 scene이 적용되지 않는다.

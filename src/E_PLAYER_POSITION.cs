@@ -28,5 +28,7 @@ public enum E_PLAYER_POSITION
     ePP_COACH_1B,
     ePP_COACH_3B,
 
-    ePP_MAX,
+    ePP_RUNNER_TOTAL,   // 모든 주자
+
+    TOTAL,              // 역할 수 (역할 없음 표시로도 쓴다)
 }

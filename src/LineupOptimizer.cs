@@ -91,7 +91,7 @@ public class LineupOptimizer
         OptimizerData data = null;
 
         //라인업 선정.
-        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.OF; lineup++ )
+        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.RF; lineup++ )
         {
             // 1차 main 포지션일 경우.
             List<PlayerBase> tempList = FilterByPosition( baseList, lineup );
@@ -118,7 +118,7 @@ public class LineupOptimizer
         }
 
         //겸업.
-        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.OF; lineup++ )
+        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.RF; lineup++ )
         {
             if( optimizeDic.ContainsKey( lineup ) ) continue;
 
@@ -146,7 +146,7 @@ public class LineupOptimizer
         // Last resort for positions still open: the best remaining players by overall go in
         // whatever their position ratings are.
         baseList.Sort( CompareForBatterPosition );
-        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.OF; lineup++ ) // 잉여선수;
+        for( PlayerPosition lineup = PlayerPosition.C; lineup <= PlayerPosition.RF; lineup++ ) // 잉여선수;
         {
             if( optimizeDic.ContainsKey( lineup ) ) continue;
 

@@ -7,7 +7,7 @@ public class MatchBaseControlUI : UIBase, Match.IGameStateUI
 {
 	#region Inspector Variable
 	/// <summary>
-	/// One item per base starting at first base; element i maps to E_PLAYER_POSITION.BASE_1B + i,
+	/// One item per base starting at first base; element i maps to E_PLAYER_POSITION.ePP_RUNNER_1B + i,
 	/// so array order must follow the base order of the enum.
 	/// </summary>
 	public MatchBasePlayerItem[] item_basePlayers;
@@ -50,7 +50,7 @@ public class MatchBaseControlUI : UIBase, Match.IGameStateUI
 			{
 				// The attacking side gets steal toggles and the defending side gets pickoff taps;
 				// if neither team is under control, the previous click handler stays in place.
-				item_basePlayers[i].Apply( playerMgr.GetPlayer( E_PLAYER_POSITION.BASE_1B + i ) );
+				item_basePlayers[i].Apply( playerMgr.GetPlayer( E_PLAYER_POSITION.ePP_RUNNER_1B + i ) );
 				if( gameMgr.attackTeam.isControl )
 				{
 					item_basePlayers[i].onClickItem = OnStealBase;
@@ -74,7 +74,7 @@ public class MatchBaseControlUI : UIBase, Match.IGameStateUI
 
 		// Converts the position back to an array index; a position before BASE_1B or past the
 		// array length would index out of range.
-		int baseIdx = (int)playerPos - (int)E_PLAYER_POSITION.BASE_1B;
+		int baseIdx = (int)playerPos - (int)E_PLAYER_POSITION.ePP_RUNNER_1B;
 		if( item_basePlayers[baseIdx] != null )
 		{
 			gameInterface.OnSteal( playerPos, item_basePlayers[baseIdx].isToggle );
@@ -95,7 +95,7 @@ public class MatchBaseControlUI : UIBase, Match.IGameStateUI
 
 		// The same offset is reused as the BaseType value, so BaseType must list bases in the same
 		// order as the BASE_1B block.
-		int baseIdx = (int)playerPos - (int)E_PLAYER_POSITION.BASE_1B;
+		int baseIdx = (int)playerPos - (int)E_PLAYER_POSITION.ePP_RUNNER_1B;
 		gameInterface.OnHold( (Match.BaseType)baseIdx );
 	}
 	#endregion

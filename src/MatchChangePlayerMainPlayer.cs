@@ -97,7 +97,7 @@ public class MatchChangePlayerMainPlayer : UIBase
 	{
 		SetPosWarning(false);
 
-        if (player != null && position != PlayerPosition.NONE)
+        if (player != null && position != PlayerPosition.None)
         {
             int point = player.player.playerBase.GetPositionStat(position);
             SetPosWarning(0 < point ? false : true);

@@ -25,7 +25,7 @@ public class MatchPlayMiddleScoreboardUI : MonoBehaviour
 		
 		// The inning label uses a different format string for the top and bottom halves of the
 		// inning.
-		if(gameResult.gameScore.inningType == GameDefine.InningType.TOP)
+		if(gameResult.gameScore.inningType == Match.InningType.Top)
 		{
 			UIUtil.SetLabel(label_inning, Manage.Utility.GetStringFormat(915021, gameResult.gameScore.inning.ToString()));
 		}
@@ -37,7 +37,7 @@ public class MatchPlayMiddleScoreboardUI : MonoBehaviour
 		
 		// This replaces the title set in Awake. The text is picked by whether the user's team is
 		// the one batting: away team at the top of the inning, home team at the bottom.
-		if(gameResult.gameScore.inningType == GameDefine.InningType.TOP)
+		if(gameResult.gameScore.inningType == Match.InningType.Top)
 		{
 			UIUtil.SetLabel(label, awayTeam.isUserTeam ? 915085 : 915086);	
 		}

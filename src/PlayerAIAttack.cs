@@ -1811,7 +1811,7 @@ public class PlayerAIAttack : PlayerAI
         bool bisRunner = false;
 
         // Looks for any other runner still in play, including roles up to eNumberOfPlayers.
-        for (E_PLAYER_POSITION i = E_PLAYER_POSITION.ePP_BATTER; i <= E_PLAYER_POSITION.eNumberOfPlayers; ++i)
+        for (E_PLAYER_POSITION i = E_PLAYER_POSITION.ePP_BATTER; i <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++i)
         {
             if (i != m_Player.playerRole)
             {

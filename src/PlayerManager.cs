@@ -1724,7 +1724,7 @@ public class PlayerManager
             tryFenceCatch = true;
 
             // 강제 펜스 캐치 연출 제한 값 검사 - 홈 공격
-            if ( gameInfo.inningType == InningType.Front )
+            if ( gameInfo.inningType == InningType.Top )
             {
                 Debug.LogWarningFormat("강제 펜스 캐치 홈 팀 현재 발동 횟수 [{0}], 데이터 제한 값 [{1}]", defenseAIMgr.HomeHomerunFenceTryCount, AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_DIRECTION_COUNT));
                 if ( defenseAIMgr.HomeHomerunFenceTryCount >= AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_DIRECTION_COUNT) )
@@ -1752,7 +1752,7 @@ public class PlayerManager
             tryFenceCatchAndMiss = true;
 
             // 강제 펜스 캐치 연출 제한 값 검사 - 홈 공격
-            if ( gameInfo.inningType == InningType.Front )
+            if ( gameInfo.inningType == InningType.Top )
             {
                 Debug.LogWarningFormat("강제 펜스 캐치(시도만) 홈 팀 현재 발동 횟수 [{0}], 데이터 제한 값 [{1}]", defenseAIMgr.HomeHomerunFenceFailCount, AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_TRY_DIRECTION_COUNT));
                 if ( defenseAIMgr.HomeHomerunFenceFailCount >= AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_TRY_DIRECTION_COUNT) )
@@ -1780,7 +1780,7 @@ public class PlayerManager
             defenseFenceCatchGiveup = true;
 
             // 강제 펜스 캐치 연출 제한 값 검사 - 홈 공격
-            if ( gameInfo.inningType == InningType.Front )
+            if ( gameInfo.inningType == InningType.Top )
             {
                 Debug.LogWarningFormat("강제 펜스 캐치(포기) 홈 팀 현재 발동 횟수 [{0}], 데이터 제한 값 [{1}]", defenseAIMgr.HomeHomerunFenceGiveupCount, AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_GIVEUP_DIRECTION_COUNT));
                 if ( defenseAIMgr.HomeHomerunFenceGiveupCount >= AIDefenseConstTBL.GetData(AIDefenseConstantsType.FENCE_CATCH_GIVEUP_DIRECTION_COUNT) )
@@ -1886,7 +1886,7 @@ public class PlayerManager
                     if ( tryFenceCatch == true )
                     {
                         // 홈팀 강제 펜스 연출 발동 횟수 카운팅
-                        if ( gameInfo.inningType == InningType.Front )
+                        if ( gameInfo.inningType == InningType.Top )
                         {
                             defenseAIMgr.HomeHomerunFenceTryCount++;
                             Debug.LogWarningFormat("홈팀 강제 펜스 캐치 연출 발동 횟수 [{0}]", defenseAIMgr.HomeHomerunFenceTryCount);
@@ -1902,7 +1902,7 @@ public class PlayerManager
                     else if ( tryFenceCatchAndMiss == true )
                     {
                         // 홈팀 강제 펜스 연출(시도만) 발동 횟수 카운팅
-                        if ( gameInfo.inningType == InningType.Front )
+                        if ( gameInfo.inningType == InningType.Top )
                         {
                             defenseAIMgr.HomeHomerunFenceFailCount++;
                             Debug.LogWarningFormat("홈팀 강제 펜스 캐치(시도만) 연출 발동 횟수 [{0}]", defenseAIMgr.HomeHomerunFenceFailCount);
@@ -1917,7 +1917,7 @@ public class PlayerManager
                     else if ( defenseFenceCatchGiveup == true )
                     {
                         // 홈팀 강제 펜스 연출(포기) 발동 횟수 카운팅
-                        if ( gameInfo.inningType == InningType.Front )
+                        if ( gameInfo.inningType == InningType.Top )
                         {
                             defenseAIMgr.HomeHomerunFenceGiveupCount++;
                             Debug.LogWarningFormat("홈팀 강제 펜스 캐치(포기) 연출 발동 횟수 [{0}]", defenseAIMgr.HomeHomerunFenceGiveupCount);

@@ -54,7 +54,7 @@ public class SeasonGoldenGloveUI : MonoBehaviour
 
 		// Walks positions from DH up to MAX_POS, one card each, so the enum order sets the list
 		// order.
-		for (PlayerPosition pos = PlayerPosition.DH; pos < PlayerPosition.MAX_POS; pos++)
+		for (PlayerPosition pos = PlayerPosition.DH; pos < PlayerPosition.SP; pos++)
 		{
             Season.PlayerPosInfo playerList = Season.SeasonManager.Inst.playerPosRanking.FindPlayerPosInfo(pos);
 			SeasonGoldenGloveRankItemUI item = uiAwardRankList.AddItem<SeasonGoldenGloveRankItemUI>();

@@ -300,7 +300,7 @@ namespace Match
             // keep these values contiguous. Empty slots are skipped.
             for (int i = 0; i < 13; i++)
             {
-                player = playerMgr.GetPlayer((E_PLAYER_POSITION)( (int)E_PLAYER_POSITION.ePP_CATCHER + i ));
+                player = playerMgr.GetPlayer((E_PLAYER_POSITION)( (int)E_PLAYER_POSITION.ePP_C + i ));
                 if (player != null)
                 {
                     player.Reset();
@@ -316,7 +316,7 @@ namespace Match
             // contiguity rule applies.
             for (int i = 0; i < 4; i++)
             {
-                Judge judge = playerMgr.GetJudge((E_PLAYER_POSITION)((int)E_PLAYER_POSITION.ePP_BALL_JUDGE + i));
+                Judge judge = playerMgr.GetJudge((E_PLAYER_POSITION)((int)E_PLAYER_POSITION.ePP_JUDGE_H + i));
                 if (judge != null)
                 {
                     judge.Reset(false);

@@ -464,7 +464,7 @@ namespace Match
             while(pdata != null) {
                 PitcherRecord record = teamRecord.MakePitcherRecord( pdata.uniqueID, pdata.playerID, teamData.teamID );
                 // The first pitcher, order 1, is recorded as ExcessP and every later one as LongP.
-                PlayerPosition pos = (pidx == 1) ? PlayerPosition.ExcessP : PlayerPosition.LongP;
+                PlayerPosition pos = (pidx == 1) ? PlayerPosition.SP : PlayerPosition.RP;
                 record.SetGamePlay(pidx);
                 record.SetBaseInfo( pdata.enchant, (int)pos);
 

@@ -1445,7 +1445,7 @@ namespace Match
                 {
                     foreach (GameSituationInfo info in list)
                     {
-                        if (info.situation == GameSituationType.One ||
+                        if (info.situation == GameSituationType.HIT ||
                             info.situation == GameSituationType.HIT_2B ||
                             info.situation == GameSituationType.HIT_3B ||
                             info.situation == GameSituationType.HR ||

@@ -13,7 +13,7 @@ namespace Match
         public int playerID = 0;
         public GameSituationType situation = GameSituationType.None;
         public int enchant = 0;
-        public PlayerPosition position = PlayerPosition.Starter;
+        public PlayerPosition position = PlayerPosition.None;
         public int index = 0;
         public int overall = 0;
         public int extraValue = 0;

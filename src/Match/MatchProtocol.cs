@@ -1250,7 +1250,7 @@ namespace Match
 
                 // A second catcher present means a catch-error play, so both catchers and the
                 // fumble player are set up together.
-                if (e_PlayerPos1 != E_PLAYER_POSITION.ePP_NULL)
+                if (e_PlayerPos1 != E_PLAYER_POSITION.ePP_NONE)
                 {
                     gameMgr.defenseAIMgr.CatchPlayerPosition = e_PlayerPos0;
                     gameMgr.defenseAIMgr.CatchTargetTime = f_Timer0;
@@ -1261,7 +1261,7 @@ namespace Match
 
                     gameMgr.defenseAIMgr.Receive_Error_DefenseSenario(e_DefenseAction0, e_DefenseAction1);
                 }
-                else if (e_PlayerPos0 != E_PLAYER_POSITION.ePP_NULL)
+                else if (e_PlayerPos0 != E_PLAYER_POSITION.ePP_NONE)
                 {
                     gameMgr.defenseAIMgr.CatchPlayerPosition = e_PlayerPos0;
                     gameMgr.defenseAIMgr.CatchTargetTime = f_Timer0;
@@ -1425,7 +1425,7 @@ namespace Match
                         player.aiAttack.safeBase = (int)BaseType.Base_3;
                         break;
                     case E_RUN_STATE.RunToH:
-                        player.aiAttack.safeBase = (int)BaseType.Home;
+                        player.aiAttack.safeBase = (int)BaseType.Base_H;
                         break;
                 }
 
@@ -1509,7 +1509,7 @@ namespace Match
                         nextBase = (int)BaseType.Base_3;
                         break;
                     case E_RUN_STATE.RunToH:
-                        nextBase = (int)BaseType.Home;
+                        nextBase = (int)BaseType.Base_H;
                         break;
                 }
 
@@ -1679,14 +1679,14 @@ namespace Match
             bool bOut = reader.ReadBoolean();
 
             // Only roles from the batter through ePP_D are judged. Other values are ignored.
-            if (ePos >= E_PLAYER_POSITION.ePP_BATTER && ePos <= E_PLAYER_POSITION.ePP_D)
+            if (ePos >= E_PLAYER_POSITION.ePP_BATTER && ePos <= E_PLAYER_POSITION.ePP_RUNNER_3B)
             {
                 gameMgr.OnJudgeRunnerOut(ePos, bOut);
             }
 
             // ePP_NULL means no throwing error. Otherwise the named fielder's error count goes up
             // by one for this turn.
-            if (eThrowErrorPos != E_PLAYER_POSITION.ePP_NULL)
+            if (eThrowErrorPos != E_PLAYER_POSITION.ePP_NONE)
             {
                 DefenseAI eCheck = gameMgr.defenseAIMgr.GetDefensePlayer(eThrowErrorPos);
 
@@ -1733,12 +1733,12 @@ namespace Match
             E_PLAYER_POSITION eThrowErrorPos = (E_PLAYER_POSITION)reader.ReadByte();
             bool bOut = reader.ReadBoolean();
 
-            if (ePos >= E_PLAYER_POSITION.ePP_BATTER && ePos <= E_PLAYER_POSITION.ePP_D)
+            if (ePos >= E_PLAYER_POSITION.ePP_BATTER && ePos <= E_PLAYER_POSITION.ePP_RUNNER_3B)
             {
                 gameMgr.OnJudgeRunnerOut(ePos, bOut);
             }
 
-            if (eThrowErrorPos != E_PLAYER_POSITION.ePP_NULL)
+            if (eThrowErrorPos != E_PLAYER_POSITION.ePP_NONE)
             {
                 DefenseAI eCheck = gameMgr.defenseAIMgr.GetDefensePlayer(eThrowErrorPos);
 
@@ -1957,7 +1957,7 @@ namespace Match
 
             var team = isAwayTeam ? gameMgr.awayTeam : gameMgr.homeTeam;
             // The field type is the opposite of the team: a change for the away team uses HOME.
-            var fieldType = isAwayTeam ? FieldType.HOME : FieldType.AWAY;
+            var fieldType = isAwayTeam ? FieldType.Home : FieldType.Away;
 
             if (next == (byte)ChangeNextType.IMMEDIATE)
             {
@@ -1969,7 +1969,7 @@ namespace Match
                     Player runner = null;
                     for (int i = 0; i < prevRunners.Length; i++)
                     {
-                        runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER1 + i);
+                        runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + i);
                         if (runner != null)
                         {
                             prevRunners[i] = runner.playerID;

@@ -84,7 +84,7 @@ namespace MatchPlayerChange
         {
             SetPosWarning(false);
             
-            if (player != null && pos != PlayerPosition.NONE)
+            if (player != null && pos != PlayerPosition.None)
             {
                 int viewEva = player.player.playerBase.GetPositionStat(pos);
                 SetPosWarning(viewEva > 0 ? false : true);

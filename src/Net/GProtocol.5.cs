@@ -85,7 +85,7 @@ namespace Net {
 				{
 					Match.Player runner = null;
 					for (int i = 0; i < 3; ++i) {
-						runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.FIRST_RUNNER + i);
+						runner = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + i);
 						if (runner != null) {
 							runnerIDs[i] = runner.playerID;
 						}

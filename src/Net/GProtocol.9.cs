@@ -632,15 +632,15 @@ namespace Net
                 // if play quick, no update records
                 if (!dataMgr.isQuickPlay)
                 {
-                    if (!Season.Utility.BuildPlayerRecRankInfo(dataMgr, Match.FieldType.Away, 5)
-                    || !Season.Utility.BuildPlayerRecRankInfo(dataMgr, Match.FieldType.Home, 5))
+                    if (!Season.Utility.BuildPlayerRecRankInfo(dataMgr, FieldType.Away, 5)
+                    || !Season.Utility.BuildPlayerRecRankInfo(dataMgr, FieldType.Home, 5))
                     {
                         Debug.LogError("!!!--ERROR--!!!");
                         Debug.Break();
                     }
 
-                    if (!Season.Utility.BuildSeasonPlayerRecords(dataMgr, Match.FieldType.Away)
-                    || !Season.Utility.BuildSeasonPlayerRecords(dataMgr, Match.FieldType.Home))
+                    if (!Season.Utility.BuildSeasonPlayerRecords(dataMgr, FieldType.Away)
+                    || !Season.Utility.BuildSeasonPlayerRecords(dataMgr, FieldType.Home))
                     {
                         Debug.LogError("!!!--ERROR--!!!");
                         Debug.Break();

@@ -1066,7 +1066,7 @@ namespace Net
                     for (int index = 0; index < 3; ++index)
                     {
                         runner = gameMgr.playerMgr.GetPlayer((E_PLAYER_POSITION)(
-                            (int)E_PLAYER_POSITION.pDH_Runner01 + index));
+                            (int)E_PLAYER_POSITION.ePP_RUNNER_1B + index));
                         if (runner != null)
                         {
                             runnerIDs[index] = runner.playerID;

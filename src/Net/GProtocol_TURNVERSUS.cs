@@ -745,7 +745,7 @@ namespace Net
                     Match.Player checkPlayer = null;
                     for(int i = 0; i < 3; i++)
                     {
-                        checkPlayer = gameMgr.playerMgr.GetPlayer( (E_PLAYER_POSITION)((int)E_PLAYER_POSITION.Second + i) );
+                        checkPlayer = gameMgr.playerMgr.GetPlayer( (E_PLAYER_POSITION)((int)E_PLAYER_POSITION.ePP_RUNNER_1B + i) );
                         if (null != checkPlayer)
                             oldRunnerKeys[ i ] = checkPlayer.playerID;
                     }

@@ -34,7 +34,7 @@ namespace Season.App
         public static string GetSeasonInningTypeName(int inning, Match.InningType inningType)
         {
             // The second format argument picks the top or bottom inning label.
-            return Manage.Utility.GetStringFormat(911043, inning, (Match.InningType.Upper == inningType) ? Manage.Utility.GetString(910020) : Manage.Utility.GetString(910021));
+            return Manage.Utility.GetStringFormat(911043, inning, (Match.InningType.Top == inningType) ? Manage.Utility.GetString(910020) : Manage.Utility.GetString(910021));
         }
 
         #region PostSeason series name

@@ -662,7 +662,7 @@ public partial class DefenseAI : PlayerAI
 		if(GetValueDelegate(DefenseValueType.Throw) == false)
 		{
 			AddValueDelegate(DefenseValueType.Throw, true);
-			if(THROW_ERROR_TYPE.THROW_ERROR_NONE != ThrowError)
+			if(THROW_ERROR_TYPE.none != ThrowError)
 			{
 				gameMgr.gameInterface.OnShowExclamationError(m_Player, false);
 			}

@@ -242,7 +242,7 @@ public partial class DefenseAI : PlayerAI
 		this.m_Player.LookAt(Vector3.zero);
 	}
 
-	public void SetupThrow(float fAngle, float fSpeed, THROW_ERROR_TYPE Error = THROW_ERROR_TYPE.None)
+	public void SetupThrow(float fAngle, float fSpeed, THROW_ERROR_TYPE Error = THROW_ERROR_TYPE.none)
 	{
 		this.m_fThrowAngle = fAngle;
 		this.m_fThrowSpeed = fSpeed;

@@ -641,7 +641,7 @@ public partial class DefenseAIManager
                                     catchType = MOVE_CATCH_TYPE.Tag;
 
                                 Setup_Defender_Throw(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, fLandingTime, fResultPower, fResultAngle, 
-                                    catchType, bMirroring, THROW_ERROR_TYPE.None);
+                                    catchType, bMirroring, THROW_ERROR_TYPE.none);
 
                                 if (gameMgr.isNetworkGame)
                                     Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_THROW(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, throwAngle, throwPower, (byte)catchType, 0, fLandingTime, bMirroring);
@@ -663,7 +663,7 @@ public partial class DefenseAIManager
                     if (bError == true)
                     {
                         // Description : 에러 타입
-                        THROW_ERROR_TYPE errorType = THROW_ERROR_TYPE.None;
+                        THROW_ERROR_TYPE errorType = THROW_ERROR_TYPE.none;
                         // Description : 저글 에러
                         float _juglePer = Utility.CalcStatus(AIDefenseConstTBL.GetData(AIDefenseConstantsType.JUG_ERR_PROTAGE_MIN),
                                                              AIDefenseConstTBL.GetData(AIDefenseConstantsType.JUG_ERR_PROTAGE_MAX),
@@ -707,14 +707,14 @@ public partial class DefenseAIManager
                             errorType = UnityEngine.Random.Range(0, 100) > 50 ? THROW_ERROR_TYPE.High : THROW_ERROR_TYPE.LeftRight;
                         }
 
-                        if (errorType != THROW_ERROR_TYPE.None)
+                        if (errorType != THROW_ERROR_TYPE.none)
                         {
                             MakeDefenseSenario_ThrowError(errorType, this.CatchPlayerPosition, this.ThrowTargetPlayer, target, throwPosition, throwMotionEndTime - CurTime, throwAngle, throwPower);
                             return;
                         }
                     }
 
-                    Setup_Defender_Throw(CatchPlayerPosition, ThrowTargetPlayer, target, throwPosition, throwMotionEndTime - CurTime, 0f, throwAngle, throwPower, MOVE_CATCH_TYPE.None, bMirroring, THROW_ERROR_TYPE.None);
+                    Setup_Defender_Throw(CatchPlayerPosition, ThrowTargetPlayer, target, throwPosition, throwMotionEndTime - CurTime, 0f, throwAngle, throwPower, MOVE_CATCH_TYPE.None, bMirroring, THROW_ERROR_TYPE.none);
                     if (gameMgr.isNetworkGame)
                         Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_THROW(CatchPlayerPosition, ThrowTargetPlayer, target, throwPosition, throwMotionEndTime - CurTime, throwAngle, throwPower, (byte)MOVE_CATCH_TYPE.None, 0, 0f, bMirroring);
                 }

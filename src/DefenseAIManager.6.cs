@@ -9,7 +9,7 @@ public partial class DefenseAIManager
 		Situation=DEFENSE_SITUATION.Pitcher_Hold;
 
 		SetPlay(true);
-		CurrentThrowError = THROW_ERROR_TYPE.None;
+		CurrentThrowError = THROW_ERROR_TYPE.none;
 		CurMoveCatchType = MOVE_CATCH_TYPE.None;
 		DefenseAI pPitcherAI = GetDefensePlayer( E_PLAYER_POSITION.ePP_P );
 
@@ -114,7 +114,7 @@ public partial class DefenseAIManager
 			// One second is added to the computed flight time so the throw set up in SetupThrow
 			// takes longer than the pure ballistic time.
 			fRealTime += 1.0f;
-			pPitcherAI.SetupThrow( fRealTime, fAngle, THROW_ERROR_TYPE.None );
+			pPitcherAI.SetupThrow( fRealTime, fAngle, THROW_ERROR_TYPE.none );
 			pPitcherAI.TargetPosition = v3TargetPos;
 		}
 	}

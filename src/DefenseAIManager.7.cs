@@ -272,14 +272,14 @@ public partial class DefenseAIManager
 		}
 	}
 
-	public void Setup_Defender_Throw(E_PLAYER_POSITION throwPlayerRole, E_PLAYER_POSITION throwTargetRole, DEFENSE_ACTION_BASE targetBase, Vector3 targetPosition, float fThrowStartTime, float fThrowTargetTime, float fThrowAngle, float fThrowSpeed, MOVE_CATCH_TYPE MoveCatchType, bool bOpenBaseCatch, THROW_ERROR_TYPE ThrowError = THROW_ERROR_TYPE.None)
+	public void Setup_Defender_Throw(E_PLAYER_POSITION throwPlayerRole, E_PLAYER_POSITION throwTargetRole, DEFENSE_ACTION_BASE targetBase, Vector3 targetPosition, float fThrowStartTime, float fThrowTargetTime, float fThrowAngle, float fThrowSpeed, MOVE_CATCH_TYPE MoveCatchType, bool bOpenBaseCatch, THROW_ERROR_TYPE ThrowError = THROW_ERROR_TYPE.none)
 	{
 		SetPlay(true);
 
 		// A throw to an open base catch never carries a throwing error.
 		if (bOpenBaseCatch)
 		{
-			ThrowError = THROW_ERROR_TYPE.None;
+			ThrowError = THROW_ERROR_TYPE.none;
 		}
 
 		// Outside simulation the ball is marked caught before the throw, so a throw never starts
@@ -449,7 +449,7 @@ public partial class DefenseAIManager
 
 		if (SIMULATION_TIME_BASE)
 		{
-			if (DoublePlaySituation && this.CurrentThrowError != THROW_ERROR_TYPE.None)
+			if (DoublePlaySituation && this.CurrentThrowError != THROW_ERROR_TYPE.none)
 			{
 				Debug.LogWarningFormat("[병살] 병살 가능 상황에서 송구 에러!");
 			}

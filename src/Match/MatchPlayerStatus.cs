@@ -1,0 +1,15 @@
+namespace Match
+{
+    /// <summary>
+    /// 네트워크 경기 참가자 상태
+    /// </summary>
+    public enum MatchPlayerStatus
+    {
+        Init = 0,
+        Loading,
+        Ready,
+        Wait,
+        Play,
+        View,
+    }
+}

@@ -447,11 +447,11 @@ public partial class DefenseAIManager
             mass = Ball.GetMass();
             float lh = fLH;
             float lr = fLR;
-            float impactforce = Match.PhysicsUtil.ConvertForce(force);
+            float impactforce = PhysicsUtil.ConvertForce(force);
             Quaternion rotate = Quaternion.LookRotation(Vector3.back);
 
             //エラー時点から最大値までのボールバウンド情報を作成する
-            for (int i = nImpactNo + 1; i < Match.PhysicsUtil.cfBallImpactCount; i++)
+            for (int i = nImpactNo + 1; i < PhysicsUtil.cfBallImpactCount; i++)
             {
                 //ボール情報を所得する
                 BallBounceItem capBallBound = Ball.GetBallBounceItem(i);
@@ -481,11 +481,11 @@ public partial class DefenseAIManager
                 rotate = Quaternion.Euler(0f, lr, 0f);
                 Ball.SetLiveTime(Ball.GetLiveTime() + capBallBound.GetImpactTime());
                 //地上付けたし(バウンド回数)
-                if (i < (Match.PhysicsUtil.cfBallImpactCount - 1))
+                if (i < (PhysicsUtil.cfBallImpactCount - 1))
                 {
                     if (capBallBound.m_bIsThrowNoBoundBall == true)
                     {
-                        impactforce *= Match.PhysicsUtil.cfThrowFirstBound;
+                        impactforce *= PhysicsUtil.cfThrowFirstBound;
                     }
                     else
                     {
@@ -536,7 +536,7 @@ public partial class DefenseAIManager
                 }
             }
             // The roll chain starts from the last bounce's landing point, direction and force.
-            for (int i = 0; i < Match.PhysicsUtil.cfBallRollCount; i++)
+            for (int i = 0; i < PhysicsUtil.cfBallRollCount; i++)
             {
                 BallRollItem capBallRoll = Ball.GetBallRollItem(i);
 
@@ -609,11 +609,11 @@ public partial class DefenseAIManager
             mass = Ball.GetMass();
             float lh = fLH;
             float lr = fLR;
-            float impactforce = Match.PhysicsUtil.ConvertForce(force);
+            float impactforce = PhysicsUtil.ConvertForce(force);
             Quaternion rotate = Quaternion.Euler(0, lr, 0);
 
             //エラー時点から最大値までのボールバウンド情報を作成する
-            for (int i = nImpactNo + 1; i < Match.PhysicsUtil.cfBallRollCount; i++)
+            for (int i = nImpactNo + 1; i < PhysicsUtil.cfBallRollCount; i++)
             {
                 BallRollItem capBallRoll = Ball.GetBallRollItem(i);
 

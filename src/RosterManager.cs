@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// the number is unknown.
 /// </summary>
 public class RosterManager : Singleton<RosterManager> {
-    private RosterList rosters = new RosterList(2);
+    private UserRosterList rosters = new UserRosterList(2);
 
     public int rosterCount { get { return rosters.rosterCount; } }
     /// <summary>

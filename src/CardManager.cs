@@ -14,17 +14,9 @@ public class CardManager : Singleton<CardManager>
     /// </summary>
     public int invenCount { get; private set; }
 
-    public int cardCount { get { return cards.cardCount; } }
-    public bool isInvenFull { get { return invenCount <= cards.cardCount; } }
-
     public CardManager()
     {
         cards = new PlayerBaseList();
-    }
-
-    public void Cleanup()
-    {
-        cards.Cleanup();
     }
 
     public void ResetInvenCount(int count)

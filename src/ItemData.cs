@@ -65,7 +65,7 @@ public class ItemData
     /// <summary>
     /// 기간제 아이템의 기간이 끝났는지 (기간 없는 아이템은 만료되지 않는다)
     /// </summary>
-    public bool isExpire { get { return 0 < expireTime && expireTimer.isExpire; } }
+    public bool isExpire { get { return expireTime != 0 && expireTimer.isExpire; } }
 
     public Bit32Flag xEquipSlot { get { return new Bit32Flag(nEquipSlot); } }
 

@@ -10,8 +10,6 @@ public class ItemManager : Singleton<ItemManager>
 {
     private List<ItemData> items = new List<ItemData>();
 
-    public List<ItemData> itemList { get { return items; } }
-
     public void Initialize()
     {
         items.Clear();

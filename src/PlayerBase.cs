@@ -302,12 +302,8 @@ public class PlayerBase
     private int[] positionStats;
 
     public StatUnit trainingStatus { get { return categoryStats[(int)StatusCategory.Training]; } }
-    public StatUnit equipStatus { get { return categoryStats[(int)StatusCategory.Equip]; } }
-    public StatUnit deckStatus { get { return categoryStats[(int)StatusCategory.Deck]; } }
     public StatUnit skillStatus { get { return categoryStats[(int)StatusCategory.Skill]; } }
     public StatUnit buffStatus { get { return categoryStats[(int)StatusCategory.Buff]; } }
-    public StatUnit dynamicStatus { get { return categoryStats[(int)StatusCategory.Dynamic]; } }
-    public StatUnit uniformStatus { get { return categoryStats[(int)StatusCategory.Uniform]; } }
 
     StatUnit NewStatUnit()
     {

@@ -35,11 +35,6 @@ public class Roster
                 return defRosterNo;
             return rosterNo;
         }
-
-        public static void SetRosterRegister(string key, int rosterNo)
-        {
-            PlayerPrefs.SetInt(key, rosterNo);
-        }
     }
 
     /// <summary>

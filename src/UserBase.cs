@@ -46,15 +46,6 @@ public class UserBase : Singleton<UserBase>
     }
 
     /// <summary>
-    /// 마지막 InitPrevExchange 이후 바뀐 양 (받은 만큼 +, 쓴 만큼 -)
-    /// </summary>
-    public long GetExchange(E_GAME_MONEY type)
-    {
-        int index = MoneyIndex(type);
-        return money[index] - prevMoney[index];
-    }
-
-    /// <summary>
     /// 지금 잔액을 변경 전 값으로 기억한다 (이후 *_Change 로 받은 잔액과 비교).
     /// </summary>
     public void InitPrevExchange()

@@ -9,7 +9,10 @@ using Garlania.Service.Patch;
 using UnityEngine;
 using Xunit;
 
-// Tests that drive the engine stand-in's frames share its static state: they join one collection (run one at a time).
+// The engine stand-in is one static world, as Unity's is: every test that makes objects or runs frames
+// shares it, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 [Collection("PlayerLoop")]
 public class EngineRuntimeTests
 {

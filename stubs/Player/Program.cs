@@ -37,21 +37,20 @@ static class Program
 		return 0;
 	}
 
-	// The game server stand-in (stubs/GameServer), when it is built: its static Start(host, port).
+	// The game server stand-in (stubs/GameServer), when it is built: new GameServer(port, cdnPort).Start().
 	static void StartGameServer()
 	{
 		Assembly server;
 		try { server = Assembly.Load("GameServer"); }
 		catch (FileNotFoundException) { Console.Error.WriteLine("player: no game server stand-in built; connecting to " + Settings.Get("GAME_SERVER_HOST", "127.0.0.1")); return; }
-		foreach (Type t in server.GetExportedTypes())
-		{
-			MethodInfo start = t.GetMethod("Start", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string), typeof(int) }, null);
-			if (start == null) continue;
-			start.Invoke(null, new object[] { Settings.Get("GAME_SERVER_HOST", "127.0.0.1"), Settings.Int("GAME_SERVER_PORT", 19001) });
-			return;
-		}
-		Console.Error.WriteLine("player: the game server stand-in has no static Start(string host, int port)");
+		Type type = server.GetType("GameServer.GameServer");
+		ConstructorInfo ctor = type?.GetConstructor(new[] { typeof(int), typeof(int), typeof(string) });
+		MethodInfo start = type?.GetMethod("Start", Type.EmptyTypes);
+		if (ctor == null || start == null) { Console.Error.WriteLine("player: the game server stand-in has no GameServer(port, cdnPort, cdnDir).Start()"); return; }
+		s_Server = ctor.Invoke(new object[] { Settings.Int("GAME_SERVER_PORT", 30100), Settings.Int("GAME_CDN_PORT", 0), null });
+		start.Invoke(s_Server, null);
 	}
+	static object s_Server;
 }
 
 // The player's settings: player.settings (KEY=VALUE) beside the program, an environment variable of

@@ -137,6 +137,8 @@ namespace UnityEngine
 			Lifecycle.s_PendingDestroy.Clear();
 			Coroutines.Clear();
 			Invokes.Clear();
+			UnityEngine.SceneManagement.SceneManager.ClearPending();
+			Input.ResetInputAxes();
 			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = Time.fixedTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;

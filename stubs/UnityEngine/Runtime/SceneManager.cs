@@ -110,6 +110,8 @@ namespace UnityEngine.SceneManagement
 			return new AsyncOperation();
 		}
 
+		internal static void ClearPending() => s_Pending.Clear();
+
 		internal static void ProcessPendingLoad()
 		{
 			while (s_Pending.Count > 0)

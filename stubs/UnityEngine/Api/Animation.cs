@@ -36,7 +36,26 @@ namespace UnityEngine
 
 	public partial class Animation : Behaviour, IEnumerable
 	{
-		readonly List<AnimationState> m_States = new List<AnimationState>();
+		// The clips' states; a copy made by Instantiate takes its own on first use.
+		readonly object m_Token = new object();
+		List<AnimationState> m_OwnStates = new List<AnimationState>();
+		object m_StatesOwner;
+		List<AnimationState> m_States
+		{
+			get
+			{
+				if (m_StatesOwner == null) m_StatesOwner = m_Token;
+				else if (!ReferenceEquals(m_StatesOwner, m_Token))
+				{
+					var copy = new List<AnimationState>();
+					foreach (AnimationState s in m_OwnStates)
+						copy.Add(new AnimationState(s.clip, s.name) { enabled = s.enabled, time = s.time, speed = s.speed, weight = s.weight, wrapMode = s.wrapMode });
+					m_OwnStates = copy;
+					m_StatesOwner = m_Token;
+				}
+				return m_OwnStates;
+			}
+		}
 		public Animation() { Ticker.Add(this); }
 
 		public AnimationClip clip { get; set; }

@@ -125,7 +125,10 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		Material[] m_Shared = new Material[0];
-		bool m_Instanced;
+		// Set to this renderer's own token once it holds its own copies; a copy made by Instantiate has another token.
+		readonly object m_Token = new object();
+		object m_InstancedBy;
+		bool m_Instanced { get => ReferenceEquals(m_InstancedBy, m_Token); set => m_InstancedBy = value ? m_Token : null; }
 
 		public bool enabled { get; set; } = true;
 		public bool isVisible => enabled && gameObject != null && gameObject.activeInHierarchy;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-[Collection("PlayerLoop")]
 public class EngineApiTests
 {
 	// UIViewport places its camera over the screen region between two markers, as the source camera sees them.

@@ -1,0 +1,69 @@
+// Stand-in for the game server: the accounts it holds in memory (team, players, money, items).
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public class Card
+	{
+		public int uniqueID;
+		public int playerID;
+		public int enchant;
+		public byte position;		// PlayerPosition of the client (1 P, 2 C, ... 9 RF, 10 SP)
+		public byte batNum;			// batting order 1..9, 0 for pitchers
+	}
+
+	public class Item
+	{
+		public int uniqueID;
+		public int itemID;
+		public int count;
+	}
+
+	public class Account
+	{
+		public string userID;			// platform user id the account signs in with
+		public int userKey;
+		public int ticket;
+		public byte teamNo;
+		public string teamName = string.Empty;
+		public byte nation;
+		public long point;				// game money
+		public long cash;
+		public long mileage;
+		public int clubKey;				// 0: not in a club
+		public byte attendance;			// days of attendance this month
+		public bool attendedToday;
+		public List<Card> cards = new List<Card>();
+		public List<Item> items = new List<Item>();
+
+		public bool hasTeam { get { return teamName.Length > 0; } }
+
+		/// <summary>
+		/// The account the stand-in holds for a platform user it has not seen: a made team (its name
+		/// from the user key, so no two accounts share one) with a starting nine, a starting
+		/// pitcher, some money and a few items.
+		/// </summary>
+		public static Account CreateDefault(string userID, int userKey)
+		{
+			Account a = new Account();
+			a.userID = userID;
+			a.userKey = userKey;
+			a.teamNo = 1;
+			a.teamName = "Bears " + userKey;
+			a.nation = 0;
+			a.point = 50000;
+			a.cash = 300;
+			a.mileage = 0;
+
+			// Batting order 1..9 at the nine field positions (DH first), then the starting pitcher.
+			byte[] positions = { 8, 6, 3, 0, 7, 5, 2, 4, 9 };
+			for (int i = 0; i < positions.Length; i++)
+				a.cards.Add(new Card { uniqueID = 1001 + i, playerID = 10001 + i, position = positions[i], batNum = (byte)(i + 1) });
+			a.cards.Add(new Card { uniqueID = 1010, playerID = 20001, position = 10, batNum = 0 });
+
+			a.items.Add(new Item { uniqueID = 5001, itemID = 100001, count = 3 });
+			a.items.Add(new Item { uniqueID = 5002, itemID = 100002, count = 1 });
+			return a;
+		}
+	}
+}

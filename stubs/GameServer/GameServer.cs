@@ -1,0 +1,240 @@
+// Stand-in for the game server: TCP on 127.0.0.1 with the client's packets, plus the login's CDN files over http.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using LitJson;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Listens on 127.0.0.1 (port from the constructor, else the setting GAME_SERVER_PORT, else
+	/// 30100; 0 picks a free one) and serves the files under cdn/ over http on 127.0.0.1 (port from
+	/// GAME_CDN_PORT, else a free one). Each request type has a handler that answers from the
+	/// account of the signed-in user. Start and Stop run it inside the calling process.
+	/// </summary>
+	public partial class GameServer
+	{
+		public const int DEFAULT_PORT = 30100;
+
+		delegate void Handler(Session session, BodyReader body, byte enc);
+
+		readonly Dictionary<ushort, Handler> m_Handlers = new Dictionary<ushort, Handler>();
+		readonly Dictionary<string, Account> m_Accounts = new Dictionary<string, Account>();
+		readonly object m_Lock = new object();
+		readonly Random m_Random = new Random();
+		readonly string m_CdnDir;
+		int m_Port;
+		int m_CdnPort;
+		TcpListener m_Listener;
+		HttpListener m_Http;
+		CancellationTokenSource m_Stop;
+		readonly List<TcpClient> m_Clients = new List<TcpClient>();
+		int m_NextUserKey = 7001;
+
+		/// <summary>Written to for every packet and error; standard error unless set.</summary>
+		public TextWriter Log = Console.Error;
+
+		public GameServer(int port = -1, int cdnPort = -1, string cdnDir = null)
+		{
+			m_Port = port >= 0 ? port : Setting("GAME_SERVER_PORT", DEFAULT_PORT);
+			m_CdnPort = cdnPort >= 0 ? cdnPort : Setting("GAME_CDN_PORT", 0);
+			m_CdnDir = cdnDir ?? Path.Combine(AppContext.BaseDirectory, "cdn");
+			RegisterHandlers();
+		}
+
+		static int Setting(string name, int fallback)
+		{
+			int v;
+			return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : fallback;
+		}
+
+		public int Port { get { return m_Port; } }
+		public int CdnPort { get { return m_CdnPort; } }
+		/// <summary>The CDN root the client's CDN check is pointed at.</summary>
+		public string CdnRoot { get { return string.Format("http://127.0.0.1:{0}", m_CdnPort); } }
+
+		/// <summary>The account of a platform user, made from the default on first use.</summary>
+		public Account GetAccount(string userID)
+		{
+			lock (m_Lock)
+			{
+				Account a;
+				if (!m_Accounts.TryGetValue(userID, out a))
+				{
+					a = Account.CreateDefault(userID, m_NextUserKey++);
+					m_Accounts.Add(userID, a);
+				}
+				return a;
+			}
+		}
+
+		#region Start / Stop
+
+		public void Start()
+		{
+			m_Stop = new CancellationTokenSource();
+
+			m_Listener = new TcpListener(IPAddress.Loopback, m_Port);
+			m_Listener.Start();
+			m_Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+			Task.Run(() => AcceptLoop(m_Stop.Token));
+
+			if (m_CdnPort == 0)
+				m_CdnPort = FreePort();
+			m_Http = new HttpListener();
+			m_Http.Prefixes.Add(CdnRoot + "/");
+			m_Http.Start();
+			Task.Run(() => HttpLoop(m_Stop.Token));
+
+			Log.WriteLine("[GameServer] game 127.0.0.1:{0}, cdn {1}", m_Port, CdnRoot);
+		}
+
+		public void Stop()
+		{
+			if (m_Stop == null)
+				return;
+			m_Stop.Cancel();
+			m_Listener.Stop();
+			m_Http.Close();
+			lock (m_Clients)
+			{
+				foreach (TcpClient c in m_Clients)
+					c.Close();
+				m_Clients.Clear();
+			}
+			m_Stop = null;
+		}
+
+		static int FreePort()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		async Task AcceptLoop(CancellationToken stop)
+		{
+			while (!stop.IsCancellationRequested)
+			{
+				TcpClient client;
+				try { client = await m_Listener.AcceptTcpClientAsync(stop); }
+				catch (Exception) { return; }
+				lock (m_Clients) m_Clients.Add(client);
+				Thread t = new Thread(() => Serve(client)) { IsBackground = true, Name = "GameServer client" };
+				t.Start();
+			}
+		}
+
+		void Serve(TcpClient client)
+		{
+			Session session = new Session(client.GetStream());
+			try
+			{
+				ushort type;
+				byte enc;
+				byte[] body;
+				while (session.Read(out type, out enc, out body))
+					Dispatch(session, type, enc, body);
+			}
+			catch (Exception e)
+			{
+				if (m_Stop != null && !m_Stop.IsCancellationRequested)
+					Log.WriteLine("[GameServer] link closed: {0}", e.Message);
+			}
+			finally
+			{
+				client.Close();
+				lock (m_Clients) m_Clients.Remove(client);
+			}
+		}
+
+		void Dispatch(Session session, ushort type, byte enc, byte[] body)
+		{
+			Handler handler;
+			if (!m_Handlers.TryGetValue(type, out handler))
+			{
+				Log.WriteLine("[GameServer] no handler for packet {0}", Name(type));
+				return;
+			}
+			Log.WriteLine("[GameServer] {0}", Name(type));
+			lock (m_Lock)
+				handler(session, new BodyReader(body), enc);
+		}
+
+		static string Name(ushort type)
+		{
+			if (Enum.IsDefined(typeof(PROTOCOL_SYSTEM), type)) return ((PROTOCOL_SYSTEM)type).ToString();
+			if (Enum.IsDefined(typeof(PROTOCOL_TYPE), type)) return ((PROTOCOL_TYPE)type).ToString();
+			return type.ToString();
+		}
+
+		void On(PROTOCOL_TYPE type, Handler handler) { m_Handlers[(ushort)type] = handler; }
+		void On(PROTOCOL_SYSTEM type, Handler handler) { m_Handlers[(ushort)type] = handler; }
+
+		#endregion
+
+		#region CDN
+
+		async Task HttpLoop(CancellationToken stop)
+		{
+			while (!stop.IsCancellationRequested)
+			{
+				HttpListenerContext ctx;
+				try { ctx = await m_Http.GetContextAsync(); }
+				catch (Exception) { return; }
+				try { ServeFile(ctx); }
+				catch (Exception e) { Log.WriteLine("[GameServer] cdn: {0}", e.Message); }
+			}
+		}
+
+		/// <summary>
+		/// Serves cdn/&lt;path&gt; (the query string is ignored). server_config.json goes out with
+		/// this server's own address and port in every entry.
+		/// </summary>
+		void ServeFile(HttpListenerContext ctx)
+		{
+			string rel = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath).TrimStart('/');
+			string full = Path.GetFullPath(Path.Combine(m_CdnDir, rel));
+			HttpListenerResponse res = ctx.Response;
+			if (!full.StartsWith(Path.GetFullPath(m_CdnDir)) || !File.Exists(full))
+			{
+				Log.WriteLine("[GameServer] cdn 404 {0}", rel);
+				res.StatusCode = 404;
+				res.Close();
+				return;
+			}
+
+			byte[] data = File.ReadAllBytes(full);
+			if (Path.GetFileName(full) == "server_config.json")
+				data = Encoding.UTF8.GetBytes(WithOwnAddress(Encoding.UTF8.GetString(data)));
+
+			Log.WriteLine("[GameServer] cdn {0}", rel);
+			res.StatusCode = 200;
+			res.ContentType = "application/json";
+			res.ContentLength64 = data.Length;
+			res.OutputStream.Write(data, 0, data.Length);
+			res.Close();
+		}
+
+		string WithOwnAddress(string json)
+		{
+			JsonData root = JsonMapper.ToObject(json);
+			JsonData list = root["config_list"];
+			for (int i = 0; i < list.Count; i++)
+			{
+				list[i]["serverAddress"] = "127.0.0.1";
+				list[i]["serverPort"] = m_Port.ToString();
+			}
+			return root.ToJson();
+		}
+
+		#endregion
+	}
+}

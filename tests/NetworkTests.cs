@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+// The client's socket code (NetworkSocket: header, sequence, checksum, cipher; PacketRead) against
+// the game server stand-in over loopback.
+public class NetworkTests : IDisposable
+{
+	readonly GameServer.GameServer server;
+	readonly NetworkSocket socket = new NetworkSocket();
+
+	public NetworkTests()
+	{
+		server = new GameServer.GameServer(0, 0);
+		server.Log = TextWriter.Null;
+		server.Start();
+		socket.Init(SERVER_TYPE.GSERVER, AddressFamily.InterNetwork);
+		socket.NetSocket().Connect("127.0.0.1", server.Port);
+		socket.OnConnect();
+	}
+
+	public void Dispose()
+	{
+		socket.Disconnect();
+		server.Stop();
+	}
+
+	// Frames one packet the way NetworkManager does: PacketEncrpt writes the body after a header gap
+	// and gives back size, checksum and sequence for the header.
+	void Send(PROTOCOL_TYPE type, PACKET_ENCRYPT_TYPE enc, byte[] body)
+	{
+		NetworkSend send = new NetworkSend { packetType = (ushort)type, eENC = enc, _buff = body };
+		ushort checkSum, size;
+		byte sequence;
+		socket.PacketEncrpt(send, 0, out checkSum, out size, out sequence);
+		BinaryWriter header = new BinaryWriter(send.SendStream);
+		send.SendStream.Seek(0, SeekOrigin.Begin);
+		header.Write(size);
+		header.Write((byte)enc);
+		header.Write(sequence);
+		header.Write(checkSum);
+		header.Write((ushort)type);
+		socket.NetStream().Write(send.SendStream.GetBuffer(), 0, size);
+	}
+
+	byte[] ReadRaw()
+	{
+		NetworkStream stream = socket.NetStream();
+		stream.ReadTimeout = 5000;
+		byte[] head = new byte[2];
+		ReadFull(stream, head, 0, 2);
+		int size = BitConverter.ToUInt16(head, 0);
+		byte[] packet = new byte[size];
+		head.CopyTo(packet, 0);
+		ReadFull(stream, packet, 2, size - 2);
+		return packet;
+	}
+
+	static void ReadFull(Stream s, byte[] b, int offset, int count)
+	{
+		while (count > 0)
+		{
+			int n = s.Read(b, offset, count);
+			if (n <= 0) throw new EndOfStreamException();
+			offset += n;
+			count -= n;
+		}
+	}
+
+	PacketRead Receive(PROTOCOL_TYPE expected)
+	{
+		byte[] packet = ReadRaw();
+		ushort type, size;
+		byte[] body = socket.PacketDecrpt(packet, packet.Length, out type, out size);
+		Assert.Equal(expected, (PROTOCOL_TYPE)type);
+		Assert.NotNull(body);
+		return new PacketRead(body);
+	}
+
+	static byte[] LoginBody(string userID, string gameToken)
+	{
+		MemoryStream ms = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(ms);
+		foreach (string s in new[] { userID, gameToken, "uid", "1.0.0" }) { w.Write((ushort)s.Length); w.Write(Encoding.ASCII.GetBytes(s)); }
+		w.Write((byte)0);
+		foreach (string s in new[] { "", "model", "127.0.0.1" }) { w.Write((ushort)s.Length); w.Write(Encoding.ASCII.GetBytes(s)); }
+		w.Write((byte)0); w.Write((byte)1); w.Write(false); w.Write(0.0);
+		w.Write((ushort)8); w.Write(Encoding.ASCII.GetBytes("tblcrc32"));
+		return ms.ToArray();
+	}
+
+	[Fact]
+	public void LoginAnswersWithTicketAndLoadsTheHeldAccount()
+	{
+		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES, LoginBody("guest-1", "token-1"));
+
+		PacketRead login = Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
+		Assert.Equal(0, login.ReadByte());
+		Assert.NotEqual(0, login.ReadInt32());
+		Assert.Equal("127.0.0.1", login.ReadString());
+		Assert.Equal(server.Port, login.ReadUInt16());
+
+		GameServer.Account account = server.GetAccount("guest-1");
+		PacketRead info = Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+		info.ReadByte();
+		Assert.Equal(account.teamName, info.ReadString());
+		info.ReadByte();
+		Assert.Equal(account.point, info.ReadInt64());
+
+		Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+		Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+	}
+
+	[Fact]
+	public void LoginWithoutPlatformTokenIsRefused()
+	{
+		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_XOR, LoginBody("guest-2", ""));
+
+		Assert.Equal(LOGIN_RESULT_CODE.AUTH_FAILED, Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN).ReadByte());
+	}
+
+	[Fact]
+	public void TeamNameHeldByAnotherAccountIsRefused()
+	{
+		server.GetAccount("someone-else");
+		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_NONE, LoginBody("guest-3", "token-3"));
+		Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
+		Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
+		Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO);
+		Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
+
+		byte[] name = Encoding.Unicode.GetBytes(server.GetAccount("someone-else").teamName);
+		MemoryStream ms = new MemoryStream();
+		new BinaryWriter(ms).Write((ushort)name.Length);
+		ms.Write(name, 0, name.Length);
+		Send(PROTOCOL_TYPE.R_TEAMNAME_CHECK, PACKET_ENCRYPT_TYPE.pET_AES, ms.ToArray());
+
+		Assert.Equal(1, Receive(PROTOCOL_TYPE.A_TEAMNAME_CHECK).ReadByte());
+	}
+
+	[Fact]
+	public void PacketWithBadChecksumIsDropped()
+	{
+		Send(PROTOCOL_TYPE.R_HOTTIME_INFO, PACKET_ENCRYPT_TYPE.pET_NONE, new byte[0]);
+		byte[] packet = ReadRaw();
+		packet[packet.Length - 1] ^= 0xFF;
+
+		ushort type, size;
+		Assert.Null(socket.PacketDecrpt(packet, packet.Length, out type, out size));
+	}
+}

@@ -71,7 +71,7 @@ public class LoginStateCDNCheck : LoginState
 
     private IEnumerator AsyncLoadConfig()
     {
-        Garlania.Service.Patch.URL.SetRootURL("https://fullcount.cdn.example/fullcount");
+        Garlania.Service.Patch.URL.SetRootURL(System.Environment.GetEnvironmentVariable("GAME_CDN_ROOT"));   // CDN root: setting GAME_CDN_ROOT
 
         // Downloads run one after another in this fixed order; a failure does not stop the later
         // downloads.

@@ -1,0 +1,203 @@
+// Stand-in for the platform SDK's native side (the class com.gpsdk.JavaPlugin that GPSDK calls through AndroidJavaClass): guest sign-in answered through GPListener; billing answers unpaid.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Answers GPSDK's native calls by method name. Sign-in is a guest account made on this device
+	/// (kept for the process, so a later "reconnect" login signs the same guest in again); the other
+	/// channels are not offered here and fail. Results reach the game the way the native SDK sends
+	/// them: a message to the GPListener object, delivered on the next frame.
+	/// </summary>
+	public static class PlatformService
+	{
+		public const string ClassName = "com.gpsdk.JavaPlugin";
+
+		// GPConstants.EPlatformType / ePlatformType of the client.
+		const int PLATFORM_NONE = -1;
+		const int PLATFORM_GUEST = 1000;
+		const int PLATFORM_RECONNECT = 10000;
+
+		// GPConstants.EBillingState of the client.
+		public const int BILLING_CANCELED = -2;
+		public const int BILLING_FAILED = -1;
+		public const int BILLING_SUCCESSED = 0;
+
+		/// <summary>What a purchase answers: unpaid unless a test sets otherwise.</summary>
+		public static int BillingAnswer = BILLING_FAILED;
+
+		class User
+		{
+			public string uid;
+			public string platformUID;
+			public string gameToken;
+		}
+
+		static User s_Device;		// the guest made on this device
+		static User s_SignedIn;
+		static int s_NextGuest = 1;
+		static readonly System.Random s_Random = new System.Random();
+		static string s_ServiceMode = "real";
+
+		/// <summary>Forgets the device's guest and any sign-in.</summary>
+		public static void Reset()
+		{
+			s_Device = null;
+			s_SignedIn = null;
+			BillingAnswer = BILLING_FAILED;
+		}
+
+		/// <summary>
+		/// The native call: method name and arguments as GPSDK passes them; the return value for
+		/// the calls that have one.
+		/// </summary>
+		public static object Call(string method, object[] args)
+		{
+			switch (method)
+			{
+			case "javaInitSDK":
+				s_ServiceMode = ServiceModeName(Convert.ToInt32(args[1]));
+				return null;
+			case "javaGetServiceMode":
+				return s_ServiceMode;
+			case "javaSetServiceMode":
+				s_ServiceMode = ServiceModeName(Convert.ToInt32(args[0]));
+				return null;
+			case "javaLogin":
+			case "javaLoginForLink":
+				return Login(Convert.ToInt32(args[0]));
+			case "javaLogout":
+				s_SignedIn = null;
+				s_Device = null;
+				Callback("didFinishedLogout", string.Empty);
+				return null;
+			case "javaGetUser":
+				return UserJson(s_SignedIn);
+			case "javaGetAccountLinkStatus":
+				Callback("didFinishedGetAccountLinkStatus", string.Empty);
+				return null;
+			case "javaPurchaseItem":
+				Callback("didFinishedBilling", BillingAnswer.ToString());
+				return null;
+			default:
+				// Logs, alerts, toasts, popups and pushes: nothing to show here.
+				return null;
+			}
+		}
+
+		static string ServiceModeName(int mode)
+		{
+			switch (mode)
+			{
+			case 0: return "beta";
+			case 1: return "real";
+			default: return "alpha";
+			}
+		}
+
+		static int Login(int type)
+		{
+			if (type == PLATFORM_RECONNECT)
+			{
+				if (s_Device == null)
+					return PLATFORM_NONE;
+				SignIn(s_Device);
+				return PLATFORM_GUEST;
+			}
+
+			if (type == PLATFORM_GUEST)
+			{
+				if (s_Device == null)
+				{
+					int n = s_NextGuest++;
+					s_Device = new User { uid = "guest-" + n, platformUID = "G" + (100000 + n) };
+				}
+				SignIn(s_Device);
+				return PLATFORM_GUEST;
+			}
+
+			// Facebook, Google and the others are not offered by this sign-in service.
+			Callback("didFailedLogin", "100");
+			return PLATFORM_NONE;
+		}
+
+		static void SignIn(User user)
+		{
+			user.gameToken = s_Random.Next(1, int.MaxValue).ToString("x8");
+			s_SignedIn = user;
+			Callback("didFinishedLogin", string.Empty);
+		}
+
+		static string UserJson(User user)
+		{
+			if (user == null)
+				return string.Empty;
+			StringBuilder sb = new StringBuilder();
+			sb.Append("{\"id\":\"").Append(user.uid).Append("\",");
+			sb.Append("\"platformUID\":\"").Append(user.platformUID).Append("\",");
+			sb.Append("\"provider\":\"guest\",");
+			sb.Append("\"gameToken\":\"").Append(user.gameToken).Append("\"}");
+			return sb.ToString();
+		}
+
+		#region Callbacks
+
+		static readonly Queue<KeyValuePair<string, string>> s_Callbacks = new Queue<KeyValuePair<string, string>>();
+
+		static void Callback(string method, string arg)
+		{
+			lock (s_Callbacks)
+				s_Callbacks.Enqueue(new KeyValuePair<string, string>(method, arg));
+			Deliverer.Ensure();
+		}
+
+		/// <summary>
+		/// Sends the queued results to the GPListener object (as UnitySendMessage does), one frame
+		/// after the call that made them.
+		/// </summary>
+		class Deliverer : MonoBehaviour
+		{
+			static Deliverer s_Inst;
+
+			public static void Ensure()
+			{
+				if (s_Inst != null)
+					return;
+				GameObject go = new GameObject("GPSDK native");
+				UnityEngine.Object.DontDestroyOnLoad(go);
+				s_Inst = go.AddComponent<Deliverer>();
+			}
+
+			void Update()
+			{
+				Deliver();
+			}
+		}
+
+		/// <summary>Delivers what is queued now; the frame loop calls it every frame.</summary>
+		public static void Deliver()
+		{
+			List<KeyValuePair<string, string>> due;
+			lock (s_Callbacks)
+			{
+				due = new List<KeyValuePair<string, string>>(s_Callbacks);
+				s_Callbacks.Clear();
+			}
+			GameObject listener = due.Count > 0 ? GameObject.Find("GPListener") : null;
+			foreach (KeyValuePair<string, string> cb in due)
+			{
+				if (listener == null)
+				{
+					Debug.LogWarning("[GPSDK native] no GPListener object for " + cb.Key);
+					continue;
+				}
+				listener.SendMessage(cb.Key, cb.Value, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		#endregion
+	}
+}

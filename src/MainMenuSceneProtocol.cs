@@ -1,5 +1,4 @@
 using UnityEngine;
-using Shared;
 using Net;
 using Manage;
 using Common;

@@ -4,7 +4,6 @@ using Manage;
 using Scene;
 using UI;
 using UnityEngine;
-using Newbie;
 
 public class PlayerRecruitSceneProtocol : IProtocol
 {

@@ -4,15 +4,9 @@ using System;
 using System.Collections.Generic;
 
 using Match;
-using Sound;
-using Global;
 using App;
 using DataTable;
 using Manage;
-using Manage.Localization;
-using Manage.Scene;
-using Localization;
-using PlayerEvent;
 using Season;
 using Packet;
 
@@ -767,7 +761,7 @@ public class SeasonSceneProtocol : IProtocol
     {
         Net.GProtocol.OnSend_R_SEASON_HRDERBY_LOAD();
     }
-    void OnRecv_A_SEASON_HRDERBY_LOAD(Packet.PacketRead reader)
+    void OnRecv_A_SEASON_HRDERBY_LOAD(PacketRead reader)
     {
         Result result = Net.GProtocol.OnRecv_A_SEASON_HRDERBY_LOAD(reader);
 

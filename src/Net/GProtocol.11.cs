@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ContentsManager;
 using LitJson;
 using Manage;
 using UnityEngine;

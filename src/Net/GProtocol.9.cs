@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Net.Sockets;
 using System.Collections.Generic;
-using Manage.Net;
-using Manage.Net.Packet;
 using Season;
 
 namespace Net

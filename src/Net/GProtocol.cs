@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Gong.Platform;
-using Network;
-using Rank;
 using System.IO;
 using LitJson;
 using Garlania.Service.Patch;
 using System.Security.Cryptography;
-using Access;
 
 
 namespace Net

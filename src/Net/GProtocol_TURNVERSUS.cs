@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Net;
-using DATA;
 using Manage;
 using Manage.Record;
-using Message;
 using Match;
-using TeamChannel;
 using TurnVersus;
 //////////////////////////////////////////////////////////////////////////
 

@@ -65,7 +65,7 @@ public class ClubAuthorityTBL : Singleton<ClubAuthorityTBL>, ITable
 			// Reads one column per ClubAuthority value below MAX, in enum order, so adding an enum
 			// value needs a matching column. A value above 0 means granted; 0 or below means
 			// denied.
-			data.authority = new bool[(int)ClubAuthority.MAX];
+			data.authority = new bool[(int)ClubAuthority.Max];
 			for(int i = 0; i < data.authority.Length; ++i)
 			{
 				data.authority[i] = 0 < int.Parse(cols[index++]) ? true : false;

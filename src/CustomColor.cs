@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Manage;
 
 public class CustomColor
 {

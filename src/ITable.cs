@@ -1,10 +1,9 @@
 /// <summary>
 /// A data table registered with TableManager: Initialize loads it (false when its file cannot be
-/// read), Destroy empties it, length is its row count.
+/// read), Destroy empties it.
 /// </summary>
 public interface ITable
 {
-	int length { get; }
 	bool Initialize();
 	void Destroy();
 }

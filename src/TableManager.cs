@@ -30,7 +30,7 @@ public class TableManager : Singleton<TableManager>
 				isValid = false;
 				continue;
 			}
-			Debug.LogFormat("[TBL] Table load complete! : {0}({1})", table.GetType().Name, table.length);
+			Debug.LogFormat("[TBL] Table load complete! : {0}", table);
 		}
 		return isValid;
 	}

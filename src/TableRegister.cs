@@ -1,0 +1,70 @@
+/// <summary>
+/// The tables of each part of the game, registered with TableManager in groups (AppTables
+/// registers all groups at start; a tool scene registers only the group it needs). A group whose
+/// tables are not written yet registers nothing.
+/// </summary>
+public static class TableRegister
+{
+	static TableManager tableMgr { get { return Singleton<TableManager>.Inst; } }
+
+	// 경기 : 룰, 설정, 상수, 팀
+	public static void OnMatchTBLs()
+	{
+		tableMgr.Register(Singleton<GameRuleTBL>.Inst);
+		tableMgr.Register(Singleton<GameConfigTBL>.Inst);
+		tableMgr.Register(Singleton<GlobalConstTBL>.Inst);
+		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
+		tableMgr.Register(Singleton<TeamListTBL>.Inst);
+		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
+	}
+
+	// 튜토리얼 (팀 생성 포함)
+	public static void OnTutorialTBLs()
+	{
+		tableMgr.Register(Singleton<TutorialInfoTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialStepTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialGameConfigTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialInGameTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialInGameLineupTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialInGamePlayerPositionTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialInGamePlayerStatTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialRosterLineupTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialEnchantTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialTrainingTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialTrainingItemTBL>.Inst);
+		tableMgr.Register(Singleton<TutorialCompleteRewardTBL>.Inst);
+	}
+
+	public static void OnRuleTBLs()
+	{
+	}
+
+	public static void OnSeasonTBLs()
+	{
+	}
+
+	public static void OnHomerunTBLs()
+	{
+	}
+
+	// 클럽
+	public static void OnClubTBLs()
+	{
+		tableMgr.Register(Singleton<ClubDefineTBL>.Inst);
+		tableMgr.Register(Singleton<ClubAuthorityTBL>.Inst);
+		tableMgr.Register(Singleton<ClubChangeTBL>.Inst);
+		tableMgr.Register(Singleton<ClubDonateTBL>.Inst);
+		tableMgr.Register(Singleton<ClubBuffTBL>.Inst);
+		tableMgr.Register(Singleton<ClubBuffSlotTBL>.Inst);
+		tableMgr.Register(Singleton<ClubDailyGiftTBL>.Inst);
+		tableMgr.Register(Singleton<ClubAddDailyGiftTBL>.Inst);
+		tableMgr.Register(Singleton<ClubEmblemDesignTBL>.Inst);
+		tableMgr.Register(Singleton<ClubEmblemBackDesignTBL>.Inst);
+		tableMgr.Register(Singleton<ClubEmblemBackColorTBL>.Inst);
+		tableMgr.Register(Singleton<ClubEmblemBackSkinTBL>.Inst);
+	}
+
+	public static void OnClubOccupyTBLs()
+	{
+	}
+}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
+[Collection("PlayerLoop")]
 public class FrameworkTests
 {
 	[Fact]

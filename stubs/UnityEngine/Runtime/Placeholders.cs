@@ -11,7 +11,7 @@ namespace UnityEngine.Runtime
 	internal static class Placeholders
 	{
 		static readonly HashSet<string> s_StubAssemblies = new HashSet<string> { "UnityEngine", "NGUI", "Plugins" };
-		const int MaxDepth = 6;
+		const int MaxDepth = 4;
 
 		internal static bool IsStubType(Type t) => s_StubAssemblies.Contains(t.Assembly.GetName().Name);
 
@@ -29,6 +29,20 @@ namespace UnityEngine.Runtime
 			finally { s_AssetMode(-1); }
 		}
 		static void s_AssetMode(int d) => Lifecycle.s_AssetMode += d;
+
+		// A blank child of a placeholder (asset or scene object, as its parent).
+		internal static Transform MakeChild(Transform parent, string name)
+		{
+			bool asset = parent.gameObject.m_IsAsset;
+			if (asset) s_AssetMode(+1);
+			try
+			{
+				var child = new GameObject(name) { m_Placeholder = true };
+				child.transform.SetParent(parent, false);
+				return child.transform;
+			}
+			finally { if (asset) s_AssetMode(-1); }
+		}
 
 		// GetComponent<T> on an object made from a placeholder: the T the prefab would have held.
 		internal static Component CreateOnDemand(GameObject go, Type type)
@@ -95,7 +109,8 @@ namespace UnityEngine.Runtime
 				chain.RemoveAt(chain.Count - 1);
 				return c;
 			}
-			if (typeof(Object).IsAssignableFrom(ft) || typeof(Delegate).IsAssignableFrom(ft)) return null;
+			if (typeof(Object).IsAssignableFrom(ft)) return ft == typeof(Object) ? null : MakeAsset(ft, name);
+			if (typeof(Delegate).IsAssignableFrom(ft)) return null;
 			if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
 				&& ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
 			{

@@ -13,6 +13,8 @@ public class AIDefenseConstTBL : Singleton<AIDefenseConstTBL>, ITable
 		dicData = new Dictionary<AIDefenseConstantsType, float>();
 	}
 
+	public int length { get { return dicData.Count; } }
+
 	public override string ToString()
 	{
 		return string.Format("{0}({1})", "AIDefenseConstTBL", dicData.Count);

@@ -13,6 +13,8 @@ public class AIRunnerConstTBL : Singleton<AIRunnerConstTBL>, ITable
 		dicData = new Dictionary<AIRunnerConstType, float>();
 	}
 
+	public int length { get { return dicData.Count; } }
+
 	public override string ToString()
 	{
 		return string.Format("{0}({1})", "AIRunnerConstTBL", dicData.Count);

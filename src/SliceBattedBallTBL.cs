@@ -13,6 +13,8 @@ public class SliceBattedBallTBL : Singleton<SliceBattedBallTBL>, ITable
 		dicData = new Dictionary<SliceBattedBallData, float>();
 	}
 
+	public int length { get { return dicData.Count; } }
+
 	public override string ToString()
 	{
 		return string.Format("{0}({1})", "SliceBattedBallTBL", dicData.Count);

@@ -67,12 +67,6 @@ public partial class DefenseAI : PlayerAI
 
     public float HitCatchDelayTime = 0f; // 타구 받기 딜레이 타임
 
-    public delegate void SetMove    ( Vector3 target, bool bForce );
-    public delegate void SetMoveAccel    ( Vector3 target, float acceltime, bool bForce );
-    public delegate void ResetMove();
-    public delegate void AddValue ( string type, float power );
-    public delegate float GetValue( string type );
-    public delegate void ResetValue();
 
     public SetMove            SetupMoveDelegate;
     public SetMove            SetupMoveCurveDelegate;

@@ -54,7 +54,7 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 
         if (m_Player.aiDefense.m_Manager == null) return;
 
-        m_Player.aiDefense.AddValueDelegate(DefenseBase.DefenseValueType.OnCatchMotion, true);
+        m_Player.aiDefense.AddValueDelegate(DefenseValueType.OnCatchMotion, true);
 
         int nIndex = System.Array.IndexOf(CatchActionMotion, stateInfo.fullPathHash);           
         if (nIndex != -1)
@@ -241,7 +241,7 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 		// A catch motion ends when its delay clip exits.
 		if (nIndex != -1 && m_Player != null && m_Player.playerObject != null && m_Player.aiDefense != null)
 		{
-            m_Player.aiDefense.AddValueDelegate(DefenseBase.DefenseValueType.OnCatchMotion, false);
+            m_Player.aiDefense.AddValueDelegate(DefenseValueType.OnCatchMotion, false);
 
             //캐치 후에 뒤에 뭐있는지 자동으로 확인하려고할 경우 추가
             if (m_Player.aiDefense.NextAction == DEFENSE_ACTION.eDR_BASE_FAST_COVER || m_Player.aiDefense.NextAction == DEFENSE_ACTION.eDR_RELAY)

@@ -57,7 +57,7 @@ public class PlayerDefenderStateSpecialCatchEnd : PlayerStateMachineBase
             
             Match.Instance.gameMgr.gameCamera.SetTarget(m_Player.playerObject, false);
 
-            m_Player.aiDefense.AddValueDelegate(DefenseBase.DefenseValueType.OnCatchMotion, false);
+            m_Player.aiDefense.AddValueDelegate(DefenseValueType.OnCatchMotion, false);
 
             // Backstep and line-drive ends keep their own facing. The other ends turn over 0.3
             // from the current forward toward the field origin.

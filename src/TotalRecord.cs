@@ -80,10 +80,10 @@ public class TotalRecord : IRecord
         int record = 0;
 
         // The recordType check keeps a RealRecord in this slot from being read as a BatterRecord.
-        if (null != batters.gameRecord && BatterRecord.recordType == batters.gameRecord.recordType)
+        if (null != batters.gameRecord && RecordType.Batter == batters.gameRecord.recordType)
             record += (batters.gameRecord as BatterRecord).GetRecord(type);
 
-        if (null != batters.seasonRecord && BatterRecord.recordType == batters.seasonRecord.recordType)
+        if (null != batters.seasonRecord && RecordType.Batter == batters.seasonRecord.recordType)
             record += (batters.seasonRecord as BatterRecord).GetRecord(type);
 
         return record;
@@ -93,10 +93,10 @@ public class TotalRecord : IRecord
     {
         int record = 0;
 
-        if (null != pitchers.gameRecord && PitcherRecord.recordType == pitchers.gameRecord.recordType)
+        if (null != pitchers.gameRecord && RecordType.Pitcher == pitchers.gameRecord.recordType)
             record += (pitchers.gameRecord as PitcherRecord).GetRecord(type);
 
-        if (null != pitchers.seasonRecord && PitcherRecord.recordType == pitchers.seasonRecord.recordType)
+        if (null != pitchers.seasonRecord && RecordType.Pitcher == pitchers.seasonRecord.recordType)
             record += (pitchers.seasonRecord as PitcherRecord).GetRecord(type);
 
         return record;
@@ -105,7 +105,7 @@ public class TotalRecord : IRecord
     public float GetRecord(PlayerBaseRecord type)
     {
         // Only a RealRecord in the batter game slot gives a value; any other setup gives 0.
-        if (null != batters.gameRecord && RealRecord.recordType == batters.gameRecord.recordType)
+        if (null != batters.gameRecord && RecordType.Real == batters.gameRecord.recordType)
             return (batters.gameRecord as RealRecord).GetRecord(type);
 
         return 0.0f;

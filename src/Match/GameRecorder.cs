@@ -1,0 +1,297 @@
+using UnityEngine;
+
+namespace Match
+{
+    /// <summary>
+    /// 경기 기록 : 투구와 타석의 결과를 타자/투수 기록기에 적는다.
+    /// 타석(Bat)은 타석이 끝날 때, 타수와 안타는 BatterRecord 가 타석/볼넷/사구/희생타로 계산한다.
+    /// 점수는 타자의 타점, 홈을 밟은 주자의 득점, 그 주자를 내보낸 투수의 실점이 된다.
+    /// 투수의 이닝별 기록(안타, 홈런, 사사구, 실점)은 교체 판단에 쓰인다.
+    /// </summary>
+    public class GameRecorder
+    {
+        static GameRecorder inst;
+
+        GameManager gameMgr;
+
+        public TeamRecorder awayTeam { get; private set; }
+        public TeamRecorder homeTeam { get; private set; }
+
+        // 승리, 패전, 세이브 투수 (선수 ID)와 팀별 홀드 투수
+        public int winPitcherID { get; private set; }
+        public int losePitcherID { get; private set; }
+        public int savePitcherID { get; private set; }
+        public int homeHoldPitcherID { get; private set; }
+        public int awayHoldPitcherID { get; private set; }
+
+        // 지금 투수의 이번 이닝 기록
+        PitcherRecord inningPitcherRecord = new PitcherRecord(0, 0, 0);
+        PlayerRecorder inningPitcher;
+        int inning;
+        InningType inningType;
+
+        // 이 경기의 투구 수
+        public int pitchCount { get; private set; }
+
+        public void Initialize(GameManager _gameMgr)
+        {
+            inst = this;
+            gameMgr = _gameMgr;
+            awayTeam = new TeamRecorder(gameMgr.awayTeam);
+            homeTeam = new TeamRecorder(gameMgr.homeTeam);
+            winPitcherID = losePitcherID = savePitcherID = 0;
+            homeHoldPitcherID = awayHoldPitcherID = 0;
+            pitchCount = 0;
+            ResetInning();
+        }
+
+        public void Destroy()
+        {
+            if (inst == this)
+                inst = null;
+            gameMgr = null;
+            awayTeam = null;
+            homeTeam = null;
+        }
+
+        public void ApplyPitchers(int winPID, int losePID, int savePID, int homeHC, int awayHC)
+        {
+            winPitcherID = winPID;
+            losePitcherID = losePID;
+            savePitcherID = savePID;
+            homeHoldPitcherID = homeHC;
+            awayHoldPitcherID = awayHC;
+        }
+
+        public void ApplyPitchers(int winPID, int losePID, int savePID)
+        {
+            winPitcherID = winPID;
+            losePitcherID = losePID;
+            savePitcherID = savePID;
+        }
+
+        void ResetInning()
+        {
+            inningPitcherRecord.Reset();
+            inningPitcher = null;
+            if (gameMgr != null && gameMgr.gameInfo != null)
+            {
+                inning = gameMgr.gameInfo.inning;
+                inningType = gameMgr.gameInfo.inningType;
+            }
+        }
+
+        // 이닝이 바뀌었거나 투수가 바뀌면 이닝 기록을 새로
+        PitcherRecord CurInningRecord(PlayerRecorder pitcher)
+        {
+            if (gameMgr != null && gameMgr.gameInfo != null &&
+                (inning != gameMgr.gameInfo.inning || inningType != gameMgr.gameInfo.inningType))
+                ResetInning();
+            if (inningPitcher != pitcher)
+            {
+                inningPitcherRecord.Reset();
+                inningPitcher = pitcher;
+            }
+            return inningPitcherRecord;
+        }
+
+        /// <summary>
+        /// 지금 투수가 이번 이닝에 내준 기록
+        /// </summary>
+        public static PitcherRecord InningPitcherRecord()
+        {
+            if (inst == null)
+                return new PitcherRecord(0, 0, 0);
+            Player pitcher = inst.gameMgr != null && inst.gameMgr.defenseTeam != null ? inst.gameMgr.defenseTeam.pitcher : null;
+            return inst.CurInningRecord(pitcher != null ? pitcher.recorder : null);
+        }
+
+        /// <summary>
+        /// 경기 시작 : 양 팀 선발은 출장 1, 선발 투수는 등판
+        /// </summary>
+        public static void OnGameStart()
+        {
+            if (inst == null || inst.gameMgr == null)
+                return;
+
+            foreach (TeamRecorder tr in new[] { inst.awayTeam, inst.homeTeam })
+            {
+                if (tr == null || tr.team == null)
+                    continue;
+                tr.Attach();
+                Team team = tr.team;
+                for (int i = 0; team.batters != null && i < team.batters.Length && i < Team.LINEUP_COUNT; ++i)
+                {
+                    Player batter = team.batters[i];
+                    if (batter != null && batter.recorder.GetRecord(BatterRecord.Type.Game) == 0)
+                    {
+                        batter.recorder.SetRecord(BatterRecord.Type.Game, 1);
+                        batter.recorder.batterRecord.SetGamePlay(i + 1);
+                    }
+                }
+                OnEnterPitcher(team.pitcher);
+            }
+            inst.ResetInning();
+        }
+
+        /// <summary>
+        /// 투수 등판 : 출장 1, 등판 순서
+        /// </summary>
+        public static void OnEnterPitcher(Player pitcher)
+        {
+            if (pitcher == null || pitcher.recorder == null)
+                return;
+            PlayerRecorder rec = pitcher.recorder;
+            if (rec.GetRecord(PitcherRecord.Type.Game) == 0)
+            {
+                rec.SetRecord(PitcherRecord.Type.Game, 1, false);
+                int order = 1;
+                Team team = (inst != null && inst.gameMgr != null) ? (inst.gameMgr.homeTeam.FindPitcher(pitcher.playerID) == pitcher ? inst.gameMgr.homeTeam : inst.gameMgr.awayTeam) : null;
+                if (team != null && team.pitchers != null)
+                    foreach (Player p in team.pitchers)
+                        if (p != null && p != pitcher && p.recorder != null && p.recorder.pitcherOrder > 0)
+                            ++order;
+                if (rec.pitcherOrder == 0)
+                    rec.pitcherOrder = order;
+                rec.pitcherRecord.SetGamePlay(rec.pitcherOrder);
+            }
+            rec.isChangable = false;
+        }
+
+        /// <summary>
+        /// 타석에 들어섬 : 이 타자가 (나중에 주자로서) 득점하면 실점은 이 투수의 것
+        /// </summary>
+        public static void OnEnterAtBat(Player batter, Player pitcher)
+        {
+            if (batter == null || batter.recorder == null)
+                return;
+            batter.recorder.opponentPitcher = (pitcher != null) ? pitcher.recorder : null;
+        }
+
+        /// <summary>
+        /// 투구 하나
+        /// </summary>
+        public static void OnPitch(Player pitcher)
+        {
+            if (inst == null)
+                return;
+            inst.pitchCount++;
+        }
+
+        /// <summary>
+        /// 타석이 끝났다 : 결과에 따라 타자와 투수의 기록을 적는다.
+        /// </summary>
+        public static void OnAtBatEnd(Player batter, Player pitcher, GameSituationType result)
+        {
+            if (batter == null || batter.recorder == null)
+                return;
+
+            PlayerRecorder b = batter.recorder;
+            PlayerRecorder p = (pitcher != null) ? pitcher.recorder : null;
+            PitcherRecord inning = (inst != null) ? inst.CurInningRecord(p) : null;
+
+            b.AddRecord(BatterRecord.Type.Bat);
+            if (p != null) p.AddRecord(PitcherRecord.Type.OpponentBat);
+
+            switch (result)
+            {
+                case GameSituationType.HIT:
+                case GameSituationType.HIT_2B:
+                case GameSituationType.HIT_3B:
+                case GameSituationType.HR:
+                    b.AddRecord(result == GameSituationType.HIT ? BatterRecord.Type.Hit1
+                              : result == GameSituationType.HIT_2B ? BatterRecord.Type.Hit2
+                              : result == GameSituationType.HIT_3B ? BatterRecord.Type.Hit3
+                              : BatterRecord.Type.Homerun);
+                    if (p != null) p.AddRecord(PitcherRecord.Type.PHit);
+                    if (inning != null) inning.AddRecord(PitcherRecord.Type.PHit);
+                    if (result == GameSituationType.HR)
+                    {
+                        if (p != null) p.AddRecord(PitcherRecord.Type.PHomerun);
+                        if (inning != null) inning.AddRecord(PitcherRecord.Type.PHomerun);
+                    }
+                    break;
+
+                case GameSituationType.BB:
+                    b.AddRecord(BatterRecord.Type.Balls);
+                    if (p != null) p.AddRecord(PitcherRecord.Type.Balls);
+                    if (inning != null) inning.AddRecord(PitcherRecord.Type.Balls);
+                    break;
+
+                case GameSituationType.HBP:
+                    b.AddRecord(BatterRecord.Type.BallD);
+                    if (p != null) p.AddRecord(PitcherRecord.Type.BallD);
+                    if (inning != null) inning.AddRecord(PitcherRecord.Type.BallD);
+                    break;
+
+                case GameSituationType.SO:
+                    b.AddRecord(BatterRecord.Type.StrikeOut);
+                    if (p != null) p.AddRecord(PitcherRecord.Type.PStrikeOut);
+                    break;
+
+                case GameSituationType.SF:
+                case GameSituationType.SAC:
+                    b.AddRecord(BatterRecord.Type.SacrificeHit);
+                    if (p != null) p.AddRecord(PitcherRecord.Type.SacrificeHit);
+                    break;
+
+                case GameSituationType.E:
+                    b.AddRecord(BatterRecord.Type.BError);
+                    break;
+            }
+
+            b.RefreshTotalReocrd();
+            if (p != null) p.RefreshTotalReocrd();
+        }
+
+        /// <summary>
+        /// 아웃 하나 : 지금 투수의 투구 이닝 (아웃 수로 센다)
+        /// </summary>
+        public static void OnOut(Player pitcher)
+        {
+            if (pitcher == null || pitcher.recorder == null)
+                return;
+            pitcher.recorder.AddRecord(PitcherRecord.Type.Outs);
+        }
+
+        /// <summary>
+        /// 주자가 홈을 밟았다 : 주자의 득점, 그 주자를 내보낸 투수의 실점
+        /// </summary>
+        public static void OnRunScored(Player runner)
+        {
+            if (runner == null || runner.recorder == null)
+                return;
+
+            runner.recorder.AddRecord(BatterRecord.Type.Runs);
+            PlayerRecorder pitcher = runner.recorder.opponentPitcher;
+            if (pitcher != null)
+            {
+                pitcher.AddRecord(PitcherRecord.Type.PRuns);
+                if (inst != null && inst.inningPitcher == pitcher)
+                    inst.inningPitcherRecord.AddRecord(PitcherRecord.Type.PRuns);
+            }
+        }
+
+        /// <summary>
+        /// 타자의 타점
+        /// </summary>
+        public static void OnRunsBattedIn(Player batter, int runs)
+        {
+            if (batter == null || batter.recorder == null || runs <= 0)
+                return;
+            batter.recorder.AddRecord(BatterRecord.Type.RBI, runs);
+        }
+
+        /// <summary>
+        /// 도루 시도와 성공
+        /// </summary>
+        public static void OnSteal(Player runner, bool success)
+        {
+            if (runner == null || runner.recorder == null)
+                return;
+            runner.recorder.AddRecord(BatterRecord.Type.StealTry);
+            if (success)
+                runner.recorder.AddRecord(BatterRecord.Type.StealSuccess);
+        }
+    }
+}

@@ -78,7 +78,7 @@ public class GoodsManager : Singleton<GoodsManager>
     /// <summary>
     /// 구매가 끝난 상품의 한정 수량을 하나 쓴다 (개인/전체 수량 한정, 무료 상품).
     /// </summary>
-    public void Adjust_EventGoodsState(GoodsData data, GoodsBuyData buyData)
+    public void Adjust_EventGoodsState(GoodsData data, Net.GoodsBuyData buyData)
     {
         if (data == null)
             return;
@@ -96,7 +96,7 @@ public class GoodsManager : Singleton<GoodsManager>
         }
     }
 
-    public void Adjust_EventGoodsState(int goodsID, GoodsBuyData buyData)
+    public void Adjust_EventGoodsState(int goodsID, Net.GoodsBuyData buyData)
     {
         Adjust_EventGoodsState(GetGoodsData(goodsID), buyData);
     }

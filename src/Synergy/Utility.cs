@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Utility;
-using DataContainer;
 using UnityEngine;
 using System.Linq;
 using Manage;

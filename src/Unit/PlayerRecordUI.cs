@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using Unit.UnitEnum;
+using UnitEnum;
 
 namespace Unit
 {

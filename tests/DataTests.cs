@@ -1,10 +1,6 @@
 using System;
 using Xunit;
 
-// The engine stand-in keeps its objects in static lists: test classes outside the "PlayerLoop"
-// collection that drive it would race with it, so the test classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class DataTests
 {
 	[Fact]

@@ -9,10 +9,6 @@ using Garlania.Service.Patch;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in is one static world, as Unity's is: every test that makes objects or runs frames
-// shares it, so the tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 [Collection("PlayerLoop")]
 public class EngineRuntimeTests
 {

@@ -35,7 +35,13 @@ namespace UnityEngine.Runtime
 		}
 
 		// A method for SendMessage/Invoke/StartCoroutine by name: no parameter, or one that takes the value.
+		static readonly Dictionary<(Type, string, bool), MethodInfo> s_Named = new Dictionary<(Type, string, bool), MethodInfo>();
 		public static MethodInfo FindNamed(Type t, string name, bool withArg)
+		{
+			if (!s_Named.TryGetValue((t, name, withArg), out MethodInfo mi)) s_Named[(t, name, withArg)] = mi = Search(t, name, withArg);
+			return mi;
+		}
+		static MethodInfo Search(Type t, string name, bool withArg)
 		{
 			for (; t != null && t != typeof(object); t = t.BaseType)
 			{

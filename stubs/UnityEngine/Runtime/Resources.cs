@@ -50,12 +50,40 @@ namespace UnityEngine
 			set { s_Root = value; s_Loaded.Clear(); }
 		}
 
+		// Unity's resource paths are not case sensitive: an exact match first, else one in any case.
 		static string FindFile(string path)
 		{
-			string basePath = Path.Combine(root, path.Replace('\\', '/').TrimStart('/'));
+			string rel = path.Replace('\\', '/').Trim('/');
+			string basePath = Path.Combine(root, rel);
 			foreach (string ext in s_TextExtensions)
 				if (File.Exists(basePath + ext)) return basePath + ext;
-			return File.Exists(basePath) ? basePath : null;
+			if (File.Exists(basePath)) return basePath;
+			string dir = FindDir(Path.GetDirectoryName(rel));
+			if (dir == null) return null;
+			string name = Path.GetFileName(rel);
+			foreach (string ext in s_TextExtensions)
+				foreach (string f in Directory.GetFiles(dir))
+					if (string.Equals(Path.GetFileName(f), name + ext, StringComparison.OrdinalIgnoreCase)) return f;
+			return null;
+		}
+
+		static string FindDir(string rel)
+		{
+			string dir = root;
+			if (!Directory.Exists(dir)) return null;
+			foreach (string part in (rel ?? "").Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string next = Path.Combine(dir, part);
+				if (!Directory.Exists(next))
+				{
+					next = null;
+					foreach (string d in Directory.GetDirectories(dir))
+						if (string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase)) { next = d; break; }
+					if (next == null) return null;
+				}
+				dir = next;
+			}
+			return dir;
 		}
 
 		static string LastName(string path)
@@ -103,8 +131,8 @@ namespace UnityEngine
 		{
 			var list = new List<Object>();
 			if (systemTypeInstance != typeof(TextAsset) && systemTypeInstance != typeof(Object)) return list.ToArray();
-			string dir = Path.Combine(root, (path ?? "").Replace('\\', '/').TrimStart('/'));
-			if (!Directory.Exists(dir)) return list.ToArray();
+			string dir = FindDir(path);
+			if (dir == null) return list.ToArray();
 			var files = new List<string>(Directory.GetFiles(dir));
 			files.Sort(StringComparer.Ordinal);
 			foreach (string f in files)

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == this) return;
+			if (p == this || (p != null && p.IsChildOf(this))) { Debug.LogError("Cannot make " + name + " a child of its own child"); return; }
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			bool was = gameObject.activeInHierarchy;

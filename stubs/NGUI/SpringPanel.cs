@@ -68,12 +68,8 @@ public class SpringPanel : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public delegate void OnCenterCallback(GameObject centeredObject);
-
 	public float springStrength = 8f;
-	public float nextPageThreshold = 0f;
 	[NonSerialized] public SpringPanel.OnFinished onFinished;
-	[NonSerialized] public OnCenterCallback onCenter;
 
 	[NonSerialized] UIScrollView mScrollView;
 	[NonSerialized] GameObject mCenteredObject;
@@ -135,6 +131,5 @@ public class UICenterOnChild : MonoBehaviour
 		localOffset.z = 0f;
 		sv.currentMomentum = Vector3.zero;
 		SpringPanel.Begin(sv.panel.cachedGameObject, panelTrans.localPosition - localOffset, springStrength).onFinished = onFinished;
-		onCenter?.Invoke(mCenteredObject);
 	}
 }

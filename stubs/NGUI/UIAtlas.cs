@@ -7,7 +7,6 @@ public class UIAtlas : MonoBehaviour
 	[SerializeField] Material material;
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public Material spriteMaterial { get => material; set => material = value; }
 	public Texture texture => material != null ? material.mainTexture : null;
 	public List<UISpriteData> spriteList { get => mSprites; set => mSprites = value; }
 

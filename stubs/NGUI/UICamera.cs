@@ -8,18 +8,10 @@ public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
 	{
-		public Vector2 pos;
-		public Vector2 lastPos;
 		public Vector2 delta;
 		public Vector2 totalDelta;
-		public GameObject last;
 		public GameObject current;
 		public GameObject pressed;
-		public GameObject dragged;
-		public float pressTime = 0f;
-		public bool touchBegan = true;
-		public bool pressStarted = false;
-		public bool dragStarted = false;
 
 		// A touch is over the UI when what it touches sits under a UIRoot.
 		public bool isOverUI => current != null && current != fallThrough && NGUITools.FindInParents<UIRoot>(current) != null;
@@ -27,10 +19,7 @@ public class UICamera : MonoBehaviour
 
 	public static List<MouseOrTouch> activeTouches = new List<MouseOrTouch>();
 	public static MouseOrTouch currentTouch = null;
-	public static int currentTouchID = -100;
 	public static GameObject fallThrough;
-	public static GameObject hoveredObject;
-	public static GameObject selectedObject;
 
 	// Sends a UI message to every enabled component of the object that has a method of that name (as NGUI does through SendMessage).
 	public static void Notify(GameObject go, string funcName, object obj)
@@ -68,15 +57,13 @@ public class UICamera : MonoBehaviour
 	public static void Click(GameObject go)
 	{
 		if (go == null) return;
-		var touch = new MouseOrTouch { current = go, pressed = go, last = go, pressStarted = true };
+		var touch = new MouseOrTouch { current = go, pressed = go };
 		MouseOrTouch prev = currentTouch;
 		currentTouch = touch;
-		currentTouchID = 0;
 		activeTouches.Add(touch);
 		try
 		{
 			Notify(go, "OnPress", true);
-			selectedObject = go;
 			Notify(go, "OnPress", false);
 			Notify(go, "OnClick", null);
 		}
@@ -84,7 +71,6 @@ public class UICamera : MonoBehaviour
 		{
 			activeTouches.Remove(touch);
 			currentTouch = prev;
-			currentTouchID = -100;
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class UIPanel : UIRect
 
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+	[SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);   // x, y: centre; z, w: size (before the clip offset)
 	[SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
 	[SerializeField] int mDepth = 0;
 	[SerializeField] Vector2 mClipOffset = Vector2.zero;
@@ -54,9 +54,6 @@ public class UIPanel : UIRect
 			}
 		}
 	}
-
-	// x, y: centre; z, w: size (before the clip offset).
-	public Vector4 baseClipRegion { get => mClipRange; set => mClipRange = value; }
 
 	public Vector4 finalClipRegion
 	{

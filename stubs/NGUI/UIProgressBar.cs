@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIProgressBar and UISlider: a 0..1 value shown by a foreground widget, with an onChange list.
+// Stand-in for NGUI's UIProgressBar and UISlider: a 0..1 value (with a thumb along the background) and an onChange list.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,12 +10,10 @@ public class UIProgressBar : UIWidgetContainer
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected float mValue = 1f;
-	[NonSerialized] UIWidget mFG;
 	[NonSerialized] UIWidget mBG;
 	[NonSerialized] Transform mThumb;
 	[NonSerialized] protected bool mStarted = false;
 
-	public UIWidget foregroundWidget { get => mFG; set { mFG = value; ForceUpdate(); } }
 	public UIWidget backgroundWidget { get => mBG; set => mBG = value; }
 	public Transform thumb { get => mThumb; set { mThumb = value; ForceUpdate(); } }
 
@@ -46,20 +44,14 @@ public class UIProgressBar : UIWidgetContainer
 		ForceUpdate();
 	}
 
-	// Shows the value: a filled foreground sprite takes it as its fill amount; the thumb sits at the value along the bar (left to right).
+	// Shows the value: the thumb sits at the value along the background (left to right).
 	public virtual void ForceUpdate()
 	{
-		float v = value;
-		if (mFG is UIBasicSprite sp && sp.type == UIBasicSprite.Type.Filled) sp.fillAmount = v;
-		if (mThumb != null)
+		if (mThumb != null && mBG != null)
 		{
-			UIWidget w = mBG != null ? mBG : mFG;
-			if (w != null)
-			{
-				Vector3[] c = w.localCorners;
-				Vector3 local = new Vector3(Mathf.Lerp(c[0].x, c[2].x, v), (c[0].y + c[2].y) * 0.5f);
-				mThumb.position = w.transform.TransformPoint(local);
-			}
+			Vector3[] c = mBG.localCorners;
+			Vector3 local = new Vector3(Mathf.Lerp(c[0].x, c[2].x, mValue), (c[0].y + c[2].y) * 0.5f);
+			mThumb.position = mBG.transform.TransformPoint(local);
 		}
 	}
 }

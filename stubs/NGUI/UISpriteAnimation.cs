@@ -19,7 +19,6 @@ public class UISpriteAnimation : MonoBehaviour
 
 	public int frames => mSpriteNames.Count;
 	public int framesPerSecond { get => mFPS; set => mFPS = value; }
-	public string namePrefix { get => mPrefix; set { if (mPrefix != value) { mPrefix = value; RebuildSpriteList(); } } }
 	public bool loop { get => mLoop; set => mLoop = value; }
 	public bool isPlaying => mActive;
 

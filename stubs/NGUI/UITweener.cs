@@ -15,8 +15,6 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public bool steeperCurves = false;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	[NonSerialized] bool mStarted = false;
@@ -39,8 +37,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
 
 	public int direction => amountPerDelta < 0f ? -1 : 1;
 
@@ -111,8 +107,8 @@ public abstract class UITweener : MonoBehaviour
 		float val = Mathf.Clamp01(factor);
 		switch (method)
 		{
-			case Method.EaseIn: val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val)); if (steeperCurves) val *= val; break;
-			case Method.EaseOut: val = Mathf.Sin(0.5f * Mathf.PI * val); if (steeperCurves) { val = 1f - val; val = 1f - val * val; } break;
+			case Method.EaseIn: val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val)); break;
+			case Method.EaseOut: val = Mathf.Sin(0.5f * Mathf.PI * val); break;
 			case Method.EaseInOut: val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI); break;
 			case Method.BounceIn: val = BounceLogic(val); break;
 			case Method.BounceOut: val = 1f - BounceLogic(1f - val); break;
@@ -157,11 +153,6 @@ public abstract class UITweener : MonoBehaviour
 	public static T Begin<T>(GameObject go, float duration, float delay = 0f) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
-		if (comp != null && comp.tweenGroup != 0)
-		{
-			comp = null;
-			foreach (T c in go.GetComponents<T>()) if (c != null && c.tweenGroup == 0) { comp = c; break; }
-		}
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.mStarted = false;
 		comp.mFactor = 0f;
@@ -248,19 +239,10 @@ public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	public bool updateTable = false;
 
 	public Vector3 value { get => transform.localScale; set => transform.localScale = value; }
 
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		value = from * (1f - factor) + to * factor;
-		if (updateTable)
-		{
-			UITable table = NGUITools.FindInParents<UITable>(gameObject);
-			if (table != null) table.repositionNow = true;
-		}
-	}
+	protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
@@ -276,13 +258,7 @@ public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	public bool worldSpace = false;
-
-	public Vector3 value
-	{
-		get => worldSpace ? transform.position : transform.localPosition;
-		set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
-	}
+	public Vector3 value { get => transform.localPosition; set => transform.localPosition = value; }
 
 	protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
 

@@ -71,7 +71,7 @@ public class LoginStateCDNCheck : LoginState
 
     private IEnumerator AsyncLoadConfig()
     {
-        Garlania.Service.Patch.URL.SetRootURL(System.Environment.GetEnvironmentVariable("GAME_CDN_ROOT"));   // CDN root: setting GAME_CDN_ROOT
+        Garlania.Service.Patch.URL.SetRootURL(System.Environment.GetEnvironmentVariable("CDN_ROOT"));   // CDN root: setting CDN_ROOT
 
         // Downloads run one after another in this fixed order; a failure does not stop the later
         // downloads.

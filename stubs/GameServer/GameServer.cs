@@ -91,6 +91,8 @@ namespace GameServer
 			m_Http.Start();
 			Task.Run(() => HttpLoop(m_Stop.Token));
 
+			if (!PlatformService.Install())
+				Log.WriteLine("[GameServer] the engine stand-in has no AndroidJavaObject.nativeHandler: platform sign-in not answered");
 			Log.WriteLine("[GameServer] game 127.0.0.1:{0}, cdn {1}", m_Port, CdnRoot);
 		}
 

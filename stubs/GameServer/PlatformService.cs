@@ -41,6 +41,26 @@ namespace GameServer
 		static int s_NextGuest = 1;
 		static readonly System.Random s_Random = new System.Random();
 		static string s_ServiceMode = "real";
+		static bool s_Installed;
+
+		/// <summary>
+		/// Puts this service behind AndroidJavaClass("com.gpsdk.JavaPlugin"): the engine stand-in's
+		/// static hook AndroidJavaObject.nativeHandler (class name, method, arguments) answers the
+		/// calls. False while the engine stand-in offers no such hook.
+		/// </summary>
+		public static bool Install()
+		{
+			if (s_Installed)
+				return true;
+			System.Reflection.FieldInfo hook = typeof(AndroidJavaObject).GetField("nativeHandler");
+			if (hook == null || hook.FieldType != typeof(Func<string, string, object[], object>))
+				return false;
+			Func<string, string, object[], object> previous = (Func<string, string, object[], object>)hook.GetValue(null);
+			Func<string, string, object[], object> handler = (cls, method, args) =>
+				cls == ClassName ? Call(method, args) : previous != null ? previous(cls, method, args) : null;
+			hook.SetValue(null, handler);
+			return s_Installed = true;
+		}
 
 		/// <summary>Forgets the device's guest and any sign-in.</summary>
 		public static void Reset()

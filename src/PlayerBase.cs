@@ -263,6 +263,11 @@ public class PlayerBase
     #region 경기 정보
 
     public ConditionState condition;
+
+    /// <summary>
+    /// 이 경기에서 던진 투구 수
+    /// </summary>
+    public int pitchCount;
     public float staminaValue;
     public float staminaRate;
     public int staminaScaling;
@@ -398,20 +403,6 @@ public class PlayerBase
     public bool IsValidPitch(PitchType pitchType)
     {
         return playerData != null && (int)pitchType < playerData.pitchStat.Length && playerData.pitchStat[(int)pitchType].isValid;
-    }
-
-    /// <summary>
-    /// 가진 구종 수
-    /// </summary>
-    public int pitchCount
-    {
-        get
-        {
-            int count = 0;
-            for (int i = 0; i < (int)PitchType.Max; i++)
-                if (IsValidPitch((PitchType)i)) ++count;
-            return count;
-        }
     }
 
     public int GetPitchID(PitchType pitchType)

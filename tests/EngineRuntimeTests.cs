@@ -9,7 +9,6 @@ using Garlania.Service.Patch;
 using UnityEngine;
 using Xunit;
 
-// Tests that drive the engine stand-in's frames share its static state: they join one collection (run one at a time).
 [Collection("PlayerLoop")]
 public class EngineRuntimeTests
 {

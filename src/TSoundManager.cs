@@ -85,7 +85,7 @@ public class TSoundManager<ESound> where ESound : struct, IComparable, IConverti
         }
     }
 
-    public void Add(ESound eSound, AudioClip clip, float volume, bool IsLoop = false)
+    public void Add(ESound eSound, AudioClip clip, float volume = 1.0f, bool IsLoop = false)
     {
         if (!isValid)
             return;

@@ -7,9 +7,11 @@ public static class TableRegister
 {
 	static TableManager tableMgr { get { return Singleton<TableManager>.Inst; } }
 
-	// 경기 : 룰, 설정, 상수, 팀
+	// 경기 : 룰, 설정, 상수, 팀, 사운드
 	public static void OnMatchTBLs()
 	{
+		tableMgr.Register(Singleton<SoundGroupTBL>.Inst);
+		tableMgr.Register(Singleton<SoundListTBL>.Inst);
 		tableMgr.Register(Singleton<GameRuleTBL>.Inst);
 		tableMgr.Register(Singleton<GameConfigTBL>.Inst);
 		tableMgr.Register(Singleton<GlobalConstTBL>.Inst);

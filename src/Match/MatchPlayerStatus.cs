@@ -6,8 +6,8 @@ namespace Match
     public enum MatchPlayerStatus
     {
         Init = 0,
-        Loading,
         Ready,
+        Loading,
         Wait,
         Play,
         View,

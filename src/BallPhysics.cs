@@ -103,6 +103,7 @@ public class BallPhysics : MonoBehaviour
 			return true;
 
 		BallBounceItem prev = first;
+		bool bFenceHandled = false;
 		float lr = m_fLRDegree;
 		Quaternion rotate = m_qRotation;
 		float rollVel = 0.0f;
@@ -126,7 +127,7 @@ public class BallPhysics : MonoBehaviour
 				// 땅 : 수직은 반발 계수, 수평은 닿는 각도에 따른 감쇠
 				float bound = (prev.GetImapctMeshAttribute() == MeshAttribute.MD_Mound) ? PhysicsUtil.cfBoundMound : PhysicsUtil.cfBoundNormal;
 				velY = velY * PhysicsUtil.cfBallCOR * bound;
-				velH = velH * CalcAttenValue(lhIn, 1.0f);
+				velH = velH * CalcAttenValue(lhIn, PhysicsUtil.cfRollingNormal);
 			}
 			pos.y = Mathf.Max(pos.y, PhysicsUtil.cfBallImpactY);
 
@@ -134,6 +135,7 @@ public class BallPhysics : MonoBehaviour
 			if (velY < 1.0f || speed < 1.0f)
 			{
 				rollVel = velH;
+				bFenceHandled = prev.GetFenceCollision();
 				break;
 			}
 
@@ -157,7 +159,7 @@ public class BallPhysics : MonoBehaviour
 		// 구르기
 		Vector3 rollPos = prev.GetImpactPos();
 		float rollTime = prev.GetEndTime();
-		if (prev.GetFenceCollision())
+		if (prev.GetFenceCollision() && !bFenceHandled)
 		{
 			lr += 180.0f;
 			rotate = Quaternion.Euler(0.0f, lr, 0.0f);

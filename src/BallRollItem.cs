@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class BallRollItem
 {
+	// 잔디 위 구름 감속 (m/s^2)
+	public const float cfAccel = -6.0f;
+
 	public Vector3 m_v3StartPos;
 
 	float m_fStartTime;
@@ -14,7 +17,7 @@ public class BallRollItem
 	float m_fLRDegree;
 	Quaternion m_qRotate = Quaternion.identity;
 	float m_fVel;
-	float m_fAccel = -3.0f;
+	float m_fAccel = cfAccel;
 	float m_fDuration;
 	bool m_bUse = false;
 	bool m_bCollision = false;
@@ -28,7 +31,7 @@ public class BallRollItem
 		m_fLRDegree = 0.0f;
 		m_qRotate = Quaternion.identity;
 		m_fVel = 0.0f;
-		m_fAccel = -3.0f;
+		m_fAccel = cfAccel;
 		m_fDuration = 0.0f;
 		m_bUse = false;
 		m_bCollision = false;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using Match;
 
-using UnityEngine.Events;
 
 public partial class DefenseAIManager
 {

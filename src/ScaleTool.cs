@@ -7,7 +7,6 @@ using System.Text;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.UI;
 
 
 public class ScaleTool : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 using Database;
 using Manage.Serialize;
 using Season;

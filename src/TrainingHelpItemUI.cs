@@ -4,7 +4,6 @@ using Unit;
 using App;
 using UnityEngine.SceneManagement;
 using LitJson;
-using UnityEngine.UI;
 
 
 //---------------------------------------------------------------------

@@ -6,7 +6,6 @@ using Unit;
 using App;
 using UnityEngine.SceneManagement;
 using LitJson;
-using UnityEngine.UI;
 
 //---------------------------------------------------------------------
 //	@brief	Training info-bar UI

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine.SceneManagement;
 
-using UnityEngine.UI;
 
 using BaseballPack;
 

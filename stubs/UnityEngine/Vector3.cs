@@ -47,6 +47,23 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		// Turns a toward b by the angle between them and blends the lengths.
+		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
+		public static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
+		{
+			float ma = a.magnitude, mb = b.magnitude;
+			if (ma < kEpsilon || mb < kEpsilon) return LerpUnclamped(a, b, t);
+			Vector3 na = a / ma, nb = b / mb;
+			float dot = Mathf.Clamp(Dot(na, nb), -1f, 1f);
+			Vector3 side = nb - na * dot;
+			if (side.sqrMagnitude < 1E-12f)
+			{
+				if (dot > 0f) return na * (ma + (mb - ma) * t);
+				side = Cross(na, Math.Abs(na.x) < 0.9f ? right : up);
+			}
+			float angle = Mathf.Acos(dot) * t;
+			return (na * Mathf.Cos(angle) + side.normalized * Mathf.Sin(angle)) * (ma + (mb - ma) * t);
+		}
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)

@@ -30,4 +30,24 @@ public class NguiTests
 
 		Assert.Equal(new[] { 7 }, keys);
 	}
+
+	// The match's control timer: the number shows one more than the whole seconds left (9.3 shows
+	// 10); at zero the number goes and the waiting label shows in place of the VS mark.
+	[Fact]
+	public void ControlTimerShowsTheSecondsLeftThenWaiting()
+	{
+		PlayerLoop.Reset();
+		var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Match/ControlTimerUI"));
+		ControlTimerUI timer = go.GetComponent<ControlTimerUI>();
+		UILabel time = go.transform.Find("label_Time").GetComponent<UILabel>();
+		GameObject waiting = go.transform.Find("label_Waiting").gameObject;
+
+		timer.Apply(9.3f);
+		Assert.Equal("10", time.text);
+		Assert.False(waiting.activeSelf);
+
+		timer.RefreshTime(0f);
+		Assert.False(time.gameObject.activeSelf);
+		Assert.True(waiting.activeSelf);
+	}
 }

@@ -29,6 +29,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_HOTTIME_INFO, OnHotTimeInfo);
 			On(PROTOCOL_TYPE.N_DAILY_UPDATE, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE, OnDailyAttendance);
+			On(PROTOCOL_TYPE.R_SHOP_BUY, OnShopBuy);
 		}
 
 		int NewTicket()

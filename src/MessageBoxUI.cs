@@ -75,17 +75,21 @@ public class MessageBoxUI : UIBase
 	}
 
 	/// <summary>
-	/// Both base overloads return the current instance and do nothing else; they never call Apply,
-	/// so showing a box takes a separate Apply call.
+	/// Both base overloads make the box the first time, show it and return it. A string ID of 0
+	/// leaves that text to the default.
 	/// </summary>
 	public static MessageBoxUI Open(MsgType msgType, dgMsgInvoke onMsg, NotiType notiType=NotiType.Notification, string title = null, string msg = null, string ok = null, string cancel = null, long nCash = -1, long nGold = -1, long nMileage = -1)
 	{
+		if (null == main)
+			main = MainUI.ActiveUI<MessageBoxUI>(UI.MessageBoxUI, new UIResc("Common/MessageBoxUI"), true, true);
+		if (null != main)
+			main.Apply(msgType, onMsg, notiType, title, msg, ok, cancel, nCash, nGold, nMileage);
 		return main;
 	}
 
 	public static MessageBoxUI Open(MsgType msgType, dgMsgInvoke onMsg, NotiType notiType=NotiType.Notification, int title = 0, int msg = 0, int ok = 0, int cancel = 0, long nCash = -1, long nGold = -1, long nMileage = -1)
 	{
-		return main;
+		return Open(msgType, onMsg, notiType, (0 < title) ? Utility.GetString(title) : null, (0 < msg) ? Utility.GetString(msg) : null, (0 < ok) ? Utility.GetString(ok) : null, (0 < cancel) ? Utility.GetString(cancel) : null, nCash, nGold, nMileage);
 	}
 
 	/// <summary>

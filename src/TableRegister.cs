@@ -15,6 +15,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<GameRuleTBL>.Inst);
 		tableMgr.Register(Singleton<GameConfigTBL>.Inst);
 		tableMgr.Register(Singleton<GlobalConstTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerTBL>.Inst);
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);

@@ -82,3 +82,55 @@ public class MatchTests
         Assert.Equal(4, score.inning);
     }
 }
+
+/// <summary>
+/// Runners on a walk, a hit and a home run.
+/// </summary>
+public class BaseRunningTests
+{
+    [Fact]
+    public void A_walk_moves_only_the_forced_runners()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11;
+        bases[3] = 13;                               // first and third, second open
+
+        var scored = bases.Force(10);
+
+        Assert.Empty(scored);                        // the runner on third is not forced
+        Assert.Equal(10, bases[1]);
+        Assert.Equal(11, bases[2]);
+        Assert.Equal(13, bases[3]);
+    }
+
+    [Fact]
+    public void A_walk_with_the_bases_loaded_forces_in_a_run()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11; bases[2] = 12; bases[3] = 13;
+
+        var scored = bases.Force(10);
+
+        Assert.Equal(new[] { 13 }, scored);
+        Assert.True(bases.isFull);
+        Assert.Equal(10, bases[1]);
+    }
+
+    [Fact]
+    public void A_double_scores_the_runners_from_second_and_third_and_a_home_run_clears_the_bases()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11; bases[2] = 12; bases[3] = 13;
+
+        var scored = bases.Advance(10, 2);
+
+        Assert.Equal(new[] { 13, 12 }, scored);
+        Assert.Equal(10, bases[2]);
+        Assert.Equal(11, bases[3]);
+        Assert.Equal(0, bases[1]);
+
+        scored = bases.Advance(20, 4);
+        Assert.Equal(new[] { 11, 10, 20 }, scored);
+        Assert.True(bases.isEmpty);
+    }
+}

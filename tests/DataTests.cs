@@ -55,4 +55,63 @@ public class DataTests
 		uniform.nExpireTime = -1;
 		Assert.True(uniform.isExpire);
 	}
+
+	[Fact]
+	public void AFriendRequestAnsweredMovesToTheFriendListOnce()
+	{
+		FriendManager friends = new FriendManager();
+		FriendData asked = new FriendData { friendIndex = 77, friendName = "Tigers" };
+		friends.AddFriend(FriendType.Respond, asked, false);
+
+		// 수락: 응답 대기에서 빼고 친구 목록으로 (같은 친구가 다시 와도 한 번만)
+		friends.AddFriend(FriendType.Accept, asked, true);
+		friends.AddFriend(FriendType.Accept, new FriendData { friendIndex = 77, friendName = "Tigers", btOnline = 1 }, true);
+		Assert.Same(asked, friends.RemoveFriend(FriendType.Respond, 77));
+
+		Assert.Null(friends.GetFriend(FriendType.Respond, 77));
+		Assert.Equal(1, friends.GetFriends(FriendType.Accept).Count);
+		Assert.True(friends.GetFriend(FriendType.Accept, 77).isOnline);
+	}
+
+	[Fact]
+	public void HallOfFameRankingsAreAskedForUntilReceivedAndTheAllTimeOneIgnoresTheWeek()
+	{
+		HallofFameManager hof = new HallofFameManager();
+		hof.Weekly = 12;
+		Assert.Null(hof.GetWeeklyData(HallofFameManager.TYPE.WEEKLY, hof.Weekly, 3));
+
+		var weekly = new System.Collections.Generic.List<HallofFameRankingData> { new HallofFameRankingData(3, 1, 5, "A", 40, 1, 9, 82) };
+		var total = new System.Collections.Generic.List<HallofFameRankingData> { new HallofFameRankingData(3, 1, 2, "B", 900, 1, 8, 82) };
+		hof.ApplyRankingPlayer(12, 3, weekly);
+		hof.ApplyRankingPlayer(-1, 3, total);
+
+		Assert.Same(weekly, hof.GetWeeklyData(HallofFameManager.TYPE.WEEKLY, 12, 3));
+		Assert.Null(hof.GetWeeklyData(HallofFameManager.TYPE.WEEKLY, 13, 3));
+		Assert.Same(total, hof.GetWeeklyData(HallofFameManager.TYPE.TOTAL, 13, 3));
+	}
+
+	[Fact]
+	public void PieceExchangeSpendsThePiecesAndTheDailyCapCountsTheExtension()
+	{
+		var data = new PlayerPiece.PlayerPieceData(1001, "event", 0, 30, 5);
+		var ready = new PlayerPiece.PiecePlayerInfo(2, 5001, 0, 1000);
+		ready.SetExchangeInfo(new PlayerPiece.PieceExchangeInfo(10, 40600001, 12, 1));
+		var notYet = new PlayerPiece.PiecePlayerInfo(1, 5002, 0, 1000);
+		notYet.SetExchangeInfo(new PlayerPiece.PieceExchangeInfo(10, 40600001, 3, 1));
+		data.AddPiecePlayer(notYet);
+		data.AddPiecePlayer(ready);
+
+		data.SortPiecePlayerInfoList();
+		Assert.Same(ready, data.pPlayerList[0]);
+
+		data.FindPiecePlayer(2).UpdateExchange();
+		Assert.True(ready.isHave);
+		Assert.Equal(2, ready.pExcInfo.havePiece);
+		Assert.False(ready.isExchangeActive);
+
+		data.UpdateTodayMaxPiece(5);
+		data.UpdateTodayMaxPiece(8);
+		Assert.Equal(5, data.todayMaxPiece);
+		Assert.Equal(3, data.todayMaxAddPiece);
+	}
 }

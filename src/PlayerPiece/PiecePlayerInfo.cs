@@ -5,7 +5,7 @@ namespace PlayerPiece
     /// </summary>
     public class PiecePlayerInfo
     {
-        public int slotNo;
+        public byte slotNo;
         public int playerUID;
         public int enchant;
         public bool isHave;
@@ -14,7 +14,7 @@ namespace PlayerPiece
 
         public bool isExchangeActive { get { return pExcInfo.IsExchangeActive; } }
 
-        public PiecePlayerInfo(int slotNo, int playerUID, int isHave, long price)
+        public PiecePlayerInfo(byte slotNo, int playerUID, int isHave, long price)
         {
             this.slotNo = slotNo;
             this.playerUID = playerUID;

@@ -6,7 +6,7 @@ using Versus;
 using Match;
 using TurnVersus;
 
-public class TurnVersusManager : Singleton<TurnVersusManager>
+public partial class TurnVersusManager : Singleton<TurnVersusManager>
 {
 	/// <summary>
 	/// Singleton state for the weekly turn-based versus mode. Initialize must run before any list

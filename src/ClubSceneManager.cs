@@ -1,0 +1,87 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The club scene's stack of sub-scenes: Push shows a sub-scene over the current one, Pop goes
+/// back to the one below; popping the last one leaves the club scene.
+/// </summary>
+public class ClubSceneManager
+{
+	ClubScene scene;
+	List<ClubSubScene> stack = new List<ClubSubScene>();
+
+	public ClubSceneManager(ClubScene root)
+	{
+		scene = root;
+	}
+
+	public ClubSubScene top { get { return (0 < stack.Count) ? stack[stack.Count - 1] : null; } }
+	public int count { get { return stack.Count; } }
+
+	public ClubSubScene Create(ClubSubScene.Type type)
+	{
+		switch (type)
+		{
+			case ClubSubScene.Type.Search: return new ClubSearchScene(scene);
+		}
+		return null;
+	}
+
+	public bool Push(ClubSubScene.Type type)
+	{
+		ClubSubScene subScene = Create(type);
+		if (null == subScene)
+		{
+			Debug.LogWarningFormat("[CLUB] no sub scene for {0}", type);
+			return false;
+		}
+
+		if (null != top)
+			top.Exit();
+		stack.Add(subScene);
+		subScene.Enter();
+		return true;
+	}
+
+	public bool Pop()
+	{
+		if (0 == stack.Count)
+			return false;
+
+		ClubSubScene last = top;
+		stack.RemoveAt(stack.Count - 1);
+		last.Exit();
+
+		if (null != top)
+		{
+			top.Enter();
+			return true;
+		}
+
+		// 마지막 서브씬이 빠지면 클럽씬을 떠난다
+		if (!AppScene.Back())
+			AppScene.Load(SceneType.MainMenuScene, true);
+		return true;
+	}
+
+	public void Update()
+	{
+		if (null != top)
+			top.Execute();
+	}
+
+	public bool OnBack()
+	{
+		if (null != top && top.OnBack())
+			return true;
+		return Pop();
+	}
+
+	public void Destroy()
+	{
+		if (null != top)
+			top.Exit();
+		stack.Clear();
+		scene = null;
+	}
+}

@@ -39,7 +39,7 @@ public class ClubSetupBoxMainUI : UIBase, ClubCreateBoxUI.IState
 	/// setInfo's club untouched.
 	/// </summary>
 	Club.ClubBase 						clubBaseDummy	= null;
-	ClubMemberLevel						myAuthLevel		= ClubMemberLevel.NONE;
+	ClubMemberLevel						myAuthLevel		= ClubMemberLevel.None;
 
 
 	public override void	Init()

@@ -134,3 +134,48 @@ public class BaseRunningTests
         Assert.True(bases.isEmpty);
     }
 }
+
+/// <summary>
+/// The count, outs and innings kept by GameInfo.
+/// </summary>
+public class GameInfoTests
+{
+    [Fact]
+    public void A_new_at_bat_under_the_full_count_rule_starts_at_three_and_two()
+    {
+        GameInfo info = new GameInfo();
+        SetInfo set = new SetInfo();
+        set.gameRule = GameRule.FullCount;
+        info.Reset(set);
+
+        Assert.Equal(3, info.ballCount);
+        Assert.Equal(2, info.strikeCount);
+
+        info.IncBallCount();                         // ball four
+        info.IncBallCount();
+        Assert.Equal(GameInfo.BALL_MAX, info.ballCount);
+
+        info.ResetCount();                           // next batter
+        Assert.Equal(3, info.ballCount);
+        Assert.Equal(2, info.strikeCount);
+    }
+
+    [Fact]
+    public void The_third_out_and_the_change_of_sides_start_the_bottom_half_with_no_outs()
+    {
+        GameInfo info = new GameInfo();
+        info.Reset(new SetInfo());
+        info.IncStrikeCount();
+        for (int i = 0; i < 4; ++i) info.IncOutCount();
+
+        Assert.Equal(GameInfo.OUT_MAX, info.outCount);
+        Assert.False(info.IsGameEnd());
+
+        info.ChangeInning();
+
+        Assert.Equal(1, info.inning);
+        Assert.Equal(InningType.Bottom, info.inningType);
+        Assert.Equal(0, info.outCount);
+        Assert.Equal(0, info.strikeCount);
+    }
+}

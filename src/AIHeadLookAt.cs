@@ -14,16 +14,4 @@ public class AIHeadLookAt : MonoBehaviour
 	{
 		weight = Mathf.Clamp01(value);
 	}
-
-	/// <summary>
-	/// 지금 고개가 향하는 방향 : 몸 정면과 목표 방향 사이를 weight 로 섞는다
-	/// </summary>
-	public Vector3 GetLookDirection()
-	{
-		Vector3 front = transform.forward;
-		Vector3 toTarget = TargetPos - transform.position;
-		if (toTarget.sqrMagnitude < 0.0001f)
-			return front;
-		return Vector3.Slerp(front, toTarget.normalized, weight);
-	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the device (SystemInfo, Handheld) and Android's Java bridge; there is no Android here, so Java calls do nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -37,22 +36,16 @@ namespace UnityEngine
 		public static void StopActivityIndicator() { }
 	}
 
-	// There is no Java here. A host may put a native class's stand-in in place by its class name
-	// (RegisterNative): calls, and reads of fields, go to it as (member name, arguments); otherwise they do nothing.
+	// There is no Java here. A host may answer for the native classes through nativeHandler
+	// (class name, member name, arguments): calls, and reads of fields, go to it; without one they do nothing.
 	public partial class AndroidJavaObject : IDisposable
 	{
-		static readonly Dictionary<string, Func<string, object[], object>> s_Natives = new Dictionary<string, Func<string, object[], object>>();
-		public static void RegisterNative(string className, Func<string, object[], object> handler) { lock (s_Natives) { if (handler == null) s_Natives.Remove(className); else s_Natives[className] = handler; } }
+		public static Func<string, string, object[], object> nativeHandler;
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		internal string className { get; }
 
-		object Send(string member, object[] args)
-		{
-			Func<string, object[], object> h;
-			lock (s_Natives) s_Natives.TryGetValue(className ?? "", out h);
-			return h?.Invoke(member, args ?? new object[0]);
-		}
+		object Send(string member, object[] args) => nativeHandler?.Invoke(className, member, args ?? new object[0]);
 		static T As<T>(object v)
 		{
 			if (v == null) return default(T);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Base;
 using Manage;
 using System;
 using Garlania.IAP;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Net;
 using Manage;
-using Common;
 using System.Text;
 using System.Collections.Generic;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using Data;
-using Base;
 
 namespace Net
 {

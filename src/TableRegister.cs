@@ -7,12 +7,15 @@ public static class TableRegister
 {
 	static TableManager tableMgr { get { return Singleton<TableManager>.Inst; } }
 
-	// 경기 : 룰, 설정, 상수, 팀
+	// 경기 : 룰, 설정, 상수, 팀, 사운드
 	public static void OnMatchTBLs()
 	{
+		tableMgr.Register(Singleton<SoundGroupTBL>.Inst);
+		tableMgr.Register(Singleton<SoundListTBL>.Inst);
 		tableMgr.Register(Singleton<GameRuleTBL>.Inst);
 		tableMgr.Register(Singleton<GameConfigTBL>.Inst);
 		tableMgr.Register(Singleton<GlobalConstTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerTBL>.Inst);
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);

@@ -82,3 +82,100 @@ public class MatchTests
         Assert.Equal(4, score.inning);
     }
 }
+
+/// <summary>
+/// Runners on a walk, a hit and a home run.
+/// </summary>
+public class BaseRunningTests
+{
+    [Fact]
+    public void A_walk_moves_only_the_forced_runners()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11;
+        bases[3] = 13;                               // first and third, second open
+
+        var scored = bases.Force(10);
+
+        Assert.Empty(scored);                        // the runner on third is not forced
+        Assert.Equal(10, bases[1]);
+        Assert.Equal(11, bases[2]);
+        Assert.Equal(13, bases[3]);
+    }
+
+    [Fact]
+    public void A_walk_with_the_bases_loaded_forces_in_a_run()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11; bases[2] = 12; bases[3] = 13;
+
+        var scored = bases.Force(10);
+
+        Assert.Equal(new[] { 13 }, scored);
+        Assert.True(bases.isFull);
+        Assert.Equal(10, bases[1]);
+    }
+
+    [Fact]
+    public void A_double_scores_the_runners_from_second_and_third_and_a_home_run_clears_the_bases()
+    {
+        SimulBases bases = new SimulBases();
+        bases[1] = 11; bases[2] = 12; bases[3] = 13;
+
+        var scored = bases.Advance(10, 2);
+
+        Assert.Equal(new[] { 13, 12 }, scored);
+        Assert.Equal(10, bases[2]);
+        Assert.Equal(11, bases[3]);
+        Assert.Equal(0, bases[1]);
+
+        scored = bases.Advance(20, 4);
+        Assert.Equal(new[] { 11, 10, 20 }, scored);
+        Assert.True(bases.isEmpty);
+    }
+}
+
+/// <summary>
+/// The count, outs and innings kept by GameInfo.
+/// </summary>
+public class GameInfoTests
+{
+    [Fact]
+    public void A_new_at_bat_under_the_full_count_rule_starts_at_three_and_two()
+    {
+        GameInfo info = new GameInfo();
+        SetInfo set = new SetInfo();
+        set.gameRule = GameRule.FullCount;
+        info.Reset(set);
+
+        Assert.Equal(3, info.ballCount);
+        Assert.Equal(2, info.strikeCount);
+
+        info.IncBallCount();                         // ball four
+        info.IncBallCount();
+        Assert.Equal(GameInfo.BALL_MAX, info.ballCount);
+
+        info.ResetCount();                           // next batter
+        Assert.Equal(3, info.ballCount);
+        Assert.Equal(2, info.strikeCount);
+    }
+
+    [Fact]
+    public void The_third_out_and_the_change_of_sides_start_the_bottom_half_with_no_outs()
+    {
+        GameInfo info = new GameInfo();
+        info.Reset(new SetInfo());
+        info.IncStrikeCount();
+        for (int i = 0; i < 4; ++i) info.IncOutCount();
+
+        Assert.Equal(GameInfo.OUT_MAX, info.outCount);
+        Assert.False(info.IsGameEnd());
+
+        info.ChangeInning();
+
+        Assert.Equal(1, info.inning);
+        Assert.Equal(InningType.Bottom, info.inningType);
+        Assert.Equal(0, info.outCount);
+        Assert.Equal(0, info.strikeCount);
+    }
+}

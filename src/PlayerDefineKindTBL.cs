@@ -1,22 +1,45 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class PlayerDefineKindData
+{
+	/// <summary>
+	/// A card label's look: its label option (UILabelOptionTBL) and outline colour (ContentsColorTBL).
+	/// </summary>
+	public class LabelInfo
+	{
+		public int optionID;
+		public int effColorID;
+	}
+
+	public int			kindID;
+	public int			stringID;			// 종류 이름
+	public bool			isYearJoker;		// 년도 조건을 무시
+	public bool			isTeamJoker;		// 팀 조건을 무시 (조커팀 0)
+	public int			pieceItemID;		// 선수 조각 아이템
+	public string		frontBG;
+	public string		backBG;
+	public string		smallBG;
+	public LabelInfo	frontLabel = new LabelInfo();
+	public LabelInfo	backLabel = new LabelInfo();
+	public LabelInfo	smallLabel = new LabelInfo();
+	public string		szYearIconSmall;
+	public string		szYearIconLarge;
+	public string		frontEffectPrefab;
+	public string		smallEffectPrefab;
+}
+
 /// <summary>
-/// Rows of TBL/PlayerDefineKindTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// What each card kind (normal, joker, ...) is: its name, the conditions it ignores, its piece
+/// item and the art and labels of its card.
 /// </summary>
 public class PlayerDefineKindTBL : Singleton<PlayerDefineKindTBL>, ITable
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, PlayerDefineKindData>	dicData;
 
 	public PlayerDefineKindTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, PlayerDefineKindData>();
 	}
 
 	public override string ToString()
@@ -42,10 +65,54 @@ public class PlayerDefineKindTBL : Singleton<PlayerDefineKindTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			PlayerDefineKindData data = new PlayerDefineKindData();
+
+			int index = 0;
+			data.kindID					= int.Parse(cols[index++]);
+			data.stringID				= int.Parse(cols[index++]);
+			data.isYearJoker			= 0 < int.Parse(cols[index++]);
+			data.isTeamJoker			= 0 < int.Parse(cols[index++]);
+			data.pieceItemID			= int.Parse(cols[index++]);
+			data.frontBG				= cols[index++];
+			data.backBG					= cols[index++];
+			data.smallBG				= cols[index++];
+			data.frontLabel.optionID	= int.Parse(cols[index++]);
+			data.frontLabel.effColorID	= int.Parse(cols[index++]);
+			data.backLabel.optionID		= int.Parse(cols[index++]);
+			data.backLabel.effColorID	= int.Parse(cols[index++]);
+			data.smallLabel.optionID	= int.Parse(cols[index++]);
+			data.smallLabel.effColorID	= int.Parse(cols[index++]);
+			data.szYearIconSmall		= cols[index++];
+			data.szYearIconLarge		= cols[index++];
+			data.frontEffectPrefab		= cols[index++];
+			data.smallEffectPrefab		= cols[index++];
+
+			dicData.Add(data.kindID, data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public PlayerDefineKindData GetKindData(int kind)
+	{
+		PlayerDefineKindData val = null;
+		if(!Singleton<PlayerDefineKindTBL>.Inst.dicData.TryGetValue(kind, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: PlayerDefineKindTBL ({0})", kind);
+			return null;
+		}
+		return val;
+	}
+
+	/// <summary>
+	/// The piece item of the kind; 0 when the kind has none.
+	/// </summary>
+	static public int GetPieceItemID(int kind)
+	{
+		PlayerDefineKindData val = null;
+		return Singleton<PlayerDefineKindTBL>.Inst.dicData.TryGetValue(kind, out val) ? val.pieceItemID : 0;
 	}
 }

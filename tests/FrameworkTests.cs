@@ -17,6 +17,16 @@ public class FrameworkTests
 		Assert.Equal(Color.white, ContentsColorTBL.GetColor(999));
 	}
 
+	[Fact]
+	public void AppDataLoadsEveryRegisteredTableFromTheShippedFiles()
+	{
+		Assert.True(AppData.Initialize());
+		Assert.Equal(CustomColor.Color_12.ToString(), ContentsColorTBL.GetUIColor(12).ToString());
+		Assert.Equal("Gold", Manage.Utility.GetString(ItemTBL.GetDataByCategory(ITEM_EFFECT_CATEGORY.GameMoney).itemName));
+		Assert.Equal(30, PlayerTBL.GetCount());
+		Assert.Equal("999999", Manage.Utility.GetString(999999));
+	}
+
 	public class SceneA : MonoBehaviour, IScene
 	{
 		public static SceneA last;

@@ -4,14 +4,15 @@ using UnityEngine;
 namespace Unit
 {
 	/// <summary>
-	/// The fixed texts of a UI: label i shows one string ID, set when the UI opens.
+	/// The fixed captions of a screen: labels that each show one string of the string table.
 	/// </summary>
 	[Serializable]
 	public class StringUIs
 	{
 		public UILabel[] labels;
 
-		public StringUIs() : this(0)
+		public StringUIs()
+			: this(0)
 		{
 		}
 
@@ -20,22 +21,17 @@ namespace Unit
 			labels = new UILabel[count];
 		}
 
-		public static void SetLabel(StringUIs ui, int index, int stringID)
-		{
-			SetLabel(ui, index, Manage.Utility.GetString(stringID));
-		}
+		public int Count { get { return (labels != null) ? labels.Length : 0; } }
 
-		public static void SetLabel(StringUIs ui, int index, uint stringID)
+		/// <summary>
+		/// Sets label index to the string; an index outside the labels is ignored.
+		/// </summary>
+		public static void SetLabel(StringUIs uis, int index, int stringID)
 		{
-			SetLabel(ui, index, (int)stringID);
-		}
-
-		public static void SetLabel(StringUIs ui, int index, string text)
-		{
-			if (ui == null || ui.labels == null)
+			if (uis == null || uis.labels == null || index < 0 || index >= uis.labels.Length)
 				return;
 
-			UIUtil.SetLabel(ui.labels[index], text);
+			UIUtil.SetLabel(uis.labels[index], stringID);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manage.Localization;
 
 /// <summary>
 /// Shows the result of a turn with a record message, and the swinging or looking strike-out marker.

@@ -4,7 +4,6 @@ using Net;
 using Manage.Mail;
 using Manage.Contents;
 using Manage;
-using Manage.Local;
 using Manage.Purchase;
 using Manage.Arena;
 

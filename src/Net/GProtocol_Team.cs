@@ -4,7 +4,6 @@ using UnityEngine;
 namespace Net
 {
 	using Club;
-	using Manage.Local;
 
 	/// <summary>
 	/// 패킷 프로토콜 Static Class

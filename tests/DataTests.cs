@@ -114,4 +114,28 @@ public class DataTests
 		Assert.Equal(5, data.todayMaxPiece);
 		Assert.Equal(3, data.todayMaxAddPiece);
 	}
+
+	[Fact]
+	public void ScoutEventsAreKeptPerKindAndNoOptionChosenHasNoSale()
+	{
+		ScoutEventInfo events = new ScoutEventInfo();
+		events.SetFreeEvent(1, new ScoutFreeEvent(1, 0));
+		events.SetFreeEvent(2, new ScoutFreeEvent(1, 600));
+		events.SetScouterEvent(3, new ScouterEvent(5, 20, 0, 0));
+		events.SetOptionEvent(SCOUTER_OPTION_TYPE.eSOT_LEAGUE, 30);
+
+		// 무료 영입은 기다림이 끝난 종류만
+		Assert.True(events.IsActiveFreeEventByKind(1) && events.GetFreeEventExpireTimeByKind(1) <= 0);
+		Assert.InRange(events.GetFreeEventExpireTimeByKind(2), 598, 600);
+		Assert.False(events.IsActiveFreeEventByKind(3));
+
+		Assert.Equal(20, events.GetEventScoutDispatchSale(3));
+		Assert.Equal(0, events.GetEventScoutDispatchSale(1));
+
+		byte sale = 99;
+		Assert.False(events.IsActiveOptionEventByType(SCOUTER_OPTION_TYPE.eSOT_NONE, ref sale));
+		Assert.Equal(0, sale);
+		Assert.True(events.IsActiveOptionEventByType(SCOUTER_OPTION_TYPE.eSOT_LEAGUE, ref sale));
+		Assert.Equal(30, sale);
+	}
 }

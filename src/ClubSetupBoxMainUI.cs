@@ -1,6 +1,5 @@
 using Unit;
 using UnityEngine;
-using GameDataEnums;
 
 /// <summary>
 /// Edit state of the club create box: name, description, emblem, skin, join and access rules, and

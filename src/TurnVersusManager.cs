@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Manage;
-using Versus;
 using Match;
 using TurnVersus;
 

@@ -32,7 +32,7 @@ namespace Net
 				{
 					// The slot entry is built from this player's own member info, not from the
 					// reply, which carries only the field and slot.
-					var myPlayer = new Net.Club.OccupyUser();
+					var myPlayer = new global::Club.OccupyUser();
 					myPlayer.CopyTo(clubMgr.myMemberInfo);
 					myPlayer.fieldIdx = fieldIdx;
 					myPlayer.slotIdx = slotIdx;
@@ -183,7 +183,7 @@ namespace Net
 				var myParty = clubMgr.occupyMgr.myClub.At_Party(fieldIdx);
 				if(myParty != null )
 				{
-					var myPlayer = new Net.Club.OccupyUser();
+					var myPlayer = new global::Club.OccupyUser();
 					// The member is looked up by the key from the reply, so the slot shows
 					// whichever user the server reports as accepted.
 					myPlayer.CopyTo( clubMgr.members.Find(userKey));
@@ -248,7 +248,7 @@ namespace Net
 			Packet.Unlock(PROTOCOL_TYPE_CX.R_CLUB_OCCUPY_PARTYMATCH_INFO);
 			WaitingUI.Active(false);
 			var result = reader.ReadByte();
-			var occupyMatch = new Net.Club.OccupyMatch();
+			var occupyMatch = new global::Club.OccupyMatch();
 			// Field index and stadium are read before the result check, so they are consumed and
 			// returned even when the result is nonzero.
 			fieldIdx = reader.ReadByte();
@@ -279,7 +279,7 @@ namespace Net
 				// later read in the packet.
 				for(int i = 0; i < homeUserCnt; ++i)
 				{
-					var user = new Net.Club.OccupyUser();
+					var user = new global::Club.OccupyUser();
 					// Blind info is forced to 0 for home users because it is not sent for them.
 					user.btBlindInfo = 0; //아군은 필요가 없어여
 					user.fieldIdx = fieldIdx;
@@ -324,7 +324,7 @@ namespace Net
 				// reward points, so the two loops are not interchangeable.
 				for(int i = 0; i < awayUserCnt; ++i)		//파티원
 				{
-					var user = new Net.Club.OccupyUser();
+					var user = new global::Club.OccupyUser();
 					user.fieldIdx = fieldIdx;
 					user.slotIdx = reader.ReadByte();			//자신의 슬롯 위치
 					user.userKey = reader.ReadInt32();			//유저 고유키
@@ -406,12 +406,12 @@ namespace Net
 		}
 
 		/// <summary>공성점령전 전적 요청</summary>
-		public static Result OnRecv_A_CLUB_OCCUPY_RECORD_CLUB(PacketRead reader,out List<Net.Club.OccupyUser> users)
+		public static Result OnRecv_A_CLUB_OCCUPY_RECORD_CLUB(PacketRead reader,out List<global::Club.OccupyUser> users)
 		{
 			Packet.Unlock(PROTOCOL_TYPE_CX.R_CLUB_OCCUPY_RECORD_CLUB);
 			WaitingUI.Active(false);
 			var result = reader.ReadByte();
-			users = new List<Net.Club.OccupyUser>();
+			users = new List<global::Club.OccupyUser>();
 			if(result == 0)
 			{
 				// Only a value of exactly 1 counts as true; any other byte reads as false.
@@ -424,13 +424,13 @@ namespace Net
 
 				for(int i = 0; i < historyCnt ;++i)
 				{
-					var u = new Net.Club.OccupyUser();
+					var u = new global::Club.OccupyUser();
 					u.userKey = reader.ReadInt32();
 					u.CopyTo(clubMgr.members.Find(u.userKey));
 					var rateCnt = reader.ReadByte();
 					// Each history entry holds a single rate record, so the sort below runs on a
 					// one-element list per user.
-					var rate = new Net.Club.OccupyRateInfo(rateCnt);
+					var rate = new global::Club.OccupyRateInfo(rateCnt);
 					rate.win = reader.ReadInt32();		//승
 					rate.draw = reader.ReadInt32();		//무
 					rate.lose = reader.ReadInt32();		//패

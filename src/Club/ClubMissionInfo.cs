@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using MissionState = Club.IMission.State;
+
 namespace Club
 {
     public class MissionReward

@@ -64,6 +64,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<ClubEmblemBackDesignTBL>.Inst);
 		tableMgr.Register(Singleton<ClubEmblemBackColorTBL>.Inst);
 		tableMgr.Register(Singleton<ClubEmblemBackSkinTBL>.Inst);
+		tableMgr.Register(Singleton<ClubLevelUpTBL>.Inst);
 		tableMgr.Register(Singleton<MissionClubDailyTBL>.Inst);
 		tableMgr.Register(Singleton<MissionClubWeeklyTBL>.Inst);
 	}

@@ -92,9 +92,12 @@ public class ItemManager : Singleton<ItemManager>
         return 0 < list.Count;
     }
 
+    /// <summary>
+    /// 그 로스터가 입은 유니폼 (장착 비트는 유니폼만 가진다)
+    /// </summary>
     public ItemData GetUniformItemByRosterNo(int rosterNo)
     {
-        return items.Find(x => x.effectCategory == ITEM_EFFECT_CATEGORY.UniformBuff && x.xEquipSlot[rosterNo]);
+        return items.Find(x => x.xEquipSlot[rosterNo]);
     }
 
     public int GetUnifomItemIDByRosterNo(int rosterNo)

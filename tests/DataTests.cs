@@ -138,4 +138,35 @@ public class DataTests
 		Assert.True(events.IsActiveOptionEventByType(SCOUTER_OPTION_TYPE.eSOT_LEAGUE, ref sale));
 		Assert.Equal(30, sale);
 	}
+
+	[Fact]
+	public void ItemsAreCountedDownAndLeaveTheInventoryAtZero()
+	{
+		ItemManager items = new ItemManager();
+		items.AddItem(501, 49900001, 10, false, 0, 0);
+		items.AddItem(502, 41000001, 1, false, 3600, 0);
+
+		// 같은 인벤 번호를 다시 받으면 개수만 바뀐다
+		items.AddItem(501, 49900001, 7, false, 0, 0);
+		ItemData gold;
+		Assert.True(items.GetItemByUniqueID(501, out gold));
+		Assert.Equal(7, gold.nStackCount);
+
+		items.UseItem(501, 3);
+		Assert.Equal(4, items.GetItemByItemID(49900001).nStackCount);
+		items.UseItem(501, 4);
+		Assert.Null(items.GetItemByItemID(49900001));
+		Assert.False(items.UseItem(501, 1));
+
+		// 유니폼: 로스터마다 하나, 벗기면 다른 로스터는 그대로
+		Assert.False(items.OnEquipUniform(1, 502, 41000002));
+		Assert.True(items.OnEquipUniform(1, 502, 41000001));
+		Assert.True(items.OnEquipUniform(2, 502, 41000001));
+		Assert.True(items.UnEquipUniform(1, 0));
+		Assert.False(items.UnEquipUniform(1, 0));
+		ItemData uniform;
+		items.GetItemByUniqueID(502, out uniform);
+		Assert.True(uniform.xEquipSlot[2]);
+		Assert.False(uniform.xEquipSlot[1]);
+	}
 }

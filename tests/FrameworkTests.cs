@@ -27,6 +27,29 @@ public class FrameworkTests
 		Assert.Equal("999999", Manage.Utility.GetString(999999));
 	}
 
+	[Fact]
+	public void MainUIOpensAScreenWithItsWidgetsAndCleanKeepsTheSystemBoxes()
+	{
+		PlayerLoop.Reset();
+
+		WaitingUI.Active(true);
+		UIBase breakUI = MainUI.ActiveUI<UIBase>(UI.BreakScene, new UIResc("Break/BreakSceneUI"), true, false);
+
+		Assert.NotNull(WaitingUI.main);
+		Assert.True(WaitingUI.main.isInit);
+		Assert.True(MainUI.IsActiveUI(UI.WaitingUI));
+		Assert.NotNull(typeof(WaitingUI).GetField("label_Message", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(WaitingUI.main));
+		Assert.Same(breakUI, MainUI.GetUI<UIBase>(UI.BreakScene));
+
+		// 씬 전환 : 화면은 정리되고 대기 UI 는 남는다
+		MainUI.CleanUIs();
+		Assert.Null(MainUI.GetUI<UIBase>(UI.BreakScene));
+		Assert.True(MainUI.IsActiveUI(UI.WaitingUI));
+
+		WaitingUI.Active(false);
+		Assert.False(MainUI.IsActiveUI(UI.WaitingUI));
+	}
+
 	public class SceneA : MonoBehaviour, IScene
 	{
 		public static SceneA last;

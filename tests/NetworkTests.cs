@@ -3,6 +3,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using Xunit;
+using NetworkManager = Net.NetworkManager;
 
 // The client's socket code (NetworkSocket: header, sequence, checksum, cipher; PacketRead) against
 // the game server stand-in over loopback.
@@ -149,5 +150,83 @@ public class NetworkTests : IDisposable
 
 		ushort type, size;
 		Assert.Null(socket.PacketDecrpt(packet, packet.Length, out type, out size));
+	}
+	// Runs the manager's frames until it hands over an action of the given kind.
+	static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
+	{
+		for (int i = 0; i < 500; i++)
+		{
+			NetworkAction action = net.frameUpdate(i * 0.01f);
+			if (action != null && action.eAction == kind)
+				return action;
+			if (action == null)
+				System.Threading.Thread.Sleep(5);
+		}
+		throw new TimeoutException(kind.ToString());
+	}
+
+	static void WriteLogin(PacketWriter w, string userID, string gameToken)
+	{
+		w.SerializeA(userID);
+		w.SerializeA(gameToken);
+		w.SerializeA("uid");
+		w.SerializeA("1.0.0");
+		w.Serialize((byte)0);
+		w.SerializeA(string.Empty);
+		w.SerializeA("model");
+		w.SerializeA("127.0.0.1");
+		w.Serialize((byte)0);
+		w.Serialize((byte)1);
+		w.Serialize(false);
+		w.Serialize(0.0);
+		w.SerializeA("tblcrc32");
+	}
+
+	[Fact]
+	public void LoginThroughNetworkManagerAndPacketWriter()
+	{
+		NetworkManager net = new NetworkManager();
+		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
+		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
+		Assert.True(Pump(net, NETWORK_ACTION.eNET_ONCONNECT).bResult);
+
+		PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES);
+		WriteLogin(w, "guest-nm", "token-nm");
+		Assert.True(w.SendPacketEx());
+
+		NetworkAction login = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
+		Assert.Equal(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN, (PROTOCOL_TYPE)login.packetType);
+		Assert.Equal(0, new PacketRead(login._buff).ReadByte());
+
+		NetworkAction load = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
+		Assert.Equal(PROTOCOL_TYPE.E_LOAD_GAMEINFO, (PROTOCOL_TYPE)load.packetType);
+		PacketRead info = new PacketRead(load._buff);
+		info.ReadByte();
+		Assert.Equal(server.GetAccount("guest-nm").teamName, info.ReadString());
+		net.Release();
+	}
+
+	// Both sequence counters start again on a new link, so the first request after a reconnect is
+	// taken (the server drops a link whose sequence is off).
+	[Fact]
+	public void RequestAfterReconnectIsAnswered()
+	{
+		NetworkManager net = new NetworkManager();
+		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
+		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
+		Pump(net, NETWORK_ACTION.eNET_ONCONNECT);
+		for (int i = 0; i < 3; i++)
+		{
+			net.PacketEx(PROTOCOL_TYPE.R_HOTTIME_INFO).SendPacketEx();
+			Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
+		}
+
+		net.Disconnect(SERVER_TYPE.GSERVER);
+		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
+		Pump(net, NETWORK_ACTION.eNET_ONCONNECT);
+		net.PacketEx(PROTOCOL_TYPE.R_HOTTIME_INFO).SendPacketEx();
+
+		Assert.Equal(PROTOCOL_TYPE.A_HOTTIME_INFO, (PROTOCOL_TYPE)Pump(net, NETWORK_ACTION.eNET_RECV_TCP).packetType);
+		net.Release();
 	}
 }

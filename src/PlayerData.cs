@@ -15,6 +15,11 @@ public class PlayerData
     public int year;
     public int kind;
     public int teamID;
+
+    /// <summary>
+    /// 소속 팀 번호 (선수 테이블은 팀을 한 칸으로 가진다)
+    /// </summary>
+    public int teamNo { get { return teamID; } }
     public int backNO;
     public int mainPosition;
 

@@ -15,6 +15,7 @@ public class g_AppManager : MonoBehaviour
 	// Awake
 	void Awake()
 	{
+		Singleton<NetworkManager>.Inst.Initialize(new AppNetworkAction());
 	}
 
 	public void OnApplicationPause(bool pause)

@@ -93,28 +93,6 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
-	public void LoginAnswersWithTicketAndLoadsTheHeldAccount()
-	{
-		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES, LoginBody("guest-1", "token-1"));
-
-		PacketRead login = Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
-		Assert.Equal(0, login.ReadByte());
-		Assert.NotEqual(0, login.ReadInt32());
-		Assert.Equal("127.0.0.1", login.ReadString());
-		Assert.Equal(server.Port, login.ReadUInt16());
-
-		GameServer.Account account = server.GetAccount("guest-1");
-		PacketRead info = Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
-		info.ReadByte();
-		Assert.Equal(account.teamName, info.ReadString());
-		info.ReadByte();
-		Assert.Equal(account.point, info.ReadInt64());
-
-		Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO);
-		Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
-	}
-
-	[Fact]
 	public void LoginWithoutPlatformTokenIsRefused()
 	{
 		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_XOR, LoginBody("guest-2", ""));
@@ -196,13 +174,20 @@ public class NetworkTests : IDisposable
 
 		NetworkAction login = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
 		Assert.Equal(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN, (PROTOCOL_TYPE)login.packetType);
-		Assert.Equal(0, new PacketRead(login._buff).ReadByte());
+		PacketRead answer = new PacketRead(login._buff);
+		Assert.Equal(0, answer.ReadByte());
+		Assert.NotEqual(0, answer.ReadInt32());
+		Assert.Equal("127.0.0.1", answer.ReadString());
+		Assert.Equal(server.Port, answer.ReadUInt16());
 
 		NetworkAction load = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
 		Assert.Equal(PROTOCOL_TYPE.E_LOAD_GAMEINFO, (PROTOCOL_TYPE)load.packetType);
 		PacketRead info = new PacketRead(load._buff);
+		GameServer.Account account = server.GetAccount("guest-nm");
 		info.ReadByte();
-		Assert.Equal(server.GetAccount("guest-nm").teamName, info.ReadString());
+		Assert.Equal(account.teamName, info.ReadString());
+		info.ReadByte();
+		Assert.Equal(account.point, info.ReadInt64());
 		net.Release();
 	}
 

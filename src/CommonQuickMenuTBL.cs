@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/CommonQuickMenuTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Rows of TBL/CommonQuickMenuTBL by their uID (first column), in table order: uID, type, sprite_Name,
+/// stringID, link_Type, link_Sub_Type. The quick menu lists them in that order.
 /// </summary>
 public class CommonQuickMenuTBL : Singleton<CommonQuickMenuTBL>, ITable
 {
@@ -13,6 +13,7 @@ public class CommonQuickMenuTBL : Singleton<CommonQuickMenuTBL>, ITable
 	}
 
 	Dictionary<int, string[]>	dicData;
+	List<CommonQuickMenuData>	lstData = new List<CommonQuickMenuData>();
 
 	public CommonQuickMenuTBL()
 	{
@@ -32,6 +33,12 @@ public class CommonQuickMenuTBL : Singleton<CommonQuickMenuTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		lstData.Clear();
+	}
+
+	public static List<CommonQuickMenuData> GetList()
+	{
+		return Singleton<CommonQuickMenuTBL>.Inst.lstData;
 	}
 
 	bool LoadData(string _path, string file)
@@ -43,6 +50,15 @@ public class CommonQuickMenuTBL : Singleton<CommonQuickMenuTBL>, ITable
 		while(tr.ReadLine(out cols))
 		{
 			dicData[int.Parse(cols[0])] = cols;
+
+			CommonQuickMenuData data = new CommonQuickMenuData();
+			data.uID = int.Parse(cols[0]);
+			data.type = (QuickType)int.Parse(cols[1]);
+			data.sprite_Name = cols[2];
+			data.stringID = int.Parse(cols[3]);
+			data.link_Type = int.Parse(cols[4]);
+			data.link_Sub_Type = int.Parse(cols[5]);
+			lstData.Add(data);
 		}
 
 		tr.Close();

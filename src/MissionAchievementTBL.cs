@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/MissionAchievementTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Rows of TBL/MissionAchievementTBL by their uID (first column): uID, large, middle and small group,
+/// then the condition of each of the five tiers.
 /// </summary>
 public class MissionAchievementTBL : Singleton<MissionAchievementTBL>, ITable
 {
@@ -13,6 +13,7 @@ public class MissionAchievementTBL : Singleton<MissionAchievementTBL>, ITable
 	}
 
 	Dictionary<int, string[]>	dicData;
+	Dictionary<int, MissionAchievementData>	dicAchieve = new Dictionary<int, MissionAchievementData>();
 
 	public MissionAchievementTBL()
 	{
@@ -32,6 +33,12 @@ public class MissionAchievementTBL : Singleton<MissionAchievementTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		dicAchieve.Clear();
+	}
+
+	public static Dictionary<int, MissionAchievementData> GetDataList()
+	{
+		return Singleton<MissionAchievementTBL>.Inst.dicAchieve;
 	}
 
 	bool LoadData(string _path, string file)
@@ -43,6 +50,15 @@ public class MissionAchievementTBL : Singleton<MissionAchievementTBL>, ITable
 		while(tr.ReadLine(out cols))
 		{
 			dicData[int.Parse(cols[0])] = cols;
+
+			MissionAchievementData data = new MissionAchievementData();
+			int col = 0;
+			data.UID = int.Parse(cols[col++]);
+			for (int i = 0; i < data.nMission_Group.Length; ++i)
+				data.nMission_Group[i] = int.Parse(cols[col++]);
+			for (int i = 0; i < data.nMission_Condition.Length; ++i)
+				data.nMission_Condition[i] = int.Parse(cols[col++]);
+			dicAchieve[data.UID] = data;
 		}
 
 		tr.Close();

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/NewDailyMissionTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Rows of TBL/NewDailyMissionTBL by their uID (first column): uID, term, userCase, stage, condition,
+/// name string, text string, reward item, reward count, link type, link sub type. A stage is found
+/// by its term, user case and stage number.
 /// </summary>
 public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
 {
@@ -13,6 +14,7 @@ public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
 	}
 
 	Dictionary<int, string[]>	dicData;
+	List<NewDailyMissionTBLData>	lstData = new List<NewDailyMissionTBLData>();
 
 	public NewDailyMissionTBL()
 	{
@@ -32,6 +34,18 @@ public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		lstData.Clear();
+	}
+
+	public NewDailyMissionTBLData GetData(int term, int userCase, int stage)
+	{
+		for (int i = 0; i < lstData.Count; ++i)
+		{
+			NewDailyMissionTBLData data = lstData[i];
+			if (data.nTerm == term && data.nUserCase == userCase && data.nMission_Stage == stage)
+				return data;
+		}
+		return null;
 	}
 
 	bool LoadData(string _path, string file)
@@ -43,6 +57,21 @@ public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
 		while(tr.ReadLine(out cols))
 		{
 			dicData[int.Parse(cols[0])] = cols;
+
+			NewDailyMissionTBLData data = new NewDailyMissionTBLData();
+			int col = 0;
+			data.uID = int.Parse(cols[col++]);
+			data.nTerm = int.Parse(cols[col++]);
+			data.nUserCase = int.Parse(cols[col++]);
+			data.nMission_Stage = int.Parse(cols[col++]);
+			data.nMission_Condition = int.Parse(cols[col++]);
+			data.szMission_Name = int.Parse(cols[col++]);
+			data.szMission_Text = int.Parse(cols[col++]);
+			data.nReward_Item = int.Parse(cols[col++]);
+			data.nReward_Count = int.Parse(cols[col++]);
+			data.link_Type = int.Parse(cols[col++]);
+			data.link_SubType = int.Parse(cols[col++]);
+			lstData.Add(data);
 		}
 
 		tr.Close();

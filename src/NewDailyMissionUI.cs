@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Net;
-using Manage.Mail;
-using Manage.Contents;
 using Manage;
-using Manage.Purchase;
-using Manage.Arena;
 
 public class NewDailyMissionListItemUI : UIBase
 {

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ShopDirectListTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Rows of TBL/ShopDirectListTBL by their uID (first column): uID, package goods ID, step, mission
+/// string, condition, reward item and reward count. A step is found by its package and step number.
 /// </summary>
 public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
 {
@@ -13,6 +13,7 @@ public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
 	}
 
 	Dictionary<int, string[]>	dicData;
+	List<ShopDirectListData>	lstData = new List<ShopDirectListData>();
 
 	public ShopDirectListTBL()
 	{
@@ -32,6 +33,17 @@ public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		lstData.Clear();
+	}
+
+	public ShopDirectListData GetMissionListData(int packageUID, byte step)
+	{
+		for (int i = 0; i < lstData.Count; ++i)
+		{
+			if (lstData[i].packageUID == packageUID && lstData[i].missionStep == step)
+				return lstData[i];
+		}
+		return null;
 	}
 
 	bool LoadData(string _path, string file)
@@ -43,6 +55,17 @@ public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
 		while(tr.ReadLine(out cols))
 		{
 			dicData[int.Parse(cols[0])] = cols;
+
+			ShopDirectListData data = new ShopDirectListData();
+			int col = 0;
+			data.uID = int.Parse(cols[col++]);
+			data.packageUID = int.Parse(cols[col++]);
+			data.missionStep = byte.Parse(cols[col++]);
+			data.missionString = int.Parse(cols[col++]);
+			data.missionCondition = int.Parse(cols[col++]);
+			data.missionRewardItemID = int.Parse(cols[col++]);
+			data.missionRewardItemCount = int.Parse(cols[col++]);
+			lstData.Add(data);
 		}
 
 		tr.Close();

@@ -1,0 +1,353 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Match
+{
+    /// <summary>
+    /// 경기 모듈 : 현재 모듈이 상태(StateType)마다 경기를 진행한다.
+    /// 바꾸기 요청은 다음 모듈로 예약되어 타석이 끝날 때(TurnEnd 를 나갈 때 OnChange) 적용되고, force 면 바로 바뀐다.
+    /// </summary>
+    public class GameModule
+    {
+        private Dictionary<PlayModuleType, PlayModule> modules = new Dictionary<PlayModuleType, PlayModule>();
+
+        public PlayModule curModule { get; private set; }
+        public PlayModuleType nextModuleType { get; private set; }
+
+        public GameModule()
+        {
+            curModule = null;
+            nextModuleType = PlayModuleType.Max;
+        }
+
+        private PlayModule GetModule(PlayModuleType type)
+        {
+            PlayModule module = null;
+            if (modules.TryGetValue(type, out module))
+                return module;
+
+            switch (type)
+            {
+                case PlayModuleType.Network:
+                case PlayModuleType.NetworkAI:
+                case PlayModuleType.NetworkView:
+                    module = new NetworkModule(type);
+                    break;
+                case PlayModuleType.HomerunDerby:
+                case PlayModuleType.HomerunMode:
+                    module = new HomerunModeModule(type);
+                    break;
+                case PlayModuleType.Max:
+                    return null;
+                default:
+                    module = new LocalModule(type);
+                    break;
+            }
+
+            modules.Add(type, module);
+            return module;
+        }
+
+        /// <summary>
+        /// 처음이거나 force 면 바로 바꾸고, 아니면 다음 모듈로 예약한다.
+        /// </summary>
+        public void Change(PlayModuleType type, bool force = false)
+        {
+            if (curModule == null || force)
+            {
+                curModule = GetModule(type);
+                nextModuleType = type;
+                return;
+            }
+
+            SetNextModule(type);
+        }
+
+        public void SetNextModule(PlayModuleType type)
+        {
+            nextModuleType = type;
+        }
+
+        /// <summary>
+        /// 예약된 모듈로 바꾼다 (TurnEnd 를 나갈 때).
+        /// </summary>
+        public void OnChange()
+        {
+            if (nextModuleType == PlayModuleType.Max)
+                return;
+
+            if (curModule == null || curModule.GetModuleType() != nextModuleType)
+                curModule = GetModule(nextModuleType);
+        }
+
+        public void Enter(StateType state)
+        {
+            if (curModule != null) curModule.Enter(state);
+        }
+
+        public void Update(StateType state)
+        {
+            if (curModule != null) curModule.Update(state);
+        }
+
+        public void Exit(StateType state)
+        {
+            if (curModule != null) curModule.Exit(state);
+        }
+    }
+
+    /// <summary>
+    /// 모듈 하나 : 상태에 들어가고(Enter), 머무르고(Update), 나갈 때(Exit) 할 일.
+    /// </summary>
+    public abstract class PlayModule
+    {
+        protected PlayModuleType moduleType;
+
+        protected PlayModule(PlayModuleType type)
+        {
+            moduleType = type;
+        }
+
+        protected GameManager gameMgr { get { return Instance.gameMgr; } }
+        protected GameInfo gameInfo { get { return gameMgr.gameInfo; } }
+
+        /// <summary>
+        /// 상태에 들어온 뒤 지난 시간
+        /// </summary>
+        protected float stateTime { get; private set; }
+
+        public PlayModuleType GetModuleType()
+        {
+            return moduleType;
+        }
+
+        public void Enter(StateType state)
+        {
+            stateTime = 0.0f;
+            OnEnter(state);
+        }
+
+        public void Update(StateType state)
+        {
+            stateTime += Time.fixedDeltaTime;
+            OnUpdate(state);
+        }
+
+        public void Exit(StateType state)
+        {
+            OnExit(state);
+        }
+
+        protected virtual void OnEnter(StateType state) { }
+        protected virtual void OnUpdate(StateType state) { }
+        protected virtual void OnExit(StateType state) { }
+    }
+
+    /// <summary>
+    /// 네트워크 경기 : 상태는 서버 메시지(MatchProtocol)가 정하므로 모듈은 진행하지 않는다.
+    /// </summary>
+    public class NetworkModule : PlayModule
+    {
+        public NetworkModule(PlayModuleType type) : base(type) { }
+    }
+
+    /// <summary>
+    /// 로컬 경기 (직접 조작, AI, 관전, 튜토리얼, 턴 대전) : 화면 단계는 정해진 시간(또는 스킵)이 지나면 넘기고,
+    /// 타석은 공 하나하나의 결과(GameInfo)에 따라 다음 투구, 타석 끝, 공수 교대, 경기 끝으로 간다.
+    /// </summary>
+    public class LocalModule : PlayModule
+    {
+        // 화면 단계마다 머무는 시간 (초)
+        protected const float INFO_TIME = 2.0f;
+        protected const float STAGE_TIME = 1.0f;
+
+        public LocalModule(PlayModuleType type) : base(type) { }
+
+        protected bool isAI { get { return moduleType == PlayModuleType.SingleAI || moduleType == PlayModuleType.ClubOccupyAI; } }
+
+        protected override void OnEnter(StateType state)
+        {
+            switch (state)
+            {
+                case StateType.NormalGame:
+                case StateType.Tutorial:
+                    gameMgr.SetGameState(StateType.StartWait);
+                    break;
+
+                case StateType.Wait:
+                    gameMgr.SetGameState(StateType.PitchAndSteal);
+                    break;
+
+                case StateType.PitchAndSteal:
+                    // AI 가 던지고 치는 쪽은 투구 결과까지 한 번에 계산해 둔다.
+                    if (isAI || gameMgr.defenseTeam.isAI)
+                    {
+                        gameMgr.CalcAIPitchAndSteal();
+                        gameMgr.SetGameState(StateType.ThrowStart);
+                    }
+                    break;
+
+                case StateType.ThrowEnd:
+                    gameMgr.OnThrowEnd();
+                    break;
+
+                case StateType.TurnEnd:
+                    GameKeeper.OnSend_INGAME_TURNEND();
+                    break;
+
+                case StateType.ChangeInning:
+                    GameKeeper.OnSend_INGAME_INNING_CHANGE();
+                    break;
+
+                case StateType.ChangeInningEnd:
+                    // 공수 교대 : 새 수비 팀의 투수와 야수, 새 공격 팀의 타자를 세운다.
+                    gameInfo.ChangeInning();
+                    gameMgr.ChangeInning(gameInfo.inningType);
+                    gameMgr.attackTeam.ClearPlayer();
+                    gameMgr.defenseTeam.ClearPlayer();
+                    gameMgr.playerMgr.CreatePitcher();
+                    gameMgr.playerMgr.CreateDefender();
+                    gameMgr.defenseAIMgr.SetDefensePlayer();
+                    NewBatter();
+                    gameMgr.RecoveryPitcherStamina();
+                    break;
+
+                case StateType.GameEnd:
+                    GameKeeper.OnSend_INGAME_GAMEEND();
+                    gameMgr.gameInterface.OnGameEnd(Instance.gameMode, moduleType);
+                    break;
+            }
+        }
+
+        protected override void OnUpdate(StateType state)
+        {
+            // 이미 다른 상태가 예약되어 있으면 기다린다.
+            if (gameMgr.GetNextGameState() != StateType.None)
+                return;
+
+            switch (state)
+            {
+                case StateType.StartWait:
+                    if (!Instance.isLoading)
+                        gameMgr.SetGameState(StateType.MatchInfo);
+                    break;
+
+                case StateType.MatchInfo:
+                case StateType.AttackLineupInfo:
+                case StateType.DefenseLineupInfo:
+                    if (stateTime > INFO_TIME)
+                        gameMgr.SetGameState(NextStage(state));
+                    break;
+
+                case StateType.PitcherAdmission:
+                case StateType.BatterAdmission:
+                case StateType.PlayerStatusView:
+                case StateType.ChangePlayer:
+                case StateType.HomeRun:
+                case StateType.Score:
+                case StateType.OutAnimation:
+                case StateType.ChangeInningEnd:
+                    if (stateTime > STAGE_TIME)
+                        gameMgr.SetGameState(NextStage(state));
+                    break;
+
+                case StateType.ChangeInning:
+                    // 서버가 이닝 교대를 잡아두는 동안은 넘기지 않는다.
+                    if (stateTime > STAGE_TIME && !GameKeeper.IsPauseInningChange())
+                        gameMgr.SetGameState(StateType.ChangeInningEnd);
+                    break;
+
+                case StateType.ThrowEnd:
+                case StateType.ControlEnd:
+                    if (stateTime > STAGE_TIME)
+                        gameMgr.SetGameState(IsTurnOver() ? StateType.TurnEnd : StateType.Wait);
+                    break;
+
+                case StateType.TurnEnd:
+                    if (stateTime > STAGE_TIME)
+                        OnTurnEnd();
+                    break;
+
+                case StateType.GameEnd:
+                    if (stateTime > INFO_TIME && isAI)
+                        gameMgr.SetGameState(StateType.GameExit);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 화면 단계의 다음 단계 (GameInterface.OnSkip 과 같은 순서)
+        /// </summary>
+        protected StateType NextStage(StateType state)
+        {
+            switch (state)
+            {
+                case StateType.MatchInfo: return StateType.AttackLineupInfo;
+                case StateType.AttackLineupInfo: return StateType.DefenseLineupInfo;
+                case StateType.DefenseLineupInfo: return StateType.PitcherAdmission;
+                case StateType.PitcherAdmission: return StateType.BatterAdmission;
+                case StateType.BatterAdmission: return StateType.PlayerStatusView;
+                case StateType.PlayerStatusView: return StateType.PitchAndSteal;
+                case StateType.ChangePlayer: return StateType.PlayerStatusView;
+                case StateType.HomeRun: return StateType.Score;
+                case StateType.Score: return StateType.TurnEnd;
+                case StateType.OutAnimation: return StateType.TurnEnd;
+                case StateType.ChangeInningEnd: return StateType.PitcherAdmission;
+            }
+            return StateType.Wait;
+        }
+
+        /// <summary>
+        /// 스트라이크와 볼(볼넷 전)은 같은 타석이 이어지고, 나머지 결과는 타석이 끝난다.
+        /// </summary>
+        protected bool IsTurnOver()
+        {
+            switch (gameInfo.turnResult)
+            {
+                case TurnResult.None:
+                case TurnResult.Strike:
+                case TurnResult.Ball:
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 타석이 끝나면 : 경기 끝, 세 번째 아웃이면 공수 교대, 아니면 선수 교체 확인 뒤 다음 타자.
+        /// </summary>
+        protected void OnTurnEnd()
+        {
+            if (gameInfo.IsGameEnd())
+            {
+                gameMgr.SetGameState(StateType.GameEnd);
+                return;
+            }
+
+            // 다음 타석은 다음 타순부터 (이닝이 바뀌어도 이어진다)
+            gameInfo.ResetCount();
+            gameMgr.attackTeam.NextBatter();
+
+            if (gameInfo.outCount >= GameInfo.OUT_MAX)
+            {
+                gameMgr.SetGameState(StateType.ChangeInning);
+                return;
+            }
+
+            NewBatter();
+
+            if (gameMgr.CheckPlayerChange())
+                return;
+
+            gameMgr.SetGameState(StateType.BatterAdmission);
+        }
+
+        /// <summary>
+        /// 지난 타자를 치우고 지금 타순의 타자를 세운다.
+        /// </summary>
+        protected void NewBatter()
+        {
+            gameMgr.playerMgr.DestoyPlayer(E_PLAYER_POSITION.ePP_BATTER);
+            gameMgr.playerMgr.CreateBatter();
+        }
+    }
+}

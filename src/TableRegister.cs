@@ -19,6 +19,11 @@ public static class TableRegister
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
+		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);
+		tableMgr.Register(Singleton<SliceBattedBallTBL>.Inst);
+		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
+		tableMgr.Register(Singleton<SkillListTBL>.Inst);
 	}
 
 	// 튜토리얼 (팀 생성 포함)

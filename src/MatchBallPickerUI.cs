@@ -232,7 +232,7 @@ public class MatchBallPickerUI : UIBase, Match.IGameStateUI
             if (gameMgr.isAutoTracking == true && autoBattingGuide == true || gameMgr.isAutoTracking == false && manualBattingGuide == true)
             {
                 // 타격 가이드 스프라이트 활성화
-                if (sprite_BattingGuide != null && ballMgr.ballType == BallManager.BallType.NORMAL)
+                if (sprite_BattingGuide != null && ballMgr.ballType == BallType.PitchBall)
                 {
                     UIUtil.SetActive(sprite_BattingGuide, true);
 

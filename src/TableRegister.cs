@@ -24,6 +24,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SliceBattedBallTBL>.Inst);
 		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
 		tableMgr.Register(Singleton<SkillListTBL>.Inst);
+		tableMgr.Register(Singleton<BallDataTBL>.Inst);
 	}
 
 	// 튜토리얼 (팀 생성 포함)

@@ -178,4 +178,29 @@ public class GameInfoTests
         Assert.Equal(0, info.outCount);
         Assert.Equal(0, info.strikeCount);
     }
+
+    [Fact]
+    public void A_pitch_spline_passes_through_each_of_its_waypoints()
+    {
+        SplineData data = new SplineData();
+        Assert.True(data.Initialize());
+
+        // 릴리스에서 포수 미트까지 휘어 떨어지는 공
+        UnityEngine.Vector3[] points =
+        {
+            new UnityEngine.Vector3(0.0f, 1.7f, 18.0f),
+            new UnityEngine.Vector3(0.05f, 1.5f, 13.25f),
+            new UnityEngine.Vector3(0.12f, 1.25f, 8.5f),
+            new UnityEngine.Vector3(0.2f, 0.95f, 3.75f),
+            new UnityEngine.Vector3(0.3f, 0.6f, -1.0f),
+        };
+        Spline spline = new Spline();
+        Assert.True(spline.Initialize(points.Length, points, data));
+
+        for (int i = 0; i < points.Length; ++i)
+        {
+            UnityEngine.Vector3 pos = spline.FindPosition((float)i / (points.Length - 1));
+            Assert.True(UnityEngine.Vector3.Distance(points[i], pos) < 0.01f, "waypoint " + i + ": " + pos);
+        }
+    }
 }

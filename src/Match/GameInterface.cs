@@ -706,7 +706,7 @@ namespace Match
         /// </summary>
         public void OnBunt(bool force = false)
         {
-            if (ballMgr.ballType != BallType.Normal)
+            if (ballMgr.ballType != BallType.PitchBall)
             {
                 return;
             }
@@ -842,7 +842,7 @@ namespace Match
         /// </summary>
         public void OnSwing(bool force = false)
         {
-            if (ballMgr.ballType != BallType.Normal)
+            if (ballMgr.ballType != BallType.PitchBall)
             {
                 return;
             }

@@ -1,0 +1,236 @@
+using UnityEngine;
+using Match;
+
+/// <summary>
+/// 경기의 공 하나 : 투구는 구종의 웨이 포인트로 만든 스플라인(splineBall)을 비행 시간(gameInfo.ballSpeed) 동안 따라가고,
+/// 타구와 송구는 BallPhysics 의 궤적을 출발 뒤 시간으로 따라간다. 잡히면 손(글러브)에 붙는다.
+/// </summary>
+public class BallManager
+{
+	// 투구의 목표 깊이 (홈 플레이트 뒤, 포수 미트)
+	public const float PITCH_TARGET_Z = -1.0f;
+
+	GameManager gameMgr { get { return Match.Instance.gameMgr; } }
+	GameInfo gameInfo { get { return gameMgr.gameInfo; } }
+
+	public GameObject ballObject { get; private set; }
+	public BallPhysics ballPhysics { get; private set; }
+	public BallType ballType { get; private set; }
+
+	public Spline splineBall { get; private set; }
+	SplineData splineData;
+
+	/// <summary>
+	/// 투구가 홈 플레이트 앞(z = 0)을 지나는 점 (스트라이크 판정과 타격 위치)
+	/// </summary>
+	public Vector3 splineZeroPos { get; private set; }
+	/// <summary>
+	/// 투구 진행 비율 (0: 손을 떠남, 1: 목표점)
+	/// </summary>
+	public float pitchRatio { get; private set; }
+
+	float destroyTime = -1.0f;
+
+	public BallManager()
+	{
+		ballType = BallType.None;
+		splineBall = new Spline();
+	}
+
+	public void Initialize()
+	{
+		splineData = new SplineData();
+		splineData.Initialize();
+
+		ballObject = new GameObject("Ball");
+		ballPhysics = ballObject.AddComponent<BallPhysics>();
+		Reset();
+	}
+
+	public void Reset()
+	{
+		if (ballObject == null)
+			return;
+
+		ballObject.transform.parent = null;
+		ballObject.SetActive(true);
+		ballObject.transform.position = GameUtil.aiSimulPitchStart;
+		ballPhysics.Initialize();
+		pitchRatio = 0.0f;
+		destroyTime = -1.0f;
+		ballType = BallType.None;
+	}
+
+	public void ResetPhysics()
+	{
+		if (ballPhysics != null)
+			ballPhysics.Initialize();
+	}
+
+	public Vector3 GetBallPos()
+	{
+		return (ballObject != null) ? ballObject.transform.position : Vector3.zero;
+	}
+
+	#region 투구
+	/// <summary>
+	/// 출발점에서 목표점(pitchPos, 포수 미트 깊이)까지의 직선에 구종의 변화(SPMax x movement)를 더한 웨이 포인트로
+	/// 스플라인을 만든다.
+	/// </summary>
+	public void BuildSplinePoint(BallData data, float movement, Vector3 start, Vector2 pitchPos)
+	{
+		if (data == null || data.count < 2)
+			return;
+
+		Vector3 target = new Vector3(pitchPos.x, pitchPos.y, PITCH_TARGET_Z);
+		Vector3[] points = new Vector3[data.count];
+		for (int i = 0; i < data.count; i++)
+		{
+			float t = (float)i / (data.count - 1);
+			points[i] = Vector3.Lerp(start, target, t) + data.SPMax[i] * movement;
+		}
+
+		splineBall.SetApplyRotate(false);
+		splineBall.Initialize(data.count, points, splineData);
+
+		splineZeroPos = FindZeroPos();
+		pitchRatio = 0.0f;
+		ballType = BallType.PitchBall;
+	}
+
+	/// <summary>
+	/// 스플라인이 z = 0 을 지나는 점 (비율을 반씩 좁혀 찾는다)
+	/// </summary>
+	Vector3 FindZeroPos()
+	{
+		float lo = 0.0f, hi = 1.0f;
+		for (int i = 0; i < 24; i++)
+		{
+			float mid = (lo + hi) * 0.5f;
+			if (splineBall.FindPosition(mid).z > 0.0f)
+				lo = mid;
+			else
+				hi = mid;
+		}
+		return splineBall.FindPosition(hi);
+	}
+
+	/// <summary>
+	/// 공이 방망이에 맞은 자리
+	/// </summary>
+	public void OnHit(Vector3 hitPos)
+	{
+		if (ballObject != null)
+			ballObject.transform.position = hitPos;
+	}
+	#endregion
+
+	#region 타구, 송구
+	/// <summary>
+	/// 타구 : 맞은 자리에서 상하(LH), 좌우(LR) 각도와 힘으로 출발한다. 휘는 타구(slice)는 좌우 각도를
+	/// 휘는 만큼 돌려 떨어지는 자리를 맞춘다.
+	/// </summary>
+	public void MakeHitBall(Vector3 hitPos, float LH, float LR, float force, bool slice, float sliceAngle, float slicePoint)
+	{
+		if (ballPhysics == null)
+			return;
+
+		ballObject.transform.parent = null;
+		ballPhysics.Initialize();
+		ballPhysics.SetStartPos(hitPos);
+		ballPhysics.SetLHDegree(LH);
+		ballPhysics.SetLRDegree(slice ? LR + sliceAngle * slicePoint : LR);
+		ballPhysics.AddForce(force, true, true, true);
+		ballObject.transform.position = hitPos;
+		destroyTime = -1.0f;
+		ballType = BallType.HitBall;
+	}
+
+	/// <summary>
+	/// 송구 : 던지는 손에서 dir 방향으로, 상하 각도 LH, 초속 speed.
+	/// </summary>
+	public void MakeThrowBall(Vector3 start, Vector3 dir, float LH, float speed, bool bMoveCatch = false)
+	{
+		if (ballPhysics == null)
+			return;
+
+		ballObject.transform.parent = null;
+		ballPhysics.Initialize();
+		ballPhysics.SetStartPos(start);
+		dir.y = 0.0f;
+		if (dir.sqrMagnitude > 0.0f)
+			ballPhysics.SetRotation(Quaternion.LookRotation(dir.normalized));
+		ballPhysics.SetLHDegree(LH);
+		ballPhysics.AddForce(speed * ballPhysics.GetMass(), false, true, true);
+		ballObject.transform.position = start;
+		ballType = BallType.ThrowBall;
+	}
+	#endregion
+
+	#region 잡기
+	public void SetParent(GameObject hand)
+	{
+		if (ballObject == null || hand == null)
+			return;
+
+		ballObject.transform.parent = hand.transform;
+		ballObject.transform.localPosition = Vector3.zero;
+	}
+
+	public void CatchTheBall(GameObject hand)
+	{
+		SetParent(hand);
+		ballType = BallType.CatchBall;
+	}
+
+	public void SetDestroyTime(float time)
+	{
+		destroyTime = time;
+	}
+
+	public void DestroyBall()
+	{
+		if (ballObject != null)
+			ballObject.SetActive(false);
+		destroyTime = -1.0f;
+		ballType = BallType.None;
+	}
+	#endregion
+
+	public void Update()
+	{
+		if (ballObject == null)
+			return;
+
+		if (destroyTime >= 0.0f)
+		{
+			destroyTime -= Time.deltaTime;
+			if (destroyTime < 0.0f)
+			{
+				DestroyBall();
+				return;
+			}
+		}
+
+		switch (ballType)
+		{
+			case BallType.PitchBall:
+				// 던진 뒤(Throw)에만 날아간다. 비행 시간 동안 목표점까지.
+				if (gameMgr.GetGameState() == StateType.Throw && gameInfo.ballSpeed > 0.0f && pitchRatio < 1.0f)
+				{
+					pitchRatio = Mathf.Min(1.0f, pitchRatio + Time.deltaTime / gameInfo.ballSpeed);
+					ballObject.transform.position = splineBall.FindPosition(pitchRatio);
+				}
+				break;
+
+			case BallType.HitBall:
+			case BallType.ThrowBall:
+				{
+					float time = ballPhysics.GetLiveTime() + Time.deltaTime;
+					ballPhysics.SetLiveTime(time);
+					ballObject.transform.position = ballPhysics.GetPosition(time);
+				}
+				break;
+		}
+	}
+}

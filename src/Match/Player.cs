@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Data;
 using System.Xml.Serialization;
 
 /// <summary>

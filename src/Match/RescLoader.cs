@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 
-using BaseballPack;
 
 namespace Match
 {

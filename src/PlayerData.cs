@@ -60,7 +60,6 @@ public class PlayerData
     public string fullName { get { return string.IsNullOrEmpty(fullNameData) ? nameData : fullNameData; } }
     public string firstName { get { return firstNameData; } }
     public string lastName { get { return lastNameData; } }
-    public int teamNo { get { return teamID; } }
 
     public bool isPitcher { get { return IsPitcherPosition((PlayerPosition)mainPosition); } }
 

@@ -85,6 +85,8 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<VersusUserGroupPointTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusNewWeeklyResultRewardTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusEmoticonTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusGameBuffTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusWeeklyGoalListTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketCommonPriceTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSearchTBL>.Inst);		
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSalePriceRangeTBL>.Inst);

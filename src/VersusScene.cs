@@ -1,0 +1,55 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Root of the versus scene. The game mode screen loads it with the mode as sub scene (Action,
+/// Simulation); an accepted friendly invitation loads it with 3, the friendly match room. It sets
+/// the mode on VersusManager and asks the server for the mode's info.
+/// </summary>
+public class VersusScene : MonoBehaviour, IScene
+{
+	// 친선전 방 (초대 수락 후)
+	public const int FriendlyRoom = 3;
+
+	public VersusManager versusMgr { get { return Singleton<VersusManager>.Inst; } }
+
+	public Versus.eModeType modeType { get; private set; }
+
+	void Start()
+	{
+		AppScene.Push(this);
+	}
+
+	void OnDestroy()
+	{
+		MainUI.CleanUIs();
+	}
+
+	public bool OnBack()
+	{
+		AppSound.PlayUISound(UIEffectSound.Cancel);
+
+		// 친선전 대기 중이면 대기를 풀고 나간다
+		if (versusMgr.status == Versus.eStatus.FriendlyWait)
+			versusMgr.OnStatus(Versus.eStatus.None);
+
+		if (!AppScene.Back())
+			AppScene.Load(SceneType.MainMenuScene, true);
+		return true;
+	}
+
+	public bool OnMove(int subScene)
+	{
+		modeType = (subScene == FriendlyRoom || subScene < 0 || (int)Versus.eModeType.Max <= subScene)
+			? Versus.eModeType.Friendly : (Versus.eModeType)subScene;
+
+		versusMgr.SetModeType(modeType);
+		AppScene.Change(subScene);
+
+		MainTopUI.Active(true);
+		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);
+
+		Net.GProtocol.OnSend_R_VERSUS_INFO(modeType);
+		return true;
+	}
+}

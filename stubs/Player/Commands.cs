@@ -86,12 +86,31 @@ class Commands
 	void Click(string name)
 	{
 		GameObject go = FindActive(name);
+		if (go == null && CallHandler(name)) return;
 		if (go == null) { m_Out.WriteLine("no active object named " + name); return; }
 		Component button = Widget(go, "UIButton");
 		if (button != null && Get(button, "isEnabled") is bool on && !on) { m_Out.WriteLine("button " + name + " is disabled"); return; }
 		MethodInfo tap = NguiClick();
 		if (tap != null) tap.Invoke(null, new object[] { go });
 		else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// The prefabs that wired a button's onClick to its screen's handler (EventDelegate target + method
+	// name) are not here: `click OnClick_Close` calls that handler on the newest active screen that has it.
+	bool CallHandler(string method)
+	{
+		MonoBehaviour target = null;
+		MethodInfo found = null;
+		foreach (GameObject go in AllActive())
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null);
+				if (m != null && mb.enabled) { target = mb; found = m; }
+			}
+		if (found == null) return false;
+		m_Out.WriteLine("click: " + PathOf(target.gameObject) + " " + target.GetType().Name + "." + method);
+		found.Invoke(target, null);
+		return true;
 	}
 
 	// NGUI's UICamera.Click(GameObject): the press, release and click a touch makes.
@@ -125,7 +144,7 @@ class Commands
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				if (c is Behaviour b && !b.enabled) continue;
-				switch (c.GetType().Name)
+				switch (WidgetKind(c))
 				{
 					case "UILabel": m_Out.WriteLine("  label  " + PathOf(go) + " = " + Get(c, "text")); break;
 					case "UISprite": m_Out.WriteLine("  sprite " + PathOf(go) + " = " + Get(c, "spriteName")); break;
@@ -138,6 +157,14 @@ class Commands
 			}
 		}
 		m_Out.Flush();
+	}
+
+	// The NGUI widget class that a component is or derives from (UIButtonEx is a button, ...).
+	static string WidgetKind(Component c)
+	{
+		for (Type t = c.GetType(); t != null; t = t.BaseType)
+			if (t.Name == "UILabel" || t.Name == "UISprite" || t.Name == "UIButton" || t.Name == "UIInput") return t.Name;
+		return null;
 	}
 
 	static Component Widget(GameObject go, string typeName)

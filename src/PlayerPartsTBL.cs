@@ -1,0 +1,94 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 선수 모델 파츠 한 벌 (PlayerTBL 의 partsID): 체형(0 보통, 1 마름, 2 뚱뚱), 스케일, 공/수 기본 장비,
+/// 모자 종류(0 모자1, 1 모자2), 바지 종류(1 반바지), 고정 모션과 등 이름 텍스처 (없으면 빈 문자열).
+/// </summary>
+public class PlayerPartsData
+{
+	public int				nPartsID;
+	public int				nBodyType;
+	public int				nScaleUID;
+	public int				nAtkEquip;
+	public int				nDefEquip;
+	public int				nCapType;
+	public int				nPantsType;
+	public string			szMotion = string.Empty;
+	public string			szNameTexture = string.Empty;
+}
+
+/// <summary>
+/// 선수 파츠 테이블 (nPartsID 로 찾음).
+/// </summary>
+public class PlayerPartsTBL : Singleton<PlayerPartsTBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, PlayerPartsData>	dicData;
+
+	public PlayerPartsTBL()
+	{
+		dicData = new Dictionary<int, PlayerPartsData>();
+	}
+
+	public override string ToString()
+	{
+		return string.Format("{0}({1})", "PlayerPartsTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "PlayerPartsTBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			PlayerPartsData data = new PlayerPartsData();
+
+			int index = 0;
+			data.nPartsID		= int.Parse(cols[index++]);
+			data.nBodyType		= int.Parse(cols[index++]);
+			data.nScaleUID		= int.Parse(cols[index++]);
+			data.nAtkEquip		= int.Parse(cols[index++]);
+			data.nDefEquip		= int.Parse(cols[index++]);
+			data.nCapType		= int.Parse(cols[index++]);
+			data.nPantsType		= int.Parse(cols[index++]);
+			data.szMotion		= index < cols.Length ? cols[index++] : string.Empty;
+			data.szNameTexture	= index < cols.Length ? cols[index++] : string.Empty;
+
+			dicData.Add(data.nPartsID, data);
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public PlayerPartsData GetData(int uID)
+	{
+		PlayerPartsData val = null;
+		if(!Singleton<PlayerPartsTBL>.Inst.dicData.TryGetValue(uID, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: PlayerPartsTBL ({0})", uID);
+			return null;
+		}
+		return val;
+	}
+}

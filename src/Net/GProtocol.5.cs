@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using LitJson;
-using Club.Board;
+using static Club.Board;
 
 namespace Net {
 	public static partial class GProtocol {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Net;
 using Manage;
-using Manage.Record;
 using Match;
 using TurnVersus;
 //////////////////////////////////////////////////////////////////////////

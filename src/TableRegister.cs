@@ -44,6 +44,8 @@ public static class TableRegister
 
 	public static void OnSeasonTBLs()
 	{
+		tableMgr.Register(Singleton<SeasonSettingDifficultTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMissionComboRewardTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

@@ -46,6 +46,9 @@ public static class TableRegister
 	{
 		tableMgr.Register(Singleton<SeasonSettingDifficultTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonGameMissionComboRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonSpecTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonScheduleTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunTournamentTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

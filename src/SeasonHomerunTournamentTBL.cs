@@ -1,0 +1,92 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 홈런 더비 대진 한 칸: 라운드, 대진 순번, 맞붙는 두 선수의 랭커 순번.
+/// </summary>
+public class SeasonHomerunTournament
+{
+	public int uID;
+	public int round;
+	public int index;
+	public int player01;
+	public int player02;
+
+	public SeasonHomerunTournament()
+	{}
+}
+
+public class SeasonHomerunTournamentTBL : Singleton<SeasonHomerunTournamentTBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, SeasonHomerunTournament>	dicData;
+
+	public SeasonHomerunTournamentTBL()
+	{
+		dicData = new Dictionary<int, SeasonHomerunTournament>();
+	}
+
+	public string ToString()
+	{
+		return string.Format("{0}({1})", "SeasonHomerunTournamentTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "SeasonHomerunTournamentTBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			SeasonHomerunTournament data = new SeasonHomerunTournament();
+
+			int index = 0;
+			data.uID	= int.Parse(cols[index++]);
+			data.round	= int.Parse(cols[index++]);
+			data.index	= int.Parse(cols[index++]);
+			data.player01	= int.Parse(cols[index++]);
+			data.player02	= int.Parse(cols[index++]);
+
+			dicData.Add(data.uID, data);
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	// 대진 전체, 라운드 순서 그대로 (uID 순).
+	static public List<SeasonHomerunTournament> GetDataList()
+	{
+		List<SeasonHomerunTournament> lst = new List<SeasonHomerunTournament>(Singleton<SeasonHomerunTournamentTBL>.Inst.dicData.Values);
+		lst.Sort((l, r) => l.uID.CompareTo(r.uID));
+		return lst;
+	}
+
+	//------------------------------------------------------------------
+	static public SeasonHomerunTournament GetData(int key)
+	{
+		SeasonHomerunTournament val = null;
+		if(!Singleton<SeasonHomerunTournamentTBL>.Inst.dicData.TryGetValue(key, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: SeasonHomerunTournamentTBL ({0})", key);
+			return null;
+		}
+		return val;
+	}
+}

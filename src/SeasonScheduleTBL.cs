@@ -1,0 +1,95 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 페넌트레이스 일정 한 경기: 난이도, 회차, 원정/홈 팀, 홈런 더비/올스타 표시, 구장.
+/// </summary>
+public class SeasonScheduleData
+{
+	public int level;
+	public int round;
+	public int awayTeamID;
+	public int homeTeamID;
+	public int hrDerby;
+	public int allStar;
+	public int stadiumID;
+
+	public SeasonScheduleData()
+	{}
+}
+
+public class SeasonScheduleTBL : Singleton<SeasonScheduleTBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, List<SeasonScheduleData>>	dicData;
+
+	public SeasonScheduleTBL()
+	{
+		dicData = new Dictionary<int, List<SeasonScheduleData>>();
+	}
+
+	public string ToString()
+	{
+		return string.Format("{0}({1})", "SeasonScheduleTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "SeasonScheduleTBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			SeasonScheduleData data = new SeasonScheduleData();
+
+			int index = 0;
+			data.level	= int.Parse(cols[index++]);
+			data.round	= int.Parse(cols[index++]);
+			data.awayTeamID	= int.Parse(cols[index++]);
+			data.homeTeamID	= int.Parse(cols[index++]);
+			data.hrDerby	= int.Parse(cols[index++]);
+			data.allStar	= int.Parse(cols[index++]);
+			data.stadiumID	= int.Parse(cols[index++]);
+
+			List<SeasonScheduleData> lst;
+			if (!dicData.TryGetValue(data.level, out lst))
+			{
+				lst = new List<SeasonScheduleData>();
+				dicData.Add(data.level, lst);
+			}
+			lst.Add(data);
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	//------------------------------------------------------------------
+	// 난이도의 일정 전체, 표의 순서대로 (같은 회차의 경기는 붙어 있어야 한다).
+	static public List<SeasonScheduleData> GetSchedule(int key)
+	{
+		List<SeasonScheduleData> val = null;
+		if(!Singleton<SeasonScheduleTBL>.Inst.dicData.TryGetValue(key, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: SeasonScheduleTBL ({0})", key);
+			return null;
+		}
+		return val;
+	}
+}

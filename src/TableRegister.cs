@@ -49,6 +49,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonSpecTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonScheduleTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonHomerunTournamentTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPostSeasonRewardTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

@@ -50,6 +50,8 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonScheduleTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonHomerunTournamentTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPostSeasonRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonMissionTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMissionTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

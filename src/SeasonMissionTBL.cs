@@ -1,0 +1,93 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 시즌 미션 한 줄: 그룹, 대상(팀/선수), 기록 종류, 목표값, 그룹 안 순서, 설명 문자열.
+/// </summary>
+public class SeasonMissionData
+{
+	public int uID;
+	public int group;
+	public int target;
+	public int record;
+	public int goal;
+	public int order;
+	public int stringID;
+
+	public SeasonMissionData()
+	{}
+}
+
+public class SeasonMissionTBL : Singleton<SeasonMissionTBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, SeasonMissionData>	dicData;
+
+	public SeasonMissionTBL()
+	{
+		dicData = new Dictionary<int, SeasonMissionData>();
+	}
+
+	public string ToString()
+	{
+		return string.Format("{0}({1})", "SeasonMissionTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "SeasonMissionTBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			SeasonMissionData data = new SeasonMissionData();
+
+			int index = 0;
+			data.uID	= int.Parse(cols[index++]);
+			data.group	= int.Parse(cols[index++]);
+			data.target	= int.Parse(cols[index++]);
+			data.record	= int.Parse(cols[index++]);
+			data.goal	= int.Parse(cols[index++]);
+			data.order	= int.Parse(cols[index++]);
+			data.stringID	= int.Parse(cols[index++]);
+
+			dicData.Add(data.uID, data);
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	static public Dictionary<int, SeasonMissionData> GetDataList()
+	{
+		return Singleton<SeasonMissionTBL>.Inst.dicData;
+	}
+
+	//------------------------------------------------------------------
+	static public SeasonMissionData GetData(int key)
+	{
+		SeasonMissionData val = null;
+		if(!Singleton<SeasonMissionTBL>.Inst.dicData.TryGetValue(key, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: SeasonMissionTBL ({0})", key);
+			return null;
+		}
+		return val;
+	}
+}

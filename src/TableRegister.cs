@@ -52,6 +52,9 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonPostSeasonRewardTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonMissionTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonGameMissionTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonActionPointTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPennantRaceRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPlayerRewardTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

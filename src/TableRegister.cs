@@ -50,6 +50,17 @@ public static class TableRegister
 
 	public static void OnSeasonTBLs()
 	{
+		tableMgr.Register(Singleton<SeasonSettingDifficultTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMissionComboRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonSpecTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonScheduleTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunTournamentTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPostSeasonRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonMissionTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMissionTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonActionPointTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPennantRaceRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPlayerRewardTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

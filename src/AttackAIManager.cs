@@ -182,7 +182,7 @@ public class AttackAIManager
 
     private int CurrentOutCount()
     {
-        if (Match.Instance == null || Match.Instance.gameMgr == null || Match.Instance.gameMgr.gameInfo == null) return 0;
+        if (Match.Instance.gameMgr == null || Match.Instance.gameMgr.gameInfo == null) return 0;
         return Match.Instance.gameMgr.gameInfo.outCount;
     }
     #endregion

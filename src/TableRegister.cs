@@ -21,6 +21,11 @@ public static class TableRegister
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
 		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);
+		tableMgr.Register(Singleton<StadiumTBL>.Inst);
+		tableMgr.Register(Singleton<StadiumConfigTBL>.Inst);
+		tableMgr.Register(Singleton<StadiumOptionTBL>.Inst);
+		tableMgr.Register(Singleton<StadiumOptionColorTBL>.Inst);
+		tableMgr.Register(Singleton<ShaderTBL>.Inst);
 		tableMgr.Register(Singleton<SliceBattedBallTBL>.Inst);
 		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
 		tableMgr.Register(Singleton<SkillListTBL>.Inst);

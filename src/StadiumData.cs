@@ -11,4 +11,6 @@ public class StadiumData
 	public int		home;			// 0 : 홈 덕아웃 1루측
 	public bool		isDome;
 	public bool		isUsed;
+	public string	HRFirePath	= string.Empty;	// 홈런 불꽃 효과 경로 (5 자 이하면 없음)
+	public string	HRFlashPath	= string.Empty;	// 홈런 섬광 효과 경로
 }

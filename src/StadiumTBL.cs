@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 구장 목록 (TBL/StadiumTBL) : uID, name, regionName, resource, szInitial, home, isDome, isUsed
+/// 구장 목록 (TBL/StadiumTBL) : uID, name, regionName, resource, szInitial, home, isDome, isUsed[, HRFirePath, HRFlashPath]
 /// </summary>
 public class StadiumTBL : Singleton<StadiumTBL>, ITable
 {
@@ -40,6 +40,9 @@ public class StadiumTBL : Singleton<StadiumTBL>, ITable
 			info.home		= int.Parse(data[iter++]);
 			info.isDome		= int.Parse(data[iter++]) == 1;
 			info.isUsed		= int.Parse(data[iter++]) == 1;
+			// 홈런 효과 경로 두 칸은 없어도 된다.
+			if (iter < data.Length) info.HRFirePath	= data[iter++];
+			if (iter < data.Length) info.HRFlashPath	= data[iter++];
 			dicData[info.uID] = info;
 		}
 		reader.Close();

@@ -364,14 +364,14 @@ public class AttackAIManager
     }
 
     /// <summary>
-    /// 이번 플레이에서 타자와 다른 주자가 함께 아웃되었으면 병살
+    /// 이번 플레이에서 (타자 포함) 두 명 이상이 아웃되었으면 병살. 슬롯은 플레이마다 새로 채워진다.
     /// </summary>
     public bool CheckDoublePlay()
     {
         int outs = 0;
         for (int i = 0; i < SLOT_COUNT; ++i)
             if (m_Runner[i] != null && m_Runner[i].isOut) ++outs;
-        return outs >= 2 || currOutCount >= 1 && outs >= 1 && m_Runner[0] != null && m_Runner[0].isOut;
+        return outs >= 2;
     }
 
     /// <summary>

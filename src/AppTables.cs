@@ -55,6 +55,11 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<ItemCostsTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ItemMixTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageUniformSpecTBL>.Inst);	
+		Singleton<TableManager>.Inst.Register(Singleton<EquipListTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<EquipGradeTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<EquipPartsGradeTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<EquipSetTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<PlayerPartsTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<HOFTypeDefineTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<HOFWeeklyResultRewardTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MissionDailyTBL>.Inst);

@@ -3,6 +3,7 @@ using Match;
 using Manage;
 
 using Season;
+using Team = Season.Team;
 
 /// <summary>
 /// Singleton that owns all season-mode state; Initialize must run before any member that reads

@@ -60,6 +60,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonSpecTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonScheduleTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonHomerunTournamentTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPostSeasonTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPostSeasonRewardTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonMissionTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonGameMissionTBL>.Inst);

@@ -1,3 +1,7 @@
+global using DefenseValueType = DefenseAI.DefenseValueType;
+
+public partial class DefenseAI
+{
 public enum DefenseValueType
 {
     Run = 0,
@@ -12,4 +16,5 @@ public enum DefenseValueType
     OnCatchMotion,
     RunThrowCatch,
     FensePlayDirect
+}
 }

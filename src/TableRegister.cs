@@ -23,6 +23,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);
 		tableMgr.Register(Singleton<GameCommonTBL>.Inst);
 		tableMgr.Register(Singleton<OverrunPathTBL>.Inst);
+		tableMgr.Register(Singleton<AISituationTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumConfigTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumOptionTBL>.Inst);

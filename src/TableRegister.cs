@@ -24,6 +24,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<GameCommonTBL>.Inst);
 		tableMgr.Register(Singleton<OverrunPathTBL>.Inst);
 		tableMgr.Register(Singleton<AISituationTBL>.Inst);
+		tableMgr.Register(Singleton<IngameDirectionConditionTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumConfigTBL>.Inst);
 		tableMgr.Register(Singleton<StadiumOptionTBL>.Inst);

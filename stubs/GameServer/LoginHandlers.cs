@@ -30,7 +30,21 @@ namespace GameServer
 			On(PROTOCOL_TYPE.N_DAILY_UPDATE, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_DAILY_UPDATE_ATTENDANCE, OnDailyAttendance);
 			On(PROTOCOL_TYPE.R_SHOP_BUY, OnShopBuy);
+			RegisterSeasonHandlers();
+			RegisterClubHandlers();
+			RegisterMatchHandlers();
+			RegisterTeamHandlers();
+			RegisterRecruitHandlers();
+			RegisterModeHandlers();
 		}
+
+		// Each part's answers, in its own <Part>Handlers.cs.
+		partial void RegisterSeasonHandlers();
+		partial void RegisterClubHandlers();
+		partial void RegisterMatchHandlers();
+		partial void RegisterTeamHandlers();
+		partial void RegisterRecruitHandlers();
+		partial void RegisterModeHandlers();
 
 		int NewTicket()
 		{

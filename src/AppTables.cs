@@ -92,6 +92,8 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<VersusEmoticonTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusGameBuffTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusWeeklyGoalListTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusTodayMatchTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusGameResultItemTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketCommonPriceTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSearchTBL>.Inst);		
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSalePriceRangeTBL>.Inst);

@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using Club;
 using Unit;
+using Utility = Club.Utility;
 
 /// <summary>
 /// Community popup with a Notice tab and a paged News Feed tab. The News Feed content is fetched

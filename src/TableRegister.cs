@@ -99,5 +99,9 @@ public static class TableRegister
 
 	public static void OnClubOccupyTBLs()
 	{
+		tableMgr.Register(Singleton<ClubOccupyDefineTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyInfoTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyBuffTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyRankRewardTBL>.Inst);
 	}
 }

@@ -98,6 +98,18 @@ public class UIManager : UIBase
 	}
 
 	/// <summary>
+	/// Shows or hides every UI made in the slots (they stay made; Active shows one again).
+	/// </summary>
+	public void SetActiveAll(bool active)
+	{
+		for (int i = 0; i < bases.Length; ++i)
+		{
+			if (bases[i] != null)
+				bases[i].SetActive(active);
+		}
+	}
+
+	/// <summary>
 	/// Back key: the last active slot whose UI closes itself takes it.
 	/// </summary>
 	public override bool Shuts()

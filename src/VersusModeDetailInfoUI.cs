@@ -2,6 +2,7 @@ using UnityEngine;
 using Versus;
 using Match;
 using Manage;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Detail panel for one versus mode: match counts, current/previous/next rank tier, rank number and

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Manage;
 using Match;
 using Versus;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// Season ranking list: the player's own rank summary plus a pooled, scrolling list of ranked

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/VersusUserGroupPointTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Rows of TBL/VersusUserGroupPointTBL by their uID (first column): each mode's rank classes with
+/// their point range, upgrade/degrade points and icons.
 /// </summary>
 public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITable
 {
@@ -13,10 +13,12 @@ public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITabl
 	}
 
 	Dictionary<int, string[]>	dicData;
+	List<VersusUserGroupPointData>	lstData;
 
 	public VersusUserGroupPointTBL()
 	{
 		dicData = new Dictionary<int, string[]>();
+		lstData = new List<VersusUserGroupPointData>();
 	}
 
 	public override string ToString()
@@ -32,6 +34,7 @@ public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITabl
 	public void Destroy()
 	{
 		dicData.Clear();
+		lstData.Clear();
 	}
 
 	bool LoadData(string _path, string file)
@@ -43,9 +46,47 @@ public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITabl
 		while(tr.ReadLine(out cols))
 		{
 			dicData[int.Parse(cols[0])] = cols;
+
+			VersusUserGroupPointData data = new VersusUserGroupPointData();
+			int index = 0;
+			data.uID				= int.Parse(cols[index++]);
+			data.modeType			= (Versus.eModeType)int.Parse(cols[index++]);
+			data.classID			= int.Parse(cols[index++]);
+			data.classNameStringID	= int.Parse(cols[index++]);
+			data.classIcon			= cols[index++];
+			data.classMark_S		= cols[index++];
+			data.pointMin			= int.Parse(cols[index++]);
+			data.pointMax			= int.Parse(cols[index++]);
+			data.UpgradePoint		= int.Parse(cols[index++]);
+			data.DegradePoint		= int.Parse(cols[index++]);
+			data.isTopRank			= int.Parse(cols[index++]) != 0;
+			data.topCutRank			= int.Parse(cols[index++]);
+			lstData.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+	/// <summary>
+	/// The class of the mode whose point range holds the point; null when none does.
+	/// </summary>
+	static public VersusUserGroupPointData GetData(Versus.eModeType modeType, int point)
+	{
+		foreach (VersusUserGroupPointData data in Singleton<VersusUserGroupPointTBL>.Inst.lstData)
+		{
+			if (data.modeType == modeType && data.IsInRange(point)) return data;
+		}
+		return null;
+	}
+
+	static public VersusUserGroupPointData GetDataByClassID(Versus.eModeType modeType, int classID)
+	{
+		foreach (VersusUserGroupPointData data in Singleton<VersusUserGroupPointTBL>.Inst.lstData)
+		{
+			if (data.modeType == modeType && data.classID == classID) return data;
+		}
+		return null;
 	}
 }

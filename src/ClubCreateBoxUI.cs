@@ -52,12 +52,25 @@ public class ClubCreateBoxUI : UIBase
 	/// </summary>
 	public Action<SetInfo>	onSetup	{ get; set; }
 
+	/// <summary>
+	/// Called once the box is closed (after the result page, the new club's house is shown).
+	/// </summary>
+	public Action			onClose	{ get; set; }
+
+	/// <summary>
+	/// The box that is open (one at a time), which the create answer is handed to.
+	/// </summary>
+	public static ClubCreateBoxUI current { get; private set; }
+
 	public static ClubCreateBoxUI Open(SetInfo info)
 	{
 		GameObject goRoot = (MainUI.main != null) ? MainUI.main.gameObject : null;
 		ClubCreateBoxUI ui = UIBase.MakeUI<ClubCreateBoxUI>(goRoot, new UIResc("Club/ClubCreateBoxUI"));
 		if (ui != null)
+		{
+			current = ui;
 			ui.Apply(info);
+		}
 		return ui;
 	}
 
@@ -241,6 +254,12 @@ public class ClubCreateBoxUI : UIBase
 		if (curr != null)
 			curr.OnExit(ref setInfo);
 		setInfo.state = State.None;
+		if (current == this)
+			current = null;
+		Action closed = onClose;
+		onClose = null;
 		UIBase.DestroyUI(this);
+		if (closed != null)
+			closed();
 	}
 }

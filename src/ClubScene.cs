@@ -9,6 +9,7 @@ public class ClubScene : MonoBehaviour, IScene
 {
 	public ClubSceneUI			sceneUI		{ get; private set; }
 	public ClubSceneManager		sceneMgr	{ get; private set; }
+	public ClubSceneProtocol	sceneProtocol	{ get; private set; }
 
 	public ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
@@ -19,6 +20,12 @@ public class ClubScene : MonoBehaviour, IScene
 
 	void OnDestroy()
 	{
+		if (null != sceneProtocol)
+		{
+			sceneProtocol.Destroy();
+			sceneProtocol = null;
+		}
+
 		if (null != sceneMgr)
 		{
 			sceneMgr.Destroy();
@@ -45,6 +52,8 @@ public class ClubScene : MonoBehaviour, IScene
 
 		sceneUI = UIBase.MakeUI<ClubSceneUI>(gameObject, new UIResc("Club/ClubSceneUI"));
 		sceneMgr = new ClubSceneManager(this);
+		sceneProtocol = new ClubSceneProtocol();
+		sceneProtocol.Initialize(this);
 
 		MainTopUI.Active(true);
 		return true;

@@ -22,6 +22,7 @@ public class ClubSceneManager
 	{
 		switch (type)
 		{
+			case ClubSubScene.Type.Main: return new ClubMainScene(scene);
 			case ClubSubScene.Type.Search: return new ClubSearchScene(scene);
 		}
 		return null;

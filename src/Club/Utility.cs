@@ -131,6 +131,13 @@ namespace Club
 			return b.accExp.CompareTo(a.accExp);
 		}
 
+		// 순위를 매기는 순서 : 누적 경험치 많은 순, 같으면 userKey 순
+		public static int RankMemberByAccExp(User a, User b)
+		{
+			int c = b.accExp.CompareTo(a.accExp);
+			return (c != 0) ? c : a.userKey.CompareTo(b.userKey);
+		}
+
 		// 지난주 경험치 많은 순
 		public static int CompareByPrevWeekExpAsc(User a, User b)
 		{

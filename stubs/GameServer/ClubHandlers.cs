@@ -1,0 +1,537 @@
+// Stand-in for the game server: the club answers (search, create, join, members, daily check,
+// donation) and the versus answers (mode info, rankings, match history), from the clubs and
+// rankers it holds and the accounts' own club and versus state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class GameServer
+	{
+		// Values of the client's tables (ClubDefineTBL, ClubDonateTBL, ClubDailyGiftTBL,
+		// ClubLevelUpTBL, VersusDefineTBL) that the answers must agree with.
+		public const long CLUB_FOUND_GOLD = 10000;
+		public const int CLUB_MIN_MEMBERS = 10;
+		public const int CLUB_DONATE_GOLD_MAX = 100000;
+		public const int CLUB_DONATE_GOLD_UNIT = 1000;		// 1000 gold gives 100 club points and 10 exp
+		public const int CLUB_DONATE_CASH_UNIT = 10;		// 10 cash gives the same
+		public const int CLUB_DONATE_CP = 100;
+		public const int CLUB_DONATE_EXP = 10;
+		public const int CLUB_DAILY_EXP = 10;
+		public const int CLUB_DAILY_CP = 100;
+		public const int CLUB_PAGE_SIZE = 10;
+		public const int VERSUS_DEFAULT_POINT = 1000;
+
+		// Club answer codes.
+		public const byte CLUB_OK = 0;
+		public const byte CLUB_LAST_PAGE = 1;
+		public const byte CLUB_NAME_USED = 1;
+		public const byte CLUB_NAME_INVALID = 2;
+		public const byte CLUB_ALREADY_JOINED = 3;
+		public const byte CLUB_NOT_ENOUGH_MONEY = 4;
+		public const byte CLUB_NOT_MEMBER = 5;
+		public const byte CLUB_ATTENDED = 2;
+		public const byte CLUB_JOIN_REFUSED = 1;
+
+		// ClubMemberLevel and JoinType of the client.
+		const byte LEVEL_MANAGER = 1, LEVEL_ATHLETE = 30;
+		const byte JOIN_FREE = 0, JOIN_APPROVAL = 1, JOIN_REJECT = 2;
+
+		public class ClubMember
+		{
+			public int userKey;
+			public string name;
+			public byte teamNo;
+			public byte nation;
+			public byte auth;
+			public long accExp;
+			public long weekExp;
+			public int joinTime;
+			public byte overall;
+			public Account account;			// null for the members the server made up
+			public DateTime lastAttend;		// the day of the last daily check
+		}
+
+		public class Club
+		{
+			public int key;
+			public string name;
+			public string intro = string.Empty;
+			public int emblemKey;
+			public byte nation;
+			public byte level = 1;
+			public long exp;
+			public long actionPoint;
+			public long clubPoint;
+			public byte joinType;
+			public byte accessType;
+			public int createTime;
+			public List<ClubMember> members = new List<ClubMember>();
+			public List<int> waiting = new List<int>();		// userKeys asking to join
+
+			public byte maxMembers { get { return (byte)(CLUB_MIN_MEMBERS + 5 * (level - 1)); } }
+			public byte overall { get { return (byte)(members.Count == 0 ? 0 : members.Sum(m => (int)m.overall) / members.Count); } }
+		}
+
+		public class VersusRecord
+		{
+			public int point = VERSUS_DEFAULT_POINT;
+			public int win, draw, lose, successive, maxSuccessive, homerun, strikeOut;
+			public int prevRank, prevSuccessive, prevHomerun, prevStrikeOut;
+			public List<int[]> matches = new List<int[]>();		// vs team id, home, away, result, point, type
+		}
+
+		public class Ranker
+		{
+			public int userIndex;
+			public string teamName;
+			public byte teamNo;
+			public byte nation;
+			public int point;
+			public int prevRanking;
+			public int maxSuccessive, homerun, strikeOut;
+			public Account account;
+		}
+
+		readonly List<Club> m_Clubs = new List<Club>();
+		int m_NextClubKey = 101;
+		readonly Dictionary<Account, VersusRecord[]> m_Versus = new Dictionary<Account, VersusRecord[]>();
+		readonly List<Ranker>[] m_Rankers = { new List<Ranker>(), new List<Ranker>() };
+		int m_VersusSeason = 1;
+
+		partial void RegisterClubHandlers()
+		{
+			SeedClubs();
+			SeedRankers();
+			On(PROTOCOL_TYPE.R_CLUB_SEARCH, OnClubSearch);
+			On(PROTOCOL_TYPE.R_CLUB_CREATE, OnClubCreate);
+			On(PROTOCOL_TYPE.N_CLUB_JOIN_SEND, OnClubJoinSend);
+			On(PROTOCOL_TYPE.R_CLUB_MYCLUB_INFO, OnClubMyInfo);
+			On(PROTOCOL_TYPE.R_CLUB_MEMBER_LIST, OnClubMemberList);
+			On(PROTOCOL_TYPE.R_CLUB_ATTENDANCE_RECV, OnClubAttendance);
+			On(PROTOCOL_TYPE.R_CLUB_MONEY_DONATION, OnClubDonation);
+			On(PROTOCOL_TYPE.R_VERSUS_INFO, OnVersusInfo);
+			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
+			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
+		}
+
+		static int UnixNow() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
+		#region Club
+
+		/// <summary>
+		/// The clubs the server starts with, each with a few members of its own.
+		/// </summary>
+		void SeedClubs()
+		{
+			string[] names = { "Seoul Sluggers", "Busan Breakers", "Incheon Aces", "Daegu Lions Club" };
+			byte[] joins = { JOIN_FREE, JOIN_APPROVAL, JOIN_FREE, JOIN_REJECT };
+			for (int i = 0; i < names.Length; i++)
+			{
+				Club c = new Club { key = m_NextClubKey++, name = names[i], joinType = joins[i], level = (byte)(1 + i % 3),
+					exp = 500 * (i + 1), actionPoint = 300 * (names.Length - i), createTime = UnixNow() - 86400 * (30 + i) };
+				for (int m = 0; m < 3 + i; m++)
+					c.members.Add(new ClubMember { userKey = 900000 + c.key * 100 + m, name = names[i].Split(' ')[0] + " " + (m + 1),
+						teamNo = (byte)(1 + m % 10), auth = m == 0 ? LEVEL_MANAGER : LEVEL_ATHLETE, accExp = 1000 - 100 * m, weekExp = 100 - 10 * m,
+						joinTime = c.createTime, overall = (byte)(60 + m) });
+				m_Clubs.Add(c);
+			}
+		}
+
+		Club FindClub(int key) { return m_Clubs.Find(c => c.key == key); }
+
+		static ClubMember FindMember(Club c, Account a) { return c == null || a == null ? null : c.members.Find(m => m.userKey == a.userKey); }
+
+		static BodyWriter ClubDetail(BodyWriter w, Club c, int ranking)
+		{
+			w.Int(c.key).Str(c.name).Int(c.emblemKey);
+			w.Int(0).Byte(0);					// occupied stadium, wins
+			w.Byte(c.nation).Byte(c.level).Byte(c.members.Count).Byte(c.maxMembers).Byte(c.overall);
+			w.Long(c.exp).Long(c.actionPoint);
+			w.Str(c.intro).Int(c.createTime).Byte(c.joinType).Byte(c.accessType).Int(ranking);
+			return w;
+		}
+
+		int ClubRanking(Club c)
+		{
+			return 1 + m_Clubs.Count(o => o.exp > c.exp);
+		}
+
+		/// <summary>
+		/// Name (part of it, any case), level and join type filters (100: any), sorted by the
+		/// client's SortType, ten a page; the last page answers 1.
+		/// </summary>
+		void OnClubSearch(Session session, BodyReader body, byte enc)
+		{
+			string name = body.Str();
+			byte level = body.Byte();
+			byte filter = body.Byte();
+			byte sort = body.Byte();
+			byte page = body.Byte();
+
+			IEnumerable<Club> found = m_Clubs.Where(c =>
+				(name.Length == 0 || c.name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0) &&
+				(level == 0 || c.level == level) &&
+				(filter == 100 || (filter == 0 && c.joinType == JOIN_APPROVAL) || (filter == 1 && c.joinType == JOIN_FREE)));
+
+			Func<Club, long> key;
+			switch (sort / 2)
+			{
+				case 0: key = c => c.actionPoint; break;
+				case 1: key = c => c.exp; break;
+				case 2: key = c => c.members.Count; break;
+				default: key = c => c.overall; break;
+			}
+			List<Club> list = (sort % 2 == 0 ? found.OrderByDescending(key) : found.OrderBy(key)).ToList();
+			List<Club> shown = list.Skip(page * CLUB_PAGE_SIZE).Take(CLUB_PAGE_SIZE).ToList();
+			bool last = (page + 1) * CLUB_PAGE_SIZE >= list.Count;
+
+			Account a = session.account;
+			BodyWriter w = new BodyWriter().Byte(last ? CLUB_LAST_PAGE : CLUB_OK);
+			w.Byte(0);							// invitations
+			w.Byte(shown.Count);
+			foreach (Club c in shown)
+			{
+				ClubDetail(w, c, ClubRanking(c));
+				for (int i = 0; i < 5; i++)		// equipped buffs
+					w.Int(0);
+			}
+			List<Club> waiting = a == null ? new List<Club>() : m_Clubs.FindAll(c => c.waiting.Contains(a.userKey));
+			w.Byte(waiting.Count);
+			foreach (Club c in waiting)
+				w.Int(c.key);
+			session.Send(PROTOCOL_TYPE.A_CLUB_SEARCH, w, enc);
+		}
+
+		/// <summary>
+		/// The client's own check (ClubCreateBoxUI.IsValidName): a name must have a letter that is
+		/// not a space.
+		/// </summary>
+		public static bool IsValidClubName(string name)
+		{
+			return !string.IsNullOrEmpty(name) && name.Trim().Length > 0;
+		}
+
+		/// <summary>
+		/// Refused for a member of a club (3), a blank name (2), a name another club holds (1) or
+		/// too little gold (4); else the club is founded with the account as its manager and the
+		/// cost is paid from the account's gold.
+		/// </summary>
+		void OnClubCreate(Session session, BodyReader body, byte enc)
+		{
+			byte overall = body.Byte();
+			string name = body.Str();
+			string intro = body.Str();
+			int emblemKey = body.Int();
+			byte joinType = body.Byte();
+			byte accessType = body.Byte();
+			byte nation = body.Byte();
+
+			Account a = session.account;
+			byte ret = CLUB_OK;
+			if (a == null || a.clubKey != 0)
+				ret = CLUB_ALREADY_JOINED;
+			else if (!IsValidClubName(name))
+				ret = CLUB_NAME_INVALID;
+			else if (m_Clubs.Exists(c => string.Equals(c.name, name.Trim(), StringComparison.OrdinalIgnoreCase)))
+				ret = CLUB_NAME_USED;
+			else if (a.point < CLUB_FOUND_GOLD)
+				ret = CLUB_NOT_ENOUGH_MONEY;
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_CREATE, new BodyWriter().Byte(ret), enc);
+				return;
+			}
+
+			Club club = new Club { key = m_NextClubKey++, name = name.Trim(), intro = intro, emblemKey = emblemKey, joinType = joinType,
+				accessType = accessType, nation = nation, createTime = UnixNow() };
+			club.members.Add(NewMember(a, LEVEL_MANAGER, overall));
+			m_Clubs.Add(club);
+			a.clubKey = club.key;
+			a.point -= CLUB_FOUND_GOLD;
+
+			// The money left after the cost; -1: that money was not charged.
+			session.Send(PROTOCOL_TYPE.A_CLUB_CREATE, new BodyWriter().Byte(CLUB_OK).Int(club.key).Long(a.point).Long(-1), enc);
+		}
+
+		static ClubMember NewMember(Account a, byte auth, byte overall)
+		{
+			return new ClubMember { userKey = a.userKey, name = a.teamName, teamNo = a.teamNo, nation = a.nation, auth = auth,
+				joinTime = UnixNow(), overall = overall, account = a };
+		}
+
+		/// <summary>
+		/// A free club with room takes the account at once (E_CLUB_JOIN_FINISH 0); a club that
+		/// approves joins keeps the request waiting; any other is refused.
+		/// </summary>
+		void OnClubJoinSend(Session session, BodyReader body, byte enc)
+		{
+			int clubKey = body.Int();
+			byte overall = body.Byte();
+			body.Str();							// introduction
+
+			Account a = session.account;
+			Club c = FindClub(clubKey);
+			if (a == null || c == null || a.clubKey != 0 || c.joinType == JOIN_REJECT || c.members.Count >= c.maxMembers)
+			{
+				session.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_JOIN_REFUSED), enc);
+				return;
+			}
+			if (c.joinType == JOIN_APPROVAL)
+			{
+				if (!c.waiting.Contains(a.userKey))
+					c.waiting.Add(a.userKey);
+				return;
+			}
+
+			c.members.Add(NewMember(a, LEVEL_ATHLETE, overall));
+			foreach (Club o in m_Clubs)
+				o.waiting.Remove(a.userKey);
+			a.clubKey = c.key;
+			session.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_OK).Int(c.key), enc);
+		}
+
+		void OnClubMyInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			Club c = a == null ? null : FindClub(a.clubKey);
+			ClubMember me = FindMember(c, a);
+			if (me == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MYCLUB_INFO, new BodyWriter().Byte(CLUB_NOT_MEMBER), enc);
+				return;
+			}
+			BodyWriter w = ClubDetail(new BodyWriter().Byte(CLUB_OK), c, ClubRanking(c));
+			w.Long(c.clubPoint);
+			w.Byte(me.lastAttend == DateTime.Today ? 1 : 0);
+			w.Byte(me.auth == LEVEL_MANAGER ? c.waiting.Count : 0);
+			for (int i = 0; i < 5; i++)			// buff id and time of each slot
+				w.Int(0).Int(0);
+			session.Send(PROTOCOL_TYPE.A_CLUB_MYCLUB_INFO, w, enc);
+		}
+
+		void OnClubMemberList(Session session, BodyReader body, byte enc)
+		{
+			Club c = FindClub(body.Int());
+			if (c == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LIST, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(c.key).Byte(c.members.Count);
+			foreach (ClubMember m in c.members)
+			{
+				bool online = m.account != null && m.account == session.account;
+				w.Int(m.userKey).Byte(0).Str(m.name).Byte(m.teamNo).Byte(m.auth).Byte(m.nation);
+				w.Long(m.accExp).Long(m.weekExp).Int(m.joinTime).Bool(online).Int(online ? 0 : 3600).Byte(m.overall);
+			}
+			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LIST, w, enc);
+		}
+
+		/// <summary>
+		/// Once a day a member's check gives the club exp and points and the member exp; a second
+		/// check the same day answers 2 with the day only.
+		/// </summary>
+		void OnClubAttendance(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			Club c = a == null ? null : FindClub(a.clubKey);
+			ClubMember me = FindMember(c, a);
+			if (me == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV, new BodyWriter().Byte(CLUB_NOT_MEMBER), enc);
+				return;
+			}
+
+			DateTime today = DateTime.Today;
+			bool first = me.lastAttend != today;
+			BodyWriter w = new BodyWriter().Byte(first ? CLUB_OK : CLUB_ATTENDED);
+			w.Byte(today.Month).Byte(today.Day).Byte(0).Int(today.Day).Int(0);
+			w.Int(first ? CLUB_DAILY_EXP : 0).Int(first ? CLUB_DAILY_CP : 0);
+			if (first)
+			{
+				me.lastAttend = today;
+				me.accExp += CLUB_DAILY_EXP;
+				me.weekExp += CLUB_DAILY_EXP;
+				c.exp += CLUB_DAILY_EXP;
+				c.clubPoint += CLUB_DAILY_CP;
+				w.Long(c.exp).Long(c.actionPoint).Long(c.clubPoint);
+				w.Long(a.point).Long(a.cash).Long(a.mileage);
+			}
+			session.Send(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV, w, enc);
+		}
+
+		/// <summary>
+		/// The server works out the reward from the money given (per unit of the donation table),
+		/// not from what the client asks for; a donation above the account's money or the gold
+		/// limit is refused.
+		/// </summary>
+		void OnClubDonation(Session session, BodyReader body, byte enc)
+		{
+			int usePoint = body.Int();
+			int useCash = body.Int();
+			body.Int();							// club points the client expects
+			body.Int();							// exp the client expects
+
+			Account a = session.account;
+			Club c = a == null ? null : FindClub(a.clubKey);
+			ClubMember me = FindMember(c, a);
+			if (me == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION, new BodyWriter().Byte(CLUB_NOT_MEMBER), enc);
+				return;
+			}
+			int units = usePoint / CLUB_DONATE_GOLD_UNIT + useCash / CLUB_DONATE_CASH_UNIT;
+			if (usePoint < 0 || useCash < 0 || units <= 0 || usePoint > a.point || useCash > a.cash || usePoint > CLUB_DONATE_GOLD_MAX)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION, new BodyWriter().Byte(CLUB_NOT_ENOUGH_MONEY), enc);
+				return;
+			}
+
+			int cp = units * CLUB_DONATE_CP;
+			int exp = units * CLUB_DONATE_EXP;
+			a.point -= usePoint;
+			a.cash -= useCash;
+			c.clubPoint += cp;
+			c.exp += exp;
+			me.accExp += exp;
+			me.weekExp += exp;
+
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(usePoint).Int(useCash).Int(cp).Int(exp);
+			w.Long(a.point).Long(a.cash).Long(c.clubPoint).Long(c.exp).Long(c.actionPoint);
+			session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION, w, enc);
+		}
+
+		#endregion
+
+		#region Versus
+
+		/// <summary>
+		/// The rankers of each mode (Action, Simulation) the server starts with.
+		/// </summary>
+		void SeedRankers()
+		{
+			for (int mode = 0; mode < 2; mode++)
+				for (int i = 0; i < 8; i++)
+					m_Rankers[mode].Add(new Ranker { userIndex = 800000 + mode * 100 + i, teamName = "Rival " + (i + 1), teamNo = (byte)(1 + i),
+						point = 3200 - 300 * i + 50 * mode, prevRanking = i + 2, maxSuccessive = 8 - i, homerun = 20 - 2 * i, strikeOut = 30 - 3 * i });
+		}
+
+		VersusRecord GetVersus(Account a, int mode)
+		{
+			VersusRecord[] records;
+			if (!m_Versus.TryGetValue(a, out records))
+			{
+				records = new[] { new VersusRecord(), new VersusRecord() };
+				m_Versus.Add(a, records);
+				for (int i = 0; i < 2; i++)
+					m_Rankers[i].Add(new Ranker { userIndex = a.userKey, account = a });
+			}
+			return records[mode == 0 ? 0 : 1];
+		}
+
+		/// <summary>
+		/// The mode's rankers, the accounts' entries brought up to date, best first by the rank
+		/// type's value (0 point, 1 best streak, 2 home runs, 3 strike outs).
+		/// </summary>
+		List<Ranker> Ranking(int mode, int rankType)
+		{
+			foreach (Ranker r in m_Rankers[mode])
+			{
+				if (r.account == null) continue;
+				VersusRecord v = GetVersus(r.account, mode);
+				r.teamName = r.account.teamName;
+				r.teamNo = r.account.teamNo;
+				r.nation = r.account.nation;
+				r.point = v.point;
+				r.prevRanking = v.prevRank;
+				r.maxSuccessive = v.maxSuccessive;
+				r.homerun = v.homerun;
+				r.strikeOut = v.strikeOut;
+			}
+			Func<Ranker, int> key;
+			switch (rankType)
+			{
+				case 1: key = r => r.maxSuccessive; break;
+				case 2: key = r => r.homerun; break;
+				case 3: key = r => r.strikeOut; break;
+				default: key = r => r.point; break;
+			}
+			return m_Rankers[mode].OrderByDescending(key).ThenBy(r => r.userIndex).ToList();
+		}
+
+		int RankOf(Account a, int mode, int rankType)
+		{
+			return 1 + Ranking(mode, rankType).FindIndex(r => r.account == a);
+		}
+
+		static void WriteRanker(BodyWriter w, Ranker r, int rank)
+		{
+			w.Int(rank).Int(r.point).Int(r.prevRanking).Int(r.userIndex);
+			w.Byte(0).Byte(r.teamNo).Byte(r.nation).Str(r.teamName ?? string.Empty);
+		}
+
+		/// <summary>
+		/// The season, the account's point, ranks and this week's records in the mode, and the
+		/// mode's top rankers.
+		/// </summary>
+		void OnVersusInfo(Session session, BodyReader body, byte enc)
+		{
+			int mode = body.Byte() == 0 ? 0 : 1;
+			Account a = session.account;
+			if (a == null)
+				return;
+			VersusRecord v = GetVersus(a, mode);
+
+			DateTime now = DateTime.Now;
+			int weekLeft = (int)(now.Date.AddDays(7 - (int)now.DayOfWeek) - now).TotalSeconds;
+			BodyWriter w = new BodyWriter().Byte(mode);
+			w.Int(m_VersusSeason).Int(weekLeft).Int(5).Int(0);		// season, its time left, tickets, refill time
+			w.Int(v.point).Int(RankOf(a, mode, 0)).Int(RankOf(a, mode, 1)).Int(RankOf(a, mode, 2)).Int(RankOf(a, mode, 3));
+			w.Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
+			w.Int(v.win).Int(v.draw).Int(v.lose).Int(v.successive).Int(v.maxSuccessive).Int(v.homerun).Int(v.strikeOut);
+			w.Int(0);							// penalty
+			List<Ranker> top = Ranking(mode, 0).Take(10).ToList();
+			w.Byte(top.Count);
+			for (int i = 0; i < top.Count; i++)
+				WriteRanker(w, top[i], i + 1);
+			session.Send(PROTOCOL_TYPE.A_VERSUS_INFO, w, enc);
+		}
+
+		void OnVersusRankingUser(Session session, BodyReader body, byte enc)
+		{
+			int mode = body.Byte() == 0 ? 0 : 1;
+			byte rankType = body.Byte();
+			if (session.account != null)
+				GetVersus(session.account, mode);
+			List<Ranker> list = Ranking(mode, rankType).Take(50).ToList();
+			BodyWriter w = new BodyWriter().Byte(mode).Byte(rankType).Byte(list.Count);
+			for (int i = 0; i < list.Count; i++)
+				WriteRanker(w, list[i], i + 1);
+			session.Send(PROTOCOL_TYPE.A_VERSUS_RANKING_USER, w, enc);
+		}
+
+		/// <summary>
+		/// The account's matches of the mode this season (newest last) and its point after each.
+		/// </summary>
+		void OnVersusHistory(Session session, BodyReader body, byte enc)
+		{
+			int mode = body.Byte() == 0 ? 0 : 1;
+			Account a = session.account;
+			if (a == null)
+				return;
+			VersusRecord v = GetVersus(a, mode);
+			BodyWriter w = new BodyWriter().Byte(mode).Int(RankOf(a, mode, 0)).Int(v.matches.Count);
+			w.Byte(v.matches.Count);
+			foreach (int[] m in v.matches)
+				w.Int(m[0]).Str("Rival " + m[0]).Byte(0).Short(m[1]).Short(m[2]).Byte(m[3]).Int(m[4]).Byte(m[5]);
+			w.Byte(v.matches.Count);
+			for (int i = 0; i < v.matches.Count; i++)
+				w.Int(i + 1).Int(v.matches[i][4]);
+			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, w, enc);
+		}
+
+		#endregion
+	}
+}

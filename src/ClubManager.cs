@@ -37,6 +37,12 @@ public class ClubManager : Singleton<ClubManager>
 	public bool				isJoin			{ get	{ return (clubBase != null && clubBase.isJoin) ? true : false;	}}
 	
 	
+	// 처음 쓰일 때 (로그인의 데이터 로드가 clubBase 를 읽는다) 바로 쓸 수 있게 만든다.
+	public ClubManager()
+	{
+		Initialize();
+	}
+
 	//	Member Methods.
 	public void Initialize()
 	{

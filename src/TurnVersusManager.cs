@@ -14,7 +14,7 @@ public partial class TurnVersusManager : Singleton<TurnVersusManager>
 	public int curInningPoint;
 
 	public TurnVersusManager()
-	{ }
+	{ Initialize(); }
 
 	public WeeklyInfo weeklyInfo { get; private set; }
 	public WeeklyResult weeklyResult { get; private set; }

@@ -46,6 +46,12 @@ public class VersusManager : Singleton<VersusManager>
 
 
 
+	// 처음 쓰일 때 모드 정보가 다 만들어져 있게 한다.
+	public VersusManager()
+	{
+		Initialize();
+	}
+
 	//! [public] func
 	public void Initialize()
 	{

@@ -15,6 +15,9 @@ public class VersusScene : MonoBehaviour, IScene
 
 	public Versus.eModeType modeType { get; private set; }
 
+	public VersusSceneUI		sceneUI			{ get; private set; }
+	public VersusSceneProtocol	sceneProtocol	{ get; private set; }
+
 	void Start()
 	{
 		AppScene.Push(this);
@@ -22,7 +25,43 @@ public class VersusScene : MonoBehaviour, IScene
 
 	void OnDestroy()
 	{
+		if (null != sceneProtocol)
+		{
+			sceneProtocol.Destroy();
+			sceneProtocol = null;
+		}
+		if (null != sceneUI)
+		{
+			UIBase.DestroyUI(sceneUI);
+			sceneUI = null;
+		}
 		MainUI.CleanUIs();
+	}
+
+	void Initialize()
+	{
+		if (null != sceneProtocol)
+			return;
+
+		sceneProtocol = new VersusSceneProtocol();
+		sceneProtocol.Initialize(this);
+		sceneUI = UIBase.MakeUI<VersusSceneUI>(gameObject, new UIResc("Versus/VersusSceneUI"));
+		if (null != sceneUI)
+			sceneUI.onHistory = OnHistory;
+	}
+
+	/// <summary>
+	/// The mode's info (rank, point, this week's records, rankers) as the server last sent it.
+	/// </summary>
+	public void Refresh()
+	{
+		if (null != sceneUI && modeType != Versus.eModeType.Friendly)
+			sceneUI.Apply(new VersusMode.SetInfo(modeType));
+	}
+
+	void OnHistory()
+	{
+		Net.GProtocol.OnSend_R_VERSUS_HISTORY(modeType);
 	}
 
 	public bool OnBack()
@@ -45,6 +84,7 @@ public class VersusScene : MonoBehaviour, IScene
 
 		versusMgr.SetModeType(modeType);
 		AppScene.Change(subScene);
+		Initialize();
 
 		MainTopUI.Active(true);
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);

@@ -18,15 +18,15 @@ public class GameObjectPool : MonoBehaviour
 
 	public int usedCount { get { return lstUsed.Count; } }
 
-	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int MaxCount, int PoolSize = 1)
+	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int initCount, int addCount)
 	{
 		if (go == null) return null;
 
 		GameObjectPool pool = go.AddComponent<GameObjectPool>();
 		pool.prefab = prefab;
-		pool.initCount = MaxCount;
-		pool.addCount = PoolSize;
-		pool.Make(MaxCount);
+		pool.initCount = initCount;
+		pool.addCount = addCount;
+		pool.Make(initCount);
 		return pool;
 	}
 

@@ -29,14 +29,6 @@ public class UIColor
 		this.a = (byte)Mathf.Clamp(a, 0, 255);
 	}
 
-	/// <summary>
-	/// Channels given as 0 to 1, as a Color takes them: (0, 0.65, 0.32) is (0, 166, 81).
-	/// </summary>
-	public UIColor(float r, float g, float b, float a = 1f)
-		: this(Mathf.RoundToInt(r * 255f), Mathf.RoundToInt(g * 255f), Mathf.RoundToInt(b * 255f), Mathf.RoundToInt(a * 255f))
-	{
-	}
-
 	public Color color { get { return new Color(r / 255f, g / 255f, b / 255f, a / 255f); } }
 
 	public static implicit operator Color(UIColor c)

@@ -8,8 +8,8 @@ namespace Club
 	/// </summary>
 	public class DailyCheck
 	{
-		public int		month;
-		public int		day;
+		public byte		month;
+		public byte		day;
 		public int		expUID;
 		public int		expCount;
 		public int		rewardUID;

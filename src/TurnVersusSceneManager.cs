@@ -21,6 +21,7 @@ public class TurnVersusSceneManager
         history.Clear();
         current = null;
 
+        Add(new TurnVersusMain(root, true, true));
         Add(new TurnVersusStart(root, false, false));
         Add(new TurnVersusResult(root, false, false));
         return true;

@@ -21,6 +21,9 @@ public class TurnVersusSceneUI : UIManager
         UIBase ui = null;
         switch (type)
         {
+            case TurnVersusSubScene.Type.Main:
+                ui = Active<TurnVersusMainUI>((int)type, new UIResc("TurnVersus/TurnVersusMainUI"));
+                break;
             case TurnVersusSubScene.Type.MatchStart:
                 ui = Active<TurnVersusStartUI>((int)type, new UIResc("TurnVersus/TurnVersusStartUI"));
                 break;

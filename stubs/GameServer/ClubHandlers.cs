@@ -114,6 +114,11 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_VERSUS_INFO, OnVersusInfo);
 			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
 			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_USER_INFO, OnTurnVersusUserInfo);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAY, OnTurnVersusMatchPlay);
+			On(PROTOCOL_TYPE.N_TURNVERSUS_MATCH_TURN_END, OnTurnVersusTurnEnd);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END, OnTurnVersusInningEnd);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH, OnTurnVersusPush);
 		}
 
 		static int UnixNow() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -530,6 +535,266 @@ namespace GameServer
 			for (int i = 0; i < v.matches.Count; i++)
 				w.Int(i + 1).Int(v.matches[i][4]);
 			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, w, enc);
+		}
+
+		#endregion
+	
+		#region Turn versus
+
+		public const int TURNVERSUS_INNINGS = 9;
+		public const int TURNVERSUS_EXTRA_INNINGS = 3;			// TurnVersusDefineTBL ExtentionInningCount
+		public const int TURNVERSUS_INNING_POINT = 10;			// activity point of a played half
+		public const int TURNVERSUS_WIN_POINT = 50;
+		public const int TURNVERSUS_TURN_SECONDS = 86400;
+		const byte INNING_TOP = 0, INNING_BOTTOM = 1, INNING_NONE = 3;
+
+		/// <summary>
+		/// One turn versus game: the account bats the top halves (away), the server's opponent the
+		/// bottom halves (home), each half's runs kept in order.
+		/// </summary>
+		public class TurnMatch
+		{
+			public uint idx;
+			public Account user;
+			public string oppName;
+			public byte oppTeamNo;
+			public int oppKey;
+			public int inning = 1;
+			public byte half = INNING_TOP;
+			public bool started;
+			public bool ended;
+			public List<int[]> halves = new List<int[]>();		// inning, half, runs
+			public int awayBatter, homeBatter;
+			public int awayPitchCount, homePitchCount;
+			public int lastRuns;
+			public int[] turnRecord = new int[8];				// the last half's batting (RecordMax order of the inning end)
+
+			public int awayScore { get { return halves.Where(h => h[1] == INNING_TOP).Sum(h => h[2]); } }
+			public int homeScore { get { return halves.Where(h => h[1] == INNING_BOTTOM).Sum(h => h[2]); } }
+		}
+
+		public class TurnWeek
+		{
+			public int weeklyNo = 1;
+			public int activePoint;
+			public int[] record = new int[8];
+		}
+
+		readonly List<TurnMatch> m_TurnMatches = new List<TurnMatch>();
+		readonly Dictionary<Account, TurnWeek> m_TurnWeeks = new Dictionary<Account, TurnWeek>();
+		uint m_NextTurnMatch = 5001;
+
+		TurnWeek GetTurnWeek(Account a)
+		{
+			TurnWeek w;
+			if (!m_TurnWeeks.TryGetValue(a, out w))
+				m_TurnWeeks.Add(a, w = new TurnWeek());
+			return w;
+		}
+
+		static int WeekLeftSeconds()
+		{
+			DateTime now = DateTime.Now;
+			return (int)(now.Date.AddDays(7 - (int)now.DayOfWeek) - now).TotalSeconds;
+		}
+
+		void OnTurnVersusUserInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_TURNVERSUS_USER_INFO, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			TurnWeek week = GetTurnWeek(a);
+			BodyWriter w = new BodyWriter().Byte(0).Int(week.weeklyNo).Int(week.activePoint);
+			foreach (int r in week.record)
+				w.Int(r);
+			w.Int(WeekLeftSeconds());
+
+			List<TurnMatch> playing = m_TurnMatches.FindAll(m => m.user == a && !m.ended);
+			w.Byte(playing.Count);
+			foreach (TurnMatch m in playing)
+			{
+				w.UInt(m.idx).Str(m.oppName).Byte(m.oppTeamNo).Byte(0).Byte(m.inning).Byte(m.half);
+				w.Int(a.userKey).Int(m.oppKey).Short(m.awayScore).Short(m.homeScore).Short(m.lastRuns);
+				w.Double(TURNVERSUS_TURN_SECONDS).Byte(INNING_NONE);
+			}
+			List<TurnMatch> done = m_TurnMatches.FindAll(m => m.user == a && m.ended);
+			w.Byte(done.Count);
+			foreach (TurnMatch m in done)
+				w.UInt(m.idx).Str(m.oppName).Byte(m.oppTeamNo).Byte(0).Int(a.userKey).Int(m.oppKey).Short(m.awayScore).Short(m.homeScore);
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_USER_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A player list of the play data: batters by batting order and position, the starting
+		/// pitcher first in the rotation (255: not in that list).
+		/// </summary>
+		static void WriteTurnPlayers(BodyWriter w, List<Card> cards)
+		{
+			w.Byte(cards.Count);
+			int pitcher = 0;
+			foreach (Card c in cards)
+			{
+				w.Int(c.uniqueID).Int(c.playerID).Byte(c.enchant).Int(0).Int(0).Byte(0).UShort(100).Byte(2);
+				for (int i = 0; i < 6; i++)
+					w.Int(0);
+				bool isBatter = c.batNum > 0;
+				w.Byte(isBatter ? 255 : c.position).Byte(isBatter ? 255 : pitcher++);
+				w.Byte(isBatter ? c.position : 255).Byte(isBatter ? c.batNum - 1 : 255);
+			}
+		}
+
+		/// <summary>
+		/// The server's side of every turn versus game: a starting nine and a pitcher.
+		/// </summary>
+		static List<Card> OpponentCards()
+		{
+			byte[] positions = { 8, 6, 3, 0, 7, 5, 2, 4, 9 };
+			List<Card> cards = new List<Card>();
+			for (int i = 0; i < positions.Length; i++)
+				cards.Add(new Card { uniqueID = 7001 + i, playerID = 10001 + i, position = positions[i], batNum = (byte)(i + 1) });
+			cards.Add(new Card { uniqueID = 7010, playerID = 20001, position = 10, batNum = 0 });
+			return cards;
+		}
+
+		/// <summary>
+		/// A new game against the server's opponent, or the user's next turn of a game in
+		/// progress; refused when that game is not the user's turn or is over.
+		/// </summary>
+		void OnTurnVersusMatchPlay(Session session, BodyReader body, byte enc)
+		{
+			bool isMatching = body.Byte() != 0;
+			body.Byte();						// roster
+			uint idx = body.UInt();
+
+			Account a = session.account;
+			TurnMatch m = null;
+			if (a != null && isMatching)
+			{
+				int n = m_TurnMatches.Count(o => o.user == a);
+				m = new TurnMatch { idx = m_NextTurnMatch++, user = a, oppName = "Turn Rival " + (n + 1), oppTeamNo = (byte)(2 + n % 9), oppKey = 810000 + n };
+				m_TurnMatches.Add(m);
+			}
+			else if (a != null)
+				m = m_TurnMatches.Find(o => o.idx == idx && o.user == a);
+			if (m == null || m.ended || m.half != INNING_TOP)
+			{
+				session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Byte(m.started ? 0 : 1);			// 0: a game going on
+			m.started = true;
+			w.UInt(m.idx).Byte(m.inning).Byte(m.half);
+			w.Str(a.teamName).Str(m.oppName).Int(a.userKey).Int(m.oppKey);
+			w.Byte(a.teamNo).Byte(m.oppTeamNo).Byte(a.nation).Byte(0);
+			for (int i = 0; i < 8; i++)			// team decks
+				w.Int(0);
+			w.Int(0).Int(0);					// uniforms
+			w.Byte(m.awayBatter).Byte(m.homeBatter);
+			w.Byte(0).Byte(0);					// starters
+			w.Byte(0).Byte(0);					// hold conditions
+			w.Int(m.awayPitchCount).Int(m.homePitchCount);
+			w.Short(m.halves.Count);
+			foreach (int[] h in m.halves)
+				w.Byte(h[0]).Byte(h[1]).Short(h[2]);
+			WriteTurnPlayers(w, a.cards);
+			WriteTurnPlayers(w, OpponentCards());
+			w.Byte(0).Byte(0);					// synergies
+			w.Byte(0).Byte(0);					// stat bonuses
+			w.Byte(0).Byte(0);					// player changes
+			w.Byte(0).Byte(0).Byte(0).Byte(0);	// records
+			w.Byte(0);							// situations
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY, w, enc);
+		}
+
+		TurnMatch PlayingTurn(Account a)
+		{
+			return a == null ? null : m_TurnMatches.Find(m => m.user == a && m.started && !m.ended && m.half == INNING_TOP);
+		}
+
+		/// <summary>
+		/// The user's half is over: its runs, the batting order and the pitch count are kept, and
+		/// the batting records of the half are counted for the week.
+		/// </summary>
+		void OnTurnVersusTurnEnd(Session session, BodyReader body, byte enc)
+		{
+			TurnMatch m = PlayingTurn(session.account);
+			if (m == null)
+				return;
+			int runs = body.Byte();
+			body.Byte();						// pitcher stamina
+			m.homePitchCount = body.Int();
+			m.awayBatter = body.Byte();
+			m.lastRuns = runs;
+			m.halves.RemoveAll(h => h[0] == m.inning && h[1] == INNING_TOP);
+			m.halves.Add(new[] { m.inning, (int)INNING_TOP, runs });
+			Array.Clear(m.turnRecord, 0, m.turnRecord.Length);
+			m.turnRecord[6] = runs;
+		}
+
+		/// <summary>
+		/// After the user's half the server's opponent bats its half at once (0 to 2 runs, none
+		/// when it already leads in the last inning); the game ends after nine innings with a
+		/// winner, or after the extra innings. The answer carries the activity point and rewards.
+		/// </summary>
+		void OnTurnVersusInningEnd(Session session, BodyReader body, byte enc)
+		{
+			uint gameNo = body.UInt();
+			bool clientEnd = body.Byte() != 0;
+			body.Int(); body.Int(); body.Int();	// win, lose, save pitchers
+
+			Account a = session.account;
+			TurnMatch m = a == null ? null : m_TurnMatches.Find(o => o.idx == gameNo && o.user == a && !o.ended);
+			if (m == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INNING_END, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			if (!m.halves.Exists(h => h[0] == m.inning && h[1] == INNING_TOP))
+				m.halves.Add(new[] { m.inning, (int)INNING_TOP, 0 });
+
+			bool lastInning = m.inning >= TURNVERSUS_INNINGS;
+			int homeRuns = (lastInning && m.homeScore > m.awayScore) ? 0 : m_Random.Next(0, 3);
+			m.halves.Add(new[] { m.inning, (int)INNING_BOTTOM, homeRuns });
+
+			bool end = clientEnd || (lastInning && m.awayScore != m.homeScore) || m.inning >= TURNVERSUS_INNINGS + TURNVERSUS_EXTRA_INNINGS;
+			if (end)
+				m.ended = true;
+			else
+				m.inning++;
+			m.half = INNING_TOP;
+
+			TurnWeek week = GetTurnWeek(a);
+			int add = TURNVERSUS_INNING_POINT + (end && m.awayScore > m.homeScore ? TURNVERSUS_WIN_POINT : 0);
+			week.activePoint += add;
+			for (int i = 0; i < week.record.Length; i++)
+				week.record[i] += m.turnRecord[i];
+			long reward = m.lastRuns * 100;
+			a.point += reward;
+
+			BodyWriter w = new BodyWriter().Byte(0).Byte(end ? 1 : 0).Int(add);
+			foreach (int r in m.turnRecord)
+				w.Int(r);
+			w.Int(0);							// home runs (the reward's gold below)
+			w.Int(0).Int(0);					// reward item, skin
+			w.Long(a.point).Int(100);			// money, event ratio
+			Array.Clear(m.turnRecord, 0, m.turnRecord.Length);
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INNING_END, w, enc);
+		}
+
+		/// <summary>
+		/// Reminding the other side: the server's opponent has always already batted.
+		/// </summary>
+		void OnTurnVersusPush(Session session, BodyReader body, byte enc)
+		{
+			uint idx = body.UInt();
+			body.Byte();
+			bool known = session.account != null && m_TurnMatches.Exists(m => m.idx == idx && m.user == session.account);
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PUSH, new BodyWriter().Byte(known ? 0 : 1), enc);
 		}
 
 		#endregion

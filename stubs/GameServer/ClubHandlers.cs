@@ -158,6 +158,27 @@ namespace GameServer
 			return w;
 		}
 
+		/// <summary>
+		/// The login's club load (E_LOAD_CLUBINFO) of a member, from the club the server holds:
+		/// the club, its five buff slots, the member's own entry and no notices; null for an
+		/// account in no club.
+		/// </summary>
+		public BodyWriter ClubLoadInfo(Account a)
+		{
+			Club c = a == null ? null : FindClub(a.clubKey);
+			ClubMember me = FindMember(c, a);
+			if (me == null)
+				return null;
+			BodyWriter w = new BodyWriter();
+			w.Long(c.clubPoint).Str(c.name).Int(c.emblemKey).Int(0).Byte(0);
+			w.Byte(c.level).Byte(c.members.Count).Byte(c.maxMembers);
+			for (int i = 0; i < 5; i++)
+				w.Int(0).Int(0);
+			w.Byte(me.auth).Long(me.accExp).Int(me.joinTime).Byte(0);
+			w.Byte(0);
+			return w;
+		}
+
 		int ClubRanking(Club c)
 		{
 			return 1 + m_Clubs.Count(o => o.exp > c.exp);

@@ -2,8 +2,34 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/DailyGiftTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 출석 선물 하나: 그 달(nMonth)의 출석 nDay 일째에 받는 아이템.
+/// </summary>
+public class DailyGiftData
+{
+	public int	uID;
+	public int	nMonth;
+	public int	nDay;
+	public int	nItemUID;
+	public int	nItemCount;
+}
+
+/// <summary>
+/// 한 달의 출석 선물 (출석 일 수로 찾는다).
+/// </summary>
+public class DailyGiftList
+{
+	public int nMonth;
+	public List<DailyGiftData> lstData = new List<DailyGiftData>();
+
+	public DailyGiftData GetData(int day)
+	{
+		return lstData.Find(x => x.nDay == day);
+	}
+}
+
+/// <summary>
+/// The attendance gifts (uID, month, day, item, count), by month. DailyGiftTBL.GetDataList(month)
+/// gives the month's list; a month that is not there gives null.
 /// </summary>
 public class DailyGiftTBL : Singleton<DailyGiftTBL>, ITable
 {
@@ -12,11 +38,11 @@ public class DailyGiftTBL : Singleton<DailyGiftTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, DailyGiftList>	dicData;
 
 	public DailyGiftTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, DailyGiftList>();
 	}
 
 	public override string ToString()
@@ -42,10 +68,35 @@ public class DailyGiftTBL : Singleton<DailyGiftTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			DailyGiftData data = new DailyGiftData();
+
+			int index = 0;
+			data.uID		= int.Parse(cols[index++]);
+			data.nMonth		= int.Parse(cols[index++]);
+			data.nDay		= int.Parse(cols[index++]);
+			data.nItemUID	= int.Parse(cols[index++]);
+			data.nItemCount	= int.Parse(cols[index++]);
+
+			DailyGiftList list;
+			if (!dicData.TryGetValue(data.nMonth, out list))
+			{
+				list = new DailyGiftList();
+				list.nMonth = data.nMonth;
+				dicData[data.nMonth] = list;
+			}
+			list.lstData.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public DailyGiftList GetDataList(int month)
+	{
+		DailyGiftList val = null;
+		Singleton<DailyGiftTBL>.Inst.dicData.TryGetValue(month, out val);
+		return val;
 	}
 }

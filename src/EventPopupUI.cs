@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using Common;
 
 //==========================================
 // @brief : 이벤트 팝업

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Common;
 using Manage;
 
 public class MainMenuScene : MonoBehaviour, IScene
@@ -91,7 +90,7 @@ public class MainMenuScene : MonoBehaviour, IScene
         // 테트리얼이 끝나지 않았다면 강제로 튜토리얼 창을 띄운다.
         if(Singleton<TutorialManager>.Inst.CurrentTutorial != TutorialInfoTBL.TYPE.NONE)
         {
-            TutorialUI.Open();
+            TutorialUI.Open(this);
         }
         // Registered last so a shop close refreshes money and monthly data only after the UI is
         // built; removed in OnDestroy.

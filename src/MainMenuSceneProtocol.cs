@@ -137,7 +137,7 @@ public class MainMenuSceneProtocol : IProtocol
         int itemUID     = 0;
         int itemCount   = 0;
 
-        var pr = Net.GProtocol.OnRecv_A_DAILY_UPDATE_ATTENDANCE( reader, out dayIndex, out itemUID, out itemCount );
+        var pr = Net.GProtocol.OnRecv_A_DAILY_UPDATE_ATTENDANCE( reader, ref dayIndex, ref itemUID, ref itemCount );
         // On failure nothing is updated and no message is shown.
         if ( pr.isOK )
         {
@@ -174,7 +174,7 @@ public class MainMenuSceneProtocol : IProtocol
         byte resultDayCount     = 0;
         long nowTime            = 0;
 
-        var pr = Net.GProtocol.OnRecv_A_DAILY_GIFT_ADD( reader, out backUpDataLength, out resultDayCount, out nowTime );
+        var pr = Net.GProtocol.OnRecv_A_DAILY_GIFT_ADD( reader, ref backUpDataLength, ref resultDayCount, ref nowTime );
 
         // Day count and money are refreshed before the gift table lookups, so they update even if
         // a lookup returns early.
@@ -239,7 +239,7 @@ public class MainMenuSceneProtocol : IProtocol
         int rewardItemUid       = 0;
         int rewardItemCount     = 0;
 
-        var pr = Net.GProtocol.OnRecv_A_DAILY_UPDATE_COMEBACK(reader, out newDailyDay, out rewardItemUid, out rewardItemCount);
+        var pr = Net.GProtocol.OnRecv_A_DAILY_UPDATE_COMEBACK(reader, ref newDailyDay, ref rewardItemUid, ref rewardItemCount);
 
         // Only OK updates state; the two event-end codes and any other code are ignored.
         switch(pr.server)
@@ -298,7 +298,7 @@ public class MainMenuSceneProtocol : IProtocol
     {
         ItemUnitEx itemInformation = null;
 
-        var pr                      = Net.GProtocol.OnRecv_A_COMEBACK_MISSION_REWARD( reader , out itemInformation );
+        var pr                      = Net.GProtocol.OnRecv_A_COMEBACK_MISSION_REWARD( reader , ref itemInformation );
 
         if ( pr.isOK )
         {

@@ -43,6 +43,7 @@ public enum UI
 	ShopPopUp,
 	AutoPlayUI,
 	TutorialUI,
+	DailyCheckBox,
 
 	// System
 	MessageItemBox,

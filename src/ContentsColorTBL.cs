@@ -89,6 +89,16 @@ public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
 		return (data != null) ? data.color : Color.white;
 	}
 
+	static public Color GetColor(ContentsColor color)
+	{
+		return GetColor((int)color);
+	}
+
+	static public Color GetColor(eContentsColorType color)
+	{
+		return GetColor((int)color);
+	}
+
 	static public UIColor GetUIColor(int uID)
 	{
 		ContentsColorData data = GetData(uID);

@@ -2,8 +2,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/CollectionListTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 컬렉션에 들어가는 카드 한 장 (선수 ID 와 강화).
+/// </summary>
+public class CollectionListData
+{
+	public int	uID;
+	public int	CollectionUID;
+	public int	PlayerID;
+	public int	Enchant;
+}
+
+/// <summary>
+/// The cards of each collection (CollectionListData), by the collection's uID, in table order.
 /// </summary>
 public class CollectionListTBL : Singleton<CollectionListTBL>, ITable
 {
@@ -12,11 +22,11 @@ public class CollectionListTBL : Singleton<CollectionListTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, List<CollectionListData>>	dicData;
 
 	public CollectionListTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, List<CollectionListData>>();
 	}
 
 	public override string ToString()
@@ -42,10 +52,33 @@ public class CollectionListTBL : Singleton<CollectionListTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			CollectionListData data = new CollectionListData();
+
+			int index = 0;
+			data.uID			= int.Parse(cols[index++]);
+			data.CollectionUID	= int.Parse(cols[index++]);
+			data.PlayerID		= int.Parse(cols[index++]);
+			data.Enchant		= int.Parse(cols[index++]);
+
+			List<CollectionListData> list;
+			if (!dicData.TryGetValue(data.CollectionUID, out list))
+			{
+				list = new List<CollectionListData>();
+				dicData[data.CollectionUID] = list;
+			}
+			list.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public List<CollectionListData> GetData(int collectionUID)
+	{
+		List<CollectionListData> val = null;
+		Singleton<CollectionListTBL>.Inst.dicData.TryGetValue(collectionUID, out val);
+		return val;
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manage.Protocol;
 using System;
 using System.Collections.Generic;
 using Unit;

@@ -367,7 +367,7 @@ public class InventoryGroupUI : UIBase
 			return;
 
 		// Delete always offers the whole stack, and that same count is sent on confirm.
-		MessageItemBoxExUI.OpenDialog(MessageItemBoxExUI.TYPE.Item, SelectedItemData.nItemID, SelectedItemData.nStackCount, MsgType.OkCancel, OnInvenDelete_Ok, Manage.NotiType.Question, string.Format( "{0} {1}", Utility.GetString(981016), Utility.GetString(981017) ), Utility.GetString(981021));
+		MessageItemBoxExUI.OpenDialog(MessageItemBoxExUI.TYPE.Item, SelectedItemData.nItemID, SelectedItemData.nStackCount, MsgType.OkCancel, OnInvenDelete_Ok, NotiType.Question, string.Format( "{0} {1}", Utility.GetString(981016), Utility.GetString(981017) ), Utility.GetString(981021));
 	}
 
 	public void OnInvenDelete_Ok(MsgID id)

@@ -99,6 +99,11 @@ public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
 		return GetColor((int)color);
 	}
 
+	static public Color GetColor(PointType color)
+	{
+		return GetColor((int)color);
+	}
+
 	static public UIColor GetUIColor(int uID)
 	{
 		ContentsColorData data = GetData(uID);

@@ -18,15 +18,18 @@ public class GameObjectPool : MonoBehaviour
 
 	public int usedCount { get { return lstUsed.Count; } }
 
-	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int initCount, int addCount)
+	/// <summary>
+	/// A pool on go with MaxCount copies made at once and PoolSize more whenever it runs out.
+	/// </summary>
+	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int MaxCount = 1, int PoolSize = 1)
 	{
 		if (go == null) return null;
 
 		GameObjectPool pool = go.AddComponent<GameObjectPool>();
 		pool.prefab = prefab;
-		pool.initCount = initCount;
-		pool.addCount = addCount;
-		pool.Make(initCount);
+		pool.initCount = MaxCount;
+		pool.addCount = PoolSize;
+		pool.Make(MaxCount);
 		return pool;
 	}
 

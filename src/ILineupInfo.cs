@@ -2,6 +2,22 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
+/// A team's lineup for one roster as the lineup views read it: roster and team, decks, uniform,
+/// and the batter and pitcher slots.
+/// </summary>
+public interface ILineupInfo
+{
+    int roster { get; }
+    int teamNo { get; }
+    string teamName { get; }
+    TeamDeck.IDs teamDeckIDs { get; }
+    int teamUniformID { get; }
+
+    PlayerBase[] batterLineup { get; }
+    PlayerBase[] pitcherLineup { get; }
+}
+
+/// <summary>
 /// Lineup view over a live match team; each read goes through to teamInfo, so it reflects later
 /// match changes.
 /// </summary>

@@ -14,6 +14,12 @@ public struct ItemUnit
         this.itemCount = itemCount;
     }
 
+    // 개수를 long 으로 가진 쪽 (보상 테이블 등)
+    public ItemUnit(int itemID, long itemCount)
+        : this(itemID, (int)itemCount)
+    {
+    }
+
     public bool isValid { get { return 0 < itemID; } }
 
     public void AddCount(int count)

@@ -2,26 +2,40 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageContractTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Contract renewal (recharter) cost per remaining renewal, by card kind, enchant range and overall
+/// range. GetData gives the first row whose ranges hold the card.
 /// </summary>
+/// <summary>
+/// 재계약 비용 한 줄: 카드 종류, 강화 범위, 오버롤 범위와 남은 횟수당 비용.
+/// </summary>
+public class ManageContractData
+{
+	public int	uID;
+	public int	cardKind;
+	public int	enchantMin;
+	public int	enchantMax;
+	public int	overallMin;
+	public int	overallMax;
+	public int	cost;
+}
+
 public class ManageContractTBL : Singleton<ManageContractTBL>, ITable
 {
 	public int length
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		get { return lstData != null ? lstData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<ManageContractData>	lstData;
 
 	public ManageContractTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		lstData = new List<ManageContractData>();
 	}
 
 	public override string ToString()
 	{
-		return string.Format("{0}({1})", "ManageContractTBL", dicData.Count);
+		return string.Format("{0}({1})", "ManageContractTBL", lstData.Count);
 	}
 
 	public bool Initialize()
@@ -31,7 +45,7 @@ public class ManageContractTBL : Singleton<ManageContractTBL>, ITable
 
 	public void Destroy()
 	{
-		dicData.Clear();
+		lstData.Clear();
 	}
 
 	bool LoadData(string _path, string file)
@@ -42,10 +56,30 @@ public class ManageContractTBL : Singleton<ManageContractTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageContractData data = new ManageContractData();
+
+			int index = 0;
+			data.uID	= int.Parse(cols[index++]);
+			data.cardKind	= int.Parse(cols[index++]);
+			data.enchantMin	= int.Parse(cols[index++]);
+			data.enchantMax	= int.Parse(cols[index++]);
+			data.overallMin	= int.Parse(cols[index++]);
+			data.overallMax	= int.Parse(cols[index++]);
+			data.cost	= int.Parse(cols[index++]);
+
+			lstData.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public ManageContractData GetData(int cardKind, int enchant, int overall)
+	{
+		return Singleton<ManageContractTBL>.Inst.lstData.Find(x => x.cardKind == cardKind
+			&& x.enchantMin <= enchant && enchant <= x.enchantMax
+			&& x.overallMin <= overall && overall <= x.overallMax);
 	}
 }

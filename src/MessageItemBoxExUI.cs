@@ -161,7 +161,7 @@ public class MessageItemBoxExUI : UIBase {
 
 			if (null != itemUI) {
 				// Label format: sub-year, name, "+count", e.g. "19 Kim (+3)".
-				itemUI.Apply("Item40600001", string.Format("{0} {1} (+{2})",  Utility.GetPlayerSubYear(playerData.year), playerData.name, itemcount));
+				itemUI.Apply("Item40600001", string.Format("{0} {1} (+{2})",  Utility.GetPlayerSubYear(playerData.year), playerData.name, itemcount), true);
 			}
 			
 		}
@@ -171,14 +171,14 @@ public class MessageItemBoxExUI : UIBase {
 	public class RewardItemBox_Item : RewardItemBoxUI
 	{
 		[SerializeField]
-		private Unit.ItemUnitUX uiItemUnit = null;
+		private Unit.ItemUnitUX uiItemUnit;
 		[SerializeField]
 		private UILabel label_ItemName = null;
 
 		public override void Apply(int itemId, int itemcount){
 			// The item unit is initialised again on every Apply before new data is set.
 			uiItemUnit.Init (new UIResc(AppResc.uiItemUnit128EQ), true);
-			uiItemUnit.Apply (new ItemUnit (itemId, itemcount));
+			uiItemUnit.Apply (new ItemUnit (itemId, itemcount), true);
 
 			ItemTBLData itemData = ItemTBL.GetData (itemId);
 			// The name label is only updated when the item exists in the table; otherwise it keeps

@@ -80,7 +80,7 @@ public class NewDailyMissionListItemUI : UIBase
 
         if(null != itemUI)
         {
-            itemUI.SetToolTip();
+            itemUI.SetToolTip(Singleton<ItemToolTip>.Inst);
             itemUI.SetItemIconPrefab(new UIResc(AppResc.uiItemIcon128));
             itemUI.Apply(new ItemUnit(data.nReward_Item, (long)data.nReward_Count));
         }

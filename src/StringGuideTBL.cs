@@ -2,9 +2,22 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/StringGuideTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// The guide pages: for each page and guide number, whether it is shown, its image and its text
+/// in each language.
 /// </summary>
+/// <summary>
+/// 가이드 한 장: 페이지와 번호, 표시 여부, 이미지, 언어별 설명.
+/// </summary>
+public class StringGuideData
+{
+	public int	uID;
+	public int	pageNo;
+	public int	guideNo;
+	public bool	isActive;
+	public string	guideIMG;
+	public string[]	szDesc;
+}
+
 public class StringGuideTBL : Singleton<StringGuideTBL>, ITable
 {
 	public int length
@@ -12,11 +25,11 @@ public class StringGuideTBL : Singleton<StringGuideTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<long, StringGuideData>	dicData;
 
 	public StringGuideTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<long, StringGuideData>();
 	}
 
 	public override string ToString()
@@ -42,10 +55,36 @@ public class StringGuideTBL : Singleton<StringGuideTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			StringGuideData data = new StringGuideData();
+
+			int index = 0;
+			data.uID	= int.Parse(cols[index++]);
+			data.pageNo	= int.Parse(cols[index++]);
+			data.guideNo	= int.Parse(cols[index++]);
+			data.isActive	= int.Parse(cols[index++]) != 0;
+			data.guideIMG	= cols[index++];
+
+			data.szDesc = new string[(int)GameSetting.LANGUAGE.MAX];
+			for (int i = 0; i < data.szDesc.Length; ++i)
+				data.szDesc[i] = (index < cols.Length) ? cols[index++] : string.Empty;
+			dicData[Key(data.pageNo, data.guideNo)] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static long Key(int pageNo, int guideNo)
+	{
+		return ((long)pageNo << 32) | (uint)guideNo;
+	}
+
+	static public StringGuideData GetData(int pageNo, int guideNo)
+	{
+		StringGuideData val = null;
+		Singleton<StringGuideTBL>.Inst.dicData.TryGetValue(Key(pageNo, guideNo), out val);
+		return val;
 	}
 }

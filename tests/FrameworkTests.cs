@@ -12,7 +12,7 @@ public class FrameworkTests
 		tables.Register(Singleton<ContentsColorTBL>.Inst);
 
 		Assert.True(tables.Initialize());
-		Assert.Equal(35, Singleton<ContentsColorTBL>.Inst.length);
+		Assert.Equal(37, Singleton<ContentsColorTBL>.Inst.length);
 		Assert.Equal("ffa000", ContentsColorTBL.GetUIColor(12).ToString());
 		Assert.Equal(Color.white, ContentsColorTBL.GetColor(999));
 	}

@@ -47,6 +47,7 @@ public enum UI
 	ShopPopUp,
 	AutoPlayUI,
 	TutorialUI,
+	DailyCheckBox,
 
 	// System
 	MessageItemBox,

@@ -37,6 +37,14 @@ public class AIRotator
 	}
 
 	/// <summary>
+	/// from 에서 target 쪽을 보도록 돈다
+	/// </summary>
+	public void SetRotate(Vector3 target, Vector3 from, float time)
+	{
+		SetRotate(target - from, time, -1.0f);
+	}
+
+	/// <summary>
 	/// 던지는 자세로 돌기 : 글러브 쪽 어깨가 dir 을 향하도록 옆으로 선다 (오른손잡이는 dir 의 오른쪽을, 왼손잡이는 왼쪽을 본다).
 	/// </summary>
 	public void SetRotateThrow(Vector3 dir, float time, bool isLeftHand)

@@ -3,6 +3,7 @@ using UnityEngine;
 public enum BASE_TAG_TYPE
 {
     None = 0,
+    Base_Tag_None = None,
 
     Base_Tag_Action_Start = 1,
     Base_Tag_Wait = 2,              //기다린다

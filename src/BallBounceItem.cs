@@ -241,6 +241,19 @@ public class BallBounceItem
 		return m_fStartTime + t;
 	}
 
+	/// <summary>
+	/// 출발점에서 dist 만큼 간 구간 시간 (구간 출발 뒤의 초). 못 가면 NaN.
+	/// </summary>
+	public float GetZPosTime(float dist)
+	{
+		return CalcDistanceTime(dist) - m_fStartTime;
+	}
+
+	/// <summary>
+	/// 펜스 뒤(관중석 쪽)에서 시작한 바운드
+	/// </summary>
+	public bool AfterFence { get { return m_bUse && FieldShape.IsOutSideFence(m_v3StartPos); } }
+
 	public float GetSpeed(float time)
 	{
 		float t = Mathf.Clamp(time - m_fStartTime, 0.0f, m_fDuration);

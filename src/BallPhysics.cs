@@ -201,6 +201,8 @@ public class BallPhysics : MonoBehaviour
 	}
 
 	#region 구간
+	public BallBounceItem GetBallBounceItem() { return m_BounceItems[0]; }
+
 	public BallBounceItem GetBallBounceItem(int index)
 	{
 		return (0 <= index && index < m_BounceItems.Length) ? m_BounceItems[index] : null;
@@ -283,16 +285,21 @@ public class BallPhysics : MonoBehaviour
 		if (IsBounce(time, out index))
 			return m_BounceItems[index].CalcPosition(time);
 		if (IsRoll(time, out index))
-			return m_RollItems[index].CalcPosition(time);
+			return m_RollItems[index].CalcPosition(time - m_RollItems[index].GetStartTime());
 		if (time < 0.0f)
 			return m_v3StartPos;
 
 		int roll = LastRoll();
-		if (roll >= 0) return m_RollItems[roll].CalcPosition(time);
+		if (roll >= 0) return m_RollItems[roll].CalcPosition(time - m_RollItems[roll].GetStartTime());
 		return m_BounceItems[LastBounce()].CalcPosition(time);
 	}
 
 	public Vector3 CalcPosition(float time) { return GetPosition(time); }
+
+	/// <summary>
+	/// 지금(live time) 공의 위치
+	/// </summary>
+	public Vector3 GetPosition() { return GetPosition(m_fLiveTime); }
 
 	public float GetImpactTime(int index)
 	{
@@ -311,6 +318,11 @@ public class BallPhysics : MonoBehaviour
 			return GetPosition(GetEndTime());
 		return item.GetImpactPos();
 	}
+
+	/// <summary>
+	/// 첫 착지(또는 펜스를 넘는) 위치
+	/// </summary>
+	public Vector3 GetImpactPosition() { return GetImpactPosition(0); }
 
 	public Vector3 GetImpactPosition(BALL_IMPACT impact) { return GetImpactPosition((int)impact); }
 
@@ -482,6 +494,11 @@ public class BallPhysics : MonoBehaviour
 				return m_RollItems[i].GetEndTime();
 		return -1.0f;
 	}
+
+	/// <summary>
+	/// 날아서든 굴러서든 펜스에 닿는 공인가
+	/// </summary>
+	public bool CheckFenseImpact() { return GetFenseImpactTime() >= 0.0f; }
 
 	public bool CheckFenseImpact(float time)
 	{

@@ -128,9 +128,34 @@ public class BallRollItem
 		return Mathf.Max(0.0f, m_fVel + m_fAccel * t);
 	}
 
+	/// <summary>
+	/// 구간 출발 뒤 time 초의 위치 (구간 시간)
+	/// </summary>
 	public Vector3 CalcPosition(float time)
 	{
-		return LocalPosition(Mathf.Min(time, GetEndTime()) - m_fStartTime);
+		return LocalPosition(Mathf.Min(time, GetEndTime() - m_fStartTime));
+	}
+
+	/// <summary>
+	/// 출발점에서 dist 만큼 구른 구간 시간. 못 가면 NaN.
+	/// </summary>
+	public float CalcZPosTime(float dist)
+	{
+		return CalcDistanceTime(dist) - m_fStartTime;
+	}
+
+	/// <summary>
+	/// 펜스 뒤(관중석 쪽)에서 구르는 구간
+	/// </summary>
+	public bool AfterFence { get { return m_bUse && FieldShape.IsOutSideFence(m_v3StartPos); } }
+
+	/// <summary>
+	/// force 의 빠르기로 구르기 시작한다. 구를 힘이 남아 있으면 true.
+	/// </summary>
+	public bool AddConvertForce(float force)
+	{
+		SetVelocity(force);
+		return m_fDuration > 0.0f;
 	}
 
 	public float CalcDistanceTime(float dist)

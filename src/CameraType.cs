@@ -103,6 +103,7 @@ public enum CameraType
     AutoPlayCamera_08,
     AutoPlayCamera_09,
     AutoPlayCamera_10,
+    AutoPlayCamera_11,
     AutoPlayCamera_End,
     Max
 }

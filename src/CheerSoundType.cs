@@ -6,5 +6,11 @@ public enum CheerSoundType
     Hit_Away,
     Homerun_Away,
     StrikeOut_Away,
+    Home_Bat,
+    Away_Bat,
+    Home_Bat2,
+    Away_Bat2,
+    Home_Def,
+    Away_Def,
     Max
 }

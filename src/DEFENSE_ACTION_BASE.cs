@@ -6,5 +6,6 @@ public enum DEFENSE_ACTION_BASE
     Base3,
     BaseH,
     Relay,
-    CutMan
+    CutMan,
+    Reaction_Base_Cover,    // 상황을 보고 정하는 베이스 커버
 }

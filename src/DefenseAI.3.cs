@@ -495,8 +495,8 @@ public partial class DefenseAI : PlayerAI {
                 // the rest.
                 if (distance < DefenseConst_No_TBL.Base_Reaching_Start_Dist)
                 {
-                    SetAction(DEFENSE_ACTION.eDR_BASE_REACHING, m_TargetPos: Vector3.zero, fMinAccelTime: -1f,
-                        ed_Action_Next: DEFENSE_ACTION.eDR_NONE);
+                    SetAction(DEFENSE_ACTION.eDR_BASE_REACHING, Vector3.zero, -1f,
+                        DEFENSE_ACTION.eDR_NONE);
                     return;
                 }
                 else

@@ -642,7 +642,7 @@ public partial class DefenseAI : PlayerAI
 				
 				// A throw is planned only when no target and no throw action exist yet and the
 				// turn cannot end.
-				if(RUNNER_ROLE.RUNNER_NONE == m_Manager.ThrowTargetPlayer)
+				if(E_PLAYER_POSITION.ePP_NONE == m_Manager.ThrowTargetPlayer)
 				{
 					if(DEFENSE_ACTION.eDR_NONE == ThrowAction)
 					{

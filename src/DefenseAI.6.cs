@@ -365,7 +365,7 @@ public partial class DefenseAI : PlayerAI
 			return;
 		}
 		// Without a throw target the fielder holds the ball and waits for 1 s instead of throwing.
-		if (this.m_Manager.ThrowTargetPlayer == BASE_TYPE.eBT_NONE)
+		if (this.m_Manager.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE)
 		{
 			this.m_Player.parameter.SetParameterTRIGGER(E_DEF_ANIMATOR_TRIGGER.Wait.ToString(), false, 0);
 			this.SetAction(DEFENSE_ACTION.eDR_CATCH_BALL_DELAY_WAIT, this.Position, 1f, DEFENSE_ACTION.eDR_NONE);

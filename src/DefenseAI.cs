@@ -262,7 +262,7 @@ public partial class DefenseAI : PlayerAI
     /// Values are only stored; SetAction does not clear them, and -1 marks an unset start or target
     /// time.
     /// </summary>
-    public void ForceNextAction( DEFENSE_ACTION action, Vector3 vTargetPos, float fStartTime = -1f, float fDestTime = -1, DEFENSE_ACTION_BASE targetBase = DEFENSE_ACTION_BASE.None )
+    public void ForceNextAction( DEFENSE_ACTION action = DEFENSE_ACTION.eDR_NONE, Vector3 vTargetPos = default(Vector3), float fStartTime = -1f, float fDestTime = -1, DEFENSE_ACTION_BASE targetBase = DEFENSE_ACTION_BASE.None )
     {
         ForcedNextAction = action;
         ForcedNextTargetPos = vTargetPos;
@@ -338,7 +338,7 @@ public partial class DefenseAI : PlayerAI
 
     public bool IsInFielder { get { return m_Player.IsInFielder(); } }
 
-    public void SetAction( DEFENSE_ACTION action, Vector3 vTargetPos, float fDestTime = -1, DEFENSE_ACTION beforeAction = DEFENSE_ACTION.eDR_NONE )
+    public void SetAction( DEFENSE_ACTION action, Vector3 vTargetPos = default(Vector3), float fDestTime = -1, DEFENSE_ACTION beforeAction = DEFENSE_ACTION.eDR_NONE )
     {
         if( m_Player == null || m_Player.playerObject == null )
         {

@@ -884,7 +884,7 @@ public partial class DefenseAIManager
 			)
 			{
 				Debug.LogWarningFormat("[병살] 가능하다고 판단 {0}회{1} {2}아웃 상황, {3}->{4} 루 병살 --------첫 번째 송구 도착 시간 {5}. 두 번째 송구 도착 시간 {6}",
-				gameInfo.inning, gameInfo.inningType == INNING_TYPE.INNING_TYPE_TOP ? "초" : "말", gameInfo.outCount, firstBase, secondBase,
+				gameInfo.inning, gameInfo.inningType == InningType.Top ? "초" : "말", gameInfo.outCount, firstBase, secondBase,
 					firstOutTime + CurTime, fTargetTime + CurTime);
 
 				DoublePlaySituation = true;

@@ -302,7 +302,7 @@ public partial class DefenseAIManager
     bool IsEnableTryDivingFlyCatch()
     {
         // 수비팀 기준 점수 차
-        int resultValue = gameMgr.gameInfo.inningType == INNING_TYPE.eIT_1ST
+        int resultValue = gameMgr.gameInfo.inningType == InningType.Top
             ? gameMgr.gameInfo.homeScore - gameMgr.gameInfo.awayScore
             : gameMgr.gameInfo.awayScore - gameMgr.gameInfo.homeScore;
 

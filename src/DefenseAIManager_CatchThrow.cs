@@ -158,7 +158,7 @@ public partial class DefenseAIManager {
                             // The throw target is cleared before a new throw scenario is built, so
                             // MakeDefenseSenario_ThrowBall starts from no target.
                             ThrowTargetPlayer = E_PLAYER_POSITION.ePP_NONE;
-                            if (CurMoveCatchType == SecondManCatchType.None)
+                            if (CurMoveCatchType == Match.MOVE_CATCH_TYPE.None)
                                 MakeDefenseSenario_ThrowBall();
                         }
                     }
@@ -281,12 +281,12 @@ public partial class DefenseAIManager {
                     if (f1bCatchKindOfChance < 1f)
                     {
                         player.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.SituationEndType.ToString(), 10);
-                        player.ForceNextAction(DEFENSE_ACTION.eDR_1B_SITUATION_END_THROW, Match.Utility.GetBasePos(BaseType.Base_2), CurTime + 0.5f, CurTime + 1f);
+                        player.ForceNextAction(DEFENSE_ACTION.eDR_1B_SITUATION_END_THROW, Match.Utility.GetBasePos(Match.BaseType.Base_2), CurTime + 0.5f, CurTime + 1f);
                     }
                     else if (f1bCatchKindOfChance < 2f)
                     {
                         player.m_Player.parameter.SetParameterINT(E_DEF_ANIMATOR_PARAM.SituationEndType.ToString(), 11);
-                        player.ForceNextAction(DEFENSE_ACTION.eDR_1B_SITUATION_END_THROW, Match.Utility.GetBasePos(BaseType.Base_2), CurTime + 0.1f, CurTime + 1.5f);
+                        player.ForceNextAction(DEFENSE_ACTION.eDR_1B_SITUATION_END_THROW, Match.Utility.GetBasePos(Match.BaseType.Base_2), CurTime + 0.1f, CurTime + 1.5f);
                     }
                     
                 }

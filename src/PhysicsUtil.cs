@@ -43,6 +43,8 @@ public enum GameObjectLayer
     PolyBase,
     TeeObject,
     MinimapField,
+    Floor,
+    VisCollision,
 }
 
 public class PhysicsUtil

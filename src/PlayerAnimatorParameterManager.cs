@@ -72,6 +72,25 @@ public class PlayerAnimatorParameterManager
 	}
 	
 	/// <summary>
+	/// 애니메이터 파라미터 중, Bool 형을 bool 값으로 set하는 메서드
+	/// </summary>
+	public void SetParameterBOOL(string szParameter, bool bValue)
+	{
+		SetParameterBOOL(szParameter, bValue ? 1 : 0);
+	}
+
+	/// <summary>
+	/// 애니메이터 파라미터 중, Integer 형을 set하는 메서드. bOnlyActive 가 false 면 꺼져 있는 애니메이터에도 넣어 둔다.
+	/// </summary>
+	public void SetParameterINT(string szParameter, int nValue, bool bOnlyActive)
+	{
+		if(bOnlyActive == false || m_Animator.isActiveAndEnabled)
+		{
+			m_Animator.SetInteger(szParameter, nValue);
+		}
+	}
+
+	/// <summary>
 	/// 애니메이터 파라미터 중, Integer 형을 set하는 메서드
 	/// </summary>
 	public void SetParameterINT(string szParameter, int nValue= -1)

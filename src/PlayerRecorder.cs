@@ -6,12 +6,16 @@ public class PlayerRecorder
 {
 	public PlayerRecorder(int uniqueID, int playerID, int teamID)
 	{
+		playerUID = uniqueID;
 		batterRecord = new BatterRecord(uniqueID, playerID, teamID);
 		pitcherRecord = new PitcherRecord(uniqueID, playerID, teamID);
 		streakRecord = new StreakRecord(uniqueID, playerID, teamID);
 		totalRecord = new TotalRecord(uniqueID, playerID, teamID);
 		RefreshTotalReocrd();
 	}
+
+	// 선수 카드의 고유 번호
+	public int playerUID { get; private set; }
 
 	public BatterRecord batterRecord { get; private set; }
 	public PitcherRecord pitcherRecord { get; private set; }

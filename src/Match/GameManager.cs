@@ -1356,7 +1356,7 @@ namespace Match
                 case StateType.None:
                     // Wait-state sync sends InPlayEnd once, when either team is active, then
                     // forces Wait.
-                    if (homeTeam.matchPlayerState == MatchPlayerState.Active || awayTeam.matchPlayerState == MatchPlayerState.Active)
+                    if (homeTeam.matchPlayerState == MatchPlayerStatus.Play || awayTeam.matchPlayerState == MatchPlayerStatus.Play)
                         Instance.matchProtocol.OnSend_N_MATCH_STATUS(MatchStatus.InPlayEnd);
                     SetGameState(StateType.Wait, true);
                     break;

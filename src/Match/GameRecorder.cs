@@ -18,9 +18,9 @@ namespace Match
         public TeamRecorder homeTeam { get; private set; }
 
         // 승리, 패전, 세이브 투수 (선수 ID)와 팀별 홀드 투수
-        public int winPitcherID { get; private set; }
-        public int losePitcherID { get; private set; }
-        public int savePitcherID { get; private set; }
+        public int winPitcherUID { get; private set; }
+        public int losePitcherUID { get; private set; }
+        public int savePitcherUID { get; private set; }
         public int homeHoldPitcherID { get; private set; }
         public int awayHoldPitcherID { get; private set; }
 
@@ -39,7 +39,7 @@ namespace Match
             gameMgr = _gameMgr;
             awayTeam = new TeamRecorder(gameMgr.awayTeam);
             homeTeam = new TeamRecorder(gameMgr.homeTeam);
-            winPitcherID = losePitcherID = savePitcherID = 0;
+            winPitcherUID = losePitcherUID = savePitcherUID = 0;
             homeHoldPitcherID = awayHoldPitcherID = 0;
             pitchCount = 0;
             ResetInning();
@@ -56,18 +56,18 @@ namespace Match
 
         public void ApplyPitchers(int winPID, int losePID, int savePID, int homeHC, int awayHC)
         {
-            winPitcherID = winPID;
-            losePitcherID = losePID;
-            savePitcherID = savePID;
+            winPitcherUID = winPID;
+            losePitcherUID = losePID;
+            savePitcherUID = savePID;
             homeHoldPitcherID = homeHC;
             awayHoldPitcherID = awayHC;
         }
 
         public void ApplyPitchers(int winPID, int losePID, int savePID)
         {
-            winPitcherID = winPID;
-            losePitcherID = losePID;
-            savePitcherID = savePID;
+            winPitcherUID = winPID;
+            losePitcherUID = losePID;
+            savePitcherUID = savePID;
         }
 
         void ResetInning()

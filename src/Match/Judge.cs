@@ -13,6 +13,9 @@ namespace Match
         public PlayerAnimatorParameterManager parameter { get; private set; }
         public bool isHomeTeam { get; private set; }
 
+        // 루심이 공을 눈으로 좇는다 (켜져 있을 때)
+        public AIHeadLookAt HeadLookComponent { get; private set; }
+
         // 마지막 판정
         public TurnResult lastCall { get; private set; }
         public bool lastOut { get; private set; }
@@ -36,8 +39,42 @@ namespace Match
             if (go != null)
             {
                 go.transform.position = Utility.GetDefaultPosition(role);
+                HeadLookComponent = go.GetComponent<AIHeadLookAt>();
+                if (HeadLookComponent == null)
+                    HeadLookComponent = go.AddComponent<AIHeadLookAt>();
             }
             Reset(true);
+        }
+
+        /// <summary>
+        /// 제자리에 서서 홈 쪽을 본다
+        /// </summary>
+        public void SetDefaultPosition()
+        {
+            if (judgeObject == null)
+                return;
+            Vector3 pos = Utility.GetDefaultPosition(judgeRole);
+            judgeObject.transform.position = pos;
+            Vector3 dir = Vector3.zero - pos;
+            dir.y = 0.0f;
+            if (dir.sqrMagnitude > 0.0001f)
+                judgeObject.transform.rotation = Quaternion.LookRotation(dir.normalized);
+            if (HeadLookComponent != null)
+                HeadLookComponent.SetWeight(0.0f);
+        }
+
+        /// <summary>
+        /// 매 프레임 : 시선이 켜져 있으면 움직이는 공을 본다
+        /// </summary>
+        public void Update()
+        {
+            if (HeadLookComponent == null || !HeadLookComponent.enabled)
+                return;
+            GameManager gameMgr = Instance.gameMgr;
+            if (gameMgr == null || gameMgr.ballMgr == null || gameMgr.ballMgr.ballObject == null)
+                return;
+            HeadLookComponent.TargetPos = gameMgr.ballMgr.ballObject.transform.position;
+            HeadLookComponent.SetWeight(1.0f);
         }
 
         /// <summary>

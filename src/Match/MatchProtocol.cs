@@ -23,7 +23,7 @@ namespace Match
 
         protected GameManager gameMgr
         {
-            get { return GameManager.Instance.gameMgr; }
+            get { return Match.Instance.gameMgr; }
         }
 
         protected GameInterface gameInterface
@@ -1775,7 +1775,7 @@ namespace Match
             {
                 if (0.0f < leadDist[i])
                 {
-                    PlayerAIAttack player = GameManager.Instance.gameMgr.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_BATTER + (i + 1));
+                    PlayerAIAttack player = Match.Instance.gameMgr.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_BATTER + (i + 1));
                     if (player != null)
                     {
                         player.SetLeadPosition(leadDist[i]);
@@ -1993,7 +1993,7 @@ namespace Match
                 // The side that owns the team lifts the pause after an immediate change.
                 if (team.isControl || team.isAI)
                 {
-                    GameManager.Instance.matchProtocol.OnSend_N_MATCH_PAUSE(false, false);
+                    Match.Instance.matchProtocol.OnSend_N_MATCH_PAUSE(false, false);
                 }
             }
             else if (next == (byte)ChangeNextType.NORMAL)
@@ -2031,7 +2031,7 @@ namespace Match
             {
                 if (team.isControl || team.isAI)
                 {
-                    GameManager.Instance.matchProtocol.OnSend_N_MATCH_PAUSE(false, false);
+                    Match.Instance.matchProtocol.OnSend_N_MATCH_PAUSE(false, false);
                 }
             }
         }

@@ -125,6 +125,7 @@ namespace Match
         public void Initialize(TeamInfo info)
         {
             teamInfo = info;
+            defender.Clear();
             changeList.Clear();
             isPitcherChange = false;
             changePlayerRole = E_PLAYER_POSITION.ePP_NONE;
@@ -288,6 +289,39 @@ namespace Match
         }
 
         /// <summary>
+        /// 라인업 값(타순, 투수 자리)이 바뀐 선수를 그 자리에 놓는다 : 선발 타순이면 그 타순 칸으로, 등판 투수면 지금 투수로.
+        /// </summary>
+        public void LocatePosition(Player player)
+        {
+            if (player == null)
+                return;
+            int idx = player.batterIdx;
+            int cur = System.Array.IndexOf(batters, player);
+            if (0 <= idx && idx < LINEUP_COUNT && idx < batters.Length && cur >= 0 && cur != idx)
+            {
+                batters[cur] = batters[idx];
+                batters[idx] = player;
+            }
+            if (player.pitcherPos == PlayerPosition.P)
+                pitcher = player;
+        }
+
+        /// <summary>
+        /// 매 프레임 : 교체 목록에 새 교체가 들어오면, 공격팀이면 타자 교체를, 수비팀이면 투수 교체를 앞에 둔다
+        /// </summary>
+        int sortedChangeCount;
+        public void Update()
+        {
+            if (changeList.Count == sortedChangeCount || gameMgr == null)
+                return;
+            sortedChangeCount = changeList.Count;
+            if (gameMgr.attackTeam == this)
+                ChangeListSortForAttack();
+            else
+                ChangeListSortForDefense();
+        }
+
+        /// <summary>
         /// 경기장에 놓인 선수 오브젝트를 치운다 (공수 교대 뒤 다시 만든다)
         /// </summary>
         public void ClearPlayer()
@@ -299,16 +333,45 @@ namespace Match
         /// <summary>
         /// 포지션으로 찾는 수비수 : 투수는 지금 투수, 나머지는 선발 타순에서 그 수비 위치를 맡은 선수. 없으면 null.
         /// </summary>
-        public class DefenderTable
+        public class DefenderTable : IEnumerable<KeyValuePair<PlayerPosition, Player>>
         {
             Team team;
+            // 라인업과 다르게 정해 준 자리 (홈런 더비에서 타자를 바꿔 넣을 때)
+            Dictionary<PlayerPosition, Player> assigned = new Dictionary<PlayerPosition, Player>();
 
             public DefenderTable(Team _team) { team = _team; }
 
+            public void Clear() { assigned.Clear(); }
+
+            public bool TryGetValue(PlayerPosition pos, out Player player)
+            {
+                player = this[pos];
+                return player != null;
+            }
+
+            /// <summary>
+            /// 수비 위치 (투수, 포수, 1루수 ~ 우익수) 와 그 자리의 선수
+            /// </summary>
+            public IEnumerator<KeyValuePair<PlayerPosition, Player>> GetEnumerator()
+            {
+                for (PlayerPosition pos = PlayerPosition.P; pos <= PlayerPosition.RF; ++pos)
+                {
+                    Player p = this[pos];
+                    if (p != null)
+                        yield return new KeyValuePair<PlayerPosition, Player>(pos, p);
+                }
+            }
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
             public Player this[PlayerPosition pos]
             {
+                set { assigned[pos] = value; }
                 get
                 {
+                    Player a;
+                    if (assigned.TryGetValue(pos, out a) && a != null)
+                        return a;
                     if (pos == PlayerPosition.P || pos == PlayerPosition.SP || pos == PlayerPosition.RP || pos == PlayerPosition.CP)
                         return team.pitcher;
                     foreach (Player p in team.batters)

@@ -45,6 +45,17 @@ public class AIRotator
 	}
 
 	/// <summary>
+	/// qStart 에서 qEnd 로 time 동안 돈다
+	/// </summary>
+	public void SetRotate(Quaternion qStart, Quaternion qEnd, float time)
+	{
+		if (m_Target == null)
+			return;
+		m_Target.rotation = qStart;
+		SetRotate(qEnd * Vector3.forward, time, -1.0f);
+	}
+
+	/// <summary>
 	/// 던지는 자세로 돌기 : 글러브 쪽 어깨가 dir 을 향하도록 옆으로 선다 (오른손잡이는 dir 의 오른쪽을, 왼손잡이는 왼쪽을 본다).
 	/// </summary>
 	public void SetRotateThrow(Vector3 dir, float time, bool isLeftHand)

@@ -167,6 +167,17 @@ public class BatterRecord : IRecord
 		order = (byte)_order;
 	}
 
+	/// <summary>
+	/// 타순 line (0 ~ 8) 의 몇 번째 선수로 경기에 나왔나 (1 이면 선발, 2 부터 교체)
+	/// </summary>
+	public void SetGamePlay(int _line, int _subOrder)
+	{
+		order = (byte)(_line + 1);
+		subOrder = (byte)_subOrder;
+	}
+
+	public byte subOrder { get; private set; }
+
 	#endregion
 
 	#region [ Interface Record ]

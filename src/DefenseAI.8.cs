@@ -12,7 +12,7 @@ public partial class DefenseAI : PlayerAI
 
 	public delegate void ResetValue();
 
-	public delegate void AddValue(DefenseValueType Type, bool Value);
+	public delegate void AddValue(DefenseValueType Type, bool Value = true);
 
 	/// <summary>
 	/// Runs each frame to fire a queued direction action or a forced next action once the manager

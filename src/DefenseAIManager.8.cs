@@ -418,7 +418,7 @@ public partial class DefenseAIManager
     // 던질 대상을 선행주와 타겟 베이스 관계로 체크해서 오류 범위에 들면 타겟 베이스 넘길 때
     // 던진 선수에 실책을 갱신해 두어야하는데 AI는 캐치 시점에 모두 알 수 있지만 다음 타이밍을 위해서
     // 다음 함수에 주기적(던지기 체크 시간)으로 판단해서 실책을 갱신해 주기로 한다
-    public E_PLAYER_POSITION Judge_ThrowPlayerError(DefenseAI CatchPlayer, PlayerAIAttack runner)
+    public E_PLAYER_POSITION Judge_ThrowPlayerError(DefenseAI CatchPlayer, PlayerAIAttack runner = null)
     {
         // The error risk is checked only while a throw judgment is pending, and only for the base
         // this catcher is covering.

@@ -211,7 +211,7 @@ public partial class DefenseAIManager {
     /// Returns true when the fielder can run to the ball's ground point before fTime minus fDelay.
     /// Off-field points are rejected unless bOutSide is set.
     /// </summary>
-    public bool CheckReachPossible(DefenseAI player, Vector3 vBallPos, float fTime, float fDelay, bool bOutSide = false)
+    public bool CheckReachPossible(DefenseAI player, Vector3 vBallPos, float fTime, float fDelay = 0f, bool bOutSide = false)
     {
         // 아웃라인 밖에 플라이볼 안잡기. 외야 뒤쪽 플라이볼 잡으려 하는 경우가 있음.
         if (!Match.Utility.IsFloor(vBallPos) && !bOutSide)

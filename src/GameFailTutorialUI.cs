@@ -290,7 +290,7 @@ public class GameFailTutorialUI : UIBase, IGameStateUI
 
                 if(gameMgr.isLocalGame && gameMgr.isManualGame)
                 {
-                    isShow = gameMgr.gameInfo.pitchRelease == PitchReleaseType.MANUAL_NORMAL ? true : false;
+                    isShow = gameMgr.gameInfo.pitchRelease == Match.PitchRelease.Normal ? true : false;
                     if (isShow)
                     {
                         Apply();                        

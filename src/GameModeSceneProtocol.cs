@@ -52,7 +52,7 @@ public class GameModeSceneProtocol : IProtocol
     void OnRecv_A_GAMEMODE_LOBBY_INFO(PacketRead reader)
     {
         Net.GameModeLobbyInfo info = new Net.GameModeLobbyInfo();
-        Net.GError error = Net.GProtocol.OnRecv_A_GAMEMODE_LOBBY_INFO(reader, ref info);
+        Net.Result error = Net.GProtocol.OnRecv_A_GAMEMODE_LOBBY_INFO(reader, ref info);
 
         // Failed replies are dropped without feedback, and the lobby stays in its Init state.
         if (error.isOK)

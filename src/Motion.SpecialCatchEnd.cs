@@ -70,7 +70,7 @@ public class PlayerDefenderStateSpecialCatchEnd : PlayerStateMachineBase
             }
             // Once the third out is made on a catch of type Big_2_Handling or lower, the fielder
             // heads to the dugout after a random delay and makes no throw.
-            if (Singleton<GameGlobal>.Inst.gameMgr.defenseAIMgr.HitBallCatchType <= DefenseBase.DefenseHitBallCatchType.Big_2_Handling && Singleton<GameGlobal>.Inst.gameMgr.gameInfo.outCount >= 3)
+            if (Singleton<GameGlobal>.Inst.gameMgr.defenseAIMgr.HitBallCatchType <= HITBALL_CATCH_TYPE.EasyOutfieldFly_Long && Singleton<GameGlobal>.Inst.gameMgr.gameInfo.outCount >= 3)
             {
                 m_Player.aiDefense.ReserveAction_AfterRandomTime(DEFENSE_ACTION.eDR_GO_DUGOUT);
             }

@@ -164,6 +164,63 @@ public class PhysicsUtil
     }
 
     /// <summary>
+    /// 지금(live time)부터 첫 착지까지 날아가는 공이 선수에게 가장 가까이 지나는 점과 그 공 시간.
+    /// 공이 움직이지 않거나 이미 착지했으면 false.
+    /// </summary>
+    public static bool GetNearestPosition(BallPhysics ball, Vector3 playerPos, out Vector3 vNearestPos, out float fballTime)
+    {
+        vNearestPos = Vector3.zero;
+        fballTime = -1.0f;
+        BallBounceItem first = ball.GetBallBounceItem(0);
+        if (first == null || first.GetUseItem() == false)
+            return false;
+
+        float start = ball.GetLiveTime();
+        float end = first.GetEndTime();
+        if (start >= end)
+            return false;
+
+        Vector2 player = new Vector2(playerPos.x, playerPos.z);
+        float best = float.MaxValue;
+        const int steps = 64;
+        for (int i = 0; i <= steps; ++i)
+        {
+            float t = Mathf.Lerp(start, end, (float)i / steps);
+            Vector3 pos = ball.GetPosition(t);
+            float d = Vector2.Distance(player, new Vector2(pos.x, pos.z));
+            if (d < best)
+            {
+                best = d;
+                vNearestPos = pos;
+                fballTime = t;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// hitPos 에서 좌우 각도 fAngleLR 로 날아가는 공이 펜스에 닿는 수평 거리와 그 펜스 위의 점.
+    /// 파울 방향이면 0.
+    /// </summary>
+    public static float GetFenceImpactDistance(Vector3 hitPos, float fAngleLR, out Vector3 vFencePos)
+    {
+        vFencePos = Vector3.zero;
+        if (FieldShape.IsFair(fAngleLR) == false)
+            return 0.0f;
+
+        Vector3 dir = Quaternion.Euler(0.0f, fAngleLR, 0.0f) * Vector3.forward;
+        Vector3 start = new Vector3(hitPos.x, 0.0f, hitPos.z);
+        float lo = 0.0f, hi = FieldShape.GetFenceDistance(0.0f) * 2.0f;
+        for (int i = 0; i < 40; ++i)
+        {
+            float mid = (lo + hi) * 0.5f;
+            if (FieldShape.IsOutSideFence(start + dir * mid)) hi = mid; else lo = mid;
+        }
+        vFencePos = start + dir * hi;
+        return hi;
+    }
+
+    /// <summary>
     /// The angle and distance are taken in the x/y plane only. The result is then placed on the
     /// full 3D bat line from BatStart, at the ball's projected length.
     /// </summary>

@@ -213,7 +213,7 @@ public class PlayerBase
     public bool isPitcher { get { return IsPitcher(); } }
     public bool IsPitcher() { return playerData != null && playerData.isPitcher; }
 
-    public bool IsLeftThrowHand(bool bThrow)
+    public bool IsLeftThrowHand(bool bThrow = true)
     {
         return Match.Utility.IsLeftHand(bThrow, batterHand);
     }

@@ -52,6 +52,11 @@ public class PlayerRecorder
 			RefreshTotalReocrd();
 	}
 
+	public void SetRecord(StreakRecord.Type type, StreakRecord.Value value, bool refresh = true)
+	{
+		streakRecord.SetRecord(type, value);
+	}
+
 	public void SetRecord(StreakRecord.Type type, int value, bool refresh = true)
 	{
 		StreakRecord.Value streak = streakRecord.GetRecord(type);

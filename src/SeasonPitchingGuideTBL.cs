@@ -1,51 +1,14 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/SeasonPitchingGuideTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 시즌 난이도별 투구 안내 : 보여 줄지, 몇 번까지
 /// </summary>
-public class SeasonPitchingGuideTBL : Singleton<SeasonPitchingGuideTBL>, ITable
+public class SeasonPitchingGuideTBL : RowTBL<SeasonPitchingGuideTBL, SeasonPitchingGuideData>
 {
-	public int length
+	protected override string fileName { get { return "SeasonPitchingGuideTBL"; } }
+
+	static public SeasonPitchingGuideData GetData(int seasonLevel)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public SeasonPitchingGuideTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPitchingGuideTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPitchingGuideTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
+		return GetDataList().Find(d => d.seasonLevel == seasonLevel);
 	}
 }

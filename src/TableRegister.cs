@@ -34,6 +34,19 @@ public static class TableRegister
 		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
 		tableMgr.Register(Singleton<SkillListTBL>.Inst);
 		tableMgr.Register(Singleton<BallDataTBL>.Inst);
+		tableMgr.Register(Singleton<AIBuntConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIPlayerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIBatterChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIDefenseChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<BeginnerCareTBL>.Inst);
+		tableMgr.Register(Singleton<DefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AutoDefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AnimationShadowTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerDefinePitchTBL>.Inst);
+		tableMgr.Register(Singleton<IngameDirectionConstTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunDefineTBL>.Inst);
 	}
 
 	// 튜토리얼 (팀 생성 포함)

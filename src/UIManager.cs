@@ -13,6 +13,9 @@ public class UIManager : UIBase
 
 	public int baseCount { get { return bases.Length; } }
 
+	// 이 UI 를 그리는 카메라 (UI 루트 아래)
+	public Camera uiCamera { get { return GetComponentInChildren<Camera>(); } }
+
 	protected void NewBases(int count)
 	{
 		bases = new UIBase[count];

@@ -1,51 +1,14 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/VersusEmoticonTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 대전 중 보내는 이모티콘 (번호와 텍스처 이름)
 /// </summary>
-public class VersusEmoticonTBL : Singleton<VersusEmoticonTBL>, ITable
+public class VersusEmoticonTBL : RowTBL<VersusEmoticonTBL, EmoticonData>
 {
-	public int length
+	protected override string fileName { get { return "VersusEmoticonTBL"; } }
+
+	static public EmoticonData GetData(int ID)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public VersusEmoticonTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusEmoticonTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusEmoticonTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
+		return GetDataList().Find(d => d.ID == ID);
 	}
 }

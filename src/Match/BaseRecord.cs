@@ -5,9 +5,9 @@ namespace Match
     /// </summary>
     public class BaseRecord
     {
-        public int hits { get; private set; }
-        public int errors { get; private set; }
-        public int balls { get; private set; }
+        public int hits { get; set; }
+        public int errors { get; set; }
+        public int balls { get; set; }
 
         public BaseRecord(int _hits, int _errors, int _balls)
         {

@@ -13,6 +13,7 @@ public partial class GameGlobal
 	public Match.GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 	public PlayerManager playerMgr { get { return (gameMgr != null) ? gameMgr.playerMgr : null; } }
 	public DefenseAIManager defenseAIMgr { get { return (gameMgr != null) ? gameMgr.defenseAIMgr : null; } }
+	public BallManager ballMgr { get { return (gameMgr != null) ? gameMgr.ballMgr : null; } }
 
 	// 능력치 한계 (보간의 양 끝)
 	public float minStatusLimit = 20.0f;

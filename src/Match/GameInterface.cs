@@ -1446,7 +1446,7 @@ namespace Match
         /// The second argument is 0 for the exclamation mark and 1 for the question mark. The third
         /// is 0 for the pitcher and 1 for any other player.
         /// </summary>
-        public void OnShowExclamationError(Player player, bool bPitcher)
+        public void OnShowExclamationError(Player player, bool bPitcher = false)
         {
             ExeDelegate("OnShowError", player, 0, bPitcher ? 0 : 1);
         }

@@ -131,7 +131,7 @@ namespace Match
 
 
 		public GameManager gameMgr { get; private set; }
-		public int gameNo { get { return InGame.Instance.dataMgr.gameNo; } }
+		public int gameNo { get { return Instance.dataMgr.gameNo; } }
 
 		public TeamKeepData awayTeamData { get; private set; }
 		public TeamKeepData homeTeamData { get; private set; }

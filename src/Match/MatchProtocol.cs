@@ -1641,7 +1641,7 @@ namespace Match
                 , bOpenBaseCatch, (THROW_ERROR_TYPE)ThrowError);
         }
 
-        public void OnSend_N_MATCH_DEFENDER_BASE_REACH(E_PLAYER_POSITION role, E_PLAYER_POSITION throwErrorPlayer, bool bOut)
+        public void OnSend_N_MATCH_DEFENDER_BASE_REACH(E_PLAYER_POSITION role, E_PLAYER_POSITION throwErrorPlayer, bool bOut = false)
         {
             if (!isDefenseControl)
             {
@@ -1695,7 +1695,7 @@ namespace Match
             }
         }
 
-        public void OnSend_N_MATCH_DEFENDER_BASE_TAG(E_PLAYER_POSITION role, E_PLAYER_POSITION throwErrorPlayer, bool bOut)
+        public void OnSend_N_MATCH_DEFENDER_BASE_TAG(E_PLAYER_POSITION role, E_PLAYER_POSITION throwErrorPlayer, bool bOut = false)
         {
             if (!isDefenseControl)
             {

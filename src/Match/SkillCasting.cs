@@ -667,7 +667,7 @@ namespace Match
 				// postseason. Outside season mode, and when the mode info is missing, both checks
 				// fail.
 				var seasonInfo = dMgr.GetGameModeInfo<SeasonModeInfo> ();
-				if (seasonInfo != null && seasonInfo.seasonSeries == ePlayOffStep.OFF)
+				if (seasonInfo != null && seasonInfo.seasonSeries == SeasonSeries.PennantRace)
 				{
 					return true;
 				}
@@ -682,7 +682,7 @@ namespace Match
 			if (dMgr.gameMode == GameMode.Season)
 			{
 				var seasonInfo = dMgr.GetGameModeInfo<SeasonModeInfo> ();
-				if (seasonInfo != null && seasonInfo.seasonSeries != ePlayOffStep.OFF)
+				if (seasonInfo != null && seasonInfo.seasonSeries != SeasonSeries.PennantRace)
 				{
 					return true;
 				}

@@ -16,6 +16,7 @@ namespace Unit
 		[SerializeField] public UILabel label_TeamName;
 		[SerializeField] public UIWidget widget_TeamColor;
 		[SerializeField] public GameObject go_Condition;
+		[SerializeField] public UITexture texture_TeamEmblem;
 
 		/// <summary>
 		/// A null player clears the name, year and overall.
@@ -106,6 +107,18 @@ namespace Unit
 			else
 				stringID = (length == UnitEnum.Length.Short) ? groupData.teamNameShortNo : groupData.teamNameFullNo;
 			UIUtil.SetLabel(label_TeamName, Manage.Utility.GetString(stringID));
+		}
+
+		/// <summary>
+		/// 팀 엠블럼 텍스처 (Texture/TeamEmblem/Team_번호_종류)
+		/// </summary>
+		public void SetTeamEmblemFromTeamID(int teamID, UnitEnum.TeamEmblem emblem)
+		{
+			if (texture_TeamEmblem == null) return;
+			TeamListData listData = TeamListTBL.GetData(teamID);
+			if (listData == null) return;
+			Texture2D tex = Resources.Load<Texture2D>(string.Format("Texture/TeamEmblem/Team_{0}_{1}", listData.teamNo, emblem));
+			UIUtil.SetTexture(texture_TeamEmblem, tex, false);
 		}
 
 		public void SetTeamColorFromTeamID(int teamID, float alpha)

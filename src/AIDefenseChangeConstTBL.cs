@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// AI 수비 교체 조건
+/// </summary>
+public class AIDefenseChangeConstTBL : RowTBL<AIDefenseChangeConstTBL, AIDefenseChangeData>
+{
+	protected override string fileName { get { return "AIDefenseChangeConstTBL"; } }
+
+	static public List<AIDefenseChangeData> GetData()
+	{
+		return GetDataList();
+	}
+}

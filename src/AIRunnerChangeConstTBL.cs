@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// AI 대주자 조건
+/// </summary>
+public class AIRunnerChangeConstTBL : RowTBL<AIRunnerChangeConstTBL, AIRunnerChangeData>
+{
+	protected override string fileName { get { return "AIRunnerChangeConstTBL"; } }
+
+	static public List<AIRunnerChangeData> GetData()
+	{
+		return GetDataList();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// HomerunDefineTBL 의 항목
+/// </summary>
+public enum eHomerunDefine
+{
+	eHomerunDefine_BurningTime,
+}

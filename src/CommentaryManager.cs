@@ -48,7 +48,7 @@ public class CommentaryManager
     /// Reached through the match singleton on every use, so it always reflects the current match
     /// and never holds a stale reference.
     /// </summary>
-    GameManager gameMgr { get { return Match.Match.Instance.gameMgr; } }
+    GameManager gameMgr { get { return Match.Instance.gameMgr; } }
     public void Initialize()
     {
     }
@@ -85,7 +85,7 @@ public class CommentaryManager
             if (cData.CommentatorList[i] != 0)
             {
                 //CYVERA 특수 예외 처리 - 양키스 바꾸기.
-                if (Config.isCYVERA && (cData.CommentatorList[i] == 500001 || cData.CommentatorList[i] == 500002) && Match.Match.Instance.dataMgr.setInfo.stadiumID == 210002)
+                if (Config.isCYVERA && (cData.CommentatorList[i] == 500001 || cData.CommentatorList[i] == 500002) && Match.Instance.dataMgr.setInfo.stadiumID == 210002)
                 {
                     
                 }
@@ -248,7 +248,7 @@ public class CommentaryManager
                     else
                     {
                         //행동 코드의 파라메터가 경기 스타디움 소속이면 호출
-                        if (Match.Match.Instance.dataMgr.setInfo.stadiumID == cList[i].Param)
+                        if (Match.Instance.dataMgr.setInfo.stadiumID == cList[i].Param)
                         {
                             selectFileName.Add(cList[i].FileName);
                         }
@@ -688,7 +688,7 @@ public class CommentaryManager
                         {
                             selectFileName.Add(cList[i].FileName);
                         }
-                        else if (gameMgr.gameInfo.pitchRelease == TeamType.Away && cList[i].Param == 7)
+                        else if ((int)gameMgr.gameInfo.pitchRelease == (int)FieldType.Away && cList[i].Param == 7)
                         {
                             selectFileName.Add(cList[i].FileName);
                         }
@@ -1142,25 +1142,25 @@ public class CommentaryManager
 
                     // Counts the runners on base when the check runs. Params 1 to 4 match 0 to 3
                     // runners, and Param 0 always matches.
-                    var runnerCount = gameMgr.playerMgr.GetRunnerCount();
+                    var homerunRunners = gameMgr.playerMgr.GetRunnerCount();
 
                     if (cList[i].Param == 0)
                     {
                         selectFileName.Add(cList[i].FileName);
                     }
-                    else if (cList[i].Param == 1 && runnerCount == 0)
+                    else if (cList[i].Param == 1 && homerunRunners == 0)
                     {
                         selectFileName.Add(cList[i].FileName);
                     }
-                    else if (cList[i].Param == 2 && runnerCount == 1)
+                    else if (cList[i].Param == 2 && homerunRunners == 1)
                     {
                         selectFileName.Add(cList[i].FileName);
                     }
-                    else if (cList[i].Param == 3 && runnerCount == 2)
+                    else if (cList[i].Param == 3 && homerunRunners == 2)
                     {
                         selectFileName.Add(cList[i].FileName);
                     }
-                    else if (cList[i].Param == 4 && runnerCount == 3)
+                    else if (cList[i].Param == 4 && homerunRunners == 3)
                     {
                         selectFileName.Add(cList[i].FileName);
                     }

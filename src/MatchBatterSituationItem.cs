@@ -131,7 +131,7 @@ public class MatchBatterSituationItem : UIBase {
 		item_SetEquip.ApplySetEquip(player.playerBase);
 		
 		if(unit_Record != null) {
-			unit_Record.Apply(Utility.GetRecord(player));
+			unit_Record.Apply(Manage.Utility.GetRecord(player));
 		}
 
 		if (label_Bat != null) {

@@ -43,6 +43,15 @@ public class MatchControlButtonItem : UIBase
 			UIUtil.SetSprite(sprite_Button, spriteName);
 	}
 
+	/// <summary>
+	/// 버튼을 누를 수 있게 / 없게 (보이는 것은 그대로)
+	/// </summary>
+	public void SetEnable(bool enable)
+	{
+		if (button_Control != null)
+			button_Control.isEnabled = enable;
+	}
+
 	private void OnClickButton()
 	{
 		OnPress(true);

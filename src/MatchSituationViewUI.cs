@@ -163,7 +163,7 @@ public class MatchSituationViewUI : UIBase
     {
         // Each inning adds up to two entries, top then bottom, so the list is indexed by
         // half-inning. A half with no data is skipped, which shifts every later index.
-        for (var i = situation[situation.count-1].inning, k = 0; k < i; k++)
+        for (int i = situation[situation.count-1].inning, k = 0; k < i; k++)
         {
             // Stops once the list holds two entries for each inning up to the latest one.
             if (i * 2 == lstViewInfo.Count)

@@ -18,6 +18,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<PlayerTBL>.Inst);
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
+		tableMgr.Register(Singleton<TeamColorTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
 		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);

@@ -68,7 +68,7 @@ namespace GameUI
 
             // Before AIRRUN the batter stays at home plate; from then on it is drawn as a runner
             // in slot 3.
-            if (batter.aiAttack.GetActionStatus() < eActionStatus.AIRRUN) {
+            if (batter.aiAttack.GetActionStatus() < AttackStatus.run) {
                 item_MinimapItem[3].isActive = true;
                 item_MinimapItem[3].SetBatter();
             } else {
@@ -83,7 +83,7 @@ namespace GameUI
                 return;
             }
 
-            if (batter.aiAttack.GetActionStatus() < eActionStatus.AIRRUN) {
+            if (batter.aiAttack.GetActionStatus() < AttackStatus.run) {
                 item_MinimapItem[3].isActive = true;
                 item_MinimapItem[3].SetPosition(Vector2.zero);
             } else {
@@ -142,7 +142,7 @@ namespace GameUI
             // Runners who are out, have scored, or are idle are hidden.
             if (runner.aiAttack.isOut || runner.aiAttack.isScore) {
                 return false;
-            } else if (runner.runState == PlayerRunState.IDLE) {
+            } else if (runner.runState == E_RUN_STATE.OnBatterBox) {
                 return false;
             }
             return true;

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class NoticeMarkManager : Singleton<NoticeMarkManager>
 {
     private int[] notiData = new int[(int)NoticeType.Max];
+    private int[] clubNotiData = new int[(int)ClubNoticeType.Max];
 
     public int GetNotiData(NoticeType type)
     {
@@ -17,6 +18,23 @@ public class NoticeMarkManager : Singleton<NoticeMarkManager>
     {
         if (0 <= type && type < NoticeType.Max)
             notiData[(int)type] = Math.Max(0, count);
+    }
+
+    public int GetNotiData(ClubNoticeType type)
+    {
+        return (0 <= type && type < ClubNoticeType.Max) ? clubNotiData[(int)type] : 0;
+    }
+
+    public void SetNotiData(ClubNoticeType type, int count)
+    {
+        if (0 <= type && type < ClubNoticeType.Max)
+            clubNotiData[(int)type] = Math.Max(0, count);
+    }
+
+    public void Clear()
+    {
+        Array.Clear(notiData, 0, notiData.Length);
+        Array.Clear(clubNotiData, 0, clubNotiData.Length);
     }
 
     /// <summary>

@@ -463,6 +463,7 @@ public class PitcherRecord : IRecord
 		PError,			// 수비실책(현재 Unused)
 
 		RecordMax,
+		MAX = RecordMax,
 	}
 
 	#endregion

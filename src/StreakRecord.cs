@@ -198,6 +198,7 @@ public class StreakRecord : IRecord
         Bat_Out,
 
 		RecordMax,
+		MAX = RecordMax,
 	}
 
 	#endregion

@@ -103,9 +103,23 @@ namespace Club
 		}
 		#endregion Authority
 
+		#region Occupy
+		// 점령전 ID 는 점령할 구장ID. 구장 테이블에 없으면 0 (기본 구장).
+		public static int GetStadiumIDFromOccupyID(int occupyID)
+		{
+			return (StadiumTBL.GetData(occupyID) != null) ? occupyID : 0;
+		}
+		#endregion Occupy
+
 		#region Compare
 		// 누적 경험치 많은 순
 		public static int CompareByAccExpAsc(User a, User b)
+		{
+			return b.accExp.CompareTo(a.accExp);
+		}
+
+		// 순위 매기기용: 누적 경험치 많은 순 (RankingMaker 는 큰 값부터 받는다)
+		public static int RankMemberByAccExp(User a, User b)
 		{
 			return b.accExp.CompareTo(a.accExp);
 		}

@@ -9,6 +9,11 @@ namespace Match
     {
         public Team team { get; private set; }
 
+        /// <summary>
+        /// 팀의 홀드 상황 값 (점령전 경기 중 서버에 알리고, 이어하기 때 xTeamLoadInfo 로 돌아온다)
+        /// </summary>
+        public int holdCondition;
+
         public TeamRecorder(Team _team)
         {
             team = _team;

@@ -164,7 +164,7 @@ namespace Net
             byte inning = reader.ReadByte();
             int stadiumID = reader.ReadInt32();
 
-            Net.Versus.MatchInfo vsMatchInfo = versusMgr.vsFriendly.vsMatchInfo;
+            Versus.MatchInfo vsMatchInfo = versusMgr.vsFriendly.vsMatchInfo;
             {   //away
                 // A teamType of 0 marks the away team as the local player's side, and 1 marks the
                 // home team.

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Per-player batting totals held as an int array indexed by Type; AB, hits and the rates (AVG,
 /// OBP, SLG, OPS) are derived on read, never stored. Bat counts plate appearances.
 /// </summary>
-public class BatterRecord : IRecord
+public class BatterRecord : IRecord, Net.PlayerRecord
 {
 	#region [ Constructor ]
 

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/CommonBroadCastTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 방송 메시지 (TBL/CommonBroadCastTBL): 방송 코드마다 메시지 형식의 문자열 ID ({0} 닉네임, {1} 카드 종류, {2} 연도, {3} 선수, {4} 결과, {5} 금액).
 /// </summary>
 public class CommonBroadCastTBL : Singleton<CommonBroadCastTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class CommonBroadCastTBL : Singleton<CommonBroadCastTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, CommonBroadCastData>	dicData;
 
 	public CommonBroadCastTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, CommonBroadCastData>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,25 @@ public class CommonBroadCastTBL : Singleton<CommonBroadCastTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int col = 0;
+			CommonBroadCastData data = new CommonBroadCastData();
+			data.uID = int.Parse(cols[col++]);
+			data.msgFormat = int.Parse(cols[col++]);
+			dicData[data.uID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	/// <summary>
+	/// 방송 코드의 메시지 형식. 없는 코드면 빈 문자열.
+	/// </summary>
+	static public string GetMsgFormat(int code)
+	{
+		CommonBroadCastData data = null;
+		if (!Inst.dicData.TryGetValue(code, out data))
+			return string.Empty;
+		return Manage.Utility.GetString(data.msgFormat);
 	}
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/CommonClubSlangTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 클럽 글의 금칙어 (TBL/CommonClubSlangTBL).
 /// </summary>
 public class CommonClubSlangTBL : Singleton<CommonClubSlangTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class CommonClubSlangTBL : Singleton<CommonClubSlangTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, CommonClubSlangData>	dicData;
 
 	public CommonClubSlangTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, CommonClubSlangData>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,35 @@ public class CommonClubSlangTBL : Singleton<CommonClubSlangTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int col = 0;
+			CommonClubSlangData data = new CommonClubSlangData();
+			data.uID = int.Parse(cols[col++]);
+			data.slang = cols[col++];
+			dicData[data.uID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	/// <summary>
+	/// 금칙어를 같은 길이의 * 로 가린다 (대소문자 무시).
+	/// </summary>
+	static public string ReplaceSlang(string text)
+	{
+		if (string.IsNullOrEmpty(text))
+			return text;
+		foreach (CommonClubSlangData data in Inst.dicData.Values)
+		{
+			if (string.IsNullOrEmpty(data.slang))
+				continue;
+			int index = text.IndexOf(data.slang, System.StringComparison.OrdinalIgnoreCase);
+			while (0 <= index)
+			{
+				text = text.Substring(0, index) + new string('*', data.slang.Length) + text.Substring(index + data.slang.Length);
+				index = text.IndexOf(data.slang, index + data.slang.Length, System.StringComparison.OrdinalIgnoreCase);
+			}
+		}
+		return text;
 	}
 }

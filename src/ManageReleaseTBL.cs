@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageReleaseTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 선수 방출 (TBL/ManageReleaseTBL): 카드 종류, 강화와 오버롤 구간마다 돌려 주는 캐시.
 /// </summary>
 public class ManageReleaseTBL : Singleton<ManageReleaseTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class ManageReleaseTBL : Singleton<ManageReleaseTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, ManageReleaseData>	dicData;
 
 	public ManageReleaseTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, ManageReleaseData>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,34 @@ public class ManageReleaseTBL : Singleton<ManageReleaseTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int col = 0;
+			ManageReleaseData data = new ManageReleaseData();
+			data.uID = int.Parse(cols[col++]);
+			data.cardKind = int.Parse(cols[col++]);
+			data.enchantMin = int.Parse(cols[col++]);
+			data.enchantMax = int.Parse(cols[col++]);
+			data.overallMin = int.Parse(cols[col++]);
+			data.overallMax = int.Parse(cols[col++]);
+			data.releaseReturn = int.Parse(cols[col++]);
+			dicData[data.uID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	/// <summary>
+	/// 그 카드의 방출 보상 구간. 없으면 null.
+	/// </summary>
+	static public ManageReleaseData GetData(int cardKind, int enchant, int overall)
+	{
+		foreach (ManageReleaseData data in Inst.dicData.Values)
+		{
+			if (data.cardKind == cardKind
+				&& data.enchantMin <= enchant && enchant <= data.enchantMax
+				&& data.overallMin <= overall && overall <= data.overallMax)
+				return data;
+		}
+		return null;
 	}
 }

@@ -40,7 +40,7 @@ public class MissionClubDailyTBL : Singleton<MissionClubDailyTBL>, ITable
 
 			int index = 0;
 			data.uID = int.Parse(cols[index++]);
-			data.descID = int.Parse(cols[index++]);
+			data.name = int.Parse(cols[index++]);
 			data.condition = int.Parse(cols[index++]);
 			data.expUID = int.Parse(cols[index++]);
 			data.expCount = int.Parse(cols[index++]);

@@ -4,7 +4,7 @@
 public class MissionClubData
 {
 	public int		uID;
-	public int		descID;
+	public int		name;		// 미션 이름(설명) 문자열 ID
 	public int		condition;
 	public int		expUID;
 	public int		expCount;

@@ -40,7 +40,7 @@ public class MissionClubWeeklyTBL : Singleton<MissionClubWeeklyTBL>, ITable
 
 			int index = 0;
 			data.uID = data.defaultData.uID = int.Parse(cols[index++]);
-			data.defaultData.descID = int.Parse(cols[index++]);
+			data.defaultData.name = int.Parse(cols[index++]);
 			data.defaultData.condition = int.Parse(cols[index++]);
 			data.defaultData.expUID = int.Parse(cols[index++]);
 			data.defaultData.expCount = int.Parse(cols[index++]);

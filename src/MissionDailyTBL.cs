@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/MissionDailyTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 일일 미션 (TBL/MissionDailyTBL): 미션 uID 와 미션 이름의 문자열 ID.
 /// </summary>
 public class MissionDailyTBL : Singleton<MissionDailyTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class MissionDailyTBL : Singleton<MissionDailyTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, MissionDailyTBLData>	dicData;
 
 	public MissionDailyTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, MissionDailyTBLData>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,22 @@ public class MissionDailyTBL : Singleton<MissionDailyTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int col = 0;
+			MissionDailyTBLData data = new MissionDailyTBLData();
+			data.uID = int.Parse(cols[col++]);
+			data.szMission_Name = int.Parse(cols[col++]);
+			dicData[data.uID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	static public MissionDailyTBLData GetData(int uID)
+	{
+		MissionDailyTBLData ret = null;
+		if (!Inst.dicData.TryGetValue(uID, out ret))
+			Debug.LogErrorFormat("[TBL] {0} : mission({1}) is not exists!", Inst.ToString(), uID);
+		return ret;
 	}
 }

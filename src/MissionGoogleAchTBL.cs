@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/MissionGoogleAchTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 업적 (TBL/MissionGoogleAchTBL): 업적 uID 마다 단계별 업적 코드와 달성 수 (코드, 수 쌍이 이어진다).
 /// </summary>
 public class MissionGoogleAchTBL : Singleton<MissionGoogleAchTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class MissionGoogleAchTBL : Singleton<MissionGoogleAchTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, MissionGoogleAchData>	dicData;
 
 	public MissionGoogleAchTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, MissionGoogleAchData>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,29 @@ public class MissionGoogleAchTBL : Singleton<MissionGoogleAchTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int col = 0;
+			MissionGoogleAchData data = new MissionGoogleAchData();
+			data.uID = int.Parse(cols[col++]);
+			int steps = (cols.Length - col) / 2;
+			data.code = new string[steps];
+			data.count = new int[steps];
+			for (int i = 0; i < steps; ++i)
+			{
+				data.code[i] = cols[col++];
+				data.count[i] = int.Parse(cols[col++]);
+			}
+			dicData[data.uID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	static public MissionGoogleAchData GetData(int uID)
+	{
+		MissionGoogleAchData ret = null;
+		if (!Inst.dicData.TryGetValue(uID, out ret))
+			Debug.LogErrorFormat("[TBL] {0} : achievement({1}) is not exists!", Inst.ToString(), uID);
+		return ret;
 	}
 }

@@ -43,6 +43,17 @@ public enum UI
 	ShopPopUp,
 	AutoPlayUI,
 	TutorialUI,
+	MonthlyPassBoxUI,
+	SpacialProductUI,
+	NewUserPakageBoxUI,
+	ReturnUserPakageBoxUI,
+	ShopOptionProductBoxUI,
+	ChainGoodsBoxUI,
+	ClubBuffBoxUI,
+	FriendMatchInviteBoxUI,
+	MissionPackagePurchaseBoxUI,
+	EffectCardDraft,
+	EffectItemOpen,
 
 	// System
 	MessageItemBox,

@@ -99,13 +99,13 @@ namespace Match {
         /// <summary>
         /// Despite the name, these setters overwrite the stored values instead of adding to them.
         /// </summary>
-        public void AddRewardPoint(int match, int active, int addition) {
+        public void AddRewardPoint(int match, int active, int addition = 0) {
             matchPoint = match;
             activePoint = active;
             additionPoint = addition;
         }
 
-        public void AddRewardPointEx(int mission, int mvp) {
+        public void AddRewardPointEx(int mission, int mvp = 0) {
             missionPoint = mission;
             mvpPoint = mvp;
         }

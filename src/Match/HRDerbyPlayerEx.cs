@@ -61,6 +61,16 @@ namespace Match
 			this.maxDistance = distance;
 		}
 
+		// 서버가 보낸 시뮬레이션 홈런 수만 (거리는 그대로)
+		public void SetSimul(int count) {
+			this.simulCount = count;
+		}
+
+		// 홈런 수와 거리만 (포인트, 콤보는 그대로)
+		public void SetHomerun(int count, float distance = 0f) {
+			SetHomerun(count, distance, curPoint, curCombo);
+		}
+
 		public void SetHomerun(int count, float distance, int point, int combo) {
 			totalCount = count;
 			curDistance = distance;

@@ -389,8 +389,8 @@ namespace Net
             // 이미 출석체크 했어도 일단 받아서 백업 진행함
             if (nResult == 0 || nResult == 2)
             {
-                clubMgr.dailyCheck.month = (int)reader.ReadByte();
-                clubMgr.dailyCheck.day = (int)reader.ReadByte();
+                clubMgr.dailyCheck.month = reader.ReadByte();
+                clubMgr.dailyCheck.day = reader.ReadByte();
                 reader.ReadByte(); //stateBonus
                 reader.ReadInt32(); //index
                 reader.ReadInt32(); //outOfDate

@@ -133,6 +133,11 @@ namespace Net
             UpdateAddress(type, new IPAddress(ip).ToString(), port);
         }
 
+        public void UpdateServerInfo(SERVER_TYPE type, string ip, ushort port)
+        {
+            UpdateAddress(type, ip, port);
+        }
+
         #endregion
 
         #region Connect

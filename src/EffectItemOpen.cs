@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// 아이템 상자 개봉 연출 : 연 아이템과 얻은 아이템들.
+/// </summary>
+public class EffectItemOpen : UIBase
+{
+	[SerializeField] UILabel label_Name;
+	[SerializeField] UILabel label_Items;
+
+	public static EffectItemOpen Open(int openItemID, ItemUnits obtainItems)
+	{
+		EffectItemOpen ui = MainUI.ActiveUI<EffectItemOpen>(UI.EffectItemOpen, new UIResc("Effect/EffectItemOpen"));
+		if (ui != null)
+			ui.Apply(openItemID, obtainItems);
+		return ui;
+	}
+
+	void Apply(int openItemID, ItemUnits obtainItems)
+	{
+		ItemTBLData openItem = ItemTBL.GetData(openItemID);
+		UIUtil.SetLabel(label_Name, (openItem != null) ? openItem.GetItemName() : string.Empty);
+
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		if (obtainItems != null)
+		{
+			foreach (ItemUnitEx item in obtainItems.items)
+			{
+				ItemTBLData data = item.isValid ? ItemTBL.GetData(item.itemID) : null;
+				if (data == null)
+					continue;
+				if (text.Length > 0)
+					text.Append('\n');
+				text.AppendFormat("{0} x{1}", data.GetItemName(), item.itemCount);
+			}
+		}
+		UIUtil.SetLabel(label_Items, text.ToString());
+	}
+
+	public override bool Shuts()
+	{
+		MainUI.InactiveUI<EffectItemOpen>(UI.EffectItemOpen);
+		return true;
+	}
+}

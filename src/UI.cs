@@ -48,6 +48,17 @@ public enum UI
 	AutoPlayUI,
 	TutorialUI,
 	DailyCheckBox,
+	MonthlyPassBoxUI,
+	SpacialProductUI,
+	NewUserPakageBoxUI,
+	ReturnUserPakageBoxUI,
+	ShopOptionProductBoxUI,
+	ChainGoodsBoxUI,
+	ClubBuffBoxUI,
+	FriendMatchInviteBoxUI,
+	MissionPackagePurchaseBoxUI,
+	EffectCardDraft,
+	EffectItemOpen,
 
 	// System
 	MessageItemBox,

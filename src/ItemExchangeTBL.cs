@@ -2,9 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ItemExchangeTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 아이템 교환소의 상시 매물: 받는 아이템, 최대 교환 수(0 은 제한 없음), 골드 비용, 재료 4 칸(아이템 ID, 개수; 0 은 빈 칸)
 /// </summary>
+public class ItemExchangeTBLData
+{
+	public const int MAX_MATERIAL = 4;
+
+	public int		nUID				= 0;
+	public int		nExchangeItemUID	= 0;
+	public int		nExchangeMaxCount	= 0;
+	public int		nPrice				= 0;
+	public int[]	nMaterialItemUID	= new int[MAX_MATERIAL];
+	public int[]	nMaterialItemValue	= new int[MAX_MATERIAL];
+}
+
 public class ItemExchangeTBL : Singleton<ItemExchangeTBL>, ITable
 {
 	public int length
@@ -12,11 +23,11 @@ public class ItemExchangeTBL : Singleton<ItemExchangeTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, ItemExchangeTBLData>	dicData;
 
 	public ItemExchangeTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, ItemExchangeTBLData>();
 	}
 
 	public override string ToString()
@@ -42,10 +53,28 @@ public class ItemExchangeTBL : Singleton<ItemExchangeTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ItemExchangeTBLData data = new ItemExchangeTBLData();
+			int index = 0;
+			data.nUID				= int.Parse(cols[index++]);
+			data.nExchangeItemUID	= int.Parse(cols[index++]);
+			data.nExchangeMaxCount	= int.Parse(cols[index++]);
+			data.nPrice				= int.Parse(cols[index++]);
+			for (int i = 0; i < ItemExchangeTBLData.MAX_MATERIAL; i++)
+			{
+				data.nMaterialItemUID[i]	= int.Parse(cols[index++]);
+				data.nMaterialItemValue[i]	= int.Parse(cols[index++]);
+			}
+			dicData[data.nUID] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public Dictionary<int, ItemExchangeTBLData> GetData()
+	{
+		return Singleton<ItemExchangeTBL>.Inst.dicData;
 	}
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManagePieceAddTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 선수조각 하루 최대 조각 수 늘리기: 한 번에 늘어나는 조각 수와 캐시 비용 (첫 줄을 쓴다)
 /// </summary>
 public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL>, ITable
 {
@@ -12,11 +11,12 @@ public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, int[]>	dicData;
+	int						firstKey = -1;
 
 	public ManagePieceAddTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, int[]>();
 	}
 
 	public override string ToString()
@@ -32,6 +32,7 @@ public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL>, ITable
 	public void Destroy()
 	{
 		dicData.Clear();
+		firstKey = -1;
 	}
 
 	bool LoadData(string _path, string file)
@@ -42,10 +43,36 @@ public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			int key = int.Parse(cols[0]);
+			dicData[key] = new int[] { int.Parse(cols[1]), int.Parse(cols[2]) };
+			if (firstKey < 0) firstKey = key;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	static int[] First()
+	{
+		ManagePieceAddTBL tbl = Singleton<ManagePieceAddTBL>.Inst;
+		int[] row;
+		return tbl.dicData.TryGetValue(tbl.firstKey, out row) ? row : null;
+	}
+
+	//------------------------------------------------------------------
+
+	/// <summary>
+	/// 한 번에 늘어나는 조각 수
+	/// </summary>
+	static public int GetPieceAddValue()
+	{
+		int[] row = First();
+		return row != null ? row[0] : 0;
+	}
+
+	static public int GetPieceAddCostCash()
+	{
+		int[] row = First();
+		return row != null ? row[1] : 0;
 	}
 }

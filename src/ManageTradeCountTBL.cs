@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageTradeCountTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 트레이드 다시 제안받기 비용: 다시 제안받은 횟수별 캐시 (표에 없는 횟수는 가장 큰 횟수의 비용)
 /// </summary>
 public class ManageTradeCountTBL : Singleton<ManageTradeCountTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class ManageTradeCountTBL : Singleton<ManageTradeCountTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	SortedDictionary<int, int>	dicData;
 
 	public ManageTradeCountTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new SortedDictionary<int, int>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,24 @@ public class ManageTradeCountTBL : Singleton<ManageTradeCountTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			dicData[int.Parse(cols[0])] = int.Parse(cols[1]);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public int GetReOfferCost(int count)
+	{
+		int cost = 0;
+		foreach (KeyValuePair<int, int> pair in Singleton<ManageTradeCountTBL>.Inst.dicData)
+		{
+			if (count < pair.Key)
+				break;
+			cost = pair.Value;
+		}
+		return cost;
 	}
 }

@@ -2,26 +2,34 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageTradeOfferOverallTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 트레이드로 제안받을 선수의 오버롤 범위: 카드 종류와 내놓은 선수들의 평균 오버롤 구간별
 /// </summary>
 public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>, ITable
 {
-	public int length
+	class Row
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		public int	playerKind;
+		public int	avgMin;
+		public int	avgMax;
+		public int	offerMin;
+		public int	offerMax;
 	}
 
-	Dictionary<int, string[]>	dicData;
+	public int length
+	{
+		get { return lstData != null ? lstData.Count : 0; }
+	}
+
+	List<Row>	lstData;
 
 	public ManageTradeOfferOverallTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		lstData = new List<Row>();
 	}
 
 	public override string ToString()
 	{
-		return string.Format("{0}({1})", "ManageTradeOfferOverallTBL", dicData.Count);
+		return string.Format("{0}({1})", "ManageTradeOfferOverallTBL", lstData.Count);
 	}
 
 	public bool Initialize()
@@ -31,7 +39,7 @@ public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>,
 
 	public void Destroy()
 	{
-		dicData.Clear();
+		lstData.Clear();
 	}
 
 	bool LoadData(string _path, string file)
@@ -42,10 +50,34 @@ public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>,
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			Row row = new Row();
+			row.playerKind	= int.Parse(cols[1]);
+			row.avgMin		= int.Parse(cols[2]);
+			row.avgMax		= int.Parse(cols[3]);
+			row.offerMin	= int.Parse(cols[4]);
+			row.offerMax	= int.Parse(cols[5]);
+			lstData.Add(row);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	/// <summary>
+	/// 구간에 맞는 줄이 없으면 min, max 는 그대로다.
+	/// </summary>
+	static public void GetOverallRange(int playerKind, int avgOverall, ref int min, ref int max)
+	{
+		foreach (Row row in Singleton<ManageTradeOfferOverallTBL>.Inst.lstData)
+		{
+			if (row.playerKind == playerKind && row.avgMin <= avgOverall && avgOverall <= row.avgMax)
+			{
+				min = row.offerMin;
+				max = row.offerMax;
+				return;
+			}
+		}
 	}
 }

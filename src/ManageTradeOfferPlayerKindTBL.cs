@@ -2,26 +2,33 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageTradeOfferPlayerKindTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 트레이드로 제안받을 수 있는 카드 종류: 내놓은 선수 점수 합이 범위 안이면 그 종류가 나온다.
 /// </summary>
+public class ManageTradeOfferPlayerKindTBLData
+{
+	public int	uID			= 0;
+	public int	PlayerKind	= 0;
+	public int	MinPoint	= 0;
+	public int	MaxPoint	= 0;
+}
+
 public class ManageTradeOfferPlayerKindTBL : Singleton<ManageTradeOfferPlayerKindTBL>, ITable
 {
 	public int length
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		get { return lstData != null ? lstData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<ManageTradeOfferPlayerKindTBLData>	lstData;
 
 	public ManageTradeOfferPlayerKindTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		lstData = new List<ManageTradeOfferPlayerKindTBLData>();
 	}
 
 	public override string ToString()
 	{
-		return string.Format("{0}({1})", "ManageTradeOfferPlayerKindTBL", dicData.Count);
+		return string.Format("{0}({1})", "ManageTradeOfferPlayerKindTBL", lstData.Count);
 	}
 
 	public bool Initialize()
@@ -31,7 +38,7 @@ public class ManageTradeOfferPlayerKindTBL : Singleton<ManageTradeOfferPlayerKin
 
 	public void Destroy()
 	{
-		dicData.Clear();
+		lstData.Clear();
 	}
 
 	bool LoadData(string _path, string file)
@@ -42,10 +49,26 @@ public class ManageTradeOfferPlayerKindTBL : Singleton<ManageTradeOfferPlayerKin
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageTradeOfferPlayerKindTBLData data = new ManageTradeOfferPlayerKindTBLData();
+			data.uID		= int.Parse(cols[0]);
+			data.PlayerKind	= int.Parse(cols[1]);
+			data.MinPoint	= int.Parse(cols[2]);
+			data.MaxPoint	= int.Parse(cols[3]);
+			lstData.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public void GetDataList(int totalPoint, ref List<ManageTradeOfferPlayerKindTBLData> lst)
+	{
+		foreach (ManageTradeOfferPlayerKindTBLData data in Singleton<ManageTradeOfferPlayerKindTBL>.Inst.lstData)
+		{
+			if (data.MinPoint <= totalPoint && totalPoint <= data.MaxPoint)
+				lst.Add(data);
+		}
 	}
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/ManageTradePlayerPointTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 트레이드에 내놓는 선수 한 명의 점수 (카드 종류별)
 /// </summary>
 public class ManageTradePlayerPointTBL : Singleton<ManageTradePlayerPointTBL>, ITable
 {
@@ -12,11 +11,11 @@ public class ManageTradePlayerPointTBL : Singleton<ManageTradePlayerPointTBL>, I
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, int>	dicData;
 
 	public ManageTradePlayerPointTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, int>();
 	}
 
 	public override string ToString()
@@ -42,10 +41,18 @@ public class ManageTradePlayerPointTBL : Singleton<ManageTradePlayerPointTBL>, I
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			dicData[int.Parse(cols[0])] = int.Parse(cols[1]);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public int GetPlayerPoint(int cardKind)
+	{
+		int point;
+		return Singleton<ManageTradePlayerPointTBL>.Inst.dicData.TryGetValue(cardKind, out point) ? point : 0;
 	}
 }

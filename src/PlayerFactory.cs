@@ -35,6 +35,17 @@ public class PlayerFactory {
     }
 
     /// <summary>
+    /// As above; bLog writes the built card to the log like the full build does.
+    /// </summary>
+    public static PlayerBase BuildNewCard(int playerID, int enchant, int exp, bool bLog)
+    {
+        PlayerBase newInfo = BuildNewCard(playerID, enchant, exp);
+        if (newInfo != null && bLog)
+            Debug.LogFormat("Name : {0}, Enchant : {1}, Overall : {2}", newInfo.name, newInfo.playerEnchant, newInfo.overall);
+        return newInfo;
+    }
+
+    /// <summary>
     /// Full card from stored values; a nonzero lock byte means locked.
     /// </summary>
     public static PlayerBase BuildNewCard(int uniqueID, int playerID, int enchant, int trainingPoint, int recharter, ConditionState condition, float staminaValue, int exp, byte bLock, int skillUID, long playerPrice

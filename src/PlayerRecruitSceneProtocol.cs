@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Manage;
-using Scene;
-using UI;
 using UnityEngine;
 
 public class PlayerRecruitSceneProtocol : IProtocol
@@ -256,9 +254,9 @@ public class PlayerRecruitSceneProtocol : IProtocol
         switch( result.server )
         {
         case 0:            
-            if( MainUI.IsActiveUI( eUITYPE.UI_PLAYER_DETAIL ) )
+            if( MainUI.IsActiveUI( UI.PlayerDetailBoxUI ) )
             {
-                var detailUI = MainUI.GetUI<PlayerDetailBoxUI>( eUITYPE.UI_PLAYER_DETAIL );
+                var detailUI = MainUI.GetUI<PlayerDetailBoxUI>( UI.PlayerDetailBoxUI );
                 // The detail popup is refreshed only when it shows the same player as the reply;
                 // otherwise the reply falls through to the lineup view and then to the auction
                 // scene.
@@ -271,7 +269,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
                 }
             }
 
-            if( MainUI.IsActiveUI( eUITYPE.UI_LINEUPVIEW_AUCTION ) )
+            if( MainUI.IsActiveUI( UI.AuctionLineupViewBox ) )
             {
                 AuctionLineupViewBoxUI.RefreshWeeklyAuctionPrice( weeklyData );
                 // The lineup view takes priority over the auction scene; when it is open the scene
@@ -385,38 +383,38 @@ public class PlayerRecruitSceneProtocol : IProtocol
             if (nPlayerBase != null)
             {
                 string strName = Manage.Utility.GetStringFormat(933130, nPlayerBase.name);
-                UI.MessageUI.Active(strName, 2.0f, true, false, null, true);
+                MessageUI.Active(strName, 2.0f, true, false, null, true);
             }
             // The listed card is removed from the local inventory after the name message, because
             // the message needs the card's name.
             Utility.RemovePlayerCard(this.cardMgr.FindCard(registInfo.uID));
             this.auctionScene.Refresh();
             Utility.CheckNoticeMark_Enchant();
-            UI.MainTopUI.RefreshMyMoney();
+            MainTopUI.RefreshMyMoney();
             break;
         case 1:
-            UI.MessageUI.Active(933103, -1.0f, true, false, null, true);
+            MessageUI.Active(933103, -1.0f, true, false, null, true);
             break;
         case 2:
-            UI.MessageUI.Active(933100, -1.0f, true, false, null, true);
+            MessageUI.Active(933100, -1.0f, true, false, null, true);
             break;
         case 3:
-            UI.MessageUI.Active(933101, -1.0f, true, false, null, true);
+            MessageUI.Active(933101, -1.0f, true, false, null, true);
             break;
         case 4:
-            UI.MessageUI.Active(933104, -1.0f, true, false, null, true);
+            MessageUI.Active(933104, -1.0f, true, false, null, true);
             break;
         case 5:
-            UI.MessageUI.Active(933106, -1.0f, true, false, null, true);
+            MessageUI.Active(933106, -1.0f, true, false, null, true);
             break;
         case 6:
-            UI.MessageUI.Active(933105, -1.0f, true, false, null, true);
+            MessageUI.Active(933105, -1.0f, true, false, null, true);
             break;
         case 7:
-            UI.MessageUI.Active(933121, -1.0f, true, false, null, true);
+            MessageUI.Active(933121, -1.0f, true, false, null, true);
             break;
         default:
-            UI.MessageUI.Active( 933102, -1.0f, true, false, null, true );
+            MessageUI.Active( 933102, -1.0f, true, false, null, true );
             break;
         }
     }
@@ -471,14 +469,14 @@ public class PlayerRecruitSceneProtocol : IProtocol
         {
         case 0:
             this.auctionScene.AdjustRegistCount(this.auctionMgr.registCount, this.auctionMgr.registCountMax);
-            UI.MainTopUI.RefreshMyMoney();
+            MainTopUI.RefreshMyMoney();
 
             // A card is built here only to read its name for the message.
             PlayerBase player = PlayerFactory.BuildNewCard( registInfo.defInfo.playerID, registInfo.defInfo.enchant, 0, false);
             if( player != null )
             {
                 string strName = Manage.Utility.GetStringFormat( 933130, player.name );
-                UI.MessageUI.Active( strName, 2.0f, true, false, null, true );
+                MessageUI.Active( strName, 2.0f, true, false, null, true );
             }
 
             // The old trade number is replaced by the new entry, and the list is sorted again to
@@ -488,16 +486,16 @@ public class PlayerRecruitSceneProtocol : IProtocol
             AuctionRecruitRegistPopupUI.Refresh();
             break;
         case 1:
-            UI.MessageUI.Active(933099, -1.0f, true, false, null, true);
+            MessageUI.Active(933099, -1.0f, true, false, null, true);
             break;
         case 2:
-            UI.MessageUI.Active(933100, -1.0f, true, false, null, true);
+            MessageUI.Active(933100, -1.0f, true, false, null, true);
             break;
         case 3:
-            UI.MessageUI.Active(933101, -1.0f, true, false, null, true);
+            MessageUI.Active(933101, -1.0f, true, false, null, true);
             break;
         default:
-            UI.MessageUI.Active( 933102, -1.0f, true, false, null, true );
+            MessageUI.Active( 933102, -1.0f, true, false, null, true );
             break;
         }
     }
@@ -554,7 +552,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
                     long sellPrice = (long)((float)findBase.price * registReward.commissionPercent / 100f);
                 }
             }
-            UI.MainTopUI.RefreshMyMoney();
+            MainTopUI.RefreshMyMoney();
             // Proceeds change the sale record, so the full history is requested again instead of
             // patching the local list.
             OnSend_R_AUCTION_REGIST_HISTORY();
@@ -635,24 +633,24 @@ public class PlayerRecruitSceneProtocol : IProtocol
         switch (result.server)
         {
         case 0:
-            UI.MainTopUI.RefreshMyMoney();
+            MainTopUI.RefreshMyMoney();
             this.auctionScene.RefreshGoodsList(info.playerID);
             PlayerBase card = PlayerFactory.BuildNewCard( info.playerID, (int)info.enchant, 0, false );
             if( card != null )
             {
                 string strName = Manage.Utility.GetStringFormat( 933122, card.name );
-                UI.MessageUI.Active( strName, 2.0f, true, false, null, true );
+                MessageUI.Active( strName, 2.0f, true, false, null, true );
 
             }
             break;
         case 1:
-            UI.MessageUI.Active(933090, -1.0f, true, false, null, true);
+            MessageUI.Active(933090, -1.0f, true, false, null, true);
             break;
         case 2:
-            UI.MessageUI.Active(933091, -1.0f, true, false, null, true);
+            MessageUI.Active(933091, -1.0f, true, false, null, true);
             break;
         case 3:
-            UI.MessageUI.Active(933089, -1.0f, true, false, null, true);
+            MessageUI.Active(933089, -1.0f, true, false, null, true);
             break;
         default:
             Debug.LogError("AUCTION_BUY is Error !!");
@@ -749,26 +747,26 @@ public class PlayerRecruitSceneProtocol : IProtocol
         // #933146 판매 가격이 변경된 선수입니다.
         case 1:
             {
-                UI.MessageUI.Active(933146, -1.0f, true, false, null, true);
+                MessageUI.Active(933146, -1.0f, true, false, null, true);
                 break;
             }
         // #933090 선수를 찾을수 없습니다.
         case 2:
             {
-                UI.MessageUI.Active(933090, -1.0f, true, false, null, true);
+                MessageUI.Active(933090, -1.0f, true, false, null, true);
                 break;
             }
         // #933147 이벤트 기간이 아닙니다.
         case 3:
             {
-                UI.MessageUI.Active(933147, -1.0f, true, false, null, true);
+                MessageUI.Active(933147, -1.0f, true, false, null, true);
                 break;
             }
         default:
             {
                 // For unknown codes the server code is passed where other calls pass a display
                 // time.
-                UI.MessageUI.Active(933110, result.server, true, false, null, true);
+                MessageUI.Active(933110, result.server, true, false, null, true);
                 break;
             }
         }
@@ -789,35 +787,35 @@ public class PlayerRecruitSceneProtocol : IProtocol
                 PlayerBase playerBase = PlayerFactory.BuildNewCard(eventSellResult.playerInfo.playerID, eventSellResult.playerInfo.enchant, 0, false);
                 if (null != playerBase)
                 {
-                    UI.MessageUI.Active(Manage.Utility.GetStringFormat(933145, playerBase.name ), -1.0f, true, false, null, true);
+                    MessageUI.Active(Manage.Utility.GetStringFormat(933145, playerBase.name ), -1.0f, true, false, null, true);
                 }
 
-                UI.MainTopUI.RefreshMyMoney();
+                MainTopUI.RefreshMyMoney();
                 OnSend_R_AUCTION_REGIST_HISTORY();
                 break;
             }
         // #933146 판매 가격이 변경된 선수입니다..
         case 1:
             {
-                UI.MessageUI.Active(933146, -1.0f, true, false, null, true);
+                MessageUI.Active(933146, -1.0f, true, false, null, true);
                 break;
             }
         // #933090 선수를 찾을수 없습니다.
         case 2:
             {
-                UI.MessageUI.Active(933090, -1.0f, true, false, null, true);
+                MessageUI.Active(933090, -1.0f, true, false, null, true);
                 break;
             }
         // #933147 이벤트 기간이 아닙니다.
         case 3:
             {
-                UI.MessageUI.Active(933147, -1.0f, true, false, null, true);
+                MessageUI.Active(933147, -1.0f, true, false, null, true);
                 break;
             }
 
         default:
             {
-                UI.MessageUI.Active(933110, result.server, true, false, null, true);
+                MessageUI.Active(933110, result.server, true, false, null, true);
                 break;
             }
         }
@@ -880,7 +878,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
         {
         case 0:
             this.scoutScene.RefreshScoutPlayerInfo(pScouter);
-            UI.MainTopUI.RefreshMyMoney();
+            MainTopUI.RefreshMyMoney();
             break;
         case 1:	// 스카우터의 등급이 낮으면 스카우트되는 선수의 능력치와 계약금이 비공개로 나옵니다.
             MessageUI.Active(931022, -1f, true, false, null, true);
@@ -909,14 +907,14 @@ public class PlayerRecruitSceneProtocol : IProtocol
         case 0:
             {                
                 this.scoutScene.RefreshScouterInfo();
-                UI.MainTopUI.RefreshMyMoney();
+                MainTopUI.RefreshMyMoney();
                 this.scoutScene.CompleteScouterPlayerInfo(scoutPlayer.btPlayerIndex);
 
                 // With a full inventory the scouted slot is still marked complete, but no local
                 // card is built and the recruit success message is not shown.
                 if (scoutPlayer.IsFullInven == 1)
                 {
-                    UI.MessageBoxUI.Open(MsgType.Ok, null, NotiType.Notification, Manage.Utility.GetString(931000), Manage.Utility.GetString(931023), null, null, -1, -1, -1);
+                    MessageBoxUI.Open(MsgType.Ok, null, NotiType.Notification, Manage.Utility.GetString(931000), Manage.Utility.GetString(931023), null, null, -1, -1, -1);
                     return;
                 }
 
@@ -940,7 +938,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
                         this.collectionMgr.CheckingCard( pBase );
                     }
                 }
-                UI.MessageUI.Active(931026, -1f, true, false, null, true);
+                MessageUI.Active(931026, -1f, true, false, null, true);
                 Utility.CheckNoticeMark_Enchant();
             }
             break;
@@ -977,7 +975,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
         case 0:
             {                
                 this.scoutScene.RefreshScouterInfo();
-                UI.MessageUI.Active(931025, 2f, true, false, null, true);
+                MessageUI.Active(931025, 2f, true, false, null, true);
             }
             break;
         default:
@@ -1005,7 +1003,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
             break;
         // #928013 10시부터 22시 40분까지만 조각상으로 이동할 수 있습니다.
         case 1:
-            UI.MessageUI.Active( 928013, 1.5f, true, false, null, true );
+            MessageUI.Active( 928013, 1.5f, true, false, null, true );
             break;
         default:
             Debug.LogError( string.Format( "#Network : OnRecv_A_PIECE_INFO Error {0}", result ) );
@@ -1047,7 +1045,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
                     MessageUI.Active(928015, 1.5f, true, false, null, true);    // #928015 구매 성공!
                     Utility.CheckNoticeMark_Enchant();
                 }
-                UI.MainTopUI.RefreshMyMoney();
+                MainTopUI.RefreshMyMoney();
             }
             break;
         case 1:    // #928016, 재화 부족으로 구매가 취소되었습니다.
@@ -1111,7 +1109,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
             }
         }
 
-        UI.MessageUI.Active(933118, 3.0f, true, false, null, true);
+        MessageUI.Active(933118, 3.0f, true, false, null, true);
     }
     private void OnMsgSkillChange(MsgID id)
     {
@@ -1137,7 +1135,7 @@ public class PlayerRecruitSceneProtocol : IProtocol
                 }
             }
 
-            UI.MessageUI.Active(933118, 3.0f, true, false, null, true);
+            MessageUI.Active(933118, 3.0f, true, false, null, true);
         }
     }    
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using TeamManage.PlayerUpgrade;
 
 /// <summary>
 /// Menu entry for sorting or filtering. On click it reports its type, then hides its group one

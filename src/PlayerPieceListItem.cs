@@ -44,7 +44,7 @@ public class PlayerPieceListItem : UIBase
         piecePlayerInfo = info;
         // The card is built from the UID and enchant; if it comes back null the item keeps its
         // earlier contents and Debug.Break pauses the editor.
-        PlayerBase pb = PlayerFactory.BuildNewCard(piecePlayerInfo.playerUID, (int)piecePlayerInfo.enchant);
+        PlayerBase pb = PlayerFactory.BuildNewCard(piecePlayerInfo.playerUID, (int)piecePlayerInfo.enchant, 0);
         if (pb == null)
         {
             Debug.LogWarning("!---PLAYERBASE NULL---!");

@@ -9,6 +9,11 @@ public class PlayerPieceManager : Singleton<PlayerPieceManager>
     public PlayerPiece.PlayerPieceData playerPieceData { get; private set; }
     public PlayerPiece.PieceLobbyInfo pieceLobbyInfo { get; private set; }
 
+    /// <summary>
+    /// 교환 확인 창을 띄운 칸 (확인 콜백은 메시지 ID 만 받는다)
+    /// </summary>
+    public byte selectedPlayerPieceSlotNo { get; set; }
+
     public void SetPlayerPieceData(PlayerPiece.PlayerPieceData data)
     {
         // 오늘 모은 조각 수와 하루 최대 조각 수는 로비에서 받은 값을 이어받는다.

@@ -14,8 +14,8 @@ public class ScoutManager : Singleton<ScoutManager>
     /// <summary>
     /// 로비/영입 화면 정보를 받은 때 (남은 시간 = nExpireSecond - 지난 시간)
     /// </summary>
-    public DateTime[] m_EnterLobbySceneTime;
-    public DateTime[] m_EnterSceneTime;
+    public DateTime[] m_EnterLobbySceneTime = new DateTime[4];
+    public DateTime[] m_EnterSceneTime = new DateTime[4];
 
     public bool isLoaded_ScoutPacket;
 

@@ -1,4 +1,4 @@
 /// <summary>
-/// A click with no argument (back buttons of the recruit screens).
+/// A click with no argument (back buttons of the recruit screens); true when it was used.
 /// </summary>
-public delegate void dgOnClickEvent();
+public delegate bool dgOnClickEvent();

@@ -15,6 +15,8 @@ namespace PlayerPiece
             this.exchangeCount = exchangeCount;
             this.buyGold = buyGold;
             this.todayMaxPiece = todayMaxPiece;
+            // 오늘 교환할 수 있는 조각이 있으면 조각 교환이 열려 있다.
+            this.isEvent = 0 < todayMaxPiece ? 1 : 0;
         }
     }
 }

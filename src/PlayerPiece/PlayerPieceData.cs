@@ -29,6 +29,12 @@ namespace PlayerPiece
             this.currentPiece = currentPiece;
             this.targetPiece = targetPiece;
             this.rewardEnamel = rewardEnamel;
+            // 교환 목록은 매일 오전 9시에 바뀐다.
+            System.DateTime now = System.DateTime.Now;
+            System.DateTime next = now.Date.AddHours(9);
+            if (next <= now)
+                next = next.AddDays(1);
+            expireTime.Active(next - now);
         }
 
         public void AddPiecePlayer(PiecePlayerInfo info)

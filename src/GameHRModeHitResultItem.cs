@@ -1,6 +1,7 @@
 using UnityEngine;
 using Manage;
 using Match;
+using Utility = Manage.Utility;
 
 /// <summary>
 /// One line of a derby hit result; the configured enum_Result picks its caption.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Manage.Mail;
-using Game;
 using Match;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manage.Controller.DB;
 using Match;
 using Unit;
 using Manage;

@@ -235,7 +235,7 @@ public class PlayerBase
     public bool isLock;
     public int skillUID;
     public int remainRecharter;
-    public int ranking;
+    public long ranking;
 
     /// <summary>
     /// 재계약 횟수가 가득 찼는지

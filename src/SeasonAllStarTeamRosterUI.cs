@@ -40,7 +40,7 @@ public class SeasonAllStarTeamRosterUI : UIBase
 	/// <summary>
 	/// Returns false without touching the cards when the team is not found in teamMgr.
 	/// </summary>
-	public bool Apply(AllStarTeam asTeam, TeamManager teamMgr)
+	public bool Apply(AllStarTeam asTeam, Match.TeamManager teamMgr)
 	{
 		TeamInfo teamInfo = teamMgr.GetTeam(asTeam.teamID);
 		if(teamInfo == null) return false;

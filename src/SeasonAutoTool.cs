@@ -1,6 +1,4 @@
 using UnityEngine;
-using Database;
-using Manage.Serialize;
 using Season;
 using Season.Auto;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Manage;
 using Unit;
+using Utility = Manage.Utility;
 
 //
 // 시즌 시상식 - 개별 순위표 

@@ -12,9 +12,9 @@ public class SeasonAwardRankScrollViewUI : UIBase
 	[SerializeField]
 	ScrollViewUI uiAwardRankList;
 
-	private Season.SeasonManager seasonMgr
+	private SeasonManager seasonMgr
 	{
-		get { return Season.SeasonManager.Inst; }
+		get { return SeasonManager.Inst; }
 	}
 
 	public dgOnUIEventArg1 onClickPlayerDetail { get; set; }

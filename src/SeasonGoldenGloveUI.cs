@@ -9,7 +9,7 @@ using Season;
 public class SeasonGoldenGloveUI : MonoBehaviour
 {
 	[SerializeField]
-	ScrollViewUI	uiAwardRankList;
+	Unit.ScrollViewUI	uiAwardRankList;
 
 	[SerializeField]
 	UILabel[]		label;
@@ -56,7 +56,7 @@ public class SeasonGoldenGloveUI : MonoBehaviour
 		// order.
 		for (PlayerPosition pos = PlayerPosition.DH; pos < PlayerPosition.SP; pos++)
 		{
-            Season.PlayerPosInfo playerList = Season.SeasonManager.Inst.playerPosRanking.FindPlayerPosInfo(pos);
+            Season.PlayerPosInfo playerList = SeasonManager.Inst.playerPosRanking.FindPlayerPosInfo(pos);
 			SeasonGoldenGloveRankItemUI item = uiAwardRankList.AddItem<SeasonGoldenGloveRankItemUI>();
 
 			// Stops at the first failed add, which also skips the reward summary below.

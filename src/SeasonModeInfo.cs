@@ -1,6 +1,7 @@
 using UnityEngine;
 using Match;
 using Manage;
+using Utility = Manage.Utility;
 
 public class SeasonModeInfo : GameModeInfo
 {

@@ -5,10 +5,8 @@ using System.Collections.Generic;
 
 using Match;
 using App;
-using DataTable;
 using Manage;
 using Season;
-using Packet;
 
 using  Net;
 

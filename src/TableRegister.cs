@@ -71,6 +71,19 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonActionPointTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPennantRaceRewardTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPlayerRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunDefineTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunAITBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMvpPointTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointFielderTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointStarterTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointRelieferTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameRewardItemTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPlayerUpStatTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonDefaultUpStatTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonActionPointRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonTeamLineupTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunGoalPointTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunSpecialBallTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()

@@ -10,6 +10,7 @@ public enum UI
 	MainMenuScene,
 	GameModeScene,
 	TurnVersusScene,
+	SeasonScene,
 
 	// Common
 	MainTopUI,
@@ -28,6 +29,8 @@ public enum UI
 	SeasonMatchResultRecordBoxUI,
 	SeasonMatchOtherRecordBoxUI,
 	SeasonMatchResultMVPBoxUI,
+	SeasonLineupViewBoxUI,
+	PlayerRecharterBoxUI,
 	ClubInfomationBoxUI,
 	ClubCommunityBoxUI,
 	CollectionDetailBoxUI,

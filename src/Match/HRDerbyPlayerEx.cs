@@ -56,12 +56,12 @@ namespace Match
 			isResult = false;
 		}
 
-		public void SetSimul(int count, float distance) {
+		public void SetSimul(int count, float distance = 0.0f) {
 			this.simulCount = count;
 			this.maxDistance = distance;
 		}
 
-		public void SetHomerun(int count, float distance, int point, int combo) {
+		public void SetHomerun(int count, float distance = 0.0f, int point = 0, int combo = 0) {
 			totalCount = count;
 			curDistance = distance;
 			if (maxDistance < curDistance) {

@@ -10,6 +10,9 @@ namespace Season
 	/// </summary>
 	public class PlayerRecRanking
 	{
+		// 기록 순위 종류 수(PlayerRecRank 의 15칸), 순위 한계값의 최대
+		public const int MaxRecType = 15;
+
 		private TeamManager		teamMgr;
 		private List<BatterRecord> batterRecords;
 		private List<PitcherRecord> pitcherRecords;

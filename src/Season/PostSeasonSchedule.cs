@@ -13,6 +13,8 @@ namespace Season
         {
             public int teamID;
             public int winCount;
+            public int loseCount;
+            public int drawCount;
             public bool isUserTeam;
         }
 
@@ -59,6 +61,8 @@ namespace Season
             TEAM team = first ? firstTeam : secondTeam;
             team.teamID = teamID;
             team.winCount = 0;
+            team.loseCount = 0;
+            team.drawCount = 0;
             team.isUserTeam = (0 < teamID && teamID == userTeamID);
         }
 
@@ -113,16 +117,22 @@ namespace Season
         // 끝난 경기로 승수와 우승 팀을 다시 센다
         public void RefreshSeries(SeasonManager sMgr)
         {
-            firstTeam.winCount = 0;
-            secondTeam.winCount = 0;
+            firstTeam.winCount = firstTeam.loseCount = firstTeam.drawCount = 0;
+            secondTeam.winCount = secondTeam.loseCount = secondTeam.drawCount = 0;
             winTeamID = 0;
             foreach (MatchInfo info in matchSchedule.matchInfos)
             {
-                if (!info.isMatchEnd || info.awayTeamScore == info.homeTeamScore)
+                if (!info.isMatchEnd)
                     continue;
+                if (info.awayTeamScore == info.homeTeamScore)
+                {
+                    ++firstTeam.drawCount;
+                    ++secondTeam.drawCount;
+                    continue;
+                }
                 int winID = (info.awayTeamScore > info.homeTeamScore ? info.awayTeamID : info.homeTeamID);
-                if (winID == firstTeam.teamID) ++firstTeam.winCount;
-                else if (winID == secondTeam.teamID) ++secondTeam.winCount;
+                if (winID == firstTeam.teamID) { ++firstTeam.winCount; ++secondTeam.loseCount; }
+                else if (winID == secondTeam.teamID) { ++secondTeam.winCount; ++firstTeam.loseCount; }
             }
 
             if (needWinCount <= firstTeam.winCount) winTeamID = firstTeam.teamID;

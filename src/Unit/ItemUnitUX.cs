@@ -36,7 +36,7 @@ namespace Unit
             this.gcItemUnit.SetToolTip(tooltip, false);
         }
 
-        public void Apply(ItemUnit item, bool check, bool enableOption = false)
+        public void Apply(ItemUnit item, bool check = true, bool enableOption = false)
         {
             if ((UnityEngine.Object)this.gcItemUnit == (UnityEngine.Object)null)
                 return;

@@ -254,7 +254,7 @@ namespace Season.Auto
 
 				// With no user match in a waiting round, the round is marked finished and the step
 				// moves on to the next round.
-				seasonMgr.OnStatus(Season.SeasonStatus.MatchFinish);
+				seasonMgr.OnStatus(SeasonStatus.MatchFinish);
 				seasonSceneMgr.ChangeState(SeasonSubScene.Type.MatchFinish, false);
 				
 				return Step.NextRound;

@@ -1,0 +1,204 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 홈런더비 서브씬 (HRDerby: 대진과 라운드 진행, HRDerbyFinish: 모든 라운드가 끝나 보상 대기,
+/// HRDerbyResult: 결과). 유저 라운드는 두 타자의 홈런 수를 능력치로 시뮬레이션해 경기 시작을
+/// 요청하고, 서버가 받아주면 그 라운드와 남은 AI 라운드의 승패를 가려 라운드 결과를 보낸다.
+/// </summary>
+public class SeasonHRDerbyScene : SeasonSubScene
+{
+	enum Step
+	{
+		Idle = 0,
+		WaitMatchStart,
+		WaitMatchEnd,
+		WaitEnd,
+	}
+
+	Step step = Step.Idle;
+
+	public SeasonHRDerbyScene(SeasonScene root, Type type)
+		: base(root, type)
+	{
+	}
+
+	Season.HRDerbyManager hrDerbyMgr { get { return seasonMgr.hrDerbyMgr; } }
+
+	public SeasonHRDerbyUI derbyUI { get; private set; }
+
+	public override void Enter()
+	{
+		base.Enter();
+
+		step = Step.Idle;
+		derbyUI = sceneUI.ActiveUI<SeasonHRDerbyUI>(sceneType);
+		if (null != derbyUI)
+			derbyUI.onPlay = OnClickPlay;
+		Refresh();
+
+		if (Type.HRDerbyFinish == sceneType)
+		{
+			step = Step.WaitEnd;
+			sceneProtocol.OnSend_R_SEASON_HRDERBY_END();
+		}
+	}
+
+	public override void Exit()
+	{
+		derbyUI = null;
+		sceneUI.InActiveUI(sceneType);
+		base.Exit();
+	}
+
+	public override void Execute()
+	{
+		if (null == hrDerbyMgr)
+			return;
+
+		switch (step)
+		{
+			case Step.WaitMatchStart:
+			{
+				Match.HRDerbyRound round = hrDerbyMgr.GetUserPlayRound();
+				if (null != round && round.isPlaying && hrDerbyMgr.info.isPlaying)
+					OnPlayRound();
+			}
+			break;
+
+			case Step.WaitMatchEnd:
+				if (!IsWaiting())
+				{
+					step = Step.Idle;
+					OnRoundEnd();
+				}
+				break;
+		}
+	}
+
+	public override bool OnBack()
+	{
+		return true;
+	}
+
+	static bool IsWaiting()
+	{
+		return null != WaitingUI.main && WaitingUI.main.isActive;
+	}
+
+	void Refresh()
+	{
+		if (null != derbyUI && null != hrDerbyMgr)
+			derbyUI.Apply(seasonMgr, hrDerbyMgr);
+	}
+
+	/// <summary>
+	/// 더비 결과 화면에서 다음: 더비를 정리하고 시즌 메인으로.
+	/// 진행 중에는 유저 라운드(없으면 남은 라운드)를 시작한다.
+	/// </summary>
+	public void OnClickPlay()
+	{
+		if (Type.HRDerbyResult == sceneType)
+		{
+			seasonMgr.ClearHomerunDerby();
+			seasonMgr.OnStatus(SeasonStatus.Playing);
+			sceneMgr.ChangeState(Type.SeasonMain, true);
+			return;
+		}
+
+		if (Type.HRDerby != sceneType || Step.Idle != step || null == hrDerbyMgr)
+			return;
+
+		Match.HRDerbyRound round = hrDerbyMgr.GetUserPlayRound();
+		if (null == round || !round.isValid || round.isResult)
+		{
+			// 유저가 탈락한 라운드: AI 라운드만 가린다.
+			OnPlayRound();
+			return;
+		}
+
+		int level = seasonMgr.seasonLevel;
+		bool rematch = hrDerbyMgr.info.isDrawRound;
+		SimulPlayer(level, round.awayPlayer, rematch);
+		SimulPlayer(level, round.homePlayer, rematch);
+
+		step = Step.WaitMatchStart;
+		sceneProtocol.OnSend_R_SEASON_HRDERBY_MATCHSTART();
+	}
+
+	static void SimulPlayer(int level, Match.HRDerbyPlayerEx player, bool rematch)
+	{
+		int count;
+		float distance;
+		Season.HRDerbyManager.GetSimulResult(level, player.player, out count, out distance, rematch);
+		player.SetSimul(count, distance);
+	}
+
+	/// <summary>
+	/// 유저 라운드의 홈런 수(서버가 확인한 시뮬레이션 값)로 승패를 가리고, 같은 라운드의 AI
+	/// 경기도 시뮬레이션해 라운드 결과를 보낸다.
+	/// </summary>
+	public void OnPlayRound()
+	{
+		if (null == hrDerbyMgr)
+			return;
+
+		int level = seasonMgr.seasonLevel;
+		bool rematch = hrDerbyMgr.info.isDrawRound;
+
+		Match.HRDerbyRound userRound = hrDerbyMgr.GetUserPlayRound();
+		if (null != userRound && userRound.isValid && !userRound.isResult)
+		{
+			userRound.awayPlayer.SetHomerun(userRound.awayPlayer.simulCount, userRound.awayPlayer.maxDistance);
+			userRound.homePlayer.SetHomerun(userRound.homePlayer.simulCount, userRound.homePlayer.maxDistance);
+			userRound.OnResult();
+		}
+
+		List<Match.HRDerbyRound> others = hrDerbyMgr.GetPlayRounds(true);
+		if (null != others)
+		{
+			foreach (Match.HRDerbyRound round in others)
+			{
+				if (!round.isValid || round.isResult)
+					continue;
+
+				// 동점이면 재경기
+				do
+				{
+					SimulPlayer(level, round.awayPlayer, rematch);
+					SimulPlayer(level, round.homePlayer, rematch);
+					round.awayPlayer.Reset();
+					round.homePlayer.Reset();
+					round.awayPlayer.SetHomerun(round.awayPlayer.simulCount, round.awayPlayer.maxDistance);
+					round.homePlayer.SetHomerun(round.homePlayer.simulCount, round.homePlayer.maxDistance);
+					rematch = true;
+				}
+				while (round.awayPlayer.totalCount == round.homePlayer.totalCount);
+				round.OnResult();
+				rematch = hrDerbyMgr.info.isDrawRound;
+			}
+		}
+
+		Refresh();
+		step = Step.WaitMatchEnd;
+		sceneProtocol.OnSend_R_SEASON_HRDERBY_MATCHEND();
+	}
+
+	/// <summary>
+	/// 라운드 결과를 서버가 받았다: 끝난 라운드의 승자를 다음 라운드로 올리고, 더비가 끝났으면
+	/// 보상을 받는다.
+	/// </summary>
+	void OnRoundEnd()
+	{
+		if (hrDerbyMgr.isRoundEnd || hrDerbyMgr.info.isEnding)
+			hrDerbyMgr.ApplyRoundFinish();
+
+		Refresh();
+
+		if (hrDerbyMgr.info.isEnding)
+		{
+			seasonMgr.OnStatus(SeasonStatus.HRDerbyFinish);
+			sceneMgr.ChangeState(Type.HRDerbyFinish, true);
+		}
+	}
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 시즌 홈런더비 AI 한 난이도: 타격 능력치 구간(min~max)마다 한 번의 타격이 홈런이 될 확률(%).
+/// </summary>
+public class SeasonHomerunAIData
+{
+	public struct Random
+	{
+		public float min;
+		public float max;
+		public int value;
+	}
+
+	public int level;
+	public List<Random> randoms = new List<Random>();
+}
+
+public class SeasonHomerunAITBL : Singleton<SeasonHomerunAITBL>, ITable
+{
+	public int length
+	{
+		get { return dicData != null ? dicData.Count : 0; }
+	}
+
+	Dictionary<int, SeasonHomerunAIData> dicData;
+
+	public SeasonHomerunAITBL()
+	{
+		dicData = new Dictionary<int, SeasonHomerunAIData>();
+	}
+
+	public string ToString()
+	{
+		return string.Format("{0}({1})", "SeasonHomerunAITBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		return LoadData("TBL", "SeasonHomerunAITBL");
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	// level, 그 뒤로 (min, max, 확률) 묶음
+	bool LoadData(string _path, string file)
+	{
+		TableReader tr = new TableReader();
+		if (!tr.Open(_path, file)) return false;
+
+		string[] cols;
+		while (tr.ReadLine(out cols))
+		{
+			SeasonHomerunAIData data = new SeasonHomerunAIData();
+			int index = 0;
+			data.level = int.Parse(cols[index++]);
+			while (index + 2 < cols.Length)
+			{
+				SeasonHomerunAIData.Random r;
+				r.min = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+				r.max = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+				r.value = int.Parse(cols[index++]);
+				data.randoms.Add(r);
+			}
+			dicData[data.level] = data;
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	//------------------------------------------------------------------
+	static public SeasonHomerunAIData GetData(int level)
+	{
+		SeasonHomerunAIData val = null;
+		if (!Singleton<SeasonHomerunAITBL>.Inst.dicData.TryGetValue(level, out val))
+		{
+			Debug.LogErrorFormat("NOT Found Data :: SeasonHomerunAITBL ({0})", level);
+			return null;
+		}
+		return val;
+	}
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+/// <summary>
+/// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 선수 성장 페이지, 다음 버튼.
+/// </summary>
+public class SeasonMatchResultUI : UIBase
+{
+	[SerializeField] private SeasonMatchTopTitleUI uiTitle;
+	[SerializeField] private SeasonMatchResultGrowUI uiGrow;
+	[SerializeField] private UILabel label_AwayTeam;
+	[SerializeField] private UILabel label_HomeTeam;
+	[SerializeField] private UILabel label_Score;
+	[SerializeField] private UILabel label_Result;
+	[SerializeField] private UIButton button_Next;
+
+	public dgOnUIEvent onNext;
+
+	public override void Init()
+	{
+		base.Init();
+
+		if (null != uiTitle) uiTitle.Init();
+		if (null != uiGrow)
+		{
+			uiGrow.Init();
+			uiGrow.SetActive(false);
+		}
+		if (null != button_Next) EventDelegate.Add(button_Next.onClick, OnClickNext);
+		UIUtil.SetButton(button_Next, true, 910901);
+	}
+
+	public override void Clear()
+	{
+		onNext = null;
+		base.Clear();
+	}
+
+	public void Apply(SeasonManager sMgr, Season.MatchPlay match, SeasonMatchResultScene.Page page)
+	{
+		ApplyTitle(sMgr, page);
+
+		if (null == match || null == match.matchResult)
+			return;
+
+		UIUtil.SetLabel(label_AwayTeam, GetTeamName(match.awayTeamID));
+		UIUtil.SetLabel(label_HomeTeam, GetTeamName(match.homeTeamID));
+		UIUtil.SetLabel(label_Score, string.Format("{0} : {1}", match.matchResult.awayScore, match.matchResult.homeScore));
+
+		// 유저 쪽에서 본 승/패/무
+		int my = match.matchResult.homeScore, other = match.matchResult.awayScore;
+		if (match.awayTeamID == sMgr.userTeamID)
+		{
+			my = match.matchResult.awayScore;
+			other = match.matchResult.homeScore;
+		}
+		UIUtil.SetLabel(label_Result, (my > other) ? "WIN" : ((my < other) ? "LOSE" : "DRAW"));
+	}
+
+	public void ApplyTitle(SeasonManager sMgr, SeasonMatchResultScene.Page page)
+	{
+		if (null != uiTitle)
+			uiTitle.Apply(sMgr, page);
+	}
+
+	/// <summary>
+	/// 경험치를 얻은 선수가 있으면 성장 페이지를 보여 준다.
+	/// </summary>
+	public bool ApplyGrow(Match.GameReward reward)
+	{
+		if (null == uiGrow)
+			return false;
+
+		bool isGrow = uiGrow.Apply(reward);
+		uiGrow.SetActive(isGrow);
+		if (isGrow)
+			uiGrow.onClickNext = OnClickNext;
+		return isGrow;
+	}
+
+	static string GetTeamName(int teamID)
+	{
+		TeamListData data = TeamListTBL.GetData(teamID);
+		return (null != data) ? data.teamName : teamID.ToString();
+	}
+
+	void OnClickNext()
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		if (null != onNext) onNext();
+	}
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// 시즌 결과(시상) 서브씬: 페넌트레이스 순위, 타자/투수 개인 기록상, 시즌 MVP, 골든글러브,
+/// 최종 결과를 한 페이지씩 보여 주고, 마지막 페이지 다음에 시즌 종료를 요청한다.
+/// </summary>
+public class SeasonResultScene : SeasonSubScene
+{
+	public enum ResultPage
+	{
+		PennantRace = 0,
+		BatterAward,
+		PitcherAward,
+		SeasonMVP,
+		GoldenGlove,
+		Final,
+		Max
+	}
+
+	public SeasonResultScene(SeasonScene root, Type type)
+		: base(root, type)
+	{
+	}
+
+	public SeasonResultUI resultUI { get; private set; }
+	public ResultPage resultPage { get; private set; }
+
+	public override void Enter()
+	{
+		base.Enter();
+
+		seasonMgr.RefreshAwardPlayers(false);
+
+		resultUI = sceneUI.ActiveUI<SeasonResultUI>(sceneType);
+		if (null != resultUI)
+			resultUI.onNextPage = OnNextPage;
+
+		resultPage = ResultPage.PennantRace;
+		ShowPage();
+	}
+
+	public override void Exit()
+	{
+		resultUI = null;
+		sceneUI.InActiveUI(sceneType);
+		base.Exit();
+	}
+
+	public override bool OnBack()
+	{
+		OnNextPage();
+		return true;
+	}
+
+	void ShowPage()
+	{
+		if (null != resultUI)
+			resultUI.ShowPage(resultPage);
+	}
+
+	public void OnNextPage()
+	{
+		if (resultPage < ResultPage.Final)
+		{
+			resultPage++;
+			ShowPage();
+			return;
+		}
+
+		// 마지막 페이지: 시즌을 끝낸다(응답에서 다음 시즌 여부를 묻는다).
+		sceneProtocol.OnSend_R_SEASON_END();
+	}
+}

@@ -117,10 +117,8 @@ public class SeasonHRDerbyScene : SeasonSubScene
 			return;
 		}
 
-		int level = seasonMgr.seasonLevel;
-		bool rematch = hrDerbyMgr.info.isDrawRound;
-		SimulPlayer(level, round.awayPlayer, rematch);
-		SimulPlayer(level, round.homePlayer, rematch);
+		// 두 타자의 홈런 수를 시뮬레이션한다(같으면 재경기 기회로 다시 친다).
+		SimulRound(seasonMgr.seasonLevel, round, hrDerbyMgr.info.isDrawRound);
 
 		step = Step.WaitMatchStart;
 		sceneProtocol.OnSend_R_SEASON_HRDERBY_MATCHSTART();
@@ -135,6 +133,28 @@ public class SeasonHRDerbyScene : SeasonSubScene
 	}
 
 	/// <summary>
+	/// 한 대결의 두 타자 홈런 수. 동점이면 재경기 기회 수로 둘 다 다시 쳐서 더한다.
+	/// </summary>
+	static void SimulRound(int level, Match.HRDerbyRound round, bool rematch)
+	{
+		SimulPlayer(level, round.awayPlayer, rematch);
+		SimulPlayer(level, round.homePlayer, rematch);
+		int away = round.awayPlayer.simulCount, home = round.homePlayer.simulCount;
+		float awayDist = round.awayPlayer.maxDistance, homeDist = round.homePlayer.maxDistance;
+		for (int i = 0; i < 10 && away == home; ++i)
+		{
+			SimulPlayer(level, round.awayPlayer, true);
+			SimulPlayer(level, round.homePlayer, true);
+			away += round.awayPlayer.simulCount;
+			home += round.homePlayer.simulCount;
+		}
+		if (away == home)
+			++away;
+		round.awayPlayer.SetSimul(away, awayDist);
+		round.homePlayer.SetSimul(home, homeDist);
+	}
+
+	/// <summary>
 	/// 유저 라운드의 홈런 수(서버가 확인한 시뮬레이션 값)로 승패를 가리고, 같은 라운드의 AI
 	/// 경기도 시뮬레이션해 라운드 결과를 보낸다.
 	/// </summary>
@@ -146,38 +166,19 @@ public class SeasonHRDerbyScene : SeasonSubScene
 		int level = seasonMgr.seasonLevel;
 		bool rematch = hrDerbyMgr.info.isDrawRound;
 
-		Match.HRDerbyRound userRound = hrDerbyMgr.GetUserPlayRound();
-		if (null != userRound && userRound.isValid && !userRound.isResult)
+		// 유저 대결은 서버가 확인해 준 시뮬레이션 값, 나머지 대결은 여기서 시뮬레이션한다.
+		foreach (Match.HRDerbyRound round in hrDerbyMgr.GetPlayRounds(false))
 		{
-			userRound.awayPlayer.SetHomerun(userRound.awayPlayer.simulCount, userRound.awayPlayer.maxDistance);
-			userRound.homePlayer.SetHomerun(userRound.homePlayer.simulCount, userRound.homePlayer.maxDistance);
-			userRound.OnResult();
+			if (!round.isValid || round.isResult)
+				continue;
+			if (!round.isUserCtrl)
+				SimulRound(level, round, rematch);
+			round.awayPlayer.SetHomerun(round.awayPlayer.simulCount, round.awayPlayer.maxDistance);
+			round.homePlayer.SetHomerun(round.homePlayer.simulCount, round.homePlayer.maxDistance);
 		}
 
-		List<Match.HRDerbyRound> others = hrDerbyMgr.GetPlayRounds(true);
-		if (null != others)
-		{
-			foreach (Match.HRDerbyRound round in others)
-			{
-				if (!round.isValid || round.isResult)
-					continue;
-
-				// 동점이면 재경기
-				do
-				{
-					SimulPlayer(level, round.awayPlayer, rematch);
-					SimulPlayer(level, round.homePlayer, rematch);
-					round.awayPlayer.Reset();
-					round.homePlayer.Reset();
-					round.awayPlayer.SetHomerun(round.awayPlayer.simulCount, round.awayPlayer.maxDistance);
-					round.homePlayer.SetHomerun(round.homePlayer.simulCount, round.homePlayer.maxDistance);
-					rematch = true;
-				}
-				while (round.awayPlayer.totalCount == round.homePlayer.totalCount);
-				round.OnResult();
-				rematch = hrDerbyMgr.info.isDrawRound;
-			}
-		}
+		// 승패를 가리고 이긴 타자를 다음 라운드에 올린다.
+		hrDerbyMgr.ApplyRoundFinish();
 
 		Refresh();
 		step = Step.WaitMatchEnd;
@@ -185,14 +186,11 @@ public class SeasonHRDerbyScene : SeasonSubScene
 	}
 
 	/// <summary>
-	/// 라운드 결과를 서버가 받았다: 끝난 라운드의 승자를 다음 라운드로 올리고, 더비가 끝났으면
-	/// 보상을 받는다.
+	/// 라운드 결과를 서버가 받았다(다음 라운드 번호와 더비 상태가 왔다): 더비가 끝났으면 보상을
+	/// 받는다.
 	/// </summary>
 	void OnRoundEnd()
 	{
-		if (hrDerbyMgr.isRoundEnd || hrDerbyMgr.info.isEnding)
-			hrDerbyMgr.ApplyRoundFinish();
-
 		Refresh();
 
 		if (hrDerbyMgr.info.isEnding)

@@ -1,0 +1,823 @@
+// Stand-in for the game server: the season mode's answers (season list, start, standings, rounds, match start/end, rewards, end) and the season's home run derby, kept per account.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class GameServer
+	{
+		// SeasonSeries values of the client
+		const byte SERIES_PENNANTRACE = 1;
+		const byte SERIES_PENNANTRESULT = 2;
+		const byte SERIES_SERIESRESULT = 8;
+
+		// PlayerPosition values of the client, and "none" for a lineup slot
+		const byte POS_SP = 10, POS_RP = 11, POS_CP = 12;
+		const byte POS_NONE = 255;
+
+		const int DERBY_ROUNDS = 3;
+
+		static readonly int PITCHER_RECORDS = (int)PitcherRecord.Type.RecordMax;
+
+		class SeasonTeam
+		{
+			public int teamID;
+			public int game, win, lose, draw;
+			public int streak;		// >0 wins in a row, <0 losses in a row
+		}
+
+		class SeasonMatch
+		{
+			public int round;		// 1-based
+			public int awayID, homeID;
+			public int awayScore, homeScore;
+			public bool isEnd;
+		}
+
+		class DerbyRanker
+		{
+			public int number;		// 1-based bracket number
+			public int uniqueID;	// the user's card, or the player ID for AI rankers
+			public int teamID;
+			public int playerID;
+			public int enchant;
+			public bool isUser;
+			public int totalHR;
+		}
+
+		class DerbyState
+		{
+			public List<DerbyRanker> rankers = new List<DerbyRanker>();
+			public int round = 1;	// current round, 1-based; DERBY_ROUNDS+1 once ended
+			public int userHR;
+			public List<int[]> results = new List<int[]>();	// round, home no, away no, home HR, away HR
+			public bool isEnding { get { return DERBY_ROUNDS < round; } }
+		}
+
+		class SeasonState
+		{
+			public int level;
+			public int year;
+			public int teamID;		// the season team the user plays as
+			public byte series = SERIES_PENNANTRACE;
+			public int roundIndex;	// rounds played
+			public int maxRound;
+			public byte matchState;	// 0 waiting, 1 playing
+			public int hrDerbyIndex;
+			public int actionPoint;
+			public int prevRank;
+			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
+			public List<SeasonMatch> matches = new List<SeasonMatch>();
+			public Dictionary<int, int[]> batterRecords = new Dictionary<int, int[]>();	// AI player ID -> records
+			public Dictionary<int, int[]> pitcherRecords = new Dictionary<int, int[]>();
+			public Dictionary<int, int> cardExp = new Dictionary<int, int>();
+			public DerbyState derby;
+			public int derbyUserHome, derbyUserAway, derbyUserHomeHR, derbyUserAwayHR;
+		}
+
+		class SeasonAccount
+		{
+			public SeasonState season;
+			public int openLevel = 1;	// highest level the account may start
+			public int lastWonLevel;	// level newly opened by the last season (announced once)
+		}
+
+		readonly Dictionary<Account, SeasonAccount> m_Seasons = new Dictionary<Account, SeasonAccount>();
+
+		partial void RegisterSeasonHandlers()
+		{
+			On(PROTOCOL_TYPE.R_SEASON_INFO, OnSeasonInfo);
+			On(PROTOCOL_TYPE.R_SEASON_LIST, OnSeasonList);
+			On(PROTOCOL_TYPE.R_SEASON_START, OnSeasonStart);
+			On(PROTOCOL_TYPE.R_SEASON_RECORD_I, OnSeasonRecordI);
+			On(PROTOCOL_TYPE.R_SEASON_RECORD_AI, OnSeasonRecordAI);
+			On(PROTOCOL_TYPE.R_SEASON_ROUND, OnSeasonRound);
+			On(PROTOCOL_TYPE.R_SEASON_MISSION_LIST, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, new BodyWriter().UShort(0), e));
+			On(PROTOCOL_TYPE.R_SEASON_MATCHSTART, OnSeasonMatchStart);
+			On(PROTOCOL_TYPE.R_SEASON_MATCHEND, OnSeasonMatchEnd);
+			On(PROTOCOL_TYPE.N_SEASON_MATCHEND, OnSeasonAIRecords);
+			On(PROTOCOL_TYPE.R_SEASON_BREAKTIME, OnSeasonBreakTime);
+			On(PROTOCOL_TYPE.R_SEASON_REWARD, OnSeasonReward);
+			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
+			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
+			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			On(PROTOCOL_TYPE.N_SEASON_PLAYTYPE, (s, b, e) => { });
+			On(PROTOCOL_TYPE.N_SEASON_UPDATE_HOLD_CONDITION, (s, b, e) => { });
+			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, OnDerbyInfo);
+			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_START, OnDerbyStart);
+			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHSTART, OnDerbyMatchStart);
+			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_MATCHEND, OnDerbyMatchEnd);
+			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_END, OnDerbyEnd);
+			On(PROTOCOL_TYPE.N_SEASON_HRDERBY_THROW, (s, b, e) => { });
+			On(PROTOCOL_TYPE.N_SEASON_HRDERBY_HITRESULT, (s, b, e) => { });
+		}
+
+		SeasonAccount GetSeasonAccount(Account a)
+		{
+			SeasonAccount sa;
+			if (!m_Seasons.TryGetValue(a, out sa))
+			{
+				sa = new SeasonAccount();
+				m_Seasons.Add(a, sa);
+			}
+			return sa;
+		}
+
+		#region Tables (the client's own season tables)
+
+		static List<string[]> ReadTable(string file)
+		{
+			List<string[]> rows = new List<string[]>();
+			TableReader tr = new TableReader();
+			if (!tr.Open("TBL", file, false))
+				return rows;
+			string[] cols;
+			while (tr.ReadLine(out cols))
+				rows.Add(cols);
+			tr.Close();
+			return rows;
+		}
+
+		static string[] FindRow(string file, int key)
+		{
+			foreach (string[] row in ReadTable(file))
+			{
+				if (int.Parse(row[0]) == key)
+					return row;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Level, year and teams of SeasonSpecTBL.
+		/// </summary>
+		static List<int> GetSpecTeams(int level, out int year)
+		{
+			year = 0;
+			List<int> teams = new List<int>();
+			string[] row = FindRow("SeasonSpecTBL", level);
+			if (row == null)
+				return teams;
+			year = int.Parse(row[1]);
+			for (int i = 2; i < row.Length; i++)
+			{
+				int t = int.Parse(row[i]);
+				if (0 < t) teams.Add(t);
+			}
+			return teams;
+		}
+
+		static float GetRewardRate(int level)
+		{
+			string[] row = FindRow("SeasonSettingDifficultTBL", level);
+			return row != null ? float.Parse(row[8], System.Globalization.CultureInfo.InvariantCulture) : 1.0f;
+		}
+
+		static int GetRankReward(int rank)
+		{
+			string[] row = FindRow("SeasonPennantRaceRewardTBL", rank);
+			return row != null ? int.Parse(row[1]) : 0;
+		}
+
+		#endregion
+
+		#region Standings
+
+		static int Ranking(SeasonState s, int teamID)
+		{
+			List<SeasonTeam> list = SortedTeams(s);
+			for (int i = 0; i < list.Count; i++)
+				if (list[i].teamID == teamID) return i + 1;
+			return 0;
+		}
+
+		/// <summary>
+		/// Teams by winning rate (draws left out), then wins.
+		/// </summary>
+		static List<SeasonTeam> SortedTeams(SeasonState s)
+		{
+			List<SeasonTeam> list = new List<SeasonTeam>(s.teams.Values);
+			list.Sort((x, y) =>
+			{
+				double rx = (x.win + x.lose) == 0 ? 0 : (double)x.win / (x.win + x.lose);
+				double ry = (y.win + y.lose) == 0 ? 0 : (double)y.win / (y.win + y.lose);
+				int c = ry.CompareTo(rx);
+				return c != 0 ? c : y.win.CompareTo(x.win);
+			});
+			return list;
+		}
+
+		/// <summary>
+		/// A finished game goes into both teams' records (and streaks) once.
+		/// </summary>
+		static void ApplyResult(SeasonState s, int round, int homeID, int awayID, int homeScore, int awayScore)
+		{
+			SeasonMatch m = s.matches.Find(x => x.round == round && x.homeID == homeID && x.awayID == awayID);
+			if (m == null || m.isEnd)
+				return;
+			m.isEnd = true;
+			m.homeScore = homeScore;
+			m.awayScore = awayScore;
+
+			SeasonTeam home, away;
+			if (!s.teams.TryGetValue(homeID, out home) || !s.teams.TryGetValue(awayID, out away))
+				return;
+			home.game++;
+			away.game++;
+			if (homeScore == awayScore)
+			{
+				home.draw++; away.draw++;
+				home.streak = away.streak = 0;
+			}
+			else
+			{
+				SeasonTeam winner = homeScore > awayScore ? home : away;
+				SeasonTeam loser = homeScore > awayScore ? away : home;
+				winner.win++; loser.lose++;
+				winner.streak = Math.Max(0, winner.streak) + 1;
+				loser.streak = Math.Min(0, loser.streak) - 1;
+			}
+		}
+
+		/// <summary>
+		/// The round's results as the client reports them (season team IDs, home first); then the
+		/// season moves to the next round, and past the last one to the pennant-race result.
+		/// </summary>
+		void ReadRoundResults(SeasonState s, BodyReader body)
+		{
+			int round = s.roundIndex + 1;
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int homeID = body.Int();
+				int awayID = body.Int();
+				int homeScore = body.UShort();
+				int awayScore = body.UShort();
+				body.Int();		// home pitcher
+				body.Int();		// away pitcher
+				ApplyResult(s, round, homeID, awayID, homeScore, awayScore);
+			}
+
+			s.roundIndex++;
+			s.matchState = 0;
+			if (s.maxRound <= s.roundIndex)
+				s.series = SERIES_PENNANTRESULT;
+		}
+
+		#endregion
+
+		#region Season
+
+		void OnSeasonInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = (a != null) ? GetSeasonAccount(a).season : null;
+			if (s == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_INFO, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			// A match left playing (the app was closed) is played again from its start.
+			s.matchState = 0;
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Int(s.teamID).UShort(s.year).Byte(s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
+			w.Byte(s.hrDerbyIndex).Byte(0);					// derby index, all-star state
+			w.Byte(s.prevRank).Byte(0).Byte(0);				// last result: rank, series rank, post season
+			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
+			w.Int(s.actionPoint);
+			w.Byte(s.teams.Count);
+			int topWin = 0, topLose = 0;
+			List<SeasonTeam> sorted = SortedTeams(s);
+			if (sorted.Count > 0) { topWin = sorted[0].win; topLose = sorted[0].lose; }
+			foreach (SeasonTeam t in sorted)
+			{
+				// games behind the leader, in half games
+				int gb = (topWin - t.win) + (t.lose - topLose);
+				w.Int(t.teamID).Byte(t.game).Byte(t.win).Byte(t.draw).Short(gb).Byte(0).Byte(0).Byte(Math.Max(0, t.streak));
+			}
+			w.Byte(0);										// player conditions
+			session.Send(PROTOCOL_TYPE.A_SEASON_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// One line a level of SeasonSpecTBL: open when the account has won its way up to it.
+		/// </summary>
+		void OnSeasonList(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonAccount sa = (a != null) ? GetSeasonAccount(a) : new SeasonAccount();
+			List<string[]> rows = ReadTable("SeasonSpecTBL");
+			BodyWriter w = new BodyWriter().Byte(rows.Count);
+			foreach (string[] row in rows)
+			{
+				int level = int.Parse(row[0]);
+				bool isOpen = level <= sa.openLevel;
+				w.Byte(level).Byte(isOpen ? 1 : 0).Int(int.Parse(row[1])).Int(0).Byte(level == sa.lastWonLevel ? 1 : 0);
+			}
+			sa.lastWonLevel = 0;
+			session.Send(PROTOCOL_TYPE.A_SEASON_LIST, w, enc);
+		}
+
+		/// <summary>
+		/// A new season of the chosen level: refused (1) for a level that is locked or unknown, or
+		/// while a season is still going. The user plays as the season team of its own team number
+		/// when the level has it, else as the level's first team.
+		/// </summary>
+		void OnSeasonStart(Session session, BodyReader body, byte enc)
+		{
+			int year = body.UShort();
+			int level = body.Byte();
+
+			Account a = session.account;
+			SeasonAccount sa = (a != null) ? GetSeasonAccount(a) : null;
+			int specYear;
+			List<int> teams = GetSpecTeams(level, out specYear);
+			if (sa == null || sa.season != null || level <= 0 || sa.openLevel < level || teams.Count == 0)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_START, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			SeasonState s = new SeasonState();
+			s.level = level;
+			s.year = (year > 0) ? year : specYear;
+			s.teamID = teams.Contains(a.teamNo) ? a.teamNo : teams[0];
+			foreach (int t in teams)
+				s.teams[t] = new SeasonTeam { teamID = t };
+			foreach (string[] row in ReadTable("SeasonScheduleTBL"))
+			{
+				if (int.Parse(row[0]) != level) continue;
+				int round = int.Parse(row[1]);
+				s.matches.Add(new SeasonMatch { round = round, awayID = int.Parse(row[2]), homeID = int.Parse(row[3]) });
+				s.maxRound = Math.Max(s.maxRound, round);
+			}
+			sa.season = s;
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Int(s.teamID).UShort(s.year).Byte(s.level);
+			w.Int(0).Byte(0).Int(0).Int(0);					// season mission
+			for (int i = 0; i < 18; i++) w.Int(0);			// team batting totals
+			for (int i = 0; i < 18; i++) w.Int(0);			// team pitching totals
+			w.Int(0).Int(0).Int(0);							// win, lose, draw
+			session.Send(PROTOCOL_TYPE.A_SEASON_START, w, enc);
+		}
+
+		void OnSeasonRecordI(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			SeasonTeam team = null;
+			if (s != null) s.teams.TryGetValue(s.teamID, out team);
+
+			BodyWriter w = new BodyWriter();
+			w.Byte(0).Byte(0).Byte(0);						// streak, batter and pitcher records of the cards
+			for (int i = 0; i < PITCHER_RECORDS * 4; i++) w.Int(0);	// this and the other seasons' team totals
+			w.Int(team != null ? team.win : 0).Int(team != null ? team.lose : 0).Int(team != null ? team.draw : 0);
+			session.Send(PROTOCOL_TYPE.A_SEASON_RECORD_I, w, enc);
+		}
+
+		/// <summary>
+		/// The AI players' season records, summed from the rounds the client reported.
+		/// </summary>
+		void OnSeasonRecordAI(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			BodyWriter w = new BodyWriter().Byte(1);
+			WriteRecords(w, s != null ? s.batterRecords : null);
+			WriteRecords(w, s != null ? s.pitcherRecords : null);
+			session.Send(PROTOCOL_TYPE.A_SEASON_RECORD_AI, w, enc);
+		}
+
+		static void WriteRecords(BodyWriter w, Dictionary<int, int[]> records)
+		{
+			w.UShort(records != null ? records.Count : 0);
+			if (records == null) return;
+			foreach (KeyValuePair<int, int[]> pair in records)
+			{
+				w.Int(pair.Key);
+				for (int i = 0; i < PITCHER_RECORDS; i++)
+					w.Short(Math.Min(short.MaxValue, pair.Value[i]));
+			}
+		}
+
+		void OnSeasonAIRecords(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			for (int kind = 0; kind < 2; kind++)
+			{
+				int count = body.Byte();
+				for (int i = 0; i < count; i++)
+				{
+					int playerID = body.Int();
+					int[] add = new int[PITCHER_RECORDS];
+					for (int t = 0; t < PITCHER_RECORDS; t++) add[t] = body.UShort();
+					if (s == null) continue;
+					Dictionary<int, int[]> dic = (kind == 0) ? s.batterRecords : s.pitcherRecords;
+					int[] rec;
+					if (!dic.TryGetValue(playerID, out rec))
+						dic[playerID] = rec = new int[PITCHER_RECORDS];
+					for (int t = 0; t < PITCHER_RECORDS; t++) rec[t] += add[t];
+				}
+			}
+		}
+
+		/// <summary>
+		/// Results of the finished rounds (away team first, then home, scores home first).
+		/// </summary>
+		void OnSeasonRound(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			List<SeasonMatch> ended = (s != null) ? s.matches.FindAll(m => m.isEnd) : new List<SeasonMatch>();
+			BodyWriter w = new BodyWriter().Byte(1).UShort(ended.Count);
+			foreach (SeasonMatch m in ended)
+				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.homeScore).Short(m.awayScore).Int(0).Int(0);
+			session.Send(PROTOCOL_TYPE.A_SEASON_ROUND, w, enc);
+		}
+
+		SeasonState CurrentSeason(Session session)
+		{
+			return session.account != null ? GetSeasonAccount(session.account).season : null;
+		}
+
+		/// <summary>
+		/// Starts the user's match of this round: both lineups go back (the user's from its cards,
+		/// an AI team's from SeasonTeamLineupTBL). Refused (3) when the round has no such match.
+		/// </summary>
+		void OnSeasonMatchStart(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();			// roster
+			body.Byte();			// play type
+			body.Byte();			// play style
+			body.Byte();			// pass inning
+			int itemUID = body.Int();
+			int homeID = body.Int();
+			int awayID = body.Int();
+
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			int round = (s != null) ? s.roundIndex + 1 : 0;
+			if (s == null || null == s.matches.Find(m => m.round == round && m.homeID == homeID && m.awayID == awayID && !m.isEnd))
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, new BodyWriter().Byte(3), enc);
+				return;
+			}
+
+			// a quick ticket is used up
+			int usedUID = 0;
+			Item ticket = a.items.Find(i => i.uniqueID == itemUID);
+			if (ticket != null && 0 < ticket.count)
+			{
+				ticket.count--;
+				usedUID = itemUID;
+			}
+			s.matchState = 1;
+
+			BodyWriter w = new BodyWriter().Byte(0).Int(usedUID).Byte(0);
+			w.Byte(0).Byte(0);		// starters (away, home)
+			WriteLineup(w, a, s, awayID);
+			WriteLineup(w, a, s, homeID);
+			w.Byte(0).Byte(0);		// added stats
+			w.Byte(0).Byte(0);		// synergies
+			w.Int(0).Int(0);		// uniforms
+			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, w, enc);
+		}
+
+		static void WritePlayer(BodyWriter w, int uniqueID, int playerID, int enchant, int condition, int pitcherPos, int pitcherIdx, int batterPos, int batterIdx)
+		{
+			w.Int(uniqueID).Int(playerID).Byte(enchant).Int(0).Int(0).Byte(0).UShort(100).Byte(condition);
+			for (int i = 0; i < 6; i++) w.Int(0);
+			w.Byte(pitcherPos).Byte(pitcherIdx).Byte(batterPos).Byte(batterIdx);
+		}
+
+		void WriteLineup(BodyWriter w, Account a, SeasonState s, int teamID)
+		{
+			if (teamID == s.teamID)
+			{
+				w.Byte(a.cards.Count);
+				int pitcherIdx = 0;
+				foreach (Card c in a.cards)
+				{
+					bool isPitcher = POS_SP <= c.position && c.position <= POS_CP;
+					if (isPitcher)
+						WritePlayer(w, c.uniqueID, c.playerID, c.enchant, 2, c.position, pitcherIdx++, POS_NONE, POS_NONE);
+					else
+						WritePlayer(w, c.uniqueID, c.playerID, c.enchant, 2, POS_NONE, POS_NONE, c.position, 0 < c.batNum ? c.batNum - 1 : POS_NONE);
+				}
+				return;
+			}
+
+			// AI team: uniqueID 0 (the client uses the player ID), the level's enchant
+			string[] row = null;
+			foreach (string[] r in ReadTable("SeasonTeamLineupTBL"))
+				if (int.Parse(r[0]) == teamID) { row = r; break; }
+			List<int[]> players = new List<int[]>();
+			if (row != null)
+			{
+				string[] bat = row[2].Split(';'), pos = row[3].Split(';'), sp = row[5].Split(';'), rp = row[6].Split(';');
+				for (int i = 0; i < bat.Length; i++)
+					if (bat[i].Length > 0) players.Add(new[] { int.Parse(bat[i]), POS_NONE, POS_NONE, int.Parse(pos[i]), i });
+				for (int i = 0; i < sp.Length; i++)
+					if (sp[i].Length > 0) players.Add(new[] { int.Parse(sp[i]), POS_SP, i, POS_NONE, POS_NONE });
+				for (int i = 0; i < rp.Length; i++)
+					if (rp[i].Length > 0) players.Add(new[] { int.Parse(rp[i]), i == rp.Length - 1 ? POS_CP : POS_RP, 5 + i, POS_NONE, POS_NONE });
+			}
+			w.Byte(players.Count);
+			foreach (int[] p in players)
+				WritePlayer(w, 0, p[0], s.level, 2, p[1], p[2], p[3], p[4]);
+		}
+
+		/// <summary>
+		/// The user's round is over: its results go into the standings, the user is paid for the
+		/// game (more for a win, times the level's reward rate) and its lineup gains experience.
+		/// </summary>
+		void OnSeasonMatchEnd(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.matchState != 1)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			int round = s.roundIndex + 1;
+			ReadRoundResults(s, body);
+			body.Int();				// MVP
+
+			SeasonMatch mine = s.matches.Find(m => m.round == round && (m.homeID == s.teamID || m.awayID == s.teamID));
+			int teamResult = 2;		// 0 win, 1 lose, 2 draw
+			if (mine != null && mine.homeScore != mine.awayScore)
+			{
+				bool homeWin = mine.homeScore > mine.awayScore;
+				teamResult = ((mine.homeID == s.teamID) == homeWin) ? 0 : 1;
+			}
+			float rate = GetRewardRate(s.level);
+			int reward = (int)((teamResult == 0 ? 300 : teamResult == 2 ? 150 : 100) * rate);
+			a.point += reward;
+			s.actionPoint += (teamResult == 0) ? 20 : 10;
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(0);
+			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
+			w.Long(a.point).Int(s.actionPoint).Byte(0);
+
+			List<Card> lineup = a.cards.FindAll(c => 0 < c.batNum || c.position == POS_SP);
+			w.Byte(lineup.Count);
+			foreach (Card c in lineup)
+			{
+				int exp;
+				s.cardExp.TryGetValue(c.uniqueID, out exp);
+				exp += (teamResult == 0) ? 15 : 10;
+				s.cardExp[c.uniqueID] = exp;
+				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
+			}
+			w.Byte(0).Byte(0);						// missions cleared, bonus rewards
+			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
+			w.Double(180.0).Double(180.0 * s.roundIndex);
+			w.Byte(0);								// used items
+			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, w, enc);
+		}
+
+		/// <summary>
+		/// A round without a user match: its results go into the standings.
+		/// </summary>
+		void OnSeasonBreakTime(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			body.Byte();			// roster
+			if (s == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_BREAKTIME, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			ReadRoundResults(s, body);
+			session.Send(PROTOCOL_TYPE.A_SEASON_BREAKTIME, new BodyWriter().Byte(0).Byte(s.roundIndex).Byte(s.series)
+				.Byte(Ranking(s, s.teamID)).Byte(0).Byte(0).Byte(0), enc);
+		}
+
+		/// <summary>
+		/// End of the pennant race: the standing's reward (times the level's rate) is paid, and the
+		/// awards the client chose are paid by rank. A champion opens the next level.
+		/// </summary>
+		void OnSeasonReward(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.series != SERIES_PENNANTRESULT)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			int mvp = 0, golden = 0, record = 0;
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int type = body.Byte();
+				int ranking = body.Byte();
+				body.Int();			// player
+				int teamID = body.Int();
+				if (teamID != s.teamID || ranking != 1) continue;
+				if (type <= 9) golden += 1000;			// golden gloves
+				else if (type <= 13) mvp += 3000;		// best pitcher/batter, MVPs
+				else record += 500;						// record titles
+			}
+
+			float rate = GetRewardRate(s.level);
+			int rank = Ranking(s, s.teamID);
+			int rankReward = (int)(GetRankReward(rank) * rate);
+			a.point += rankReward + mvp + golden + record;
+			s.prevRank = rank;
+			s.series = SERIES_SERIESRESULT;
+
+			SeasonAccount sa = GetSeasonAccount(a);
+			if (rank == 1 && s.level == sa.openLevel && FindRow("SeasonSpecTBL", s.level + 1) != null)
+			{
+				sa.openLevel = s.level + 1;
+				sa.lastWonLevel = sa.openLevel;
+			}
+
+			session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, new BodyWriter().Byte(0).Byte(SERIES_SERIESRESULT)
+				.Int(mvp).Int(rankReward).Int(golden).Int(record).Byte(0), enc);
+		}
+
+		void OnSeasonEnd(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.series != SERIES_SERIESRESULT)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_END, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			GetSeasonAccount(session.account).season = null;
+			session.Send(PROTOCOL_TYPE.A_SEASON_END, new BodyWriter().Byte(0).Byte(SERIES_SERIESRESULT), enc);
+		}
+
+		/// <summary>
+		/// The user gives the season up.
+		/// </summary>
+		void OnSeasonExit(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			if (s == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			GetSeasonAccount(session.account).season = null;
+			session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, new BodyWriter().Byte(0), enc);
+		}
+
+		#endregion
+
+		#region Home run derby
+
+		/// <summary>
+		/// 1 when no derby is running (the client then sends its rankers), else the derby so far.
+		/// </summary>
+		void OnDerbyInfo(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			DerbyState d = (s != null) ? s.derby : null;
+			if (d == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_INFO, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Byte(d.isEnding ? 2 : 0).Byte(d.round - 1).Int(d.userHR).Byte(0);
+			w.Byte(d.rankers.Count);
+			foreach (DerbyRanker r in d.rankers)
+			{
+				w.Byte(r.number).Int(r.teamID).Int(r.uniqueID).Int(r.playerID).Byte(r.enchant).Int(0);
+				for (int i = 0; i < 6; i++) w.Int(0);
+				w.Int(0);
+			}
+			w.Byte(0);
+			w.Byte(d.results.Count);
+			foreach (int[] res in d.results)
+				w.Byte(res[0]).Byte(res[1]).Byte(res[2]).Int(res[3]).Int(res[4]);
+			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// The client's rankers (the user's own card by unique ID, the others by player) open the derby.
+		/// </summary>
+		void OnDerbyStart(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			int userUID = body.Int();
+			int userNo = body.Byte();
+			int others = body.Byte();
+
+			DerbyState d = new DerbyState();
+			Card card = (a != null) ? a.cards.Find(c => c.uniqueID == userUID) : null;
+			if (s != null && card != null)
+				d.rankers.Add(new DerbyRanker { number = userNo, uniqueID = userUID, teamID = s.teamID, playerID = card.playerID, enchant = card.enchant, isUser = true });
+			for (int i = 0; i < others; i++)
+			{
+				int no = body.Byte();
+				int teamID = body.Int();
+				int playerID = body.Int();
+				int enchant = body.Byte();
+				d.rankers.Add(new DerbyRanker { number = no, uniqueID = playerID, teamID = teamID, playerID = playerID, enchant = enchant });
+			}
+
+			if (s == null || card == null || s.derby != null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_START, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			s.derby = d;
+			d.rankers.Sort((x, y) => x.number.CompareTo(y.number));
+
+			BodyWriter w = new BodyWriter().Byte(0).Byte(d.rankers.Count);
+			foreach (DerbyRanker r in d.rankers)
+			{
+				w.Byte(r.number).Int(r.uniqueID).Int(r.teamID).Int(r.playerID).Byte(r.enchant).Int(0).Int(0);
+				for (int i = 0; i < 6; i++) w.Int(0);
+			}
+			w.Byte(0);
+			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_START, w, enc);
+		}
+
+		/// <summary>
+		/// The user's bout of this round with the home run counts the client drew for it.
+		/// </summary>
+		void OnDerbyMatchStart(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			int homeNo = body.Byte();
+			int awayNo = body.Byte();
+			int homeHR = body.Int();
+			int awayHR = body.Int();
+			if (s == null || s.derby == null || s.derby.isEnding)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_MATCHSTART, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			s.derbyUserHome = homeNo; s.derbyUserAway = awayNo;
+			s.derbyUserHomeHR = homeHR; s.derbyUserAwayHR = awayHR;
+			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_MATCHSTART, new BodyWriter().Byte(0).Byte(s.derby.round)
+				.Byte(homeNo).Byte(awayNo).Int(homeHR).Int(awayHR).Int(0).Int(60), enc);
+		}
+
+		/// <summary>
+		/// The round's other bouts: with the user's one the round is over and the derby moves on.
+		/// </summary>
+		void OnDerbyMatchEnd(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			DerbyState d = (s != null) ? s.derby : null;
+			if (d == null || d.isEnding)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_MATCHEND, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int homeNo = body.Byte(), awayNo = body.Byte();
+				int homeHR = body.Int(), awayHR = body.Int();
+				d.results.Add(new[] { d.round, homeNo, awayNo, homeHR, awayHR });
+			}
+			if (0 < s.derbyUserHome)
+			{
+				d.results.Add(new[] { d.round, s.derbyUserHome, s.derbyUserAway, s.derbyUserHomeHR, s.derbyUserAwayHR });
+				DerbyRanker user = d.rankers.Find(r => r.isUser);
+				if (user != null)
+					d.userHR += (user.number == s.derbyUserHome) ? s.derbyUserHomeHR : s.derbyUserAwayHR;
+				s.derbyUserHome = s.derbyUserAway = 0;
+			}
+			d.round++;
+			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_MATCHEND, new BodyWriter().Byte(0).Byte(d.round - 1)
+				.Byte(d.isEnding ? 2 : 0).Byte(0).Int(d.userHR), enc);
+		}
+
+		/// <summary>
+		/// The derby is over: the user is paid for its home runs and the season goes on.
+		/// </summary>
+		void OnDerbyEnd(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.derby == null || !s.derby.isEnding)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_END, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			long gold = 100L * s.derby.userHR;
+			a.point += gold;
+			s.hrDerbyIndex++;
+			s.derby = null;
+			session.Send(PROTOCOL_TYPE.A_SEASON_HRDERBY_END, new BodyWriter().Byte(0).Int(0).Long(a.point)
+				.Byte(s.hrDerbyIndex).Byte(0), enc);
+		}
+
+		#endregion
+	}
+}

@@ -23,7 +23,7 @@ public class FrameworkTests
 		Assert.True(AppData.Initialize());
 		Assert.Equal(CustomColor.Color_12.ToString(), ContentsColorTBL.GetUIColor(12).ToString());
 		Assert.Equal("Gold", Manage.Utility.GetString(ItemTBL.GetDataByCategory(ITEM_EFFECT_CATEGORY.GameMoney).itemName));
-		Assert.Equal(30, PlayerTBL.GetCount());
+		Assert.Equal(90, PlayerTBL.GetCount());
 		Assert.Equal("999999", Manage.Utility.GetString(999999));
 	}
 

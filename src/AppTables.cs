@@ -49,6 +49,7 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<ManageEnchantStatUpTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePositionColorTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePitchColorTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePositionPenaltyTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageScoutSendTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageScoutOptionTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManagePieceAddTBL>.Inst);

@@ -15,7 +15,21 @@ public enum EquipType
     Outfield_Mitt = 10,
     First_Bace_Mitt = 11,
     Spikes = 12,
-    Max = 13
+    BatterGoggles = 13,
+    BatterGlove,
+    BatterDefGlove,
+    BatterGuard,
+    ElbowGuard,
+    AnkleGuard,
+    BatterSpikes,
+    BatterNecklace,
+    PitcherGoggles,
+    PitcherBubblegum,
+    PitcherNecklace,
+    PitcherGlove,
+    PitcherRosinbag,
+    PitcherSpikes,
+    Max
 }
 
 /// <summary>

@@ -1,9 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class ItemCostsData
+{
+	public int	grade;
+	public int	mixValue;
+}
+
 /// <summary>
-/// Rows of TBL/ItemCostsTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// What an equipment piece of a grade is worth as combine material (TBL/ItemCostsTBL: Grade, MixValue).
 /// </summary>
 public class ItemCostsTBL : Singleton<ItemCostsTBL>, ITable
 {
@@ -12,11 +17,11 @@ public class ItemCostsTBL : Singleton<ItemCostsTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, ItemCostsData>	dicData;
 
 	public ItemCostsTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, ItemCostsData>();
 	}
 
 	public override string ToString()
@@ -42,10 +47,25 @@ public class ItemCostsTBL : Singleton<ItemCostsTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ItemCostsData data = new ItemCostsData();
+
+			int index = 0;
+			data.grade	= int.Parse(cols[index++]);
+			data.mixValue	= int.Parse(cols[index++]);
+
+			dicData[data.grade] = data;
 		}
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public int GetItemMixValue(int grade)
+	{
+		ItemCostsData val = null;
+		return Singleton<ItemCostsTBL>.Inst.dicData.TryGetValue(grade, out val) ? val.mixValue : 0;
+	}
+
 }

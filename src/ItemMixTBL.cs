@@ -1,9 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class itemMixGuaranteed
+{
+	public int	minPart;
+	public int	epCost;		// 솜씨포인트
+	public int	starPoint;		// 별 포인트
+	public bool[]	grade;		// 나올 수 있는 등급
+}
+
 /// <summary>
-/// Rows of TBL/ItemMixTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Equipment combine (TBL/ItemMixTBL: MinPart, EPCost, StarPoint, then 0/1 for each grade C, B, A, S the
+/// result can have): the row of the highest MinPart at or under the summed material value.
 /// </summary>
 public class ItemMixTBL : Singleton<ItemMixTBL>, ITable
 {
@@ -12,11 +20,11 @@ public class ItemMixTBL : Singleton<ItemMixTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<itemMixGuaranteed>	dicData;
 
 	public ItemMixTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new List<itemMixGuaranteed>();
 	}
 
 	public override string ToString()
@@ -42,10 +50,41 @@ public class ItemMixTBL : Singleton<ItemMixTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			itemMixGuaranteed data = new itemMixGuaranteed();
+
+			int index = 0;
+			data.minPart	= int.Parse(cols[index++]);
+			data.epCost		= int.Parse(cols[index++]);
+			data.starPoint	= int.Parse(cols[index++]);
+			data.grade		= new bool[cols.Length - index];
+			for (int i = 0; i < data.grade.Length; ++i)
+				data.grade[i] = int.Parse(cols[index++]) != 0;
+
+			dicData.Add(data);
 		}
+		dicData.Sort((a, b) => b.minPart.CompareTo(a.minPart));
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public itemMixGuaranteed GetData(int mixPart)
+	{
+		foreach (itemMixGuaranteed data in Singleton<ItemMixTBL>.Inst.dicData)
+		{
+			if (data.minPart <= mixPart)
+				return data;
+		}
+		return null;
+	}
+
+	static public void GetMixCost(int mixPart, out int epCost, out int starPoint)
+	{
+		itemMixGuaranteed data = GetData(mixPart);
+		epCost = (null != data) ? data.epCost : 0;
+		starPoint = (null != data) ? data.starPoint : 0;
+	}
+
 }

@@ -1,9 +1,15 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class ManageEnchantPerStringData
+{
+	public int	minPer;		// 이 확률(%) 이상이면
+	public int	stringID;
+}
+
 /// <summary>
-/// Rows of TBL/ManageEnchantPerStringTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Words for an enchant chance (TBL/ManageEnchantPerStringTBL: MinPer, StringID): GetData gives the row of
+/// the highest MinPer at or under the chance.
 /// </summary>
 public class ManageEnchantPerStringTBL : Singleton<ManageEnchantPerStringTBL>, ITable
 {
@@ -12,11 +18,11 @@ public class ManageEnchantPerStringTBL : Singleton<ManageEnchantPerStringTBL>, I
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<ManageEnchantPerStringData>	dicData;
 
 	public ManageEnchantPerStringTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new List<ManageEnchantPerStringData>();
 	}
 
 	public override string ToString()
@@ -42,10 +48,30 @@ public class ManageEnchantPerStringTBL : Singleton<ManageEnchantPerStringTBL>, I
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageEnchantPerStringData data = new ManageEnchantPerStringData();
+
+			int index = 0;
+			data.minPer	= int.Parse(cols[index++]);
+			data.stringID	= int.Parse(cols[index++]);
+
+			dicData.Add(data);
 		}
+		dicData.Sort((a, b) => b.minPer.CompareTo(a.minPer));
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public ManageEnchantPerStringData GetData(double chance)
+	{
+		foreach (ManageEnchantPerStringData data in Singleton<ManageEnchantPerStringTBL>.Inst.dicData)
+		{
+			if (data.minPer <= chance)
+				return data;
+		}
+		return null;
+	}
+
 }

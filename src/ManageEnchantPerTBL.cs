@@ -1,9 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class EnchantPerData
+{
+	public int	cardKind;
+	public int	enchant;		// 대상의 현재 강화 단계
+	public int	enchantMoney;		// 강화 비용 (골드)
+	public double[]	enchantPerValue;		// 재료 강화 단계별 성공 확률 (%)
+}
+
 /// <summary>
-/// Rows of TBL/ManageEnchantPerTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Player enchant costs and chances (TBL/ManageEnchantPerTBL: CardKind, Enchant, Money, then the chance in percent for a
+/// material of enchant 1, 2, ...). Kind 0 rows serve every kind that has no rows of its own.
 /// </summary>
 public class ManageEnchantPerTBL : Singleton<ManageEnchantPerTBL>, ITable
 {
@@ -12,11 +20,11 @@ public class ManageEnchantPerTBL : Singleton<ManageEnchantPerTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, EnchantPerData>	dicData;
 
 	public ManageEnchantPerTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, EnchantPerData>();
 	}
 
 	public override string ToString()
@@ -42,10 +50,33 @@ public class ManageEnchantPerTBL : Singleton<ManageEnchantPerTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			EnchantPerData data = new EnchantPerData();
+
+			int index = 0;
+			data.cardKind		= int.Parse(cols[index++]);
+			data.enchant		= int.Parse(cols[index++]);
+			data.enchantMoney	= int.Parse(cols[index++]);
+			data.enchantPerValue	= new double[cols.Length - index];
+			for (int i = 0; i < data.enchantPerValue.Length; ++i)
+				data.enchantPerValue[i] = double.Parse(cols[index++]);
+
+			dicData[data.cardKind * 1000 + data.enchant] = data;
 		}
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public EnchantPerData GetData(int cardKind, int enchant)
+	{
+		Dictionary<int, EnchantPerData> dic = Singleton<ManageEnchantPerTBL>.Inst.dicData;
+		EnchantPerData val = null;
+		if (dic.TryGetValue(cardKind * 1000 + enchant, out val))
+			return val;
+		dic.TryGetValue(enchant, out val);
+		return val;
+	}
+
 }

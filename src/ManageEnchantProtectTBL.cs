@@ -1,9 +1,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class ManageEnchantProtectData
+{
+	public int	cardKind;
+	public int	baseCash;
+	public long	pricePerCash;
+}
+
 /// <summary>
-/// Rows of TBL/ManageEnchantProtectTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Cash cost of protecting a card from a failed enchant (TBL/ManageEnchantProtectTBL: CardKind, BaseCash,
+/// PricePerCash): BaseCash plus one cash per PricePerCash of the card's price. Kind 0 serves every kind.
 /// </summary>
 public class ManageEnchantProtectTBL : Singleton<ManageEnchantProtectTBL>, ITable
 {
@@ -12,11 +19,11 @@ public class ManageEnchantProtectTBL : Singleton<ManageEnchantProtectTBL>, ITabl
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, ManageEnchantProtectData>	dicData;
 
 	public ManageEnchantProtectTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, ManageEnchantProtectData>();
 	}
 
 	public override string ToString()
@@ -42,10 +49,29 @@ public class ManageEnchantProtectTBL : Singleton<ManageEnchantProtectTBL>, ITabl
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageEnchantProtectData data = new ManageEnchantProtectData();
+
+			int index = 0;
+			data.cardKind	= int.Parse(cols[index++]);
+			data.baseCash	= int.Parse(cols[index++]);
+			data.pricePerCash	= long.Parse(cols[index++]);
+
+			dicData[data.cardKind] = data;
 		}
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public int GetCashCost(int cardKind, long price)
+	{
+		Dictionary<int, ManageEnchantProtectData> dic = Singleton<ManageEnchantProtectTBL>.Inst.dicData;
+		ManageEnchantProtectData data = null;
+		if (!dic.TryGetValue(cardKind, out data) && !dic.TryGetValue(0, out data))
+			return 0;
+		return data.baseCash + (int)((0 < data.pricePerCash) ? price / data.pricePerCash : 0);
+	}
+
 }

@@ -1,9 +1,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class ManageLevelupNeedPointData
+{
+	public int	minValue;
+	public int	calcBase;
+	public int	calcPlus;
+}
+
 /// <summary>
-/// Rows of TBL/ManageLevelupNeedPointTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Training point cost of a stat (TBL/ManageLevelupNeedPointTBL: MinValue, CalcBase, CalcPlus): the row of the
+/// highest MinValue at or under the stat's value; the cost is CalcBase + CalcPlus x value.
 /// </summary>
 public class ManageLevelupNeedPointTBL : Singleton<ManageLevelupNeedPointTBL>, ITable
 {
@@ -12,11 +19,11 @@ public class ManageLevelupNeedPointTBL : Singleton<ManageLevelupNeedPointTBL>, I
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<ManageLevelupNeedPointData>	dicData;
 
 	public ManageLevelupNeedPointTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new List<ManageLevelupNeedPointData>();
 	}
 
 	public override string ToString()
@@ -42,10 +49,31 @@ public class ManageLevelupNeedPointTBL : Singleton<ManageLevelupNeedPointTBL>, I
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageLevelupNeedPointData data = new ManageLevelupNeedPointData();
+
+			int index = 0;
+			data.minValue	= int.Parse(cols[index++]);
+			data.calcBase	= int.Parse(cols[index++]);
+			data.calcPlus	= int.Parse(cols[index++]);
+
+			dicData.Add(data);
 		}
+		dicData.Sort((a, b) => b.minValue.CompareTo(a.minValue));
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public ManageLevelupNeedPointData GetData(int value)
+	{
+		foreach (ManageLevelupNeedPointData data in Singleton<ManageLevelupNeedPointTBL>.Inst.dicData)
+		{
+			if (data.minValue <= value)
+				return data;
+		}
+		return null;
+	}
+
 }

@@ -1,9 +1,15 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class ManageRosterAddData
+{
+	public int	rosterNo;
+	public int	rosterAddCash;
+	public int	rosterAddMoney;
+}
+
 /// <summary>
-/// Rows of TBL/ManageRosterAddTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Price of opening a roster (TBL/ManageRosterAddTBL: RosterNo, Cash, Money).
 /// </summary>
 public class ManageRosterAddTBL : Singleton<ManageRosterAddTBL>, ITable
 {
@@ -12,11 +18,11 @@ public class ManageRosterAddTBL : Singleton<ManageRosterAddTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, ManageRosterAddData>	dicData;
 
 	public ManageRosterAddTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, ManageRosterAddData>();
 	}
 
 	public override string ToString()
@@ -42,10 +48,27 @@ public class ManageRosterAddTBL : Singleton<ManageRosterAddTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			ManageRosterAddData data = new ManageRosterAddData();
+
+			int index = 0;
+			data.rosterNo	= int.Parse(cols[index++]);
+			data.rosterAddCash	= int.Parse(cols[index++]);
+			data.rosterAddMoney	= int.Parse(cols[index++]);
+
+			dicData[data.rosterNo] = data;
 		}
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public ManageRosterAddData GetData(int rosterNo)
+	{
+		ManageRosterAddData val = null;
+		Singleton<ManageRosterAddTBL>.Inst.dicData.TryGetValue(rosterNo, out val);
+		return val;
+	}
+
 }

@@ -1,9 +1,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class PlayerDefineEmblemData
+{
+	public int		subKind;
+	public bool		isLiveOverall;		// 실시간 종합 능력치 카드
+	public string	emblemIcon;
+	public string	emblemIcon_Small;
+	public string	overallUp;
+	public string	overallDown;
+	public string	overallEquals;
+}
+
 /// <summary>
-/// Rows of TBL/PlayerDefineEmblemTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// The emblem of a card's sub kind (TBL/PlayerDefineEmblemTBL: SubKind, LiveOverall, Emblem,
+/// EmblemSmall, OverallUp, OverallDown, OverallEquals).
 /// </summary>
 public class PlayerDefineEmblemTBL : Singleton<PlayerDefineEmblemTBL>, ITable
 {
@@ -12,11 +23,11 @@ public class PlayerDefineEmblemTBL : Singleton<PlayerDefineEmblemTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, PlayerDefineEmblemData>	dicData;
 
 	public PlayerDefineEmblemTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, PlayerDefineEmblemData>();
 	}
 
 	public override string ToString()
@@ -42,10 +53,30 @@ public class PlayerDefineEmblemTBL : Singleton<PlayerDefineEmblemTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			PlayerDefineEmblemData data = new PlayerDefineEmblemData();
+
+			int index = 0;
+			data.subKind			= int.Parse(cols[index++]);
+			data.isLiveOverall		= int.Parse(cols[index++]) != 0;
+			data.emblemIcon			= cols[index++];
+			data.emblemIcon_Small	= cols[index++];
+			data.overallUp			= cols[index++];
+			data.overallDown		= cols[index++];
+			data.overallEquals		= cols[index++];
+
+			dicData[data.subKind] = data;
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public PlayerDefineEmblemData GetData(int subKind)
+	{
+		PlayerDefineEmblemData val = null;
+		Singleton<PlayerDefineEmblemTBL>.Inst.dicData.TryGetValue(subKind, out val);
+		return val;
 	}
 }

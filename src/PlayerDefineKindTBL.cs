@@ -27,6 +27,11 @@ public class PlayerDefineKindData
 	public string		szYearIconLarge;
 	public string		frontEffectPrefab;
 	public string		smallEffectPrefab;
+	public string		frontKindDeco = "-";
+	public string		backKindDeco = "-";
+	public string		smallKindDeco = "-";
+	public string		szLargeBottomBar = "-";
+	public string		szSmallBottomBar = "-";
 }
 
 /// <summary>

@@ -1,27 +1,35 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class PlayerDefinePitchGradeData
+{
+	public int		minValue;		// 이 값 이상이면 이 등급
+	public string	grade;			// 등급 글자 (S, A, B ...)
+	public int		colorNo;		// ContentsColorTBL
+	public float	alpha;
+}
+
 /// <summary>
-/// Rows of TBL/PlayerDefinePitchColorTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// Grades of a pitch rating (TBL/PlayerDefinePitchColorTBL: MinValue, Grade, ColorNo, Alpha in 0 to 255):
+/// GetData gives the row of the highest MinValue at or under the value.
 /// </summary>
 public class PlayerDefinePitchColorTBL : Singleton<PlayerDefinePitchColorTBL>, ITable
 {
 	public int length
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		get { return lstData != null ? lstData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<PlayerDefinePitchGradeData>	lstData;
 
 	public PlayerDefinePitchColorTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		lstData = new List<PlayerDefinePitchGradeData>();
 	}
 
 	public override string ToString()
 	{
-		return string.Format("{0}({1})", "PlayerDefinePitchColorTBL", dicData.Count);
+		return string.Format("{0}({1})", "PlayerDefinePitchColorTBL", lstData.Count);
 	}
 
 	public bool Initialize()
@@ -31,7 +39,7 @@ public class PlayerDefinePitchColorTBL : Singleton<PlayerDefinePitchColorTBL>, I
 
 	public void Destroy()
 	{
-		dicData.Clear();
+		lstData.Clear();
 	}
 
 	bool LoadData(string _path, string file)
@@ -42,10 +50,31 @@ public class PlayerDefinePitchColorTBL : Singleton<PlayerDefinePitchColorTBL>, I
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			PlayerDefinePitchGradeData data = new PlayerDefinePitchGradeData();
+
+			int index = 0;
+			data.minValue	= int.Parse(cols[index++]);
+			data.grade		= cols[index++];
+			data.colorNo	= int.Parse(cols[index++]);
+			data.alpha		= int.Parse(cols[index++]) / 255f;
+
+			lstData.Add(data);
 		}
+		lstData.Sort((a, b) => b.minValue.CompareTo(a.minValue));
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public PlayerDefinePitchGradeData GetData(int value)
+	{
+		foreach (PlayerDefinePitchGradeData data in Singleton<PlayerDefinePitchColorTBL>.Inst.lstData)
+		{
+			if (data.minValue <= value)
+				return data;
+		}
+		return null;
 	}
 }

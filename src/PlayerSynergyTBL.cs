@@ -5,14 +5,14 @@ using UnityEngine;
 /// Rows of TBL/PlayerSynergyTBL by their uID (first column), each kept as its cells. It is loaded with the
 /// other tables at start; no screen reads its columns.
 /// </summary>
-public class PlayerSynergyTBL : Singleton<PlayerSynergyTBL>, ITable
+public partial class PlayerSynergyTBL : Singleton<PlayerSynergyTBL>, ITable
 {
 	public int length
 	{
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, string[]>	dicData;	// uID, NameNO, SkillUID, Count, then the player IDs it takes
 
 	public PlayerSynergyTBL()
 	{

@@ -1,9 +1,19 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class TeamCreatePlayerData
+{
+	public int	teamNo;
+	public int	playeruID;
+	public int	withDHBattingOrder;
+	public int	withDHPosition;
+	public int	withoutDHBattingOrder;
+	public int	withoutDHPosition;
+}
+
 /// <summary>
-/// Rows of TBL/TeamCreatePlayerDefaultTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// The players a new team starts with (TBL/TeamCreatePlayerDefaultTBL: TeamNo, PlayerUID, then batting order and
+/// position with DH and without DH; orders start at 1).
 /// </summary>
 public class TeamCreatePlayerDefaultTBL : Singleton<TeamCreatePlayerDefaultTBL>, ITable
 {
@@ -12,11 +22,11 @@ public class TeamCreatePlayerDefaultTBL : Singleton<TeamCreatePlayerDefaultTBL>,
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	List<TeamCreatePlayerData>	dicData;
 
 	public TeamCreatePlayerDefaultTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new List<TeamCreatePlayerData>();
 	}
 
 	public override string ToString()
@@ -42,10 +52,28 @@ public class TeamCreatePlayerDefaultTBL : Singleton<TeamCreatePlayerDefaultTBL>,
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			TeamCreatePlayerData data = new TeamCreatePlayerData();
+
+			int index = 0;
+			data.teamNo	= int.Parse(cols[index++]);
+			data.playeruID	= int.Parse(cols[index++]);
+			data.withDHBattingOrder	= int.Parse(cols[index++]);
+			data.withDHPosition	= int.Parse(cols[index++]);
+			data.withoutDHBattingOrder	= int.Parse(cols[index++]);
+			data.withoutDHPosition	= int.Parse(cols[index++]);
+
+			dicData.Add(data);
 		}
 
 		tr.Close();
 		return true;
 	}
+
+	//------------------------------------------------------------------
+
+	static public List<TeamCreatePlayerData> GetTeamNationData(int teamNo)
+	{
+		return Singleton<TeamCreatePlayerDefaultTBL>.Inst.dicData.FindAll(x => x.teamNo == teamNo);
+	}
+
 }

@@ -36,6 +36,15 @@ public class TeamListData
     public string awayFlag { set { teamFlag[0] = value; } }
     public int homeUniform { set { teamUniform[1] = value; } }
     public int awayUniform { set { teamUniform[0] = value; } }
+
+    /// <summary>
+    /// Slots of teamUniform.
+    /// </summary>
+    public enum ArrUniform
+    {
+        AwayUniformSpecID = 0,
+        HomeUniformSpecID = 1,
+    }
 }
 
 public class TeamListTBL : Singleton<TeamListTBL>, ITable

@@ -259,7 +259,7 @@ public class EquipmentConbineListUI : UIBase
         {
             foreach (var equip in itemListDatas)
             {
-                if (TeamManage.Equip.Utility.IsFilter(setInfo, equip))
+                if (Equip.Utility.IsFilter(setInfo, equip))
                     lstData.Add(equip);
             }
         }
@@ -281,8 +281,8 @@ public class EquipmentConbineListUI : UIBase
 
     void SetCurrFilterSort(EquipUpgrade.SetInfo setInfo)
     {
-        UIUtil.SetLabel(label_CurFilterName, TeamManage.Equip.Utility.GetCurFilterName(setInfo));
-        UIUtil.SetLabel(label_CurSortName, TeamManage.Equip.Utility.GetCurSortName(setInfo));
+        UIUtil.SetLabel(label_CurFilterName, Equip.Utility.GetCurFilterName(setInfo));
+        UIUtil.SetLabel(label_CurSortName, Equip.Utility.GetCurSortName(setInfo));
     }
 
     void SetEmptyDesc(EquipUpgrade.SetInfo setInfo)
@@ -297,7 +297,7 @@ public class EquipmentConbineListUI : UIBase
         {
             foreach(var equip in itemListDatas)
             {
-                if(TeamManage.Equip.Utility.IsFilter(setInfo, equip))
+                if(Equip.Utility.IsFilter(setInfo, equip))
                 {
                     isActive = false;
                     break;

@@ -309,6 +309,7 @@ public class PlayerBase
     public StatUnit trainingStatus { get { return categoryStats[(int)StatusCategory.Training]; } }
     public StatUnit skillStatus { get { return categoryStats[(int)StatusCategory.Skill]; } }
     public StatUnit buffStatus { get { return categoryStats[(int)StatusCategory.Buff]; } }
+    public StatUnit deckStatus { get { return categoryStats[(int)StatusCategory.Deck]; } }
 
     StatUnit NewStatUnit()
     {
@@ -327,6 +328,14 @@ public class PlayerBase
     public int GetStat(PlayerAddStat type)
     {
         return GetStat(type, playerStatus.statusFlag);
+    }
+
+    /// <summary>
+    /// 컨택 능력치: 좌우 투수 상대 컨택의 평균
+    /// </summary>
+    public int GetContactStat()
+    {
+        return (GetStat(PlayerAddStat.B_LContact) + GetStat(PlayerAddStat.B_RContact)) / 2;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Utility;
 using UnityEngine;
 using System;
 using TeamManage.Equip;

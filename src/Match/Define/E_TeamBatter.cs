@@ -1,7 +1,7 @@
 namespace Match.Define
 {
 	/// <summary>
-	/// Batter slots of a team: the nine of the starting lineup (batting order), then the bench.
+	/// Batter slots of a team: the nine of the starting lineup (batting order), then the bench (Match.TeamInfo.batterCount).
 	/// </summary>
 	public enum E_TeamBatter
 	{
@@ -20,6 +20,7 @@ namespace Match.Define
 		Sub_3,
 		Sub_4,
 		Sub_5,
+		Sub_6,
 		Max
 	}
 }

@@ -1,7 +1,7 @@
 namespace Match.Define
 {
 	/// <summary>
-	/// Pitcher slots of a team: five starters, six relievers, the closer.
+	/// Pitcher slots of a team: five starters, five relievers, the closer (Match.TeamInfo.pitcherCount).
 	/// </summary>
 	public enum E_TeamPitcher
 	{
@@ -15,7 +15,6 @@ namespace Match.Define
 		RP_3,
 		RP_4,
 		RP_5,
-		RP_6,
 		CP,
 		Max
 	}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The roster screen: the roster's lineup in order (batting order or pitchers), then the players
+/// out of the lineup, each row a button; the picked player is marked. Buttons choose the roster,
+/// the pitcher or batter lineup, run the optimizer, and open the other team manage screens.
+/// </summary>
+public class TeamManageRosterSceneUI : UIBase
+{
+    [SerializeField] UILabel label_Roster;
+    [SerializeField] UILabel label_LineupType;
+    [SerializeField] UIButton button_Roster1;
+    [SerializeField] UIButton button_Roster2;
+    [SerializeField] UIButton button_Pitcher;
+    [SerializeField] UIButton button_Batter;
+    [SerializeField] UIButton button_Optimize;
+    [SerializeField] UIButton button_Equip;
+    [SerializeField] UIButton button_Uniform;
+    [SerializeField] UIButton button_Enchant;
+    [SerializeField] UIButton button_Trade;
+    [SerializeField] UIButton button_Training;
+    [SerializeField] GameObject goRoot_List;
+
+    public Action<int> onClickPlayer;
+    public Action onClickOptimize;
+    public Action<int> onClickRoster;
+    public Action<bool> onClickLineupType;
+    public Action<TeamManageSubScene.Type> onClickMenu;
+
+    List<GameObject> rows = new List<GameObject>();
+
+    public override void Init()
+    {
+        base.Init();
+        AddClick(button_Roster1, () => { if (null != onClickRoster) onClickRoster(1); });
+        AddClick(button_Roster2, () => { if (null != onClickRoster) onClickRoster(2); });
+        AddClick(button_Pitcher, () => { if (null != onClickLineupType) onClickLineupType(true); });
+        AddClick(button_Batter, () => { if (null != onClickLineupType) onClickLineupType(false); });
+        AddClick(button_Optimize, () => { if (null != onClickOptimize) onClickOptimize(); });
+        AddClick(button_Equip, () => OnMenu(TeamManageSubScene.Type.EquipManage));
+        AddClick(button_Uniform, () => OnMenu(TeamManageSubScene.Type.TeamUniform));
+        AddClick(button_Enchant, () => OnMenu(TeamManageSubScene.Type.PlayerEnchant));
+        AddClick(button_Trade, () => OnMenu(TeamManageSubScene.Type.PlayerTrade));
+        AddClick(button_Training, () => OnMenu(TeamManageSubScene.Type.Training));
+    }
+
+    static void AddClick(UIButton button, EventDelegate.Callback call)
+    {
+        if (null != button)
+            EventDelegate.Add(button.onClick, call);
+    }
+
+    void OnMenu(TeamManageSubScene.Type type)
+    {
+        AppSound.PlayUISound(UIEffectSound.Ok);
+        if (null != onClickMenu)
+            onClickMenu(type);
+    }
+
+    /// <summary>
+    /// Rows "button_Lineup1".. show "order. position name" for the lineup, rows "button_Bench1"..
+    /// the players out of it; the picked one ends with " *".
+    /// </summary>
+    public void Apply(int rosterNo, bool isPitcher, List<PlayerBase> lineup, List<PlayerBase> others, PlayerBase picked)
+    {
+        UIUtil.SetLabel(label_Roster, string.Format("ROSTER {0}", rosterNo));
+        UIUtil.SetLabel(label_LineupType, isPitcher ? "PITCHER" : "BATTER");
+
+        foreach (GameObject row in rows)
+            Destroy(row);
+        rows.Clear();
+
+        GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;
+        for (int i = 0; i < lineup.Count; ++i)
+        {
+            PlayerBase p = lineup[i];
+            PlayerPosition pos = isPitcher ? p.pitcherPosition : p.batterPosition;
+            AddRow(root, "button_Lineup" + (i + 1), string.Format("{0}. {1} {2}", i + 1, pos, p.name), p, picked);
+        }
+        for (int i = 0; i < others.Count; ++i)
+        {
+            PlayerBase p = others[i];
+            AddRow(root, "button_Bench" + (i + 1), string.Format("- {0} ({1})", p.name, p.uniqueID), p, picked);
+        }
+    }
+
+    void AddRow(GameObject root, string rowName, string text, PlayerBase player, PlayerBase picked)
+    {
+        GameObject go = new GameObject(rowName);
+        go.transform.SetParent(root.transform, false);
+        UILabel label = go.AddComponent<UILabel>();
+        label.text = (player == picked) ? text + " *" : text;
+        UIButton button = go.AddComponent<UIButton>();
+        int uID = player.uniqueID;
+        EventDelegate.Add(button.onClick, () => { if (null != onClickPlayer) onClickPlayer(uID); });
+        rows.Add(go);
+    }
+}

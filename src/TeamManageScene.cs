@@ -1,0 +1,112 @@
+using UnityEngine;
+
+/// <summary>
+/// Root of the team manage scene. The main menu loads it with sub scene 0 (the roster); sub
+/// scene 1 (SubSceneType.Equipment) opens the equipment screen for the player chosen in
+/// TeamManage.App.Utility. It owns the protocol, the sub-scene state manager and the scene UI.
+/// </summary>
+public class TeamManageScene : MonoBehaviour, IScene
+{
+    public TeamManageSceneProtocol sceneProtocol { get; private set; }
+    public TeamManageSceneUI sceneUI { get; private set; }
+    public TeamManageSceneManager sceneMgr { get; private set; }
+
+    public UserBase userBase { get { return Singleton<UserBase>.Inst; } }
+
+    void Start()
+    {
+        AppScene.Push(this);
+    }
+
+    void OnDestroy()
+    {
+        if (null != sceneMgr)
+        {
+            sceneMgr.Destroy();
+            sceneMgr = null;
+        }
+
+        if (null != sceneProtocol)
+        {
+            sceneProtocol.Destroy();
+            sceneProtocol = null;
+        }
+
+        if (null != sceneUI)
+        {
+            UIBase.DestroyUI(sceneUI);
+            sceneUI = null;
+        }
+    }
+
+    void Update()
+    {
+        if (null != sceneMgr)
+            sceneMgr.Update();
+    }
+
+    bool Initialize()
+    {
+        if (null != sceneMgr)
+            return true;
+
+        sceneProtocol = new TeamManageSceneProtocol();
+        sceneProtocol.Initialize(this);
+
+        sceneUI = UIBase.MakeUI<TeamManageSceneUI>(gameObject, new UIResc("TeamManage/TeamManageSceneUI"));
+
+        sceneMgr = new TeamManageSceneManager();
+        sceneMgr.Initialize(this);
+
+        MainTopUI.Active(true);
+
+        // 팀관리 입장 알림과 로비 정보 (훈련 슬롯, 강화 이벤트)
+        sceneProtocol.OnSend_N_MANAGEMENT_ENTER();
+        sceneProtocol.OnSend_R_MANAGE_LOBBY_INFO();
+        return true;
+    }
+
+    public bool OnBack()
+    {
+        AppSound.PlayUISound(UIEffectSound.Cancel);
+        return (null != sceneMgr) ? sceneMgr.OnBack() : false;
+    }
+
+    /// <summary>
+    /// Called by AppScene on start and on Back between sub-scenes.
+    /// </summary>
+    public bool OnMove(int subScene)
+    {
+        Initialize();
+
+        TeamManageSubScene.Type type = (TeamManageSubScene.Type)subScene;
+        if (type <= TeamManageSubScene.Type.None || TeamManageSubScene.Type.Max <= type)
+            type = TeamManageSubScene.Type.Roster;
+        return sceneMgr.Change(type);
+    }
+
+    /// <summary>
+    /// Moves to another sub-scene (the roster screen's menu buttons).
+    /// </summary>
+    public bool ChangeScene(TeamManageSubScene.Type type)
+    {
+        return (null != sceneMgr) ? sceneMgr.Change(type) : false;
+    }
+
+    /// <summary>
+    /// After a reply changed the data: the current sub-scene redraws (the equipment screen its
+    /// current tab).
+    /// </summary>
+    public void Refresh()
+    {
+        TeamManageSubScene current = (null != sceneMgr) ? sceneMgr.currentScene : null;
+        if (null == current)
+            return;
+
+        EquipManageScene.IRefresh refresh = current as EquipManageScene.IRefresh;
+        if (null != refresh)
+            refresh.Refresh();
+        else
+            current.Adjust();
+    }
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the team manage sub-scenes, one per Type, and runs the current one (currentObject).
+/// A Type with no sub-scene of its own moves on to the next one that has.
+/// </summary>
+public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
+{
+    TeamManageScene scene;
+
+    public TeamManageSubScene currentScene { get { return currentObject as TeamManageSubScene; } }
+
+    public bool Initialize(TeamManageScene root)
+    {
+        scene = root;
+        Initialize();
+
+        Add(new TeamManageRosterScene(root, true, true));
+        Add(new EquipManageScene(root, false, true));
+        Add(new PlayerEnchantScene(root, false, true));
+        Add(new PlayerTradeScene(root, false, true));
+        Add(new TrainingScene(root, false, true));
+        return true;
+    }
+
+    public void Add(TeamManageSubScene subScene)
+    {
+        Add(subScene.sceneType, subScene);
+    }
+
+    public bool Change(TeamManageSubScene.Type type)
+    {
+        // 장비 관리의 탭(강화, 유니폼)은 장비 관리 씬 안에서 바뀐다
+        if (TeamManageSubScene.Type.EquipUpgrade == type || TeamManageSubScene.Type.TeamUniform == type)
+        {
+            EquipManageScene equipScene = currentObject as EquipManageScene;
+            if (null == equipScene)
+            {
+                ChangeState(TeamManageSubScene.Type.EquipManage);
+                equipScene = currentObject as EquipManageScene;
+            }
+            return (null != equipScene) ? equipScene.ChangeTab(type) : false;
+        }
+
+        if (currentObject is EquipManageScene && TeamManageSubScene.Type.EquipManage == type)
+            return ((EquipManageScene)currentObject).ChangeTab(type);
+
+        if (!ChangeState(type))
+            return false;
+        if (null == currentObject)
+            Debug.LogWarningFormat("[TEAMMANAGE] no sub scene for {0}", type);
+        return null != currentObject;
+    }
+
+    public bool OnBack()
+    {
+        TeamManageSubScene current = currentScene;
+        if (null != current && current.OnBack())
+            return true;
+
+        // 이전 서브씬이나 이전 씬으로
+        if (AppScene.Back())
+            return true;
+
+        AppScene.Load(SceneType.MainMenuScene, true);
+        return true;
+    }
+}

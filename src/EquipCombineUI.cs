@@ -177,10 +177,10 @@ public class EquipCombineUI : UIBase
             ItemMixTBL.GetMixCost(itemMixPart, out EPCost, out StarPoint);
 
             // 솜씨포인트가 부족할 때 상점이동
-            if (EPCost > Manage.Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT))
+            if (EPCost > Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT))
             {
                 // 솜씨포인트 부족 HAVE..
-                MessageBoxUI.Open(MsgType.OkCancel, App.CallBackMsg.OnChangeGoldShopScene, NotiType.Question, 0,
+                MessageBoxUI.Open(MsgType.OkCancel, Manage.App.CallBackMsg.OnChangeGoldShopScene, NotiType.Question, 0,
                                  900306,/*솜씨포인트가 부족합니다...*/
                                  0,
                                  0,

@@ -211,7 +211,7 @@ public class EquipmentUniformRosterUI : UIBase
                     rosterAddCashCost = data.rosterAddCash == 0 ? -1 : data.rosterAddCash; 
                     rosterAddMoneyCost =data.rosterAddMoney == 0 ? -1 : data.rosterAddMoney;
 
-                    MessageBoxUI.Open(MsgType.OkCancel, OnMsgRosterAdd, NotiType.Notification, 925001, 925237, cash: rosterAddCashCost,  money: rosterAddMoneyCost);
+                    MessageBoxUI.Open(MsgType.OkCancel, OnMsgRosterAdd, NotiType.Notification, 925001, 925237, nCash: rosterAddCashCost,  nGold: rosterAddMoneyCost);
                 }
                 return;
             }

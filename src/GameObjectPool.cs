@@ -18,15 +18,16 @@ public class GameObjectPool : MonoBehaviour
 
 	public int usedCount { get { return lstUsed.Count; } }
 
-	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int initCount, int addCount)
+	public static GameObjectPool MakeComponent(GameObject go, GameObject prefab, int MaxCount, int PoolSize = 1)
 	{
 		if (go == null) return null;
 
+		// MaxCount copies are made up front; PoolSize more each time the pool runs out.
 		GameObjectPool pool = go.AddComponent<GameObjectPool>();
 		pool.prefab = prefab;
-		pool.initCount = initCount;
-		pool.addCount = addCount;
-		pool.Make(initCount);
+		pool.initCount = MaxCount;
+		pool.addCount = PoolSize;
+		pool.Make(MaxCount);
 		return pool;
 	}
 

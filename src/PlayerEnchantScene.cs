@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using TeamManage;
 using TeamManage.PlayerUpgrade;
 using Club;
-using Packet;
 using Manage;
-using Manage.Event;
 
 /// <summary>
 /// Screen state for enhancing one card (the target) by consuming another (the material), with the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Card;
 using Unit;
-using Match;
+using Utility = Card.Utility;
 
 /// <summary>
 /// The selected, locked and training markers are drawn over a PlayerBaseUI found among this

@@ -1427,7 +1427,7 @@ public class TeamManageSceneProtocol : IProtocol {
 			// enchant price is applied to the upgrade screen.
 			Manage.Utility.RefreshPlayerPrice (playerID, nowEnchantValue, nowRankPrice);
 			RefreshUI.Action (RefreshType.PlayerEnchant_PlayerPrice);
-			var upgradeScene = sceneMgr.currentObject as PlayerUpgradeScene;
+			var upgradeScene = sceneMgr.currentObject as PlayerEnchantScene;
 			upgradeScene.Apply_NextPlayerPrice (nextRankPrice);
 
 		}

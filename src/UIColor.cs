@@ -29,6 +29,14 @@ public class UIColor
 		this.a = (byte)Mathf.Clamp(a, 0, 255);
 	}
 
+	/// <summary>
+	/// Channels given in 0 to 1, as Color takes them.
+	/// </summary>
+	public UIColor(float r, float g, float b)
+		: this(Mathf.RoundToInt(r * 255f), Mathf.RoundToInt(g * 255f), Mathf.RoundToInt(b * 255f), 255)
+	{
+	}
+
 	public Color color { get { return new Color(r / 255f, g / 255f, b / 255f, a / 255f); } }
 
 	public static implicit operator Color(UIColor c)

@@ -56,6 +56,30 @@ public class UIManager : UIBase
 		return ui;
 	}
 
+	/// <summary>
+	/// Puts a UI that already exists (a child the prefab holds) into a slot, under goRoot: its
+	/// Init runs once, then it is shown or hidden.
+	/// </summary>
+	public UIBase Add(int index, GameObject goUI, GameObject goRoot, bool active = true, bool isDontClean = false)
+	{
+		if (index < 0 || index >= bases.Length || goUI == null)
+			return null;
+
+		UIBase ui = goUI.GetComponent<UIBase>();
+		if (ui == null)
+			return null;
+
+		if (goRoot != null && goUI.transform.parent != goRoot.transform)
+			goUI.transform.SetParent(goRoot.transform, false);
+		if (!ui.isInit)
+			ui.Init();
+		ui.SetActive(active);
+
+		bases[index] = ui;
+		dontCleans[index] = isDontClean;
+		return ui;
+	}
+
 	public T Get<T>(int index) where T : UIBase
 	{
 		if (index < 0 || index >= bases.Length) return null;

@@ -1,5 +1,5 @@
 using UnitEnum;
-using Runtime;
+using Runtime = Card;
 
 namespace Card
 {

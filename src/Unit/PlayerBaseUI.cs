@@ -38,6 +38,18 @@ namespace Unit
 				UIUtil.SetLabel(playerName.label_Name, name);
 		}
 
+		/// <summary>
+		/// The name label takes the card kind's label option and outline colour.
+		/// </summary>
+		public void SetNameOption(PlayerDefineKindData.LabelInfo labelInfo)
+		{
+			if (playerName == null || playerName.label_Name == null || labelInfo == null)
+				return;
+			UIUtil.SetLabelOption(playerName.label_Name, labelInfo.optionID);
+			if (0 < labelInfo.effColorID)
+				playerName.label_Name.effectColor = ContentsColorTBL.GetColor(labelInfo.effColorID);
+		}
+
 		public void SetPlayerYear(PlayerBase player, UnitEnum.Size size, bool bShow)
 		{
 			if (playerYear == null) return;

@@ -1,0 +1,4 @@
+/// <summary>
+/// A tab or list entry was picked (its index).
+/// </summary>
+public delegate void dgOnIndexEvent(int index);

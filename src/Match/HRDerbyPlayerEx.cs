@@ -56,7 +56,7 @@ namespace Match
 			isResult = false;
 		}
 
-		public void SetSimul(int count, float distance = 0.0f) {
+		public void SetSimul(int count, float distance) {
 			this.simulCount = count;
 			this.maxDistance = distance;
 		}

@@ -61,7 +61,12 @@ namespace Match
 			this.maxDistance = distance;
 		}
 
-		public void SetHomerun(int count, float distance, int point, int combo) {
+		// 서버가 보낸 시뮬레이션 홈런 수만 (거리는 그대로)
+		public void SetSimul(int count) {
+			this.simulCount = count;
+		}
+
+		public void SetHomerun(int count, float distance = 0.0f, int point = 0, int combo = 0) {
 			totalCount = count;
 			curDistance = distance;
 			if (maxDistance < curDistance) {

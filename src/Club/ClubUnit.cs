@@ -57,6 +57,29 @@ namespace Club
             clubBase.Clear();
             buffs.Clear();
         }
+
+        /// <summary>
+        /// A buff of this type is equipped in an open slot.
+        /// </summary>
+        public bool IsUseBuff(ClubBuffType type)
+        {
+            return null != GetBuffSlotByType(type);
+        }
+
+        /// <summary>
+        /// The buff of this type equipped in an open slot (the first one), or null.
+        /// </summary>
+        public ClubBuffData GetBuffSlotByType(ClubBuffType type)
+        {
+            if (buffs == null || buffs.buffSlot == null) return null;
+            foreach (BuffSlot slot in buffs.buffSlot)
+            {
+                if (slot.isLock || !slot.isEqiup) continue;
+                ClubBuffData data = ClubBuffTBL.GetData(slot.buffID);
+                if (data != null && data.buffType == type) return data;
+            }
+            return null;
+        }
     }
 
     /// <summary>

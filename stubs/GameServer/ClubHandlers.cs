@@ -649,8 +649,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A player list of the play data: batters by batting order and position, the starting
-		/// pitcher first in the rotation (255: not in that list).
+		/// A player list of the play data: batters by batting order, the starting pitcher first in
+		/// the rotation (index 255: not in that list).
 		/// </summary>
 		static void WriteTurnPlayers(BodyWriter w, List<Card> cards)
 		{
@@ -661,9 +661,11 @@ namespace GameServer
 				w.Int(c.uniqueID).Int(c.playerID).Byte(c.enchant).Int(0).Int(0).Byte(0).UShort(100).Byte(2);
 				for (int i = 0; i < 6; i++)
 					w.Int(0);
+				// Both positions are the player's own: a pitcher's position is not a batting one and
+				// a fielder's not a pitching one, so each side takes only its own players.
 				bool isBatter = c.batNum > 0;
-				w.Byte(isBatter ? 255 : c.position).Byte(isBatter ? 255 : pitcher++);
-				w.Byte(isBatter ? c.position : 255).Byte(isBatter ? c.batNum - 1 : 255);
+				w.Byte(c.position).Byte(isBatter ? 255 : pitcher++);
+				w.Byte(c.position).Byte(isBatter ? c.batNum - 1 : 255);
 			}
 		}
 

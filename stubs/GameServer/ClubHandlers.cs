@@ -566,6 +566,7 @@ namespace GameServer
 		public const int TURNVERSUS_EXTRA_INNINGS = 3;			// TurnVersusDefineTBL ExtentionInningCount
 		public const int TURNVERSUS_INNING_POINT = 10;			// activity point of a played half
 		public const int TURNVERSUS_WIN_POINT = 50;
+		public const int TURNVERSUS_INNING_GOLD = 100;			// per inning number
 		public const int TURNVERSUS_TURN_SECONDS = 86400;
 		const byte INNING_TOP = 0, INNING_BOTTOM = 1, INNING_NONE = 3;
 
@@ -784,6 +785,7 @@ namespace GameServer
 			int homeRuns = (lastInning && m.homeScore > m.awayScore) ? 0 : m_Random.Next(0, 3);
 			m.halves.Add(new[] { m.inning, (int)INNING_BOTTOM, homeRuns });
 
+			int gold = TURNVERSUS_INNING_GOLD * m.inning;		// TurnVersusInningResultItemTBL of the inning played
 			bool end = clientEnd || (lastInning && m.awayScore != m.homeScore) || m.inning >= TURNVERSUS_INNINGS + TURNVERSUS_EXTRA_INNINGS;
 			if (end)
 				m.ended = true;
@@ -796,14 +798,13 @@ namespace GameServer
 			week.activePoint += add;
 			for (int i = 0; i < week.record.Length; i++)
 				week.record[i] += m.turnRecord[i];
-			long reward = m.lastRuns * 100;
-			a.point += reward;
+			a.point += gold;
 
 			BodyWriter w = new BodyWriter().Byte(0).Byte(end ? 1 : 0).Int(add);
 			foreach (int r in m.turnRecord)
 				w.Int(r);
-			w.Int(0);							// home runs (the reward's gold below)
-			w.Int(0).Int(0);					// reward item, skin
+			w.Int(gold);						// the reward: gold, item id, item count
+			w.Int(0).Int(0);
 			w.Long(a.point).Int(100);			// money, event ratio
 			Array.Clear(m.turnRecord, 0, m.turnRecord.Length);
 			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INNING_END, w, enc);

@@ -47,7 +47,10 @@ public class VersusScene : MonoBehaviour, IScene
 		sceneProtocol.Initialize(this);
 		sceneUI = UIBase.MakeUI<VersusSceneUI>(gameObject, new UIResc("Versus/VersusSceneUI"));
 		if (null != sceneUI)
+		{
 			sceneUI.onHistory = OnHistory;
+			sceneUI.onStart = OnStart;
+		}
 	}
 
 	/// <summary>
@@ -62,6 +65,38 @@ public class VersusScene : MonoBehaviour, IScene
 	void OnHistory()
 	{
 		Net.GProtocol.OnSend_R_VERSUS_HISTORY(modeType);
+	}
+
+	/// <summary>
+	/// Asks for a match of the mode with its roster, innings and rule; the server answers with
+	/// the match it found (E_VERSUS_MATCHING).
+	/// </summary>
+	void OnStart()
+	{
+		VersusInfo info = versusMgr.GetVersusInfo(modeType);
+		if (null != info)
+			Net.GProtocol.OnSend_R_VERSUS_JOIN(info.setInfo);
+	}
+
+	/// <summary>
+	/// A match was found: the match server it is played on is joined with the match's number.
+	/// </summary>
+	public void OnMatched()
+	{
+		NetworkManager netMgr = Singleton<NetworkManager>.Inst;
+		netMgr.UpdateServerInfo(SERVER_TYPE.ASERVER, versusMgr.matchNetIP, versusMgr.matchNetPort);
+		netMgr.ConnectToServerEx(OnMatchServerConnect, SERVER_TYPE.ASERVER);
+		netMgr.CallBackRecvAx(GlobalProtocol.OnRecvMessageAX);
+	}
+
+	void OnMatchServerConnect(NetworkResult result)
+	{
+		if (!result.bResult)
+		{
+			MessageUI.Active(912104, 1.5f, true);
+			return;
+		}
+		Net.GProtocol.OnSend_R_USER_JOIN(Singleton<ServiceModule>.Inst.GetPID(), BuildConfig.VersionName, (byte)BuildConfig.buildMarket);
 	}
 
 	public bool OnBack()

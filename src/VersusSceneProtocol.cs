@@ -36,6 +36,9 @@ public class VersusSceneProtocol : IProtocol
 		{
 			case PROTOCOL_TYPE.A_VERSUS_INFO:		OnRecv_A_VERSUS_INFO(reader);		break;
 			case PROTOCOL_TYPE.A_VERSUS_HISTORY:	OnRecv_A_VERSUS_HISTORY(reader);	break;
+			case PROTOCOL_TYPE.A_VERSUS_JOIN:		OnRecv_A_VERSUS_JOIN(reader);		break;
+			case PROTOCOL_TYPE.A_VERSUS_CANCEL:		GProtocol.OnRecv_A_VERSUS_CANCEL(reader);	break;
+			case PROTOCOL_TYPE.E_VERSUS_MATCHING:	OnRecv_E_VERSUS_MATCHING(reader);	break;
 			default:								GlobalProtocol.OnRecvMessage(pType, reader);	break;
 		}
 	}
@@ -44,6 +47,22 @@ public class VersusSceneProtocol : IProtocol
 	{
 		GProtocol.OnRecv_A_VERSUS_INFO(reader);
 		if (scene != null) scene.Refresh();
+	}
+
+	// 0 : 매칭 대기, 그 밖은 신청 실패 (입장권 없음 등)
+	void OnRecv_A_VERSUS_JOIN(PacketRead reader)
+	{
+		Result result = GProtocol.OnRecv_A_VERSUS_JOIN(reader);
+		if (!result.isOK)
+			MessageUI.Active(912031, 1.5f);
+	}
+
+	void OnRecv_E_VERSUS_MATCHING(PacketRead reader)
+	{
+		int eventType;
+		GProtocol.OnRecv_E_VERSUS_MATCHING(reader, out eventType);
+		if (scene != null && eventType == 0)
+			scene.OnMatched();
 	}
 
 	void OnRecv_A_VERSUS_HISTORY(PacketRead reader)

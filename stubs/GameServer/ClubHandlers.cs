@@ -114,6 +114,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_VERSUS_INFO, OnVersusInfo);
 			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
 			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
+			On(PROTOCOL_TYPE.R_VERSUS_JOIN, OnVersusJoin);
+			On(PROTOCOL_TYPE.R_VERSUS_CANCEL, (s, b, e) => s.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(0), e));
 			On(PROTOCOL_TYPE.R_TURNVERSUS_USER_INFO, OnTurnVersusUserInfo);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAY, OnTurnVersusMatchPlay);
 			On(PROTOCOL_TYPE.N_TURNVERSUS_MATCH_TURN_END, OnTurnVersusTurnEnd);
@@ -558,8 +560,39 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_VERSUS_HISTORY, w, enc);
 		}
 
+		uint m_NextVersusMatch = 3001;
+
+		// 찾은 대전 : 모드, 상대 순위 유저
+		readonly Dictionary<uint, int[]> m_VersusMatches = new Dictionary<uint, int[]>();
+
+		/// <summary>
+		/// The request is taken (0) and the match found at once against the mode's ranker nearest
+		/// the account's point: its number and the match server to play it on (this server's
+		/// address, where the match server's answers are kept).
+		/// </summary>
+		void OnVersusJoin(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// roster
+			int mode = body.Byte() == 0 ? 0 : 1;
+			body.Byte(); body.Byte(); body.Byte();	// rule, innings, overall
+
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_VERSUS_JOIN, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			VersusRecord v = GetVersus(a, mode);
+			Ranker rival = m_Rankers[mode].Where(r => r.account == null).OrderBy(r => Math.Abs(r.point - v.point)).First();
+			session.Send(PROTOCOL_TYPE.A_VERSUS_JOIN, new BodyWriter().Byte(0), enc);
+
+			uint matchID = m_NextVersusMatch++;
+			m_VersusMatches[matchID] = new[] { mode, rival.userIndex };
+			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(m_Port), enc);
+		}
+
 		#endregion
-	
+
 		#region Turn versus
 
 		public const int TURNVERSUS_INNINGS = 9;

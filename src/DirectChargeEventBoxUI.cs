@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Manage;
-using AppBanner;
 
 public class DirectChargeEventBoxUI : UIBase
 {
@@ -169,7 +168,7 @@ public class DirectChargeEventBoxUI : UIBase
             return null;
         }
 
-        if(AppTutorial.TutorialManager.Inst.IsTutorial())
+        if(TutorialManager.Inst.IsTutorial())
         {
             return null;
         }

@@ -44,7 +44,7 @@ public class MissionPackageItemUI : UIDragScrollView
 
 	void AddPackageTitleItem(UIScrollView sv)
 	{
-		var item = UIUtil.GetPrefab<MissionPackageListItemUI>(this.goTitleDummy, this.prefab_Item, false);
+		var item = UIUtil.GetPrefab<MissionPackageListItemUI>(this.goTitleDummy, this.prefab_Item.gameObject, false);
 		if (item != null)
 		{
 			item.ApplyTitle(packageData, sv);

@@ -88,6 +88,21 @@ namespace Manage
 		}
 
 		/// <summary>
+		/// The background colour of a rank badge: gold, silver and bronze for the top three, dark
+		/// for the rest.
+		/// </summary>
+		public static Color GetColorByRankBG(int rank)
+		{
+			switch (rank)
+			{
+				case 1: return new Color(0.6666667f, 0.5529412f, 0.3254902f);
+				case 2: return CustomColor.Color_04;
+				case 3: return new Color(0.5176471f, 0.26666668f, 0.20784314f);
+				default: return CustomColor.Color_08;
+			}
+		}
+
+		/// <summary>
 		/// An amount with thousands separators: 1234567 gives "1,234,567".
 		/// </summary>
 		public static string GetMoneyText(long money)

@@ -49,6 +49,7 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<ManageEnchantStatUpTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePositionColorTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePitchColorTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<PlayerDefinePositionPenaltyTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageScoutSendTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageScoutOptionTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManagePieceAddTBL>.Inst);
@@ -92,6 +93,8 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<VersusEmoticonTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusGameBuffTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<VersusWeeklyGoalListTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusTodayMatchTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<VersusGameResultItemTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketCommonPriceTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSearchTBL>.Inst);		
 		Singleton<TableManager>.Inst.Register(Singleton<MarketSalePriceRangeTBL>.Inst);

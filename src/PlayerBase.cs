@@ -213,7 +213,7 @@ public class PlayerBase
     public bool isPitcher { get { return IsPitcher(); } }
     public bool IsPitcher() { return playerData != null && playerData.isPitcher; }
 
-    public bool IsLeftThrowHand(bool bThrow)
+    public bool IsLeftThrowHand(bool bThrow = true)
     {
         return Match.Utility.IsLeftHand(bThrow, batterHand);
     }
@@ -235,7 +235,7 @@ public class PlayerBase
     public bool isLock;
     public int skillUID;
     public int remainRecharter;
-    public int ranking;
+    public long ranking;
 
     /// <summary>
     /// 재계약 횟수가 가득 찼는지
@@ -309,6 +309,7 @@ public class PlayerBase
     public StatUnit trainingStatus { get { return categoryStats[(int)StatusCategory.Training]; } }
     public StatUnit skillStatus { get { return categoryStats[(int)StatusCategory.Skill]; } }
     public StatUnit buffStatus { get { return categoryStats[(int)StatusCategory.Buff]; } }
+    public StatUnit deckStatus { get { return categoryStats[(int)StatusCategory.Deck]; } }
 
     StatUnit NewStatUnit()
     {
@@ -327,6 +328,14 @@ public class PlayerBase
     public int GetStat(PlayerAddStat type)
     {
         return GetStat(type, playerStatus.statusFlag);
+    }
+
+    /// <summary>
+    /// 컨택 능력치: 좌우 투수 상대 컨택의 평균
+    /// </summary>
+    public int GetContactStat()
+    {
+        return (GetStat(PlayerAddStat.B_LContact) + GetStat(PlayerAddStat.B_RContact)) / 2;
     }
 
     /// <summary>

@@ -70,36 +70,12 @@ namespace Manage
 		}
 
 		/// <summary>
-		/// A team or league emblem image by its name (Texture/Emblem/NAME).
-		/// </summary>
-		public static Texture2D GetTeamEmblemTexture(string emblemName)
-		{
-			if (string.IsNullOrEmpty(emblemName)) return null;
-			return Resources.Load<Texture2D>("Texture/Emblem/" + emblemName);
-		}
-
-		/// <summary>
 		/// The team's symbol sprite (TeamListTBL); an unknown team shows "-".
 		/// </summary>
 		public static void SetTeamSymbol(UISprite sprite, int teamID)
 		{
 			TeamListData data = TeamListTBL.GetData(teamID);
 			UIUtil.SetSprite(sprite, data != null ? data.teamSymbol : "-", false);
-		}
-
-		/// <summary>
-		/// The background colour of a rank badge: gold, silver and bronze for the top three, dark
-		/// for the rest.
-		/// </summary>
-		public static Color GetColorByRankBG(int rank)
-		{
-			switch (rank)
-			{
-				case 1: return new Color(0.6666667f, 0.5529412f, 0.3254902f);
-				case 2: return CustomColor.Color_04;
-				case 3: return new Color(0.5176471f, 0.26666668f, 0.20784314f);
-				default: return CustomColor.Color_08;
-			}
 		}
 
 		/// <summary>

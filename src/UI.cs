@@ -10,6 +10,7 @@ public enum UI
 	MainMenuScene,
 	GameModeScene,
 	TurnVersusScene,
+	MissionScene,
 	SeasonScene,
 
 	// Common
@@ -55,6 +56,8 @@ public enum UI
 	AutoPlayUI,
 	TutorialUI,
 	DailyCheckBox,
+	HallofFameRankingBox,
+	HallofFameRewardBox,
 	MonthlyPassBoxUI,
 	SpacialProductUI,
 	NewUserPakageBoxUI,

@@ -66,6 +66,16 @@ namespace Unit
 				scrollView.ResetPosition();
 		}
 
+		/// <summary>
+		/// The list's pool of item copies is made here, one at a time as items are added, unless
+		/// MakeGameObjectPool made it with other counts first.
+		/// </summary>
+		public override void Init()
+		{
+			base.Init();
+			MakeGameObjectPool(1, 1);
+		}
+
 		public override void Clear()
 		{
 			RemoveAll();

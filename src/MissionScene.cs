@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The mission scene: collections and the hall of fame, one sub-scene shown at a time. It starts
+/// on the sub scene AppScene holds (the collection when none is given), and the scene's tabs
+/// change it. Each sub-scene tells AppScene when it is entered, so Back (AppScene.Back) returns to
+/// the previous sub-scene and then out of the scene.
+/// </summary>
+public class MissionScene : MonoBehaviour, IScene
+{
+	public MissionSceneProtocol sceneProtocol { get; private set; }
+	public MissionSceneUI sceneUI { get; private set; }
+
+	Dictionary<MissionSubScene.Type, MissionSubScene> dicSubScene = new Dictionary<MissionSubScene.Type, MissionSubScene>();
+
+	public MissionSubScene current { get; private set; }
+	public MissionSubScene.Type currentType { get { return (null != current) ? current.sceneType : MissionSubScene.Type.None; } }
+
+	void Start()
+	{
+		AppScene.Push(this);
+		Initialize();
+	}
+
+	void OnDestroy()
+	{
+		if (null != current)
+		{
+			current.Exit();
+			current = null;
+		}
+
+		if (null != sceneProtocol)
+		{
+			sceneProtocol.Destroy();
+			sceneProtocol = null;
+		}
+
+		if (null != sceneUI)
+		{
+			sceneUI = null;
+			MainUI.CleanUIs();
+		}
+	}
+
+	void Update()
+	{
+		if (null != current)
+			current.Execute();
+	}
+
+	bool Initialize()
+	{
+		sceneProtocol = new MissionSceneProtocol();
+		sceneProtocol.Initialize(this);
+
+		sceneUI = MainUI.ActiveUI<MissionSceneUI>(UI.MissionScene, new UIResc("Mission/MissionSceneUI"));
+		sceneUI.onClickTab = StateChange;
+
+		Add(new MissionCollection(this, true, true));
+		Add(new HallofFame(this, true, true));
+
+		MainTopUI.Active(true);
+
+		// 미션(0) 은 따로 화면이 없으므로 컬렉션부터 보여준다.
+		MissionSubScene.Type type = (MissionSubScene.Type)Singleton<AppScene>.Inst.subSceneType;
+		if (!dicSubScene.ContainsKey(type))
+			type = MissionSubScene.Type.Collection;
+		StateChange(type);
+		return true;
+	}
+
+	void Add(MissionSubScene subScene)
+	{
+		dicSubScene[subScene.sceneType] = subScene;
+	}
+
+	public MissionSubScene GetSubScene(MissionSubScene.Type type)
+	{
+		MissionSubScene subScene;
+		dicSubScene.TryGetValue(type, out subScene);
+		return subScene;
+	}
+
+	public void StateChange(MissionSubScene.Type type)
+	{
+		MissionSubScene next = GetSubScene(type);
+		if (null == next)
+		{
+			Debug.LogWarningFormat("[MISSION] no sub scene for {0}", type);
+			return;
+		}
+		if (next == current)
+			return;
+
+		if (null != current)
+			current.Exit();
+
+		current = next;
+		sceneUI.SelectTab(type);
+		current.Enter();
+	}
+
+	public bool OnBack()
+	{
+		if (null != current && current.OnBack())
+			return true;
+
+		// 이전 서브씬, 없으면 이전 씬으로
+		return AppScene.Back();
+	}
+
+	public bool OnMove(int subScene)
+	{
+		StateChange((MissionSubScene.Type)subScene);
+		return true;
+	}
+}

@@ -2,8 +2,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/RulePackageTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 선수 팩 아이템 하나에서 나올 수 있는 선수 (선수 ID, 강화).
+/// </summary>
+public class RulePackageData
+{
+	public int	uID;
+	public int	itemID;
+	public int	playerID;
+	public int	enchant;
+}
+
+/// <summary>
+/// The players each player pack item may give, by the pack's item ID, in table order.
 /// </summary>
 public class RulePackageTBL : Singleton<RulePackageTBL>, ITable
 {
@@ -12,11 +22,11 @@ public class RulePackageTBL : Singleton<RulePackageTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, List<RulePackageData>>	dicData;
 
 	public RulePackageTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, List<RulePackageData>>();
 	}
 
 	public override string ToString()
@@ -42,10 +52,33 @@ public class RulePackageTBL : Singleton<RulePackageTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			RulePackageData data = new RulePackageData();
+
+			int index = 0;
+			data.uID		= int.Parse(cols[index++]);
+			data.itemID		= int.Parse(cols[index++]);
+			data.playerID	= int.Parse(cols[index++]);
+			data.enchant	= int.Parse(cols[index++]);
+
+			List<RulePackageData> list;
+			if (!dicData.TryGetValue(data.itemID, out list))
+			{
+				list = new List<RulePackageData>();
+				dicData[data.itemID] = list;
+			}
+			list.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	//------------------------------------------------------------------
+
+	static public List<RulePackageData> GetData(int itemID)
+	{
+		List<RulePackageData> val = null;
+		Singleton<RulePackageTBL>.Inst.dicData.TryGetValue(itemID, out val);
+		return val;
 	}
 }

@@ -58,6 +58,7 @@ public enum UI
 	DailyCheckBox,
 	HallofFameRankingBox,
 	HallofFameRewardBox,
+	PackagePlayerListBoxUI,
 	MonthlyPassBoxUI,
 	SpacialProductUI,
 	NewUserPakageBoxUI,

@@ -79,6 +79,17 @@ namespace Manage
 		}
 
 		/// <summary>
+		/// The colour of a team's symbol (TeamGroupTBL's symbol colour in TeamColorTBL); white for an
+		/// unknown team.
+		/// </summary>
+		public static Color GetTeamSymbolColor(int teamNo)
+		{
+			TeamGroupData groupData = TeamGroupTBL.GetData(teamNo);
+			TeamColorData colorData = (groupData != null) ? TeamColorTBL.GetData(groupData.teamSymbolColorId) : null;
+			return (colorData != null) ? colorData.color : Color.white;
+		}
+
+		/// <summary>
 		/// An amount with thousands separators: 1234567 gives "1,234,567".
 		/// </summary>
 		public static string GetMoneyText(long money)

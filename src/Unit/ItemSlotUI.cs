@@ -43,8 +43,8 @@ namespace Unit
         /// </summary>
         public void Apply(int uID, int count, bool bNameMark, bool bShowBG = false)
         {
-            UIUtil.SetLabel(this.label_Name, Utility.GetItemName(uID, count, bNameMark), (UIColor)null);
-            UIUtil.SetTexture(this.texture_Icon, Utility.GetItemIcon(uID), false);
+            UIUtil.SetLabel(this.label_Name, Manage.Utility.GetItemName(uID, count, bNameMark), (UIColor)null);
+            UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(uID), false);
             if (!((UnityEngine.Object)null != (UnityEngine.Object)this.spriteBG))
                 return;
             ((Component)this.spriteBG).gameObject.SetActive(bShowBG);
@@ -62,7 +62,7 @@ namespace Unit
         public void Apply(string szIcon, string szName, bool bNameMark, bool bShowBG = false)
         {
             UIUtil.SetLabel(this.label_Name, szName, (UIColor)null);
-            UIUtil.SetTexture(this.texture_Icon, Utility.GetItemIcon(szIcon), false);
+            UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(szIcon), false);
             if (!((UnityEngine.Object)null != (UnityEngine.Object)this.spriteBG))
                 return;
             ((Component)this.spriteBG).gameObject.SetActive(bShowBG);

@@ -20,7 +20,6 @@ public class BallPhysics : MonoBehaviour
 	float m_fStartTime = 0.0f;
 	float m_fActionTime = 0.0f;
 	float m_fLiveTime = 0.0f;
-	bool m_bMove = false;
 
 	public BallPhysics()
 	{
@@ -41,7 +40,6 @@ public class BallPhysics : MonoBehaviour
 		m_fMass = PhysicsUtil.cfBallMass;
 		m_fOrigVel = 0.0f;
 		m_fStartTime = m_fActionTime = m_fLiveTime = 0.0f;
-		m_bMove = false;
 	}
 
 	#region 설정
@@ -87,7 +85,6 @@ public class BallPhysics : MonoBehaviour
 
 		m_fOrigVel = force / Mathf.Max(0.0001f, m_fMass);
 		m_fLiveTime = 0.0f;
-		m_bMove = true;
 
 		BallBounceItem first = m_BounceItems[0];
 		first.SetMass(m_fMass);
@@ -520,18 +517,4 @@ public class BallPhysics : MonoBehaviour
 		return 0.0f;
 	}
 	#endregion
-
-	/// <summary>
-	/// 움직이는 동안 시간을 흘려 공 오브젝트를 궤적 위에 놓는다
-	/// </summary>
-	void Update()
-	{
-		if (!m_bMove)
-			return;
-
-		m_fLiveTime += Time.deltaTime;
-		transform.position = GetPosition(m_fLiveTime);
-		if (m_fLiveTime >= GetEndTime())
-			m_bMove = false;
-	}
 }

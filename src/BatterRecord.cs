@@ -168,15 +168,16 @@ public class BatterRecord : IRecord
 	}
 
 	/// <summary>
-	/// 타순 line (0 ~ 8) 의 몇 번째 선수로 경기에 나왔나 (1 이면 선발, 2 부터 교체)
+	/// 타순 line (0 ~ 8) 의 order 번째 선수로 경기에 나왔다 (1 이면 선발, 2 부터 교체)
 	/// </summary>
-	public void SetGamePlay(int _line, int _subOrder)
+	public void SetGamePlay(int _line, int _order)
 	{
-		order = (byte)(_line + 1);
-		subOrder = (byte)_subOrder;
+		lineup = _line;
+		order = (byte)_order;
 	}
 
-	public byte subOrder { get; private set; }
+	// 타순 (0 ~ 8)
+	public int lineup { get; private set; }
 
 	#endregion
 

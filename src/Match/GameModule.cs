@@ -187,11 +187,33 @@ namespace Match
                     }
                     break;
 
+                case StateType.BatterAdmission:
+                    OnEnterAtBat();
+                    break;
+
                 case StateType.ThrowEnd:
                     gameMgr.OnThrowEnd();
+                    GameRecorder.OnPitch(gameMgr.defenseTeam.pitcher);
+                    break;
+
+                case StateType.ControlEnd:
+                    // 잡히지 않은 파울은 2스트라이크까지 스트라이크 하나, 타석은 이어진다.
+                    if (gameInfo.hitResult == HitResult.Foul)
+                    {
+                        if (gameInfo.strikeCount < GameInfo.STRIKE_MAX - 1)
+                            gameInfo.IncStrikeCount();
+                        gameInfo.turnResult = TurnResult.Strike;
+                        gameMgr.gameInterface.OnRefreshScoreBoard();
+                    }
+                    break;
+
+                case StateType.Score:
+                    CountRuns();
                     break;
 
                 case StateType.TurnEnd:
+                    CountRuns();
+                    OnAtBatEnd();
                     GameKeeper.OnSend_INGAME_TURNEND();
                     break;
 
@@ -255,6 +277,17 @@ namespace Match
                     // 서버가 이닝 교대를 잡아두는 동안은 넘기지 않는다.
                     if (stateTime > STAGE_TIME && !GameKeeper.IsPauseInningChange())
                         gameMgr.SetGameState(StateType.ChangeInningEnd);
+                    break;
+
+                case StateType.Hit:
+                    // 타구가 나가면 수비와 주루가 움직이는 인플레이로
+                    gameMgr.SetGameState(StateType.Control);
+                    break;
+
+                case StateType.Control:
+                    // 주자가 모두 멈추고 공이 투수에게 돌아가면 (또는 세 번째 아웃, 파울) 플레이 끝
+                    if (gameMgr.playerMgr.IsEnableTurnEnd())
+                        gameMgr.SetGameState(StateType.ControlEnd);
                     break;
 
                 case StateType.ThrowEnd:
@@ -339,6 +372,94 @@ namespace Match
                 return;
 
             gameMgr.SetGameState(StateType.BatterAdmission);
+        }
+
+        // 이번 타석이 시작될 때의 아웃 수와, 이번 타석에 이미 점수로 센 주자
+        int outsAtBat;
+        HashSet<PlayerAIAttack> scoredRunners = new HashSet<PlayerAIAttack>();
+
+        /// <summary>
+        /// 타자가 타석에 들어선다 : 상대 투수를 적어 두고 (득점하면 그 투수의 실점), 아웃 수를 센다.
+        /// </summary>
+        protected void OnEnterAtBat()
+        {
+            GameRecorder.OnEnterAtBat(gameMgr.attackTeam.curBatter, gameMgr.defenseTeam.pitcher);
+            outsAtBat = gameInfo.outCount;
+            scoredRunners.Clear();
+        }
+
+        /// <summary>
+        /// 홈을 밟은 (아웃이 아닌) 주자를 점수로 : 주자의 득점, 투수의 실점, 타자의 타점 (실책과 병살은 타점 없음).
+        /// </summary>
+        protected void CountRuns()
+        {
+            AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
+            int runs = 0;
+            for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
+            {
+                PlayerAIAttack runner = runnerMgr.GetRunner(pos);
+                if (runner == null || !runner.isScore || runner.isOut || scoredRunners.Contains(runner))
+                    continue;
+                scoredRunners.Add(runner);
+                GameRecorder.OnRunScored(runner.m_Player);
+                ++runs;
+            }
+            if (runs == 0)
+                return;
+
+            gameInfo.AddScore(runs);
+            if (gameMgr.defenseAIMgr.CatchErrorPlayerPosition == E_PLAYER_POSITION.ePP_NONE && gameInfo.outCount - outsAtBat < 2)
+                GameRecorder.OnRunsBattedIn(gameMgr.attackTeam.curBatter, runs);
+            gameMgr.gameInterface.OnRefreshScoreBoard();
+        }
+
+        /// <summary>
+        /// 타석이 끝났다 : 결과를 타자와 투수 기록에, 이번 타석의 아웃을 투수 기록에.
+        /// </summary>
+        protected void OnAtBatEnd()
+        {
+            Player batter = gameMgr.attackTeam.curBatter;
+            Player pitcher = gameMgr.defenseTeam.pitcher;
+            for (int i = outsAtBat; i < gameInfo.outCount; ++i)
+                GameRecorder.OnOut(pitcher);
+            GameRecorder.OnAtBatEnd(batter, pitcher, GetAtBatResult());
+            outsAtBat = gameInfo.outCount;
+        }
+
+        /// <summary>
+        /// 타석의 결과 : 판정(삼진, 볼넷, 사구, 홈런, 인정 2루타), 아니면 타자 주자가 아웃인지, 살았다면 몇 루까지 갔는지.
+        /// </summary>
+        protected GameSituationType GetAtBatResult()
+        {
+            switch (gameInfo.turnResult)
+            {
+                case TurnResult.StrikeOut: return GameSituationType.SO;
+                case TurnResult.BaseOnBalls: return GameSituationType.BB;
+                case TurnResult.HitByPitch: return GameSituationType.HBP;
+                case TurnResult.Homerun:
+                case TurnResult.Grandslam: return GameSituationType.HR;
+                case TurnResult.GroundRuleDouble: return GameSituationType.HIT_2B;
+            }
+            if (gameInfo.hitResult == HitResult.Homerun) return GameSituationType.HR;
+            if (gameInfo.hitResult == HitResult.GroundDouble) return GameSituationType.HIT_2B;
+
+            PlayerAIAttack batterRunner = gameMgr.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_BATTER);
+            if (batterRunner == null || batterRunner.isOut)
+            {
+                if (gameInfo.outCount - outsAtBat >= 3) return GameSituationType.TP;
+                if (gameInfo.outCount - outsAtBat == 2) return GameSituationType.GDP;
+                if (gameInfo.hitResult == HitResult.BuntOut) return GameSituationType.SAC;
+                return (gameInfo.hitResult == HitResult.GroundBall) ? GameSituationType.GO : GameSituationType.AO;
+            }
+            if (gameMgr.defenseAIMgr.CatchErrorPlayerPosition != E_PLAYER_POSITION.ePP_NONE)
+                return GameSituationType.E;
+            switch (Mathf.Max(batterRunner.currentBase, batterRunner.safeBase))
+            {
+                case 2: return GameSituationType.HIT_2B;
+                case 3: return GameSituationType.HIT_3B;
+                case 4: return GameSituationType.HR;
+            }
+            return GameSituationType.HIT;
         }
 
         /// <summary>

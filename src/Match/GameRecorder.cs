@@ -126,7 +126,7 @@ namespace Match
                     if (batter != null && batter.recorder.GetRecord(BatterRecord.Type.Game) == 0)
                     {
                         batter.recorder.SetRecord(BatterRecord.Type.Game, 1);
-                        batter.recorder.batterRecord.SetGamePlay(i + 1);
+                        batter.recorder.batterRecord.SetGamePlay(i, 1);
                     }
                 }
                 OnEnterPitcher(team.pitcher);

@@ -48,6 +48,10 @@ public static class Debug
     {
     }
 
+    public static void Assert(bool condition, object message)
+    {
+    }
+
     public static void LogFormat(string format, params object[] args)
     {
     }

@@ -325,14 +325,6 @@ public class PlayerBase
         return unit;
     }
 
-    /// <summary>
-    /// 타격 (좌투수 상대와 우투수 상대의 평균)
-    /// </summary>
-    public int GetContactStat()
-    {
-        return (GetStat(PlayerAddStat.B_LContact) + GetStat(PlayerAddStat.B_RContact)) / 2;
-    }
-
     public int GetStat(PlayerAddStat type)
     {
         return GetStat(type, playerStatus.statusFlag);

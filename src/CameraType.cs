@@ -105,5 +105,11 @@ public enum CameraType
     AutoPlayCamera_10,
     AutoPlayCamera_11,
     AutoPlayCamera_End,
-    Max
+    Max,
+
+    // 툴이 쓰는 다른 이름 (값은 위와 같다)
+    AutoPlayCamera_Start = AutoPlayCamera_01,
+    AutoPlayCamera_00 = AutoPlayCamera_01,
+    UIPlayCamera_00 = AutoPlayCamera_01,
+    Count = Max,
 }

@@ -2,8 +2,23 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/EquipSetEffectTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 세트 장비의 효과 한 줄 : 세트(setID)의 파츠(partsUID)가 입는 효과 텍스처, 림 색과 세기, 틴트 색과 크기.
+/// </summary>
+public class EquipSetEffectData
+{
+	public int		uID;
+	public int		setID;
+	public int		partsUID;
+	public string	itemEffectTexture = string.Empty;
+	public Color	partsEffectRimColor = Color.white;
+	public float	partsEffectRimPower;
+	public Color	itemEffectTintColor = Color.white;
+	public float	itemEffectSize;
+}
+
+/// <summary>
+/// Rows of TBL/EquipSetEffectTBL (uID, setID, partsUID, effect texture, rim R G B and power, tint
+/// R G B and size; colours 0 to 255), kept per set. It is loaded with the other tables at start.
 /// </summary>
 public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
 {
@@ -12,11 +27,11 @@ public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
 		get { return dicData != null ? dicData.Count : 0; }
 	}
 
-	Dictionary<int, string[]>	dicData;
+	Dictionary<int, List<EquipSetEffectData>>	dicData;
 
 	public EquipSetEffectTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
+		dicData = new Dictionary<int, List<EquipSetEffectData>>();
 	}
 
 	public override string ToString()
@@ -42,10 +57,54 @@ public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
 		string[] cols;
 		while(tr.ReadLine(out cols))
 		{
-			dicData[int.Parse(cols[0])] = cols;
+			EquipSetEffectData data = new EquipSetEffectData();
+
+			int index = 0;
+			data.uID					= int.Parse(cols[index++]);
+			data.setID					= int.Parse(cols[index++]);
+			data.partsUID				= int.Parse(cols[index++]);
+			data.itemEffectTexture		= cols[index++];
+			data.partsEffectRimColor	= ReadColor(cols, ref index);
+			data.partsEffectRimPower	= float.Parse(cols[index++]);
+			data.itemEffectTintColor	= ReadColor(cols, ref index);
+			data.itemEffectSize			= float.Parse(cols[index++]);
+
+			List<EquipSetEffectData> list;
+			if(!dicData.TryGetValue(data.setID, out list))
+			{
+				list = new List<EquipSetEffectData>();
+				dicData.Add(data.setID, list);
+			}
+			list.Add(data);
 		}
 
 		tr.Close();
 		return true;
+	}
+
+	static Color ReadColor(string[] cols, ref int index)
+	{
+		float r = int.Parse(cols[index++]) / 255f;
+		float g = int.Parse(cols[index++]) / 255f;
+		float b = int.Parse(cols[index++]) / 255f;
+		return new Color(r, g, b, 1f);
+	}
+
+	//------------------------------------------------------------------
+
+	/// <summary>
+	/// The effect of one part of a set; null when the set has none for that part.
+	/// </summary>
+	static public EquipSetEffectData GetData_ItemUID(int setID, int partsUID)
+	{
+		List<EquipSetEffectData> list;
+		if(!Singleton<EquipSetEffectTBL>.Inst.dicData.TryGetValue(setID, out list))
+			return null;
+		return list.Find(x => x.partsUID == partsUID);
+	}
+
+	static public Dictionary<int, List<EquipSetEffectData>> GetDicData()
+	{
+		return Singleton<EquipSetEffectTBL>.Inst.dicData;
 	}
 }

@@ -29,7 +29,6 @@ public class MatchJoystickUI : UIBase, IGameStateUI
 		joystick.onBegin = OnBegin;
 		joystick.onMove = OnMove;
 		joystick.onEnd = OnEnd;
-		Reposition();
 	}
 
 	public override void Clear()
@@ -100,9 +99,11 @@ public class MatchJoystickUI : UIBase, IGameStateUI
 	#region IGameStateUI
 	public void OnEnter(StateType state)
 	{
-		// 새 상태에서는 스틱이 중심에서 시작한다.
+		// 새 상태에서는 스틱이 중심에서 시작한다 (투구 단계마다 화면 위치를 다시 잡는다).
 		joystick.caches.Reset();
 		MoveStick(Vector3.zero);
+		if (state == StateType.PitchAndSteal && isActive)
+			Reposition();
 	}
 
 	public void OnUpdate(StateType state) { }

@@ -9,6 +9,8 @@ public class MatchMinimapUI : UIBase, IGameStateUI
 {
 	[SerializeField] private GameUI.MinimapUI unit_Minimap;
 
+	private bool isEntered;	// 첫 상태를 받기 전에는 그리지 않는다
+
 	public override void Init()
 	{
 		base.Init();
@@ -18,6 +20,7 @@ public class MatchMinimapUI : UIBase, IGameStateUI
 
 	public void OnEnter(StateType state)
 	{
+		isEntered = true;
 		SetActive(state);
 		if (isActive && unit_Minimap != null)
 			unit_Minimap.Refresh();
@@ -25,7 +28,7 @@ public class MatchMinimapUI : UIBase, IGameStateUI
 
 	public void OnUpdate(StateType state)
 	{
-		if (isActive && unit_Minimap != null)
+		if (isEntered && isActive && unit_Minimap != null)
 			unit_Minimap.Refresh();
 	}
 

@@ -21,7 +21,6 @@ public class MatchPitchPointUI : UIBase, IGameStateUI
 	{
 		base.Init();
 		pitchingPosition = Utility.strikeZoneCenter;
-		Reposition();
 	}
 
 	public void Reposition()
@@ -78,7 +77,12 @@ public class MatchPitchPointUI : UIBase, IGameStateUI
 	public void OnEnter(StateType state)
 	{
 		if (state == StateType.PitchAndSteal)
+		{
 			isPitching = false;
+			pitchingPosition = Utility.strikeZoneCenter;
+			if (isActive)
+				Reposition();
+		}
 	}
 
 	public void OnUpdate(StateType state) { }

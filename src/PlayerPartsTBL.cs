@@ -11,8 +11,8 @@ public class PlayerPartsData
 	public int				nPartsID;
 	public int				nBodyType;
 	public int				nScaleUID;
-	public int				nAtkEquip;
-	public int				nDefEquip;
+	public int[]			nAtkEquip = new int[0];	// 공격 기본 장비 파츠 (';' 로 나눔, -1 없음)
+	public int[]			nDefEquip = new int[0];	// 수비 기본 장비 파츠
 	public int				nCapType;
 	public int				nPantsType;
 	public string			szMotion = string.Empty;
@@ -65,8 +65,8 @@ public class PlayerPartsTBL : Singleton<PlayerPartsTBL>, ITable
 			data.nPartsID		= int.Parse(cols[index++]);
 			data.nBodyType		= int.Parse(cols[index++]);
 			data.nScaleUID		= int.Parse(cols[index++]);
-			data.nAtkEquip		= int.Parse(cols[index++]);
-			data.nDefEquip		= int.Parse(cols[index++]);
+			data.nAtkEquip		= ParseList(cols[index++]);
+			data.nDefEquip		= ParseList(cols[index++]);
 			data.nCapType		= int.Parse(cols[index++]);
 			data.nPantsType		= int.Parse(cols[index++]);
 			data.szMotion		= index < cols.Length ? cols[index++] : string.Empty;
@@ -77,6 +77,15 @@ public class PlayerPartsTBL : Singleton<PlayerPartsTBL>, ITable
 
 		tr.Close();
 		return true;
+	}
+
+	static int[] ParseList(string col)
+	{
+		string[] items = col.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+		int[] list = new int[items.Length];
+		for (int i = 0; i < items.Length; ++i)
+			list[i] = int.Parse(items[i]);
+		return list;
 	}
 
 	//------------------------------------------------------------------

@@ -1,51 +1,14 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// Rows of TBL/SeasonBattingGuideTBL by their uID (first column), each kept as its cells. It is loaded with the
-/// other tables at start; no screen reads its columns.
+/// 시즌 난이도별 타격 안내 : 자동 추적 타격과 수동 타격에서 공 위치 안내를 보여 줄지.
 /// </summary>
-public class SeasonBattingGuideTBL : Singleton<SeasonBattingGuideTBL>, ITable
+public class SeasonBattingGuideTBL : RowTBL<SeasonBattingGuideTBL, SeasonBattingGuideData>
 {
-	public int length
+	protected override string fileName { get { return "SeasonBattingGuideTBL"; } }
+
+	static public SeasonBattingGuideData GetData(int seasonLevel)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public SeasonBattingGuideTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonBattingGuideTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonBattingGuideTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
+		return GetDataList().Find(d => d.seasonLevel == seasonLevel);
 	}
 }

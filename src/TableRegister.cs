@@ -19,6 +19,12 @@ public static class TableRegister
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
 		tableMgr.Register(Singleton<TeamColorTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerDefinePartsItemTBL>.Inst);
+		tableMgr.Register(Singleton<CameraDataTBL>.Inst);
+		tableMgr.Register(Singleton<SkillGradeTBL>.Inst);
+		tableMgr.Register(Singleton<CommentatorTBL>.Inst);
+		tableMgr.Register(Singleton<CommentatorListTBL>.Inst);
+		tableMgr.Register(Singleton<ScaleDataTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
 		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);

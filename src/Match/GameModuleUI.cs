@@ -129,6 +129,20 @@ namespace Match
             curUI = (curGroup != UIGroup.Max) ? GetUI(curGroup) : null;
         }
 
+        /// <summary>
+        /// 경기가 끝나 씬을 떠날 때 : 만든 화면을 모두 지운다 (메인 UI 아래에 만들었으므로 씬과 함께 사라지지 않는다).
+        /// </summary>
+        public void Destroy()
+        {
+            foreach (UIBase ui in uis.Values)
+                UIBase.DestroyUI(ui);
+            uis.Clear();
+            groups.Clear();
+            curUI = null;
+            curGroup = UIGroup.Max;
+            nextGroup = UIGroup.Max;
+        }
+
         public void Enter(StateType state)
         {
             if (curUI != null) curUI.OnEnter(state);

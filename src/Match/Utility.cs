@@ -6,6 +6,17 @@ namespace Match
 {
 	public static class Utility
 	{
+		// 게임 오브젝트 지우기 (없으면 그냥 둔다)
+		static public void Destroy(UnityEngine.Object obj)
+		{
+			if (obj != null) UnityEngine.Object.Destroy(obj);
+		}
+
+		static public void DestroyImmediate(UnityEngine.Object obj)
+		{
+			if (obj != null) UnityEngine.Object.DestroyImmediate(obj);
+		}
+
 		static public void Swap<T>(ref T lhs, ref T rhs)
 		{
 			T temp = lhs;

@@ -33,5 +33,22 @@ namespace Unit
 
 			UIUtil.SetLabel(uis.labels[index], stringID);
 		}
+
+		public static void SetLabel(StringUIs uis, int index, string text)
+		{
+			if (uis != null)
+				uis.Apply(index, text);
+		}
+
+		/// <summary>
+		/// Sets label index to the text; an index outside the labels is ignored.
+		/// </summary>
+		public void Apply(int index, string text)
+		{
+			if (labels == null || index < 0 || index >= labels.Length)
+				return;
+
+			UIUtil.SetLabel(labels[index], text);
+		}
 	}
 }

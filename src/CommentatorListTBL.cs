@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 멘트 한 줄 : 그룹, 조건(CommentatorCheckType)과 그 값, 소리 파일 이름.
+/// </summary>
+public class CommentatorListData
+{
+	public int		GroupID;
+	public int		Func;
+	public int		Param;
+	public string	FileName = string.Empty;
+}
+
+/// <summary>
+/// 멘트 그룹 테이블 (그룹, 조건, 값, 파일) : 그룹 안에서 조건이 맞는 줄 가운데 하나를 말한다.
+/// </summary>
+public class CommentatorListTBL : Singleton<CommentatorListTBL>, ITable
+{
+	Dictionary<int, List<CommentatorListData>>	dicData = new Dictionary<int, List<CommentatorListData>>();
+
+	public override string ToString()
+	{
+		return string.Format("{0}({1})", "CommentatorListTBL", dicData.Count);
+	}
+
+	public bool Initialize()
+	{
+		TableReader tr = new TableReader();
+		if(!tr.Open("TBL", "CommentatorListTBL")) return false;
+
+		string[] cols;
+		while(tr.ReadLine(out cols))
+		{
+			CommentatorListData data = new CommentatorListData();
+
+			int index = 0;
+			data.GroupID	= int.Parse(cols[index++]);
+			data.Func		= int.Parse(cols[index++]);
+			data.Param		= int.Parse(cols[index++]);
+			data.FileName	= cols[index++];
+
+			List<CommentatorListData> list;
+			if(!dicData.TryGetValue(data.GroupID, out list))
+			{
+				list = new List<CommentatorListData>();
+				dicData.Add(data.GroupID, list);
+			}
+			list.Add(data);
+		}
+
+		tr.Close();
+		return true;
+	}
+
+	public void Destroy()
+	{
+		dicData.Clear();
+	}
+
+	static public List<CommentatorListData> GetCommentatorListData(int groupID)
+	{
+		List<CommentatorListData> val = null;
+		Singleton<CommentatorListTBL>.Inst.dicData.TryGetValue(groupID, out val);
+		return val;
+	}
+}

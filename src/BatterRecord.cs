@@ -178,9 +178,6 @@ public class BatterRecord : IRecord, Net.PlayerRecord
 
 	public byte subOrder { get; private set; }
 
-	// 타순 자리 (0 ~ 8) : 경기에 나온 순번(order)에서 하나 뺀 값, 나오지 않았으면 0
-	public int lineup { get { return (0 < order) ? order - 1 : 0; } }
-
 	#endregion
 
 	#region [ Interface Record ]

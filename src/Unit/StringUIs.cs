@@ -24,14 +24,14 @@ namespace Unit
 		public int Count { get { return (labels != null) ? labels.Length : 0; } }
 
 		/// <summary>
-		/// Sets label index to the string; an index outside the labels is ignored.
+		/// Sets label index to the text; an index outside the labels is ignored.
 		/// </summary>
-		public static void SetLabel(StringUIs uis, int index, int stringID)
+		public void Apply(int index, string text)
 		{
-			if (uis == null || uis.labels == null || index < 0 || index >= uis.labels.Length)
+			if (labels == null || index < 0 || index >= labels.Length)
 				return;
 
-			UIUtil.SetLabel(uis.labels[index], stringID);
+			UIUtil.SetLabel(labels[index], text);
 		}
 
 		public static void SetLabel(StringUIs uis, int index, string text)
@@ -41,14 +41,14 @@ namespace Unit
 		}
 
 		/// <summary>
-		/// Sets label index to the text; an index outside the labels is ignored.
+		/// Sets label index to the string; an index outside the labels is ignored.
 		/// </summary>
-		public void Apply(int index, string text)
+		public static void SetLabel(StringUIs uis, int index, int stringID)
 		{
-			if (labels == null || index < 0 || index >= labels.Length)
+			if (uis == null || uis.labels == null || index < 0 || index >= uis.labels.Length)
 				return;
 
-			UIUtil.SetLabel(labels[index], text);
+			UIUtil.SetLabel(uis.labels[index], stringID);
 		}
 	}
 }

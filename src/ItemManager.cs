@@ -41,6 +41,14 @@ public class ItemManager : Singleton<ItemManager>
         return item;
     }
 
+    /// <summary>
+    /// 가진 아이템 전부 (인벤토리 목록)
+    /// </summary>
+    public List<ItemData> GetItems()
+    {
+        return new List<ItemData>(items);
+    }
+
     public bool GetItemByUniqueID(int uniqueID, out ItemData item)
     {
         item = items.Find(x => x.nUniqueID == uniqueID);

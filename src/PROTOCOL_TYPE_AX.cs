@@ -57,4 +57,5 @@ public enum PROTOCOL_TYPE_AX : ushort
     N_PLAYER_STATUS,
     E_PLAYER_STATUS,
     R_USER_JOIN,
+    A_USER_JOIN,
 }

@@ -1,0 +1,165 @@
+using UnityEngine;
+
+/// <summary>
+/// While the mailbox scene is alive it owns the network receive callback: mail list/receive,
+/// item use/delete and the item exchange; unhandled packets go to GlobalProtocol.
+/// </summary>
+public class MailBoxSceneProtocol : IProtocol
+{
+	private MailBoxScene scene { get; set; }
+
+	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
+	private UserBase userBase { get { return Singleton<UserBase>.Inst; } }
+
+	public bool Initialize(IScene obj)
+	{
+		scene = obj as MailBoxScene;
+		if (null == scene)
+		{
+			Debug.LogError("[PROTOCOL] mailbox scene object failed!");
+			return false;
+		}
+
+		netMgr.CallBackRecv(OnRecvMessage);
+		return true;
+	}
+
+	public void Destroy()
+	{
+		scene = null;
+		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
+	}
+
+	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	{
+		switch (pType)
+		{
+			case PROTOCOL_TYPE.A_MAIL_LIST:				OnRecv_A_MAIL_LIST(reader); break;
+			case PROTOCOL_TYPE.A_MAIL_RECV:				OnRecv_A_MAIL_RECV(reader); break;
+			case PROTOCOL_TYPE.A_ITEM_USE:				OnRecv_A_ITEM_USE(reader); break;
+			case PROTOCOL_TYPE.A_ITEM_DELETE:			OnRecv_A_ITEM_DELETE(reader); break;
+			case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:	OnRecv_A_ITEM_EXCHANGE_INFO(reader); break;
+			case PROTOCOL_TYPE.A_ITEM_EXCHANGE:			OnRecv_A_ITEM_EXCHANGE(reader); break;
+			default: GlobalProtocol.OnRecvMessage(pType, reader); break;
+		}
+	}
+
+	T Find<T>(MailBoxSubScene.Type type) where T : MailBoxSubScene
+	{
+		return (scene != null && scene.sceneMgr != null) ? scene.sceneMgr.Find(type) as T : null;
+	}
+
+	#region Mail
+	public void OnSend_R_MAIL_LIST(int page)
+	{
+		Net.GProtocol.OnSend_R_MAIL_LIST(page);
+	}
+
+	void OnRecv_A_MAIL_LIST(PacketRead reader)
+	{
+		Net.MailRecvInfo recvInfo = null;
+		Net.Result result = Net.GProtocol.OnRecv_A_MAIL_LIST(reader, out recvInfo);
+		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
+		if (result.isOK && mailScene != null)
+			mailScene.Apply(recvInfo);
+	}
+
+	public void OnSend_R_MAIL_RECV(System.Collections.Generic.List<MailData> mails)
+	{
+		Net.GProtocol.OnSend_R_MAIL_RECV(mails);
+	}
+
+	void OnRecv_A_MAIL_RECV(PacketRead reader)
+	{
+		MailOpenInfo openInfo = null;
+		Net.Result result = Net.GProtocol.OnRecv_A_MAIL_RECV(reader, ref openInfo);
+		if (!result.isOK || openInfo == null)
+		{
+			MessageUI.Active(Manage.Utility.GetStringFormat(900926, result.ToString()), -1f, true);
+			return;
+		}
+
+		MainTopUI.RefreshMyMoney();
+		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
+		if (mailScene != null)
+			mailScene.OnReceived(openInfo);
+		InventoryGroupScene inventoryScene = Find<InventoryGroupScene>(MailBoxSubScene.Type.Inventory);
+		if (inventoryScene != null)
+			inventoryScene.RefreshInven();
+	}
+	#endregion
+
+	#region Inventory
+	public void OnSend_R_ITEM_USE(int uniqueID, int count)
+	{
+		Net.GProtocol.OnSend_R_ITEM_USE(uniqueID, count);
+	}
+
+	void OnRecv_A_ITEM_USE(PacketRead reader)
+	{
+		Net.ItemUseInfo useInfo = null;
+		Net.Result result = Net.GProtocol.OnRecv_A_ITEM_USE(reader, ref useInfo);
+		if (!result.isOK)
+			MessageUI.Active(Manage.Utility.GetStringFormat(900926, result.ToString()), -1f, true);
+		MainTopUI.RefreshMyMoney();
+		RefreshInven();
+	}
+
+	public void OnSend_R_ITEM_DELETE(int uniqueID, int count)
+	{
+		Net.GProtocol.OnSend_R_ITEM_DELETE(uniqueID, count);
+	}
+
+	void OnRecv_A_ITEM_DELETE(PacketRead reader)
+	{
+		Net.ItemUseInfo useInfo = null;
+		Net.Result result = Net.GProtocol.OnRecv_A_ITEM_DELETE(reader, ref useInfo);
+		if (!result.isOK)
+			MessageUI.Active(Manage.Utility.GetStringFormat(900926, result.ToString()), -1f, true);
+		RefreshInven();
+	}
+
+	void RefreshInven()
+	{
+		InventoryGroupScene inventoryScene = Find<InventoryGroupScene>(MailBoxSubScene.Type.Inventory);
+		if (inventoryScene != null)
+			inventoryScene.RefreshInven();
+	}
+	#endregion
+
+	#region Exchange
+	public void OnSend_R_ITEM_EXCHANGE_INFO()
+	{
+		Net.GProtocol.OnSend_R_ITEM_EXCHANGE_INFO();
+	}
+
+	void OnRecv_A_ITEM_EXCHANGE_INFO(PacketRead reader)
+	{
+		Net.Result result = Net.GProtocol.OnRecv_A_ITEM_EXCHANGE_INFO(reader);
+		ItemExchangeScene exchangeScene = Find<ItemExchangeScene>(MailBoxSubScene.Type.Exchange);
+		if (result.isOK && exchangeScene != null && exchangeScene.isEntered)
+			exchangeScene.Apply();
+	}
+
+	public void OnSend_R_ITEM_EXCHANGE(byte isEvent, int exchangeUID, int count, int[] invenIDs)
+	{
+		Net.GProtocol.OnSend_R_ITEM_EXCHANGE(isEvent, exchangeUID, count, invenIDs);
+	}
+
+	void OnRecv_A_ITEM_EXCHANGE(PacketRead reader)
+	{
+		Net.ExchangeResultInfo info = null;
+		Net.Result result = Net.GProtocol.OnRecv_A_ITEM_EXCHANGE(reader, out info);
+		if (!result.isOK)
+		{
+			MessageUI.Active(Manage.Utility.GetStringFormat(900926, result.ToString()), -1f, true);
+			return;
+		}
+		MainTopUI.RefreshMyMoney();
+		ItemExchangeScene exchangeScene = Find<ItemExchangeScene>(MailBoxSubScene.Type.Exchange);
+		if (exchangeScene != null && exchangeScene.isEntered)
+			exchangeScene.Refresh();
+		RefreshInven();
+	}
+	#endregion
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The mailbox scene's screen: the three tab buttons, the mail list, and the inventory and
+/// exchange panels that the tabs show.
+/// </summary>
+public class MailBoxSceneUI : UIBase
+{
+	[SerializeField] UIButton button_Mail;
+	[SerializeField] UIButton button_Inventory;
+	[SerializeField] UIButton button_Exchange;
+
+	[SerializeField] GameObject group_Mail;
+	[SerializeField] UILabel label_MailList;
+	[SerializeField] UIButton button_RecvAll;
+
+	[SerializeField] InventoryGroupUI inventoryUI;
+	[SerializeField] ItemExchangeUI exchangeUI;
+
+	public Action<MailBoxSubScene.Type> onTab;
+	Action onRecvAll;
+
+	public override void Init()
+	{
+		base.Init();
+		UIUtil.SetLabel(button_Mail != null ? button_Mail.GetComponentInChildren<UILabel>() : null, 981011);
+		UIUtil.SetLabel(button_Inventory != null ? button_Inventory.GetComponentInChildren<UILabel>() : null, 981012);
+		AddClick(button_Mail, () => OnTab(MailBoxSubScene.Type.Mail));
+		AddClick(button_Inventory, () => OnTab(MailBoxSubScene.Type.Inventory));
+		AddClick(button_Exchange, () => OnTab(MailBoxSubScene.Type.Exchange));
+		AddClick(button_RecvAll, () => { if (onRecvAll != null) onRecvAll(); });
+	}
+
+	static void AddClick(UIButton button, EventDelegate.Callback call)
+	{
+		if (button != null)
+			EventDelegate.Add(button.onClick, call);
+	}
+
+	void OnTab(MailBoxSubScene.Type type)
+	{
+		if (onTab != null)
+			onTab(type);
+	}
+
+	#region Mail
+	public void ActiveMailUI(Action recvAll)
+	{
+		onRecvAll = recvAll;
+		if (group_Mail != null)
+			group_Mail.SetActive(true);
+	}
+
+	public void InActiveMailUI()
+	{
+		onRecvAll = null;
+		if (group_Mail != null)
+			group_Mail.SetActive(false);
+	}
+
+	public void ApplyMails(List<MailData> mails)
+	{
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		foreach (MailData mail in mails)
+		{
+			ItemTBLData item = ItemTBL.GetData(mail.nItemUID);
+			if (text.Length > 0)
+				text.Append('\n');
+			text.AppendFormat("{0} x{1}", (item != null) ? item.GetItemName() : mail.nItemUID.ToString(), mail.nItemCount);
+		}
+		UIUtil.SetLabel(label_MailList, text.ToString());
+		if (button_RecvAll != null)
+			button_RecvAll.isEnabled = mails.Count > 0;
+	}
+	#endregion
+
+	#region Inventory
+	public InventoryGroupUI ActiveInventoryUI()
+	{
+		if (inventoryUI != null)
+			inventoryUI.SetActive(true);
+		return inventoryUI;
+	}
+
+	public void InActiveInventoryUI()
+	{
+		if (inventoryUI != null)
+			inventoryUI.SetActive(false);
+	}
+	#endregion
+
+	#region Exchange
+	public ItemExchangeUI ActiveExchangeUI()
+	{
+		if (exchangeUI != null)
+			exchangeUI.SetActive(true);
+		return exchangeUI;
+	}
+
+	public void InActiveExchangeUI()
+	{
+		if (exchangeUI != null)
+			exchangeUI.SetActive(false);
+	}
+	#endregion
+}

@@ -31,7 +31,15 @@ namespace Net
             public float resumeTime;
             public MemoryStream recv = new MemoryStream();
             public Queue<NetworkSend> sendQ = new Queue<NetworkSend>();
+            // 요청(R_, 시스템)을 보낸 뒤 응답을 기다리는 실제 시각의 끝
+            public DateTime answerUntil = DateTime.MinValue;
         }
+
+        // 접속과 요청의 응답을 한 frame 에서 기다리는 최대 실제 시간 (frame 이 시간보다 빨리 도는 player 에서도
+        // 보낸 요청의 응답은 다음 frame 에 읽힌다). 응답을 받은 뒤 이어 오는 packet 은 조금 더 기다린다.
+        const int ConnectWaitMs = 3000;
+        const int AnswerWaitMs = 1000;
+        const int FollowWaitMs = 30;
 
         private Server[] m_Servers;
         private Queue<NetworkAction> m_Actions = new Queue<NetworkAction>();
@@ -378,6 +386,8 @@ namespace Net
             try
             {
                 server.socket.NetStream().Write(send.SendStream.GetBuffer(), 0, size);
+                if (send.bSystem || IsRequest(server, send.packetType))
+                    server.answerUntil = DateTime.UtcNow.AddMilliseconds(AnswerWaitMs);
             }
             catch (Exception e)
             {
@@ -420,6 +430,11 @@ namespace Net
             if (server.connecting != null)
             {
                 if (server.connecting.IsCompleted == false)
+                {
+                    try { server.connecting.Wait(ConnectWaitMs); }
+                    catch (AggregateException) { }
+                }
+                if (server.connecting.IsCompleted == false)
                     return;
 
                 bool bResult = server.connecting.Status == TaskStatus.RanToCompletion && server.socket.Connected;
@@ -454,13 +469,33 @@ namespace Net
             }
         }
 
+        /// <summary>
+        /// 응답이 오는 요청인지 (R_ 로 시작하는 packet).
+        /// </summary>
+        bool IsRequest(Server server, ushort packetType)
+        {
+            string name;
+            if (server == Get(SERVER_TYPE.CSERVER))
+                name = Enum.GetName(typeof(PROTOCOL_TYPE_CX), packetType);
+            else if (server == Get(SERVER_TYPE.ASERVER))
+                name = Enum.GetName(typeof(PROTOCOL_TYPE_AX), packetType);
+            else
+                name = Enum.GetName(typeof(PROTOCOL_TYPE), packetType);
+            return name != null && name.StartsWith("R_");
+        }
+
         void Receive(Server server, SERVER_TYPE type, float fNow)
         {
             NetworkStream stream;
             try
             {
                 stream = server.socket.NetStream();
+                int waitMs = (int)(server.answerUntil - DateTime.UtcNow).TotalMilliseconds;
+                if (stream.DataAvailable == false && waitMs > 0)
+                    server.socket.NetSocket().Client.Poll(waitMs * 1000, SelectMode.SelectRead);
                 byte[] buff = new byte[4096];
+                if (stream.DataAvailable)
+                    server.answerUntil = DateTime.UtcNow.AddMilliseconds(FollowWaitMs);
                 while (stream.DataAvailable)
                 {
                     int read = stream.Read(buff, 0, buff.Length);

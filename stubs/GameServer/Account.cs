@@ -55,11 +55,15 @@ namespace GameServer
 			a.cash = 300;
 			a.mileage = 0;
 
-			// Batting order 1..9 at the nine field positions (DH first), then the starting pitcher.
+			// Batting order 1..9 at the nine field positions, each a player of that main position in the
+			// client's PlayerTBL (10001 C ... 10008 RF, 10009 DH), then the starting pitcher 10010.
 			byte[] positions = { 8, 6, 3, 0, 7, 5, 2, 4, 9 };
 			for (int i = 0; i < positions.Length; i++)
-				a.cards.Add(new Card { uniqueID = 1001 + i, playerID = 10001 + i, position = positions[i], batNum = (byte)(i + 1) });
-			a.cards.Add(new Card { uniqueID = 1010, playerID = 20001, position = 10, batNum = 0 });
+			{
+				int playerID = positions[i] == 0 ? 10009 : 10001 + positions[i] - 2;
+				a.cards.Add(new Card { uniqueID = 1001 + i, playerID = playerID, position = positions[i], batNum = (byte)(i + 1) });
+			}
+			a.cards.Add(new Card { uniqueID = 1010, playerID = 10010, position = 10, batNum = 0 });
 
 			a.items.Add(new Item { uniqueID = 5001, itemID = 100001, count = 3 });
 			a.items.Add(new Item { uniqueID = 5002, itemID = 100002, count = 1 });

@@ -206,16 +206,25 @@ namespace GameServer
 				due = new List<KeyValuePair<string, string>>(s_Callbacks);
 				s_Callbacks.Clear();
 			}
-			GameObject listener = due.Count > 0 ? GameObject.Find("GPListener") : null;
+			GameObject listener = due.Count > 0 ? Listener() : null;
 			foreach (KeyValuePair<string, string> cb in due)
-			{
-				if (listener == null)
-				{
-					Debug.LogWarning("[GPSDK native] no GPListener object for " + cb.Key);
-					continue;
-				}
 				listener.SendMessage(cb.Key, cb.Value, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>
+		/// The SDK's listener object (GPListener, the object its prefab puts in the first scene),
+		/// made on first use and kept across scenes.
+		/// </summary>
+		static GameObject Listener()
+		{
+			GameObject listener = GameObject.Find("GPListener");
+			if (listener == null)
+			{
+				listener = new GameObject("GPListener");
+				listener.AddComponent<Gong.Platform.GPListener>();
+				UnityEngine.Object.DontDestroyOnLoad(listener);
 			}
+			return listener;
 		}
 
 		#endregion

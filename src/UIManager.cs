@@ -13,6 +13,9 @@ public class UIManager : UIBase
 
 	public int baseCount { get { return bases.Length; } }
 
+	// 이 UI 를 그리는 카메라 (UI 루트 아래)
+	public Camera uiCamera { get { return GetComponentInChildren<Camera>(); } }
+
 	protected void NewBases(int count)
 	{
 		bases = new UIBase[count];
@@ -56,6 +59,30 @@ public class UIManager : UIBase
 		return ui;
 	}
 
+	/// <summary>
+	/// Puts a UI that already exists (a child the prefab holds) into a slot, under goRoot: its
+	/// Init runs once, then it is shown or hidden.
+	/// </summary>
+	public UIBase Add(int index, GameObject goUI, GameObject goRoot, bool active = true, bool isDontClean = false)
+	{
+		if (index < 0 || index >= bases.Length || goUI == null)
+			return null;
+
+		UIBase ui = goUI.GetComponent<UIBase>();
+		if (ui == null)
+			return null;
+
+		if (goRoot != null && goUI.transform.parent != goRoot.transform)
+			goUI.transform.SetParent(goRoot.transform, false);
+		if (!ui.isInit)
+			ui.Init();
+		ui.SetActive(active);
+
+		bases[index] = ui;
+		dontCleans[index] = isDontClean;
+		return ui;
+	}
+
 	public T Get<T>(int index) where T : UIBase
 	{
 		if (index < 0 || index >= bases.Length) return null;
@@ -94,6 +121,18 @@ public class UIManager : UIBase
 		{
 			if (!isAll && dontCleans[i]) continue;
 			Inactive<UIBase>(i);
+		}
+	}
+
+	/// <summary>
+	/// Shows or hides every UI made in the slots (they stay made; Active shows one again).
+	/// </summary>
+	public void SetActiveAll(bool active)
+	{
+		for (int i = 0; i < bases.Length; ++i)
+		{
+			if (bases[i] != null)
+				bases[i].SetActive(active);
 		}
 	}
 

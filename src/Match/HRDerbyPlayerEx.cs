@@ -66,12 +66,7 @@ namespace Match
 			this.simulCount = count;
 		}
 
-		// 홈런 수와 거리만 (포인트, 콤보는 그대로)
-		public void SetHomerun(int count, float distance = 0f) {
-			SetHomerun(count, distance, curPoint, curCombo);
-		}
-
-		public void SetHomerun(int count, float distance, int point, int combo) {
+		public void SetHomerun(int count, float distance = 0.0f, int point = 0, int combo = 0) {
 			totalCount = count;
 			curDistance = distance;
 			if (maxDistance < curDistance) {

@@ -82,6 +82,7 @@ public static class AppTables
 		Singleton<TableManager>.Inst.Register(Singleton<ManageTradeOfferPlayerKindTBL>.Inst);		
 		Singleton<TableManager>.Inst.Register(Singleton<ManageTradeOfferOverallTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<ManageTradeCountTBL>.Inst);
+		Singleton<TableManager>.Inst.Register(Singleton<SkillChangeCostTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TrainingCostTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TrainingOpenCostTBL>.Inst);
 		Singleton<TableManager>.Inst.Register(Singleton<TrainingTimeShortenTBL>.Inst);

@@ -9,9 +9,9 @@ using Auction;
 public class AuctionRecruitRegistPopupUI : UIBase
 {
     [SerializeField]
-    PlayerRecruitListUI uiRegistList        = new PlayerRecruitListUI();
+    PlayerRecruitListUI uiRegistList        = null;
     [SerializeField]
-    PlayerRecruitListUI uiBuyList           = new PlayerRecruitListUI();
+    PlayerRecruitListUI uiBuyList           = null;
     [SerializeField]
     UILabel             label_Select        = null;
     [SerializeField]

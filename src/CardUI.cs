@@ -55,6 +55,14 @@ public class CardUI : MonoBehaviour
     }
 
     /// <summary>
+    /// A card of the player with this ID (not one of the user's cards).
+    /// </summary>
+    public virtual void Apply(int playerID)
+    {
+        Apply(PlayerFactory.BuildNewCard(playerID));
+    }
+
+    /// <summary>
     /// 다른 선수로 바뀌었을 때만 playerBase 를 교체하고 true. 같은 선수면 false (다시 그릴 필요 없음).
     /// </summary>
     public virtual bool Adjust(PlayerBase player)

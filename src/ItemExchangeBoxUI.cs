@@ -300,7 +300,7 @@ public class ItemExchangeBoxUI : UIBase
     /// </summary>
     private void CalcExchangeCost()
     {
-        UIUtil.SetLabel(this.label_ExchangeCost, Utility.GetMoneyText( (this.itemExchangeData.Cost * this.selectItemExchangeCount) ));
+        UIUtil.SetLabel(this.label_ExchangeCost, Manage.Utility.GetMoneyText( (this.itemExchangeData.Cost * this.selectItemExchangeCount) ));
     }
 
     /// <summary>

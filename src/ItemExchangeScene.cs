@@ -1,6 +1,5 @@
 using System;
 using Manage;
-using Unit;
 
 /// <summary>
 /// Mailbox exchange tab. It hooks the UI callbacks, requests the exchange list from the server on

@@ -29,9 +29,9 @@ public class PlayerRecruitAuctionSceneUI : UIBase
     [SerializeField]
     UILabel             label_Empty         = null;
     [SerializeField]
-    PlayerRecruitListUI uiGoodsList         = new PlayerRecruitListUI();
+    PlayerRecruitListUI uiGoodsList         = null;
     [SerializeField]
-    PlayerRecruitListUI uiListingList       = new PlayerRecruitListUI();
+    PlayerRecruitListUI uiListingList       = null;
 
     public dgOnUIEventArg1  onClickTab          { get; set; }
     public dgOnUIEventArg1  onClickGoods        { get; set; }

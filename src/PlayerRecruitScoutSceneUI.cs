@@ -20,7 +20,7 @@ public class PlayerRecruitScoutSceneUI : UIBase
     [SerializeField]
     UILabel                 label_PlayerTitle   = null;
     [SerializeField]
-    PlayerRecruitListUI     uiPlayerList        = new PlayerRecruitListUI();
+    PlayerRecruitListUI     uiPlayerList        = null;
     [SerializeField]
     UIButton                button_Dispatch     = null;
     [SerializeField]

@@ -45,4 +45,12 @@ public class UIColor
 	{
 		return string.Format("{0:x2}{1:x2}{2:x2}", r, g, b);
 	}
+
+	/// <summary>
+	/// The text of stringID in this colour's NGUI tag ("[ff0000]text[-]").
+	/// </summary>
+	public string ToString(int stringID)
+	{
+		return UIUtil.GetStringByHaxColor(Manage.Utility.GetString(stringID), this);
+	}
 }

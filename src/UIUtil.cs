@@ -157,6 +157,11 @@ public class UIUtil
 		return uiLabel;
 	}
 	
+	public static UILabel SetLabel(UILabel uiLabel, uint stringID, UIColor color=null)
+	{
+		return SetLabel(uiLabel, (int)stringID, color);
+	}
+
 	public static UILabel SetLabel(UILabel uiLabel, int stringID, UIColor color=null)
 	{
 		return SetLabel(uiLabel, Manage.Utility.GetString(stringID), color);

@@ -33,5 +33,10 @@ namespace Unit
 
 			UIUtil.SetLabel(uis.labels[index], stringID);
 		}
+
+		public static void SetLabel(StringUIs uis, int index, uint stringID)
+		{
+			SetLabel(uis, index, (int)stringID);
+		}
 	}
 }

@@ -18,6 +18,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<PlayerTBL>.Inst);
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
+		tableMgr.Register(Singleton<TeamColorTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
 		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);
@@ -34,6 +35,19 @@ public static class TableRegister
 		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
 		tableMgr.Register(Singleton<SkillListTBL>.Inst);
 		tableMgr.Register(Singleton<BallDataTBL>.Inst);
+		tableMgr.Register(Singleton<AIBuntConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIPlayerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIBatterChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIDefenseChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<BeginnerCareTBL>.Inst);
+		tableMgr.Register(Singleton<DefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AutoDefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AnimationShadowTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerDefinePitchTBL>.Inst);
+		tableMgr.Register(Singleton<IngameDirectionConstTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunDefineTBL>.Inst);
 	}
 
 	// 튜토리얼 (팀 생성 포함)
@@ -71,6 +85,19 @@ public static class TableRegister
 		tableMgr.Register(Singleton<SeasonActionPointTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPennantRaceRewardTBL>.Inst);
 		tableMgr.Register(Singleton<SeasonPlayerRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunDefineTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonHomerunAITBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameMvpPointTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointFielderTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointStarterTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonAwardPointRelieferTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonGameRewardItemTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonPlayerUpStatTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonDefaultUpStatTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonActionPointRewardTBL>.Inst);
+		tableMgr.Register(Singleton<SeasonTeamLineupTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunGoalPointTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunSpecialBallTBL>.Inst);
 	}
 
 	public static void OnHomerunTBLs()
@@ -99,5 +126,9 @@ public static class TableRegister
 
 	public static void OnClubOccupyTBLs()
 	{
+		tableMgr.Register(Singleton<ClubOccupyDefineTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyInfoTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyBuffTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyRankRewardTBL>.Inst);
 	}
 }

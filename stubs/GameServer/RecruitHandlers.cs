@@ -209,6 +209,9 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_TEAMCARD_TRADE_SELECT, OnTradeSelect);
 			On(PROTOCOL_TYPE.R_TEAMCARD_TRADE_REOFFER, OnTradeReoffer);
 
+			On(PROTOCOL_TYPE.R_ITEM_EXCHANGE_INFO, OnItemExchangeInfo);
+			On(PROTOCOL_TYPE.R_ITEM_EXCHANGE, OnItemExchange);
+
 		}
 
 		#region Lobby
@@ -981,6 +984,81 @@ namespace GameServer
 			if (ret == TRADE_OK)
 				WriteOffers(w, s.offers);
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE_REOFFER, w, enc);
+		}
+
+		#endregion
+
+		#region Item exchange
+
+		/// <summary>
+		/// How many times each exchange was made; no time-limited exchanges.
+		/// </summary>
+		void OnItemExchangeInfo(Session session, BodyReader body, byte enc)
+		{
+			RecruitState s = Recruit(session.account);
+			BodyWriter w = new BodyWriter().Byte(s.exchanged.Count);
+			foreach (KeyValuePair<int, int> pair in s.exchanged)
+				w.Int(pair.Key).Short(pair.Value);
+			w.Byte(0);
+			session.Send(PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// Makes the exchange count times from the given inventory items: 1 unknown exchange or
+		/// over its limit, 2 not enough materials, 3 not enough gold. The reward goes to the items.
+		/// </summary>
+		void OnItemExchange(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			RecruitState s = Recruit(a);
+			byte isEvent = body.Byte();
+			int uid = body.Int();
+			int count = body.Short();
+			int n = body.Byte();
+			List<int> invenIDs = new List<int>();
+			for (int i = 0; i < n; i++)
+				invenIDs.Add(body.Int());
+
+			Exchange ex = isEvent == 0 ? Array.Find(s_Exchanges, x => x.uid == uid) : null;
+			int done;
+			s.exchanged.TryGetValue(uid, out done);
+
+			byte ret = 0;
+			List<Item> mats = new List<Item>();
+			if (ex == null || count <= 0 || (ex.max != 0 && ex.max < done + count))
+				ret = 1;
+			else
+			{
+				for (int i = 0; i < ex.matItem.Length && ret == 0; i++)
+				{
+					Item item = a.items.Find(x => x.itemID == ex.matItem[i] && invenIDs.Contains(x.uniqueID));
+					if (item == null || item.count < ex.matCount[i] * count)
+						ret = 2;
+					mats.Add(item);
+				}
+				if (ret == 0 && a.point < (long)ex.gold * count)
+					ret = 3;
+			}
+
+			BodyWriter w = new BodyWriter().Byte(ret);
+			if (ret == 0)
+			{
+				a.point -= (long)ex.gold * count;
+				for (int i = 0; i < mats.Count; i++)
+					mats[i].count -= ex.matCount[i] * count;
+				Item reward = a.items.Find(x => x.itemID == ex.rewardItem);
+				if (reward == null)
+					a.items.Add(reward = new Item { uniqueID = m_NextItemUID++, itemID = ex.rewardItem });
+				reward.count += count;
+				s.exchanged[uid] = done + count;
+
+				w.Int(uid).Short(count).Int(ex.rewardItem).Long(a.point);
+				w.Byte(mats.Count);
+				for (int i = 0; i < mats.Count; i++)
+					w.Int(mats[i].itemID).Int(ex.matCount[i] * count).Int(mats[i].uniqueID);
+				a.items.RemoveAll(x => x.count <= 0);
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_EXCHANGE, w, enc);
 		}
 
 		#endregion

@@ -24,6 +24,7 @@ public class SeasonMainScene : SeasonSubScene
 		if (null != mainUI)
 		{
 			mainUI.onPlay = OnClickPlay;
+			mainUI.onSimul = OnClickSimul;
 			mainUI.onAuto = OnClickAuto;
 			mainUI.onProgress = OnClickProgress;
 			mainUI.onAward = OnClickAward;
@@ -79,10 +80,42 @@ public class SeasonMainScene : SeasonSubScene
 	}
 
 	/// <summary>
+	/// 직접 하는 경기(경기 씬에서).
+	/// </summary>
+	public void OnClickPlay()
+	{
+		seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayStyle.All, false);
+		OnMatchStart();
+	}
+
+	/// <summary>
+	/// 한 경기 시뮬레이션(이 씬 안에서 결과까지).
+	/// </summary>
+	public void OnClickSimul()
+	{
+		seasonMgr.ApplyPlayType(Match.PlayType.Simul, Match.PlayStyle.All, false);
+		seasonMgr.ApplySimulCount(1);
+		OnMatchStart();
+	}
+
+	/// <summary>
+	/// 자동 진행: 시뮬레이션으로 여러 라운드를 잇달아 치른다(경기 시작이 자동 진행 도구에 넘긴다).
+	/// </summary>
+	public void OnClickAuto()
+	{
+		seasonMgr.ApplyPlayType(Match.PlayType.Simul, Match.PlayStyle.All, false);
+		seasonMgr.ApplySimulCount(AutoPlayRounds);
+		OnMatchStart();
+	}
+
+	// 자동 진행 한 번에 치르는 라운드 수
+	const int AutoPlayRounds = 5;
+
+	/// <summary>
 	/// 경기 시작: 홈런더비 차례면 더비를 열고, 유저 경기가 없는 라운드(휴식)는 바로 라운드를
 	/// 마치며, 아니면 재계약 확인 뒤 경기 시작을 요청한다.
 	/// </summary>
-	public void OnClickPlay()
+	void OnMatchStart()
 	{
 		if (seasonMgr.isPlayHRDerby)
 		{
@@ -106,12 +139,6 @@ public class SeasonMainScene : SeasonSubScene
 
 		matchStart.Apply(scene);
 		matchStart.OnCheckPlayerRecharter();
-	}
-
-	public void OnClickAuto()
-	{
-		if (!SeasonAutoTool.AutoPlaying(Mathf.Max(1, seasonMgr.simulCount)))
-			Debug.LogError("[SEASON] auto play failed!");
 	}
 
 	public void OnClickProgress()

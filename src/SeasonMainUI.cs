@@ -12,11 +12,13 @@ public class SeasonMainUI : UIBase
 	[SerializeField] private SeasonScheduleUI uiSchedule;
 	[SerializeField] private SeasonTeamRankUI uiTeamRank;
 	[SerializeField] private UIButton button_Play;
+	[SerializeField] private UIButton button_Simul;
 	[SerializeField] private UIButton button_Auto;
 	[SerializeField] private UIButton button_Progress;
 	[SerializeField] private UIButton button_Award;
 
 	public dgOnUIEvent onPlay;
+	public dgOnUIEvent onSimul;
 	public dgOnUIEvent onAuto;
 	public dgOnUIEvent onProgress;
 	public dgOnUIEvent onAward;
@@ -26,11 +28,13 @@ public class SeasonMainUI : UIBase
 		base.Init();
 
 		if (null != button_Play) EventDelegate.Add(button_Play.onClick, OnClickPlay);
+		if (null != button_Simul) EventDelegate.Add(button_Simul.onClick, OnClickSimul);
 		if (null != button_Auto) EventDelegate.Add(button_Auto.onClick, OnClickAuto);
 		if (null != button_Progress) EventDelegate.Add(button_Progress.onClick, OnClickProgress);
 		if (null != button_Award) EventDelegate.Add(button_Award.onClick, OnClickAward);
 
 		UIUtil.SetButton(button_Play, true, 911620);
+		UIUtil.SetButton(button_Simul, true, 900423);
 		UIUtil.SetButton(button_Auto, true, 911176);
 		UIUtil.SetButton(button_Progress, true, 954007);
 		UIUtil.SetButton(button_Award, true, 911501);
@@ -39,6 +43,7 @@ public class SeasonMainUI : UIBase
 	public override void Clear()
 	{
 		onPlay = null;
+		onSimul = null;
 		onAuto = null;
 		onProgress = null;
 		onAward = null;
@@ -82,6 +87,12 @@ public class SeasonMainUI : UIBase
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 		if (null != onPlay) onPlay();
+	}
+
+	void OnClickSimul()
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		if (null != onSimul) onSimul();
 	}
 
 	void OnClickAuto()

@@ -1,50 +1,53 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 앱 곳곳에서 쓰는 공용 UI 프리팹(아이템 아이콘/칸, 작은 카드, 순위 목록, 모드 선택 등).
-/// 처음 쓸 때 리소스에서 한 번 읽어 둔다.
+/// The prefabs that many screens share (item icons and item units in their sizes, the small card,
+/// the guide mark, the sub-screens that scenes build in code). Each is loaded from its resource
+/// path the first time it is asked for and kept.
 /// </summary>
 public static class AppResc
 {
-	static System.Collections.Generic.Dictionary<string, GameObject> dicPrefab = new System.Collections.Generic.Dictionary<string, GameObject>();
+	static Dictionary<string, GameObject> dicPrefab = new Dictionary<string, GameObject>();
 
 	static GameObject Load(string path)
 	{
 		GameObject go;
-		if (!dicPrefab.TryGetValue(path, out go) || null == go)
+		if (!dicPrefab.TryGetValue(path, out go) || go == null)
 		{
 			go = Resources.Load<GameObject>(path);
+			if (go == null)
+				Debug.LogErrorFormat("[AppResc] prefab not found : {0}", path);
 			dicPrefab[path] = go;
 		}
 		return go;
 	}
 
-	static T Load<T>(string path) where T : Component
+	static UIBase LoadUI(string path)
 	{
 		GameObject go = Load(path);
-		return (null != go) ? go.GetComponent<T>() : null;
+		return (go != null) ? go.GetComponent<UIBase>() : null;
 	}
 
 	// 아이템 아이콘
-	public static GameObject uiItemIcon64 { get { return Load("UI/Item/ItemIcon64"); } }
-	public static GameObject uiItemIcon128 { get { return Load("UI/Item/ItemIcon128"); } }
-	public static GameObject uiItemIconCMK64 { get { return Load("UI/Item/ItemIconCMK64"); } }
+	public static GameObject uiItemIcon64				{ get { return Load("Common/Item/ItemIcon64"); } }
+	public static GameObject uiItemIcon128				{ get { return Load("Common/Item/ItemIcon128"); } }
+	public static GameObject uiItemIconCMK64			{ get { return Load("Common/Item/ItemIconCMK64"); } }
 
-	// 아이템 칸(아이콘 + 이름/개수)
-	public static GameObject uiItemUnit42R { get { return Load("UI/Item/ItemUnit42R"); } }
-	public static GameObject uiItemUnit64R { get { return Load("UI/Item/ItemUnit64R"); } }
-	public static GameObject uiItemUnit128P { get { return Load("UI/Item/ItemUnit128P"); } }
-	public static GameObject uiItemUnit128EQ { get { return Load("UI/Item/ItemUnit128EQ"); } }
-	public static GameObject uiItemUnit128LabelEmpty { get { return Load("UI/Item/ItemUnit128LabelEmpty"); } }
+	// 아이템 유닛
+	public static GameObject uiItemUnit42R				{ get { return Load("Common/Item/ItemUnit42R"); } }
+	public static GameObject uiItemUnit64R				{ get { return Load("Common/Item/ItemUnit64R"); } }
+	public static GameObject uiItemUnit128P				{ get { return Load("Common/Item/ItemUnit128P"); } }
+	public static GameObject uiItemUnit128EQ			{ get { return Load("Common/Item/ItemUnit128EQ"); } }
+	public static GameObject uiItemUnit128LabelEmpty	{ get { return Load("Common/Item/ItemUnit128LabelEmpty"); } }
 
-	// 카드와 안내 표시
-	public static GameObject smallCardPrefab { get { return Load("UI/Card/SmallCardItem"); } }
-	public static GameObject guideMark { get { return Load("UI/GuideMark"); } }
+	public static GameObject smallCardPrefab			{ get { return Load("Common/Card/SmallCardItem"); } }
+	public static GameObject guideMark					{ get { return Load("Common/GuideMarkRC"); } }
 
-	// 화면 조각
-	public static GameObject prefab_GameModeSelect { get { return Load("GameMode/GameModeSelectUI"); } }
-	public static GameObject prefab_PRLobbySelect { get { return Load("PlayerRecruit/PlayerRecruitLobbySelectUI"); } }
-	public static GameObject prefab_TeamRank { get { return Load("Season/SeasonTeamRankScrollViewUI"); } }
-	public static SeasonPennantRaceProgressRankUI prefab_PennantRaceRank { get { return Load<SeasonPennantRaceProgressRankUI>("Season/SeasonPennantRaceProgressRankUI"); } }
-	public static SeasonPostSeasonProgressRankUI prefab_PostSeasonRank { get { return Load<SeasonPostSeasonProgressRankUI>("Season/SeasonPostSeasonProgressRankUI"); } }
+	// 씬 안의 화면
+	public static GameObject prefab_GameModeSelect		{ get { return Load("GameMode/GameModeSelectUI"); } }
+	public static GameObject prefab_PRLobbySelect		{ get { return Load("PlayerRecruit/PlayerRecruitLobbySelectUI"); } }
+	public static GameObject prefab_TeamRank			{ get { return Load("Season/SeasonTeamRankScrollViewUI"); } }
+	public static UIBase prefab_PennantRaceRank			{ get { return LoadUI("Season/SeasonPennantRaceProgressRankUI"); } }
+	public static UIBase prefab_PostSeasonRank			{ get { return LoadUI("Season/SeasonPostSeasonProgressRankUI"); } }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Per-player batting totals held as an int array indexed by Type; AB, hits and the rates (AVG,
 /// OBP, SLG, OPS) are derived on read, never stored. Bat counts plate appearances.
 /// </summary>
-public class BatterRecord : IRecord
+public class BatterRecord : IRecord, Net.PlayerRecord
 {
 	#region [ Constructor ]
 
@@ -166,6 +166,17 @@ public class BatterRecord : IRecord
 		// 게임참여를 설정
 		order = (byte)_order;
 	}
+
+	/// <summary>
+	/// 타순 line (0 ~ 8) 의 몇 번째 선수로 경기에 나왔나 (1 이면 선발, 2 부터 교체)
+	/// </summary>
+	public void SetGamePlay(int _line, int _subOrder)
+	{
+		order = (byte)(_line + 1);
+		subOrder = (byte)_subOrder;
+	}
+
+	public byte subOrder { get; private set; }
 
 	#endregion
 

@@ -1,20 +1,54 @@
 using UnityEngine;
+using Match;
 
 /// <summary>
-/// 경기 중 설정 창: 배경음/효과음 크기, 진동, 자동 수비 이동. 바꾼 값은 GameSetting 에 바로 저장한다.
+/// 경기 중 설정 : 조작 보조 옵션(자동 추적, 자동 릴리즈, 자동 송구, 자동 주루, 자동 수비 시프트, 포수 리드)을
+/// 켜고 끈다. 바뀐 값은 GameSetting 에 저장되고 경기(GameInterface.OnAdjustOption)에 바로 알린다.
 /// </summary>
-public class GameOptionUI : UIBase
+public class GameOptionUI : UIBase, IGameStateUI
 {
-	[SerializeField] private UISlider slider_BGM;
-	[SerializeField] private UISlider slider_Effect;
-	[SerializeField] private UIToggle toggle_Vibrate;
 	[SerializeField] private UIToggle toggle_AutoTracking;
+	[SerializeField] private UIToggle toggle_AutoRelease;
+	[SerializeField] private UIToggle toggle_AutoThrow;
+	[SerializeField] private UIToggle toggle_AutoRunning;
+	[SerializeField] private UIToggle toggle_AutoDefShift;
+	[SerializeField] private UIToggle toggle_CatcherLead;
 	[SerializeField] private UIButton button_Close;
+
+	private bool isApplying;
+
+	void Awake()
+	{
+		Bind(toggle_AutoTracking);
+		Bind(toggle_AutoRelease);
+		Bind(toggle_AutoThrow);
+		Bind(toggle_AutoRunning);
+		Bind(toggle_AutoDefShift);
+		Bind(toggle_CatcherLead);
+		if (button_Close != null)
+			EventDelegate.Add(button_Close.onClick, OnClose);
+	}
 
 	public override void Init()
 	{
 		base.Init();
-		if (null != button_Close) EventDelegate.Add(button_Close.onClick, OnClose);
+		SetActive(false);
+	}
+
+	private void Bind(UIToggle toggle)
+	{
+		if (toggle != null)
+			EventDelegate.Add(toggle.onChange, OnChangeOption);
+	}
+
+	public void OnOpen()
+	{
+		SetActive(true);
+		Apply();
+	}
+
+	public void OnClose()
+	{
 		SetActive(false);
 	}
 
@@ -26,22 +60,58 @@ public class GameOptionUI : UIBase
 		return true;
 	}
 
-	public void OnOpen()
+	/// <summary>
+	/// 저장된 설정으로 토글을 맞춘다 (이때의 onChange 는 저장하지 않는다).
+	/// </summary>
+	private void Apply()
 	{
-		SetActive(true);
-		if (null != slider_BGM) slider_BGM.value = GameSetting.fVolume_BGM;
-		if (null != slider_Effect) slider_Effect.value = GameSetting.fVolume_EFFECT;
-		if (null != toggle_Vibrate) toggle_Vibrate.value = GameSetting.IsVibrate;
-		if (null != toggle_AutoTracking) toggle_AutoTracking.value = GameSetting.IsPlayOptionAutoTracking;
+		isApplying = true;
+		SetToggle(toggle_AutoTracking, GameSetting.IsPlayOptionAutoTracking);
+		SetToggle(toggle_AutoRelease, GameSetting.IsPlayOptionAutoRelease);
+		SetToggle(toggle_AutoThrow, GameSetting.IsPlayOptionAutoThrow);
+		SetToggle(toggle_AutoRunning, GameSetting.IsPlayOptionAutoRunning);
+		SetToggle(toggle_AutoDefShift, GameSetting.IsPlayOptionAutoDefShift);
+		SetToggle(toggle_CatcherLead, GameSetting.IsPlayOptionCatcherLead);
+		isApplying = false;
 	}
 
-	public void OnClose()
+	private static void SetToggle(UIToggle toggle, bool value)
 	{
-		AppSound.PlayUISound(UIEffectSound.Cancel);
-		if (null != slider_BGM) GameSetting.UpdateSetting(SettingType.Volume_BGM, slider_BGM.value);
-		if (null != slider_Effect) GameSetting.UpdateSetting(SettingType.Volume_EFFECT, slider_Effect.value);
-		if (null != toggle_Vibrate) GameSetting.UpdateSetting(SettingType.Vivrate, toggle_Vibrate.value);
-		if (null != toggle_AutoTracking) GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, toggle_AutoTracking.value);
-		SetActive(false);
+		if (toggle != null)
+			toggle.value = value;
 	}
+
+	private void OnChangeOption()
+	{
+		if (isApplying)
+			return;
+
+		Save(toggle_AutoTracking, SettingType.PlayOptionAutoTracking);
+		Save(toggle_AutoRelease, SettingType.PlayOptionAutoRelease);
+		Save(toggle_AutoThrow, SettingType.PlayOptionAutoThrow);
+		Save(toggle_AutoRunning, SettingType.PlayOptionAutoRunning);
+		Save(toggle_AutoDefShift, SettingType.PlayOptionAutoDefShift);
+		Save(toggle_CatcherLead, SettingType.PlayOptionCatcherLead);
+
+		if (Match.Instance.gameMgr != null)
+			Match.Instance.gameMgr.gameInterface.OnAdjustOption();
+	}
+
+	private static void Save(UIToggle toggle, SettingType type)
+	{
+		if (toggle != null)
+			GameSetting.UpdateSetting(type, toggle.value);
+	}
+
+	#region IGameStateUI
+	// 일시정지 팝업에서만 열리므로, 경기가 다시 흐르면 (상태가 바뀌면) 닫혀 있다.
+	public void OnEnter(StateType state)
+	{
+		base.SetActive(false);
+	}
+
+	public void OnUpdate(StateType state) { }
+
+	public void OnExit(StateType state) { }
+	#endregion
 }

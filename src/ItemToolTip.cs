@@ -1,44 +1,38 @@
 using UnityEngine;
 
 /// <summary>
-/// 아이템 칸을 누르고 있는 동안 뜨는 아이템 설명(이름과 개수). 정해진 시간이 지나거나 Hide 하면 닫힌다.
+/// The tooltip that item icons show while pressed: the item's name and description in a speech
+/// bubble over the icon. One bubble is shared by every icon; Hide puts it away.
 /// </summary>
 public class ItemToolTip : Singleton<ItemToolTip>, Unit.ItemUnitUI.ToolTip
 {
-	GameObject goToolTip;
-	ToolTip uiToolTip;
-	float hideTime;
+	ToolTip tip;
 
-	public ItemUnit item { get; private set; }
-	public bool isShow { get { return null != goToolTip && goToolTip.activeSelf && Time.unscaledTime < hideTime; } }
+	public bool isShow { get { return tip != null && tip.gameObject.activeSelf; } }
+	public string text { get; private set; }
 
-	public void Show(ItemUnit item, GameObject go, float showTime = 3.402823E+38f)
+	public void Show(ItemUnit item, GameObject go, float showTime = float.MaxValue)
 	{
-		this.item = item;
-		if (null == goToolTip)
+		ItemTBLData data = ItemTBL.GetData(item.itemID);
+		if (data == null || go == null) return;
+
+		if (tip == null)
 		{
-			goToolTip = new GameObject("ItemToolTip");
-			uiToolTip = goToolTip.AddComponent<ToolTip>();
+			GameObject goPrefab = new UIResc("Common/ItemToolTip").GetObject();
+			if (goPrefab == null) return;
+			tip = ((GameObject)Object.Instantiate(goPrefab)).GetComponent<ToolTip>();
+			if (tip == null) return;
 		}
 
-		if (null != go)
-		{
-			goToolTip.transform.parent = go.transform.parent;
-			goToolTip.transform.position = go.transform.position;
-		}
-
-		ItemTBLData data = (0 < item.itemID) ? ItemTBL.GetData(item.itemID) : null;
-		string name = (null != data) ? Manage.Utility.GetString(data.itemName) : item.itemID.ToString();
-		uiToolTip.SetString((1 < item.itemCount) ? string.Format("{0} x{1}", name, item.itemCount) : name);
-
-		hideTime = (float.MaxValue - Time.unscaledTime < showTime) ? float.MaxValue : Time.unscaledTime + showTime;
-		goToolTip.SetActive(true);
+		GameObjectUtil.AttachObject(go, tip.gameObject);
+		text = string.Format("{0}\n{1}", data.GetItemName(), Manage.Utility.GetString(data.itemDesc));
+		tip.SetString(text);
+		UIUtil.SetActive(tip.gameObject, true);
 	}
 
 	public void Hide()
 	{
-		item = new ItemUnit();
-		if (null != goToolTip)
-			goToolTip.SetActive(false);
+		if (tip != null)
+			UIUtil.SetActive(tip.gameObject, false);
 	}
 }

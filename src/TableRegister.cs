@@ -18,6 +18,7 @@ public static class TableRegister
 		tableMgr.Register(Singleton<PlayerTBL>.Inst);
 		tableMgr.Register(Singleton<TeamGroupTBL>.Inst);
 		tableMgr.Register(Singleton<TeamListTBL>.Inst);
+		tableMgr.Register(Singleton<TeamColorTBL>.Inst);
 		tableMgr.Register(Singleton<TeamUniformTBL>.Inst);
 		tableMgr.Register(Singleton<AIDefenseConstTBL>.Inst);
 		tableMgr.Register(Singleton<AIRunnerConstTBL>.Inst);
@@ -34,6 +35,19 @@ public static class TableRegister
 		tableMgr.Register(Singleton<AISimulationTBL>.Inst);
 		tableMgr.Register(Singleton<SkillListTBL>.Inst);
 		tableMgr.Register(Singleton<BallDataTBL>.Inst);
+		tableMgr.Register(Singleton<AIBuntConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerConditionTBL>.Inst);
+		tableMgr.Register(Singleton<AIPlayerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIBatterChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIRunnerChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<AIDefenseChangeConstTBL>.Inst);
+		tableMgr.Register(Singleton<BeginnerCareTBL>.Inst);
+		tableMgr.Register(Singleton<DefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AutoDefenseFormationTBL>.Inst);
+		tableMgr.Register(Singleton<AnimationShadowTBL>.Inst);
+		tableMgr.Register(Singleton<PlayerDefinePitchTBL>.Inst);
+		tableMgr.Register(Singleton<IngameDirectionConstTBL>.Inst);
+		tableMgr.Register(Singleton<HomerunDefineTBL>.Inst);
 	}
 
 	// 튜토리얼 (팀 생성 포함)
@@ -112,5 +126,9 @@ public static class TableRegister
 
 	public static void OnClubOccupyTBLs()
 	{
+		tableMgr.Register(Singleton<ClubOccupyDefineTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyInfoTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyBuffTBL>.Inst);
+		tableMgr.Register(Singleton<ClubOccupyRankRewardTBL>.Inst);
 	}
 }

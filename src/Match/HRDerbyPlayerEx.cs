@@ -56,9 +56,14 @@ namespace Match
 			isResult = false;
 		}
 
-		public void SetSimul(int count, float distance = 0.0f) {
+		public void SetSimul(int count, float distance) {
 			this.simulCount = count;
 			this.maxDistance = distance;
+		}
+
+		// 서버가 보낸 시뮬레이션 홈런 수만 (거리는 그대로)
+		public void SetSimul(int count) {
+			this.simulCount = count;
 		}
 
 		public void SetHomerun(int count, float distance = 0.0f, int point = 0, int combo = 0) {

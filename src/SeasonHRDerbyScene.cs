@@ -133,7 +133,8 @@ public class SeasonHRDerbyScene : SeasonSubScene
 	}
 
 	/// <summary>
-	/// 한 대결의 두 타자 홈런 수. 동점이면 재경기 기회 수로 둘 다 다시 쳐서 더한다.
+	/// 한 대결의 두 타자 홈런 수. 동점이면 재경기 기회 수로 둘 다 다시 쳐서 더하고, 끝까지 같으면
+	/// 비거리로 가린다.
 	/// </summary>
 	static void SimulRound(int level, Match.HRDerbyRound round, bool rematch)
 	{
@@ -148,8 +149,12 @@ public class SeasonHRDerbyScene : SeasonSubScene
 			away += round.awayPlayer.simulCount;
 			home += round.homePlayer.simulCount;
 		}
+		// 그래도 같으면 가장 멀리 친 타자가 이긴다.
 		if (away == home)
-			++away;
+		{
+			if (homeDist < awayDist) ++away;
+			else ++home;
+		}
 		round.awayPlayer.SetSimul(away, awayDist);
 		round.homePlayer.SetSimul(home, homeDist);
 	}

@@ -9,8 +9,8 @@ public class SeasonMainUI : UIBase
 	[SerializeField] private UILabel label_Round;		// 현재 라운드
 	[SerializeField] private UILabel label_Record;		// 우리 팀 순위와 전적
 	[SerializeField] private UILabel label_Mission;		// 시즌 미션
-	[SerializeField] private SeasonScheduleUI uiSchedule;
-	[SerializeField] private SeasonTeamRankUI uiTeamRank;
+	[SerializeField] private UILabel label_Schedule;	// 우리 팀 일정과 결과
+	[SerializeField] private UILabel label_Standings;	// 순위표
 	[SerializeField] private UIButton button_Play;
 	[SerializeField] private UIButton button_Simul;
 	[SerializeField] private UIButton button_Auto;
@@ -65,15 +65,61 @@ public class SeasonMainUI : UIBase
 				team.rankInfo.winCount, team.rankInfo.loseCount, team.rankInfo.drawCount));
 		}
 
-		if (null != uiSchedule && sMgr.pennantRace.isValid)
-			uiSchedule.Apply();
+		if (sMgr.pennantRace.isValid)
+			UIUtil.SetLabel(label_Schedule, GetScheduleText(sMgr));
 
-		if (null != uiTeamRank)
+		Season.TeamRanking ranking = sMgr.teamRanking.GetRanking(sMgr.userTeamLeague);
+		if (null != ranking)
+			UIUtil.SetLabel(label_Standings, GetStandingsText(ranking));
+	}
+
+	static string GetTeamName(int teamID)
+	{
+		TeamListData data = TeamListTBL.GetData(teamID);
+		return (null != data) ? data.teamName : teamID.ToString();
+	}
+
+	/// <summary>
+	/// 우리 팀 경기: 라운드, 상대(원정이면 @), 끝난 경기는 승패와 점수, 지금 라운드는 표시.
+	/// </summary>
+	static string GetScheduleText(SeasonManager sMgr)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (Season.MatchInfo info in sMgr.pennantRace.matchSchedule.matchInfos)
 		{
-			Season.TeamRanking ranking = sMgr.teamRanking.GetRanking(sMgr.userTeamLeague);
-			if (null != ranking)
-				uiTeamRank.Apply(ranking);
+			if (!info.isUserMatch)
+				continue;
+
+			bool isHome = (info.homeTeamID == sMgr.userTeamID);
+			int otherID = isHome ? info.awayTeamID : info.homeTeamID;
+			sb.AppendFormat("{0} {1}{2}", Season.App.Utility.GetSeasonRoundName(info.roundNumber), isHome ? "vs " : "@ ", GetTeamName(otherID));
+			if (info.isMatchEnd)
+			{
+				int my = isHome ? info.homeTeamScore : info.awayTeamScore;
+				int other = isHome ? info.awayTeamScore : info.homeTeamScore;
+				sb.AppendFormat(" {0} {1}:{2}", (my > other) ? "W" : ((my < other) ? "L" : "D"), my, other);
+			}
+			else if (info.roundNumber == sMgr.roundNumber)
+			{
+				sb.Append(" <");
+			}
+			sb.Append('\n');
 		}
+		return sb.ToString();
+	}
+
+	/// <summary>
+	/// 순위, 팀, 승-패-무, 승률, 경기차.
+	/// </summary>
+	static string GetStandingsText(Season.TeamRanking ranking)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (Season.TeamRankInfo info in ranking.teamRanks)
+		{
+			sb.AppendFormat("{0}. {1} {2}-{3}-{4} {5:0.000} {6}\n", info.ranking, GetTeamName(info.teamID),
+				info.winCount, info.loseCount, info.drawCount, info.winRate, (0f < info.gameBehind) ? info.gameBehind.ToString("0.0") : "-");
+		}
+		return sb.ToString();
 	}
 
 	public void ApplyMission(SeasonManager sMgr)

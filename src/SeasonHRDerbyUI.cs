@@ -9,6 +9,7 @@ public class SeasonHRDerbyUI : UIBase
 	[SerializeField] private HRDerbyRoundUIs prefab_Rounds;
 	[SerializeField] private UILabel label_Round;
 	[SerializeField] private UILabel label_Homerun;
+	[SerializeField] private UILabel label_Bracket;		// 라운드별 대결과 홈런 수
 	[SerializeField] private UIButton button_Play;
 
 	public HRDerbyRoundUIs uiRounds { get; private set; }
@@ -43,6 +44,34 @@ public class SeasonHRDerbyUI : UIBase
 		{
 			UIUtil.SetLabel(label_Homerun, string.Format("{0} : {1}", round.awayPlayer.totalCount, round.homePlayer.totalCount));
 		}
+
+		UIUtil.SetLabel(label_Bracket, GetBracketText(hrMgr.rounds));
+	}
+
+	static string GetName(Match.HRDerbyPlayerEx player)
+	{
+		if (null == player)
+			return "-";
+		string name = (null != player.player.player) ? player.player.player.name : player.number.ToString();
+		return player.isUserCtrl ? name + "*" : name;
+	}
+
+	/// <summary>
+	/// 라운드마다 대결: 원정 타자 홈런 수 : 홈 타자 홈런 수 (유저 타자는 *).
+	/// </summary>
+	static string GetBracketText(Match.HRDerbyRounds rounds)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (Match.HRDerbyRound round in rounds.rounds)
+		{
+			sb.AppendFormat("R{0}-{1} {2} ", round.noRound, round.playIndex, GetName(round.awayPlayer));
+			if (round.isResult)
+				sb.AppendFormat("{0} : {1} ", round.awayPlayer.totalCount, round.homePlayer.totalCount);
+			else
+				sb.Append("vs ");
+			sb.Append(GetName(round.homePlayer)).Append('\n');
+		}
+		return sb.ToString();
 	}
 
 	void OnClickPlay()

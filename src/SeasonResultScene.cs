@@ -33,7 +33,10 @@ public class SeasonResultScene : SeasonSubScene
 
 		resultUI = sceneUI.ActiveUI<SeasonResultUI>(sceneType);
 		if (null != resultUI)
+		{
 			resultUI.onNextPage = OnNextPage;
+			resultUI.ApplyAwards(seasonMgr);
+		}
 
 		resultPage = ResultPage.PennantRace;
 		ShowPage();

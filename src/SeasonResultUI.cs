@@ -10,6 +10,7 @@ public class SeasonResultUI : UIBase
 	[SerializeField] private SeasonResultMVPAwardPageUI uiMVPAward;
 	[SerializeField] private SeasonResultGoldenGlovePageUI uiGoldenGlove;
 	[SerializeField] private SeasonResultFinalPageUI uiFinal;
+	[SerializeField] private UILabel label_Awards;		// 시상 요약: 부문, 선수, 팀
 
 	public dgOnUIEvent onNextPage;
 
@@ -36,6 +37,28 @@ public class SeasonResultUI : UIBase
 	{
 		onNextPage = null;
 		base.Clear();
+	}
+
+	/// <summary>
+	/// 1위 시상자들을 부문마다 한 줄로(우리 팀 선수는 *), 그리고 받은 보상.
+	/// </summary>
+	public void ApplyAwards(SeasonManager sMgr)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (Season.PlayerAwardType type in System.Enum.GetValues(typeof(Season.PlayerAwardType)))
+		{
+			Season.PlayerAwardInfo info = sMgr.playerAwardMgr.GetPlayerAwardInfo(type, 1);
+			if (null == info || !info.isValid)
+				continue;
+			PlayerData player = PlayerTBL.GetData(info.playerID);
+			TeamListData team = TeamListTBL.GetData(info.teamID);
+			sb.AppendFormat("{0}: {1} ({2}){3}\n", type, (null != player) ? player.name : info.playerID.ToString(),
+				(null != team) ? team.teamName : info.teamID.ToString(), sMgr.IsUserTeam(info.teamID) ? " *" : string.Empty);
+		}
+
+		Season.ProvidedRewardInfo reward = sMgr.rewardInfo.providedRewardInfo;
+		sb.AppendFormat("{0} {1}", Manage.Utility.GetString(911163), Manage.Utility.GetMoneyText(reward.seasonRank + reward.seasonMVP + reward.goldenGlove + reward.playerRecord));
+		UIUtil.SetLabel(label_Awards, sb.ToString());
 	}
 
 	public void ShowPage(SeasonResultScene.ResultPage page)

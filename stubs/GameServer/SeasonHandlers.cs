@@ -101,6 +101,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			// A match is never kept half-played (see OnSeasonInfo): there is nothing to resume.
+			On(PROTOCOL_TYPE.R_SEASON_ONGAME_LOAD, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_ONGAME_LOAD, new BodyWriter().Byte(1), e));
 			On(PROTOCOL_TYPE.N_SEASON_PLAYTYPE, (s, b, e) => { });
 			On(PROTOCOL_TYPE.N_SEASON_UPDATE_HOLD_CONDITION, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, OnDerbyInfo);

@@ -27,7 +27,7 @@ namespace Match
         public GameModeInfo gameModeInfo { get; private set; }
         public GameMission gameMission { get; set; }
         public HRDerby hrDerby { get; private set; }
-        public TeamInfo userTeamInfo { get; set; }
+        public TeamInfo userTeamInfo { get { return teamMgr.GetUserTeam(); } }
 
         public PlayModuleType moduleType { get; private set; }
         public PlayType playType { get; private set; }

@@ -1,13 +1,13 @@
 /// <summary>
-/// Numbers of ContentsColorTBL rows the equipment screens colour with.
+/// The named colours of the equipment screens; each value is a row (uID) of ContentsColorTBL.
 /// </summary>
-public static class ContentsColor
+public enum ContentsColor
 {
-	public const int White = 7;
-	public const int WhiteFF = 7;
-	public const int GrayA0 = 4;
-	public const int BG1 = 9;
-	public const int Red = 15;
-	public const int Lime = 18;
-	public const int AtsMpGauge = 20;
+	White		= 101,
+	WhiteFF		= 102,
+	GrayA0		= 103,
+	Lime		= 104,
+	Red			= 105,
+	AtsMpGauge	= 106,
+	BG1			= 107,
 }

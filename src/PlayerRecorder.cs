@@ -6,12 +6,16 @@ public class PlayerRecorder
 {
 	public PlayerRecorder(int uniqueID, int playerID, int teamID)
 	{
+		playerUID = uniqueID;
 		batterRecord = new BatterRecord(uniqueID, playerID, teamID);
 		pitcherRecord = new PitcherRecord(uniqueID, playerID, teamID);
 		streakRecord = new StreakRecord(uniqueID, playerID, teamID);
 		totalRecord = new TotalRecord(uniqueID, playerID, teamID);
 		RefreshTotalReocrd();
 	}
+
+	// 선수 카드의 고유 번호
+	public int playerUID { get; private set; }
 
 	public BatterRecord batterRecord { get; private set; }
 	public PitcherRecord pitcherRecord { get; private set; }
@@ -46,6 +50,11 @@ public class PlayerRecorder
 		pitcherRecord.SetRecord(type, value);
 		if (refresh)
 			RefreshTotalReocrd();
+	}
+
+	public void SetRecord(StreakRecord.Type type, StreakRecord.Value value, bool refresh = true)
+	{
+		streakRecord.SetRecord(type, value);
 	}
 
 	public void SetRecord(StreakRecord.Type type, int value, bool refresh = true)

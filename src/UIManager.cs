@@ -13,6 +13,9 @@ public class UIManager : UIBase
 
 	public int baseCount { get { return bases.Length; } }
 
+	// 이 UI 를 그리는 카메라 (UI 루트 아래)
+	public Camera uiCamera { get { return GetComponentInChildren<Camera>(); } }
+
 	protected void NewBases(int count)
 	{
 		bases = new UIBase[count];
@@ -118,6 +121,18 @@ public class UIManager : UIBase
 		{
 			if (!isAll && dontCleans[i]) continue;
 			Inactive<UIBase>(i);
+		}
+	}
+
+	/// <summary>
+	/// Shows or hides every UI made in the slots (they stay made; Active shows one again).
+	/// </summary>
+	public void SetActiveAll(bool active)
+	{
+		for (int i = 0; i < bases.Length; ++i)
+		{
+			if (bases[i] != null)
+				bases[i].SetActive(active);
 		}
 	}
 

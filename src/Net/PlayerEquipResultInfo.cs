@@ -1,31 +1,46 @@
-using System.Collections.Generic;
-
 namespace Net
 {
     /// <summary>
-    /// 선수 장비 장착/해제 결과: 대상 선수, 새로 낀 장비 (슬롯별), 벗은 장비 (종류, 아이템 ID),
-    /// 장착에 쓰인 아이템 (없으면 null).
+    /// 선수 카드의 장비 장착/해제 결과 : 카드의 장비 칸을 바꾸고, 바뀌기 전의 장비를 남긴다.
+    /// 장착에 쓴 아이템이 있으면 useItem.
     /// </summary>
     public class PlayerEquipResultInfo
     {
+        public PlayerBase player { get; private set; }
+        public PlayerBase.sEquipment prevEquipment { get; private set; }
+        public UseItemInfo useItem;
+
         public PlayerEquipResultInfo(PlayerBase player)
         {
             this.player = player;
+            prevEquipment = (player != null) ? player.equipment.Clone() : null;
         }
 
-        public PlayerBase player { get; private set; }
-        public Dictionary<byte, EquipBase> equipped = new Dictionary<byte, EquipBase>();
-        public List<KeyValuePair<int, int>> unequipped = new List<KeyValuePair<int, int>>();
-        public UseItemInfo useItem;
-
-        public void OnEquip(byte slot, EquipBase equip)
+        public void OnEquip(int slot, EquipBase equip)
         {
-            equipped[slot] = equip;
+            if (player == null || equip == null)
+                return;
+            EquipUnit unit = player.equipment.GetEquipment(slot);
+            if (unit == null)
+                return;
+            unit.Set(equip.itemID, equip.equipData);
+            player.equipment.RefreshSet();
         }
 
         public void UnEquip(int equipType, int itemID)
         {
-            unequipped.Add(new KeyValuePair<int, int>(equipType, itemID));
+            if (player == null)
+                return;
+            for (int i = 0; i < player.equipment.count; ++i)
+            {
+                EquipUnit unit = player.equipment.GetEquipment(i);
+                if (unit.isEquip && unit.equipData.equipType == equipType && unit.itemID == itemID)
+                {
+                    unit.Reset();
+                    break;
+                }
+            }
+            player.equipment.RefreshSet();
         }
     }
 }

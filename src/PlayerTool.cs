@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerTool : MonoBehaviour
 {
-	public Player player;
+	public Match.Player player;
 	public TeamUniformData uniformData;
 	public List<RuntimeAnimatorController> listAnimator = new List<RuntimeAnimatorController>();
 

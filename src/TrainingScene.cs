@@ -82,6 +82,8 @@ public class TrainingScene : TeamManageSubScene
             return;
         }
 
+        // 슬롯에 선수를 먼저 앉히고 훈련 시작을 보낸다 (응답이 그 슬롯의 훈련을 켠다)
+        slot.Apply(player);
         sceneProtocol.OnSend_R_TRAINING_START(slot.slotIndex, uID, 0, 0);
     }
 

@@ -7,7 +7,7 @@ namespace GameServer
 	{
 		public int uniqueID;
 		public int playerID;
-		public int enchant;
+		public int enchant = 1;		// enchant steps start at 1
 		public byte position;		// PlayerPosition of the client (1 P, 2 C, ... 9 RF, 10 SP)
 		public byte batNum;			// batting order 1..9, 0 for pitchers
 	}
@@ -19,7 +19,7 @@ namespace GameServer
 		public int count;
 	}
 
-	public class Account
+	public partial class Account
 	{
 		public string userID;			// platform user id the account signs in with
 		public int userKey;
@@ -63,6 +63,7 @@ namespace GameServer
 
 			a.items.Add(new Item { uniqueID = 5001, itemID = 100001, count = 3 });
 			a.items.Add(new Item { uniqueID = 5002, itemID = 100002, count = 1 });
+			a.AddTeamDefaults();
 			return a;
 		}
 	}

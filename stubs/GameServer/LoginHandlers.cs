@@ -203,8 +203,7 @@ namespace GameServer
 			foreach (Item i in a.items)
 				w.Int(i.uniqueID).Int(i.itemID).Int(i.count).Byte(0).Int(0).Int(0);
 			w.Byte(0);							// discarded items
-			w.Short(0);							// equipment
-			w.Short(0);							// equipment in use
+			WriteEquips(a, w);					// equipment, and who wears it (TeamHandlers)
 			return w;
 		}
 

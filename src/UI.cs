@@ -10,6 +10,7 @@ public enum UI
 	MainMenuScene,
 	GameModeScene,
 	TurnVersusScene,
+	SeasonScene,
 
 	// Common
 	MainTopUI,
@@ -32,6 +33,8 @@ public enum UI
 	SeasonMatchResultRecordBoxUI,
 	SeasonMatchOtherRecordBoxUI,
 	SeasonMatchResultMVPBoxUI,
+	SeasonLineupViewBoxUI,
+	PlayerRecharterBoxUI,
 	ClubInfomationBoxUI,
 	ClubCommunityBoxUI,
 	CollectionDetailBoxUI,

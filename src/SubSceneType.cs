@@ -5,5 +5,5 @@
 public enum SubSceneType
 {
 	Default = 0,
-	Equipment,
+	Equipment = 3,		// team manage: 1 and 2 are the rosters (TeamManageSubScene.Type)
 }

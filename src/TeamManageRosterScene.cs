@@ -22,6 +22,14 @@ public class TeamManageRosterScene : TeamManageSubScene
 
     public Roster roster { get { return rosterMgr.FindRoster(rosterNo); } }
 
+    /// <summary>
+    /// The roster the screen opens on next.
+    /// </summary>
+    public void SetRosterNo(int no)
+    {
+        rosterNo = no;
+    }
+
     public override void Enter()
     {
         base.Enter();
@@ -29,7 +37,7 @@ public class TeamManageRosterScene : TeamManageSubScene
         MainBottomUI.Active(MainBottomUI.Type.Default, TeamManage.Utility.GetCurrSceneName(sceneType));
         AppScene.Change((int)sceneType);
 
-        if (rosterNo < Roster.defRosterNo)
+        if (rosterNo < Roster.defRosterNo || !rosterMgr.IsValidRoster(rosterNo))
             rosterNo = Roster.defRosterNo;
         isDH = true;
         setInfo = new TeamManage.SetInfo(rosterNo, isPitcherType, isDH);

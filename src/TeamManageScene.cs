@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Root of the team manage scene. The main menu loads it with sub scene 0 (the roster); sub
-/// scene 1 (SubSceneType.Equipment) opens the equipment screen for the player chosen in
-/// TeamManage.App.Utility. It owns the protocol, the sub-scene state manager and the scene UI.
+/// Root of the team manage scene. The main menu loads it with sub scene 0 (the roster); 1 and 2
+/// open the roster screen on roster 1 or 2, SubSceneType.Equipment the equipment screen for the
+/// player chosen in TeamManage.App.Utility. It owns the protocol, the sub-scene state manager and the scene UI.
 /// </summary>
 public class TeamManageScene : MonoBehaviour, IScene
 {
@@ -82,6 +82,15 @@ public class TeamManageScene : MonoBehaviour, IScene
         TeamManageSubScene.Type type = (TeamManageSubScene.Type)subScene;
         if (type <= TeamManageSubScene.Type.None || TeamManageSubScene.Type.Max <= type)
             type = TeamManageSubScene.Type.Roster;
+
+        // 1 and 2 open the roster screen on that roster (the versus lineup button)
+        if (TeamManageSubScene.Type.Roster1 == type || TeamManageSubScene.Type.Roster2 == type)
+        {
+            TeamManageRosterScene rosterScene = sceneMgr.FindScene(TeamManageSubScene.Type.Roster) as TeamManageRosterScene;
+            if (null != rosterScene)
+                rosterScene.SetRosterNo((int)type);
+            type = TeamManageSubScene.Type.Roster;
+        }
         return sceneMgr.Change(type);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,7 @@ using UnityEngine;
 public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
 {
     TeamManageScene scene;
+    Dictionary<TeamManageSubScene.Type, TeamManageSubScene> dicScene = new Dictionary<TeamManageSubScene.Type, TeamManageSubScene>();
 
     public TeamManageSubScene currentScene { get { return currentObject as TeamManageSubScene; } }
 
@@ -14,6 +16,7 @@ public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
     {
         scene = root;
         Initialize();
+        dicScene.Clear();
 
         Add(new TeamManageRosterScene(root, true, true));
         Add(new EquipManageScene(root, false, true));
@@ -23,8 +26,15 @@ public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
         return true;
     }
 
+    public TeamManageSubScene FindScene(TeamManageSubScene.Type type)
+    {
+        TeamManageSubScene found;
+        return dicScene.TryGetValue(type, out found) ? found : null;
+    }
+
     public void Add(TeamManageSubScene subScene)
     {
+        dicScene[subScene.sceneType] = subScene;
         Add(subScene.sceneType, subScene);
     }
 

@@ -12,7 +12,9 @@ public class TeamManageSubScene : IState
     {
         None = -1,
         Roster = 0,
-        EquipManage = 1,    // SubSceneType.Equipment
+        Roster1 = 1,        // the roster screen on roster 1
+        Roster2 = 2,        // the roster screen on roster 2
+        EquipManage = 3,    // SubSceneType.Equipment
         EquipUpgrade,
         TeamUniform,
         PlayerEnchant,

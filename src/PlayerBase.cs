@@ -325,17 +325,17 @@ public class PlayerBase
         return unit;
     }
 
-    public int GetStat(PlayerAddStat type)
-    {
-        return GetStat(type, playerStatus.statusFlag);
-    }
-
     /// <summary>
-    /// 컨택 능력치: 좌우 투수 상대 컨택의 평균
+    /// 타격 (좌투수 상대와 우투수 상대의 평균)
     /// </summary>
     public int GetContactStat()
     {
         return (GetStat(PlayerAddStat.B_LContact) + GetStat(PlayerAddStat.B_RContact)) / 2;
+    }
+
+    public int GetStat(PlayerAddStat type)
+    {
+        return GetStat(type, playerStatus.statusFlag);
     }
 
     /// <summary>

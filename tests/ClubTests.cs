@@ -25,3 +25,151 @@ public class ClubTests
 		Assert.Equal(Club.IMission.State.Doing, mission.state);
 	}
 }
+
+// The club, versus and turn versus requests of the client's own protocol code against the game
+// server stand-in, the answers read by the client's OnRecv handlers into its managers.
+public class ClubVersusServerTests : System.IDisposable
+{
+	readonly GameServer.GameServer server;
+	readonly Net.NetworkManager net;
+	GameServer.Account account;
+
+	public ClubVersusServerTests()
+	{
+		server = new GameServer.GameServer(0, 0);
+		server.Log = System.IO.TextWriter.Null;
+		server.Start();
+		AppData.Initialize();
+		net = Singleton<Net.NetworkManager>.Inst;
+		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
+		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
+		Pump(NETWORK_ACTION.eNET_ONCONNECT);
+
+		PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_NONE);
+		foreach (string s in new[] { "club-user", "club-token", "uid", "1.0.0" }) w.SerializeA(s);
+		w.Serialize((byte)0);
+		foreach (string s in new[] { "", "model", "127.0.0.1" }) w.SerializeA(s);
+		w.Serialize((byte)0); w.Serialize((byte)1); w.Serialize(false); w.Serialize(0.0); w.SerializeA("tblcrc32");
+		w.SendPacketEx();
+		for (int i = 0; i < 4; i++)			// the login's answer and its three loads
+			Pump(NETWORK_ACTION.eNET_RECV_TCP);
+		account = server.GetAccount("club-user");
+		Singleton<UserBase>.Inst.nUserKey = account.userKey;
+		Singleton<UserBase>.Inst.SetMoney(E_GAME_MONEY.eGM_POINT, account.point);
+	}
+
+	public void Dispose()
+	{
+		net.Release();
+		server.Stop();
+	}
+
+	NetworkAction Pump(NETWORK_ACTION kind)
+	{
+		for (int i = 0; i < 500; i++)
+		{
+			NetworkAction action = net.frameUpdate(i * 0.01f);
+			if (action != null && action.eAction == kind)
+				return action;
+			if (action == null)
+				System.Threading.Thread.Sleep(5);
+		}
+		throw new System.TimeoutException(kind.ToString());
+	}
+
+	PacketRead Answer(PROTOCOL_TYPE type)
+	{
+		NetworkAction a = Pump(NETWORK_ACTION.eNET_RECV_TCP);
+		Assert.Equal(type, (PROTOCOL_TYPE)a.packetType);
+		return new PacketRead(a._buff);
+	}
+
+	[Fact]
+	public void ClubIsSearchedARefusedNameTurnedDownJoinedListedGivenToAndCheckedOnce()
+	{
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		clubMgr.Initialize();
+
+		Net.GProtocol.OnSend_R_CLUB_SEARCH("sluggers", 0, 100, 0, 0);
+		Net.SearchResultInfo found;
+		Net.GProtocol.OnRecv_A_CLUB_SEARCH(Answer(PROTOCOL_TYPE.A_CLUB_SEARCH), out found);
+		Assert.Single(found.lstSearch);
+		Assert.Equal("Seoul Sluggers", found.lstSearch[0].clubBase.clubName);
+
+		// 이름 확인이 거절하는 이름은 서버도 거절한다
+		Assert.False(ClubCreateBoxUI.IsValidName("   "));
+		Net.GProtocol.OnSend_R_CLUB_CREATE("   ", "", 0, 0, 0, 70, 0);
+		Assert.Equal(GameServer.GameServer.CLUB_NAME_INVALID, Net.GProtocol.OnRecv_A_CLUB_CREATE(Answer(PROTOCOL_TYPE.A_CLUB_CREATE)).server);
+		Assert.False(clubMgr.isJoin);
+
+		int clubKey = found.lstSearch[0].clubBase.clubKey;
+		Net.GProtocol.OnSend_N_CLUB_JOIN_SEND(clubKey, "hello", 70);
+		int joined;
+		Assert.True(Net.GProtocol.OnRecv_E_CLUB_JOIN_FINISH(Answer(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH), out joined).isOK);
+		Assert.True(clubMgr.isJoin);
+		Assert.Equal(clubKey, clubMgr.clubBase.clubKey);
+
+		Net.GProtocol.OnSend_R_CLUB_MEMBER_LIST(clubKey);
+		MemberListInfo members;
+		Net.GProtocol.OnRecv_A_CLUB_MEMBER_LIST(Answer(PROTOCOL_TYPE.A_CLUB_MEMBER_LIST), out members);
+		Assert.NotNull(clubMgr.members.Find(account.userKey));
+		Assert.Equal(members.users.Count, clubMgr.members.length);
+
+		long gold = account.point;
+		Net.GProtocol.OnSend_R_CLUB_MONEY_DONATE(1000, 0, 100, 10);
+		Net.ClubDonateRewardInfo donated;
+		Assert.True(Net.GProtocol.OnRecv_A_CLUB_MONEY_DONATE(Answer(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION), out donated).isOK);
+		Assert.Equal(100, donated.rewardClubPoint);
+		Assert.Equal(gold - 1000, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
+		Assert.Equal(100, clubMgr.clubBase.clubPoint);
+
+		int cp, exp;
+		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
+		Assert.Equal(0, Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp).server);
+		Assert.Equal(200, clubMgr.clubBase.clubPoint);
+		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
+		Assert.Equal(2, Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp).server);
+		Assert.Equal(200, clubMgr.clubBase.clubPoint);
+	}
+
+	[Fact]
+	public void VersusInfoShowsTheRankAndWeeklyRecordsTheServerHoldsAndAMatchIsFound()
+	{
+		VersusManager vs = Singleton<VersusManager>.Inst;
+		Net.GProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Action);
+		Net.GProtocol.OnRecv_A_VERSUS_INFO(Answer(PROTOCOL_TYPE.A_VERSUS_INFO));
+
+		VersusInfo info = vs.vsAction;
+		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
+		Assert.Equal(9, info.rateInfo.currRankRecord.userRank);		// the eight rankers of the mode are all above the default point
+		Assert.Equal(0, info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount);
+		Assert.Equal(9, info.rankerInfos.userRankList.Count);
+		Assert.Equal(2, VersusUserGroupPointTBL.GetData(Versus.eModeType.Action, info.rateInfo.currSeasonCurrPoint).classID);
+
+		Net.GProtocol.OnSend_R_VERSUS_JOIN(info.setInfo);
+		Assert.True(Net.GProtocol.OnRecv_A_VERSUS_JOIN(Answer(PROTOCOL_TYPE.A_VERSUS_JOIN)).isOK);
+		int eventType;
+		Net.GProtocol.OnRecv_E_VERSUS_MATCHING(Answer(PROTOCOL_TYPE.E_VERSUS_MATCHING), out eventType);
+		Assert.Equal("127.0.0.1", vs.matchNetIP);
+		Assert.Equal(server.Port, vs.matchNetPort);
+	}
+
+	[Fact]
+	public void TurnVersusMatchIsFoundWithBothTeamsAndListedInTheLobby()
+	{
+		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
+		tv.Initialize();
+
+		Net.GProtocol.OnSend_R_TURNVERSUS_MATCH_PLAY(1, 1, 0);
+		uint matchIDx = 0;
+		Assert.True(Net.GProtocol.OnRecv_A_TURNVERSUS_MATCH_PLAY(Answer(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY), ref matchIDx).isOK);
+		Assert.Equal(account.teamName, tv.matchDataMgr.teamMgr.awayTeam.teamName);
+		Assert.Equal(10, tv.matchDataMgr.teamMgr.homeTeam.players.Length);
+
+		Net.GProtocol.OnSend_R_TURNVERSUS_USER_INFO();
+		Assert.True(Net.GProtocol.OnRecv_A_TURNVERSUS_USER_INFO(Answer(PROTOCOL_TYPE.A_TURNVERSUS_USER_INFO)).isOK);
+		TurnVersus.MatchInfo listed = tv.GetMatchInfo(matchIDx);
+		Assert.NotNull(listed);
+		Assert.True(listed.isMyTurn);
+	}
+}

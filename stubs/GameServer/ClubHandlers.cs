@@ -704,15 +704,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The server's side of every turn versus game: a starting nine and a pitcher.
+		/// The server's side of every turn versus game: team 2 of the player table, its nine at
+		/// their main positions (C to RF, then DH) and its first starting pitcher.
 		/// </summary>
 		static List<Card> OpponentCards()
 		{
-			byte[] positions = { 8, 6, 3, 0, 7, 5, 2, 4, 9 };
+			byte[] positions = { 2, 3, 4, 5, 6, 7, 8, 9, 0 };
 			List<Card> cards = new List<Card>();
 			for (int i = 0; i < positions.Length; i++)
-				cards.Add(new Card { uniqueID = 7001 + i, playerID = 10001 + i, position = positions[i], batNum = (byte)(i + 1) });
-			cards.Add(new Card { uniqueID = 7010, playerID = 20001, position = 10, batNum = 0 });
+				cards.Add(new Card { uniqueID = 7001 + i, playerID = 10016 + i, position = positions[i], batNum = (byte)(i + 1) });
+			cards.Add(new Card { uniqueID = 7010, playerID = 10025, position = 10, batNum = 0 });
 			return cards;
 		}
 
@@ -731,7 +732,7 @@ namespace GameServer
 			if (a != null && isMatching)
 			{
 				int n = m_TurnMatches.Count(o => o.user == a);
-				m = new TurnMatch { idx = m_NextTurnMatch++, user = a, oppName = "Turn Rival " + (n + 1), oppTeamNo = (byte)(2 + n % 9), oppKey = 810000 + n };
+				m = new TurnMatch { idx = m_NextTurnMatch++, user = a, oppName = "Turn Rival " + (n + 1), oppTeamNo = 2, oppKey = 810000 + n };
 				m_TurnMatches.Add(m);
 			}
 			else if (a != null)

@@ -119,6 +119,7 @@ public class TurnVersusScene : MonoBehaviour, IScene
         // 매치 시작하기전에는 Default 서브씬 사용
         Singleton<AppScene>.Inst.ChangeSubSceneType((int)SubSceneType.Default);
         GameData.OnMatchMode(Match.GameMode.TurnVersus);
+        TurnVersusMatchProtocol.Apply();
         AppScene.Load(SceneType.GamePlayScene);
         
         // The background music is stopped after the load has been requested.

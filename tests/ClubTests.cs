@@ -90,11 +90,20 @@ public class ClubVersusServerTests : System.IDisposable
 		ClubManager clubMgr = Singleton<ClubManager>.Inst;
 		clubMgr.Initialize();
 
-		Net.GProtocol.OnSend_R_CLUB_SEARCH("sluggers", 0, 100, 0, 0);
-		Net.SearchResultInfo found;
-		Net.GProtocol.OnRecv_A_CLUB_SEARCH(Answer(PROTOCOL_TYPE.A_CLUB_SEARCH), out found);
-		Assert.Single(found.lstSearch);
-		Assert.Equal("Seoul Sluggers", found.lstSearch[0].clubBase.clubName);
+		// 검색 화면의 검색 : 답은 클럽 씬의 프로토콜이 검색 결과로 받는다 (새 검색은 바꾸고, 다음 쪽은 붙인다)
+		ClubSceneProtocol protocol = new ClubSceneProtocol();
+		clubMgr.searchInfo.Initialize();
+		clubMgr.searchInfo.clubName = "sluggers";
+		clubMgr.searchInfo.OnSearch();
+		protocol.OnRecvMessage(PROTOCOL_TYPE.A_CLUB_SEARCH, Answer(PROTOCOL_TYPE.A_CLUB_SEARCH));
+		Assert.Single(clubMgr.searchInfo.lstResult);
+		Assert.Equal("Seoul Sluggers", clubMgr.searchInfo.lstResult[0].clubBase.clubName);
+		Assert.True(clubMgr.searchInfo.isLastPage);
+		clubMgr.searchInfo.clubName = "club";
+		clubMgr.searchInfo.OnSearch(false);
+		protocol.OnRecvMessage(PROTOCOL_TYPE.A_CLUB_SEARCH, Answer(PROTOCOL_TYPE.A_CLUB_SEARCH));
+		Assert.Equal(2, clubMgr.searchInfo.lstResult.Count);
+		Club.ClubSearch found = clubMgr.searchInfo.lstResult[0];
 
 		// 이름 확인이 거절하는 이름은 서버도 거절한다
 		Assert.False(ClubCreateBoxUI.IsValidName("   "));
@@ -102,7 +111,7 @@ public class ClubVersusServerTests : System.IDisposable
 		Assert.Equal(GameServer.GameServer.CLUB_NAME_INVALID, Net.GProtocol.OnRecv_A_CLUB_CREATE(Answer(PROTOCOL_TYPE.A_CLUB_CREATE)).server);
 		Assert.False(clubMgr.isJoin);
 
-		int clubKey = found.lstSearch[0].clubBase.clubKey;
+		int clubKey = found.clubBase.clubKey;
 		Net.GProtocol.OnSend_N_CLUB_JOIN_SEND(clubKey, "hello", 70);
 		int joined;
 		Assert.True(Net.GProtocol.OnRecv_E_CLUB_JOIN_FINISH(Answer(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH), out joined).isOK);

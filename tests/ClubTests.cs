@@ -142,6 +142,22 @@ public class ClubVersusServerTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ClubIsCreatedPaidWithTheFoundingGoldOfTheTableAndItsFounderManagesIt()
+	{
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		clubMgr.Initialize();
+		long gold = account.point;
+
+		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
+		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
+
+		Assert.True(clubMgr.isJoin);
+		Assert.Equal(ClubMemberLevel.Manager, clubMgr.myMemberInfo.authLevel);
+		Assert.Equal(gold - (long)ClubDefineTBL.GetData(ClubDefine.Found_Gold), Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
+		Assert.Equal((uint)ClubDefineTBL.GetData(ClubDefine.Min_Members), clubMgr.clubBase.maxMemberCnt);
+	}
+
+	[Fact]
 	public void VersusInfoShowsTheRankAndWeeklyRecordsTheServerHoldsAndAMatchIsFound()
 	{
 		VersusManager vs = Singleton<VersusManager>.Inst;

@@ -1,0 +1,216 @@
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards), from the accounts it holds.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class GameServer
+	{
+		// Hall of fame record kinds (the client's subType): each ranks the accounts by one value.
+		public const int HOF_RECORD_POINT = 1;		// game money held
+		public const int HOF_RECORD_CARDS = 2;		// player cards held
+		static readonly int[] HOF_RECORDS = { HOF_RECORD_POINT, HOF_RECORD_CARDS };
+		const int HOF_RANK_MAX = 50;
+
+		// HallofFameManager.TYPE of the client
+		const byte HOF_DAILY = 0, HOF_TOTAL = 1, HOF_WEEKLY = 2;
+
+		// A_COLLECTION_REWARD result codes
+		const byte COLLECTION_OK = 0;
+		const byte COLLECTION_NOT_FOUND = 1;
+		const byte COLLECTION_ALREADY = 2;
+		const byte COLLECTION_NOT_ENOUGH = 3;
+
+		// Item IDs that are money (ItemTBL)
+		const int ITEM_GOLD = 49900001, ITEM_CASH = 49900002, ITEM_MILEAGE = 49900003;
+
+		// What the modes keep per account.
+		class ModeState
+		{
+			public List<int> rewardedCollections = new List<int>();
+		}
+		readonly Dictionary<Account, ModeState> m_ModeStates = new Dictionary<Account, ModeState>();
+
+		ModeState StateOf(Account a)
+		{
+			ModeState s;
+			if (!m_ModeStates.TryGetValue(a, out s))
+			{
+				s = new ModeState();
+				m_ModeStates.Add(a, s);
+			}
+			return s;
+		}
+
+		partial void RegisterModeHandlers()
+		{
+			On(PROTOCOL_TYPE.R_HOF_LIST, OnHofList);
+			On(PROTOCOL_TYPE.R_HOF_RANK, OnHofRank);
+			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
+		}
+
+		#region Hall of fame
+
+		static long HofValue(Account a, int record)
+		{
+			switch (record)
+			{
+				case HOF_RECORD_POINT: return a.point;
+				case HOF_RECORD_CARDS: return a.cards.Count;
+			}
+			return 0;
+		}
+
+		// The accounts with a team, best value first (ties by user key).
+		List<Account> HofRanking(int record)
+		{
+			List<Account> list = new List<Account>();
+			foreach (Account a in m_Accounts.Values)
+				if (a.hasTeam) list.Add(a);
+			list.Sort((x, y) =>
+			{
+				int c = HofValue(y, record).CompareTo(HofValue(x, record));
+				return c != 0 ? c : x.userKey.CompareTo(y.userKey);
+			});
+			return list;
+		}
+
+		static int WeekOfYear(DateTime now)
+		{
+			return System.Globalization.CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(now, System.Globalization.CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+		}
+
+		/// <summary>
+		/// The week, the seconds left in it, the leader of each record kind (today's and all-time
+		/// lists hold the same leaders: the stand-in keeps no history) and no nation records.
+		/// </summary>
+		void OnHofList(Session session, BodyReader body, byte enc)
+		{
+			DateTime now = DateTime.Now;
+			int daysLeft = ((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7;
+			if (daysLeft == 0) daysLeft = 7;
+			int secondsLeft = (int)(now.Date.AddDays(daysLeft) - now).TotalSeconds;
+
+			BodyWriter w = new BodyWriter().Int(WeekOfYear(now)).Int(secondsLeft);
+			for (int list = 0; list < 2; ++list)
+			{
+				List<int> kinds = new List<int>();
+				foreach (int record in HOF_RECORDS)
+					if (HofRanking(record).Count > 0) kinds.Add(record);
+				w.Byte(kinds.Count);
+				foreach (int record in kinds)
+				{
+					Account top = HofRanking(record)[0];
+					w.Int(top.userKey).Long(HofValue(top, record)).Int(record).Int(1);
+					w.Byte(top.nation).Str(top.teamName).Byte(top.teamNo).Byte(0);
+				}
+			}
+			w.Byte(0).Byte(0);		// daily and all-time nation records
+			session.Send(PROTOCOL_TYPE.A_HOF_LIST, w);
+		}
+
+		/// <summary>
+		/// One record kind's ranking: the asker's own value and rank, then the ranked accounts.
+		/// </summary>
+		void OnHofRank(Session session, BodyReader body, byte enc)
+		{
+			byte type = body.Byte();
+			int record = body.Int();
+			int weekly = body.Int();
+			Account me = session.account;
+
+			List<Account> ranking = HofRanking(record);
+			int myRank = (me != null) ? ranking.IndexOf(me) + 1 : 0;
+
+			BodyWriter w = new BodyWriter().Byte(type).Int(record).Int(type == HOF_TOTAL ? -1 : weekly);
+			w.Int(me != null ? me.userKey : 0).Long(me != null ? HofValue(me, record) : 0).Int(myRank);
+			int count = Math.Min(ranking.Count, HOF_RANK_MAX);
+			w.Byte(count);
+			for (int i = 0; i < count; ++i)
+			{
+				Account a = ranking[i];
+				w.Int(a.userKey).Long(HofValue(a, record)).Int(i + 1).Int(record);
+				w.Byte(0).Str(a.teamName).Byte(a.teamNo).Byte(a.nation);
+			}
+			session.Send(PROTOCOL_TYPE.A_HOF_RANK, w);
+		}
+
+		#endregion
+
+		#region Collection
+
+		/// <summary>
+		/// A collection's reward, once: the cards sent must be the account's own and make up at
+		/// least the collection's complete rate of its cards. The reward item is paid in.
+		/// </summary>
+		void OnCollectionReward(Session session, BodyReader body, byte enc)
+		{
+			int collectionUID = body.Int();
+			int count = body.Byte();
+			List<int> cardUIDs = new List<int>();
+			for (int i = 0; i < count; ++i)
+				cardUIDs.Add(body.Int());
+
+			byte result = CollectionReward(session.account, collectionUID, cardUIDs);
+			BodyWriter w = new BodyWriter().Byte(result);
+			if (result == COLLECTION_OK)
+				w.Int(collectionUID);
+			session.Send(PROTOCOL_TYPE.A_COLLECTION_REWARD, w);
+		}
+
+		byte CollectionReward(Account a, int collectionUID, List<int> cardUIDs)
+		{
+			if (Singleton<CollectionTBL>.Inst.length == 0) Singleton<CollectionTBL>.Inst.Initialize();
+			if (Singleton<CollectionListTBL>.Inst.length == 0) Singleton<CollectionListTBL>.Inst.Initialize();
+
+			CollectionSeriesData series = CollectionTBL.GetData(collectionUID);
+			List<CollectionListData> needs = CollectionListTBL.GetData(collectionUID);
+			if (a == null || series == null || needs == null || needs.Count == 0)
+				return COLLECTION_NOT_FOUND;
+
+			ModeState state = StateOf(a);
+			if (state.rewardedCollections.Contains(collectionUID))
+				return COLLECTION_ALREADY;
+
+			// Each needed card is matched by one distinct card of the account among those sent.
+			List<Card> free = a.cards.FindAll(c => cardUIDs.Contains(c.uniqueID));
+			int held = 0;
+			foreach (CollectionListData need in needs)
+			{
+				Card card = free.Find(c => c.playerID == need.PlayerID && c.enchant >= need.Enchant);
+				if (card == null) continue;
+				free.Remove(card);
+				++held;
+			}
+			if (held * 100 < series.completeRate * needs.Count)
+				return COLLECTION_NOT_ENOUGH;
+
+			state.rewardedCollections.Add(collectionUID);
+			PayItem(a, series.RewardItemID, series.RewardItemCount);
+			return COLLECTION_OK;
+		}
+
+		// Money items go into the account's money; any other item into its items.
+		void PayItem(Account a, int itemID, int count)
+		{
+			switch (itemID)
+			{
+				case ITEM_GOLD: a.point += count; return;
+				case ITEM_CASH: a.cash += count; return;
+				case ITEM_MILEAGE: a.mileage += count; return;
+			}
+			Item item = a.items.Find(x => x.itemID == itemID);
+			if (item == null)
+			{
+				int uniqueID = 5001;
+				foreach (Item held in a.items)
+					uniqueID = Math.Max(uniqueID, held.uniqueID + 1);
+				item = new Item { uniqueID = uniqueID, itemID = itemID };
+				a.items.Add(item);
+			}
+			item.count += count;
+		}
+
+		#endregion
+	}
+}

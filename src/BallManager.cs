@@ -31,6 +31,16 @@ public class BallManager
 
 	float destroyTime = -1.0f;
 
+	// 타구가 지금까지 알린 것 : 첫 착지, 멈춤, 죽은 공
+	bool reportImpact;
+	bool reportEnd;
+	bool reportDead;
+
+	/// <summary>
+	/// 투구가 목표점(포수 미트)까지 왔다
+	/// </summary>
+	public bool isPitchEnd { get { return ballType == BallType.PitchBall && pitchRatio >= 1.0f; } }
+
 	public BallManager()
 	{
 		ballType = BallType.None;
@@ -144,6 +154,7 @@ public class BallManager
 		ballObject.transform.position = hitPos;
 		destroyTime = -1.0f;
 		ballType = BallType.HitBall;
+		reportImpact = reportEnd = reportDead = false;
 	}
 
 	/// <summary>
@@ -229,8 +240,42 @@ public class BallManager
 					float time = ballPhysics.GetLiveTime() + Time.deltaTime;
 					ballPhysics.SetLiveTime(time);
 					ballObject.transform.position = ballPhysics.GetPosition(time);
+					if (ballType == BallType.HitBall)
+						ReportHitBall(time);
 				}
 				break;
+		}
+	}
+
+	/// <summary>
+	/// 타구의 때를 경기에 알린다 : 첫 착지(또는 펜스를 넘음), 멈춤, 그리고 경기장 밖으로 나간 공(홈런, 인정 2루타)이나
+	/// 땅에 떨어진 파울은 죽은 공.
+	/// </summary>
+	void ReportHitBall(float time)
+	{
+		float impactTime = ballPhysics.GetImpactTime(0);
+		if (!reportImpact && time >= impactTime)
+		{
+			reportImpact = true;
+			gameMgr.OnBallReport(ObjectReportType.BallImpact);
+		}
+		if (ballType != BallType.HitBall)
+			return;
+
+		if (!reportEnd && time >= ballPhysics.GetEndTime())
+		{
+			reportEnd = true;
+			gameMgr.OnBallReport(ObjectReportType.BallEnd);
+		}
+		if (ballType != BallType.HitBall)
+			return;
+
+		bool outOfPlay = gameInfo.hitResult == HitResult.Homerun || gameInfo.hitResult == HitResult.GroundDouble;
+		bool foulDown = gameInfo.isFoul && reportImpact;
+		if (!reportDead && (foulDown || (outOfPlay && (reportEnd || time >= impactTime))))
+		{
+			reportDead = true;
+			gameMgr.OnBallReport(ObjectReportType.BallDead);
 		}
 	}
 }

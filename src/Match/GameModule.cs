@@ -279,6 +279,15 @@ namespace Match
                         gameMgr.SetGameState(StateType.ChangeInningEnd);
                     break;
 
+                case StateType.Throw:
+                    // 치지 못한 투구가 포수 미트에 닿으면 판정 : 사구, 스트라이크(헛스윙 포함)나 삼진, 볼이나 볼넷
+                    if (gameMgr.ballMgr.isPitchEnd && !gameInfo.isHit)
+                    {
+                        gameInfo.hitResult = GetPitchResult();
+                        gameMgr.SetGameState(StateType.ThrowEnd);
+                    }
+                    break;
+
                 case StateType.Hit:
                     // 타구가 나가면 수비와 주루가 움직이는 인플레이로
                     gameMgr.SetGameState(StateType.Control);
@@ -389,16 +398,18 @@ namespace Match
         }
 
         /// <summary>
-        /// 홈을 밟은 (아웃이 아닌) 주자를 점수로 : 주자의 득점, 투수의 실점, 타자의 타점 (실책과 병살은 타점 없음).
+        /// 홈을 밟은 (아웃이 아닌) 주자를 점수로 (홈런이면 모두) : 주자의 득점, 투수의 실점, 타자의 타점 (실책과 병살은 타점 없음).
         /// </summary>
         protected void CountRuns()
         {
             AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
+            // 홈런은 타자와 누상의 주자가 모두 들어온다
+            bool homerun = gameInfo.hitResult == HitResult.Homerun;
             int runs = 0;
             for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
             {
                 PlayerAIAttack runner = runnerMgr.GetRunner(pos);
-                if (runner == null || !runner.isScore || runner.isOut || scoredRunners.Contains(runner))
+                if (runner == null || !(runner.isScore || homerun) || runner.isOut || scoredRunners.Contains(runner))
                     continue;
                 scoredRunners.Add(runner);
                 GameRecorder.OnRunScored(runner.m_Player);
@@ -424,6 +435,18 @@ namespace Match
                 GameRecorder.OnOut(pitcher);
             GameRecorder.OnAtBatEnd(batter, pitcher, GetAtBatResult());
             outsAtBat = gameInfo.outCount;
+        }
+
+        /// <summary>
+        /// 치지 않은 (또는 헛친) 투구의 판정. 세 번째 스트라이크는 삼진, 네 번째 볼은 볼넷.
+        /// </summary>
+        protected HitResult GetPitchResult()
+        {
+            if (gameInfo.isHitByPitch)
+                return HitResult.HitByPitch;
+            if (gameInfo.isSwing || GameUtil.IsStrike(gameMgr.ballMgr.splineZeroPos))
+                return (gameInfo.strikeCount >= GameInfo.STRIKE_MAX - 1) ? HitResult.StrikeOut : HitResult.Strike;
+            return (gameInfo.ballCount >= GameInfo.BALL_MAX - 1) ? HitResult.Balls : HitResult.Ball;
         }
 
         /// <summary>

@@ -24,6 +24,23 @@ namespace Unit
 		public int Count { get { return (labels != null) ? labels.Length : 0; } }
 
 		/// <summary>
+		/// Sets label index to the text; an index outside the labels is ignored.
+		/// </summary>
+		public void Apply(int index, string text)
+		{
+			if (labels == null || index < 0 || index >= labels.Length)
+				return;
+
+			UIUtil.SetLabel(labels[index], text);
+		}
+
+		public static void SetLabel(StringUIs uis, int index, string text)
+		{
+			if (uis != null)
+				uis.Apply(index, text);
+		}
+
+		/// <summary>
 		/// Sets label index to the string; an index outside the labels is ignored.
 		/// </summary>
 		public static void SetLabel(StringUIs uis, int index, int stringID)
@@ -32,6 +49,11 @@ namespace Unit
 				return;
 
 			UIUtil.SetLabel(uis.labels[index], stringID);
+		}
+
+		public static void SetLabel(StringUIs uis, int index, uint stringID)
+		{
+			SetLabel(uis, index, (int)stringID);
 		}
 	}
 }

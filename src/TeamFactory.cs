@@ -55,7 +55,7 @@ public static class TeamFactory
             PlayerData playerData = (0 < cardID) ? PlayerTBL.GetData(cardID) : null;
             if (playerData != null)
             {
-                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant);
+                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant, 0);
                 if (playerCard != null)
                 {
                     playerCard.pitcherIndex = i;
@@ -78,7 +78,7 @@ public static class TeamFactory
             PlayerData playerData = (0 < cardID) ? PlayerTBL.GetData(cardID) : null;
             if (playerData != null)
             {
-                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant);
+                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant, 0);
                 if (playerCard != null)
                 {
                     playerCard.batterIndex = i;
@@ -210,7 +210,7 @@ public static class TeamFactory
             }
             else
             {
-                playerCard = PlayerFactory.BuildNewCard(data.playerID, enchant);
+                playerCard = PlayerFactory.BuildNewCard(data.playerID, enchant, 0);
 
                 // 난이도별 스텟 세팅
                 Season.Utility.ApplyAIPlayerStat(playerCard, level);

@@ -55,7 +55,7 @@ public static class TeamFactory
             PlayerData playerData = (0 < cardID) ? PlayerTBL.GetData(cardID) : null;
             if (playerData != null)
             {
-                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant);
+                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant, 0);
                 if (playerCard != null)
                 {
                     playerCard.pitcherIndex = i;
@@ -78,7 +78,7 @@ public static class TeamFactory
             PlayerData playerData = (0 < cardID) ? PlayerTBL.GetData(cardID) : null;
             if (playerData != null)
             {
-                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant);
+                PlayerBase playerCard = PlayerFactory.BuildNewCard(cardID, enchant, 0);
                 if (playerCard != null)
                 {
                     playerCard.batterIndex = i;

@@ -58,14 +58,20 @@ public class GamePlayScene : MonoBehaviour, IScene
 
 	#region IScene
 	/// <summary>
-	/// 뒤로 가기 : 열린 팝업이 먼저 닫히고, 아니면 경기를 멈추고 일시정지 팝업을 연다.
+	/// 뒤로 가기 : 경기 중 열린 설정, 일시정지 팝업이 차례로 닫히고 (경기가 다시 흐른다), 아니면 경기를
+	/// 멈추고 일시정지 팝업을 연다.
 	/// </summary>
 	public bool OnBack()
 	{
 		if (gameMgr == null)
 			return false;
 
-		if (MainUI.main != null && MainUI.main.Shuts())
+		GameOptionUI optionUI = FindObjectOfType<GameOptionUI>();
+		if (optionUI != null && optionUI.Shuts())
+			return true;
+
+		MatchPausePopupUI pausePopupUI = FindObjectOfType<MatchPausePopupUI>();
+		if (pausePopupUI != null && pausePopupUI.Shuts())
 			return true;
 
 		gameMgr.gameInterface.OnGamePause();

@@ -128,6 +128,17 @@ namespace Net
 
         public void UpdateAddress(SERVER_TYPE type, string address, ushort port)
         {
+            // 게임 서버 주소는 설정(GAME_SERVER_HOST, GAME_SERVER_PORT)이 있으면 그것이 config 의 주소를 대신한다.
+            if (type == SERVER_TYPE.GSERVER)
+            {
+                string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+                ushort settingPort;
+                if (!string.IsNullOrEmpty(host))
+                    address = host;
+                if (ushort.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out settingPort))
+                    port = settingPort;
+            }
+
             Server server = Get(type);
             server.host = address;
             server.port = port;

@@ -31,6 +31,12 @@ public class MailBoxSceneUI : UIBase
 		AddClick(button_Inventory, () => OnTab(MailBoxSubScene.Type.Inventory));
 		AddClick(button_Exchange, () => OnTab(MailBoxSubScene.Type.Exchange));
 		AddClick(button_RecvAll, () => { if (onRecvAll != null) onRecvAll(); });
+
+		// 탭이 들어올 때 자기 패널을 켠다
+		if (group_Mail != null)
+			group_Mail.SetActive(false);
+		InActiveInventoryUI();
+		InActiveExchangeUI();
 	}
 
 	static void AddClick(UIButton button, EventDelegate.Callback call)

@@ -41,7 +41,7 @@ namespace GameServer
 		/// <summary>
 		/// The account the stand-in holds for a platform user it has not seen: a made team (its name
 		/// from the user key, so no two accounts share one) with a starting nine, a starting
-		/// pitcher, some money and a few items.
+		/// pitcher, and some money (no items: the item table holds only money and equipment).
 		/// </summary>
 		public static Account CreateDefault(string userID, int userKey)
 		{
@@ -65,8 +65,6 @@ namespace GameServer
 			}
 			a.cards.Add(new Card { uniqueID = 1010, playerID = 10010, position = 10, batNum = 0 });
 
-			a.items.Add(new Item { uniqueID = 5001, itemID = 100001, count = 3 });
-			a.items.Add(new Item { uniqueID = 5002, itemID = 100002, count = 1 });
 			return a;
 		}
 	}

@@ -49,6 +49,10 @@ public class LoginScene : MonoBehaviour, IScene
 
     bool Initialize()
     {
+        // The app's own strings (AppStringTBL) ship with it: they are read before the tables are
+        // loaded, so the login's first messages show their text.
+        AppString.Initialize();
+
         // The UI comes first: every step writes its message to it.
         sceneUI = MainUI.ActiveUI<LoginSceneUI>(UI.LoginScene, new UIResc("Login/LoginSceneUI"));
         sceneUI.onEnterGame = OnEnterGame;

@@ -10,6 +10,7 @@ public enum UI
 	MainMenuScene,
 	GameModeScene,
 	TurnVersusScene,
+	MissionScene,
 	SeasonScene,
 
 	// Common
@@ -55,6 +56,9 @@ public enum UI
 	AutoPlayUI,
 	TutorialUI,
 	DailyCheckBox,
+	HallofFameRankingBox,
+	HallofFameRewardBox,
+	PackagePlayerListBoxUI,
 	MonthlyPassBoxUI,
 	SpacialProductUI,
 	NewUserPakageBoxUI,

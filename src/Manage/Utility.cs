@@ -70,21 +70,23 @@ namespace Manage
 		}
 
 		/// <summary>
-		/// A team or league emblem image by its name (Texture/Emblem/NAME).
-		/// </summary>
-		public static Texture2D GetTeamEmblemTexture(string emblemName)
-		{
-			if (string.IsNullOrEmpty(emblemName)) return null;
-			return Resources.Load<Texture2D>("Texture/Emblem/" + emblemName);
-		}
-
-		/// <summary>
 		/// The team's symbol sprite (TeamListTBL); an unknown team shows "-".
 		/// </summary>
 		public static void SetTeamSymbol(UISprite sprite, int teamID)
 		{
 			TeamListData data = TeamListTBL.GetData(teamID);
 			UIUtil.SetSprite(sprite, data != null ? data.teamSymbol : "-", false);
+		}
+
+		/// <summary>
+		/// The colour of a team's symbol (TeamGroupTBL's symbol colour in TeamColorTBL); white for an
+		/// unknown team.
+		/// </summary>
+		public static Color GetTeamSymbolColor(int teamNo)
+		{
+			TeamGroupData groupData = TeamGroupTBL.GetData(teamNo);
+			TeamColorData colorData = (groupData != null) ? TeamColorTBL.GetData(groupData.teamSymbolColorId) : null;
+			return (colorData != null) ? colorData.color : Color.white;
 		}
 
 		/// <summary>

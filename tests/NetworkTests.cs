@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
+using Gong.Platform;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using NetworkManager = Net.NetworkManager;
 
@@ -213,5 +216,94 @@ public class NetworkTests : IDisposable
 
 		Assert.Equal(PROTOCOL_TYPE.A_HOTTIME_INFO, (PROTOCOL_TYPE)Pump(net, NETWORK_ACTION.eNET_RECV_TCP).packetType);
 		net.Release();
+	}
+}
+
+// The login from the start through the game's own code: LoginScene's steps (config, guest sign-in,
+// tables, server connect, account login and data load) against the game server stand-in, then the
+// enter button to the main menu.
+public class LoginTests : IDisposable
+{
+	readonly GameServer.GameServer server;
+
+	public LoginTests()
+	{
+		// One login per test: the login state and request locks a previous test left are cleared.
+		PlayerLoop.Reset();
+		Net.GServer.OnLogin(false);
+		Net.GServer.OnLoadDataCount(0);
+		PacketChecker.UnlockAll();
+		server = new GameServer.GameServer(0, 0);
+		server.Log = TextWriter.Null;
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
+		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
+		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
+	}
+
+	public void Dispose()
+	{
+		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
+	}
+
+	// The login scene's steps up to the enter button (a guest signs in, the account is logged in and loaded).
+	LoginSceneUI Login()
+	{
+		SceneManager.LoadNow("LoginScene");
+		PlayerLoop.RunFrames(3);
+
+		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
+		loginUI.OnClick_Guest();
+		MessageLogoBoxUI.main.OnOk();
+		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
+		return loginUI;
+	}
+
+	[Fact]
+	public void GuestLoginReachesTheMainMenuWithTheServersAccount()
+	{
+		LoginSceneUI loginUI = Login();
+		loginUI.OnClick_EnterGame();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
+
+		GameServer.Account account = server.GetAccount(GPSDK.getUser().platformUID);
+		UserBase user = Singleton<UserBase>.Inst;
+		Assert.Equal(account.teamName, user.TeamName);
+		Assert.Equal(account.point, user.GetMoney(E_GAME_MONEY.eGM_POINT));
+		Assert.Equal(account.cash, user.GetMoney(E_GAME_MONEY.eGM_CASH));
+		foreach (GameServer.Card card in account.cards)
+			Assert.Equal(card.playerID, Singleton<CardManager>.Inst.FindCard(card.uniqueID).playerID);
+	}
+
+	// The team name check is answered by the server from the names it holds: an empty name is
+	// invalid (2), another account's team name is taken (1), a new one is free (0).
+	[Fact]
+	public void TeamNameCheckRefusesEmptyAndTakenNames()
+	{
+		GameServer.Account other = server.GetAccount("another-user");
+		Login();
+
+		int answer = -1;
+		Singleton<Net.NetworkManager>.Inst.CallBackRecv((type, reader) =>
+		{
+			if (type == PROTOCOL_TYPE.A_TEAMNAME_CHECK)
+				answer = Net.GProtocol.OnRecv_A_TEAMNAME_CHECK(reader).server;
+		});
+		Func<string, int> check = name =>
+		{
+			answer = -1;
+			Assert.True(Net.GProtocol.OnSend_R_TEAMNAME_CHECK(name).isOK);
+			Assert.True(PlayerLoop.RunUntil(() => answer >= 0, 30f));
+			return answer;
+		};
+
+		Assert.Equal(2, check("   "));
+		Assert.Equal(1, check(other.teamName));
+		Assert.Equal(0, check("Seoul Comets"));
 	}
 }

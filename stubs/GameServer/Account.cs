@@ -56,14 +56,14 @@ namespace GameServer
 			a.mileage = 0;
 
 			// Batting order 1..9 at the nine field positions, each a player of that main position in the
-			// client's PlayerTBL (10001 C ... 10008 RF, 10009 DH), then the starting pitcher 10010.
+			// client's PlayerTBL (10001 C ... 10008 RF, 10009 DH), then the starting pitcher 10011.
 			byte[] positions = { 8, 6, 3, 0, 7, 5, 2, 4, 9 };
 			for (int i = 0; i < positions.Length; i++)
 			{
 				int playerID = positions[i] == 0 ? 10009 : 10001 + positions[i] - 2;
 				a.cards.Add(new Card { uniqueID = 1001 + i, playerID = playerID, position = positions[i], batNum = (byte)(i + 1) });
 			}
-			a.cards.Add(new Card { uniqueID = 1010, playerID = 10010, position = 10, batNum = 0 });
+			a.cards.Add(new Card { uniqueID = 1010, playerID = 10011, position = 10, batNum = 0 });
 
 			a.AddTeamDefaults();
 			return a;

@@ -117,4 +117,93 @@ public class SeasonTests
 		}
 		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
+	// A season of the first level: its teams and schedule are made, the first round's games are
+	// played (each home team wins), and the standings take the round in: winners 1-0 above the
+	// losers 0-1.
+	[Fact]
+	public void ARoundOfTheSeasonGoesIntoTheStandings()
+	{
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 1;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 1, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		Assert.Equal(10, season.pennantRace.maxRoundNumber);
+		Assert.NotNull(season.GetUserMatchPlay());
+
+		Season.MatchPlaying round = season.GetMatchPlaying();
+		Assert.Equal(3, round.roundMatches.Count);
+		foreach (Season.MatchPlay play in round.roundMatches)
+		{
+			Match.GameResult result = new Match.GameResult();
+			result.gameScore = new Match.GameScore();
+			result.gameScore.Reset(1, 12);
+			result.gameScore.AddScore(2);
+			result.gameScore.ChangeInning();
+			result.gameScore.AddScore(5);
+			result.awayTeamRecord = new TeamRecord(play.awayTeamID, play.awayTeamID, false);
+			result.homeTeamRecord = new TeamRecord(play.homeTeamID, play.homeTeamID, false);
+			play.OnMatchResult(result);
+		}
+		Assert.True(round.IsRoundEnd());
+		Assert.True(season.ApplyRoundResult());
+
+		foreach (Season.MatchPlay play in round.roundMatches)
+		{
+			Season.Team home = season.teamMgr.FindTeam(play.homeTeamID);
+			Season.Team away = season.teamMgr.FindTeam(play.awayTeamID);
+			Assert.Equal(1, home.rankInfo.winCount);
+			Assert.Equal(1, away.rankInfo.loseCount);
+			Assert.True(home.ranking < away.ranking);
+			Assert.True(play.matchInfo.isMatchEnd);
+		}
+	}
+
+	// A home run derby round of the season: every bout's two batters hit their home runs by the
+	// AI table, the one with more wins, and the winners meet in the next round.
+	[Fact]
+	public void AHomeRunDerbyRoundSendsTheBatterWithMoreHomeRunsOn()
+	{
+		Assert.True(AppData.Initialize());
+
+		Season.HRDerbyManager derby = new Season.HRDerbyManager();
+		Assert.True(derby.ApplyRounds());
+		for (int no = 1; no <= 8; no++)
+			Assert.True(derby.ApplyRanker(PlayerFactory.BuildNewCard(10000 + no, 3, 0), no, 1, no == 1));
+		derby.ApplyInfo((int)Match.HRDerbyStatus.Playing, 0, 0, 0);
+
+		List<Match.HRDerbyRound> bouts = derby.GetPlayRounds(false);
+		Assert.Equal(4, bouts.Count);
+		foreach (Match.HRDerbyRound bout in bouts)
+		{
+			int away, home;
+			float distance;
+			do
+			{
+				Season.HRDerbyManager.GetSimulResult(1, bout.awayPlayer.player, out away, out distance, false);
+				Season.HRDerbyManager.GetSimulResult(1, bout.homePlayer.player, out home, out distance, false);
+			}
+			while (away == home);
+			bout.awayPlayer.SetHomerun(away, distance);
+			bout.homePlayer.SetHomerun(home, distance);
+		}
+		Assert.True(derby.ApplyRoundFinish());
+
+		List<int> winners = new List<int>();
+		foreach (Match.HRDerbyRound bout in bouts)
+		{
+			Match.HRDerbyPlayerEx winner = bout.GetWinner();
+			Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
+			Assert.True(winner.totalCount > loser.totalCount);
+			winners.Add(winner.number);
+		}
+		foreach (Match.HRDerbyRound next in derby.rounds.GetRounds(2))
+		{
+			Assert.Contains(next.awayPlayer.number, winners);
+			Assert.Contains(next.homePlayer.number, winners);
+		}
+	}
 }

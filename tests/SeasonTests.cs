@@ -206,4 +206,31 @@ public class SeasonTests
 			Assert.Contains(next.homePlayer.number, winners);
 		}
 	}
+	// Making a season: the level list shows every level, and a tap on a level the user has not
+	// opened yet (fewer seasons won than its terms) is turned down; an open one is chosen.
+	[Fact]
+	public void ALockedSeasonLevelCannotBeChosen()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+
+		Season.CreateInfo info = new Season.CreateInfo();
+		info.AddCreateInfo(new Season.CreateBaseInfo(1, 1, 2017, 0));
+		info.AddCreateInfo(new Season.CreateBaseInfo(2, 0, 2017, 0));
+
+		SeasonLevelSelectUI ui = MainUI.ActiveUI<SeasonLevelSelectUI>(UI.SeasonScene, new UIResc("Season/SeasonLevelSelectUI"));
+		List<int> chosen = new List<int>();
+		ui.onSelectLevel = level => chosen.Add(level);
+		ui.Apply(info);
+
+		// the list's rows (the row prefab the screen holds is not one of them)
+		SeasonLevelSelectListItem[] items = System.Array.FindAll(ui.GetComponentsInChildren<SeasonLevelSelectListItem>(), item => item.isInit);
+		Assert.Equal(2, items.Length);
+		foreach (SeasonLevelSelectListItem item in items)
+			item.OnSelectLevel();
+
+		Assert.Equal(new List<int> { 1 }, chosen);
+		Assert.Equal(1, ui.selectLevel);
+		MainUI.CleanUIs();
+	}
 }

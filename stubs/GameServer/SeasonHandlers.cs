@@ -316,7 +316,9 @@ namespace GameServer
 			{
 				int level = int.Parse(row[0]);
 				bool isOpen = level <= sa.openLevel;
-				w.Byte(level).Byte(isOpen ? 1 : 0).Int(int.Parse(row[1])).Int(0).Byte(level == sa.lastWonLevel ? 1 : 0);
+				// the client locks a level while the seasons won (here: levels opened past the first)
+				// are fewer than the level's terms (SeasonSettingDifficultTBL), one a level
+				w.Byte(level).Byte(isOpen ? 1 : 0).Int(int.Parse(row[1])).Int(sa.openLevel - 1).Byte(level == sa.lastWonLevel ? 1 : 0);
 			}
 			sa.lastWonLevel = 0;
 			session.Send(PROTOCOL_TYPE.A_SEASON_LIST, w, enc);

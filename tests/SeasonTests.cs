@@ -233,4 +233,35 @@ public class SeasonTests
 		Assert.Equal(1, ui.selectLevel);
 		MainUI.CleanUIs();
 	}
+	// The season's end gives its awards from the season's records: the home run title goes to the
+	// batter with the most home runs, the next one is second.
+	[Fact]
+	public void TheSeasonsHomeRunTitleGoesToTheBatterWithTheMostHomeRuns()
+	{
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 1;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 1, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+
+		int[] teams = { 3, 4, 5 };
+		int[] players = { 30001, 30016, 30031 };
+		int[] homeRuns = { 12, 30, 7 };
+		for (int i = 0; i < teams.Length; i++)
+		{
+			BatterRecord record = new BatterRecord(players[i], players[i], teams[i]);
+			record.SetRecord(BatterRecord.Type.Game, 10);
+			record.SetRecord(BatterRecord.Type.Bat, 40);
+			record.SetRecord(BatterRecord.Type.Hit1, 8);
+			record.SetRecord(BatterRecord.Type.Homerun, homeRuns[i]);
+			record.SetBaseInfo(3, (int)PlayerPosition.C);
+			season.teamMgr.FindTeam(teams[i]).recordInfo.InsertBatterRecord(record, true);
+		}
+
+		Assert.True(season.RefreshAwardPlayers(true));
+		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
+		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
+	}
 }

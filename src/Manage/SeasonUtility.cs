@@ -69,6 +69,11 @@ namespace Manage
 			return sprite;
 		}
 
+		public static Texture2D GetTeamEmblemTexture(string name)
+		{
+			return string.IsNullOrEmpty(name) ? null : Resources.Load<Texture2D>("Texture/TeamEmblem/" + name);
+		}
+
 		/// <summary>
 		/// 팀이나 리그 엠블럼 그림(Texture/Emblem/이름).
 		/// </summary>

@@ -75,14 +75,6 @@ namespace Manage
 		}
 
 		/// <summary>
-		/// 팀이나 리그 엠블럼 그림(Texture/Emblem/이름).
-		/// </summary>
-		public static Texture2D GetTeamEmblemTexture(string name)
-		{
-			return string.IsNullOrEmpty(name) ? null : Resources.Load<Texture2D>("Texture/Emblem/" + name);
-		}
-
-		/// <summary>
 		/// 등급 엠블럼 아틀라스의 이름 스프라이트를 입힌다. 이름이 없으면 false.
 		/// </summary>
 		public static bool SetGradeEmblemAtlas(UISprite sprite, string name, UnitEnum.IconSize size = UnitEnum.IconSize.IconSize_64)

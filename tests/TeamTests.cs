@@ -1,5 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using Xunit;
+using NetworkManager = Net.NetworkManager;
 
+[Collection("PlayerLoop")]
 public class TeamTests
 {
 	static void LoadEquipTables()
@@ -29,4 +34,114 @@ public class TeamTests
 		Assert.True(top.isTranscendMax);
 		Assert.False(top.isTranscend);
 	}
+
+	// A logged-in user of the game server stand-in: the login's loads go through the client's own
+	// load handlers (cards, rosters, items, equipment), then each team manage request is sent by
+	// Net.GProtocol and its answer read by the matching OnRecv handler.
+	sealed class Online : IDisposable
+	{
+		public readonly GameServer.GameServer server;
+		public readonly NetworkManager net = Singleton<NetworkManager>.Inst;
+
+		public Online(string user)
+		{
+			if (!AppTables.isValid) Assert.True(AppTables.Initialize());
+			CardManager cards = Singleton<CardManager>.Inst;
+			foreach (PlayerBase p in cards.GetPlayers()) cards.RemoveCard(p.uniqueID);
+			Singleton<RosterManager>.Inst.Initialize();
+			Singleton<EquipManager>.Inst.Clear();
+			Singleton<ItemManager>.Inst.Initialize();
+
+			server = new GameServer.GameServer(0, 0);
+			server.Log = TextWriter.Null;
+			server.Start();
+			net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
+			net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
+			Assert.True(Pump(NETWORK_ACTION.eNET_ONCONNECT).bResult);
+
+			PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES);
+			foreach (string a in new[] { user, "token-" + user, "uid", "1.0.0" }) w.SerializeA(a);
+			w.Serialize((byte)0);
+			foreach (string a in new[] { string.Empty, "model", "127.0.0.1" }) w.SerializeA(a);
+			w.Serialize((byte)0); w.Serialize((byte)1); w.Serialize(false); w.Serialize(0.0); w.SerializeA("tblcrc32");
+			Assert.True(w.SendPacketEx());
+			Assert.Equal(0, Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN).ReadByte());
+
+			Net.GProtocol.OnRecv_E_LOAD_GAMEINFO(Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO));
+			Net.GProtocol.OnRecv_E_LOAD_CARDINFO(Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO));
+			List<ItemTBLData> deleted = null;
+			Net.GProtocol.OnRecv_E_LOAD_ITEMINFO(Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO), ref deleted);
+		}
+
+		NetworkAction Pump(NETWORK_ACTION kind)
+		{
+			for (int i = 0; i < 1000; i++)
+			{
+				NetworkAction action = net.frameUpdate(i * 0.01f);
+				if (action != null && action.eAction == kind)
+					return action;
+				if (action == null)
+					System.Threading.Thread.Sleep(5);
+			}
+			throw new TimeoutException(kind.ToString());
+		}
+
+		public PacketRead Receive(PROTOCOL_TYPE expected)
+		{
+			NetworkAction action = Pump(NETWORK_ACTION.eNET_RECV_TCP);
+			Assert.Equal(expected, (PROTOCOL_TYPE)action.packetType);
+			return new PacketRead(action._buff);
+		}
+
+		public void Dispose()
+		{
+			net.Release();
+			server.Stop();
+		}
+	}
+
+	// The lineup the client's optimizer computes from the team's players is sent, checked and stored
+	// by the server, and comes back into the roster: the batting order is the optimizer's.
+	[Fact]
+	public void OptimizedLineupBecomesTheRostersBattingOrder()
+	{
+		using (Online online = new Online("team-optimize"))
+		{
+			List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
+			Assert.NotNull(lineup);
+
+			Assert.True(Net.GProtocol.OnSend_R_LINEUP_OPTIMIZE(1, 0, lineup).isOK);
+			Roster roster = null;
+			Assert.True(Net.GProtocol.OnRecv_A_LINEUP_OPTIMIZE(online.Receive(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE), ref roster).isOK);
+
+			Assert.NotNull(roster);
+			foreach (OptimizerData data in lineup)
+			{
+				if (data.playerBase == null || data.lineupIndex >= 9 || data.position >= PlayerPosition.SP)
+					continue;
+				Assert.Same(data.playerBase, roster.GetLineupBatterByIndex(data.lineupIndex));
+			}
+		}
+	}
+
+	// A piece no one wears goes on a player; the same piece cannot go on a second one.
+	[Fact]
+	public void EquipmentGoesOnOnePlayerAndIsRefusedForASecond()
+	{
+		using (Online online = new Online("team-equip"))
+		{
+			EquipBase bat = Singleton<EquipManager>.Inst.GetNoneEquips()[0];
+			List<PlayerBase> players = Singleton<CardManager>.Inst.GetPlayers();
+
+			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[0].uniqueID, bat.uniqueID).isOK);
+			Net.PlayerEquipResultInfo result = null;
+			Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
+			Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
+
+			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[1].uniqueID, bat.uniqueID).isOK);
+			Assert.False(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
+			Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
+		}
+	}
 }
+

@@ -35,14 +35,17 @@ namespace GameServer
 		public int nextUID = 7001;
 
 		/// <summary>
-		/// What a new account holds for team management: bench players to enchant with, four
+		/// What a new account holds for team management: a bench and a bullpen, four
 		/// grade 1 bats, transcend stones, a team uniform and two empty training slots.
 		/// </summary>
 		public void AddTeamDefaults()
 		{
-			cards.Add(new Card { uniqueID = 1011, playerID = 10016, position = 13, batNum = 10 });
-			cards.Add(new Card { uniqueID = 1012, playerID = 10017, position = 13, batNum = 11 });
-			cards.Add(new Card { uniqueID = 1013, playerID = 10010, position = 11, batNum = 1 });
+			// The bench (six batters) and the bullpen (six pitchers) a full lineup takes.
+			for (int i = 0; i < 6; i++)
+			{
+				cards.Add(new Card { uniqueID = 1011 + i, playerID = 10016 + i, position = 13, batNum = (byte)(10 + i) });
+				cards.Add(new Card { uniqueID = 1021 + i, playerID = 10010 + i, position = 11, batNum = (byte)(1 + i) });
+			}
 			for (int i = 0; i < 4; i++)
 				equips.Add(new Equip { uniqueID = nextUID++, itemID = GameServer.EQUIP_GRADE1_ITEM });
 			items.Add(new Item { uniqueID = 5101, itemID = GameServer.TRANSCEND_STONE_ITEM, count = 4 });

@@ -143,5 +143,104 @@ public class TeamTests
 			Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
 		}
 	}
+
+	// The enchant uses the material card up; the target goes up one step, or on a failure without
+	// protection falls back to step 1 and keeps the failure's points.
+	[Fact]
+	public void EnchantUsesTheMaterialAndRaisesOrResetsTheTarget()
+	{
+		using (Online online = new Online("team-enchant"))
+		{
+			CardManager cards = Singleton<CardManager>.Inst;
+			PlayerBase target = cards.FindCard(1011);
+			PlayerBase material = cards.FindCard(1012);
+			target.playerEnchant = 1;
+
+			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_ENCHANT(target.uniqueID, material.uniqueID, 0, 0).isOK);
+			PlayerBase[] result; bool success, isProtected; int point;
+			Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_ENCHANT(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT), out result, out success, out isProtected, out point).isOK);
+
+			Assert.Null(cards.FindCard(1012));
+			if (success)
+				Assert.Equal(2, target.playerEnchant);
+			else
+				Assert.True(1 == target.playerEnchant && 0 < target.playerEnchantPoint);
+		}
+	}
+
+	// A player put into a training slot trains; when the time is over the training is closed and the
+	// player is one enchant step up. Closing it early is refused.
+	[Fact]
+	public void TrainingRaisesThePlayerOneStepOnlyAfterItsTime()
+	{
+		using (Online online = new Online("team-training"))
+		{
+			TrainingManager training = Singleton<TrainingManager>.Inst;
+			Assert.True(Net.GProtocol.OnSend_R_TRAINING_INFO().isOK);
+			Net.GProtocol.OnRecv_A_TRAINING_INFO(online.Receive(PROTOCOL_TYPE.A_TRAINING_INFO));
+			TrainingSlotData slot = training.GetDataByCardUID(0);
+			Assert.NotNull(slot);
+
+			PlayerBase player = Singleton<CardManager>.Inst.FindCard(1001);
+			int enchant = player.playerEnchant;
+			slot.Apply(player);
+			Assert.True(Net.GProtocol.OnSend_R_TRAINING_START(slot.slotIndex, player.uniqueID, 0, 0).isOK);
+			TraningData started;
+			Assert.True(Net.GProtocol.OnRecv_A_TRAINING_START(online.Receive(PROTOCOL_TYPE.A_TRAINING_START), out started).isOK);
+			Assert.True(slot.isTraining);
+
+			PlayerBase[] players; bool finished = false; int step = 0; TraningData data;
+			Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
+			Assert.False(Net.GProtocol.OnRecv_A_TRAINING_END(online.Receive(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
+
+			System.Threading.Thread.Sleep(GameServer.GameServer.TRAINING_SECONDS * 1000 + 200);
+			Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
+			Assert.True(Net.GProtocol.OnRecv_A_TRAINING_END(online.Receive(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
+			Assert.True(finished);
+			Assert.Equal(enchant + 1, player.playerEnchant);
+			Assert.True(slot.isEmpty);
+		}
+	}
+
+	// A piece absorbs another as experience; two pieces combine into a new one and are used up.
+	[Fact]
+	public void EquipmentGainsExperienceFromMaterialAndCombinesIntoANewPiece()
+	{
+		using (Online online = new Online("team-upgrade"))
+		{
+			EquipManager equips = Singleton<EquipManager>.Inst;
+			List<EquipBase> pieces = equips.GetNoneEquips();
+			Assert.Equal(4, pieces.Count);
+
+			Assert.True(Net.GProtocol.OnSend_R_EQUIP_EXPUP(pieces[0].uniqueID, new[] { pieces[1].uniqueID }, new List<ItemData>()).isOK);
+			Net.GProtocol.EquipExpUpResultInfo expup = new Net.GProtocol.EquipExpUpResultInfo();
+			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_EXPUP(online.Receive(PROTOCOL_TYPE.A_EQUIP_EXPUP), ref expup).isOK);
+			Assert.Equal(pieces[0].addExpPoint, pieces[0].exp);
+			Assert.Null(equips.FindEquip(pieces[1].uniqueID));
+
+			Assert.True(Net.GProtocol.OnSend_R_EQUIP_ITEM_MIX(new[] { pieces[2].uniqueID, pieces[3].uniqueID }).isOK);
+			int made; List<int> used;
+			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_ITEM_MIX(online.Receive(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX), out made, out used).isOK);
+			Assert.Equal(2, used.Count);
+			Assert.NotNull(equips.FindEquip(made));
+			Assert.Equal(2, equips.equips.Count);
+		}
+	}
+
+	// The team uniform is put on roster 1.
+	[Fact]
+	public void UniformIsPutOnTheRoster()
+	{
+		using (Online online = new Online("team-uniform"))
+		{
+			ItemData uniform = Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.UNIFORM_ITEM);
+			Assert.NotNull(uniform);
+
+			Assert.True(Net.GProtocol.OnSend_R_EQUIP_UNIFORM(new List<int> { 1 }, uniform.nUniqueID).isOK);
+			List<Net.EquipInfo> result;
+			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_UNIFORM(online.Receive(PROTOCOL_TYPE.A_EQUIP_UNIFORM), out result).isOK);
+			Assert.True(uniform.xEquipSlot[1]);
+		}
+	}
 }
 

@@ -85,10 +85,42 @@ namespace UnityEngine.Runtime
 				foreach (FieldInfo f in Cloner.FieldsOf(t))
 				{
 					if (!IsSerialized(f) || f.GetValue(target) != null) continue;
-					object v = Blank(f.FieldType, f.Name, owner, depth, chain);
+					object v = f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
 					if (v != null) f.SetValue(target, v);
 				}
 			}
+		}
+
+		// An array field gets the length its prefab gave it (src/Resources/Prefabs/ArraySizes.txt, where
+		// the game indexes it by a fixed number), each element filled as a single field would be.
+		static object BlankArray(FieldInfo f, GameObject owner, int depth, List<Type> chain)
+		{
+			if (f.FieldType.GetArrayRank() != 1) return null;
+			Type et = f.FieldType.GetElementType();
+			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
+			Array a = Array.CreateInstance(et, n);
+			for (int i = 0; i < n; i++)
+			{
+				object v = et.IsArray ? null : Blank(et, f.Name + "[" + i + "]", owner, depth, chain);
+				if (v != null) a.SetValue(v, i);
+			}
+			return a;
+		}
+
+		static string TypeKey(Type t) => t.IsNested ? TypeKey(t.DeclaringType) + "." + t.Name : t.Name;
+
+		static Dictionary<string, int> s_ArraySizes;
+		static Dictionary<string, int> ArraySizes()
+		{
+			if (s_ArraySizes != null) return s_ArraySizes;
+			var sizes = new Dictionary<string, int>();
+			if (Resources.Load("Prefabs/ArraySizes", typeof(TextAsset)) is TextAsset file)
+				foreach (string raw in file.text.Split('\n'))
+				{
+					string[] parts = raw.Trim().Split('\t');
+					if (parts.Length == 2 && !parts[0].StartsWith("#") && int.TryParse(parts[1], out int n)) sizes[parts[0].Trim()] = n;
+				}
+			return s_ArraySizes = sizes;
 		}
 
 		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)

@@ -53,13 +53,23 @@ class Commands
 		return true;
 	}
 
-	// The active object of that name (the last one made, as the topmost window is the newest), or by path.
+	// The active object of that name (the last one made, as the topmost window is the newest), or by path;
+	// NAME#N is the Nth of them in `screen` order (rows of a list share one name).
 	static GameObject FindActive(string name)
 	{
-		GameObject found = null;
+		int nth = Nth(ref name);
+		var found = new List<GameObject>();
 		foreach (GameObject go in AllActive())
-			if (go.name == name || PathOf(go).EndsWith("/" + name)) found = go;
-		return found;
+			if (go.name == name || PathOf(go).EndsWith("/" + name)) found.Add(go);
+		if (nth > 0) return nth <= found.Count ? found[nth - 1] : null;
+		return found.Count > 0 ? found[found.Count - 1] : null;
+	}
+	static int Nth(ref string name)
+	{
+		int hash = name.LastIndexOf('#');
+		if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out int n)) return 0;
+		name = name.Substring(0, hash);
+		return n;
 	}
 
 	static IEnumerable<GameObject> AllActive()
@@ -99,13 +109,16 @@ class Commands
 	// name) are not here: `click OnClick_Close` calls that handler on the newest active screen that has it.
 	bool CallHandler(string method)
 	{
+		int nth = Nth(ref method);
 		MonoBehaviour target = null;
 		MethodInfo found = null;
+		int count = 0;
 		foreach (GameObject go in AllActive())
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 			{
 				MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null);
-				if (m != null && mb.enabled) { target = mb; found = m; }
+				if (m == null || !mb.enabled || (nth > 0 && ++count != nth)) continue;
+				target = mb; found = m;
 			}
 		if (found == null) return false;
 		m_Out.WriteLine("click: " + PathOf(target.gameObject) + " " + target.GetType().Name + "." + method);
@@ -146,18 +159,21 @@ class Commands
 				if (c is Behaviour b && !b.enabled) continue;
 				switch (WidgetKind(c))
 				{
-					case "UILabel": m_Out.WriteLine("  label  " + PathOf(go) + " = " + Get(c, "text")); break;
+					case "UILabel": m_Out.WriteLine("  label  " + PathOf(go) + " = " + OneLine(Get(c, "text"))); break;
 					case "UISprite": m_Out.WriteLine("  sprite " + PathOf(go) + " = " + Get(c, "spriteName")); break;
 					case "UIButton":
 						bool enabled = !(Get(c, "isEnabled") is bool e) || e;
 						m_Out.WriteLine("  button " + PathOf(go) + (enabled ? "" : " (disabled)"));
 						break;
-					case "UIInput": m_Out.WriteLine("  input  " + PathOf(go) + " = " + Get(c, "value")); break;
+					case "UIInput": m_Out.WriteLine("  input  " + PathOf(go) + " = " + OneLine(Get(c, "value"))); break;
 				}
 			}
 		}
 		m_Out.Flush();
 	}
+
+	// One widget a line: a text's line breaks are shown as \n.
+	static string OneLine(object text) => (text as string)?.Replace("\r", "").Replace("\n", "\\n") ?? text?.ToString();
 
 	// The NGUI widget class that a component is or derives from (UIButtonEx is a button, ...).
 	static string WidgetKind(Component c)

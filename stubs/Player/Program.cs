@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: the program's start. Starts the game server stand-in and the first
 // scene, runs frames, and reads commands one a line on standard input:
-//   click NAME | type NAME TEXT | key KEY | wait SECONDS | screen | quit
+//   click NAME[#N] | type NAME TEXT | key KEY | wait SECONDS | screen | quit
 using System;
 using System.Collections.Generic;
 using System.Globalization;

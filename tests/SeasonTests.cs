@@ -264,4 +264,37 @@ public class SeasonTests
 		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
 		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
 	}
+	// A round of the season simulated by the match simulator (here a season the user's team sits
+	// out, so every game of the round is the AI's): each game ends with a score, and the standings
+	// count one game for every team, a win for one side and a loss for the other unless drawn.
+	[Fact]
+	public void ASimulatedRoundEndsEveryGameAndTheStandingsCountIt()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 0;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		Assert.Null(season.GetUserMatchPlay());
+
+		Assert.True(season.ApplyRoundFinish(false));
+		Assert.True(season.ApplyRoundResult());
+
+		foreach (Season.MatchPlay play in season.GetMatchPlaying().roundMatches)
+		{
+			Assert.True(play.matchInfo.isMatchEnd);
+			Season.Team home = season.teamMgr.FindTeam(play.homeTeamID);
+			Season.Team away = season.teamMgr.FindTeam(play.awayTeamID);
+			Assert.Equal(1, home.rankInfo.gameCount);
+			Assert.Equal(1, away.rankInfo.gameCount);
+			int diff = play.matchInfo.homeTeamScore - play.matchInfo.awayTeamScore;
+			Assert.Equal(diff > 0 ? 1 : 0, home.rankInfo.winCount);
+			Assert.Equal(diff < 0 ? 1 : 0, away.rankInfo.winCount);
+		}
+		Singleton<UserBase>.Inst.TeamNo = 1;
+	}
 }

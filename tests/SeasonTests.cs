@@ -297,4 +297,45 @@ public class SeasonTests
 		}
 		Singleton<UserBase>.Inst.TeamNo = 1;
 	}
+	// The season scene takes the season on round by round (what auto play does after each match):
+	// the round's games are simulated, the standings take them in, the next round is set up and
+	// the main screen shows it.
+	[Fact]
+	public void TheSeasonSceneMovesTheSeasonOnRoundByRound()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 0;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		SeasonScene scene = new UnityEngine.GameObject("SeasonScene").AddComponent<SeasonScene>();
+		UnityEngine.PlayerLoop.RunFrames(2);
+
+		for (int round = 1; round <= 3; round++)
+		{
+			Assert.Equal(round, season.roundNumber);
+			Assert.True(season.ApplyRoundFinish(false));
+			season.seasonInfo.Next(SeasonSeries.PennantRace, round);		// the server's answer to the round
+			scene.OnNextRound(true);
+			Assert.Equal(SeasonSubScene.Type.SeasonMain, scene.sceneMgr.currentState);
+		}
+
+		Assert.Equal(4, season.roundNumber);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(3, team.rankInfo.gameCount);
+
+		Assert.Equal(6, season.teamRanking.GetRanking(1).teamRanks.Count);
+
+		SeasonMainUI main = scene.sceneUI.Get<SeasonMainUI>((int)SeasonSubScene.Type.SeasonMain);
+		Assert.NotNull(main);
+		Assert.True(main.isActive);
+
+		UnityEngine.Object.Destroy(scene.gameObject);
+		UnityEngine.PlayerLoop.RunFrames(1);
+		Singleton<UserBase>.Inst.TeamNo = 1;
+	}
 }

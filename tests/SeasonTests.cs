@@ -334,7 +334,9 @@ public class SeasonTests
 		Assert.NotNull(main);
 		Assert.True(main.isActive);
 
+		// leave no season scene behind: the way back goes nowhere again
 		UnityEngine.Object.Destroy(scene.gameObject);
+		AppScene.Load(SceneType.BreakScene, true);
 		UnityEngine.PlayerLoop.RunFrames(1);
 		Singleton<UserBase>.Inst.TeamNo = 1;
 	}

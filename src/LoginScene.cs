@@ -53,6 +53,10 @@ public class LoginScene : MonoBehaviour, IScene
         // loaded, so the login's first messages show their text.
         AppString.Initialize();
 
+        // A login (the first, or again after the link was lost) starts with nothing loaded.
+        Net.GServer.OnLogin(false);
+        Net.GServer.OnLoadDataCount(0);
+
         // The UI comes first: every step writes its message to it.
         sceneUI = MainUI.ActiveUI<LoginSceneUI>(UI.LoginScene, new UIResc("Login/LoginSceneUI"));
         sceneUI.onEnterGame = OnEnterGame;

@@ -228,10 +228,8 @@ public class LoginTests : IDisposable
 
 	public LoginTests()
 	{
-		// One login per test: the login state and request locks a previous test left are cleared.
+		// One login per test: the request locks a previous test left are cleared.
 		PlayerLoop.Reset();
-		Net.GServer.OnLogin(false);
-		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = TextWriter.Null;

@@ -11,6 +11,12 @@ public class MessageLogoBoxUI : UIBase
 
 	public static MessageLogoBoxUI	main { get; set; }
 
+	// The prefab's title, message and button groups (found by their names when not wired).
+	[SerializeField] UILabel		label_Title;
+	[SerializeField] UILabel		label_Message;
+	[SerializeField] GameObject	group_OneBtn;
+	[SerializeField] GameObject	group_TwoBtn;
+
 	private UILabel		uiTitle { get; set; }
 	private UILabel		uiMessage { get; set; }
 	private UISprite	uiOutLine { get; set; }
@@ -23,12 +29,12 @@ public class MessageLogoBoxUI : UIBase
 
 		onMessage	= null;
 
-		uiTitle		= GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Title");
-		uiMessage	= GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Message");
+		uiTitle		= (label_Title != null) ? label_Title : GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Title");
+		uiMessage	= (label_Message != null) ? label_Message : GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Message");
 		uiOutLine	= GameObjectUtil.FindChildComponentByName<UISprite>(this.transform, "Sp.OutLine");
 
-		goOneBtn	= GameObjectUtil.FindChildByName(this.gameObject, "OneBtn");
-		goTwoBtn	= GameObjectUtil.FindChildByName(this.gameObject, "TwoBtn");
+		goOneBtn	= (group_OneBtn != null) ? group_OneBtn : GameObjectUtil.FindChildByName(this.gameObject, "OneBtn");
+		goTwoBtn	= (group_TwoBtn != null) ? group_TwoBtn : GameObjectUtil.FindChildByName(this.gameObject, "TwoBtn");
 	}
 
 	public override void	Clear() {

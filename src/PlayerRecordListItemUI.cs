@@ -77,7 +77,7 @@ public class PlayerRecordListItemUI : UIBase {
 
         // Builds a card from the id and enchant for display only; nothing is kept after the labels
         // are set.
-        PlayerBase playerBase = PlayerFactory.BuildNewCard(pID, enchant);
+        PlayerBase playerBase = PlayerFactory.BuildNewCard(pID, enchant, 0);
 
         if (null != playerBase && null != uiPlayer)
         {

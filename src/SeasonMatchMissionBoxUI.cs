@@ -58,7 +58,7 @@ public class SeasonMatchMissionBoxUI : UIBase {
             if (0 < playerID) {
                 // If the card cannot be built, neither panel is toggled, so whatever the previous
                 // Apply showed stays on screen.
-                PlayerBase pBase = PlayerFactory.BuildNewCard(playerID,1);
+                PlayerBase pBase = PlayerFactory.BuildNewCard(playerID, 1, 0);
                 if(pBase != null) {
                     this.SetActivePlayer(true);
                     this.SetActiveTeam(false);

@@ -57,4 +57,50 @@ public class MatchCoreTests
 
 		Assert.Equal(0.0f, PhysicsUtil.GetFenceImpactDistance(Vector3.zero, 60.0f, out fence));
 	}
+
+	// An AI game between two season teams, played by the local module: the screens of the start
+	// pass by themselves and the home starter faces the away leadoff batter with the AI's pitch
+	// decided (taken pitches already counted, never a fourth ball or third strike before the call).
+	[Fact]
+	public void An_AI_game_of_two_season_teams_comes_to_its_first_pitch()
+	{
+		Assert.True(AppTables.Initialize());
+		Match.DataManager data = new Match.DataManager(Match.GameMode.Season);
+		Assert.True(data.Initialize());
+		data.SetModuleType(PlayModuleType.SingleAI);
+		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, 1));
+		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 2));
+		GameObject light = new GameObject("Directional Light");
+		light.AddComponent<Light>();
+		try
+		{
+			Assert.True(Match.Instance.Initialize(data));
+			GameManager gm = Match.Instance.gameMgr;
+			for (int i = 0; i < 1000 && Match.Instance.isLoading; ++i) { Match.Instance.Loading(); PlayerLoop.Step(); }
+			gm.ChangeModule(data.moduleType, true);
+			gm.SetGameState(StateType.NormalGame);
+
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f)
+			{
+				Match.Instance.Update();
+				Match.Instance.FixedUpdate();
+				PlayerLoop.Step();
+			}
+
+			Assert.Equal(StateType.ThrowStart, gm.GetGameState());
+			Assert.Equal(1, gm.gameInfo.inning);
+			Assert.Equal(InningType.Top, gm.gameInfo.inningType);
+			Assert.Same(gm.awayTeam, gm.attackTeam);
+			Assert.Equal(0, gm.awayTeam.curBattingOrder);
+			Assert.NotNull(gm.attackTeam.curBatter);
+			Assert.Equal(data.teamMgr.homeTeam.startPitcher.playerID, gm.defenseTeam.pitcher.playerID);
+			Assert.InRange(gm.gameInfo.ballCount, 0, GameInfo.BALL_MAX - 1);
+			Assert.InRange(gm.gameInfo.strikeCount, 0, GameInfo.STRIKE_MAX - 1);
+		}
+		finally
+		{
+			Match.Instance.Destroy();
+			Object.Destroy(light);
+		}
+	}
 }

@@ -69,11 +69,6 @@ namespace Manage
 			return sprite;
 		}
 
-		public static Texture2D GetTeamEmblemTexture(string name)
-		{
-			return string.IsNullOrEmpty(name) ? null : Resources.Load<Texture2D>("Texture/TeamEmblem/" + name);
-		}
-
 		/// <summary>
 		/// 등급 엠블럼 아틀라스의 이름 스프라이트를 입힌다. 이름이 없으면 false.
 		/// </summary>

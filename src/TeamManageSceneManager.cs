@@ -59,6 +59,11 @@ public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
             return false;
         if (null == currentObject)
             Debug.LogWarningFormat("[TEAMMANAGE] no sub scene for {0}", type);
+
+        // 강화 화면은 들어온 뒤 강화할 수 있는 선수 목록을 채운다
+        PlayerEnchantScene enchant = currentObject as PlayerEnchantScene;
+        if (null != enchant)
+            enchant.Apply();
         return null != currentObject;
     }
 

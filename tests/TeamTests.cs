@@ -242,5 +242,39 @@ public class TeamTests
 			Assert.True(uniform.xEquipSlot[1]);
 		}
 	}
+
+	// From the team manage scene's enchant screen: an enchant with no material picked is refused by
+	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
+	// answer leaves the material used up.
+	[Fact]
+	public void EnchantScreenRefusesWithoutMaterialAndEnchantsWithOne()
+	{
+		using (Online online = new Online("team-enchant-screen"))
+		{
+			UnityEngine.PlayerLoop.Reset();
+			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
+			AppScene.Load(SceneType.TeamManageScene, 0, true);
+			UnityEngine.PlayerLoop.RunFrames(2);
+			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
+
+			Assert.True(scene.ChangeScene(TeamManageSubScene.Type.PlayerEnchant));
+			PlayerEnchantScene enchant = Assert.IsType<PlayerEnchantScene>(scene.sceneMgr.currentScene);
+
+			PlayerEnchantMaterialListUI list = enchant.uiScene.GetComponentInChildren<PlayerEnchantMaterialListUI>(true);
+			PlayerEnchantInfoUI info = enchant.uiScene.GetComponentInChildren<PlayerEnchantInfoUI>(true);
+			list.OnClickCard(1011);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE));
+			info.OnClick_Enchant();
+			Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+
+			list.OnClickCard(1012);
+			info.OnClick_Enchant();
+			Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT));
+			Assert.Null(Singleton<CardManager>.Inst.FindCard(1012));
+			UnityEngine.PlayerLoop.Reset();
+		}
+	}
 }
 

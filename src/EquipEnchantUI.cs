@@ -53,7 +53,10 @@ public class EquipEnchantUI : UIBase
         UIUtil.SetButtonEnable(button_Transcend, null != target && target.isTranscend);
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         List<EquipBase> equips = new List<EquipBase>(equipMgr.equips);

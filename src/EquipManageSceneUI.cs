@@ -35,7 +35,10 @@ public class EquipManageSceneUI : UIBase
         UIUtil.SetLabel(label_PlayerName, (null != player) ? player.name : "-");
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         for (int i = 0; i < wearing.Count; ++i)

@@ -36,7 +36,10 @@ public class TeamCreateSceneUI : UIBase
         UIUtil.SetLabel(label_Step, step.ToString());
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         bool isName = TeamCreateScene.Step.TeamName == step;

@@ -69,7 +69,10 @@ public class TeamManageRosterSceneUI : UIBase
         UIUtil.SetLabel(label_LineupType, isPitcher ? "PITCHER" : "BATTER");
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;

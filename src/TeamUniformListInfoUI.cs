@@ -49,7 +49,10 @@ public class TeamUniformListInfoUI : UIBase
         UIUtil.SetActive(label_Empty, 0 == lstItems.Count);
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         for (int i = 0; i < lstItems.Count; ++i)

@@ -23,7 +23,10 @@ public class TrainingSceneUI : UIBase
         UIUtil.SetLabel(label_SlotCount, slots.Count.ToString());
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         for (int i = 0; i < slots.Count; ++i)

@@ -276,5 +276,32 @@ public class TeamTests
 			UnityEngine.PlayerLoop.Reset();
 		}
 	}
+
+	// From the main menu's team management: the roster screen's Optimize sends the optimizer's
+	// lineup and, once answered, shows it: the first row is the optimizer's first batter.
+	[Fact]
+	public void RosterScreenShowsTheOptimizedBattingOrder()
+	{
+		using (Online online = new Online("team-roster-screen"))
+		{
+			UnityEngine.PlayerLoop.Reset();
+			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
+			AppScene.Load(SceneType.TeamManageScene, 0, true);
+			UnityEngine.PlayerLoop.RunFrames(2);
+			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
+			TeamManageRosterScene roster = Assert.IsType<TeamManageRosterScene>(scene.sceneMgr.currentScene);
+
+			EventDelegate.Execute(roster.uiRoster.transform.Find("button_Optimize").GetComponent<UIButton>().onClick);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE, online.Receive(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE));
+			UnityEngine.PlayerLoop.RunFrames(1);
+
+			List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
+			OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
+			UILabel row = roster.uiRoster.transform.Find("goRoot_List/button_Lineup1").GetComponent<UILabel>();
+			Assert.Equal(string.Format("1. {0} {1}", first.position, first.playerBase.name), row.text);
+			UnityEngine.PlayerLoop.Reset();
+		}
+	}
 }
 

@@ -250,7 +250,15 @@ namespace GameServer
 				return;
 			}
 
-			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Byte(count);
+			// Slots the old lineup held and the new one does not are emptied first (a player 0 entry).
+			HashSet<int> newSlots = new HashSet<int>();
+			for (int i = 0; i < count; i++)
+				newSlots.Add(SlotKey(positions[i], slots[i]));
+			List<Card> stale = a.cards.FindAll(c => !newSlots.Contains(SlotKey(c.position, c.batNum)));
+
+			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Byte(stale.Count + count);
+			foreach (Card c in stale)
+				w.Int(0).Byte(c.position).Byte(c.batNum).Byte(0);
 			for (int i = 0; i < count; i++)
 			{
 				Card c = FindCard(a, uids[i]);
@@ -265,6 +273,13 @@ namespace GameServer
 		}
 
 		#endregion
+
+		// A lineup slot: pitchers and batters number their slots apart.
+		static int SlotKey(byte position, byte slot)
+		{
+			bool pitcher = position >= (byte)PlayerPosition.SP && position <= (byte)PlayerPosition.CP;
+			return (pitcher ? 1000 : 0) + slot;
+		}
 
 		#region Player enchant
 

@@ -117,4 +117,151 @@ public class SeasonTests
 		}
 		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
+	// A season of the first level: its teams and schedule are made, the first round's games are
+	// played (each home team wins), and the standings take the round in: winners 1-0 above the
+	// losers 0-1.
+	[Fact]
+	public void ARoundOfTheSeasonGoesIntoTheStandings()
+	{
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 1;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 1, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		Assert.Equal(10, season.pennantRace.maxRoundNumber);
+		Assert.NotNull(season.GetUserMatchPlay());
+
+		Season.MatchPlaying round = season.GetMatchPlaying();
+		Assert.Equal(3, round.roundMatches.Count);
+		foreach (Season.MatchPlay play in round.roundMatches)
+		{
+			Match.GameResult result = new Match.GameResult();
+			result.gameScore = new Match.GameScore();
+			result.gameScore.Reset(1, 12);
+			result.gameScore.AddScore(2);
+			result.gameScore.ChangeInning();
+			result.gameScore.AddScore(5);
+			result.awayTeamRecord = new TeamRecord(play.awayTeamID, play.awayTeamID, false);
+			result.homeTeamRecord = new TeamRecord(play.homeTeamID, play.homeTeamID, false);
+			play.OnMatchResult(result);
+		}
+		Assert.True(round.IsRoundEnd());
+		Assert.True(season.ApplyRoundResult());
+
+		foreach (Season.MatchPlay play in round.roundMatches)
+		{
+			Season.Team home = season.teamMgr.FindTeam(play.homeTeamID);
+			Season.Team away = season.teamMgr.FindTeam(play.awayTeamID);
+			Assert.Equal(1, home.rankInfo.winCount);
+			Assert.Equal(1, away.rankInfo.loseCount);
+			Assert.True(home.ranking < away.ranking);
+			Assert.True(play.matchInfo.isMatchEnd);
+		}
+	}
+
+	// A home run derby round of the season: every bout's two batters hit their home runs by the
+	// AI table, the one with more wins, and the winners meet in the next round.
+	[Fact]
+	public void AHomeRunDerbyRoundSendsTheBatterWithMoreHomeRunsOn()
+	{
+		Assert.True(AppData.Initialize());
+
+		Season.HRDerbyManager derby = new Season.HRDerbyManager();
+		Assert.True(derby.ApplyRounds());
+		for (int no = 1; no <= 8; no++)
+			Assert.True(derby.ApplyRanker(PlayerFactory.BuildNewCard(10000 + no, 3, 0), no, 1, no == 1));
+		derby.ApplyInfo((int)Match.HRDerbyStatus.Playing, 0, 0, 0);
+
+		List<Match.HRDerbyRound> bouts = derby.GetPlayRounds(false);
+		Assert.Equal(4, bouts.Count);
+		foreach (Match.HRDerbyRound bout in bouts)
+		{
+			int away, home;
+			float distance;
+			do
+			{
+				Season.HRDerbyManager.GetSimulResult(1, bout.awayPlayer.player, out away, out distance, false);
+				Season.HRDerbyManager.GetSimulResult(1, bout.homePlayer.player, out home, out distance, false);
+			}
+			while (away == home);
+			bout.awayPlayer.SetHomerun(away, distance);
+			bout.homePlayer.SetHomerun(home, distance);
+		}
+		Assert.True(derby.ApplyRoundFinish());
+
+		List<int> winners = new List<int>();
+		foreach (Match.HRDerbyRound bout in bouts)
+		{
+			Match.HRDerbyPlayerEx winner = bout.GetWinner();
+			Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
+			Assert.True(winner.totalCount > loser.totalCount);
+			winners.Add(winner.number);
+		}
+		foreach (Match.HRDerbyRound next in derby.rounds.GetRounds(2))
+		{
+			Assert.Contains(next.awayPlayer.number, winners);
+			Assert.Contains(next.homePlayer.number, winners);
+		}
+	}
+	// Making a season: the level list shows every level, and a tap on a level the user has not
+	// opened yet (fewer seasons won than its terms) is turned down; an open one is chosen.
+	[Fact]
+	public void ALockedSeasonLevelCannotBeChosen()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+
+		Season.CreateInfo info = new Season.CreateInfo();
+		info.AddCreateInfo(new Season.CreateBaseInfo(1, 1, 2017, 0));
+		info.AddCreateInfo(new Season.CreateBaseInfo(2, 0, 2017, 0));
+
+		SeasonLevelSelectUI ui = MainUI.ActiveUI<SeasonLevelSelectUI>(UI.SeasonScene, new UIResc("Season/SeasonLevelSelectUI"));
+		List<int> chosen = new List<int>();
+		ui.onSelectLevel = level => chosen.Add(level);
+		ui.Apply(info);
+
+		// the list's rows (the row prefab the screen holds is not one of them)
+		SeasonLevelSelectListItem[] items = System.Array.FindAll(ui.GetComponentsInChildren<SeasonLevelSelectListItem>(), item => item.isInit);
+		Assert.Equal(2, items.Length);
+		foreach (SeasonLevelSelectListItem item in items)
+			item.OnSelectLevel();
+
+		Assert.Equal(new List<int> { 1 }, chosen);
+		Assert.Equal(1, ui.selectLevel);
+		MainUI.CleanUIs();
+	}
+	// The season's end gives its awards from the season's records: the home run title goes to the
+	// batter with the most home runs, the next one is second.
+	[Fact]
+	public void TheSeasonsHomeRunTitleGoesToTheBatterWithTheMostHomeRuns()
+	{
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 1;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 1, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+
+		int[] teams = { 3, 4, 5 };
+		int[] players = { 30001, 30016, 30031 };
+		int[] homeRuns = { 12, 30, 7 };
+		for (int i = 0; i < teams.Length; i++)
+		{
+			BatterRecord record = new BatterRecord(players[i], players[i], teams[i]);
+			record.SetRecord(BatterRecord.Type.Game, 10);
+			record.SetRecord(BatterRecord.Type.Bat, 40);
+			record.SetRecord(BatterRecord.Type.Hit1, 8);
+			record.SetRecord(BatterRecord.Type.Homerun, homeRuns[i]);
+			record.SetBaseInfo(3, (int)PlayerPosition.C);
+			season.teamMgr.FindTeam(teams[i]).recordInfo.InsertBatterRecord(record, true);
+		}
+
+		Assert.True(season.RefreshAwardPlayers(true));
+		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
+		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
+	}
 }

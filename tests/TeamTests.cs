@@ -35,6 +35,16 @@ public class TeamTests
 		Assert.False(top.isTranscend);
 	}
 
+	// The scene tests end on the main menu with no way back, as a user's session would, so the next
+	// test starts from there.
+	static void LeaveToMainMenu()
+	{
+		UnityEngine.PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
+		AppScene.Load(SceneType.MainMenuScene, true);
+		UnityEngine.PlayerLoop.RunFrames(1);
+		UnityEngine.PlayerLoop.Reset();
+	}
+
 	// A logged-in user of the game server stand-in: the login's loads go through the client's own
 	// load handlers (cards, rosters, items, equipment), then each team manage request is sent by
 	// Net.GProtocol and its answer read by the matching OnRecv handler.
@@ -273,7 +283,7 @@ public class TeamTests
 			Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
 			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT));
 			Assert.Null(Singleton<CardManager>.Inst.FindCard(1012));
-			UnityEngine.PlayerLoop.Reset();
+			LeaveToMainMenu();
 		}
 	}
 
@@ -300,7 +310,7 @@ public class TeamTests
 			OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
 			UILabel row = roster.uiRoster.transform.Find("goRoot_List/button_Lineup1").GetComponent<UILabel>();
 			Assert.Equal(string.Format("1. {0} {1}", first.position, first.playerBase.name), row.text);
-			UnityEngine.PlayerLoop.Reset();
+			LeaveToMainMenu();
 		}
 	}
 }

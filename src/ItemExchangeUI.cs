@@ -43,6 +43,9 @@ public class ItemExchangeUI : UIBase
     /// </summary>
     public void Apply(List<ItemExchangeData> lstData)
     {
+        // 우편함 화면이 이 탭을 켜기만 하고 Init 은 부르지 않으면 처음 채울 때 한다.
+        if (pool_ListItem == null)
+            Init();
         if (pool_ListItem != null && uiGrid != null)
             pool_ListItem.Remove(uiGrid.gameObject);
         lstItem.Clear();

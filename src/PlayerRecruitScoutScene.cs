@@ -12,7 +12,7 @@ public class PlayerRecruitScoutScene : PlayerRecruitSubScene
     /// 옵션 종류별로 고른 항목 (ManageScoutOptionTBL.OptionKey, 0 은 모두 랜덤): 파견 때 그대로 보낸다.
     /// </summary>
     int[] optionData = new int[(int)SCOUTER_OPTION_TYPE.eSOT_MAX];
-    SCOUTER_OPTION_TYPE optionPage = SCOUTER_OPTION_TYPE.eSOT_PLAYER;
+    SCOUTER_OPTION_TYPE optionPage = SCOUTER_OPTION_TYPE.eSOT_NONE;
 
     public PlayerRecruitScoutScene(PlayerRecruitScene root, bool bRootScene, bool bBackScene) : base(root, PlayerRecruitSubScene.Type.Scout, bRootScene, bBackScene) { }
 
@@ -99,11 +99,14 @@ public class PlayerRecruitScoutScene : PlayerRecruitSubScene
 
         for (int i = 0; i < optionData.Length; i++)
             optionData[i] = (int)ManageScoutOptionTBL.OptionKey.eOPTKEY_ALL;
-        optionPage = SCOUTER_OPTION_TYPE.eSOT_PLAYER;
+        optionPage = SCOUTER_OPTION_TYPE.eSOT_NONE;
         if (scoutSceneUI != null)
-            scoutSceneUI.ApplySendInfo(optionPage);
+            scoutSceneUI.ApplySendInfo();
     }
 
+    /// <summary>
+    /// 옵션 페이지를 연다 (누를 때마다 선수, 리그, 지구 순으로).
+    /// </summary>
     void OnClickOptionPage()
     {
         optionPage = (SCOUTER_OPTION_TYPE)(((int)optionPage + 1) % (int)SCOUTER_OPTION_TYPE.eSOT_MAX);

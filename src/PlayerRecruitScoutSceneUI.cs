@@ -110,19 +110,20 @@ public class PlayerRecruitScoutSceneUI : UIBase
     }
 
     /// <summary>
-    /// 고른 스카우터의 파견 정보와 옵션 페이지 (파견 전)
+    /// 고른 스카우터의 파견 정보 (파견 전); 옵션 페이지는 옵션 버튼을 누르면 열린다.
     /// </summary>
-    public void ApplySendInfo(SCOUTER_OPTION_TYPE optionType)
+    public void ApplySendInfo()
     {
         UIUtil.SetActive(go_PlayerGroup, false);
         UIUtil.SetActive(go_SendGroup, true);
+        UIUtil.SetActive(uiSendOption, false);
         if (uiSendInfo != null)
             uiSendInfo.Apply(false);
-        ApplyOptionPage(optionType);
     }
 
     public void ApplyOptionPage(SCOUTER_OPTION_TYPE optionType)
     {
+        UIUtil.SetActive(uiSendOption, true);
         if (uiSendOption != null)
             uiSendOption.Apply(true, optionType);
     }

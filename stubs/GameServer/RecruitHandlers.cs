@@ -23,7 +23,7 @@ namespace GameServer
 		const int AUCTION_EXPIRE = 24 * 3600;
 		const int AUCTION_COMMISSION = 10;		// % taken from the proceeds
 
-		const int PIECE_ITEM_ID = 45000001;		// the player piece item
+		const int PIECE_ITEM_ID = 43000001;		// the player piece item (ItemTBL)
 		const int PIECE_NEED = 10;				// pieces one exchange takes
 		const int PIECE_BUY_GOLD = 1000;		// gold one exchange costs
 		const int PIECE_TODAY_MAX = 5;			// exchanges a day
@@ -33,7 +33,7 @@ namespace GameServer
 
 		const int TRADE_REOFFER_CASH = 10;
 
-		// Item exchanges: reward item, exchange limit (0 none), gold, materials (item, count).
+		// Item exchanges (the client's ItemExchangeTBL): reward item, exchange limit (0 none), gold, materials (item, count).
 		class Exchange
 		{
 			public int uid;
@@ -45,8 +45,8 @@ namespace GameServer
 		}
 		static readonly Exchange[] s_Exchanges =
 		{
-			new Exchange { uid = 1, rewardItem = 41000101, max = 0, gold = 500, matItem = new[] { 100001 }, matCount = new[] { 2 } },
-			new Exchange { uid = 2, rewardItem = 41000301, max = 1, gold = 1000, matItem = new[] { 100001, 100002 }, matCount = new[] { 1, 1 } },
+			new Exchange { uid = 1, rewardItem = 42100001, max = 0, gold = 500, matItem = new[] { PIECE_ITEM_ID }, matCount = new[] { 5 } },
+			new Exchange { uid = 2, rewardItem = 41000901, max = 1, gold = 1000, matItem = new[] { PIECE_ITEM_ID }, matCount = new[] { 10 } },
 		};
 
 		class Listing

@@ -25,7 +25,6 @@ public class GameObjectPool : MonoBehaviour
 	{
 		if (go == null) return null;
 
-		// MaxCount copies are made up front; PoolSize more each time the pool runs out.
 		GameObjectPool pool = go.AddComponent<GameObjectPool>();
 		pool.prefab = prefab;
 		pool.initCount = MaxCount;

@@ -101,6 +101,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			// A match is never kept half-played (see OnSeasonInfo): there is nothing to resume.
+			On(PROTOCOL_TYPE.R_SEASON_ONGAME_LOAD, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_ONGAME_LOAD, new BodyWriter().Byte(1), e));
 			On(PROTOCOL_TYPE.N_SEASON_PLAYTYPE, (s, b, e) => { });
 			On(PROTOCOL_TYPE.N_SEASON_UPDATE_HOLD_CONDITION, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_SEASON_HRDERBY_INFO, OnDerbyInfo);
@@ -314,7 +316,9 @@ namespace GameServer
 			{
 				int level = int.Parse(row[0]);
 				bool isOpen = level <= sa.openLevel;
-				w.Byte(level).Byte(isOpen ? 1 : 0).Int(int.Parse(row[1])).Int(0).Byte(level == sa.lastWonLevel ? 1 : 0);
+				// the client locks a level while the seasons won (here: levels opened past the first)
+				// are fewer than the level's terms (SeasonSettingDifficultTBL), one a level
+				w.Byte(level).Byte(isOpen ? 1 : 0).Int(int.Parse(row[1])).Int(sa.openLevel - 1).Byte(level == sa.lastWonLevel ? 1 : 0);
 			}
 			sa.lastWonLevel = 0;
 			session.Send(PROTOCOL_TYPE.A_SEASON_LIST, w, enc);

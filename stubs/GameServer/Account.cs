@@ -66,6 +66,7 @@ namespace GameServer
 			a.cards.Add(new Card { uniqueID = 1010, playerID = 10011, position = 10, batNum = 0 });
 
 			a.AddTeamDefaults();
+			a.AddRecruitDefaults();
 			return a;
 		}
 	}

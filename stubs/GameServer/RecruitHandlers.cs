@@ -4,6 +4,18 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
+	public partial class Account
+	{
+		/// <summary>
+		/// What a new account holds for player recruit: some player pieces (exchanged for players
+		/// and in the item exchange).
+		/// </summary>
+		public void AddRecruitDefaults()
+		{
+			items.Add(new Item { uniqueID = 5201, itemID = GameServer.PIECE_ITEM_ID, count = 25 });
+		}
+	}
+
 	public partial class GameServer
 	{
 		#region State
@@ -23,7 +35,7 @@ namespace GameServer
 		const int AUCTION_EXPIRE = 24 * 3600;
 		const int AUCTION_COMMISSION = 10;		// % taken from the proceeds
 
-		const int PIECE_ITEM_ID = 43000001;		// the player piece item (ItemTBL)
+		public const int PIECE_ITEM_ID = 43000001;		// the player piece item (ItemTBL)
 		const int PIECE_NEED = 10;				// pieces one exchange takes
 		const int PIECE_BUY_GOLD = 1000;		// gold one exchange costs
 		const int PIECE_TODAY_MAX = 5;			// exchanges a day
@@ -89,9 +101,6 @@ namespace GameServer
 			if (!m_Recruit.TryGetValue(a, out s))
 			{
 				m_Recruit.Add(a, s = new RecruitState());
-				// A starting stock of player pieces, so the piece exchange can be tried.
-				if (a.items.Find(i => i.itemID == PIECE_ITEM_ID) == null)
-					a.items.Add(new Item { uniqueID = m_NextItemUID++, itemID = PIECE_ITEM_ID, count = 25 });
 			}
 			return s;
 		}

@@ -72,7 +72,7 @@ public class RecruitTests : IDisposable
 		long gold = account.point;
 		PlayerRecruitScene scene = Recruit(PlayerRecruitSubScene.Type.Auction);
 		AuctionManager auction = Singleton<AuctionManager>.Inst;
-		Assert.True(PlayerLoop.RunUntil(() => auction.recruitInfo.lstSortByPrice.Count > 0, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Find<PlayerRecruitListItemUI>("Goods_0") != null, 30f));
 
 		Find<PlayerRecruitListItemUI>("Goods_0").OnClickSelect();
 		Assert.True(PlayerLoop.RunUntil(() => Find<PlayerRecruitListItemUI>("Listing_0") != null, 30f));

@@ -32,8 +32,14 @@ public class RecruitTests : IDisposable
 
 	public void Dispose()
 	{
+		// Back to the main menu with no way back, as a login leaves the app for the next test.
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 10f);
 		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 		server.Stop();
+		// No login is left behind for a test that runs offline after this one.
+		Net.GServer.OnLogin(false);
+		PacketChecker.UnlockAll();
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 	}

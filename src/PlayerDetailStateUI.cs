@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataTable;
 
 /// <summary>
 /// Shows a player's equipment slots, skill, growth points, price, level and contract count, with

@@ -86,3 +86,32 @@ public class FrameModesTests
 		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
 	}
 }
+
+[Collection("PlayerLoop")]
+public class MainMenuTests
+{
+	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its
+	// collections; its tab moves on to the hall of fame and shows the hall of fame screen.
+	[Fact]
+	public void MainMenuMissionButtonReachesCollectionsAndHallOfFame()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
+		PlayerLoop.AddScene("MissionScene", typeof(MissionScene));
+
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(3);
+		MainMenuScene menu = Assert.IsType<MainMenuScene>(AppScene.scene);
+
+		menu.sceneUI.OnClick_Mission();
+		PlayerLoop.RunFrames(3);
+		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
+		Assert.Equal(MissionSubScene.Type.Collection, mission.currentType);
+
+		mission.sceneUI.OnClick_HallofFame();
+		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
+		Assert.True(mission.sceneUI.IsActive((int)MissionSubScene.Type.HallofFame));
+		Assert.Equal((int)MissionSubScene.Type.HallofFame, Singleton<AppScene>.Inst.subSceneType);
+	}
+}

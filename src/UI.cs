@@ -11,6 +11,7 @@ public enum UI
 	GameModeScene,
 	TurnVersusScene,
 	MissionScene,
+	RouletteScene,
 	SeasonScene,
 
 	// Common

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +28,20 @@ namespace GameServer
 		class ModeState
 		{
 			public List<int> rewardedCollections = new List<int>();
+			public int freeRoulette = ROULETTE_FREE_PER_DAY;
 		}
+
+		// The roulette boards (Roulette.eType of the client: 0 gold, 1 cash): 8 slots each, a money
+		// item and its count. A free spin is a gold one.
+		const int ROULETTE_INDEX = 1;
+		const int ROULETTE_FREE_PER_DAY = 1;
+		const byte ROULETTE_GOLD = 0, ROULETTE_CASH = 1;
+		static readonly int[][] ROULETTE_COUNTS =
+		{
+			new[] { 100, 200, 300, 500, 1000, 2000, 3000, 5000 },
+			new[] { 5, 10, 15, 20, 30, 50, 80, 100 },
+		};
+		static readonly int[] ROULETTE_ITEMS = { ITEM_GOLD, ITEM_CASH };
 		readonly Dictionary<Account, ModeState> m_ModeStates = new Dictionary<Account, ModeState>();
 
 		ModeState StateOf(Account a)
@@ -47,6 +60,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_HOF_LIST, OnHofList);
 			On(PROTOCOL_TYPE.R_HOF_RANK, OnHofRank);
 			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
+			On(PROTOCOL_TYPE.R_ROULETTE_INFO, OnRouletteInfo);
+			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
 		}
 
 		#region Hall of fame
@@ -209,6 +224,68 @@ namespace GameServer
 				a.items.Add(item);
 			}
 			item.count += count;
+		}
+
+		#endregion
+
+		#region Roulette
+
+		/// <summary>
+		/// The boards of both kinds, no event rate, and the free spins the account has left (the
+		/// next free spin comes at midnight).
+		/// </summary>
+		void OnRouletteInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_ROULETTE_INFO, new BodyWriter().Byte(1));
+				return;
+			}
+			DateTime now = DateTime.Now;
+			BodyWriter w = new BodyWriter().Byte(0).Int(ROULETTE_INDEX).Byte(0);
+			w.Int(BitConverter.SingleToInt32Bits(1f)).Int(BitConverter.SingleToInt32Bits(1f));
+			w.Byte(StateOf(a).freeRoulette).Int((int)(now.Date.AddDays(1) - now).TotalSeconds);
+			w.Byte(ROULETTE_COUNTS.Length * 8);
+			for (int type = 0; type < ROULETTE_COUNTS.Length; ++type)
+				for (int slot = 0; slot < ROULETTE_COUNTS[type].Length; ++slot)
+					w.Byte(type).Byte(slot + 1).Int(ROULETTE_ITEMS[type]).Int(ROULETTE_COUNTS[type][slot]);
+			session.Send(PROTOCOL_TYPE.A_ROULETTE_INFO, w);
+		}
+
+		/// <summary>
+		/// One spin: a free one (gold only, while free spins are left) or one paid with a ticket the
+		/// account holds; the slot is drawn at random and its item paid in.
+		/// </summary>
+		void OnRouletteRecv(Session session, BodyReader body, byte enc)
+		{
+			int index = body.Int();
+			byte type = body.Byte();
+			bool isFree = body.Bool();
+			int ticketUID = body.Int();
+
+			Account a = session.account;
+			ModeState state = (a != null) ? StateOf(a) : null;
+			Item ticket = (a != null && !isFree) ? a.items.Find(x => x.uniqueID == ticketUID && x.count > 0) : null;
+			bool ok = state != null && index == ROULETTE_INDEX && type < ROULETTE_COUNTS.Length
+				&& (isFree ? (type == ROULETTE_GOLD && state.freeRoulette > 0) : ticket != null);
+			if (!ok)
+			{
+				session.Send(PROTOCOL_TYPE.A_ROULETTE_RECV, new BodyWriter().Byte(1));
+				return;
+			}
+
+			if (isFree)
+				state.freeRoulette--;
+			else if (--ticket.count == 0)
+				a.items.Remove(ticket);
+
+			int slot = m_Random.Next(ROULETTE_COUNTS[type].Length);
+			PayItem(a, ROULETTE_ITEMS[type], ROULETTE_COUNTS[type][slot]);
+
+			BodyWriter w = new BodyWriter().Byte(0).Int(isFree ? 0 : ticketUID).Byte(type).Byte(slot + 1).Byte(state.freeRoulette);
+			w.Long(a.point).Long(a.cash).Long(a.mileage);
+			session.Send(PROTOCOL_TYPE.A_ROULETTE_RECV, w);
 		}
 
 		#endregion

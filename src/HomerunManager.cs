@@ -11,6 +11,8 @@ public class HomerunManager : Singleton<HomerunManager>
 	public enum MenuType
 	{
 		FindFriend = 0,
+		// 한 판을 마치고 돌아와 결과를 보낸다
+		Result,
 		Max
 	}
 

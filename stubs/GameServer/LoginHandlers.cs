@@ -138,8 +138,9 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.E_LOAD_GAMEINFO, GameInfo(a));
 			session.Send(PROTOCOL_TYPE.E_LOAD_CARDINFO, CardInfo(a));
 			session.Send(PROTOCOL_TYPE.E_LOAD_ITEMINFO, ItemInfo(a));
-			if (a.clubKey != 0)
-				session.Send(PROTOCOL_TYPE.E_LOAD_CLUBINFO, ClubInfo(a));
+			BodyWriter club = ClubLoadInfo(a);		// the club the server holds (ClubHandlers)
+			if (club != null)
+				session.Send(PROTOCOL_TYPE.E_LOAD_CLUBINFO, club);
 		}
 
 		BodyWriter GameInfo(Account a)
@@ -204,17 +205,6 @@ namespace GameServer
 				w.Int(i.uniqueID).Int(i.itemID).Int(i.count).Byte(0).Int(0).Int(0);
 			w.Byte(0);							// discarded items
 			WriteEquips(a, w);					// equipment, and who wears it (TeamHandlers)
-			return w;
-		}
-
-		static BodyWriter ClubInfo(Account a)
-		{
-			BodyWriter w = new BodyWriter();
-			w.Long(0).Str("Club").Int(0).Int(0).Byte(0).Byte(1).Byte(1).Byte(30);
-			for (int i = 0; i < 5; i++)			// buff slots
-				w.Int(0).Int(0);
-			w.Byte(1).Long(0).Int(0).Byte(0);	// auth level, exp, join date, division
-			w.Byte(0);							// notices
 			return w;
 		}
 
@@ -289,12 +279,12 @@ namespace GameServer
 		#region Main menu
 
 		/// <summary>
-		/// The club server is only for club members: anyone else is told there is none (1) and
-		/// goes on to the main menu.
+		/// There is no club server here: every one is told there is none (1, the client's failure
+		/// branch, that reads no address), and goes on (the login to the main menu, a join to its club).
 		/// </summary>
 		void OnClubConnect(Session session, BodyReader body, byte enc)
 		{
-			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, new BodyWriter().Byte(session.account != null && session.account.clubKey != 0 ? 0 : 1));
+			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, new BodyWriter().Byte(1));
 		}
 
 		void OnHotTimeInfo(Session session, BodyReader body, byte enc)

@@ -21,6 +21,12 @@ public static class AppData
 		isInitialized = AppTables.isValid;
 		if (!isInitialized)
 			Debug.LogError("[APP] AppData initialize failed!");
+		else
+		{
+			// 시즌 매니저: 게임 모드 로비가 시즌 진행 정보(lobbyInfo)를 시즌 씬보다 먼저 읽는다
+			Singleton<SeasonManager>.Inst.Initialize();
+			Singleton<SeasonManager>.Inst.RegLoad();
+		}
 		return isInitialized;
 	}
 

@@ -51,7 +51,8 @@ public class EquipManageSceneUI : UIBase
 
     static string EquipText(EquipBase equip)
     {
-        return string.Format("{0} [{1}] {2}%", Manage.Utility.GetString(equip.nameID), equip.gradeName, equip.expPrecent);
+        string name = (0 < equip.nameID) ? Manage.Utility.GetString(equip.nameID) : equip.enum_EquipType.ToString();
+        return string.Format("{0} [{1}] {2}%", name, equip.gradeName, equip.expPrecent);
     }
 
     void AddRow(string rowName, string text, int id, Action<int> onClick)

@@ -17,6 +17,19 @@ public class TrainingSceneUI : UIBase
     public Action<int> onClickPlayer;
 
     List<GameObject> rows = new List<GameObject>();
+    List<KeyValuePair<UILabel, TrainingSlotData>> slotLabels = new List<KeyValuePair<UILabel, TrainingSlotData>>();
+
+    /// <summary>
+    /// The slots' time left counts down on screen.
+    /// </summary>
+    void Update()
+    {
+        foreach (KeyValuePair<UILabel, TrainingSlotData> pair in slotLabels)
+        {
+            if (null != pair.Key)
+                pair.Key.text = SlotText(pair.Value);
+        }
+    }
 
     public void Apply(List<TrainingSlotData> slots, List<PlayerBase> players)
     {
@@ -28,12 +41,14 @@ public class TrainingSceneUI : UIBase
             Destroy(row);
         }
         rows.Clear();
+        slotLabels.Clear();
 
         for (int i = 0; i < slots.Count; ++i)
         {
             TrainingSlotData slot = slots[i];
             byte index = slot.slotIndex;
-            AddRow("button_Slot" + (i + 1), SlotText(slot), () => { if (null != onClickSlot) onClickSlot(index); });
+            GameObject slotRow = AddRow("button_Slot" + (i + 1), SlotText(slot), () => { if (null != onClickSlot) onClickSlot(index); });
+            slotLabels.Add(new KeyValuePair<UILabel, TrainingSlotData>(slotRow.GetComponent<UILabel>(), slot));
             if (!slot.isEmpty)
                 AddRow("button_Cancel" + (i + 1), "CANCEL", () => { if (null != onClickCancel) onClickCancel(index); });
         }
@@ -53,7 +68,7 @@ public class TrainingSceneUI : UIBase
         return string.Format("{0} COMPLETE", slot.player.name);
     }
 
-    void AddRow(string rowName, string text, EventDelegate.Callback onClick)
+    GameObject AddRow(string rowName, string text, EventDelegate.Callback onClick)
     {
         GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;
         GameObject go = new GameObject(rowName);
@@ -61,5 +76,6 @@ public class TrainingSceneUI : UIBase
         go.AddComponent<UILabel>().text = text;
         EventDelegate.Add(go.AddComponent<UIButton>().onClick, onClick);
         rows.Add(go);
+        return go;
     }
 }

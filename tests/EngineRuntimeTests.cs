@@ -88,4 +88,17 @@ public class EngineRuntimeTests
 			UnityEngine.Object.DestroyImmediate(tween.gameObject);
 		}
 	}
+
+	// The game mode screen as its prefab loads has a card per mode (GameModeSelectUI.BTN) and each
+	// card its description rows: opening the screen indexes them all (it threw on the empty arrays).
+	[Fact]
+	public void GameModeScreenOpensWithACardPerMode()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GameMode/GameModeSelectUI"));
+		GameModeSelectUI ui = go.GetComponent<GameModeSelectUI>();
+		ui.Init();
+		Assert.Equal((int)GameModeSelectUI.BTN.MAX, go.GetComponentsInChildren<GameModeItemUI>(true).Length);
+	}
 }

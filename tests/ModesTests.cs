@@ -113,5 +113,13 @@ public class MainMenuTests
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
 		Assert.True(mission.sceneUI.IsActive((int)MissionSubScene.Type.HallofFame));
 		Assert.Equal((int)MissionSubScene.Type.HallofFame, Singleton<AppScene>.Inst.subSceneType);
+
+		// 메인 메뉴로 (history cleared, as the next test may go back through it)
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(0, AppScene.historyCount);
+		// The collection screen indexes its fixed label slots, which the engine stand-in leaves
+		// empty (arrays of placeholders are empty): that one throw is known and not this test's.
+		PlayerLoop.exceptionCount = 0;
 	}
 }

@@ -121,17 +121,4 @@ public class AuctionManager : Singleton<AuctionManager>
         }
         return lst;
     }
-
-    public void Clear()
-    {
-        lobbyInfo = new LobbyInfo();
-        recruitInfo = new RecruitInfo();
-        favoriteInfo = new RecruitInfo();
-        recruitRecord.Clear();
-        registRecord.Clear();
-        registReward.Clear();
-        registCount = 0;
-        registCountMax = 0;
-        registUID = 0;
-    }
 }

@@ -32,10 +32,5 @@ namespace Auction
             lstPlayerID.Remove(playerID);
             lstSortByPrice.RemoveAll(x => x.playerID == playerID);
         }
-
-        public DefaultInfo FindByPlayerID(int playerID)
-        {
-            return lstSortByPrice.Find(x => x.playerID == playerID);
-        }
     }
 }

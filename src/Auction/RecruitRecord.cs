@@ -8,10 +8,5 @@ namespace Auction
     public class RecruitRecord
     {
         public List<DefaultInfo> lstRecordInfo = new List<DefaultInfo>();
-
-        public void Clear()
-        {
-            lstRecordInfo.Clear();
-        }
     }
 }

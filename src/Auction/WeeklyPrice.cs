@@ -20,20 +20,10 @@ namespace Auction
                 this.price = price;
             }
 
-            public int year { get { return date / 10000; } }
             public int month { get { return (date / 100) % 100; } }
             public int day { get { return date % 100; } }
 
             public long staticCost { get { return Math.Max(1, GameCommonTBL.GetData(GameCommonData.PieceExchangeGold)); } }
-
-            public DateTime dateTime
-            {
-                get
-                {
-                    if (year <= 0 || month <= 0 || day <= 0) return DateTime.MinValue;
-                    return new DateTime(year, month, day);
-                }
-            }
         }
 
         public int playerID = 0;

@@ -900,9 +900,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Trades away the given spare cards (three for each offer, lineup cards refused) for
-		/// offers of other players, one of which is then chosen; the offer-up option (one more
-		/// offer) costs 10 cash.
+		/// Trades away the given cards (three for each offer; the client offers only cards out of
+		/// its lineup) for offers of other players, one of which is then chosen; the offer-up
+		/// option (one more offer) costs 10 cash.
 		/// </summary>
 		void OnTrade(Session session, BodyReader body, byte enc)
 		{
@@ -918,7 +918,7 @@ namespace GameServer
 			{
 				int uid = body.Int();
 				Card c = a.cards.Find(x => x.uniqueID == uid);
-				if (c != null && c.batNum == 0 && c.position == 0 && !cards.Contains(c))
+				if (c != null && !cards.Contains(c))
 					cards.Add(c);
 			}
 

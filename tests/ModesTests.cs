@@ -113,5 +113,9 @@ public class MainMenuTests
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
 		Assert.True(mission.sceneUI.IsActive((int)MissionSubScene.Type.HallofFame));
 		Assert.Equal((int)MissionSubScene.Type.HallofFame, Singleton<AppScene>.Inst.subSceneType);
+
+		// Back at the menu with no way back, so a later test's Back does not return here.
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(3);
 	}
 }

@@ -724,7 +724,7 @@ public class AIPlayerFunction{
 
 		// Returns flight time: throw distance divided by speed converted from per hour to per
 		// second.
-		float fDeltaSec = GameConfigTBL.GetData(GameConfigType.ThrowDistance) / (fRealSpeedms / 3600f);
+		float fDeltaSec = GameConfigTBL.GetData(GameConfigType.ThrowDistance) / (fRealSpeedms / 3.6f);
 
 		return fDeltaSec;
 	}

@@ -187,8 +187,20 @@ namespace Match
                     }
                     break;
 
+                case StateType.MatchInfo:
+                    // 경기 시작 : 수비 팀의 투수와 야수를 세운다 (타자는 타석마다, 교대 뒤에는 ChangeInningEnd 에서).
+                    gameMgr.playerMgr.CreatePitcher();
+                    gameMgr.playerMgr.CreateDefender();
+                    gameMgr.defenseAIMgr.SetDefensePlayer();
+                    break;
+
                 case StateType.BatterAdmission:
                     OnEnterAtBat();
+                    break;
+
+                case StateType.ThrowStart:
+                    // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
+                    ThrowPitch();
                     break;
 
                 case StateType.ThrowEnd:
@@ -390,6 +402,19 @@ namespace Match
         /// <summary>
         /// 타자가 타석에 들어선다 : 상대 투수를 적어 두고 (득점하면 그 투수의 실점), 아웃 수를 센다.
         /// </summary>
+        protected void ThrowPitch()
+        {
+            // 포수는 앉아서 기다리고, 투수는 대기 모션에서
+            Player catcher = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_C);
+            if (catcher != null && catcher.parameter != null)
+                catcher.Reset();
+            Player pitcher = gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_P);
+            if (pitcher == null || pitcher.parameter == null)
+                return;
+            pitcher.Reset();
+            pitcher.parameter.SetParameterBOOL(E_PARAMETER_DEFENDER.bPitcherThrow.ToString(), 1);
+        }
+
         protected void OnEnterAtBat()
         {
             GameRecorder.OnEnterAtBat(gameMgr.attackTeam.curBatter, gameMgr.defenseTeam.pitcher);

@@ -46,8 +46,8 @@ namespace UnityEngine
 		public bool defaultBool { get; set; }
 	}
 
-	// Receives the state callbacks of an Animator. As the controller's graph is not here, every behaviour
-	// of the controller hears every state; each one picks the states it knows by their hashes.
+	// Receives the state callbacks of an Animator: those of the states under the state machine it sits on
+	// (with a controller that has no graph, every state; each one picks the states it knows by their hashes).
 	public abstract partial class StateMachineBehaviour : Object
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
@@ -187,7 +187,7 @@ namespace UnityEngine
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
 		{
 			List<StateMachineBehaviour> have = m_Behaviours;
-			if (m_Controller != null && !m_Controller.behaviourTypes.Any() && m_Set.inferred.Add(typeof(T)))
+			if (m_Controller != null && m_Controller.graph == null && !m_Controller.behaviourTypes.Any() && m_Set.inferred.Add(typeof(T)))
 			{
 				var types = typeof(T).Assembly.GetTypes()
 					.Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null && !have.Any(b => b.GetType() == t))
@@ -249,35 +249,33 @@ namespace UnityEngine
 		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); m_Set.changed = false; m_Set.enteredPath = null; m_Set.entered = default(AnimatorStateInfo); }
 
 		// One frame: a state played since the last frame is entered (the behaviours hear OnStateExit of the
-		// old one, then OnStateEnter), else the time in the state advances and they hear OnStateUpdate and OnStateMove.
+		// old one, then OnStateEnter), else the time in the state advances, they hear OnStateUpdate and
+		// OnStateMove, and the controller's first transition whose conditions hold is taken.
 		public void Update(float deltaTime)
 		{
 			if (!isActiveAndEnabled) return;
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			if (g != null && m_State == null && m_StateHash == 0 && g.defaultState != null) Enter(g.defaultState, StringToHash(g.defaultState), 0, 0f);
 			if (m_Set.changed)
 			{
-				m_Set.changed = false;
-				StateMachineBehaviour[] bs = m_Behaviours.ToArray();
-				string oldMachine = Machine(m_Set.enteredPath), machine = Machine(m_State);
-				if (m_Set.entered.fullPathHash != 0)
-				{
-					foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateExit(this, m_Set.entered, 0));
-					if (oldMachine != null && oldMachine != machine)
-						foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateMachineExit(this, StringToHash(oldMachine)));
-				}
-				m_Set.enteredPath = m_State;
-				m_Set.entered = GetCurrentAnimatorStateInfo(0);
-				if (machine != null && machine != oldMachine)
-					foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateMachineEnter(this, StringToHash(machine)));
-				AnimatorStateInfo entered = m_Set.entered;
-				foreach (StateMachineBehaviour b in bs) Tell(() => b.OnStateEnter(this, entered, 0));
+				TellChange();
 				return;
 			}
 			if (m_StateHash == 0) return;
+			float before = m_StateTime;
 			m_StateTime += deltaTime * speed;
 			AnimatorStateInfo info = m_Set.entered = GetCurrentAnimatorStateInfo(0);
-			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) Tell(() => b.OnStateUpdate(this, info, 0));
-			foreach (StateMachineBehaviour b in m_Behaviours.ToArray()) Tell(() => b.OnStateMove(this, info, 0));
+			foreach (StateMachineBehaviour b in Hearing(m_State)) Tell(() => b.OnStateUpdate(this, info, 0));
+			foreach (StateMachineBehaviour b in Hearing(m_State)) Tell(() => b.OnStateMove(this, info, 0));
+			if (g == null || m_Set.changed) return;
+			FireEvents(g, before, m_StateTime);
+			AnimatorGraph.Transition t = FindTransition(g);
+			if (t == null) return;
+			foreach (AnimatorGraph.Condition c in t.conditions) if (c.op == 't') m_Triggers.Remove(c.param);
+			Enter(t.to, StringToHash(t.to), 0, 0f);
+			TellChange();
 		}
+
 		// As in Unity, a behaviour's exception is logged and the animator goes on.
 		static void Tell(Action call)
 		{
@@ -285,9 +283,105 @@ namespace UnityEngine
 			catch (Exception e) { PlayerLoop.Report(e); }
 		}
 
+		// The behaviours that hear a state: those on its state machines (without a graph, all of them).
+		List<StateMachineBehaviour> Hearing(string path)
+		{
+			List<StateMachineBehaviour> all = m_Behaviours;
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			if (g == null) return new List<StateMachineBehaviour>(all);
+			var list = new List<StateMachineBehaviour>();
+			for (int i = 0; i < all.Count && i < g.behaviours.Count; ++i)
+				if (AnimatorGraph.Under(g.behaviours[i].Key, path)) list.Add(all[i]);
+			return list;
+		}
+		string MachineOf(StateMachineBehaviour b)
+		{
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			int i = m_Behaviours.IndexOf(b);
+			return g != null && i >= 0 && i < g.behaviours.Count ? g.behaviours[i].Key : null;
+		}
+
+		void TellChange()
+		{
+			m_Set.changed = false;
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			string oldPath = m_Set.enteredPath, newPath = m_State;
+			if (m_Set.entered.fullPathHash != 0)
+			{
+				AnimatorStateInfo left = m_Set.entered;
+				foreach (StateMachineBehaviour b in Hearing(oldPath)) Tell(() => b.OnStateExit(this, left, 0));
+				if (g == null)
+				{
+					string oldMachine = Machine(oldPath);
+					if (oldMachine != null && oldMachine != Machine(newPath))
+						foreach (StateMachineBehaviour b in Hearing(oldPath)) Tell(() => b.OnStateMachineExit(this, StringToHash(oldMachine)));
+				}
+				else
+					foreach (StateMachineBehaviour b in Hearing(oldPath))
+					{
+						string m = MachineOf(b);
+						if (m != oldPath && !AnimatorGraph.Under(m, newPath)) Tell(() => b.OnStateMachineExit(this, StringToHash(m)));
+					}
+			}
+			m_Set.enteredPath = newPath;
+			m_Set.entered = GetCurrentAnimatorStateInfo(0);
+			if (g == null)
+			{
+				string machine = Machine(newPath);
+				if (machine != null && machine != Machine(oldPath))
+					foreach (StateMachineBehaviour b in Hearing(newPath)) Tell(() => b.OnStateMachineEnter(this, StringToHash(machine)));
+			}
+			else
+				foreach (StateMachineBehaviour b in Hearing(newPath))
+				{
+					string m = MachineOf(b);
+					if (m != newPath && !AnimatorGraph.Under(m, oldPath)) Tell(() => b.OnStateMachineEnter(this, StringToHash(m)));
+				}
+			AnimatorStateInfo entered = m_Set.entered;
+			foreach (StateMachineBehaviour b in Hearing(newPath)) Tell(() => b.OnStateEnter(this, entered, 0));
+		}
+
+		AnimatorGraph.Transition FindTransition(AnimatorGraph g)
+		{
+			float norm = GetCurrentAnimatorStateInfo(0).normalizedTime;
+			foreach (AnimatorGraph.Transition t in g.transitions)
+			{
+				if (!t.From(m_State)) continue;
+				if (t.exit && norm < 1f) continue;
+				bool ok = true;
+				foreach (AnimatorGraph.Condition c in t.conditions)
+				{
+					switch (c.op)
+					{
+						case 't': ok = GetBool(c.param); break;
+						case 'f': ok = !GetBool(c.param); break;
+						case '=': ok = GetInteger(c.param) == c.value; break;
+						default: ok = GetInteger(c.param) != c.value; break;
+					}
+					if (!ok) break;
+				}
+				if (ok) return t;
+			}
+			return null;
+		}
+
+		// A clip's events between two times in the state go to the object's scripts by name.
+		void FireEvents(AnimatorGraph g, float from, float to)
+		{
+			if (m_State == null || !g.states.TryGetValue(m_State, out AnimatorGraph.State s) || s.events.Count == 0) return;
+			float len = CurrentLength();
+			foreach (KeyValuePair<float, string> e in s.events)
+			{
+				float at = e.Key * len;
+				if (from <= at && at < to || (from == 0f && at == 0f)) gameObject.SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
 		// The state is current at once; the behaviours hear of it on the next frame.
 		void Enter(string path, int hash, int layer, float normalizedTime)
 		{
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			if (path == null && g != null && g.byHash.TryGetValue(hash, out AnimatorGraph.State st)) path = st.path;
 			m_State = path;
 			m_StateHash = hash;
 			m_StateTime = normalizedTime * CurrentLength();
@@ -305,11 +399,19 @@ namespace UnityEngine
 		{
 			string shortName = ShortName(m_State);
 			if (m_Controller == null || shortName == null) return null;
+			AnimatorGraph g = m_Controller.graph;
+			if (g != null && g.states.TryGetValue(m_State, out AnimatorGraph.State st)) shortName = st.clip;
 			foreach (AnimationClip c in m_Controller.animationClips) if (c != null && c.name == shortName) return c;
 			return null;
 		}
 		// Without the clip a state lasts one second.
-		float CurrentLength() { AnimationClip c = CurrentClip(); return c != null && c.length > 0f ? c.length : 1f; }
+		float CurrentLength()
+		{
+			AnimatorGraph g = m_Controller != null ? m_Controller.graph : null;
+			if (g != null && m_State != null && g.states.TryGetValue(m_State, out AnimatorGraph.State s)) return s.length > 0f ? s.length : 1f;
+			AnimationClip c = CurrentClip();
+			return c != null && c.length > 0f ? c.length : 1f;
+		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{

@@ -107,6 +107,10 @@ namespace UnityEngine
 
 		static Object LoadUncached(string path, Type type)
 		{
+			if ((type == typeof(Object) || typeof(RuntimeAnimatorController).IsAssignableFrom(type)) && RuntimeAnimatorController.LoadFile(root, path) is RuntimeAnimatorController controller)
+				return controller;
+			if ((type == typeof(Object) || type == typeof(GameObject)) && AnimatorControllerRig.LoadPrefab(root, path) is GameObject rig)
+				return rig;
 			if (type == typeof(TextAsset) || type == typeof(Object))
 			{
 				string file = FindFile(path);

@@ -65,4 +65,55 @@ public class AnimTests
 			if (light != null) Object.Destroy(light);
 		}
 	}
+
+	static readonly string[] s_StadiumObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
+
+	// A whole AI-vs-AI season match in the game scene, pitch by pitch through the players' animators,
+	// from the intro to the game's end: at least the regulation innings are played, the last half
+	// ends with three outs (or a walk-off), and the final score is the sum of the inning-by-inning board.
+	[Fact]
+	public void An_AI_match_runs_through_every_pitch_to_its_final_score()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, s_StadiumObjects);
+		PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
+		Singleton<SeasonManager>.Inst.Initialize();
+		Match.DataManager data = Singleton<SeasonManager>.Inst.matchDataMgr;
+		Assert.True(data.Initialize());
+		data.setInfo.stadiumID = 200001;
+		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, 3));
+		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 4));
+		data.SetPlayType(Match.PlayType.Simul);
+		data.SetModuleType(Match.PlayModuleType.SingleAI);
+		GameData.OnMatchMode(Match.GameMode.Season);
+
+		AppScene.Load(SceneType.GamePlayScene);
+		int pitches = 0;
+		StateType last = StateType.None;
+		Assert.True(PlayerLoop.RunUntil(() =>
+		{
+			GameManager g = Match.Instance.gameMgr;
+			if (g == null) return false;
+			if (g.GetGameState() != last && (last = g.GetGameState()) == StateType.ThrowEnd) ++pitches;
+			return last == StateType.GameEnd;
+		}, 3000f));
+
+		GameManager gm = Match.Instance.gameMgr;
+		GameScore score = gm.gameInfo.gameScore;
+		Assert.True(score.inning >= 9);
+		Assert.True(pitches >= score.inning * 2 * 3);
+		int away = 0, home = 0;
+		for (int i = 1; i <= score.inning; ++i)
+		{
+			away += score.GetInningScore(i, InningType.Top);
+			home += score.GetInningScore(i, InningType.Bottom);
+		}
+		Assert.Equal(away, score.awayScore);
+		Assert.Equal(home, score.homeScore);
+
+		gm.gameInterface.OnGameExit(Match.GameMode.Season, gm.curModuleType);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 10f));
+		PlayerLoop.RunFrames(2);
+	}
 }

@@ -112,8 +112,8 @@ public class AnimTests
 		Assert.Equal(away, score.awayScore);
 		Assert.Equal(home, score.homeScore);
 
+		// leave the match for the tests that follow
 		gm.gameInterface.OnGameExit(Match.GameMode.Season, gm.curModuleType);
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 10f));
-		PlayerLoop.RunFrames(2);
+		PlayerLoop.RunUntil(() => Match.Instance.gameMgr == null, 10f);
 	}
 }

@@ -262,13 +262,11 @@ namespace UnityEngine
 				return;
 			}
 			if (m_StateHash == 0) return;
-			float before = m_StateTime;
 			m_StateTime += deltaTime * speed;
 			AnimatorStateInfo info = m_Set.entered = GetCurrentAnimatorStateInfo(0);
 			foreach (StateMachineBehaviour b in Hearing(m_State)) Tell(() => b.OnStateUpdate(this, info, 0));
 			foreach (StateMachineBehaviour b in Hearing(m_State)) Tell(() => b.OnStateMove(this, info, 0));
 			if (g == null || m_Set.changed) return;
-			FireEvents(g, before, m_StateTime);
 			AnimatorGraph.Transition t = FindTransition(g);
 			if (t == null) return;
 			foreach (AnimatorGraph.Condition c in t.conditions) if (c.op == 't') m_Triggers.Remove(c.param);
@@ -363,18 +361,6 @@ namespace UnityEngine
 				if (ok) return t;
 			}
 			return null;
-		}
-
-		// A clip's events between two times in the state go to the object's scripts by name.
-		void FireEvents(AnimatorGraph g, float from, float to)
-		{
-			if (m_State == null || !g.states.TryGetValue(m_State, out AnimatorGraph.State s) || s.events.Count == 0) return;
-			float len = CurrentLength();
-			foreach (KeyValuePair<float, string> e in s.events)
-			{
-				float at = e.Key * len;
-				if (from <= at && at < to || (from == 0f && at == 0f)) gameObject.SendMessage(e.Value, SendMessageOptions.DontRequireReceiver);
-			}
 		}
 
 		// The state is current at once; the behaviours hear of it on the next frame.

@@ -10,7 +10,6 @@ namespace UnityEngine
 	//   default PATH                      the state a new Animator starts in
 	//   state PATH CLIP LENGTH [loop]     a state: its full path, its clip's name and length in seconds
 	//   behaviour PATH CLASS              a StateMachineBehaviour on the state machine (or state) PATH: it hears every state under it
-	//   event PATH TIME METHOD            an animation event: at TIME (normalized) in the state, the object's scripts get METHOD
 	//   FROM -> TO [exit] [COND ...]      a transition: FROM is a state, MACHINE.* (any state under it) or * (any state);
 	//                                     exit waits for the end of FROM's clip; COND is NAME (bool true or trigger set),
 	//                                     !NAME (bool false), NAME=N or NAME!=N (int). A trigger is used up by its transition.
@@ -22,7 +21,6 @@ namespace UnityEngine
 			public int hash;
 			public float length;
 			public bool loop;
-			public readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 		}
 		internal sealed class Condition
 		{
@@ -78,7 +76,6 @@ namespace UnityEngine
 						if (t == null) throw new FormatException("no behaviour class " + w[2]);
 						g.behaviours.Add(new KeyValuePair<string, Type>(w[1], t));
 					}
-					else if (w[0] == "event") g.states[w[1]].events.Add(new KeyValuePair<float, string>(float.Parse(w[2], CultureInfo.InvariantCulture), w[3]));
 					else throw new FormatException("unknown line");
 				}
 				catch (Exception e) when (!(e is FormatException && e.Message.StartsWith(source)))

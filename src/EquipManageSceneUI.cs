@@ -35,7 +35,10 @@ public class EquipManageSceneUI : UIBase
         UIUtil.SetLabel(label_PlayerName, (null != player) ? player.name : "-");
 
         foreach (GameObject row in rows)
+        {
+            row.SetActive(false);
             Destroy(row);
+        }
         rows.Clear();
 
         for (int i = 0; i < wearing.Count; ++i)
@@ -48,7 +51,8 @@ public class EquipManageSceneUI : UIBase
 
     static string EquipText(EquipBase equip)
     {
-        return string.Format("{0} [{1}] {2}%", Manage.Utility.GetString(equip.nameID), equip.gradeName, equip.expPrecent);
+        string name = (0 < equip.nameID) ? Manage.Utility.GetString(equip.nameID) : equip.enum_EquipType.ToString();
+        return string.Format("{0} [{1}] {2}%", name, equip.gradeName, equip.expPrecent);
     }
 
     void AddRow(string rowName, string text, int id, Action<int> onClick)

@@ -264,4 +264,80 @@ public class SeasonTests
 		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
 		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
 	}
+	// A round of the season simulated by the match simulator (here a season the user's team sits
+	// out, so every game of the round is the AI's): each game ends with a score, and the standings
+	// count one game for every team, a win for one side and a loss for the other unless drawn.
+	[Fact]
+	public void ASimulatedRoundEndsEveryGameAndTheStandingsCountIt()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 0;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		Assert.Null(season.GetUserMatchPlay());
+
+		Assert.True(season.ApplyRoundFinish(false));
+		Assert.True(season.ApplyRoundResult());
+
+		foreach (Season.MatchPlay play in season.GetMatchPlaying().roundMatches)
+		{
+			Assert.True(play.matchInfo.isMatchEnd);
+			Season.Team home = season.teamMgr.FindTeam(play.homeTeamID);
+			Season.Team away = season.teamMgr.FindTeam(play.awayTeamID);
+			Assert.Equal(1, home.rankInfo.gameCount);
+			Assert.Equal(1, away.rankInfo.gameCount);
+			int diff = play.matchInfo.homeTeamScore - play.matchInfo.awayTeamScore;
+			Assert.Equal(diff > 0 ? 1 : 0, home.rankInfo.winCount);
+			Assert.Equal(diff < 0 ? 1 : 0, away.rankInfo.winCount);
+		}
+		Singleton<UserBase>.Inst.TeamNo = 1;
+	}
+	// The season scene takes the season on round by round (what auto play does after each match):
+	// the round's games are simulated, the standings take them in, the next round is set up and
+	// the main screen shows it.
+	[Fact]
+	public void TheSeasonSceneMovesTheSeasonOnRoundByRound()
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = 0;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		SeasonScene scene = new UnityEngine.GameObject("SeasonScene").AddComponent<SeasonScene>();
+		UnityEngine.PlayerLoop.RunFrames(2);
+
+		for (int round = 1; round <= 3; round++)
+		{
+			Assert.Equal(round, season.roundNumber);
+			Assert.True(season.ApplyRoundFinish(false));
+			season.seasonInfo.Next(SeasonSeries.PennantRace, round);		// the server's answer to the round
+			scene.OnNextRound(true);
+			Assert.Equal(SeasonSubScene.Type.SeasonMain, scene.sceneMgr.currentState);
+		}
+
+		Assert.Equal(4, season.roundNumber);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(3, team.rankInfo.gameCount);
+
+		Assert.Equal(6, season.teamRanking.GetRanking(1).teamRanks.Count);
+
+		SeasonMainUI main = scene.sceneUI.Get<SeasonMainUI>((int)SeasonSubScene.Type.SeasonMain);
+		Assert.NotNull(main);
+		Assert.True(main.isActive);
+
+		// leave no season scene behind: the way back goes nowhere again
+		UnityEngine.Object.Destroy(scene.gameObject);
+		AppScene.Load(SceneType.BreakScene, true);
+		UnityEngine.PlayerLoop.RunFrames(1);
+		Singleton<UserBase>.Inst.TeamNo = 1;
+	}
 }

@@ -35,6 +35,16 @@ public class TeamTests
 		Assert.False(top.isTranscend);
 	}
 
+	// The scene tests end on the main menu with no way back, as a user's session would, so the next
+	// test starts from there.
+	static void LeaveToMainMenu()
+	{
+		UnityEngine.PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
+		AppScene.Load(SceneType.MainMenuScene, true);
+		UnityEngine.PlayerLoop.RunFrames(1);
+		UnityEngine.PlayerLoop.Reset();
+	}
+
 	// A logged-in user of the game server stand-in: the login's loads go through the client's own
 	// load handlers (cards, rosters, items, equipment), then each team manage request is sent by
 	// Net.GProtocol and its answer read by the matching OnRecv handler.
@@ -240,6 +250,67 @@ public class TeamTests
 			List<Net.EquipInfo> result;
 			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_UNIFORM(online.Receive(PROTOCOL_TYPE.A_EQUIP_UNIFORM), out result).isOK);
 			Assert.True(uniform.xEquipSlot[1]);
+		}
+	}
+
+	// From the team manage scene's enchant screen: an enchant with no material picked is refused by
+	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
+	// answer leaves the material used up.
+	[Fact]
+	public void EnchantScreenRefusesWithoutMaterialAndEnchantsWithOne()
+	{
+		using (Online online = new Online("team-enchant-screen"))
+		{
+			UnityEngine.PlayerLoop.Reset();
+			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
+			AppScene.Load(SceneType.TeamManageScene, 0, true);
+			UnityEngine.PlayerLoop.RunFrames(2);
+			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
+
+			Assert.True(scene.ChangeScene(TeamManageSubScene.Type.PlayerEnchant));
+			PlayerEnchantScene enchant = Assert.IsType<PlayerEnchantScene>(scene.sceneMgr.currentScene);
+
+			PlayerEnchantMaterialListUI list = enchant.uiScene.GetComponentInChildren<PlayerEnchantMaterialListUI>(true);
+			PlayerEnchantInfoUI info = enchant.uiScene.GetComponentInChildren<PlayerEnchantInfoUI>(true);
+			list.OnClickCard(1011);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE));
+			info.OnClick_Enchant();
+			Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+
+			list.OnClickCard(1012);
+			info.OnClick_Enchant();
+			Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT));
+			Assert.Null(Singleton<CardManager>.Inst.FindCard(1012));
+			LeaveToMainMenu();
+		}
+	}
+
+	// From the main menu's team management: the roster screen's Optimize sends the optimizer's
+	// lineup and, once answered, shows it: the first row is the optimizer's first batter.
+	[Fact]
+	public void RosterScreenShowsTheOptimizedBattingOrder()
+	{
+		using (Online online = new Online("team-roster-screen"))
+		{
+			UnityEngine.PlayerLoop.Reset();
+			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
+			AppScene.Load(SceneType.TeamManageScene, 0, true);
+			UnityEngine.PlayerLoop.RunFrames(2);
+			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
+			TeamManageRosterScene roster = Assert.IsType<TeamManageRosterScene>(scene.sceneMgr.currentScene);
+
+			EventDelegate.Execute(roster.uiRoster.transform.Find("button_Optimize").GetComponent<UIButton>().onClick);
+			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE, online.Receive(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE));
+			UnityEngine.PlayerLoop.RunFrames(1);
+
+			List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
+			OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
+			UILabel row = roster.uiRoster.transform.Find("goRoot_List/button_Lineup1").GetComponent<UILabel>();
+			Assert.Equal(string.Format("1. {0} {1}", first.position, first.playerBase.name), row.text);
+			LeaveToMainMenu();
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class FriendSceneUI : UIBase
 	[SerializeField] UIInput input_Search;
 	[SerializeField] UILabel label_SearchResult;
 
-	public FriendScene scene;
+	public FriendScene scene { get; set; }
 
 	FriendData selected;
 	string searchName = string.Empty;

@@ -14,7 +14,7 @@ public class HomerunSceneUI : UIBase
 	[SerializeField] UILabel label_Ranking;
 	[SerializeField] UILabel label_Result;
 
-	public HomerunScene scene;
+	public HomerunScene scene { get; set; }
 
 	public void Apply(HomerunManager mgr)
 	{

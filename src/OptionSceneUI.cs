@@ -18,7 +18,7 @@ public class OptionSceneUI : UIBase
 	[SerializeField] UIToggle toggle_AutoTracking;
 	[SerializeField] UIToggle toggle_AutoDefShift;
 
-	public OptionScene scene;
+	public OptionScene scene { get; set; }
 
 	bool isApplying;
 

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using Gong.Platform;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The friend and homerun mode scenes from a login through the game's own code, against the game
+// server stand-in.
+[Collection("PlayerLoop")]
+public class ScenesTests : IDisposable
+{
+	readonly GameServer.GameServer server;
+
+	public ScenesTests()
+	{
+		PlayerLoop.Reset();
+		PacketChecker.UnlockAll();
+		server = new GameServer.GameServer(0, 0);
+		server.Log = TextWriter.Null;
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
+		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
+		PlayerLoop.AddScene("FriendScene", typeof(FriendScene));
+		PlayerLoop.AddScene("HomerunScene", typeof(HomerunScene));
+		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, new[] { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" });
+		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.AddScene("MainMenuScene", new Type[0]);
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(1);
+		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		server.Stop();
+		PlayerLoop.Reset();
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
+	}
+
+	GameServer.Account LoginToMainMenu()
+	{
+		SceneManager.LoadNow("LoginScene");
+		PlayerLoop.RunFrames(3);
+		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
+		loginUI.OnClick_Guest();
+		MessageLogoBoxUI.main.OnOk();
+		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
+		loginUI.OnClick_EnterGame();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		return server.GetAccount(GPSDK.getUser().platformUID);
+	}
+
+	static void Click(string objectName)
+	{
+		GameObject go = GameObject.Find(objectName);
+		Assert.NotNull(go);
+		EventDelegate.Execute(go.GetComponent<UIButton>().onClick);
+	}
+
+	// 친구: another team's request waits in the friend scene reached from the main menu's friend
+	// button; confirming it makes both teams friends, and the friend list shows it.
+	[Fact]
+	public void MainMenuFriendButtonListsARequestThatIsConfirmedIntoAFriend()
+	{
+		GameServer.Account other = server.GetAccount("friend-other");
+		GameServer.Account me = LoginToMainMenu();
+		Assert.Equal(GameServer.GameServer.FRIEND_OK, server.FriendRequest(other, me));
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Friend();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 10f));
+		FriendScene scene = (FriendScene)AppScene.scene;
+		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_FRIEND_LIST), 10f));
+		Assert.Equal(other.teamName, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond)[0].friendName);
+
+		scene.sceneUI.OnClick_Respond();
+		Click("Friend_0");
+		scene.sceneUI.OnClick_Confirm();
+		Assert.True(PlayerLoop.RunUntil(() => Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept).Count == 1, 10f));
+		Assert.Contains(other, me.friends);
+		Assert.Contains(me, other.friends);
+		Assert.Equal(0, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond).Count);
+
+		scene.sceneUI.OnClick_Accept();
+		Assert.Equal(other.teamName + " off", GameObject.Find("Friend_0").GetComponent<UILabel>().text);
+	}
+
+	// 홈런 모드: the mode's info and free tickets are shown; a start takes a ticket and plays the
+	// game set in the match scene, and back in the homerun scene its end is sent and recorded.
+	[Fact]
+	public void HomerunGameSetStartsOnATicketAndItsEndIsRecorded()
+	{
+		GameServer.Account me = LoginToMainMenu();
+		AppScene.Load(SceneType.HomerunScene, (int)HomerunManager.MenuType.FindFriend);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET), 10f));
+		HomerunManager mgr = Singleton<HomerunManager>.Inst;
+		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
+
+		((HomerunScene)AppScene.scene).OnClickStart();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene, 10f));
+		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
+		Assert.True(me.hrPlaying);
+
+		// 공마다 경기가 알리는 기록이 모이고, 경기 씬의 나가기(GamePlayScene.Exit 가 하듯 AppScene.Back)로
+		// 홈런 모드 씬의 결과로 돌아간다
+		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(100, true, 1, 120);
+		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(200, true, 2, 130);
+		Assert.True(AppScene.Back());
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));
+		Assert.Equal(300, me.hrBestPoint);
+		Assert.Equal(2, me.hrBestHomerun);
+		Assert.Equal(2, me.hrBestCombo);
+		Assert.Equal(me.hrBestPoint, mgr.GetResult().totalPoint);
+		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO), 10f));
+		Assert.Equal(me.teamName, Assert.Single(mgr.GetRankInfo().users).playerName);
+	}
+}

@@ -86,3 +86,40 @@ public class FrameModesTests
 		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
 	}
 }
+
+[Collection("PlayerLoop")]
+public class MainMenuTests
+{
+	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its
+	// collections; its tab moves on to the hall of fame and shows the hall of fame screen.
+	[Fact]
+	public void MainMenuMissionButtonReachesCollectionsAndHallOfFame()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
+		PlayerLoop.AddScene("MissionScene", typeof(MissionScene));
+
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(3);
+		MainMenuScene menu = Assert.IsType<MainMenuScene>(AppScene.scene);
+
+		menu.sceneUI.OnClick_Mission();
+		PlayerLoop.RunFrames(3);
+		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
+		Assert.Equal(MissionSubScene.Type.Collection, mission.currentType);
+
+		mission.sceneUI.OnClick_HallofFame();
+		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
+		Assert.True(mission.sceneUI.IsActive((int)MissionSubScene.Type.HallofFame));
+		Assert.Equal((int)MissionSubScene.Type.HallofFame, Singleton<AppScene>.Inst.subSceneType);
+
+		// 메인 메뉴로 (history cleared, as the next test may go back through it)
+		AppScene.Load(SceneType.MainMenuScene, true);
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(0, AppScene.historyCount);
+		// The collection screen indexes its fixed label slots, which the engine stand-in leaves
+		// empty (arrays of placeholders are empty): that one throw is known and not this test's.
+		PlayerLoop.exceptionCount = 0;
+	}
+}

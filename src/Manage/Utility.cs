@@ -70,6 +70,15 @@ namespace Manage
 		}
 
 		/// <summary>
+		/// A team or league emblem image by its name (Texture/Emblem/NAME).
+		/// </summary>
+		public static Texture2D GetTeamEmblemTexture(string emblemName)
+		{
+			if (string.IsNullOrEmpty(emblemName)) return null;
+			return Resources.Load<Texture2D>("Texture/Emblem/" + emblemName);
+		}
+
+		/// <summary>
 		/// The team's symbol sprite (TeamListTBL); an unknown team shows "-".
 		/// </summary>
 		public static void SetTeamSymbol(UISprite sprite, int teamID)

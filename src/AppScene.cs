@@ -97,9 +97,10 @@ public class AppScene : Singleton<AppScene>
 
 	/// <summary>
 	/// Goes back one step: to the previous sub scene of this scene, or else to the previous scene.
-	/// False when there is nowhere to go back to.
+	/// False when there is nowhere to go back to. subScene (0 or more): the sub scene of the previous
+	/// scene to land on instead of the one it was left at.
 	/// </summary>
-	public static bool Back()
+	public static bool Back(int subScene = -1)
 	{
 		AppScene app = Inst;
 		if (app.lstHistory.Count == 0)
@@ -123,7 +124,7 @@ public class AppScene : Singleton<AppScene>
 			return true;
 		}
 
-		app.StartScene(prev.sceneType, prev.subSceneType);
+		app.StartScene(prev.sceneType, subScene < 0 ? prev.subSceneType : subScene);
 		return true;
 	}
 

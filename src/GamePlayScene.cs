@@ -105,7 +105,22 @@ public class GamePlayScene : MonoBehaviour, IScene
 		gameMgr.gameInterface.AttachDelegate("OnGameEnd", OnGameEnd);
 		gameMgr.gameInterface.AttachDelegate("OnGameExit", OnGameExit);
 
+		// 경기 중 받는 답은 경기를 시작한 모드의 경기 프로토콜로 (다루지 않는 답은 GlobalProtocol)
+		Singleton<NetworkManager>.Inst.CallBackRecv(OnRecvMessage);
+
 		return true;
+	}
+
+	void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	{
+		bool isDone = false;
+		switch (GameData.matchMode)
+		{
+			case Match.GameMode.Season:		isDone = SeasonMatchProtocol.OnRecvMessage(pType, reader); break;
+			case Match.GameMode.TurnVersus:	isDone = TurnVersusMatchProtocol.OnRecvMessage(pType, reader); break;
+		}
+		if (!isDone)
+			GlobalProtocol.OnRecvMessage(pType, reader);
 	}
 
 	/// <summary>
@@ -169,13 +184,16 @@ public class GamePlayScene : MonoBehaviour, IScene
 		isExit = true;
 
 		Time.timeScale = 1.0f;
-		if (!AppScene.Back())
+		// 경기가 돌아갈 서브씬을 정했으면 (턴 대전 : 이닝 끝의 결과) 그리로
+		int subScene = Singleton<AppScene>.Inst.subSceneType;
+		if (!AppScene.Back(subScene > 0 ? subScene : -1))
 			AppScene.Load(SceneType.MainMenuScene, true);
 	}
 
 	void Destroy()
 	{
 		CancelInvoke();
+		Singleton<NetworkManager>.Inst.CallBackRecv(GlobalProtocol.OnRecvMessage);
 		if (Match.Instance.gameMgr != null)
 		{
 			Match.Instance.gameMgr.gameModuleUI.Destroy();

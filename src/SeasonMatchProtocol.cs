@@ -39,4 +39,26 @@ public static class SeasonMatchProtocol
 	{
 		return Net.GProtocol.OnSend_R_SEASON_INGAME_PLAYER_CHANGE(isAway, changeList).isOK;
 	}
+
+	/// <summary>
+	/// 경기 중 받는 시즌의 답(이닝 교대, 선수 교체). 다룬 답이면 true.
+	/// </summary>
+	public static bool OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	{
+		switch (pType)
+		{
+			case PROTOCOL_TYPE.A_SEASON_INGAME_INNING_CHANGE:
+				Net.GProtocol.OnRecv_A_SEASON_INGAME_INNING_CHANGE(reader, gameKeeper);
+				return true;
+
+			case PROTOCOL_TYPE.A_SEASON_INGAME_PLAYER_CHANGE:
+				{
+					FieldType teamType;
+					if (null != Match.Instance.gameMgr)
+						Net.GProtocol.OnRecv_A_SEASON_INGAME_PLAYER_CHANGE(reader, Match.Instance.gameMgr, out teamType);
+				}
+				return true;
+		}
+		return false;
+	}
 }

@@ -1,3 +1,6 @@
+using Gong.Platform;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ClubTests
@@ -196,5 +199,100 @@ public class ClubVersusServerTests : System.IDisposable
 		TurnVersus.MatchInfo listed = tv.GetMatchInfo(matchIDx);
 		Assert.NotNull(listed);
 		Assert.True(listed.isMyTurn);
+	}
+}
+
+// A turn versus game from the turn versus scene through the match scene and back, against the game
+// server stand-in: each turn the user's half is ended the way the match ends it (its inning change
+// sends the half's records and the inning end), the answer comes to the match scene, which goes
+// back to the turn versus result; the next turn is played from the lobby until the server ends the game.
+public class TurnVersusGameTests : System.IDisposable
+{
+	readonly GameServer.GameServer server;
+
+	public TurnVersusGameTests()
+	{
+		PlayerLoop.Reset();
+		PacketChecker.UnlockAll();
+		server = new GameServer.GameServer(0, 0);
+		server.Log = System.IO.TextWriter.Null;
+		server.Start();
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		foreach (System.Type scene in new[] { typeof(LoginScene), typeof(MainMenuScene), typeof(TurnVersusScene) })
+			PlayerLoop.AddScene(scene.Name, scene);
+		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) },		// the stadium's objects, as the player's scene table
+			new[] { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" });
+		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
+	}
+
+	public void Dispose()
+	{
+		AppScene.Load(SceneType.MainMenuScene, true);		// no way back to this test's scenes
+		PlayerLoop.Reset();
+		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
+		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		server.Stop();
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
+	}
+
+	static TurnVersusSubScene.Type SubScene()
+	{
+		TurnVersusScene scene = AppScene.scene as TurnVersusScene;
+		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
+	}
+
+	// The match scene starts its match; the user's half ends (the match's inning change) and the
+	// answer brings the turn versus result back.
+	// The match's play data has come: the match start counts down into the match scene (its
+	// countdown screen needs the prefab's labels, so its end is called here).
+	static TurnVersus.MatchReward PlayTurn(out uint matchIDx)
+	{
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
+		((TurnVersusScene)AppScene.scene).OnMatchStart();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
+		matchIDx = (uint)Match.Instance.gameMgr.gameKeeper.gameNo;
+		Assert.True(Match.GameKeeper.OnSend_INGAME_INNING_CHANGE());
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchResult, 60f));
+		return TurnVersusMatchProtocol.lastReward;
+	}
+
+	[Fact]
+	public void ATurnVersusGameIsPlayedTurnByTurnToItsResult()
+	{
+		SceneManager.LoadNow("LoginScene");
+		PlayerLoop.RunFrames(3);
+		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
+		loginUI.OnClick_Guest();
+		MessageLogoBoxUI.main.OnOk();
+		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
+		loginUI.OnClick_EnterGame();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
+		GameServer.Account account = server.GetAccount(GPSDK.getUser().platformUID);
+		long gold = account.point;
+
+		// The stadium reads the season's series: only the season scene makes the season manager yet.
+		Singleton<SeasonManager>.Inst.Initialize();
+		AppScene.Load(SceneType.TurnVersusScene);
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
+		uint matchIDx, played;
+		TurnVersus.MatchReward reward = PlayTurn(out matchIDx);
+
+		int turns = 1;
+		while (!reward.isMatchEnd)
+		{
+			Assert.InRange(++turns, 2, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
+			UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
+			Assert.True(PlayerLoop.RunUntil(() => Singleton<TurnVersusManager>.Inst.GetMatchInfo(matchIDx) != null, 30f));
+			UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onPlay(Singleton<TurnVersusManager>.Inst.GetMatchInfo(matchIDx));
+			reward = PlayTurn(out played);
+			Assert.Equal(matchIDx, played);
+		}
+
+		Assert.InRange(turns, GameServer.GameServer.TURNVERSUS_INNINGS, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
+		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+		Assert.True(account.point > gold);
 	}
 }

@@ -30,7 +30,7 @@ public class MatchUITests
 		data.SetModuleType(Match.PlayModuleType.SingleAI);
 		GameData.OnMatchMode(Match.GameMode.Season);
 
-		AppScene.Load(SceneType.GamePlayScene);
+		AppScene.Load(SceneType.GamePlayScene, true);		// no way back to scenes an earlier test left
 		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null
 			&& Match.Instance.gameMgr.GetGameState() == Match.StateType.BatterAdmission, 60f));
 

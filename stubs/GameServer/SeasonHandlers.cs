@@ -101,6 +101,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			On(PROTOCOL_TYPE.R_SEASON_INGAME_INNING_CHANGE, OnSeasonInningChange);
+			On(PROTOCOL_TYPE.R_SEASON_INGAME_PLAYER_CHANGE, OnSeasonPlayerChange);
 			// A match is never kept half-played (see OnSeasonInfo): there is nothing to resume.
 			On(PROTOCOL_TYPE.R_SEASON_ONGAME_LOAD, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_ONGAME_LOAD, new BodyWriter().Byte(1), e));
 			On(PROTOCOL_TYPE.N_SEASON_PLAYTYPE, (s, b, e) => { });
@@ -823,5 +825,28 @@ namespace GameServer
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The match's inning change is taken as the client played it (type and inning echoed back).
+		/// </summary>
+		void OnSeasonInningChange(Session session, BodyReader body, byte enc)
+		{
+			byte type = body.Byte();
+			byte inning = body.Byte();
+			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_INNING_CHANGE, new BodyWriter().Byte(0).Byte(type).Byte(inning), enc);
+		}
+
+		/// <summary>
+		/// The player changes of one side (0 away, 1 home) are taken as asked: out and in players in pairs.
+		/// </summary>
+		void OnSeasonPlayerChange(Session session, BodyReader body, byte enc)
+		{
+			byte side = body.Byte();
+			byte count = body.Byte();
+			BodyWriter w = new BodyWriter().Byte(0).Byte(side).Byte(count);
+			for (int i = 0; i < count; i++)
+				w.Int(body.Int()).Int(body.Int());
+			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_PLAYER_CHANGE, w, enc);
+		}
 	}
 }

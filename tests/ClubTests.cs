@@ -243,10 +243,9 @@ public class TurnVersusGameTests : System.IDisposable
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	// The match scene starts its match; the user's half ends (the match's inning change) and the
-	// answer brings the turn versus result back.
 	// The match's play data has come: the match start counts down into the match scene (its
-	// countdown screen needs the prefab's labels, so its end is called here).
+	// countdown screen needs the prefab's labels, so its end is called here), the match starts, the
+	// user's half ends (the match's inning change) and the answer brings the turn versus result back.
 	static TurnVersus.MatchReward PlayTurn(out uint matchIDx)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));

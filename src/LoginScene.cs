@@ -64,11 +64,13 @@ public class LoginScene : MonoBehaviour, IScene
         sceneProtocol = new LoginSceneProtocol();
         sceneProtocol.Initialize(this);
 
-        // Resources ship with the app, so there is no patch step: PatchResources moves straight on
-        // to PatchComplete.
+        // Patch mode (setting PATCH_MODE=1) takes the configs and the resource bundles from the CDN
+        // (setting CDN_ROOT); otherwise the resources ship with the app and PatchResources is skipped.
+        Config.OnPatchMode(System.Environment.GetEnvironmentVariable("PATCH_MODE") == "1");
         stateMgr = new TStateManager<LoginSceneSeq>();
         stateMgr.Add(LoginSceneSeq.CDNCheck,        new LoginStateCDNCheck(stateMgr, this));
         stateMgr.Add(LoginSceneSeq.Authentication,  new Authentication(stateMgr, this));
+        stateMgr.Add(LoginSceneSeq.PatchResources,  new LoginStatePatchResources(stateMgr, this));
         stateMgr.Add(LoginSceneSeq.PatchComplete,   new LoginStatePatchComplete(stateMgr, this));
         stateMgr.Add(LoginSceneSeq.ServerConnect,   new LoginStateServerConnect(stateMgr, this));
         stateMgr.Add(LoginSceneSeq.GameServerLogin, new LoginStateAccountLogin(stateMgr, this));

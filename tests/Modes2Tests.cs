@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[Collection("PlayerLoop")]
+public class Modes2Tests : IDisposable
+{
+	readonly GameServer.GameServer server;
+
+	public Modes2Tests()
+	{
+		PlayerLoop.Reset();
+		PacketChecker.UnlockAll();
+		server = new GameServer.GameServer(0, 0);
+		server.Log = TextWriter.Null;
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
+		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
+		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
+	}
+
+	public void Dispose()
+	{
+		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
+		Environment.SetEnvironmentVariable("PATCH_MODE", null);
+		Environment.SetEnvironmentVariable("CDN_ROOT", null);
+		Config.OnPatchMode(false);
+	}
+
+	// The downloads are real http to the stand-in: frames run until the condition, for at most 10 real seconds.
+	static bool RunUntil(Func<bool> condition)
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (watch.ElapsedMilliseconds > 10000) return false;
+			PlayerLoop.RunFrames(1);
+			System.Threading.Thread.Sleep(1);
+		}
+		return true;
+	}
+
+	// 패치: in patch mode the login's own steps fetch the CDN's resources.json, download the bundle
+	// that is not held into the asset bundle folder and keep the list, then go on to the server login.
+	[Fact]
+	public void PatchModeLoginDownloadsTheMissingBundleAndKeepsTheList()
+	{
+		Environment.SetEnvironmentVariable("PATCH_MODE", "1");
+		Environment.SetEnvironmentVariable("CDN_ROOT", server.CdnRoot);
+		string bundle = Path.Combine(Config.assetBundleDir, "tbl");
+		if (File.Exists(bundle)) File.Delete(bundle);
+		File.Delete(Garlania.Service.Patch.PatchDir.resourcesJsonPath);
+
+		SceneManager.LoadNow("LoginScene");
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<LoginScene>()?.stateMgr?.currentState == LoginSceneSeq.Authentication));
+		MainUI.GetUI<LoginSceneUI>(UI.LoginScene).OnClick_Guest();
+		MessageLogoBoxUI.main.OnOk();
+		Assert.True(RunUntil(() => Net.GServer.isLogin));
+
+		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
+		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));
+	}
+}

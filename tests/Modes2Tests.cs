@@ -66,4 +66,35 @@ public class Modes2Tests : IDisposable
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
 		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));
 	}
+
+	// 튜토리얼: the manager starts the roster tutorial, its UI shows the first step, a tap moves to the
+	// second, whose staged action (연출) runs on the next frame and moves to the third.
+	[Fact]
+	public void TutorialFirstStepsAdvanceByTapAndByTheStepsAction()
+	{
+		foreach (ITable table in new ITable[] { Singleton<TutorialInfoTBL>.Inst, Singleton<TutorialStepTBL>.Inst })
+		{
+			table.Destroy();
+			Assert.True(table.Initialize());
+		}
+		TutorialManager mgr = Singleton<TutorialManager>.Inst;
+		mgr.Clear();
+		mgr.init();
+		mgr.Start(TutorialInfoTBL.TYPE.Roaster);
+
+		TutorialUI ui = TutorialUI.Open(null);
+		Assert.Equal(3, ui.ItemList.Count);
+		Assert.True(ui.ItemList[0].gameObject.activeSelf);
+
+		ui.ItemList[0].OnClick();
+		Assert.True(ui.ItemList[1].gameObject.activeSelf);
+		Assert.Equal(1, mgr.CurrentTutorialSubIndex);
+
+		ui.ItemList[1].OnClick();
+		PlayerLoop.RunFrames(1);
+		Assert.False(ui.ItemList[1].gameObject.activeSelf);
+		Assert.True(ui.ItemList[2].gameObject.activeSelf);
+		Assert.Equal(2, mgr.CurrentTutorialSubIndex);
+		mgr.Clear();
+	}
 }

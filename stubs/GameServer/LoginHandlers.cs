@@ -36,6 +36,7 @@ namespace GameServer
 			RegisterTeamHandlers();
 			RegisterRecruitHandlers();
 			RegisterModeHandlers();
+			RegisterGameModeHandlers();
 		}
 
 		// Each part's answers, in its own <Part>Handlers.cs.
@@ -45,6 +46,7 @@ namespace GameServer
 		partial void RegisterTeamHandlers();
 		partial void RegisterRecruitHandlers();
 		partial void RegisterModeHandlers();
+		partial void RegisterGameModeHandlers();
 
 		int NewTicket()
 		{

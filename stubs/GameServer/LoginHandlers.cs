@@ -299,7 +299,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Once a day: the attendance count goes up and the reward is paid into the account's
-		/// money; a second call the same day answers 1.
+		/// money (the day's gift of DailyGiftTBL); a second call the same day answers 1.
 		/// </summary>
 		void OnDailyAttendance(Session session, BodyReader body, byte enc)
 		{
@@ -311,8 +311,19 @@ namespace GameServer
 			}
 			a.attendedToday = true;
 			a.attendance++;
-			a.point += ATTENDANCE_REWARD_POINT;
-			BodyWriter w = new BodyWriter().Byte(0).Byte(a.attendance).Int(0).Int(ATTENDANCE_REWARD_POINT);
+			// The day's gift of the client's DailyGiftTBL (uID, month, day, item, count); past its
+			// last day the gifts start again from day 1.
+			List<string[]> gifts = ReadTable("DailyGiftTBL");
+			int itemID = ITEM_GOLD, count = ATTENDANCE_REWARD_POINT;
+			if (0 < gifts.Count)
+			{
+				int day = (a.attendance - 1) % gifts.Count + 1;
+				string[] gift = gifts.Find(x => int.Parse(x[2]) == day) ?? gifts[0];
+				itemID = int.Parse(gift[3]);
+				count = int.Parse(gift[4]);
+			}
+			PayItem(a, itemID, count);
+			BodyWriter w = new BodyWriter().Byte(0).Byte(a.attendance).Int(itemID).Int(count);
 			w.Long(a.point).Long(a.cash).Long(a.mileage);
 			session.Send(PROTOCOL_TYPE.A_DAILY_UPDATE_ATTENDANCE, w);
 		}

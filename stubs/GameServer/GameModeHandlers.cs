@@ -9,6 +9,33 @@ namespace GameServer
 		partial void RegisterGameModeHandlers()
 		{
 			On(PROTOCOL_TYPE.R_GAMEMODE_LOBBY_INFO, OnGameModeLobbyInfo);
+			On(PROTOCOL_TYPE.R_MAIL_LIST, OnMailList);
+			On(PROTOCOL_TYPE.R_EVENT_POPUP_INFO, OnEventPopupInfo);
+		}
+
+		// A mail held for an account: an item to receive, kept for some hours.
+		class Mail
+		{
+			public int mailUID;
+			public int mailType;
+			public int itemID;
+			public int count;
+			public byte condition;
+			public short remainHour;
+		}
+
+		const int MAIL_PAGE_SIZE = 10;
+		readonly Dictionary<Account, List<Mail>> m_Mails = new Dictionary<Account, List<Mail>>();
+
+		List<Mail> MailsOf(Account a)
+		{
+			List<Mail> mails;
+			if (!m_Mails.TryGetValue(a, out mails))
+			{
+				mails = new List<Mail>();
+				m_Mails.Add(a, mails);
+			}
+			return mails;
 		}
 
 		// Seconds left until the weekly rankings close (Monday 00:00 UTC).
@@ -50,6 +77,42 @@ namespace GameServer
 			// turn versus: no points, no turns used
 			w.Int(expire).Int(0).Byte(0).Byte(0);
 			session.Send(PROTOCOL_TYPE.A_GAMEMODE_LOBBY_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// The account's mails of the asked page (1-based, MAIL_PAGE_SIZE a page) after the total,
+		/// then no player piece event.
+		/// </summary>
+		void OnMailList(Session session, BodyReader body, byte enc)
+		{
+			int page = Math.Max(1, (int)body.Byte());
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_MAIL_LIST, new BodyWriter().Byte(1).Int(0).Byte(0).Int(0), enc);
+				return;
+			}
+			List<Mail> mails = MailsOf(a);
+			int first = Math.Min(mails.Count, (page - 1) * MAIL_PAGE_SIZE);
+			int count = Math.Min(MAIL_PAGE_SIZE, mails.Count - first);
+			BodyWriter w = new BodyWriter().Byte(0).Int(mails.Count).Byte(count);
+			for (int i = first; i < first + count; i++)
+			{
+				Mail m = mails[i];
+				w.Int(m.mailUID).Int(m.mailType).Int(m.itemID).Int(m.count).Byte(m.condition).Short(m.remainHour);
+			}
+			w.Int(0);			// player piece event
+			session.Send(PROTOCOL_TYPE.A_MAIL_LIST, w, enc);
+		}
+
+		/// <summary>
+		/// No events are running or coming: the asked kind (now or upcoming) with no entries.
+		/// </summary>
+		void OnEventPopupInfo(Session session, BodyReader body, byte enc)
+		{
+			byte upcoming = body.Byte();
+			body.Byte();		// language
+			session.Send(PROTOCOL_TYPE.A_EVENT_POPUP_INFO, new BodyWriter().Byte(upcoming).Byte(0), enc);
 		}
 	}
 }

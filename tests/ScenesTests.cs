@@ -25,6 +25,7 @@ public class ScenesTests : IDisposable
 		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
 		PlayerLoop.AddScene("FriendScene", typeof(FriendScene));
 		PlayerLoop.AddScene("HomerunScene", typeof(HomerunScene));
+		PlayerLoop.AddScene("OptionScene", typeof(OptionScene));
 		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, new[] { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" });
 		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
 	}
@@ -48,10 +49,23 @@ public class ScenesTests : IDisposable
 		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
 		loginUI.OnClick_Guest();
 		MessageLogoBoxUI.main.OnOk();
-		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
+		Assert.True(WaitFor(() => Net.GServer.isLogin));
 		loginUI.OnClick_EnterGame();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		Assert.True(WaitFor(() => AppScene.scene is MainMenuScene));
 		return server.GetAccount(GPSDK.getUser().platformUID);
+	}
+
+	// Frames until the condition holds, for at most 10 s of real time (the server answers on its own thread).
+	static bool WaitFor(Func<bool> condition)
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (watch.ElapsedMilliseconds > 10000) return false;
+			PlayerLoop.Step();
+			System.Threading.Thread.Sleep(1);
+		}
+		return true;
 	}
 
 	static void Click(string objectName)
@@ -71,15 +85,15 @@ public class ScenesTests : IDisposable
 		Assert.Equal(GameServer.GameServer.FRIEND_OK, server.FriendRequest(other, me));
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Friend();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 10f));
+		Assert.True(WaitFor(() => AppScene.scene is FriendScene));
 		FriendScene scene = (FriendScene)AppScene.scene;
-		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_FRIEND_LIST), 10f));
+		Assert.True(WaitFor(() => !Packet.IsLock(PROTOCOL_TYPE.R_FRIEND_LIST)));
 		Assert.Equal(other.teamName, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond)[0].friendName);
 
 		scene.sceneUI.OnClick_Respond();
 		Click("Friend_0");
 		scene.sceneUI.OnClick_Confirm();
-		Assert.True(PlayerLoop.RunUntil(() => Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept).Count == 1, 10f));
+		Assert.True(WaitFor(() => Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept).Count == 1));
 		Assert.Contains(other, me.friends);
 		Assert.Contains(me, other.friends);
 		Assert.Equal(0, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond).Count);
@@ -95,12 +109,12 @@ public class ScenesTests : IDisposable
 	{
 		GameServer.Account me = LoginToMainMenu();
 		AppScene.Load(SceneType.HomerunScene, (int)HomerunManager.MenuType.FindFriend);
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET), 10f));
+		Assert.True(WaitFor(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET)));
 		HomerunManager mgr = Singleton<HomerunManager>.Inst;
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
 
 		((HomerunScene)AppScene.scene).OnClickStart();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene, 10f));
+		Assert.True(WaitFor(() => AppScene.sceneType == SceneType.GamePlayScene));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
 
@@ -109,12 +123,32 @@ public class ScenesTests : IDisposable
 		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(100, true, 1, 120);
 		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(200, true, 2, 130);
 		Assert.True(AppScene.Back());
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));
+		Assert.True(WaitFor(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END)));
 		Assert.Equal(300, me.hrBestPoint);
 		Assert.Equal(2, me.hrBestHomerun);
 		Assert.Equal(2, me.hrBestCombo);
 		Assert.Equal(me.hrBestPoint, mgr.GetResult().totalPoint);
-		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO), 10f));
+		Assert.True(WaitFor(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO)));
 		Assert.Equal(me.teamName, Assert.Single(mgr.GetRankInfo().users).playerName);
+	}
+
+	// 설정: the main menu's option button reaches the option scene; a switch turned there is kept in
+	// GameSetting, and back returns to the main menu.
+	[Fact]
+	public void OptionSceneKeepsATurnedSwitchAndGoesBackToTheMainMenu()
+	{
+		LoginToMainMenu();
+		((MainMenuScene)AppScene.scene).OnOption();
+		Assert.True(WaitFor(() => AppScene.scene is OptionScene));
+		PlayerLoop.RunFrames(2);
+
+		UIToggle vibrate = Array.Find(UnityEngine.Object.FindObjectsOfType<UIToggle>(), x => x.name == "toggle_Vibrate");
+		bool value = !GameSetting.IsVibrate;
+		vibrate.value = value;
+		Assert.Equal(value, GameSetting.IsVibrate);
+		Assert.Equal(value ? 1 : 0, PlayerPrefs.GetInt(SettingType.Vivrate.ToString()));
+
+		Assert.True(AppScene.scene.OnBack());
+		Assert.True(WaitFor(() => AppScene.scene is MainMenuScene));
 	}
 }

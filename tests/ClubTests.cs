@@ -213,6 +213,7 @@ public class TurnVersusGameTests : System.IDisposable
 	public TurnVersusGameTests()
 	{
 		PlayerLoop.Reset();
+		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
 		PacketChecker.UnlockAll();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = System.IO.TextWriter.Null;
@@ -230,6 +231,7 @@ public class TurnVersusGameTests : System.IDisposable
 	{
 		AppScene.Load(SceneType.MainMenuScene, true);		// no way back to this test's scenes
 		PlayerLoop.Reset();
+		PlayerLoop.minFrameMilliseconds = 0;
 		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
 		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 		server.Stop();

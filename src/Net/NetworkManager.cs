@@ -33,6 +33,7 @@ namespace Net
             public Queue<NetworkSend> sendQ = new Queue<NetworkSend>();
             // 요청(R_, 시스템)을 보낸 뒤 응답을 기다리는 실제 시각의 끝
             public DateTime answerUntil = DateTime.MinValue;
+            public bool answered = true;    // 보낸 요청의 응답 (A_) 이 왔는지
         }
 
         // 접속과 요청의 응답을 한 frame 에서 기다리는 최대 실제 시간 (frame 이 시간보다 빨리 도는 player 에서도
@@ -398,7 +399,10 @@ namespace Net
             {
                 server.socket.NetStream().Write(send.SendStream.GetBuffer(), 0, size);
                 if (send.bSystem || IsRequest(server, send.packetType))
+                {
                     server.answerUntil = DateTime.UtcNow.AddMilliseconds(AnswerWaitMs);
+                    server.answered = false;
+                }
             }
             catch (Exception e)
             {
@@ -495,6 +499,21 @@ namespace Net
             return name != null && name.StartsWith("R_");
         }
 
+        /// <summary>
+        /// 요청의 응답인지 (A_ 로 시작하는 packet, 또는 system packet).
+        /// </summary>
+        bool IsAnswer(Server server, ushort packetType)
+        {
+            string name;
+            if (server == Get(SERVER_TYPE.CSERVER))
+                name = Enum.GetName(typeof(PROTOCOL_TYPE_CX), packetType);
+            else if (server == Get(SERVER_TYPE.ASERVER))
+                name = Enum.GetName(typeof(PROTOCOL_TYPE_AX), packetType);
+            else
+                name = Enum.GetName(typeof(PROTOCOL_TYPE), packetType);
+            return name == null || name.StartsWith("A_");
+        }
+
         void Receive(Server server, SERVER_TYPE type, float fNow)
         {
             NetworkStream stream;
@@ -505,7 +524,7 @@ namespace Net
                 if (stream.DataAvailable == false && waitMs > 0)
                     server.socket.NetSocket().Client.Poll(waitMs * 1000, SelectMode.SelectRead);
                 byte[] buff = new byte[4096];
-                if (stream.DataAvailable)
+                if (stream.DataAvailable && server.answered)
                     server.answerUntil = DateTime.UtcNow.AddMilliseconds(FollowWaitMs);
                 while (stream.DataAvailable)
                 {
@@ -545,7 +564,14 @@ namespace Net
                 ushort packetType, packetSize;
                 byte[] body = server.socket.PacketDecrpt(packet, size, out packetType, out packetSize);
                 if (body != null)
+                {
+                    if (!server.answered && !IsRequest(server, packetType) && IsAnswer(server, packetType))
+                    {
+                        server.answered = true;
+                        server.answerUntil = DateTime.UtcNow.AddMilliseconds(FollowWaitMs);
+                    }
                     PushAction(NETWORK_ACTION.eNET_RECV_TCP, type, true, packetType, body);
+                }
             }
 
             server.recv.SetLength(0);

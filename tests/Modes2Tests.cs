@@ -26,6 +26,7 @@ public class Modes2Tests : IDisposable
 	{
 		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 		server.Stop();
+		PlayerLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 		Environment.SetEnvironmentVariable("PATCH_MODE", null);
@@ -65,6 +66,21 @@ public class Modes2Tests : IDisposable
 
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
 		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));
+	}
+}
+
+// The tutorial and the debug tools, with no server.
+[Collection("PlayerLoop")]
+public class Modes2ToolTests : IDisposable
+{
+	public Modes2ToolTests()
+	{
+		PlayerLoop.Reset();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
 	}
 
 	// 튜토리얼: the manager starts the roster tutorial, its UI shows the first step, a tap moves to the

@@ -129,4 +129,21 @@ public class Modes2ToolTests : IDisposable
 		Assert.InRange(fps.lastFPS, frames - 2, frames + 2);
 		UnityEngine.Object.Destroy(go);
 	}
+
+	// 디버그 도구 CheatManager: placed on an object, it adds its six cheats on Start; the util cheat's
+	// stop switch halts game time (timeScale 0) from its own Update.
+	[Fact]
+	public void CheatManagerAddsItsCheatsAndTheUtilCheatStopsTime()
+	{
+		GameObject go = new GameObject("CheatManager");
+		CheatManager cheats = go.AddComponent<CheatManager>();
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(6, cheats.cheat.Length);
+
+		cheats.cheatUtil.stop = true;
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(0f, Time.timeScale);
+		Time.timeScale = 1f;
+		UnityEngine.Object.Destroy(go);
+	}
 }

@@ -26,6 +26,7 @@ public class Modes2Tests : IDisposable
 	{
 		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
 		server.Stop();
+		PlayerLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 		Environment.SetEnvironmentVariable("PATCH_MODE", null);
@@ -65,6 +66,21 @@ public class Modes2Tests : IDisposable
 
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
 		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));
+	}
+}
+
+// The tutorial and the debug tools, with no server.
+[Collection("PlayerLoop")]
+public class Modes2ToolTests : IDisposable
+{
+	public Modes2ToolTests()
+	{
+		PlayerLoop.Reset();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
 	}
 
 	// 튜토리얼: the manager starts the roster tutorial, its UI shows the first step, a tap moves to the
@@ -111,6 +127,23 @@ public class Modes2Tests : IDisposable
 			PlayerLoop.RunFrames(1);
 
 		Assert.InRange(fps.lastFPS, frames - 2, frames + 2);
+		UnityEngine.Object.Destroy(go);
+	}
+
+	// 디버그 도구 CheatManager: placed on an object, it adds its six cheats on Start; the util cheat's
+	// stop switch halts game time (timeScale 0) from its own Update.
+	[Fact]
+	public void CheatManagerAddsItsCheatsAndTheUtilCheatStopsTime()
+	{
+		GameObject go = new GameObject("CheatManager");
+		CheatManager cheats = go.AddComponent<CheatManager>();
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(6, cheats.cheat.Length);
+
+		cheats.cheatUtil.stop = true;
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(0f, Time.timeScale);
+		Time.timeScale = 1f;
 		UnityEngine.Object.Destroy(go);
 	}
 }

@@ -36,6 +36,7 @@ namespace GameServer
 			RegisterTeamHandlers();
 			RegisterRecruitHandlers();
 			RegisterModeHandlers();
+			RegisterSceneHandlers();
 			RegisterGameModeHandlers();
 		}
 
@@ -46,6 +47,7 @@ namespace GameServer
 		partial void RegisterTeamHandlers();
 		partial void RegisterRecruitHandlers();
 		partial void RegisterModeHandlers();
+		partial void RegisterSceneHandlers();
 		partial void RegisterGameModeHandlers();
 
 		int NewTicket()

@@ -66,6 +66,8 @@ public class Modes2Tests : IDisposable
 
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
 		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));
+		File.Delete(bundle);
+		File.Delete(Garlania.Service.Patch.PatchDir.resourcesJsonPath);
 	}
 }
 

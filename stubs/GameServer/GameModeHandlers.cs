@@ -32,7 +32,7 @@ namespace GameServer
 			List<Mail> mails;
 			if (!m_Mails.TryGetValue(a, out mails))
 			{
-				mails = new List<Mail>();
+				mails = WelcomeMails();
 				m_Mails.Add(a, mails);
 			}
 			return mails;

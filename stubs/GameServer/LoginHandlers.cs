@@ -38,6 +38,7 @@ namespace GameServer
 			RegisterModeHandlers();
 			RegisterSceneHandlers();
 			RegisterGameModeHandlers();
+			RegisterMailHandlers();
 		}
 
 		// Each part's answers, in its own <Part>Handlers.cs.
@@ -49,6 +50,7 @@ namespace GameServer
 		partial void RegisterModeHandlers();
 		partial void RegisterSceneHandlers();
 		partial void RegisterGameModeHandlers();
+		partial void RegisterMailHandlers();
 
 		int NewTicket()
 		{

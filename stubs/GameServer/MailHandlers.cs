@@ -1,0 +1,85 @@
+// Stand-in for the game server: the mail box's welcome mail and the receipt of mails' items into the account.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class GameServer
+	{
+		public const int WELCOME_MAIL_TYPE = 1;
+		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the welcome mail holds
+		const short MAIL_KEEP_HOURS = 24 * 7;
+
+		int m_NextMailUID = 1;
+
+		partial void RegisterMailHandlers()
+		{
+			On(PROTOCOL_TYPE.R_MAIL_RECV, OnMailRecv);
+		}
+
+		/// <summary>A new account's mail box: one welcome mail with some gold.</summary>
+		List<Mail> WelcomeMails()
+		{
+			List<Mail> mails = new List<Mail>();
+			mails.Add(new Mail { mailUID = m_NextMailUID++, mailType = WELCOME_MAIL_TYPE, itemID = ITEM_GOLD, count = WELCOME_MAIL_GOLD, remainHour = MAIL_KEEP_HOURS });
+			return mails;
+		}
+
+		/// <summary>
+		/// The listed mails the account still holds are taken out and their items paid: money into
+		/// its money, other items into its items. The answer: money got and held, the mails taken,
+		/// the items paid (by their unique ID), no players, no equipment.
+		/// </summary>
+		void OnMailRecv(Session session, BodyReader body, byte enc)
+		{
+			int count = body.Byte();
+			List<int> uids = new List<int>();
+			for (int i = 0; i < count; i++)
+			{
+				body.Int();		// mail type
+				body.Int();		// item ID
+				body.Int();		// item count
+				uids.Add(body.Int());
+				body.Byte();	// condition
+			}
+
+			Account a = session.account;
+			List<Mail> mails = a == null ? new List<Mail>() : MailsOf(a);
+			List<Mail> taken = mails.FindAll(m => uids.Contains(m.mailUID));
+			if (taken.Count == 0)
+			{
+				session.Send(PROTOCOL_TYPE.A_MAIL_RECV, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			int gold = 0, cash = 0, mileage = 0;
+			List<Mail> itemMails = new List<Mail>();
+			foreach (Mail m in taken)
+			{
+				mails.Remove(m);
+				PayItem(a, m.itemID, m.count);
+				switch (m.itemID)
+				{
+					case ITEM_GOLD: gold += m.count; break;
+					case ITEM_CASH: cash += m.count; break;
+					case ITEM_MILEAGE: mileage += m.count; break;
+					default: itemMails.Add(m); break;
+				}
+			}
+
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Int(gold).Int(cash).Int(mileage).Long(a.point).Long(a.cash).Long(a.mileage);
+			w.Byte(taken.Count);
+			foreach (Mail m in taken)
+				w.Int(m.mailUID).Int(m.itemID).Int(0).Byte(0);
+			w.Byte(itemMails.Count);
+			foreach (Mail m in itemMails)
+			{
+				Item item = a.items.Find(x => x.itemID == m.itemID);
+				w.Int(item.uniqueID).Int(m.itemID).Int(item.count).Byte(0);
+			}
+			w.Byte(0);		// players
+			w.Byte(0);		// equipment
+			session.Send(PROTOCOL_TYPE.A_MAIL_RECV, w, enc);
+		}
+	}
+}

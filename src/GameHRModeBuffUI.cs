@@ -4,10 +4,9 @@ using Match;
 /// <summary>
 /// 홈런 모드에서 쓸 수 있는 버프 아이템 목록(버프마다 GameHRModeBuffItem 한 칸).
 /// </summary>
-public class GameHRModeBuffUI : UIBase, IGameStateUI
+public class GameHRModeBuffUI : GameHRModeStateUI
 {
 	[SerializeField] private GameHRModeBuffItem[] buffItems;
-	private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 	private DataManager dataMgr { get { return Match.Instance.dataMgr; } }
 	private HRDerby hrData { get { return dataMgr.hrDerby; } }
 	private HRDerbyRound playerRound { get { return hrData != null ? hrData.GetPlayerRound() : null; } }
@@ -52,34 +51,12 @@ public class GameHRModeBuffUI : UIBase, IGameStateUI
 		}
 	}
 
-	public void OnEnter(StateType state)
+	public override void OnEnter(StateType state)
 	{
 		SetActive(state);
 		if (!isActive)
 			return;
 		if (state == StateType.PitchAndSteal)
 			Apply();
-	}
-
-	public void OnUpdate(StateType state) { }
-	public void OnExit(StateType state) { }
-
-	public void SetActive(StateType state)
-	{
-		bool bActive = false;
-		switch (state)
-		{
-		case StateType.PitchAndSteal:
-		case StateType.ThrowWait:
-		case StateType.ThrowStart:
-		case StateType.Throw:
-		case StateType.Hit:
-		case StateType.ThrowEnd:
-		case StateType.HomeRun:
-		case StateType.TurnEnd:
-			bActive = gameMgr.isHomerunMode;
-			break;
-		}
-		SetActive(bActive);
 	}
 }

@@ -4,11 +4,10 @@ using Match;
 /// <summary>
 /// 버닝 게이지: 연속 홈런으로 차고, 가득 차면 버닝 상태가 된다.
 /// </summary>
-public class GameHRModeBurningUI : UIBase, IGameStateUI
+public class GameHRModeBurningUI : GameHRModeStateUI
 {
 	[SerializeField] private UISlider slider_Burning;
 	[SerializeField] private GameObject object_Burning;
-	private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 	private DataManager dataMgr { get { return Match.Instance.dataMgr; } }
 	private HRDerby hrData { get { return dataMgr.hrDerby; } }
 	private HRDerbyRound playerRound { get { return hrData != null ? hrData.GetPlayerRound() : null; } }
@@ -36,33 +35,11 @@ public class GameHRModeBurningUI : UIBase, IGameStateUI
 			Apply();
 	}
 
-	public void OnEnter(StateType state)
+	public override void OnEnter(StateType state)
 	{
 		SetActive(state);
 		if (!isActive)
 			return;
 		Apply();
-	}
-
-	public void OnUpdate(StateType state) { }
-	public void OnExit(StateType state) { }
-
-	public void SetActive(StateType state)
-	{
-		bool bActive = false;
-		switch (state)
-		{
-		case StateType.PitchAndSteal:
-		case StateType.ThrowWait:
-		case StateType.ThrowStart:
-		case StateType.Throw:
-		case StateType.Hit:
-		case StateType.ThrowEnd:
-		case StateType.HomeRun:
-		case StateType.TurnEnd:
-			bActive = gameMgr.isHomerunMode;
-			break;
-		}
-		SetActive(bActive);
 	}
 }

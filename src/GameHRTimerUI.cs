@@ -4,13 +4,12 @@ using Match;
 /// <summary>
 /// 홈런 모드 남은 시간(초). 투구하는 동안 보인다.
 /// </summary>
-public class GameHRTimerUI : UIBase, IGameStateUI
+public class GameHRTimerUI : GameHRModeStateUI
 {
 	[SerializeField] private UILabel label_Time;
 	[SerializeField] private UISlider slider_Time;
 
 	private float maxTime = 0f;
-	private GameManager gameMgr { get { return Match.Instance.gameMgr; } }
 	private DataManager dataMgr { get { return Match.Instance.dataMgr; } }
 	private HRDerby hrData { get { return dataMgr.hrDerby; } }
 	private HRDerbyRound playerRound { get { return hrData != null ? hrData.GetPlayerRound() : null; } }
@@ -38,33 +37,11 @@ public class GameHRTimerUI : UIBase, IGameStateUI
 			Apply();
 	}
 
-	public void OnEnter(StateType state)
+	public override void OnEnter(StateType state)
 	{
 		SetActive(state);
 		if (!isActive)
 			return;
 		Apply();
-	}
-
-	public void OnUpdate(StateType state) { }
-	public void OnExit(StateType state) { }
-
-	public void SetActive(StateType state)
-	{
-		bool bActive = false;
-		switch (state)
-		{
-		case StateType.PitchAndSteal:
-		case StateType.ThrowWait:
-		case StateType.ThrowStart:
-		case StateType.Throw:
-		case StateType.Hit:
-		case StateType.ThrowEnd:
-		case StateType.HomeRun:
-		case StateType.TurnEnd:
-			bActive = gameMgr.isHomerunMode;
-			break;
-		}
-		SetActive(bActive);
 	}
 }

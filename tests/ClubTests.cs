@@ -206,37 +206,19 @@ public class ClubVersusServerTests : System.IDisposable
 // server stand-in: each turn the user's half is ended the way the match ends it (its inning change
 // sends the half's records and the inning end), the answer comes to the match scene, which goes
 // back to the turn versus result; the next turn is played from the lobby until the server ends the game.
-public class TurnVersusGameTests : System.IDisposable
+public class TurnVersusGameTests : OnlineTest
 {
-	readonly GameServer.GameServer server;
-
-	public TurnVersusGameTests()
+	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene))
 	{
-		PlayerLoop.Reset();
 		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
-		PacketChecker.UnlockAll();
-		server = new GameServer.GameServer(0, 0);
-		server.Log = System.IO.TextWriter.Null;
-		server.Start();
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
-		foreach (System.Type scene in new[] { typeof(LoginScene), typeof(MainMenuScene), typeof(TurnVersusScene) })
-			PlayerLoop.AddScene(scene.Name, scene);
-		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) },		// the stadium's objects, as the player's scene table
-			new[] { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" });
-		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		AppScene.Load(SceneType.MainMenuScene, true);		// no way back to this test's scenes
+		base.Dispose();
 		PlayerLoop.Reset();
 		PlayerLoop.minFrameMilliseconds = 0;
 		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
-		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-		server.Stop();
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 	}
 
 	static TurnVersusSubScene.Type SubScene()
@@ -262,15 +244,7 @@ public class TurnVersusGameTests : System.IDisposable
 	[Fact]
 	public void ATurnVersusGameIsPlayedTurnByTurnToItsResult()
 	{
-		SceneManager.LoadNow("LoginScene");
-		PlayerLoop.RunFrames(3);
-		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
-		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
-		loginUI.OnClick_EnterGame();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
-		GameServer.Account account = server.GetAccount(GPSDK.getUser().platformUID);
+		GameServer.Account account = Login();
 		long gold = account.point;
 
 		// The stadium reads the season's series: only the season scene makes the season manager yet.

@@ -222,50 +222,12 @@ public class NetworkTests : IDisposable
 // The login from the start through the game's own code: LoginScene's steps (config, guest sign-in,
 // tables, server connect, account login and data load) against the game server stand-in, then the
 // enter button to the main menu.
-public class LoginTests : IDisposable
+public class LoginTests : OnlineTest
 {
-	readonly GameServer.GameServer server;
-
-	public LoginTests()
-	{
-		// One login per test: the request locks a previous test left are cleared.
-		PlayerLoop.Reset();
-		PacketChecker.UnlockAll();
-		server = new GameServer.GameServer(0, 0);
-		server.Log = TextWriter.Null;
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
-		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
-		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
-		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
-	}
-
-	public void Dispose()
-	{
-		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
-	}
-
-	// The login scene's steps up to the enter button (a guest signs in, the account is logged in and loaded).
-	LoginSceneUI Login()
-	{
-		SceneManager.LoadNow("LoginScene");
-		PlayerLoop.RunFrames(3);
-
-		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
-		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
-		return loginUI;
-	}
-
 	[Fact]
 	public void GuestLoginReachesTheMainMenuWithTheServersAccount()
 	{
-		LoginSceneUI loginUI = Login();
+		LoginSceneUI loginUI = SignIn();
 		loginUI.OnClick_EnterGame();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
 
@@ -284,7 +246,7 @@ public class LoginTests : IDisposable
 	public void TeamNameCheckRefusesEmptyAndTakenNames()
 	{
 		GameServer.Account other = server.GetAccount("another-user");
-		Login();
+		SignIn();
 
 		int answer = -1;
 		Singleton<Net.NetworkManager>.Inst.CallBackRecv((type, reader) =>

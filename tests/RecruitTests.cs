@@ -8,54 +8,9 @@ using Gong.Platform;
 
 // Player recruit through the game's code against the server stand-in: a guest logs in, then the
 // recruit scene's auction, scout and piece screens and the mailbox's item exchange are used.
-public class RecruitTests : IDisposable
+public class RecruitTests : OnlineTest
 {
-	readonly GameServer.GameServer server;
-
-	public RecruitTests()
-	{
-		PlayerLoop.Reset();
-		Net.GServer.OnLogin(false);
-		Net.GServer.OnLoadDataCount(0);
-		PacketChecker.UnlockAll();
-		server = new GameServer.GameServer(0, 0);
-		server.Log = TextWriter.Null;
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
-		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
-		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
-		PlayerLoop.AddScene("PlayerRecruitScene", typeof(PlayerRecruitScene));
-		PlayerLoop.AddScene("MailBoxScene", typeof(MailBoxScene));
-		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
-	}
-
-	public void Dispose()
-	{
-		// Back to the main menu with no way back, as a login leaves the app for the next test.
-		AppScene.Load(SceneType.MainMenuScene, true);
-		PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 10f);
-		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-		server.Stop();
-		// No login is left behind for a test that runs offline after this one.
-		Net.GServer.OnLogin(false);
-		PacketChecker.UnlockAll();
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
-	}
-
-	GameServer.Account Login()
-	{
-		SceneManager.LoadNow("LoginScene");
-		PlayerLoop.RunFrames(3);
-		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
-		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
-		loginUI.OnClick_EnterGame();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
-		return server.GetAccount(GPSDK.getUser().platformUID);
-	}
+	public RecruitTests() : base(typeof(PlayerRecruitScene), typeof(MailBoxScene)) { }
 
 	static PlayerRecruitScene Recruit(PlayerRecruitSubScene.Type type)
 	{

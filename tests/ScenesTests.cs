@@ -8,52 +8,9 @@ using Xunit;
 // The friend and homerun mode scenes from a login through the game's own code, against the game
 // server stand-in.
 [Collection("PlayerLoop")]
-public class ScenesTests : IDisposable
+public class ScenesTests : OnlineTest
 {
-	readonly GameServer.GameServer server;
-
-	public ScenesTests()
-	{
-		PlayerLoop.Reset();
-		PacketChecker.UnlockAll();
-		server = new GameServer.GameServer(0, 0);
-		server.Log = TextWriter.Null;
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());
-		PlayerLoop.AddScene("LoginScene", typeof(LoginScene));
-		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
-		PlayerLoop.AddScene("FriendScene", typeof(FriendScene));
-		PlayerLoop.AddScene("HomerunScene", typeof(HomerunScene));
-		PlayerLoop.AddScene("OptionScene", typeof(OptionScene));
-		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, new[] { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" });
-		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
-	}
-
-	public void Dispose()
-	{
-		PlayerLoop.AddScene("MainMenuScene", new Type[0]);
-		AppScene.Load(SceneType.MainMenuScene, true);
-		PlayerLoop.RunFrames(1);
-		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
-		server.Stop();
-		PlayerLoop.Reset();
-		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
-		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
-	}
-
-	GameServer.Account LoginToMainMenu()
-	{
-		SceneManager.LoadNow("LoginScene");
-		PlayerLoop.RunFrames(3);
-		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
-		Assert.True(WaitFor(() => Net.GServer.isLogin));
-		loginUI.OnClick_EnterGame();
-		Assert.True(WaitFor(() => AppScene.scene is MainMenuScene));
-		return server.GetAccount(GPSDK.getUser().platformUID);
-	}
+	public ScenesTests() : base(typeof(FriendScene), typeof(HomerunScene), typeof(OptionScene), typeof(GamePlayScene)) { }
 
 	// Frames until the condition holds, for at most 10 s of real time (the server answers on its own thread).
 	static bool WaitFor(Func<bool> condition)
@@ -68,20 +25,13 @@ public class ScenesTests : IDisposable
 		return true;
 	}
 
-	static void Click(string objectName)
-	{
-		GameObject go = GameObject.Find(objectName);
-		Assert.NotNull(go);
-		EventDelegate.Execute(go.GetComponent<UIButton>().onClick);
-	}
-
 	// 친구: another team's request waits in the friend scene reached from the main menu's friend
 	// button; confirming it makes both teams friends, and the friend list shows it.
 	[Fact]
 	public void MainMenuFriendButtonListsARequestThatIsConfirmedIntoAFriend()
 	{
 		GameServer.Account other = server.GetAccount("friend-other");
-		GameServer.Account me = LoginToMainMenu();
+		GameServer.Account me = Login();
 		Assert.Equal(GameServer.GameServer.FRIEND_OK, server.FriendRequest(other, me));
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Friend();
@@ -107,7 +57,7 @@ public class ScenesTests : IDisposable
 	[Fact]
 	public void HomerunGameSetStartsOnATicketAndItsEndIsRecorded()
 	{
-		GameServer.Account me = LoginToMainMenu();
+		GameServer.Account me = Login();
 		AppScene.Load(SceneType.HomerunScene, (int)HomerunManager.MenuType.FindFriend);
 		Assert.True(WaitFor(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET)));
 		HomerunManager mgr = Singleton<HomerunManager>.Inst;
@@ -137,7 +87,7 @@ public class ScenesTests : IDisposable
 	[Fact]
 	public void OptionSceneKeepsATurnedSwitchAndGoesBackToTheMainMenu()
 	{
-		LoginToMainMenu();
+		Login();
 		((MainMenuScene)AppScene.scene).OnOption();
 		Assert.True(WaitFor(() => AppScene.scene is OptionScene));
 		PlayerLoop.RunFrames(2);

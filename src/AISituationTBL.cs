@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// AI 상황 테이블. 한 줄에 id, 주자 상태(BaseRunnerState 이름 또는 -1), 아웃, 볼, 스트라이크, 점수 상황, 점수차 최소, 최대.
 /// -1 은 아무 값이나 맞는다.
 /// </summary>
-public class AISituationTBL : Singleton<AISituationTBL>, ITable
+public class AISituationTBL : ListTBL<AISituationTBL, AISituationData>
 {
 	/// <summary>
 	/// 점수 상황: 0 동점, 1 이기는 중, 2 지는 중
@@ -17,58 +17,29 @@ public class AISituationTBL : Singleton<AISituationTBL>, ITable
 		Lose,
 	}
 
-	List<AISituationData> listData;
-	Dictionary<int, AISituationData> dicData;
+	Dictionary<int, AISituationData> dicData = new Dictionary<int, AISituationData>();
 
-	public AISituationTBL()
+	public override void Destroy()
 	{
-		listData = new List<AISituationData>();
-		dicData = new Dictionary<int, AISituationData>();
-	}
-
-	public int length { get { return listData.Count; } }
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "AISituationTBL", listData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "AISituationTBL");
-	}
-
-	public void Destroy()
-	{
-		listData.Clear();
+		base.Destroy();
 		dicData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
+		AISituationData data = new AISituationData();
+		data.id = int.Parse(cols[0]);
+		BaseRunnerState state;
+		data.runnerState = System.Enum.TryParse(cols[1], out state) ? state : (BaseRunnerState)(-1);
+		data.outCount = int.Parse(cols[2]);
+		data.ballCount = int.Parse(cols[3]);
+		data.strikeCount = int.Parse(cols[4]);
+		data.scoreType = (ScoreType)int.Parse(cols[5]);
+		data.scoreUnitMin = int.Parse(cols[6]);
+		data.scoreUnitMax = int.Parse(cols[7]);
 
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			AISituationData data = new AISituationData();
-			data.id = int.Parse(cols[0]);
-			BaseRunnerState state;
-			data.runnerState = System.Enum.TryParse(cols[1], out state) ? state : (BaseRunnerState)(-1);
-			data.outCount = int.Parse(cols[2]);
-			data.ballCount = int.Parse(cols[3]);
-			data.strikeCount = int.Parse(cols[4]);
-			data.scoreType = (ScoreType)int.Parse(cols[5]);
-			data.scoreUnitMin = int.Parse(cols[6]);
-			data.scoreUnitMax = int.Parse(cols[7]);
-
-			listData.Add(data);
-			dicData[data.id] = data;
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
+		dicData[data.id] = data;
 	}
 
 	static public AISituationData GetData(int id)
@@ -89,7 +60,7 @@ public class AISituationTBL : Singleton<AISituationTBL>, ITable
 	/// </summary>
 	static public AISituationData GetData(BaseRunnerState runnerState, int outCount, int ballCount, int strikeCount, int scoreType, int scoreGap)
 	{
-		foreach (AISituationData data in Singleton<AISituationTBL>.Inst.listData)
+		foreach (AISituationData data in Singleton<AISituationTBL>.Inst.lstData)
 		{
 			if (!IsMatch((int)data.runnerState, (int)runnerState)) continue;
 			if (!IsMatch(data.outCount, outCount)) continue;

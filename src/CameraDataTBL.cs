@@ -7,52 +7,30 @@ using UnityEngine;
 /// 위치 xyz, 회전 xyz, 시야각, near, far, 이름표 보임, 포수 팔 보임, 애니메이션 클립, 오프셋 xyz, 댐핑.
 /// 한 종류에 여러 줄이면 경기가 그중 하나를 고른다 (CameraDataEx).
 /// </summary>
-public class CameraDataTBL : Singleton<CameraDataTBL>, ITable
+public class CameraDataTBL : ListTBL<CameraDataTBL, CameraData>
 {
-	List<CameraData>	listData = new List<CameraData>();
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "CameraDataTBL", listData.Count);
-	}
+		CameraData data = new CameraData();
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "CameraDataTBL")) return false;
+		int index = 0;
+		data.no					= int.Parse(cols[index++]);
+		data.name				= cols[index++];
+		data.action				= (CameraActionType)int.Parse(cols[index++]);
+		data.type				= (CameraType)Enum.Parse(typeof(CameraType), cols[index++]);
+		data.level				= (CameraLevel)int.Parse(cols[index++]);
+		data.position			= ReadVector(cols, ref index);
+		data.rotation			= ReadVector(cols, ref index);
+		data.fov				= float.Parse(cols[index++]);
+		data.near				= float.Parse(cols[index++]);
+		data.far				= float.Parse(cols[index++]);
+		data.activeName			= int.Parse(cols[index++]) != 0;
+		data.activeCatcherArm	= int.Parse(cols[index++]) != 0;
+		data.animationClip		= cols[index++];
+		data.offset				= ReadVector(cols, ref index);
+		data.damping			= float.Parse(cols[index++]);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			CameraData data = new CameraData();
-
-			int index = 0;
-			data.no					= int.Parse(cols[index++]);
-			data.name				= cols[index++];
-			data.action				= (CameraActionType)int.Parse(cols[index++]);
-			data.type				= (CameraType)Enum.Parse(typeof(CameraType), cols[index++]);
-			data.level				= (CameraLevel)int.Parse(cols[index++]);
-			data.position			= ReadVector(cols, ref index);
-			data.rotation			= ReadVector(cols, ref index);
-			data.fov				= float.Parse(cols[index++]);
-			data.near				= float.Parse(cols[index++]);
-			data.far				= float.Parse(cols[index++]);
-			data.activeName			= int.Parse(cols[index++]) != 0;
-			data.activeCatcherArm	= int.Parse(cols[index++]) != 0;
-			data.animationClip		= cols[index++];
-			data.offset				= ReadVector(cols, ref index);
-			data.damping			= float.Parse(cols[index++]);
-
-			listData.Add(data);
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		listData.Clear();
+		lstData.Add(data);
 	}
 
 	static Vector3 ReadVector(string[] cols, ref int index)
@@ -70,7 +48,7 @@ public class CameraDataTBL : Singleton<CameraDataTBL>, ITable
 	static public bool GatherFromTBL(CameraType type, CameraLevel level, List<CameraData> list)
 	{
 		list.Clear();
-		foreach (CameraData data in Singleton<CameraDataTBL>.Inst.listData)
+		foreach (CameraData data in Singleton<CameraDataTBL>.Inst.lstData)
 		{
 			if (data.type == type && data.level == level)
 				list.Add(data);

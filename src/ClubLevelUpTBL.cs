@@ -5,62 +5,35 @@ using System.Collections.Generic;
 /// Club levels: the exp to reach each level, its member and buff slot counts and its reward,
 /// keyed by level.
 /// </summary>
-public class ClubLevelUpTBL : Singleton<ClubLevelUpTBL>, ITable
+public class ClubLevelUpTBL : DicTBL<ClubLevelUpTBL, int, ClubLevelUpData>
 {
-	Dictionary<int, ClubLevelUpData>	dicData;
-
 	public int maxLevel		{ get; private set; }
 	public int maxSlotCount	{ get; private set; }
 
-	public ClubLevelUpTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, ClubLevelUpData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ClubLevelUpTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ClubLevelUpTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		maxLevel = 0;
 		maxSlotCount = 0;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		ClubLevelUpData data = new ClubLevelUpData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ClubLevelUpData data = new ClubLevelUpData();
+		int index = 0;
+		data.level				= int.Parse(cols[index++]);
+		data.levelUpExp			= long.Parse(cols[index++]);
+		data.accLevelupExp		= long.Parse(cols[index++]);
+		data.memberCount		= int.Parse(cols[index++]);
+		data.buffSlotCount		= int.Parse(cols[index++]);
+		data.reward				= new ClubLevelUpData.RewardData();
+		data.reward.itemID		= int.Parse(cols[index++]);
+		data.reward.itemCount	= int.Parse(cols[index++]);
 
-			int index = 0;
-			data.level				= int.Parse(cols[index++]);
-			data.levelUpExp			= long.Parse(cols[index++]);
-			data.accLevelupExp		= long.Parse(cols[index++]);
-			data.memberCount		= int.Parse(cols[index++]);
-			data.buffSlotCount		= int.Parse(cols[index++]);
-			data.reward				= new ClubLevelUpData.RewardData();
-			data.reward.itemID		= int.Parse(cols[index++]);
-			data.reward.itemCount	= int.Parse(cols[index++]);
-
-			dicData[data.level] = data;
-			if (maxLevel < data.level)				maxLevel = data.level;
-			if (maxSlotCount < data.buffSlotCount)	maxSlotCount = data.buffSlotCount;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.level] = data;
+		if (maxLevel < data.level)				maxLevel = data.level;
+		if (maxSlotCount < data.buffSlotCount)	maxSlotCount = data.buffSlotCount;
 	}
 	//------------------------------------------------------------------
 

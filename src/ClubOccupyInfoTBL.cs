@@ -5,53 +5,25 @@ using UnityEngine;
 /// Club occupy stadiums: each stadium open to occupation and its number of fields, keyed by
 /// stadium ID. fieldCount is the most fields any stadium has, the ID of the total row.
 /// </summary>
-public class ClubOccupyInfoTBL : Singleton<ClubOccupyInfoTBL>, ITable
+public class ClubOccupyInfoTBL : DicTBL<ClubOccupyInfoTBL, int, ClubOccupyInfoData>
 {
-	Dictionary<int, ClubOccupyInfoData>	dicData;
-
 	public int fieldCount	{ get; private set; }
 
 	public ClubOccupyInfoTBL()
 	{
-		dicData = new Dictionary<int, ClubOccupyInfoData>();
 		fieldCount = (int)ClubOccupyField.Max;
 	}
 
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "ClubOccupyInfoTBL", dicData.Count);
-	}
+		ClubOccupyInfoData data = new ClubOccupyInfoData();
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ClubOccupyInfoTBL");
-	}
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.stadiumID		= int.Parse(cols[index++]);
+		data.fieldCount		= int.Parse(cols[index++]);
 
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ClubOccupyInfoData data = new ClubOccupyInfoData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.stadiumID		= int.Parse(cols[index++]);
-			data.fieldCount		= int.Parse(cols[index++]);
-
-			dicData[data.stadiumID] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.stadiumID] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -4,54 +4,22 @@ using UnityEngine;
 /// <summary>
 /// Club occupy rank rewards: one row a rank range, in table order.
 /// </summary>
-public class ClubOccupyRankRewardTBL : Singleton<ClubOccupyRankRewardTBL>, ITable
+public class ClubOccupyRankRewardTBL : ListTBL<ClubOccupyRankRewardTBL, ClubOccupyRankRewardData>
 {
-	List<ClubOccupyRankRewardData>	lstData;
-
 	public int length	{ get { return lstData.Count; } }
 
-	public ClubOccupyRankRewardTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		lstData = new List<ClubOccupyRankRewardData>();
-	}
+		ClubOccupyRankRewardData data = new ClubOccupyRankRewardData();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ClubOccupyRankRewardTBL", lstData.Count);
-	}
+		int index = 0;
+		data.uID				= int.Parse(cols[index++]);
+		data.rankMin			= int.Parse(cols[index++]);
+		data.rankMax			= int.Parse(cols[index++]);
+		data.rewardItemID		= int.Parse(cols[index++]);
+		data.rewardItemCount	= int.Parse(cols[index++]);
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ClubOccupyRankRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ClubOccupyRankRewardData data = new ClubOccupyRankRewardData();
-
-			int index = 0;
-			data.uID				= int.Parse(cols[index++]);
-			data.rankMin			= int.Parse(cols[index++]);
-			data.rankMax			= int.Parse(cols[index++]);
-			data.rewardItemID		= int.Parse(cols[index++]);
-			data.rewardItemCount	= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -15,62 +15,25 @@ public class CollectionListData
 /// <summary>
 /// The cards of each collection (CollectionListData), by the collection's uID, in table order.
 /// </summary>
-public class CollectionListTBL : Singleton<CollectionListTBL>, ITable
+public class CollectionListTBL : DicTBL<CollectionListTBL, int, List<CollectionListData>>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		CollectionListData data = new CollectionListData();
 
-	Dictionary<int, List<CollectionListData>>	dicData;
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.CollectionUID	= int.Parse(cols[index++]);
+		data.PlayerID		= int.Parse(cols[index++]);
+		data.Enchant		= int.Parse(cols[index++]);
 
-	public CollectionListTBL()
-	{
-		dicData = new Dictionary<int, List<CollectionListData>>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "CollectionListTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "CollectionListTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<CollectionListData> list;
+		if (!dicData.TryGetValue(data.CollectionUID, out list))
 		{
-			CollectionListData data = new CollectionListData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.CollectionUID	= int.Parse(cols[index++]);
-			data.PlayerID		= int.Parse(cols[index++]);
-			data.Enchant		= int.Parse(cols[index++]);
-
-			List<CollectionListData> list;
-			if (!dicData.TryGetValue(data.CollectionUID, out list))
-			{
-				list = new List<CollectionListData>();
-				dicData[data.CollectionUID] = list;
-			}
-			list.Add(data);
+			list = new List<CollectionListData>();
+			dicData[data.CollectionUID] = list;
 		}
-
-		tr.Close();
-		return true;
+		list.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -32,65 +32,34 @@ public class CollectionSeriesData
 /// <summary>
 /// The collections (CollectionSeriesData) by their uID, in table order.
 /// </summary>
-public class CollectionTBL : Singleton<CollectionTBL>, ITable
+public class CollectionTBL : DicTBL<CollectionTBL, int, CollectionSeriesData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, CollectionSeriesData>	dicData;
 	List<CollectionSeriesData>	lstData = new List<CollectionSeriesData>();
 
-	public CollectionTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, CollectionSeriesData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "CollectionTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "CollectionTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		CollectionSeriesData data = new CollectionSeriesData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			CollectionSeriesData data = new CollectionSeriesData();
+		int index = 0;
+		data.UniqueID			= int.Parse(cols[index++]);
+		data.NameID				= int.Parse(cols[index++]);
+		data.NameExID			= int.Parse(cols[index++]);
+		data.Group				= int.Parse(cols[index++]);
+		data.League				= int.Parse(cols[index++]);
+		data.RewardItemID		= int.Parse(cols[index++]);
+		data.RewardItemCount	= int.Parse(cols[index++]);
+		data.Image				= int.Parse(cols[index++]);
+		data.isSpecial			= int.Parse(cols[index++]) != 0;
+		data.completeRate		= int.Parse(cols[index++]);
 
-			int index = 0;
-			data.UniqueID			= int.Parse(cols[index++]);
-			data.NameID				= int.Parse(cols[index++]);
-			data.NameExID			= int.Parse(cols[index++]);
-			data.Group				= int.Parse(cols[index++]);
-			data.League				= int.Parse(cols[index++]);
-			data.RewardItemID		= int.Parse(cols[index++]);
-			data.RewardItemCount	= int.Parse(cols[index++]);
-			data.Image				= int.Parse(cols[index++]);
-			data.isSpecial			= int.Parse(cols[index++]) != 0;
-			data.completeRate		= int.Parse(cols[index++]);
-
-			dicData[data.UniqueID] = data;
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.UniqueID] = data;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

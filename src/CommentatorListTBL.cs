@@ -15,47 +15,25 @@ public class CommentatorListData
 /// <summary>
 /// 멘트 그룹 테이블 (그룹, 조건, 값, 파일) : 그룹 안에서 조건이 맞는 줄 가운데 하나를 말한다.
 /// </summary>
-public class CommentatorListTBL : Singleton<CommentatorListTBL>, ITable
+public class CommentatorListTBL : DicTBL<CommentatorListTBL, int, List<CommentatorListData>>
 {
-	Dictionary<int, List<CommentatorListData>>	dicData = new Dictionary<int, List<CommentatorListData>>();
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "CommentatorListTBL", dicData.Count);
-	}
+		CommentatorListData data = new CommentatorListData();
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "CommentatorListTBL")) return false;
+		int index = 0;
+		data.GroupID	= int.Parse(cols[index++]);
+		data.Func		= int.Parse(cols[index++]);
+		data.Param		= int.Parse(cols[index++]);
+		data.FileName	= cols[index++];
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<CommentatorListData> list;
+		if(!dicData.TryGetValue(data.GroupID, out list))
 		{
-			CommentatorListData data = new CommentatorListData();
-
-			int index = 0;
-			data.GroupID	= int.Parse(cols[index++]);
-			data.Func		= int.Parse(cols[index++]);
-			data.Param		= int.Parse(cols[index++]);
-			data.FileName	= cols[index++];
-
-			List<CommentatorListData> list;
-			if(!dicData.TryGetValue(data.GroupID, out list))
-			{
-				list = new List<CommentatorListData>();
-				dicData.Add(data.GroupID, list);
-			}
-			list.Add(data);
+			list = new List<CommentatorListData>();
+			dicData.Add(data.GroupID, list);
 		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		list.Add(data);
 	}
 
 	static public List<CommentatorListData> GetCommentatorListData(int groupID)

@@ -14,47 +14,25 @@ public class CommentatorData
 /// <summary>
 /// 해설 상황 테이블 (상황, 우선순위, 그룹 1~N) : 상황마다 어느 멘트 그룹들을 차례로 말할지.
 /// </summary>
-public class CommentatorTBL : Singleton<CommentatorTBL>, ITable
+public class CommentatorTBL : DicTBL<CommentatorTBL, CommentatorSoundType, CommentatorData>
 {
-	Dictionary<CommentatorSoundType, CommentatorData>	dicData = new Dictionary<CommentatorSoundType, CommentatorData>();
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "CommentatorTBL", dicData.Count);
-	}
+		CommentatorData data = new CommentatorData();
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "CommentatorTBL")) return false;
+		int index = 0;
+		data.Situation	= (CommentatorSoundType)int.Parse(cols[index++]);
+		data.Priority	= int.Parse(cols[index++]);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<int> groups = new List<int>();
+		while(index < cols.Length)
 		{
-			CommentatorData data = new CommentatorData();
-
-			int index = 0;
-			data.Situation	= (CommentatorSoundType)int.Parse(cols[index++]);
-			data.Priority	= int.Parse(cols[index++]);
-
-			List<int> groups = new List<int>();
-			while(index < cols.Length)
-			{
-				int id;
-				if(int.TryParse(cols[index++], out id)) groups.Add(id);
-			}
-			data.CommentatorList = groups.ToArray();
-
-			dicData[data.Situation] = data;
+			int id;
+			if(int.TryParse(cols[index++], out id)) groups.Add(id);
 		}
+		data.CommentatorList = groups.ToArray();
 
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		dicData[data.Situation] = data;
 	}
 
 	static public CommentatorData GetCommentatorData(CommentatorSoundType situation)

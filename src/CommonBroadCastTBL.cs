@@ -4,52 +4,15 @@ using UnityEngine;
 /// <summary>
 /// 방송 메시지 (TBL/CommonBroadCastTBL): 방송 코드마다 메시지 형식의 문자열 ID ({0} 닉네임, {1} 카드 종류, {2} 연도, {3} 선수, {4} 결과, {5} 금액).
 /// </summary>
-public class CommonBroadCastTBL : Singleton<CommonBroadCastTBL>, ITable
+public class CommonBroadCastTBL : DicTBL<CommonBroadCastTBL, int, CommonBroadCastData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, CommonBroadCastData>	dicData;
-
-	public CommonBroadCastTBL()
-	{
-		dicData = new Dictionary<int, CommonBroadCastData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "CommonBroadCastTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "CommonBroadCastTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			int col = 0;
-			CommonBroadCastData data = new CommonBroadCastData();
-			data.uID = int.Parse(cols[col++]);
-			data.msgFormat = int.Parse(cols[col++]);
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		int col = 0;
+		CommonBroadCastData data = new CommonBroadCastData();
+		data.uID = int.Parse(cols[col++]);
+		data.msgFormat = int.Parse(cols[col++]);
+		dicData[data.uID] = data;
 	}
 
 	/// <summary>

@@ -4,52 +4,15 @@ using UnityEngine;
 /// <summary>
 /// 클럽 글의 금칙어 (TBL/CommonClubSlangTBL).
 /// </summary>
-public class CommonClubSlangTBL : Singleton<CommonClubSlangTBL>, ITable
+public class CommonClubSlangTBL : DicTBL<CommonClubSlangTBL, int, CommonClubSlangData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, CommonClubSlangData>	dicData;
-
-	public CommonClubSlangTBL()
-	{
-		dicData = new Dictionary<int, CommonClubSlangData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "CommonClubSlangTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "CommonClubSlangTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			int col = 0;
-			CommonClubSlangData data = new CommonClubSlangData();
-			data.uID = int.Parse(cols[col++]);
-			data.slang = cols[col++];
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		int col = 0;
+		CommonClubSlangData data = new CommonClubSlangData();
+		data.uID = int.Parse(cols[col++]);
+		data.slang = cols[col++];
+		dicData[data.uID] = data;
 	}
 
 	/// <summary>

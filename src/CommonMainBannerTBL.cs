@@ -14,56 +14,19 @@ public class CommonMainBannerData
 /// The banners of the main menu: image, and where a touch leads (a game menu by link code, else a
 /// web page).
 /// </summary>
-public class CommonMainBannerTBL : Singleton<CommonMainBannerTBL>, ITable
+public class CommonMainBannerTBL : ListTBL<CommonMainBannerTBL, CommonMainBannerData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
+		CommonMainBannerData data = new CommonMainBannerData();
 
-	List<CommonMainBannerData>	lstData;
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.imageName		= cols[index++];
+		data.linkCode		= int.Parse(cols[index++]);
+		data.linkSubCode	= int.Parse(cols[index++]);
+		data.linkURL		= (index < cols.Length) ? cols[index++] : string.Empty;
 
-	public CommonMainBannerTBL()
-	{
-		lstData = new List<CommonMainBannerData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "CommonMainBannerTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "CommonMainBannerTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			CommonMainBannerData data = new CommonMainBannerData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.imageName		= cols[index++];
-			data.linkCode		= int.Parse(cols[index++]);
-			data.linkSubCode	= int.Parse(cols[index++]);
-			data.linkURL		= (index < cols.Length) ? cols[index++] : string.Empty;
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 }

@@ -17,57 +17,20 @@ public class ContentsColorData
 /// The numbered colours of the menus (uID, R, G, B, A in 0 to 255). CustomColor.Color_NN reads
 /// number NN; an unknown number gives white.
 /// </summary>
-public class ContentsColorTBL : Singleton<ContentsColorTBL>, ITable
+public class ContentsColorTBL : DicTBL<ContentsColorTBL, int, ContentsColorData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		ContentsColorData data = new ContentsColorData();
 
-	Dictionary<int, ContentsColorData>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.r		= int.Parse(cols[index++]);
+		data.g		= int.Parse(cols[index++]);
+		data.b		= int.Parse(cols[index++]);
+		data.a		= int.Parse(cols[index++]);
 
-	public ContentsColorTBL()
-	{
-		dicData = new Dictionary<int, ContentsColorData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ContentsColorTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ContentsColorTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ContentsColorData data = new ContentsColorData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.r		= int.Parse(cols[index++]);
-			data.g		= int.Parse(cols[index++]);
-			data.b		= int.Parse(cols[index++]);
-			data.a		= int.Parse(cols[index++]);
-
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.uID] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -31,64 +31,27 @@ public class DailyGiftList
 /// The attendance gifts (uID, month, day, item, count), by month. DailyGiftTBL.GetDataList(month)
 /// gives the month's list; a month that is not there gives null.
 /// </summary>
-public class DailyGiftTBL : Singleton<DailyGiftTBL>, ITable
+public class DailyGiftTBL : DicTBL<DailyGiftTBL, int, DailyGiftList>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		DailyGiftData data = new DailyGiftData();
 
-	Dictionary<int, DailyGiftList>	dicData;
+		int index = 0;
+		data.uID		= int.Parse(cols[index++]);
+		data.nMonth		= int.Parse(cols[index++]);
+		data.nDay		= int.Parse(cols[index++]);
+		data.nItemUID	= int.Parse(cols[index++]);
+		data.nItemCount	= int.Parse(cols[index++]);
 
-	public DailyGiftTBL()
-	{
-		dicData = new Dictionary<int, DailyGiftList>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "DailyGiftTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "DailyGiftTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		DailyGiftList list;
+		if (!dicData.TryGetValue(data.nMonth, out list))
 		{
-			DailyGiftData data = new DailyGiftData();
-
-			int index = 0;
-			data.uID		= int.Parse(cols[index++]);
-			data.nMonth		= int.Parse(cols[index++]);
-			data.nDay		= int.Parse(cols[index++]);
-			data.nItemUID	= int.Parse(cols[index++]);
-			data.nItemCount	= int.Parse(cols[index++]);
-
-			DailyGiftList list;
-			if (!dicData.TryGetValue(data.nMonth, out list))
-			{
-				list = new DailyGiftList();
-				list.nMonth = data.nMonth;
-				dicData[data.nMonth] = list;
-			}
-			list.lstData.Add(data);
+			list = new DailyGiftList();
+			list.nMonth = data.nMonth;
+			dicData[data.nMonth] = list;
 		}
-
-		tr.Close();
-		return true;
+		list.lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

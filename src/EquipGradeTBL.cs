@@ -15,55 +15,18 @@ public class EquipGradeData
 /// <summary>
 /// 장비 등급 테이블 (gradeNo 로 찾음).
 /// </summary>
-public class EquipGradeTBL : Singleton<EquipGradeTBL>, ITable
+public class EquipGradeTBL : DicTBL<EquipGradeTBL, int, EquipGradeData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		EquipGradeData data = new EquipGradeData();
 
-	Dictionary<int, EquipGradeData>	dicData;
+		int index = 0;
+		data.gradeNo		= int.Parse(cols[index++]);
+		data.gradeName		= cols[index++];
+		data.gradeEquipNext	= int.Parse(cols[index++]);
 
-	public EquipGradeTBL()
-	{
-		dicData = new Dictionary<int, EquipGradeData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "EquipGradeTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "EquipGradeTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			EquipGradeData data = new EquipGradeData();
-
-			int index = 0;
-			data.gradeNo		= int.Parse(cols[index++]);
-			data.gradeName		= cols[index++];
-			data.gradeEquipNext	= int.Parse(cols[index++]);
-
-			dicData.Add(data.gradeNo, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.gradeNo, data);
 	}
 
 	//------------------------------------------------------------------

@@ -31,74 +31,37 @@ public class PlayerEquipData
 /// <summary>
 /// 장비 정의 테이블 (uniqueID 로 찾음). 추가능력치는 (종류, 값) 짝이 줄 끝까지 이어진다.
 /// </summary>
-public class EquipListTBL : Singleton<EquipListTBL>, ITable
+public class EquipListTBL : DicTBL<EquipListTBL, int, PlayerEquipData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		PlayerEquipData data = new PlayerEquipData();
 
-	Dictionary<int, PlayerEquipData>	dicData;
+		int index = 0;
+		data.uniqueID				= int.Parse(cols[index++]);
+		data.equipType				= int.Parse(cols[index++]);
+		data.grade					= int.Parse(cols[index++]);
+		data.gradeIcon				= cols[index++];
+		data.playerType				= int.Parse(cols[index++]);
+		data.setID					= int.Parse(cols[index++]);
+		data.transcendItemID		= int.Parse(cols[index++]);
+		data.showing				= int.Parse(cols[index++]);
+		data.AIshowing				= int.Parse(cols[index++]);
+		data.partsItemLeft			= int.Parse(cols[index++]);
+		data.partsItemRight			= int.Parse(cols[index++]);
+		data.partsItemLeft_Guard	= int.Parse(cols[index++]);
+		data.partsItemRight_Guard	= int.Parse(cols[index++]);
 
-	public EquipListTBL()
-	{
-		dicData = new Dictionary<int, PlayerEquipData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "EquipListTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "EquipListTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<AddStatData> stats = new List<AddStatData>();
+		while(index + 1 < cols.Length)
 		{
-			PlayerEquipData data = new PlayerEquipData();
-
-			int index = 0;
-			data.uniqueID				= int.Parse(cols[index++]);
-			data.equipType				= int.Parse(cols[index++]);
-			data.grade					= int.Parse(cols[index++]);
-			data.gradeIcon				= cols[index++];
-			data.playerType				= int.Parse(cols[index++]);
-			data.setID					= int.Parse(cols[index++]);
-			data.transcendItemID		= int.Parse(cols[index++]);
-			data.showing				= int.Parse(cols[index++]);
-			data.AIshowing				= int.Parse(cols[index++]);
-			data.partsItemLeft			= int.Parse(cols[index++]);
-			data.partsItemRight			= int.Parse(cols[index++]);
-			data.partsItemLeft_Guard	= int.Parse(cols[index++]);
-			data.partsItemRight_Guard	= int.Parse(cols[index++]);
-
-			List<AddStatData> stats = new List<AddStatData>();
-			while(index + 1 < cols.Length)
-			{
-				AddStatType type = (AddStatType)int.Parse(cols[index++]);
-				int value = int.Parse(cols[index++]);
-				stats.Add(new AddStatData(type, value));
-			}
-			data.addStat = stats.ToArray();
-
-			dicData.Add(data.uniqueID, data);
+			AddStatType type = (AddStatType)int.Parse(cols[index++]);
+			int value = int.Parse(cols[index++]);
+			stats.Add(new AddStatData(type, value));
 		}
+		data.addStat = stats.ToArray();
 
-		tr.Close();
-		return true;
+		dicData.Add(data.uniqueID, data);
 	}
 
 	//------------------------------------------------------------------

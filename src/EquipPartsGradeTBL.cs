@@ -32,74 +32,37 @@ public class EquipPartsGradeData
 /// <summary>
 /// 장비 등급/종류별 강화 테이블. 초월 재료는 (아이템ID, 개수) 짝이 줄 끝까지 이어진다.
 /// </summary>
-public class EquipPartsGradeTBL : Singleton<EquipPartsGradeTBL>, ITable
+public class EquipPartsGradeTBL : DicTBL<EquipPartsGradeTBL, int, EquipPartsGradeData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, EquipPartsGradeData>	dicData;
-
-	public EquipPartsGradeTBL()
-	{
-		dicData = new Dictionary<int, EquipPartsGradeData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "EquipPartsGradeTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "EquipPartsGradeTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static int MakeKey(int grade, int equipType)
 	{
 		return grade * 1000 + equipType;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		EquipPartsGradeData data = new EquipPartsGradeData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		data.grade				= int.Parse(cols[index++]);
+		data.equipType			= int.Parse(cols[index++]);
+		data.maxExpPoint		= int.Parse(cols[index++]);
+		data.addExpPoint		= int.Parse(cols[index++]);
+		data.probability		= int.Parse(cols[index++]);
+		data.needCostGold		= long.Parse(cols[index++]);
+		data.needCostCash		= long.Parse(cols[index++]);
+		data.restoreCost		= long.Parse(cols[index++]);
+		data.restoreCostType	= int.Parse(cols[index++]);
+
+		while(index + 1 < cols.Length)
 		{
-			EquipPartsGradeData data = new EquipPartsGradeData();
-
-			int index = 0;
-			data.grade				= int.Parse(cols[index++]);
-			data.equipType			= int.Parse(cols[index++]);
-			data.maxExpPoint		= int.Parse(cols[index++]);
-			data.addExpPoint		= int.Parse(cols[index++]);
-			data.probability		= int.Parse(cols[index++]);
-			data.needCostGold		= long.Parse(cols[index++]);
-			data.needCostCash		= long.Parse(cols[index++]);
-			data.restoreCost		= long.Parse(cols[index++]);
-			data.restoreCostType	= int.Parse(cols[index++]);
-
-			while(index + 1 < cols.Length)
-			{
-				EquipPartsTranscendData m = new EquipPartsTranscendData();
-				m.itemID	= int.Parse(cols[index++]);
-				m.itemCount	= int.Parse(cols[index++]);
-				data.lstTranscends.Add(m);
-			}
-
-			dicData.Add(MakeKey(data.grade, data.equipType), data);
+			EquipPartsTranscendData m = new EquipPartsTranscendData();
+			m.itemID	= int.Parse(cols[index++]);
+			m.itemCount	= int.Parse(cols[index++]);
+			data.lstTranscends.Add(m);
 		}
 
-		tr.Close();
-		return true;
+		dicData.Add(MakeKey(data.grade, data.equipType), data);
 	}
 
 	//------------------------------------------------------------------

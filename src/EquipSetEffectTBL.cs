@@ -20,66 +20,29 @@ public class EquipSetEffectData
 /// Rows of TBL/EquipSetEffectTBL (uID, setID, partsUID, effect texture, rim R G B and power, tint
 /// R G B and size; colours 0 to 255), kept per set. It is loaded with the other tables at start.
 /// </summary>
-public class EquipSetEffectTBL : Singleton<EquipSetEffectTBL>, ITable
+public class EquipSetEffectTBL : DicTBL<EquipSetEffectTBL, int, List<EquipSetEffectData>>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		EquipSetEffectData data = new EquipSetEffectData();
 
-	Dictionary<int, List<EquipSetEffectData>>	dicData;
+		int index = 0;
+		data.uID					= int.Parse(cols[index++]);
+		data.setID					= int.Parse(cols[index++]);
+		data.partsUID				= int.Parse(cols[index++]);
+		data.itemEffectTexture		= cols[index++];
+		data.partsEffectRimColor	= ReadColor(cols, ref index);
+		data.partsEffectRimPower	= float.Parse(cols[index++]);
+		data.itemEffectTintColor	= ReadColor(cols, ref index);
+		data.itemEffectSize			= float.Parse(cols[index++]);
 
-	public EquipSetEffectTBL()
-	{
-		dicData = new Dictionary<int, List<EquipSetEffectData>>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "EquipSetEffectTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "EquipSetEffectTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<EquipSetEffectData> list;
+		if(!dicData.TryGetValue(data.setID, out list))
 		{
-			EquipSetEffectData data = new EquipSetEffectData();
-
-			int index = 0;
-			data.uID					= int.Parse(cols[index++]);
-			data.setID					= int.Parse(cols[index++]);
-			data.partsUID				= int.Parse(cols[index++]);
-			data.itemEffectTexture		= cols[index++];
-			data.partsEffectRimColor	= ReadColor(cols, ref index);
-			data.partsEffectRimPower	= float.Parse(cols[index++]);
-			data.itemEffectTintColor	= ReadColor(cols, ref index);
-			data.itemEffectSize			= float.Parse(cols[index++]);
-
-			List<EquipSetEffectData> list;
-			if(!dicData.TryGetValue(data.setID, out list))
-			{
-				list = new List<EquipSetEffectData>();
-				dicData.Add(data.setID, list);
-			}
-			list.Add(data);
+			list = new List<EquipSetEffectData>();
+			dicData.Add(data.setID, list);
 		}
-
-		tr.Close();
-		return true;
+		list.Add(data);
 	}
 
 	static Color ReadColor(string[] cols, ref int index)

@@ -7,79 +7,42 @@ using System.Collections.Generic;
 /// 단계가 줄 끝까지 이어진다. 단계는 착용 개수가 적은 순으로 정렬되고, 각 단계의 accAddStats 는
 /// 그 단계까지의 효과를 능력치 종류별로 합친 것이다.
 /// </summary>
-public class EquipSetTBL : Singleton<EquipSetTBL>, ITable
+public class EquipSetTBL : DicTBL<EquipSetTBL, int, EquipSetData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		EquipSetData data = new EquipSetData();
 
-	Dictionary<int, EquipSetData>	dicData;
+		int index = 0;
+		data.uID		= int.Parse(cols[index++]);
+		data.nameNO		= int.Parse(cols[index++]);
+		data.descNO		= int.Parse(cols[index++]);
 
-	public EquipSetTBL()
-	{
-		dicData = new Dictionary<int, EquipSetData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "EquipSetTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "EquipSetTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		while(index + 2 < cols.Length)
 		{
-			EquipSetData data = new EquipSetData();
+			EquipSetUnit unit = new EquipSetUnit();
+			unit.setCount	= int.Parse(cols[index++]);
+			AddStatType type = (AddStatType)int.Parse(cols[index++]);
+			unit.addStats	= new AddStatData(type, int.Parse(cols[index++]));
+			data.setDatas.Add(unit);
+		}
+		data.setDatas.Sort((l, r) => l.setCount.CompareTo(r.setCount));
 
-			int index = 0;
-			data.uID		= int.Parse(cols[index++]);
-			data.nameNO		= int.Parse(cols[index++]);
-			data.descNO		= int.Parse(cols[index++]);
+		// 단계별 누적 효과
+		List<AddStatData> acc = new List<AddStatData>();
+		foreach (EquipSetUnit unit in data.setDatas)
+		{
+			AddStatData same = acc.Find(s => s.statType == unit.addStats.statType);
+			if (same != null)
+				same.statValue += unit.addStats.statValue;
+			else
+				acc.Add(new AddStatData(unit.addStats.statType, unit.addStats.statValue));
 
-			while(index + 2 < cols.Length)
-			{
-				EquipSetUnit unit = new EquipSetUnit();
-				unit.setCount	= int.Parse(cols[index++]);
-				AddStatType type = (AddStatType)int.Parse(cols[index++]);
-				unit.addStats	= new AddStatData(type, int.Parse(cols[index++]));
-				data.setDatas.Add(unit);
-			}
-			data.setDatas.Sort((l, r) => l.setCount.CompareTo(r.setCount));
-
-			// 단계별 누적 효과
-			List<AddStatData> acc = new List<AddStatData>();
-			foreach (EquipSetUnit unit in data.setDatas)
-			{
-				AddStatData same = acc.Find(s => s.statType == unit.addStats.statType);
-				if (same != null)
-					same.statValue += unit.addStats.statValue;
-				else
-					acc.Add(new AddStatData(unit.addStats.statType, unit.addStats.statValue));
-
-				foreach (AddStatData s in acc)
-					unit.accAddStats.Add(new AddStatData(s.statType, s.statValue));
-			}
-
-			dicData.Add(data.uID, data);
+			foreach (AddStatData s in acc)
+				unit.accAddStats.Add(new AddStatData(s.statType, s.statValue));
 		}
 
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
 	}
 
 	//------------------------------------------------------------------

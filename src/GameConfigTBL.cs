@@ -1,85 +1,22 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// One float for each GameConfigType, for each difficulty. The data file names the row's type in its first
 /// column, then gives one value column per level from Child on; a level beyond the last column
 /// reads the last one. SetLevel picks the column that GetData reads.
 /// </summary>
-public class GameConfigTBL : Singleton<GameConfigTBL>, ITable
+public class GameConfigTBL : ConstTBL<GameConfigTBL, GameConfigType>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<GameConfigType, float[]>	dicData;
-	GameConfigLevel						level = GameConfigLevel.Normal;
-
 	public GameConfigTBL()
 	{
-		dicData = new Dictionary<GameConfigType, float[]>();
+		level = (int)GameConfigLevel.Normal;
 	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "GameConfigTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "GameConfigTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			GameConfigType type;
-			if (!Enum.TryParse(cols[0], out type))
-			{
-				Debug.LogErrorFormat("[TBL] GameConfigTBL unknown type : {0}", cols[0]);
-				continue;
-			}
-
-			float[] values = new float[cols.Length - 1];
-			for (int i = 0; i < values.Length; ++i)
-				values[i] = float.Parse(cols[i + 1], System.Globalization.CultureInfo.InvariantCulture);
-
-			dicData[type] = values;
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	//------------------------------------------------------------------
 
 	static public void SetLevel(GameConfigLevel _level)
 	{
-		Singleton<GameConfigTBL>.Inst.level = _level;
+		Singleton<GameConfigTBL>.Inst.level = (int)_level;
 	}
 
 	static public float GetData(GameConfigType type)
 	{
-		float[] values;
-		if (!Singleton<GameConfigTBL>.Inst.dicData.TryGetValue(type, out values) || values.Length == 0)
-		{
-			Debug.LogErrorFormat("NOT Found Data :: GameConfigTBL ({0})", type);
-			return 0f;
-		}
-
-		int index = Mathf.Clamp((int)Singleton<GameConfigTBL>.Inst.level, 0, values.Length - 1);
-		return values[index];
+		return Value(type, true);
 	}
 }

@@ -12,47 +12,15 @@ public class HomerunSpecialBallData
 	public string specialBallName;
 }
 
-public class HomerunSpecialBallTBL : Singleton<HomerunSpecialBallTBL>, ITable
+public class HomerunSpecialBallTBL : DicTBL<HomerunSpecialBallTBL, int, HomerunSpecialBallData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, HomerunSpecialBallData> dicData;
-
-	public HomerunSpecialBallTBL()
-	{
-		dicData = new Dictionary<int, HomerunSpecialBallData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "HomerunSpecialBallTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", "HomerunSpecialBallTBL")) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			HomerunSpecialBallData data = new HomerunSpecialBallData();
-			data.ballID = int.Parse(cols[0]);
-			data.specialBallKind = int.Parse(cols[1]);
-			data.specialBallName = cols[2];
-			dicData[data.ballID] = data;
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		HomerunSpecialBallData data = new HomerunSpecialBallData();
+		data.ballID = int.Parse(cols[0]);
+		data.specialBallKind = int.Parse(cols[1]);
+		data.specialBallName = cols[2];
+		dicData[data.ballID] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -16,59 +16,22 @@ public class ItemExchangeTBLData
 	public int[]	nMaterialItemValue	= new int[MAX_MATERIAL];
 }
 
-public class ItemExchangeTBL : Singleton<ItemExchangeTBL>, ITable
+public class ItemExchangeTBL : DicTBL<ItemExchangeTBL, int, ItemExchangeTBLData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, ItemExchangeTBLData>	dicData;
-
-	public ItemExchangeTBL()
-	{
-		dicData = new Dictionary<int, ItemExchangeTBLData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ItemExchangeTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ItemExchangeTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		ItemExchangeTBLData data = new ItemExchangeTBLData();
+		int index = 0;
+		data.nUID				= int.Parse(cols[index++]);
+		data.nExchangeItemUID	= int.Parse(cols[index++]);
+		data.nExchangeMaxCount	= int.Parse(cols[index++]);
+		data.nPrice				= int.Parse(cols[index++]);
+		for (int i = 0; i < ItemExchangeTBLData.MAX_MATERIAL; i++)
 		{
-			ItemExchangeTBLData data = new ItemExchangeTBLData();
-			int index = 0;
-			data.nUID				= int.Parse(cols[index++]);
-			data.nExchangeItemUID	= int.Parse(cols[index++]);
-			data.nExchangeMaxCount	= int.Parse(cols[index++]);
-			data.nPrice				= int.Parse(cols[index++]);
-			for (int i = 0; i < ItemExchangeTBLData.MAX_MATERIAL; i++)
-			{
-				data.nMaterialItemUID[i]	= int.Parse(cols[index++]);
-				data.nMaterialItemValue[i]	= int.Parse(cols[index++]);
-			}
-			dicData[data.nUID] = data;
+			data.nMaterialItemUID[i]	= int.Parse(cols[index++]);
+			data.nMaterialItemValue[i]	= int.Parse(cols[index++]);
 		}
-
-		tr.Close();
-		return true;
+		dicData[data.nUID] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -13,66 +13,33 @@ public class itemMixGuaranteed
 /// Equipment combine (TBL/ItemMixTBL: MinPart, EPCost, StarPoint, then 0/1 for each grade C, B, A, S the
 /// result can have): the row of the highest MinPart at or under the summed material value.
 /// </summary>
-public class ItemMixTBL : Singleton<ItemMixTBL>, ITable
+public class ItemMixTBL : ListTBL<ItemMixTBL, itemMixGuaranteed>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		itemMixGuaranteed data = new itemMixGuaranteed();
+
+		int index = 0;
+		data.minPart	= int.Parse(cols[index++]);
+		data.epCost		= int.Parse(cols[index++]);
+		data.starPoint	= int.Parse(cols[index++]);
+		data.grade		= new bool[cols.Length - index];
+		for (int i = 0; i < data.grade.Length; ++i)
+			data.grade[i] = int.Parse(cols[index++]) != 0;
+
+		lstData.Add(data);
 	}
 
-	List<itemMixGuaranteed>	dicData;
-
-	public ItemMixTBL()
+	protected override void Loaded()
 	{
-		dicData = new List<itemMixGuaranteed>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ItemMixTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ItemMixTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			itemMixGuaranteed data = new itemMixGuaranteed();
-
-			int index = 0;
-			data.minPart	= int.Parse(cols[index++]);
-			data.epCost		= int.Parse(cols[index++]);
-			data.starPoint	= int.Parse(cols[index++]);
-			data.grade		= new bool[cols.Length - index];
-			for (int i = 0; i < data.grade.Length; ++i)
-				data.grade[i] = int.Parse(cols[index++]) != 0;
-
-			dicData.Add(data);
-		}
-		dicData.Sort((a, b) => b.minPart.CompareTo(a.minPart));
-
-		tr.Close();
-		return true;
+		lstData.Sort((a, b) => b.minPart.CompareTo(a.minPart));
 	}
 
 	//------------------------------------------------------------------
 
 	static public itemMixGuaranteed GetData(int mixPart)
 	{
-		foreach (itemMixGuaranteed data in Singleton<ItemMixTBL>.Inst.dicData)
+		foreach (itemMixGuaranteed data in Singleton<ItemMixTBL>.Inst.lstData)
 		{
 			if (data.minPart <= mixPart)
 				return data;
@@ -86,5 +53,4 @@ public class ItemMixTBL : Singleton<ItemMixTBL>, ITable
 		epCost = (null != data) ? data.epCost : 0;
 		starPoint = (null != data) ? data.starPoint : 0;
 	}
-
 }

@@ -6,71 +6,39 @@ using UnityEngine;
 /// icon, filter, effect category and value, property, grade, then the top and the bottom option
 /// badge (image, type, value each).
 /// </summary>
-public class ItemTBL : Singleton<ItemTBL>, ITable
+public class ItemTBL : DicTBL<ItemTBL, int, ItemTBLData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+	List<ItemTBLData>				lstData = new List<ItemTBLData>();
 
-	Dictionary<int, ItemTBLData>	dicData;
-	List<ItemTBLData>				lstData;
-
-	public ItemTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, ItemTBLData>();
-		lstData = new List<ItemTBLData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ItemTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ItemTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		ItemTBLData data = new ItemTBLData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ItemTBLData data = new ItemTBLData();
+		int index = 0;
+		data.uID				= int.Parse(cols[index++]);
+		data.itemName			= int.Parse(cols[index++]);
+		data.itemDesc			= int.Parse(cols[index++]);
+		data.itemIcon			= int.Parse(cols[index++]);
+		data.itemFilter			= int.Parse(cols[index++]);
+		data.itemEffectCategory	= int.Parse(cols[index++]);
+		data.itemEffectValue	= int.Parse(cols[index++]);
+		data.itemProperty		= int.Parse(cols[index++]);
+		data.grade				= int.Parse(cols[index++]);
+		data.optionTop.image	= cols[index++];
+		data.optionTop.type		= cols[index++];
+		data.optionTop.value	= cols[index++];
+		data.optionBottom.image	= cols[index++];
+		data.optionBottom.type	= cols[index++];
+		data.optionBottom.value	= cols[index++];
 
-			int index = 0;
-			data.uID				= int.Parse(cols[index++]);
-			data.itemName			= int.Parse(cols[index++]);
-			data.itemDesc			= int.Parse(cols[index++]);
-			data.itemIcon			= int.Parse(cols[index++]);
-			data.itemFilter			= int.Parse(cols[index++]);
-			data.itemEffectCategory	= int.Parse(cols[index++]);
-			data.itemEffectValue	= int.Parse(cols[index++]);
-			data.itemProperty		= int.Parse(cols[index++]);
-			data.grade				= int.Parse(cols[index++]);
-			data.optionTop.image	= cols[index++];
-			data.optionTop.type		= cols[index++];
-			data.optionTop.value	= cols[index++];
-			data.optionBottom.image	= cols[index++];
-			data.optionBottom.type	= cols[index++];
-			data.optionBottom.value	= cols[index++];
-
-			dicData.Add(data.uID, data);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -19,59 +19,22 @@ public class ManageContractData
 	public int	cost;
 }
 
-public class ManageContractTBL : Singleton<ManageContractTBL>, ITable
+public class ManageContractTBL : ListTBL<ManageContractTBL, ManageContractData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
+		ManageContractData data = new ManageContractData();
 
-	List<ManageContractData>	lstData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.cardKind	= int.Parse(cols[index++]);
+		data.enchantMin	= int.Parse(cols[index++]);
+		data.enchantMax	= int.Parse(cols[index++]);
+		data.overallMin	= int.Parse(cols[index++]);
+		data.overallMax	= int.Parse(cols[index++]);
+		data.cost	= int.Parse(cols[index++]);
 
-	public ManageContractTBL()
-	{
-		lstData = new List<ManageContractData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageContractTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageContractTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageContractData data = new ManageContractData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.cardKind	= int.Parse(cols[index++]);
-			data.enchantMin	= int.Parse(cols[index++]);
-			data.enchantMax	= int.Parse(cols[index++]);
-			data.overallMin	= int.Parse(cols[index++]);
-			data.overallMax	= int.Parse(cols[index++]);
-			data.cost	= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

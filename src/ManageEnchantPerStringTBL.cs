@@ -11,67 +11,33 @@ public class ManageEnchantPerStringData
 /// Words for an enchant chance (TBL/ManageEnchantPerStringTBL: MinPer, StringID): GetData gives the row of
 /// the highest MinPer at or under the chance.
 /// </summary>
-public class ManageEnchantPerStringTBL : Singleton<ManageEnchantPerStringTBL>, ITable
+public class ManageEnchantPerStringTBL : ListTBL<ManageEnchantPerStringTBL, ManageEnchantPerStringData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		ManageEnchantPerStringData data = new ManageEnchantPerStringData();
+
+		int index = 0;
+		data.minPer	= int.Parse(cols[index++]);
+		data.stringID	= int.Parse(cols[index++]);
+
+		lstData.Add(data);
 	}
 
-	List<ManageEnchantPerStringData>	dicData;
-
-	public ManageEnchantPerStringTBL()
+	protected override void Loaded()
 	{
-		dicData = new List<ManageEnchantPerStringData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageEnchantPerStringTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageEnchantPerStringTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageEnchantPerStringData data = new ManageEnchantPerStringData();
-
-			int index = 0;
-			data.minPer	= int.Parse(cols[index++]);
-			data.stringID	= int.Parse(cols[index++]);
-
-			dicData.Add(data);
-		}
-		dicData.Sort((a, b) => b.minPer.CompareTo(a.minPer));
-
-		tr.Close();
-		return true;
+		lstData.Sort((a, b) => b.minPer.CompareTo(a.minPer));
 	}
 
 	//------------------------------------------------------------------
 
 	static public ManageEnchantPerStringData GetData(double chance)
 	{
-		foreach (ManageEnchantPerStringData data in Singleton<ManageEnchantPerStringTBL>.Inst.dicData)
+		foreach (ManageEnchantPerStringData data in Singleton<ManageEnchantPerStringTBL>.Inst.lstData)
 		{
 			if (data.minPer <= chance)
 				return data;
 		}
 		return null;
 	}
-
 }

@@ -13,58 +13,21 @@ public class EnchantPerData
 /// Player enchant costs and chances (TBL/ManageEnchantPerTBL: CardKind, Enchant, Money, then the chance in percent for a
 /// material of enchant 1, 2, ...). Kind 0 rows serve every kind that has no rows of its own.
 /// </summary>
-public class ManageEnchantPerTBL : Singleton<ManageEnchantPerTBL>, ITable
+public class ManageEnchantPerTBL : DicTBL<ManageEnchantPerTBL, int, EnchantPerData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		EnchantPerData data = new EnchantPerData();
 
-	Dictionary<int, EnchantPerData>	dicData;
+		int index = 0;
+		data.cardKind		= int.Parse(cols[index++]);
+		data.enchant		= int.Parse(cols[index++]);
+		data.enchantMoney	= int.Parse(cols[index++]);
+		data.enchantPerValue	= new double[cols.Length - index];
+		for (int i = 0; i < data.enchantPerValue.Length; ++i)
+			data.enchantPerValue[i] = double.Parse(cols[index++]);
 
-	public ManageEnchantPerTBL()
-	{
-		dicData = new Dictionary<int, EnchantPerData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageEnchantPerTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageEnchantPerTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			EnchantPerData data = new EnchantPerData();
-
-			int index = 0;
-			data.cardKind		= int.Parse(cols[index++]);
-			data.enchant		= int.Parse(cols[index++]);
-			data.enchantMoney	= int.Parse(cols[index++]);
-			data.enchantPerValue	= new double[cols.Length - index];
-			for (int i = 0; i < data.enchantPerValue.Length; ++i)
-				data.enchantPerValue[i] = double.Parse(cols[index++]);
-
-			dicData[data.cardKind * 1000 + data.enchant] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.cardKind * 1000 + data.enchant] = data;
 	}
 
 	//------------------------------------------------------------------
@@ -78,5 +41,4 @@ public class ManageEnchantPerTBL : Singleton<ManageEnchantPerTBL>, ITable
 		dic.TryGetValue(enchant, out val);
 		return val;
 	}
-
 }

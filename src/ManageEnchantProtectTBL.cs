@@ -12,55 +12,18 @@ public class ManageEnchantProtectData
 /// Cash cost of protecting a card from a failed enchant (TBL/ManageEnchantProtectTBL: CardKind, BaseCash,
 /// PricePerCash): BaseCash plus one cash per PricePerCash of the card's price. Kind 0 serves every kind.
 /// </summary>
-public class ManageEnchantProtectTBL : Singleton<ManageEnchantProtectTBL>, ITable
+public class ManageEnchantProtectTBL : DicTBL<ManageEnchantProtectTBL, int, ManageEnchantProtectData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		ManageEnchantProtectData data = new ManageEnchantProtectData();
 
-	Dictionary<int, ManageEnchantProtectData>	dicData;
+		int index = 0;
+		data.cardKind	= int.Parse(cols[index++]);
+		data.baseCash	= int.Parse(cols[index++]);
+		data.pricePerCash	= long.Parse(cols[index++]);
 
-	public ManageEnchantProtectTBL()
-	{
-		dicData = new Dictionary<int, ManageEnchantProtectData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageEnchantProtectTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageEnchantProtectTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageEnchantProtectData data = new ManageEnchantProtectData();
-
-			int index = 0;
-			data.cardKind	= int.Parse(cols[index++]);
-			data.baseCash	= int.Parse(cols[index++]);
-			data.pricePerCash	= long.Parse(cols[index++]);
-
-			dicData[data.cardKind] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.cardKind] = data;
 	}
 
 	//------------------------------------------------------------------
@@ -73,5 +36,4 @@ public class ManageEnchantProtectTBL : Singleton<ManageEnchantProtectTBL>, ITabl
 			return 0;
 		return data.baseCash + (int)((0 < data.pricePerCash) ? price / data.pricePerCash : 0);
 	}
-
 }

@@ -5,50 +5,8 @@ using UnityEngine;
 /// Rows of TBL/ManageLevelupExpTBL by their uID (first column), each kept as its cells. It is loaded with the
 /// other tables at start; no screen reads its columns.
 /// </summary>
-public class ManageLevelupExpTBL : Singleton<ManageLevelupExpTBL>, ITable
+public class ManageLevelupExpTBL : CellTBL<ManageLevelupExpTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public ManageLevelupExpTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageLevelupExpTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageLevelupExpTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
-	}
-
 	//------------------------------------------------------------------
 	// 컬럼: uID, cardKind, level, needExp(그 레벨이 되는 데 드는 경험치), totalExp(1레벨부터 누적)
 	/// <summary>

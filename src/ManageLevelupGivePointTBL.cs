@@ -5,50 +5,8 @@ using UnityEngine;
 /// Rows of TBL/ManageLevelupGivePointTBL by their uID (first column), each kept as its cells. It is loaded with the
 /// other tables at start; no screen reads its columns.
 /// </summary>
-public class ManageLevelupGivePointTBL : Singleton<ManageLevelupGivePointTBL>, ITable
+public class ManageLevelupGivePointTBL : CellTBL<ManageLevelupGivePointTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public ManageLevelupGivePointTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageLevelupGivePointTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageLevelupGivePointTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
-	}
-
 	//------------------------------------------------------------------
 	// 컬럼: uID, cardKind, level, givePoint (그 레벨이 되면 받는 훈련 포인트)
 	/// <summary>

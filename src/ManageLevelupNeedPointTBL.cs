@@ -12,68 +12,34 @@ public class ManageLevelupNeedPointData
 /// Training point cost of a stat (TBL/ManageLevelupNeedPointTBL: MinValue, CalcBase, CalcPlus): the row of the
 /// highest MinValue at or under the stat's value; the cost is CalcBase + CalcPlus x value.
 /// </summary>
-public class ManageLevelupNeedPointTBL : Singleton<ManageLevelupNeedPointTBL>, ITable
+public class ManageLevelupNeedPointTBL : ListTBL<ManageLevelupNeedPointTBL, ManageLevelupNeedPointData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
+		ManageLevelupNeedPointData data = new ManageLevelupNeedPointData();
+
+		int index = 0;
+		data.minValue	= int.Parse(cols[index++]);
+		data.calcBase	= int.Parse(cols[index++]);
+		data.calcPlus	= int.Parse(cols[index++]);
+
+		lstData.Add(data);
 	}
 
-	List<ManageLevelupNeedPointData>	dicData;
-
-	public ManageLevelupNeedPointTBL()
+	protected override void Loaded()
 	{
-		dicData = new List<ManageLevelupNeedPointData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageLevelupNeedPointTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageLevelupNeedPointTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageLevelupNeedPointData data = new ManageLevelupNeedPointData();
-
-			int index = 0;
-			data.minValue	= int.Parse(cols[index++]);
-			data.calcBase	= int.Parse(cols[index++]);
-			data.calcPlus	= int.Parse(cols[index++]);
-
-			dicData.Add(data);
-		}
-		dicData.Sort((a, b) => b.minValue.CompareTo(a.minValue));
-
-		tr.Close();
-		return true;
+		lstData.Sort((a, b) => b.minValue.CompareTo(a.minValue));
 	}
 
 	//------------------------------------------------------------------
 
 	static public ManageLevelupNeedPointData GetData(int value)
 	{
-		foreach (ManageLevelupNeedPointData data in Singleton<ManageLevelupNeedPointTBL>.Inst.dicData)
+		foreach (ManageLevelupNeedPointData data in Singleton<ManageLevelupNeedPointTBL>.Inst.lstData)
 		{
 			if (data.minValue <= value)
 				return data;
 		}
 		return null;
 	}
-
 }

@@ -4,52 +4,21 @@ using UnityEngine;
 /// <summary>
 /// 선수조각 하루 최대 조각 수 늘리기: 한 번에 늘어나는 조각 수와 캐시 비용 (첫 줄을 쓴다)
 /// </summary>
-public class ManagePieceAddTBL : Singleton<ManagePieceAddTBL>, ITable
+public class ManagePieceAddTBL : DicTBL<ManagePieceAddTBL, int, int[]>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, int[]>	dicData;
 	int						firstKey = -1;
 
-	public ManagePieceAddTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, int[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManagePieceAddTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManagePieceAddTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		firstKey = -1;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			int key = int.Parse(cols[0]);
-			dicData[key] = new int[] { int.Parse(cols[1]), int.Parse(cols[2]) };
-			if (firstKey < 0) firstKey = key;
-		}
-
-		tr.Close();
-		return true;
+		int key = int.Parse(cols[0]);
+		dicData[key] = new int[] { int.Parse(cols[1]), int.Parse(cols[2]) };
+		if (firstKey < 0) firstKey = key;
 	}
 
 	static int[] First()

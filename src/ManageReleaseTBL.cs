@@ -4,57 +4,20 @@ using UnityEngine;
 /// <summary>
 /// 선수 방출 (TBL/ManageReleaseTBL): 카드 종류, 강화와 오버롤 구간마다 돌려 주는 캐시.
 /// </summary>
-public class ManageReleaseTBL : Singleton<ManageReleaseTBL>, ITable
+public class ManageReleaseTBL : DicTBL<ManageReleaseTBL, int, ManageReleaseData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, ManageReleaseData>	dicData;
-
-	public ManageReleaseTBL()
-	{
-		dicData = new Dictionary<int, ManageReleaseData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageReleaseTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageReleaseTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			int col = 0;
-			ManageReleaseData data = new ManageReleaseData();
-			data.uID = int.Parse(cols[col++]);
-			data.cardKind = int.Parse(cols[col++]);
-			data.enchantMin = int.Parse(cols[col++]);
-			data.enchantMax = int.Parse(cols[col++]);
-			data.overallMin = int.Parse(cols[col++]);
-			data.overallMax = int.Parse(cols[col++]);
-			data.releaseReturn = int.Parse(cols[col++]);
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		int col = 0;
+		ManageReleaseData data = new ManageReleaseData();
+		data.uID = int.Parse(cols[col++]);
+		data.cardKind = int.Parse(cols[col++]);
+		data.enchantMin = int.Parse(cols[col++]);
+		data.enchantMax = int.Parse(cols[col++]);
+		data.overallMin = int.Parse(cols[col++]);
+		data.overallMax = int.Parse(cols[col++]);
+		data.releaseReturn = int.Parse(cols[col++]);
+		dicData[data.uID] = data;
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 스카우터 특수 옵션: 옵션 종류(SCOUTER_OPTION_TYPE)마다 고를 수 있는 항목(OptionKey)과 그 이름/툴팁,
 /// 옵션 비용 (재화 종류 1 골드, 2 캐시). 모두 랜덤(eOPTKEY_ALL)은 항상 있고 비용이 없다.
 /// </summary>
-public class ManageScoutOptionTBL : Singleton<ManageScoutOptionTBL>, ITable
+public class ManageScoutOptionTBL : ListTBL<ManageScoutOptionTBL, ManageScoutOptionTBL.Row>
 {
 	public enum OptionKey
 	{
@@ -15,7 +15,7 @@ public class ManageScoutOptionTBL : Singleton<ManageScoutOptionTBL>, ITable
 		eOPTKEY_DIVISION,
 	}
 
-	class Row
+	public class Row
 	{
 		public SCOUTER_OPTION_TYPE	type;
 		public byte					key;
@@ -26,54 +26,17 @@ public class ManageScoutOptionTBL : Singleton<ManageScoutOptionTBL>, ITable
 		public int					cost;
 	}
 
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
-
-	List<Row>	lstData;
-
-	public ManageScoutOptionTBL()
-	{
-		lstData = new List<Row>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageScoutOptionTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageScoutOptionTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			Row row = new Row();
-			row.type		= (SCOUTER_OPTION_TYPE)int.Parse(cols[1]);
-			row.key			= byte.Parse(cols[2]);
-			row.isActive	= int.Parse(cols[3]) != 0;
-			row.stringID	= int.Parse(cols[4]);
-			row.toolTipID	= int.Parse(cols[5]);
-			row.costKind	= int.Parse(cols[6]);
-			row.cost		= int.Parse(cols[7]);
-			lstData.Add(row);
-		}
-
-		tr.Close();
-		return true;
+		Row row = new Row();
+		row.type		= (SCOUTER_OPTION_TYPE)int.Parse(cols[1]);
+		row.key			= byte.Parse(cols[2]);
+		row.isActive	= int.Parse(cols[3]) != 0;
+		row.stringID	= int.Parse(cols[4]);
+		row.toolTipID	= int.Parse(cols[5]);
+		row.costKind	= int.Parse(cols[6]);
+		row.cost		= int.Parse(cols[7]);
+		lstData.Add(row);
 	}
 
 	static Row Find(SCOUTER_OPTION_TYPE type, byte key)

@@ -26,63 +26,31 @@ public enum SCOUTER_CARD_EMBLEM_ALL
 	AllEmblem = 1,
 }
 
-public class ManageScoutSendTBL : Singleton<ManageScoutSendTBL>, ITable
+public class ManageScoutSendTBL : DicTBL<ManageScoutSendTBL, int, ManageScoutSendData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+	List<ManageScoutSendData>				lstData = new List<ManageScoutSendData>();
 
-	Dictionary<int, ManageScoutSendData>	dicData;
-	List<ManageScoutSendData>				lstData;
-
-	public ManageScoutSendTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, ManageScoutSendData>();
-		lstData = new List<ManageScoutSendData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageScoutSendTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageScoutSendTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		ManageScoutSendData data = new ManageScoutSendData();
+		data.nScoutKind		= int.Parse(cols[0]);
+		data.nOverallMin	= int.Parse(cols[1]);
+		data.nOverallMax	= int.Parse(cols[2]);
+		data.nCostsKind		= int.Parse(cols[3]);
+		data.nSendCosts		= int.Parse(cols[4]);
+		data.nSendTime		= int.Parse(cols[5]);
+		data.btAllEmblem	= byte.Parse(cols[6]);
+		if (7 < cols.Length && cols[7].Length > 0)
+			data.lstCardEmblemName.AddRange(cols[7].Split(','));
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageScoutSendData data = new ManageScoutSendData();
-			data.nScoutKind		= int.Parse(cols[0]);
-			data.nOverallMin	= int.Parse(cols[1]);
-			data.nOverallMax	= int.Parse(cols[2]);
-			data.nCostsKind		= int.Parse(cols[3]);
-			data.nSendCosts		= int.Parse(cols[4]);
-			data.nSendTime		= int.Parse(cols[5]);
-			data.btAllEmblem	= byte.Parse(cols[6]);
-			if (7 < cols.Length && cols[7].Length > 0)
-				data.lstCardEmblemName.AddRange(cols[7].Split(','));
-
-			dicData[data.nScoutKind] = data;
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.nScoutKind] = data;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -4,9 +4,9 @@ using UnityEngine;
 /// <summary>
 /// 트레이드로 제안받을 선수의 오버롤 범위: 카드 종류와 내놓은 선수들의 평균 오버롤 구간별
 /// </summary>
-public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>, ITable
+public class ManageTradeOfferOverallTBL : ListTBL<ManageTradeOfferOverallTBL, ManageTradeOfferOverallTBL.Row>
 {
-	class Row
+	public class Row
 	{
 		public int	playerKind;
 		public int	avgMin;
@@ -15,52 +15,15 @@ public class ManageTradeOfferOverallTBL : Singleton<ManageTradeOfferOverallTBL>,
 		public int	offerMax;
 	}
 
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
-
-	List<Row>	lstData;
-
-	public ManageTradeOfferOverallTBL()
-	{
-		lstData = new List<Row>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageTradeOfferOverallTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageTradeOfferOverallTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			Row row = new Row();
-			row.playerKind	= int.Parse(cols[1]);
-			row.avgMin		= int.Parse(cols[2]);
-			row.avgMax		= int.Parse(cols[3]);
-			row.offerMin	= int.Parse(cols[4]);
-			row.offerMax	= int.Parse(cols[5]);
-			lstData.Add(row);
-		}
-
-		tr.Close();
-		return true;
+		Row row = new Row();
+		row.playerKind	= int.Parse(cols[1]);
+		row.avgMin		= int.Parse(cols[2]);
+		row.avgMax		= int.Parse(cols[3]);
+		row.offerMin	= int.Parse(cols[4]);
+		row.offerMax	= int.Parse(cols[5]);
+		lstData.Add(row);
 	}
 
 	//------------------------------------------------------------------

@@ -12,53 +12,16 @@ public class ManageTradeOfferPlayerKindTBLData
 	public int	MaxPoint	= 0;
 }
 
-public class ManageTradeOfferPlayerKindTBL : Singleton<ManageTradeOfferPlayerKindTBL>, ITable
+public class ManageTradeOfferPlayerKindTBL : ListTBL<ManageTradeOfferPlayerKindTBL, ManageTradeOfferPlayerKindTBLData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
-
-	List<ManageTradeOfferPlayerKindTBLData>	lstData;
-
-	public ManageTradeOfferPlayerKindTBL()
-	{
-		lstData = new List<ManageTradeOfferPlayerKindTBLData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageTradeOfferPlayerKindTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageTradeOfferPlayerKindTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageTradeOfferPlayerKindTBLData data = new ManageTradeOfferPlayerKindTBLData();
-			data.uID		= int.Parse(cols[0]);
-			data.PlayerKind	= int.Parse(cols[1]);
-			data.MinPoint	= int.Parse(cols[2]);
-			data.MaxPoint	= int.Parse(cols[3]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		ManageTradeOfferPlayerKindTBLData data = new ManageTradeOfferPlayerKindTBLData();
+		data.uID		= int.Parse(cols[0]);
+		data.PlayerKind	= int.Parse(cols[1]);
+		data.MinPoint	= int.Parse(cols[2]);
+		data.MaxPoint	= int.Parse(cols[3]);
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

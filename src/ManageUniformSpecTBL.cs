@@ -31,58 +31,21 @@ public class UniformBuffData
 /// Buffs of the team uniforms (TBL/ManageUniformSpecTBL: SpecID, ItemID, NameID, StatType, Value, Condition).
 /// A uniform item's effect value is its spec ID.
 /// </summary>
-public class ManageUniformSpecTBL : Singleton<ManageUniformSpecTBL>, ITable
+public class ManageUniformSpecTBL : DicTBL<ManageUniformSpecTBL, int, UniformBuffData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		UniformBuffData data = new UniformBuffData();
 
-	Dictionary<int, UniformBuffData>	dicData;
+		int index = 0;
+		data.specID	= int.Parse(cols[index++]);
+		data.ItemID	= int.Parse(cols[index++]);
+		data.nameID	= int.Parse(cols[index++]);
+		data.statType	= int.Parse(cols[index++]);
+		data.Value	= int.Parse(cols[index++]);
+		data.isCondition	= int.Parse(cols[index++]) != 0;
 
-	public ManageUniformSpecTBL()
-	{
-		dicData = new Dictionary<int, UniformBuffData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageUniformSpecTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageUniformSpecTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			UniformBuffData data = new UniformBuffData();
-
-			int index = 0;
-			data.specID	= int.Parse(cols[index++]);
-			data.ItemID	= int.Parse(cols[index++]);
-			data.nameID	= int.Parse(cols[index++]);
-			data.statType	= int.Parse(cols[index++]);
-			data.Value	= int.Parse(cols[index++]);
-			data.isCondition	= int.Parse(cols[index++]) != 0;
-
-			dicData[data.specID] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.specID] = data;
 	}
 
 	//------------------------------------------------------------------
@@ -93,5 +56,4 @@ public class ManageUniformSpecTBL : Singleton<ManageUniformSpecTBL>, ITable
 		Singleton<ManageUniformSpecTBL>.Inst.dicData.TryGetValue(specID, out val);
 		return val;
 	}
-
 }

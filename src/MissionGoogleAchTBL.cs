@@ -4,59 +4,22 @@ using UnityEngine;
 /// <summary>
 /// 업적 (TBL/MissionGoogleAchTBL): 업적 uID 마다 단계별 업적 코드와 달성 수 (코드, 수 쌍이 이어진다).
 /// </summary>
-public class MissionGoogleAchTBL : Singleton<MissionGoogleAchTBL>, ITable
+public class MissionGoogleAchTBL : DicTBL<MissionGoogleAchTBL, int, MissionGoogleAchData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, MissionGoogleAchData>	dicData;
-
-	public MissionGoogleAchTBL()
-	{
-		dicData = new Dictionary<int, MissionGoogleAchData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "MissionGoogleAchTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "MissionGoogleAchTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int col = 0;
+		MissionGoogleAchData data = new MissionGoogleAchData();
+		data.uID = int.Parse(cols[col++]);
+		int steps = (cols.Length - col) / 2;
+		data.code = new string[steps];
+		data.count = new int[steps];
+		for (int i = 0; i < steps; ++i)
 		{
-			int col = 0;
-			MissionGoogleAchData data = new MissionGoogleAchData();
-			data.uID = int.Parse(cols[col++]);
-			int steps = (cols.Length - col) / 2;
-			data.code = new string[steps];
-			data.count = new int[steps];
-			for (int i = 0; i < steps; ++i)
-			{
-				data.code[i] = cols[col++];
-				data.count[i] = int.Parse(cols[col++]);
-			}
-			dicData[data.uID] = data;
+			data.code[i] = cols[col++];
+			data.count[i] = int.Parse(cols[col++]);
 		}
-
-		tr.Close();
-		return true;
+		dicData[data.uID] = data;
 	}
 
 	static public MissionGoogleAchData GetData(int uID)

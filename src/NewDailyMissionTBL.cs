@@ -6,34 +6,13 @@ using UnityEngine;
 /// name string, text string, reward item, reward count, link type, link sub type. A stage is found
 /// by its term, user case and stage number.
 /// </summary>
-public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
+public class NewDailyMissionTBL : CellTBL<NewDailyMissionTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
 	List<NewDailyMissionTBLData>	lstData = new List<NewDailyMissionTBLData>();
 
-	public NewDailyMissionTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "NewDailyMissionTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "NewDailyMissionTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
@@ -48,33 +27,23 @@ public class NewDailyMissionTBL : Singleton<NewDailyMissionTBL>, ITable
 		return null;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		base.ReadRow(cols);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-
-			NewDailyMissionTBLData data = new NewDailyMissionTBLData();
-			int col = 0;
-			data.uID = int.Parse(cols[col++]);
-			data.nTerm = int.Parse(cols[col++]);
-			data.nUserCase = int.Parse(cols[col++]);
-			data.nMission_Stage = int.Parse(cols[col++]);
-			data.nMission_Condition = int.Parse(cols[col++]);
-			data.szMission_Name = int.Parse(cols[col++]);
-			data.szMission_Text = int.Parse(cols[col++]);
-			data.nReward_Item = int.Parse(cols[col++]);
-			data.nReward_Count = int.Parse(cols[col++]);
-			data.link_Type = int.Parse(cols[col++]);
-			data.link_SubType = int.Parse(cols[col++]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		NewDailyMissionTBLData data = new NewDailyMissionTBLData();
+		int col = 0;
+		data.uID = int.Parse(cols[col++]);
+		data.nTerm = int.Parse(cols[col++]);
+		data.nUserCase = int.Parse(cols[col++]);
+		data.nMission_Stage = int.Parse(cols[col++]);
+		data.nMission_Condition = int.Parse(cols[col++]);
+		data.szMission_Name = int.Parse(cols[col++]);
+		data.szMission_Text = int.Parse(cols[col++]);
+		data.nReward_Item = int.Parse(cols[col++]);
+		data.nReward_Count = int.Parse(cols[col++]);
+		data.link_Type = int.Parse(cols[col++]);
+		data.link_SubType = int.Parse(cols[col++]);
+		lstData.Add(data);
 	}
 }

@@ -16,59 +16,22 @@ public class PlayerDefineEmblemData
 /// The emblem of a card's sub kind (TBL/PlayerDefineEmblemTBL: SubKind, LiveOverall, Emblem,
 /// EmblemSmall, OverallUp, OverallDown, OverallEquals).
 /// </summary>
-public class PlayerDefineEmblemTBL : Singleton<PlayerDefineEmblemTBL>, ITable
+public class PlayerDefineEmblemTBL : DicTBL<PlayerDefineEmblemTBL, int, PlayerDefineEmblemData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		PlayerDefineEmblemData data = new PlayerDefineEmblemData();
 
-	Dictionary<int, PlayerDefineEmblemData>	dicData;
+		int index = 0;
+		data.subKind			= int.Parse(cols[index++]);
+		data.isLiveOverall		= int.Parse(cols[index++]) != 0;
+		data.emblemIcon			= cols[index++];
+		data.emblemIcon_Small	= cols[index++];
+		data.overallUp			= cols[index++];
+		data.overallDown		= cols[index++];
+		data.overallEquals		= cols[index++];
 
-	public PlayerDefineEmblemTBL()
-	{
-		dicData = new Dictionary<int, PlayerDefineEmblemData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerDefineEmblemTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerDefineEmblemTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			PlayerDefineEmblemData data = new PlayerDefineEmblemData();
-
-			int index = 0;
-			data.subKind			= int.Parse(cols[index++]);
-			data.isLiveOverall		= int.Parse(cols[index++]) != 0;
-			data.emblemIcon			= cols[index++];
-			data.emblemIcon_Small	= cols[index++];
-			data.overallUp			= cols[index++];
-			data.overallDown		= cols[index++];
-			data.overallEquals		= cols[index++];
-
-			dicData[data.subKind] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.subKind] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -21,61 +21,24 @@ public class PlayerDefineEnchantData
 	public string	effectEnchantIcon_L;
 }
 
-public class PlayerDefineEnchantTBL : Singleton<PlayerDefineEnchantTBL>, ITable
+public class PlayerDefineEnchantTBL : DicTBL<PlayerDefineEnchantTBL, int, PlayerDefineEnchantData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		PlayerDefineEnchantData data = new PlayerDefineEnchantData();
 
-	Dictionary<int, PlayerDefineEnchantData>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.enchantBorder_S	= cols[index++];
+		data.enchantBorder_L	= cols[index++];
+		data.enchantIcon_S	= cols[index++];
+		data.enchantIcon_L	= cols[index++];
+		data.effectEnchantBorder_S	= cols[index++];
+		data.effectEnchantBorder_L	= cols[index++];
+		data.effectEnchantIcon_S	= cols[index++];
+		data.effectEnchantIcon_L	= cols[index++];
 
-	public PlayerDefineEnchantTBL()
-	{
-		dicData = new Dictionary<int, PlayerDefineEnchantData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerDefineEnchantTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerDefineEnchantTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			PlayerDefineEnchantData data = new PlayerDefineEnchantData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.enchantBorder_S	= cols[index++];
-			data.enchantBorder_L	= cols[index++];
-			data.enchantIcon_S	= cols[index++];
-			data.enchantIcon_L	= cols[index++];
-			data.effectEnchantBorder_S	= cols[index++];
-			data.effectEnchantBorder_L	= cols[index++];
-			data.effectEnchantIcon_S	= cols[index++];
-			data.effectEnchantIcon_L	= cols[index++];
-
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.uID] = data;
 	}
 
 	//------------------------------------------------------------------

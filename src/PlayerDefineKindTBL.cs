@@ -38,65 +38,33 @@ public class PlayerDefineKindData
 /// What each card kind (normal, joker, ...) is: its name, the conditions it ignores, its piece
 /// item and the art and labels of its card.
 /// </summary>
-public class PlayerDefineKindTBL : Singleton<PlayerDefineKindTBL>, ITable
+public class PlayerDefineKindTBL : DicTBL<PlayerDefineKindTBL, int, PlayerDefineKindData>
 {
-	Dictionary<int, PlayerDefineKindData>	dicData;
-
-	public PlayerDefineKindTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		dicData = new Dictionary<int, PlayerDefineKindData>();
-	}
+		PlayerDefineKindData data = new PlayerDefineKindData();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerDefineKindTBL", dicData.Count);
-	}
+		int index = 0;
+		data.kindID					= int.Parse(cols[index++]);
+		data.stringID				= int.Parse(cols[index++]);
+		data.isYearJoker			= 0 < int.Parse(cols[index++]);
+		data.isTeamJoker			= 0 < int.Parse(cols[index++]);
+		data.pieceItemID			= int.Parse(cols[index++]);
+		data.frontBG				= cols[index++];
+		data.backBG					= cols[index++];
+		data.smallBG				= cols[index++];
+		data.frontLabel.optionID	= int.Parse(cols[index++]);
+		data.frontLabel.effColorID	= int.Parse(cols[index++]);
+		data.backLabel.optionID		= int.Parse(cols[index++]);
+		data.backLabel.effColorID	= int.Parse(cols[index++]);
+		data.smallLabel.optionID	= int.Parse(cols[index++]);
+		data.smallLabel.effColorID	= int.Parse(cols[index++]);
+		data.szYearIconSmall		= cols[index++];
+		data.szYearIconLarge		= cols[index++];
+		data.frontEffectPrefab		= cols[index++];
+		data.smallEffectPrefab		= cols[index++];
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerDefineKindTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			PlayerDefineKindData data = new PlayerDefineKindData();
-
-			int index = 0;
-			data.kindID					= int.Parse(cols[index++]);
-			data.stringID				= int.Parse(cols[index++]);
-			data.isYearJoker			= 0 < int.Parse(cols[index++]);
-			data.isTeamJoker			= 0 < int.Parse(cols[index++]);
-			data.pieceItemID			= int.Parse(cols[index++]);
-			data.frontBG				= cols[index++];
-			data.backBG					= cols[index++];
-			data.smallBG				= cols[index++];
-			data.frontLabel.optionID	= int.Parse(cols[index++]);
-			data.frontLabel.effColorID	= int.Parse(cols[index++]);
-			data.backLabel.optionID		= int.Parse(cols[index++]);
-			data.backLabel.effColorID	= int.Parse(cols[index++]);
-			data.smallLabel.optionID	= int.Parse(cols[index++]);
-			data.smallLabel.effColorID	= int.Parse(cols[index++]);
-			data.szYearIconSmall		= cols[index++];
-			data.szYearIconLarge		= cols[index++];
-			data.frontEffectPrefab		= cols[index++];
-			data.smallEffectPrefab		= cols[index++];
-
-			dicData.Add(data.kindID, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.kindID, data);
 	}
 
 	//------------------------------------------------------------------

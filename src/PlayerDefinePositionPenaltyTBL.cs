@@ -5,50 +5,13 @@ using UnityEngine;
 /// <summary>
 /// The out-of-position penalty values (TBL/PlayerDefinePositionPenaltyTBL: Type name, Value).
 /// </summary>
-public class PlayerDefinePositionPenaltyTBL : Singleton<PlayerDefinePositionPenaltyTBL>, ITable
+public class PlayerDefinePositionPenaltyTBL : DicTBL<PlayerDefinePositionPenaltyTBL, PositionPenaltyType, int>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<PositionPenaltyType, int>	dicData;
-
-	public PlayerDefinePositionPenaltyTBL()
-	{
-		dicData = new Dictionary<PositionPenaltyType, int>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerDefinePositionPenaltyTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerDefinePositionPenaltyTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			PositionPenaltyType type;
-			if (Enum.TryParse(cols[0], out type))
-				dicData[type] = int.Parse(cols[1]);
-		}
-
-		tr.Close();
-		return true;
+		PositionPenaltyType type;
+		if (Enum.TryParse(cols[0], out type))
+			dicData[type] = int.Parse(cols[1]);
 	}
 
 	/// <summary>

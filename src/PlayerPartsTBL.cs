@@ -22,61 +22,24 @@ public class PlayerPartsData
 /// <summary>
 /// 선수 파츠 테이블 (nPartsID 로 찾음).
 /// </summary>
-public class PlayerPartsTBL : Singleton<PlayerPartsTBL>, ITable
+public class PlayerPartsTBL : DicTBL<PlayerPartsTBL, int, PlayerPartsData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		PlayerPartsData data = new PlayerPartsData();
 
-	Dictionary<int, PlayerPartsData>	dicData;
+		int index = 0;
+		data.nPartsID		= int.Parse(cols[index++]);
+		data.nBodyType		= int.Parse(cols[index++]);
+		data.nScaleUID		= int.Parse(cols[index++]);
+		data.nAtkEquip		= ParseList(cols[index++]);
+		data.nDefEquip		= ParseList(cols[index++]);
+		data.nCapType		= int.Parse(cols[index++]);
+		data.nPantsType		= int.Parse(cols[index++]);
+		data.szMotion		= index < cols.Length ? cols[index++] : string.Empty;
+		data.szNameTexture	= index < cols.Length ? cols[index++] : string.Empty;
 
-	public PlayerPartsTBL()
-	{
-		dicData = new Dictionary<int, PlayerPartsData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerPartsTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerPartsTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			PlayerPartsData data = new PlayerPartsData();
-
-			int index = 0;
-			data.nPartsID		= int.Parse(cols[index++]);
-			data.nBodyType		= int.Parse(cols[index++]);
-			data.nScaleUID		= int.Parse(cols[index++]);
-			data.nAtkEquip		= ParseList(cols[index++]);
-			data.nDefEquip		= ParseList(cols[index++]);
-			data.nCapType		= int.Parse(cols[index++]);
-			data.nPantsType		= int.Parse(cols[index++]);
-			data.szMotion		= index < cols.Length ? cols[index++] : string.Empty;
-			data.szNameTexture	= index < cols.Length ? cols[index++] : string.Empty;
-
-			dicData.Add(data.nPartsID, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.nPartsID, data);
 	}
 
 	static int[] ParseList(string col)

@@ -10,86 +10,59 @@ using UnityEngine;
 /// (pitch ID, control, speed, movement, power each) and the real season record in
 /// PlayerBaseRecord order.
 /// </summary>
-public class PlayerTBL : Singleton<PlayerTBL>, ITable
+public class PlayerTBL : DicTBL<PlayerTBL, int, PlayerData>
 {
-	Dictionary<int, PlayerData>	dicData;
-	Dictionary<int, int>		dicPlayerNO;
+	Dictionary<int, int>		dicPlayerNO = new Dictionary<int, int>();
 
-	public PlayerTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, PlayerData>();
-		dicPlayerNO = new Dictionary<int, int>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "PlayerTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "PlayerTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		dicPlayerNO.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		PlayerData data = new PlayerData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		data.playerID		= int.Parse(cols[index++]);
+		int playerNO		= int.Parse(cols[index++]);
+		data.nameData		= cols[index++];
+		data.fullNameData	= cols[index++];
+		data.firstNameData	= cols[index++];
+		data.lastNameData	= cols[index++];
+		data.year			= int.Parse(cols[index++]);
+		data.kind			= int.Parse(cols[index++]);
+		data.teamID			= int.Parse(cols[index++]);
+		data.backNO			= int.Parse(cols[index++]);
+		data.mainPosition	= int.Parse(cols[index++]);
+		data.hand			= int.Parse(cols[index++]);
+		data.handPitch		= int.Parse(cols[index++]);
+		data.foreigner		= int.Parse(cols[index++]);
+		data.human			= int.Parse(cols[index++]);
+		data.partsID		= int.Parse(cols[index++]);
+		data.hitParamID		= int.Parse(cols[index++]);
+		data.playerPhoto	= cols[index++];
+		data.cheerSong		= cols[index++];
+
+		for (int i = 0; i < data.stats.Length; ++i)
+			data.stats[i] = int.Parse(cols[index++]);
+
+		for (int i = 0; i < data.positionStats.Length; ++i)
+			data.positionStats[i] = int.Parse(cols[index++]);
+
+		for (int i = 0; i < data.pitchStat.Length; ++i)
 		{
-			PlayerData data = new PlayerData();
-
-			int index = 0;
-			data.playerID		= int.Parse(cols[index++]);
-			int playerNO		= int.Parse(cols[index++]);
-			data.nameData		= cols[index++];
-			data.fullNameData	= cols[index++];
-			data.firstNameData	= cols[index++];
-			data.lastNameData	= cols[index++];
-			data.year			= int.Parse(cols[index++]);
-			data.kind			= int.Parse(cols[index++]);
-			data.teamID			= int.Parse(cols[index++]);
-			data.backNO			= int.Parse(cols[index++]);
-			data.mainPosition	= int.Parse(cols[index++]);
-			data.hand			= int.Parse(cols[index++]);
-			data.handPitch		= int.Parse(cols[index++]);
-			data.foreigner		= int.Parse(cols[index++]);
-			data.human			= int.Parse(cols[index++]);
-			data.partsID		= int.Parse(cols[index++]);
-			data.hitParamID		= int.Parse(cols[index++]);
-			data.playerPhoto	= cols[index++];
-			data.cheerSong		= cols[index++];
-
-			for (int i = 0; i < data.stats.Length; ++i)
-				data.stats[i] = int.Parse(cols[index++]);
-
-			for (int i = 0; i < data.positionStats.Length; ++i)
-				data.positionStats[i] = int.Parse(cols[index++]);
-
-			for (int i = 0; i < data.pitchStat.Length; ++i)
-			{
-				data.pitchStat[i].pitchID = int.Parse(cols[index++]);
-				for (int s = 0; s < data.pitchStat[i].pitchStat.Length; ++s)
-					data.pitchStat[i].pitchStat[s] = int.Parse(cols[index++]);
-			}
-
-			for (int i = 0; i < data.baseRecord.Length; ++i)
-				data.baseRecord[i] = float.Parse(cols[index++], CultureInfo.InvariantCulture);
-
-			dicData.Add(data.playerID, data);
-			dicPlayerNO[data.playerID] = playerNO;
+			data.pitchStat[i].pitchID = int.Parse(cols[index++]);
+			for (int s = 0; s < data.pitchStat[i].pitchStat.Length; ++s)
+				data.pitchStat[i].pitchStat[s] = int.Parse(cols[index++]);
 		}
 
-		tr.Close();
-		return true;
+		for (int i = 0; i < data.baseRecord.Length; ++i)
+			data.baseRecord[i] = float.Parse(cols[index++], CultureInfo.InvariantCulture);
+
+		dicData.Add(data.playerID, data);
+		dicPlayerNO[data.playerID] = playerNO;
 	}
 
 	//------------------------------------------------------------------

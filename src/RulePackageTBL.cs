@@ -15,62 +15,25 @@ public class RulePackageData
 /// <summary>
 /// The players each player pack item may give, by the pack's item ID, in table order.
 /// </summary>
-public class RulePackageTBL : Singleton<RulePackageTBL>, ITable
+public class RulePackageTBL : DicTBL<RulePackageTBL, int, List<RulePackageData>>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		RulePackageData data = new RulePackageData();
 
-	Dictionary<int, List<RulePackageData>>	dicData;
+		int index = 0;
+		data.uID		= int.Parse(cols[index++]);
+		data.itemID		= int.Parse(cols[index++]);
+		data.playerID	= int.Parse(cols[index++]);
+		data.enchant	= int.Parse(cols[index++]);
 
-	public RulePackageTBL()
-	{
-		dicData = new Dictionary<int, List<RulePackageData>>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "RulePackageTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "RulePackageTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<RulePackageData> list;
+		if (!dicData.TryGetValue(data.itemID, out list))
 		{
-			RulePackageData data = new RulePackageData();
-
-			int index = 0;
-			data.uID		= int.Parse(cols[index++]);
-			data.itemID		= int.Parse(cols[index++]);
-			data.playerID	= int.Parse(cols[index++]);
-			data.enchant	= int.Parse(cols[index++]);
-
-			List<RulePackageData> list;
-			if (!dicData.TryGetValue(data.itemID, out list))
-			{
-				list = new List<RulePackageData>();
-				dicData[data.itemID] = list;
-			}
-			list.Add(data);
+			list = new List<RulePackageData>();
+			dicData[data.itemID] = list;
 		}
-
-		tr.Close();
-		return true;
+		list.Add(data);
 	}
 
 	//------------------------------------------------------------------

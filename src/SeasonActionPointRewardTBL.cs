@@ -46,61 +46,24 @@ public class SeasonActionPointRewardData
 	}
 }
 
-public class SeasonActionPointRewardTBL : Singleton<SeasonActionPointRewardTBL>, ITable
+public class SeasonActionPointRewardTBL : DicTBL<SeasonActionPointRewardTBL, int, SeasonActionPointRewardData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, SeasonActionPointRewardData> dicData;
-
-	public SeasonActionPointRewardTBL()
-	{
-		dicData = new Dictionary<int, SeasonActionPointRewardData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonActionPointRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonActionPointRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	// level, actionPoint, itemID, itemCount (한 줄에 한 단계, 점수 순)
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
+		int level = int.Parse(cols[0]);
+		SeasonActionPointRewardData data;
+		if (!dicData.TryGetValue(level, out data))
 		{
-			int level = int.Parse(cols[0]);
-			SeasonActionPointRewardData data;
-			if (!dicData.TryGetValue(level, out data))
-			{
-				data = new SeasonActionPointRewardData();
-				data.level = level;
-				dicData.Add(level, data);
-			}
-
-			SeasonActionPointRewardData.Step step = new SeasonActionPointRewardData.Step();
-			step.actionPoint = int.Parse(cols[1]);
-			step.rewardItem = new ItemUnit(int.Parse(cols[2]), int.Parse(cols[3]));
-			data.steps.Add(step);
+			data = new SeasonActionPointRewardData();
+			data.level = level;
+			dicData.Add(level, data);
 		}
 
-		tr.Close();
-		return true;
+		SeasonActionPointRewardData.Step step = new SeasonActionPointRewardData.Step();
+		step.actionPoint = int.Parse(cols[1]);
+		step.rewardItem = new ItemUnit(int.Parse(cols[2]), int.Parse(cols[3]));
+		data.steps.Add(step);
 	}
 
 	//------------------------------------------------------------------

@@ -15,55 +15,18 @@ public class SeasonActionPointData
 	{}
 }
 
-public class SeasonActionPointTBL : Singleton<SeasonActionPointTBL>, ITable
+public class SeasonActionPointTBL : DicTBL<SeasonActionPointTBL, int, SeasonActionPointData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonActionPointData data = new SeasonActionPointData();
 
-	Dictionary<int, SeasonActionPointData>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.actionStringID	= int.Parse(cols[index++]);
+		data.actionPoint	= int.Parse(cols[index++]);
 
-	public SeasonActionPointTBL()
-	{
-		dicData = new Dictionary<int, SeasonActionPointData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonActionPointTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonActionPointTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonActionPointData data = new SeasonActionPointData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.actionStringID	= int.Parse(cols[index++]);
-			data.actionPoint	= int.Parse(cols[index++]);
-
-			dicData.Add(data.uID, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
 	}
 
 	// 표의 행동 전체, uID 순.

@@ -12,59 +12,22 @@ public class SeasonDefaultUpStatData
 	public byte[] stats;
 }
 
-public class SeasonDefaultUpStatTBL : Singleton<SeasonDefaultUpStatTBL>, ITable
+public class SeasonDefaultUpStatTBL : DicTBL<SeasonDefaultUpStatTBL, long, SeasonDefaultUpStatData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<long, SeasonDefaultUpStatData> dicData;
-
-	public SeasonDefaultUpStatTBL()
-	{
-		dicData = new Dictionary<long, SeasonDefaultUpStatData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonDefaultUpStatTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonDefaultUpStatTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static long Key(int difficult, int position)
 	{
 		return ((long)difficult << 32) | (uint)position;
 	}
 
 	// difficult, position(PlayerPosition 이름), level, 능력치 상승 값들
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			SeasonDefaultUpStatData data = new SeasonDefaultUpStatData();
-			int difficult = int.Parse(cols[0]);
-			data.position = (PlayerPosition)Enum.Parse(typeof(PlayerPosition), cols[1]);
-			data.level = int.Parse(cols[2]);
-			data.stats = SeasonPlayerUpStatData.ReadStats(cols, 3);
-			dicData[Key(difficult, (int)data.position)] = data;
-		}
-
-		tr.Close();
-		return true;
+		SeasonDefaultUpStatData data = new SeasonDefaultUpStatData();
+		int difficult = int.Parse(cols[0]);
+		data.position = (PlayerPosition)Enum.Parse(typeof(PlayerPosition), cols[1]);
+		data.level = int.Parse(cols[2]);
+		data.stats = SeasonPlayerUpStatData.ReadStats(cols, 3);
+		dicData[Key(difficult, (int)data.position)] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -37,68 +37,31 @@ public class SeasonGameMissionData
 /// <summary>
 /// Season match missions, keyed by mission uID.
 /// </summary>
-public class SeasonGameMissionTBL : Singleton<SeasonGameMissionTBL>, ITable
+public class SeasonGameMissionTBL : DicTBL<SeasonGameMissionTBL, int, SeasonGameMissionData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonGameMissionData data = new SeasonGameMissionData();
 
-	Dictionary<int, SeasonGameMissionData>	dicData;
+		int index = 0;
+		data.uID		= int.Parse(cols[index++]);
+		data.stringID	= int.Parse(cols[index++]);
 
-	public SeasonGameMissionTBL()
-	{
-		dicData = new Dictionary<int, SeasonGameMissionData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonGameMissionTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonGameMissionTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		// 나머지 칸은 (레벨, 목표, 아이템, 수량) 묶음. 레벨이 0 이면 빈 칸.
+		List<SeasonGameMissionData.Level> lst = new List<SeasonGameMissionData.Level>();
+		while (index + 3 < cols.Length)
 		{
-			SeasonGameMissionData data = new SeasonGameMissionData();
-
-			int index = 0;
-			data.uID		= int.Parse(cols[index++]);
-			data.stringID	= int.Parse(cols[index++]);
-
-			// 나머지 칸은 (레벨, 목표, 아이템, 수량) 묶음. 레벨이 0 이면 빈 칸.
-			List<SeasonGameMissionData.Level> lst = new List<SeasonGameMissionData.Level>();
-			while (index + 3 < cols.Length)
-			{
-				SeasonGameMissionData.Level level = new SeasonGameMissionData.Level();
-				level.level		= int.Parse(cols[index++]);
-				level.goals		= int.Parse(cols[index++]);
-				level.itemID	= int.Parse(cols[index++]);
-				level.itemValue	= int.Parse(cols[index++]);
-				if (0 < level.level)
-					lst.Add(level);
-			}
-			data.levels = lst.ToArray();
-
-			dicData.Add(data.uID, data);
+			SeasonGameMissionData.Level level = new SeasonGameMissionData.Level();
+			level.level		= int.Parse(cols[index++]);
+			level.goals		= int.Parse(cols[index++]);
+			level.itemID	= int.Parse(cols[index++]);
+			level.itemValue	= int.Parse(cols[index++]);
+			if (0 < level.level)
+				lst.Add(level);
 		}
+		data.levels = lst.ToArray();
 
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
 	}
 
 	//------------------------------------------------------------------

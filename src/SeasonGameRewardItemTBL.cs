@@ -15,57 +15,20 @@ public class SeasonGameRewardItemData
 	public int weight;
 }
 
-public class SeasonGameRewardItemTBL : Singleton<SeasonGameRewardItemTBL>, ITable
+public class SeasonGameRewardItemTBL : ListTBL<SeasonGameRewardItemTBL, SeasonGameRewardItemData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
-
-	List<SeasonGameRewardItemData> lstData;
-
-	public SeasonGameRewardItemTBL()
-	{
-		lstData = new List<SeasonGameRewardItemData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonGameRewardItemTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonGameRewardItemTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			SeasonGameRewardItemData data = new SeasonGameRewardItemData();
-			int index = 0;
-			data.isUseTicket = 0 < int.Parse(cols[index++]);
-			data.isQuick = 0 < int.Parse(cols[index++]);
-			data.isGameWin = 0 < int.Parse(cols[index++]);
-			int itemID = int.Parse(cols[index++]);
-			int count = int.Parse(cols[index++]);
-			data.item = new ItemUnit(itemID, count);
-			data.weight = int.Parse(cols[index++]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		SeasonGameRewardItemData data = new SeasonGameRewardItemData();
+		int index = 0;
+		data.isUseTicket = 0 < int.Parse(cols[index++]);
+		data.isQuick = 0 < int.Parse(cols[index++]);
+		data.isGameWin = 0 < int.Parse(cols[index++]);
+		int itemID = int.Parse(cols[index++]);
+		int count = int.Parse(cols[index++]);
+		data.item = new ItemUnit(itemID, count);
+		data.weight = int.Parse(cols[index++]);
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -18,60 +18,23 @@ public class SeasonHomerunAIData
 	public List<Random> randoms = new List<Random>();
 }
 
-public class SeasonHomerunAITBL : Singleton<SeasonHomerunAITBL>, ITable
+public class SeasonHomerunAITBL : DicTBL<SeasonHomerunAITBL, int, SeasonHomerunAIData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, SeasonHomerunAIData> dicData;
-
-	public SeasonHomerunAITBL()
-	{
-		dicData = new Dictionary<int, SeasonHomerunAIData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonHomerunAITBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonHomerunAITBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	// level, 그 뒤로 (min, max, 확률) 묶음
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
+		SeasonHomerunAIData data = new SeasonHomerunAIData();
+		int index = 0;
+		data.level = int.Parse(cols[index++]);
+		while (index + 2 < cols.Length)
 		{
-			SeasonHomerunAIData data = new SeasonHomerunAIData();
-			int index = 0;
-			data.level = int.Parse(cols[index++]);
-			while (index + 2 < cols.Length)
-			{
-				SeasonHomerunAIData.Random r;
-				r.min = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
-				r.max = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
-				r.value = int.Parse(cols[index++]);
-				data.randoms.Add(r);
-			}
-			dicData[data.level] = data;
+			SeasonHomerunAIData.Random r;
+			r.min = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+			r.max = float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+			r.value = int.Parse(cols[index++]);
+			data.randoms.Add(r);
 		}
-
-		tr.Close();
-		return true;
+		dicData[data.level] = data;
 	}
 
 	//------------------------------------------------------------------

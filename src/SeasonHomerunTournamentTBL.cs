@@ -17,57 +17,20 @@ public class SeasonHomerunTournament
 	{}
 }
 
-public class SeasonHomerunTournamentTBL : Singleton<SeasonHomerunTournamentTBL>, ITable
+public class SeasonHomerunTournamentTBL : DicTBL<SeasonHomerunTournamentTBL, int, SeasonHomerunTournament>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonHomerunTournament data = new SeasonHomerunTournament();
 
-	Dictionary<int, SeasonHomerunTournament>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.round	= int.Parse(cols[index++]);
+		data.index	= int.Parse(cols[index++]);
+		data.player01	= int.Parse(cols[index++]);
+		data.player02	= int.Parse(cols[index++]);
 
-	public SeasonHomerunTournamentTBL()
-	{
-		dicData = new Dictionary<int, SeasonHomerunTournament>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonHomerunTournamentTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonHomerunTournamentTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonHomerunTournament data = new SeasonHomerunTournament();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.round	= int.Parse(cols[index++]);
-			data.index	= int.Parse(cols[index++]);
-			data.player01	= int.Parse(cols[index++]);
-			data.player02	= int.Parse(cols[index++]);
-
-			dicData.Add(data.uID, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
 	}
 
 	// 대진 전체, 라운드 순서 그대로 (uID 순).

@@ -19,59 +19,22 @@ public class SeasonMissionData
 	{}
 }
 
-public class SeasonMissionTBL : Singleton<SeasonMissionTBL>, ITable
+public class SeasonMissionTBL : DicTBL<SeasonMissionTBL, int, SeasonMissionData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonMissionData data = new SeasonMissionData();
 
-	Dictionary<int, SeasonMissionData>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.group	= int.Parse(cols[index++]);
+		data.target	= int.Parse(cols[index++]);
+		data.record	= int.Parse(cols[index++]);
+		data.goal	= int.Parse(cols[index++]);
+		data.order	= int.Parse(cols[index++]);
+		data.stringID	= int.Parse(cols[index++]);
 
-	public SeasonMissionTBL()
-	{
-		dicData = new Dictionary<int, SeasonMissionData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonMissionTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonMissionTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonMissionData data = new SeasonMissionData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.group	= int.Parse(cols[index++]);
-			data.target	= int.Parse(cols[index++]);
-			data.record	= int.Parse(cols[index++]);
-			data.goal	= int.Parse(cols[index++]);
-			data.order	= int.Parse(cols[index++]);
-			data.stringID	= int.Parse(cols[index++]);
-
-			dicData.Add(data.uID, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.uID, data);
 	}
 
 	static public Dictionary<int, SeasonMissionData> GetDataList()

@@ -14,54 +14,17 @@ public class SeasonPennantRaceRewardData
 	{}
 }
 
-public class SeasonPennantRaceRewardTBL : Singleton<SeasonPennantRaceRewardTBL>, ITable
+public class SeasonPennantRaceRewardTBL : DicTBL<SeasonPennantRaceRewardTBL, int, SeasonPennantRaceRewardData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonPennantRaceRewardData data = new SeasonPennantRaceRewardData();
 
-	Dictionary<int, SeasonPennantRaceRewardData>	dicData;
+		int index = 0;
+		data.teamRank	= int.Parse(cols[index++]);
+		data.rewardMoney	= int.Parse(cols[index++]);
 
-	public SeasonPennantRaceRewardTBL()
-	{
-		dicData = new Dictionary<int, SeasonPennantRaceRewardData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPennantRaceRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPennantRaceRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonPennantRaceRewardData data = new SeasonPennantRaceRewardData();
-
-			int index = 0;
-			data.teamRank	= int.Parse(cols[index++]);
-			data.rewardMoney	= int.Parse(cols[index++]);
-
-			dicData.Add(data.teamRank, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.teamRank, data);
 	}
 
 	//------------------------------------------------------------------

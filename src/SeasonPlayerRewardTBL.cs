@@ -20,64 +20,27 @@ public class SeasonPlayerRewardData
 /// <summary>
 /// Season player award rewards, keyed by (award type, ranking).
 /// </summary>
-public class SeasonPlayerRewardTBL : Singleton<SeasonPlayerRewardTBL>, ITable
+public class SeasonPlayerRewardTBL : DicTBL<SeasonPlayerRewardTBL, long, SeasonPlayerRewardData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<long, SeasonPlayerRewardData>	dicData;
-
-	public SeasonPlayerRewardTBL()
-	{
-		dicData = new Dictionary<long, SeasonPlayerRewardData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPlayerRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPlayerRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static long MakeKey(PlayerAwardType type, int ranking)
 	{
 		return ((long)type << 32) | (uint)ranking;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		SeasonPlayerRewardData data = new SeasonPlayerRewardData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonPlayerRewardData data = new SeasonPlayerRewardData();
+		int index = 0;
+		// 부문은 PlayerAwardType 의 이름으로 적는다.
+		data.type		= (PlayerAwardType)Enum.Parse(typeof(PlayerAwardType), cols[index++]);
+		data.ranking	= int.Parse(cols[index++]);
+		data.gold		= int.Parse(cols[index++]);
+		int itemID		= int.Parse(cols[index++]);
+		int itemCount	= int.Parse(cols[index++]);
+		data.item		= new ItemUnit(itemID, itemCount);
 
-			int index = 0;
-			// 부문은 PlayerAwardType 의 이름으로 적는다.
-			data.type		= (PlayerAwardType)Enum.Parse(typeof(PlayerAwardType), cols[index++]);
-			data.ranking	= int.Parse(cols[index++]);
-			data.gold		= int.Parse(cols[index++]);
-			int itemID		= int.Parse(cols[index++]);
-			int itemCount	= int.Parse(cols[index++]);
-			data.item		= new ItemUnit(itemID, itemCount);
-
-			dicData.Add(MakeKey(data.type, data.ranking), data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(MakeKey(data.type, data.ranking), data);
 	}
 
 	//------------------------------------------------------------------

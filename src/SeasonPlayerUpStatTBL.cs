@@ -20,59 +20,22 @@ public class SeasonPlayerUpStatData
 	}
 }
 
-public class SeasonPlayerUpStatTBL : Singleton<SeasonPlayerUpStatTBL>, ITable
+public class SeasonPlayerUpStatTBL : DicTBL<SeasonPlayerUpStatTBL, long, SeasonPlayerUpStatData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<long, SeasonPlayerUpStatData> dicData;
-
-	public SeasonPlayerUpStatTBL()
-	{
-		dicData = new Dictionary<long, SeasonPlayerUpStatData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPlayerUpStatTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPlayerUpStatTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static long Key(int difficult, int playerID)
 	{
 		return ((long)difficult << 32) | (uint)playerID;
 	}
 
 	// difficult, playerID, level, 능력치 상승 값들
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			SeasonPlayerUpStatData data = new SeasonPlayerUpStatData();
-			int difficult = int.Parse(cols[0]);
-			data.playerID = int.Parse(cols[1]);
-			data.level = int.Parse(cols[2]);
-			data.stats = SeasonPlayerUpStatData.ReadStats(cols, 3);
-			dicData[Key(difficult, data.playerID)] = data;
-		}
-
-		tr.Close();
-		return true;
+		SeasonPlayerUpStatData data = new SeasonPlayerUpStatData();
+		int difficult = int.Parse(cols[0]);
+		data.playerID = int.Parse(cols[1]);
+		data.level = int.Parse(cols[2]);
+		data.stats = SeasonPlayerUpStatData.ReadStats(cols, 3);
+		dicData[Key(difficult, data.playerID)] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -31,67 +31,30 @@ public class SeasonPostSeasonRewardData
 /// <summary>
 /// Post season rewards, keyed by (reward type, season level).
 /// </summary>
-public class SeasonPostSeasonRewardTBL : Singleton<SeasonPostSeasonRewardTBL>, ITable
+public class SeasonPostSeasonRewardTBL : DicTBL<SeasonPostSeasonRewardTBL, long, SeasonPostSeasonRewardData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<long, SeasonPostSeasonRewardData>	dicData;
-
-	public SeasonPostSeasonRewardTBL()
-	{
-		dicData = new Dictionary<long, SeasonPostSeasonRewardData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPostSeasonRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPostSeasonRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static long MakeKey(int type, int level)
 	{
 		return ((long)type << 32) | (uint)level;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		SeasonPostSeasonRewardData data = new SeasonPostSeasonRewardData();
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		data.type	= int.Parse(cols[index++]);
+		data.level	= int.Parse(cols[index++]);
+		// 나머지 칸은 (아이템 종류, 수량) 쌍. 종류가 0 이면 빈 칸.
+		while (index + 1 < cols.Length)
 		{
-			SeasonPostSeasonRewardData data = new SeasonPostSeasonRewardData();
-
-			int index = 0;
-			data.type	= int.Parse(cols[index++]);
-			data.level	= int.Parse(cols[index++]);
-			// 나머지 칸은 (아이템 종류, 수량) 쌍. 종류가 0 이면 빈 칸.
-			while (index + 1 < cols.Length)
-			{
-				int itemType = int.Parse(cols[index++]);
-				int itemValue = int.Parse(cols[index++]);
-				if (0 < itemType)
-					data.rewardItems.Add(new ItemUnit(itemType, itemValue));
-			}
-
-			dicData.Add(MakeKey(data.type, data.level), data);
+			int itemType = int.Parse(cols[index++]);
+			int itemValue = int.Parse(cols[index++]);
+			if (0 < itemType)
+				data.rewardItems.Add(new ItemUnit(itemType, itemValue));
 		}
 
-		tr.Close();
-		return true;
+		dicData.Add(MakeKey(data.type, data.level), data);
 	}
 
 	//------------------------------------------------------------------

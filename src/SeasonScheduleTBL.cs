@@ -19,65 +19,28 @@ public class SeasonScheduleData
 	{}
 }
 
-public class SeasonScheduleTBL : Singleton<SeasonScheduleTBL>, ITable
+public class SeasonScheduleTBL : DicTBL<SeasonScheduleTBL, int, List<SeasonScheduleData>>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonScheduleData data = new SeasonScheduleData();
 
-	Dictionary<int, List<SeasonScheduleData>>	dicData;
+		int index = 0;
+		data.level	= int.Parse(cols[index++]);
+		data.round	= int.Parse(cols[index++]);
+		data.awayTeamID	= int.Parse(cols[index++]);
+		data.homeTeamID	= int.Parse(cols[index++]);
+		data.hrDerby	= int.Parse(cols[index++]);
+		data.allStar	= int.Parse(cols[index++]);
+		data.stadiumID	= int.Parse(cols[index++]);
 
-	public SeasonScheduleTBL()
-	{
-		dicData = new Dictionary<int, List<SeasonScheduleData>>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonScheduleTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonScheduleTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<SeasonScheduleData> lst;
+		if (!dicData.TryGetValue(data.level, out lst))
 		{
-			SeasonScheduleData data = new SeasonScheduleData();
-
-			int index = 0;
-			data.level	= int.Parse(cols[index++]);
-			data.round	= int.Parse(cols[index++]);
-			data.awayTeamID	= int.Parse(cols[index++]);
-			data.homeTeamID	= int.Parse(cols[index++]);
-			data.hrDerby	= int.Parse(cols[index++]);
-			data.allStar	= int.Parse(cols[index++]);
-			data.stadiumID	= int.Parse(cols[index++]);
-
-			List<SeasonScheduleData> lst;
-			if (!dicData.TryGetValue(data.level, out lst))
-			{
-				lst = new List<SeasonScheduleData>();
-				dicData.Add(data.level, lst);
-			}
-			lst.Add(data);
+			lst = new List<SeasonScheduleData>();
+			dicData.Add(data.level, lst);
 		}
-
-		tr.Close();
-		return true;
+		lst.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -28,65 +28,28 @@ public class SeasonSettingDifficult
 /// <summary>
 /// Season difficulty settings, keyed by level (1..).
 /// </summary>
-public class SeasonSettingDifficultTBL : Singleton<SeasonSettingDifficultTBL>, ITable
+public class SeasonSettingDifficultTBL : DicTBL<SeasonSettingDifficultTBL, int, SeasonSettingDifficult>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonSettingDifficult data = new SeasonSettingDifficult();
 
-	Dictionary<int, SeasonSettingDifficult>	dicData;
+		int index = 0;
+		data.level				= int.Parse(cols[index++]);
+		data.nameStringID		= int.Parse(cols[index++]);
+		data.descStringID		= int.Parse(cols[index++]);
+		data.gameCountStringID	= int.Parse(cols[index++]);
+		data.gameCount			= int.Parse(cols[index++]);
+		data.difficultIconName	= cols[index++];
+		data.openTermsStringID	= int.Parse(cols[index++]);
+		data.openTermsValue		= int.Parse(cols[index++]);
+		data.rewardRate			= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+		data.aiSensitive		= int.Parse(cols[index++]);
+		data.playerEnchant		= int.Parse(cols[index++]);
+		data.aiTeamDeck			= int.Parse(cols[index++]);
+		data.homerunStadiumID	= int.Parse(cols[index++]);
 
-	public SeasonSettingDifficultTBL()
-	{
-		dicData = new Dictionary<int, SeasonSettingDifficult>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonSettingDifficultTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonSettingDifficultTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SeasonSettingDifficult data = new SeasonSettingDifficult();
-
-			int index = 0;
-			data.level				= int.Parse(cols[index++]);
-			data.nameStringID		= int.Parse(cols[index++]);
-			data.descStringID		= int.Parse(cols[index++]);
-			data.gameCountStringID	= int.Parse(cols[index++]);
-			data.gameCount			= int.Parse(cols[index++]);
-			data.difficultIconName	= cols[index++];
-			data.openTermsStringID	= int.Parse(cols[index++]);
-			data.openTermsValue		= int.Parse(cols[index++]);
-			data.rewardRate			= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
-			data.aiSensitive		= int.Parse(cols[index++]);
-			data.playerEnchant		= int.Parse(cols[index++]);
-			data.aiTeamDeck			= int.Parse(cols[index++]);
-			data.homerunStadiumID	= int.Parse(cols[index++]);
-
-			dicData.Add(data.level, data);
-		}
-
-		tr.Close();
-		return true;
+		dicData.Add(data.level, data);
 	}
 
 	//------------------------------------------------------------------

@@ -15,59 +15,22 @@ public class SeasonSpecData
 	{}
 }
 
-public class SeasonSpecTBL : Singleton<SeasonSpecTBL>, ITable
+public class SeasonSpecTBL : DicTBL<SeasonSpecTBL, int, SeasonSpecData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonSpecData data = new SeasonSpecData();
 
-	Dictionary<int, SeasonSpecData>	dicData;
-
-	public SeasonSpecTBL()
-	{
-		dicData = new Dictionary<int, SeasonSpecData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonSpecTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonSpecTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		data.level	= int.Parse(cols[index++]);
+		data.year	= int.Parse(cols[index++]);
+		while (index < cols.Length)
 		{
-			SeasonSpecData data = new SeasonSpecData();
-
-			int index = 0;
-			data.level	= int.Parse(cols[index++]);
-			data.year	= int.Parse(cols[index++]);
-			while (index < cols.Length)
-			{
-				int v = int.Parse(cols[index++]);
-				if (0 < v) data.teams.Add(v);
-			}
-
-			dicData.Add(data.level, data);
+			int v = int.Parse(cols[index++]);
+			if (0 < v) data.teams.Add(v);
 		}
 
-		tr.Close();
-		return true;
+		dicData.Add(data.level, data);
 	}
 
 	//------------------------------------------------------------------

@@ -33,63 +33,26 @@ public class SeasonTeamLineupData
 	}
 }
 
-public class SeasonTeamLineupTBL : Singleton<SeasonTeamLineupTBL>, ITable
+public class SeasonTeamLineupTBL : DicTBL<SeasonTeamLineupTBL, long, SeasonTeamLineupData>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<long, SeasonTeamLineupData> dicData;
-
-	public SeasonTeamLineupTBL()
-	{
-		dicData = new Dictionary<long, SeasonTeamLineupData>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonTeamLineupTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonTeamLineupTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
 	static long Key(int teamID, bool isWithDH)
 	{
 		return ((long)teamID << 1) | (isWithDH ? 1L : 0L);
 	}
 
 	// teamID, withDH, 선발타순, 수비위치, 후보타자, 선발투수, 구원투수
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			SeasonTeamLineupData data = new SeasonTeamLineupData();
-			int index = 0;
-			data.teamID = int.Parse(cols[index++]);
-			data.isWithDH = 0 < int.Parse(cols[index++]);
-			SeasonTeamLineupData.ReadList(cols[index++], data.startingBatterLineUp);
-			SeasonTeamLineupData.ReadList(cols[index++], data.startingBatterPosition);
-			SeasonTeamLineupData.ReadList(cols[index++], data.subBatter);
-			SeasonTeamLineupData.ReadList(cols[index++], data.startingPitcher);
-			SeasonTeamLineupData.ReadList(cols[index++], data.subPitcher);
-			dicData[Key(data.teamID, data.isWithDH)] = data;
-		}
-
-		tr.Close();
-		return true;
+		SeasonTeamLineupData data = new SeasonTeamLineupData();
+		int index = 0;
+		data.teamID = int.Parse(cols[index++]);
+		data.isWithDH = 0 < int.Parse(cols[index++]);
+		SeasonTeamLineupData.ReadList(cols[index++], data.startingBatterLineUp);
+		SeasonTeamLineupData.ReadList(cols[index++], data.startingBatterPosition);
+		SeasonTeamLineupData.ReadList(cols[index++], data.subBatter);
+		SeasonTeamLineupData.ReadList(cols[index++], data.startingPitcher);
+		SeasonTeamLineupData.ReadList(cols[index++], data.subPitcher);
+		dicData[Key(data.teamID, data.isWithDH)] = data;
 	}
 
 	//------------------------------------------------------------------

@@ -5,34 +5,13 @@ using UnityEngine;
 /// Rows of TBL/ShopDirectListTBL by their uID (first column): uID, package goods ID, step, mission
 /// string, condition, reward item and reward count. A step is found by its package and step number.
 /// </summary>
-public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
+public class ShopDirectListTBL : CellTBL<ShopDirectListTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
 	List<ShopDirectListData>	lstData = new List<ShopDirectListData>();
 
-	public ShopDirectListTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ShopDirectListTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ShopDirectListTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
@@ -46,29 +25,19 @@ public class ShopDirectListTBL : Singleton<ShopDirectListTBL>, ITable
 		return null;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		base.ReadRow(cols);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-
-			ShopDirectListData data = new ShopDirectListData();
-			int col = 0;
-			data.uID = int.Parse(cols[col++]);
-			data.packageUID = int.Parse(cols[col++]);
-			data.missionStep = byte.Parse(cols[col++]);
-			data.missionString = int.Parse(cols[col++]);
-			data.missionCondition = int.Parse(cols[col++]);
-			data.missionRewardItemID = int.Parse(cols[col++]);
-			data.missionRewardItemCount = int.Parse(cols[col++]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		ShopDirectListData data = new ShopDirectListData();
+		int col = 0;
+		data.uID = int.Parse(cols[col++]);
+		data.packageUID = int.Parse(cols[col++]);
+		data.missionStep = byte.Parse(cols[col++]);
+		data.missionString = int.Parse(cols[col++]);
+		data.missionCondition = int.Parse(cols[col++]);
+		data.missionRewardItemID = int.Parse(cols[col++]);
+		data.missionRewardItemCount = int.Parse(cols[col++]);
+		lstData.Add(data);
 	}
 }

@@ -11,52 +11,15 @@ public class SkillChangeCostData
 	public int	skillChangeMoney	= 0;
 }
 
-public class SkillChangeCostTBL : Singleton<SkillChangeCostTBL>, ITable
+public class SkillChangeCostTBL : DicTBL<SkillChangeCostTBL, int, SkillChangeCostData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, SkillChangeCostData>	dicData;
-
-	public SkillChangeCostTBL()
-	{
-		dicData = new Dictionary<int, SkillChangeCostData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "SkillChangeCostTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SkillChangeCostTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SkillChangeCostData data = new SkillChangeCostData();
-			data.cardKind			= int.Parse(cols[0]);
-			data.skillChangeCash	= int.Parse(cols[1]);
-			data.skillChangeMoney	= int.Parse(cols[2]);
-			dicData[data.cardKind] = data;
-		}
-
-		tr.Close();
-		return true;
+		SkillChangeCostData data = new SkillChangeCostData();
+		data.cardKind			= int.Parse(cols[0]);
+		data.skillChangeCash	= int.Parse(cols[1]);
+		data.skillChangeMoney	= int.Parse(cols[2]);
+		dicData[data.cardKind] = data;
 	}
 
 	//------------------------------------------------------------------

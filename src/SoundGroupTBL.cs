@@ -5,44 +5,12 @@ using UnityEngine;
 /// The volume of each sound group, 0 to 1 (group number, volume); the user's own volume setting
 /// scales it.
 /// </summary>
-public class SoundGroupTBL : Singleton<SoundGroupTBL>, ITable
+public class SoundGroupTBL : DicTBL<SoundGroupTBL, SoundGroupType, float>
 {
-	Dictionary<SoundGroupType, float>	dicData;
-
-	public SoundGroupTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		dicData = new Dictionary<SoundGroupType, float>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "SoundGroupTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SoundGroupTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			SoundGroupType type = (SoundGroupType)int.Parse(cols[0]);
-			dicData[type] = float.Parse(cols[1], System.Globalization.CultureInfo.InvariantCulture);
-		}
-
-		tr.Close();
-		return true;
+		SoundGroupType type = (SoundGroupType)int.Parse(cols[0]);
+		dicData[type] = float.Parse(cols[1], System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	//------------------------------------------------------------------

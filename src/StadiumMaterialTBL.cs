@@ -18,53 +18,31 @@ public class StadiumMaterialData
 /// <summary>
 /// 구장 툴이 재질과 텍스처를 내보낼 경로를 찾는 표 (재질 이름, 셰이더, 분류로 찾음).
 /// </summary>
-public class StadiumMaterialTBL : Singleton<StadiumMaterialTBL>, ITable
+public class StadiumMaterialTBL : ListTBL<StadiumMaterialTBL, StadiumMaterialData>
 {
-	List<StadiumMaterialData>	listData = new List<StadiumMaterialData>();
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "StadiumMaterialTBL", listData.Count);
-	}
+		StadiumMaterialData data = new StadiumMaterialData();
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "StadiumMaterialTBL")) return false;
+		int index = 0;
+		data.szMtrl			= cols[index++];
+		data.shaderName		= cols[index++];
+		data.type			= (StadiumMaterialType)int.Parse(cols[index++]);
+		data.materialPath	= cols[index++];
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		List<string> paths = new List<string>();
+		while(index < cols.Length)
 		{
-			StadiumMaterialData data = new StadiumMaterialData();
-
-			int index = 0;
-			data.szMtrl			= cols[index++];
-			data.shaderName		= cols[index++];
-			data.type			= (StadiumMaterialType)int.Parse(cols[index++]);
-			data.materialPath	= cols[index++];
-
-			List<string> paths = new List<string>();
-			while(index < cols.Length)
-			{
-				if(!string.IsNullOrEmpty(cols[index])) paths.Add(cols[index]);
-				index++;
-			}
-			data.texturePath = paths.ToArray();
-
-			listData.Add(data);
+			if(!string.IsNullOrEmpty(cols[index])) paths.Add(cols[index]);
+			index++;
 		}
+		data.texturePath = paths.ToArray();
 
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		listData.Clear();
+		lstData.Add(data);
 	}
 
 	static public StadiumMaterialData GetData(string szMtrl, string shaderName, StadiumMaterialType type)
 	{
-		return Singleton<StadiumMaterialTBL>.Inst.listData.Find(x => x.szMtrl == szMtrl && x.shaderName == shaderName && x.type == type);
+		return Singleton<StadiumMaterialTBL>.Inst.lstData.Find(x => x.szMtrl == szMtrl && x.shaderName == shaderName && x.type == type);
 	}
 }

@@ -4,49 +4,24 @@ using UnityEngine;
 /// <summary>
 /// 구장 목록 (TBL/StadiumTBL) : uID, name, regionName, resource, szInitial, home, isDome, isUsed[, HRFirePath, HRFlashPath]
 /// </summary>
-public class StadiumTBL : Singleton<StadiumTBL>, ITable
+public class StadiumTBL : DicTBL<StadiumTBL, int, StadiumData>
 {
-	Dictionary<int, StadiumData> dicData = new Dictionary<int, StadiumData>();
-
-	public new string ToString()
+	protected override void ReadRow(string[] data)
 	{
-		return string.Format("StadiumTBL({0})", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "StadiumTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string path, string file)
-	{
-		TableReader reader = new TableReader();
-		if (!reader.Open(path, file)) return false;
-		string[] data;
-		while (reader.ReadLine(out data))
-		{
-			StadiumData info = new StadiumData();
-			int iter = 0;
-			info.uID		= int.Parse(data[iter++]);
-			info.name		= data[iter++];
-			info.regionName	= data[iter++];
-			info.resource	= data[iter++];
-			info.szInitial	= data[iter++];
-			info.home		= int.Parse(data[iter++]);
-			info.isDome		= int.Parse(data[iter++]) == 1;
-			info.isUsed		= int.Parse(data[iter++]) == 1;
-			// 홈런 효과 경로 두 칸은 없어도 된다.
-			if (iter < data.Length) info.HRFirePath	= data[iter++];
-			if (iter < data.Length) info.HRFlashPath	= data[iter++];
-			dicData[info.uID] = info;
-		}
-		reader.Close();
-		return true;
+		StadiumData info = new StadiumData();
+		int iter = 0;
+		info.uID		= int.Parse(data[iter++]);
+		info.name		= data[iter++];
+		info.regionName	= data[iter++];
+		info.resource	= data[iter++];
+		info.szInitial	= data[iter++];
+		info.home		= int.Parse(data[iter++]);
+		info.isDome		= int.Parse(data[iter++]) == 1;
+		info.isUsed		= int.Parse(data[iter++]) == 1;
+		// 홈런 효과 경로 두 칸은 없어도 된다.
+		if (iter < data.Length) info.HRFirePath	= data[iter++];
+		if (iter < data.Length) info.HRFlashPath	= data[iter++];
+		dicData[info.uID] = info;
 	}
 
 	static public StadiumData GetData(int nStadiumID)

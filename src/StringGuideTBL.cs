@@ -18,60 +18,23 @@ public class StringGuideData
 	public string[]	szDesc;
 }
 
-public class StringGuideTBL : Singleton<StringGuideTBL>, ITable
+public class StringGuideTBL : DicTBL<StringGuideTBL, long, StringGuideData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		StringGuideData data = new StringGuideData();
 
-	Dictionary<long, StringGuideData>	dicData;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.pageNo	= int.Parse(cols[index++]);
+		data.guideNo	= int.Parse(cols[index++]);
+		data.isActive	= int.Parse(cols[index++]) != 0;
+		data.guideIMG	= cols[index++];
 
-	public StringGuideTBL()
-	{
-		dicData = new Dictionary<long, StringGuideData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "StringGuideTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "StringGuideTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			StringGuideData data = new StringGuideData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.pageNo	= int.Parse(cols[index++]);
-			data.guideNo	= int.Parse(cols[index++]);
-			data.isActive	= int.Parse(cols[index++]) != 0;
-			data.guideIMG	= cols[index++];
-
-			data.szDesc = new string[(int)GameSetting.LANGUAGE.MAX];
-			for (int i = 0; i < data.szDesc.Length; ++i)
-				data.szDesc[i] = (index < cols.Length) ? cols[index++] : string.Empty;
-			dicData[Key(data.pageNo, data.guideNo)] = data;
-		}
-
-		tr.Close();
-		return true;
+		data.szDesc = new string[(int)GameSetting.LANGUAGE.MAX];
+		for (int i = 0; i < data.szDesc.Length; ++i)
+			data.szDesc[i] = (index < cols.Length) ? cols[index++] : string.Empty;
+		dicData[Key(data.pageNo, data.guideNo)] = data;
 	}
 
 	//------------------------------------------------------------------

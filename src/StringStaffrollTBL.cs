@@ -1,51 +1,7 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Rows of TBL/StringStaffrollTBL by their uID (first column), each kept as its cells. It is loaded with the
 /// other tables at start; no screen reads its columns.
 /// </summary>
-public class StringStaffrollTBL : Singleton<StringStaffrollTBL>, ITable
+public class StringStaffrollTBL : CellTBL<StringStaffrollTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
-
-	public StringStaffrollTBL()
-	{
-		dicData = new Dictionary<int, string[]>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "StringStaffrollTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "StringStaffrollTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-		}
-
-		tr.Close();
-		return true;
-	}
 }

@@ -15,41 +15,19 @@ public class TeamColorData
 /// <summary>
 /// 팀 색 (uID, R, G, B : 0~255). 팀 그룹의 주/보조/심볼 색과 유니폼의 번호, 테두리, 이름 색이 이 번호를 쓴다.
 /// </summary>
-public class TeamColorTBL : Singleton<TeamColorTBL>, ITable
+public class TeamColorTBL : DicTBL<TeamColorTBL, int, TeamColorData>
 {
-	Dictionary<int, TeamColorData>	dicData = new Dictionary<int, TeamColorData>();
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "TeamColorTBL", dicData.Count);
-	}
+		TeamColorData data = new TeamColorData();
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "TeamColorTBL")) return false;
+		int index = 0;
+		data.uID	= int.Parse(cols[index++]);
+		data.r		= int.Parse(cols[index++]);
+		data.g		= int.Parse(cols[index++]);
+		data.b		= int.Parse(cols[index++]);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			TeamColorData data = new TeamColorData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.r		= int.Parse(cols[index++]);
-			data.g		= int.Parse(cols[index++]);
-			data.b		= int.Parse(cols[index++]);
-
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		dicData[data.uID] = data;
 	}
 
 	static public TeamColorData GetData(int uID)

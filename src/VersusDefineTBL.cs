@@ -5,52 +5,26 @@ using UnityEngine;
 /// Rows of TBL/VersusDefineTBL by their uID (first column), each kept as its cells. The versus
 /// constants are the first row's columns after uID, in the order of VersusDefineData's fields.
 /// </summary>
-public class VersusDefineTBL : Singleton<VersusDefineTBL>, ITable
+public class VersusDefineTBL : CellTBL<VersusDefineTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
-
-	Dictionary<int, string[]>	dicData;
 	VersusDefineData			defineData;
 
 	public VersusDefineTBL()
 	{
-		dicData = new Dictionary<int, string[]>();
 		defineData = new VersusDefineData();
 	}
 
-	public override string ToString()
+	public override void Destroy()
 	{
-		return string.Format("{0}({1})", "VersusDefineTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusDefineTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		defineData = new VersusDefineData();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		base.ReadRow(cols);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-			if (dicData.Count == 1) SetDefine(cols);
-		}
-
-		tr.Close();
-		return true;
+		if (dicData.Count == 1) SetDefine(cols);
 	}
 
 	void SetDefine(string[] cols)

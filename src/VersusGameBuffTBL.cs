@@ -4,63 +4,31 @@ using System.Collections.Generic;
 /// <summary>
 /// Versus match buffs (occupation and other special modes), keyed by uID.
 /// </summary>
-public class VersusGameBuffTBL : Singleton<VersusGameBuffTBL>, ITable
+public class VersusGameBuffTBL : DicTBL<VersusGameBuffTBL, int, VersusGameBuffData>
 {
-	Dictionary<int, VersusGameBuffData>	dicData;
-
-	public VersusGameBuffTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		dicData = new Dictionary<int, VersusGameBuffData>();
-	}
+		VersusGameBuffData data = new VersusGameBuffData();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusGameBuffTBL", dicData.Count);
-	}
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.nameStringID	= int.Parse(cols[index++]);
+		data.Lcontact		= int.Parse(cols[index++]);
+		data.Rcontact		= int.Parse(cols[index++]);
+		data.Power			= int.Parse(cols[index++]);
+		data.Eye			= int.Parse(cols[index++]);
+		data.Speed			= int.Parse(cols[index++]);
+		data.Defense		= int.Parse(cols[index++]);
+		data.Throw			= int.Parse(cols[index++]);
+		data.Control		= int.Parse(cols[index++]);
+		data.Movement		= int.Parse(cols[index++]);
+		data.P_Power		= int.Parse(cols[index++]);
+		data.P_Speed		= int.Parse(cols[index++]);
+		data.Stamina		= int.Parse(cols[index++]);
+		data.Spirits		= int.Parse(cols[index++]);
+		data.Recovery		= int.Parse(cols[index++]);
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusGameBuffTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			VersusGameBuffData data = new VersusGameBuffData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.nameStringID	= int.Parse(cols[index++]);
-			data.Lcontact		= int.Parse(cols[index++]);
-			data.Rcontact		= int.Parse(cols[index++]);
-			data.Power			= int.Parse(cols[index++]);
-			data.Eye			= int.Parse(cols[index++]);
-			data.Speed			= int.Parse(cols[index++]);
-			data.Defense		= int.Parse(cols[index++]);
-			data.Throw			= int.Parse(cols[index++]);
-			data.Control		= int.Parse(cols[index++]);
-			data.Movement		= int.Parse(cols[index++]);
-			data.P_Power		= int.Parse(cols[index++]);
-			data.P_Speed		= int.Parse(cols[index++]);
-			data.Stamina		= int.Parse(cols[index++]);
-			data.Spirits		= int.Parse(cols[index++]);
-			data.Recovery		= int.Parse(cols[index++]);
-
-			dicData[data.uID] = data;
-		}
-
-		tr.Close();
-		return true;
+		dicData[data.uID] = data;
 	}
 	//------------------------------------------------------------------
 

@@ -6,9 +6,9 @@ using Match;
 /// Versus game result items: for each mode, innings, play type and win or loss, the items a game
 /// may give, each with a weight for the draw.
 /// </summary>
-public class VersusGameResultItemTBL : Singleton<VersusGameResultItemTBL>, ITable
+public class VersusGameResultItemTBL : ListTBL<VersusGameResultItemTBL, VersusGameResultItemTBL.Data>
 {
-	class Data
+	public class Data
 	{
 		public Versus.eModeType		modeType;
 		public Versus.eInningType	inningType;
@@ -18,51 +18,19 @@ public class VersusGameResultItemTBL : Singleton<VersusGameResultItemTBL>, ITabl
 		public int					weight;
 	}
 
-	List<Data>	lstData;
-
-	public VersusGameResultItemTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		lstData = new List<Data>();
-	}
+		Data data = new Data();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusGameResultItemTBL", lstData.Count);
-	}
+		int index = 1;
+		data.modeType	= (Versus.eModeType)int.Parse(cols[index++]);
+		data.inningType	= (Versus.eInningType)int.Parse(cols[index++]);
+		data.playType	= (PlayType)int.Parse(cols[index++]);
+		data.isWin		= int.Parse(cols[index++]) != 0;
+		data.item		= new ItemUnit(int.Parse(cols[index++]), int.Parse(cols[index++]));
+		data.weight		= int.Parse(cols[index++]);
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusGameResultItemTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			Data data = new Data();
-
-			int index = 1;
-			data.modeType	= (Versus.eModeType)int.Parse(cols[index++]);
-			data.inningType	= (Versus.eInningType)int.Parse(cols[index++]);
-			data.playType	= (PlayType)int.Parse(cols[index++]);
-			data.isWin		= int.Parse(cols[index++]) != 0;
-			data.item		= new ItemUnit(int.Parse(cols[index++]), int.Parse(cols[index++]));
-			data.weight		= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

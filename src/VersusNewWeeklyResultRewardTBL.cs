@@ -5,65 +5,33 @@ using UnityEngine;
 /// Rows of TBL/VersusNewWeeklyResultRewardTBL by their uID (first column): the weekly reward of each
 /// mode, rank kind and class (or rank).
 /// </summary>
-public class VersusNewWeeklyResultRewardTBL : Singleton<VersusNewWeeklyResultRewardTBL>, ITable
+public class VersusNewWeeklyResultRewardTBL : CellTBL<VersusNewWeeklyResultRewardTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+	List<VersusNewResultRewardData>	lstData = new List<VersusNewResultRewardData>();
 
-	Dictionary<int, string[]>	dicData;
-	List<VersusNewResultRewardData>	lstData;
-
-	public VersusNewWeeklyResultRewardTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, string[]>();
-		lstData = new List<VersusNewResultRewardData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusNewWeeklyResultRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusNewWeeklyResultRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		base.ReadRow(cols);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-
-			VersusNewResultRewardData data = new VersusNewResultRewardData();
-			int index = 0;
-			data.uID				= int.Parse(cols[index++]);
-			data.modeType			= (Versus.eModeType)int.Parse(cols[index++]);
-			data.rankKind			= (Versus.eRankKind)int.Parse(cols[index++]);
-			data.classID			= int.Parse(cols[index++]);
-			data.rankIcon			= cols[index++];
-			data.rewardMoney		= long.Parse(cols[index++]);
-			data.rewardItemId1		= int.Parse(cols[index++]);
-			data.rewardItemValue1	= int.Parse(cols[index++]);
-			data.rewardItemId2		= int.Parse(cols[index++]);
-			data.rewardItemValue2	= int.Parse(cols[index++]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		VersusNewResultRewardData data = new VersusNewResultRewardData();
+		int index = 0;
+		data.uID				= int.Parse(cols[index++]);
+		data.modeType			= (Versus.eModeType)int.Parse(cols[index++]);
+		data.rankKind			= (Versus.eRankKind)int.Parse(cols[index++]);
+		data.classID			= int.Parse(cols[index++]);
+		data.rankIcon			= cols[index++];
+		data.rewardMoney		= long.Parse(cols[index++]);
+		data.rewardItemId1		= int.Parse(cols[index++]);
+		data.rewardItemValue1	= int.Parse(cols[index++]);
+		data.rewardItemId2		= int.Parse(cols[index++]);
+		data.rewardItemValue2	= int.Parse(cols[index++]);
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -4,52 +4,20 @@ using UnityEngine;
 /// <summary>
 /// Versus today's matches: for each season and day, the opponent team of each team.
 /// </summary>
-public class VersusTodayMatchTBL : Singleton<VersusTodayMatchTBL>, ITable
+public class VersusTodayMatchTBL : ListTBL<VersusTodayMatchTBL, VersusTodayMatchData>
 {
-	List<VersusTodayMatchData>	lstData;
-
-	public VersusTodayMatchTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		lstData = new List<VersusTodayMatchData>();
-	}
+		VersusTodayMatchData data = new VersusTodayMatchData();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusTodayMatchTBL", lstData.Count);
-	}
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.seasonNumber	= int.Parse(cols[index++]);
+		data.dayNumber		= int.Parse(cols[index++]);
+		data.myTeamNo		= int.Parse(cols[index++]);
+		data.vsTeamNo		= int.Parse(cols[index++]);
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusTodayMatchTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			VersusTodayMatchData data = new VersusTodayMatchData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.seasonNumber	= int.Parse(cols[index++]);
-			data.dayNumber		= int.Parse(cols[index++]);
-			data.myTeamNo		= int.Parse(cols[index++]);
-			data.vsTeamNo		= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

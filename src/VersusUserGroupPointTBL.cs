@@ -5,67 +5,35 @@ using UnityEngine;
 /// Rows of TBL/VersusUserGroupPointTBL by their uID (first column): each mode's rank classes with
 /// their point range, upgrade/degrade points and icons.
 /// </summary>
-public class VersusUserGroupPointTBL : Singleton<VersusUserGroupPointTBL>, ITable
+public class VersusUserGroupPointTBL : CellTBL<VersusUserGroupPointTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+	List<VersusUserGroupPointData>	lstData = new List<VersusUserGroupPointData>();
 
-	Dictionary<int, string[]>	dicData;
-	List<VersusUserGroupPointData>	lstData;
-
-	public VersusUserGroupPointTBL()
+	public override void Destroy()
 	{
-		dicData = new Dictionary<int, string[]>();
-		lstData = new List<VersusUserGroupPointData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusUserGroupPointTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusUserGroupPointTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		base.Destroy();
 		lstData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
+		base.ReadRow(cols);
 
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = cols;
-
-			VersusUserGroupPointData data = new VersusUserGroupPointData();
-			int index = 0;
-			data.uID				= int.Parse(cols[index++]);
-			data.modeType			= (Versus.eModeType)int.Parse(cols[index++]);
-			data.classID			= int.Parse(cols[index++]);
-			data.classNameStringID	= int.Parse(cols[index++]);
-			data.classIcon			= cols[index++];
-			data.classMark_S		= cols[index++];
-			data.pointMin			= int.Parse(cols[index++]);
-			data.pointMax			= int.Parse(cols[index++]);
-			data.UpgradePoint		= int.Parse(cols[index++]);
-			data.DegradePoint		= int.Parse(cols[index++]);
-			data.isTopRank			= int.Parse(cols[index++]) != 0;
-			data.topCutRank			= int.Parse(cols[index++]);
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		VersusUserGroupPointData data = new VersusUserGroupPointData();
+		int index = 0;
+		data.uID				= int.Parse(cols[index++]);
+		data.modeType			= (Versus.eModeType)int.Parse(cols[index++]);
+		data.classID			= int.Parse(cols[index++]);
+		data.classNameStringID	= int.Parse(cols[index++]);
+		data.classIcon			= cols[index++];
+		data.classMark_S		= cols[index++];
+		data.pointMin			= int.Parse(cols[index++]);
+		data.pointMax			= int.Parse(cols[index++]);
+		data.UpgradePoint		= int.Parse(cols[index++]);
+		data.DegradePoint		= int.Parse(cols[index++]);
+		data.isTopRank			= int.Parse(cols[index++]) != 0;
+		data.topCutRank			= int.Parse(cols[index++]);
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------

@@ -5,53 +5,21 @@ using System.Collections.Generic;
 /// The weekly versus goals: the kind of record, the value to reach and, for goals that count
 /// players, how many players must reach it.
 /// </summary>
-public class VersusWeeklyGoalListTBL : Singleton<VersusWeeklyGoalListTBL>, ITable
+public class VersusWeeklyGoalListTBL : ListTBL<VersusWeeklyGoalListTBL, VersusWeeklyGoalData>
 {
-	List<VersusWeeklyGoalData>	lstData;
-
-	public VersusWeeklyGoalListTBL()
+	protected override void ReadRow(string[] cols)
 	{
-		lstData = new List<VersusWeeklyGoalData>();
-	}
+		VersusWeeklyGoalData data = new VersusWeeklyGoalData();
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "VersusWeeklyGoalListTBL", lstData.Count);
-	}
+		int index = 0;
+		data.uID			= int.Parse(cols[index++]);
+		data.goalType		= (Versus.GoalType)int.Parse(cols[index++]);
+		int value			= int.Parse(cols[index++]);
+		int count			= int.Parse(cols[index++]);
+		data.goalTerms		= new VersusWeeklyGoalData.Terms(value, count);
+		data.descStringID	= int.Parse(cols[index++]);
 
-	public bool Initialize()
-	{
-		return LoadData("TBL", "VersusWeeklyGoalListTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			VersusWeeklyGoalData data = new VersusWeeklyGoalData();
-
-			int index = 0;
-			data.uID			= int.Parse(cols[index++]);
-			data.goalType		= (Versus.GoalType)int.Parse(cols[index++]);
-			int value			= int.Parse(cols[index++]);
-			int count			= int.Parse(cols[index++]);
-			data.goalTerms		= new VersusWeeklyGoalData.Terms(value, count);
-			data.descStringID	= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 	//------------------------------------------------------------------
 

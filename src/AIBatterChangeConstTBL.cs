@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIBatterChangeConstTBL : RowTBL<AIBatterChangeConstTBL, AIBatterChangeData>
 {
-	protected override string fileName { get { return "AIBatterChangeConstTBL"; } }
-
 	static public List<AIBatterChangeData> GetData()
 	{
 		return GetDataList();

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIBuntConditionTBL : RowTBL<AIBuntConditionTBL, AIBuntConditionData>
 {
-	protected override string fileName { get { return "AIBuntConditionTBL"; } }
-
 	static public List<AIBuntConditionData> GetData()
 	{
 		return GetDataList();

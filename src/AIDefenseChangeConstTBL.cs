@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIDefenseChangeConstTBL : RowTBL<AIDefenseChangeConstTBL, AIDefenseChangeData>
 {
-	protected override string fileName { get { return "AIDefenseChangeConstTBL"; } }
-
 	static public List<AIDefenseChangeData> GetData()
 	{
 		return GetDataList();

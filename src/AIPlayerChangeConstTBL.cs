@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIPlayerChangeConstTBL : RowTBL<AIPlayerChangeConstTBL, AIPlayerChangeData>
 {
-	protected override string fileName { get { return "AIPlayerChangeConstTBL"; } }
-
 	static public List<AIPlayerChangeData> GetData()
 	{
 		return GetDataList();

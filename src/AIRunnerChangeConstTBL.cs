@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIRunnerChangeConstTBL : RowTBL<AIRunnerChangeConstTBL, AIRunnerChangeData>
 {
-	protected override string fileName { get { return "AIRunnerChangeConstTBL"; } }
-
 	static public List<AIRunnerChangeData> GetData()
 	{
 		return GetDataList();

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AIRunnerConditionTBL : RowTBL<AIRunnerConditionTBL, AIRunnerConditionData>
 {
-	protected override string fileName { get { return "AIRunnerConditionTBL"; } }
-
 	/// <summary>
 	/// 출발 베이스, 예측 결과, 상황이 맞는 첫 줄 (없으면 null). 결과 -1 인 줄은 어느 예측에나 맞는다.
 	/// </summary>

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AutoDefenseFormationTBL : RowTBL<AutoDefenseFormationTBL, AutoFormationData>
 {
-	protected override string fileName { get { return "AutoDefenseFormationTBL"; } }
-
 	static public AutoFormationData GetFormationData(int uID)
 	{
 		return GetDataList().Find(d => d.uID == uID);

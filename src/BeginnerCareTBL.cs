@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class BeginnerCareTBL : RowTBL<BeginnerCareTBL, BeginnerCareData>
 {
-	protected override string fileName { get { return "BeginnerCareTBL"; } }
-
 	/// <summary>
 	/// 그 종류의 줄 가운데 하나를 고른다 (없으면 null)
 	/// </summary>

@@ -15,7 +15,7 @@ public class CollectionListData
 /// <summary>
 /// The cards of each collection (CollectionListData), by the collection's uID, in table order.
 /// </summary>
-public class CollectionListTBL : DicTBL<CollectionListTBL, int, List<CollectionListData>>
+public class CollectionListTBL : GroupTBL<CollectionListTBL, int, CollectionListData>
 {
 	protected override void ReadRow(string[] cols)
 	{
@@ -27,13 +27,7 @@ public class CollectionListTBL : DicTBL<CollectionListTBL, int, List<CollectionL
 		data.PlayerID		= int.Parse(cols[index++]);
 		data.Enchant		= int.Parse(cols[index++]);
 
-		List<CollectionListData> list;
-		if (!dicData.TryGetValue(data.CollectionUID, out list))
-		{
-			list = new List<CollectionListData>();
-			dicData[data.CollectionUID] = list;
-		}
-		list.Add(data);
+		AddData(data.CollectionUID, data);
 	}
 
 	//------------------------------------------------------------------

@@ -15,7 +15,7 @@ public class CommentatorListData
 /// <summary>
 /// 멘트 그룹 테이블 (그룹, 조건, 값, 파일) : 그룹 안에서 조건이 맞는 줄 가운데 하나를 말한다.
 /// </summary>
-public class CommentatorListTBL : DicTBL<CommentatorListTBL, int, List<CommentatorListData>>
+public class CommentatorListTBL : GroupTBL<CommentatorListTBL, int, CommentatorListData>
 {
 	protected override void ReadRow(string[] cols)
 	{
@@ -27,13 +27,7 @@ public class CommentatorListTBL : DicTBL<CommentatorListTBL, int, List<Commentat
 		data.Param		= int.Parse(cols[index++]);
 		data.FileName	= cols[index++];
 
-		List<CommentatorListData> list;
-		if(!dicData.TryGetValue(data.GroupID, out list))
-		{
-			list = new List<CommentatorListData>();
-			dicData.Add(data.GroupID, list);
-		}
-		list.Add(data);
+		AddData(data.GroupID, data);
 	}
 
 	static public List<CommentatorListData> GetCommentatorListData(int groupID)

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class DefenseFormationTBL : RowTBL<DefenseFormationTBL, FormationData>
 {
-	protected override string fileName { get { return "DefenseFormationTBL"; } }
-
 	/// <summary>
 	/// 그 경기장의 그룹 (경기장 줄이 없으면 모든 경기장 줄). 없으면 null.
 	/// </summary>

@@ -20,7 +20,7 @@ public class EquipSetEffectData
 /// Rows of TBL/EquipSetEffectTBL (uID, setID, partsUID, effect texture, rim R G B and power, tint
 /// R G B and size; colours 0 to 255), kept per set. It is loaded with the other tables at start.
 /// </summary>
-public class EquipSetEffectTBL : DicTBL<EquipSetEffectTBL, int, List<EquipSetEffectData>>
+public class EquipSetEffectTBL : GroupTBL<EquipSetEffectTBL, int, EquipSetEffectData>
 {
 	protected override void ReadRow(string[] cols)
 	{
@@ -36,13 +36,7 @@ public class EquipSetEffectTBL : DicTBL<EquipSetEffectTBL, int, List<EquipSetEff
 		data.itemEffectTintColor	= ReadColor(cols, ref index);
 		data.itemEffectSize			= float.Parse(cols[index++]);
 
-		List<EquipSetEffectData> list;
-		if(!dicData.TryGetValue(data.setID, out list))
-		{
-			list = new List<EquipSetEffectData>();
-			dicData.Add(data.setID, list);
-		}
-		list.Add(data);
+		AddData(data.setID, data);
 	}
 
 	static Color ReadColor(string[] cols, ref int index)

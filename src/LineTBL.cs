@@ -10,6 +10,9 @@ public abstract class LineTBL<TBL> : Singleton<TBL>, ITable
 
 	protected virtual string fileName { get { return typeof(TBL).Name; } }
 
+	// 선택 테이블 : 파일이 없어도 (로그 없이) 읽은 것으로 한다
+	protected virtual bool isOptional { get { return false; } }
+
 	public abstract int length { get; }
 
 	public override string ToString()
@@ -20,7 +23,7 @@ public abstract class LineTBL<TBL> : Singleton<TBL>, ITable
 	public bool Initialize()
 	{
 		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", fileName)) return false;
+		if (!tr.Open("TBL", fileName, !isOptional)) return isOptional;
 
 		header = tr.header;
 		string[] cols;

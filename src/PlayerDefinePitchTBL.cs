@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class PlayerDefinePitchTBL : RowTBL<PlayerDefinePitchTBL, PlayerDefinePitch>
 {
-	protected override string fileName { get { return "PlayerDefinePitchTBL"; } }
-
 	static public PlayerDefinePitch GetData(int pitchID)
 	{
 		return GetDataList().Find(d => d.pitchID == pitchID);

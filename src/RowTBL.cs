@@ -9,51 +9,25 @@ using UnityEngine;
 /// sets the public field of the same name. Values: numbers, 0/1 or true/false for bool, enum names
 /// or numbers, lists split by ',' (int[], float[]), vectors as x,y,z and vector lists split by ';'.
 /// </summary>
-public abstract class RowTBL<TBL, DATA> : Singleton<TBL>, ITable
+public abstract class RowTBL<TBL, DATA> : ListTBL<TBL, DATA>
 	where TBL : RowTBL<TBL, DATA>, new()
 	where DATA : class, new()
 {
-	protected List<DATA> listData = new List<DATA>();
-
-	protected abstract string fileName { get; }
-
-	public int length { get { return listData.Count; } }
-
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", fileName, listData.Count);
-	}
-
-	public bool Initialize()
-	{
-		listData.Clear();
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", fileName)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
+		DATA data = new DATA();
+		for (int i = 0; i < cols.Length && i < header.Length; ++i)
 		{
-			DATA data = new DATA();
-			for (int i = 0; i < cols.Length && i < tr.header.Length; ++i)
-			{
-				FieldInfo field = typeof(DATA).GetField(tr.header[i], BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					field.SetValue(data, Parse(field.FieldType, cols[i]));
-			}
-			listData.Add(data);
+			FieldInfo field = typeof(DATA).GetField(header[i], BindingFlags.Public | BindingFlags.Instance);
+			if (field != null)
+				field.SetValue(data, Parse(field.FieldType, cols[i]));
 		}
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		listData.Clear();
+		lstData.Add(data);
 	}
 
 	static public List<DATA> GetDataList()
 	{
-		return Singleton<TBL>.Inst.listData;
+		return Singleton<TBL>.Inst.lstData;
 	}
 
 	static object Parse(Type type, string text)

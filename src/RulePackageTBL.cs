@@ -15,7 +15,7 @@ public class RulePackageData
 /// <summary>
 /// The players each player pack item may give, by the pack's item ID, in table order.
 /// </summary>
-public class RulePackageTBL : DicTBL<RulePackageTBL, int, List<RulePackageData>>
+public class RulePackageTBL : GroupTBL<RulePackageTBL, int, RulePackageData>
 {
 	protected override void ReadRow(string[] cols)
 	{
@@ -27,13 +27,7 @@ public class RulePackageTBL : DicTBL<RulePackageTBL, int, List<RulePackageData>>
 		data.playerID	= int.Parse(cols[index++]);
 		data.enchant	= int.Parse(cols[index++]);
 
-		List<RulePackageData> list;
-		if (!dicData.TryGetValue(data.itemID, out list))
-		{
-			list = new List<RulePackageData>();
-			dicData[data.itemID] = list;
-		}
-		list.Add(data);
+		AddData(data.itemID, data);
 	}
 
 	//------------------------------------------------------------------

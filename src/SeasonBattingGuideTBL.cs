@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class SeasonBattingGuideTBL : RowTBL<SeasonBattingGuideTBL, SeasonBattingGuideData>
 {
-	protected override string fileName { get { return "SeasonBattingGuideTBL"; } }
-
 	static public SeasonBattingGuideData GetData(int seasonLevel)
 	{
 		return GetDataList().Find(d => d.seasonLevel == seasonLevel);

@@ -34,75 +34,35 @@ public class SeasonGameMissionComboRewardData
 /// <summary>
 /// Season match mission combo rewards, grouped by mission level in ascending combo order.
 /// </summary>
-public class SeasonGameMissionComboRewardTBL : Singleton<SeasonGameMissionComboRewardTBL>, ITable
+public class SeasonGameMissionComboRewardTBL : GroupTBL<SeasonGameMissionComboRewardTBL, int, SeasonGameMissionComboRewardData>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+		SeasonGameMissionComboRewardData data = new SeasonGameMissionComboRewardData();
 
-	Dictionary<int, List<SeasonGameMissionComboRewardData>>	dicData;
-
-	public SeasonGameMissionComboRewardTBL()
-	{
-		dicData = new Dictionary<int, List<SeasonGameMissionComboRewardData>>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonGameMissionComboRewardTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonGameMissionComboRewardTBL");
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		data.level			= int.Parse(cols[index++]);
+		data.missionCombo	= int.Parse(cols[index++]);
+		// 나머지 칸은 (아이템 종류, 수량) 쌍. 종류가 0 이면 빈 칸.
+		while (index + 1 < cols.Length)
 		{
-			SeasonGameMissionComboRewardData data = new SeasonGameMissionComboRewardData();
-
-			int index = 0;
-			data.level			= int.Parse(cols[index++]);
-			data.missionCombo	= int.Parse(cols[index++]);
-			// 나머지 칸은 (아이템 종류, 수량) 쌍. 종류가 0 이면 빈 칸.
-			while (index + 1 < cols.Length)
+			int type = int.Parse(cols[index++]);
+			int value = int.Parse(cols[index++]);
+			if (0 < type)
 			{
-				int type = int.Parse(cols[index++]);
-				int value = int.Parse(cols[index++]);
-				if (0 < type)
-				{
-					data.itemTypes.Add(type);
-					data.itemValues.Add(value);
-				}
+				data.itemTypes.Add(type);
+				data.itemValues.Add(value);
 			}
-
-			List<SeasonGameMissionComboRewardData> lst;
-			if (!dicData.TryGetValue(data.level, out lst))
-			{
-				lst = new List<SeasonGameMissionComboRewardData>();
-				dicData.Add(data.level, lst);
-			}
-			lst.Add(data);
 		}
 
+		AddData(data.level, data);
+	}
+
+	protected override void Loaded()
+	{
 		// 콤보 오름차순: 화면은 마지막 줄을 최대 콤보로 쓴다.
 		foreach (List<SeasonGameMissionComboRewardData> lst in dicData.Values)
 			lst.Sort((l, r) => l.missionCombo.CompareTo(r.missionCombo));
-
-		tr.Close();
-		return true;
 	}
 
 	//------------------------------------------------------------------

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class SeasonPitchingGuideTBL : RowTBL<SeasonPitchingGuideTBL, SeasonPitchingGuideData>
 {
-	protected override string fileName { get { return "SeasonPitchingGuideTBL"; } }
-
 	static public SeasonPitchingGuideData GetData(int seasonLevel)
 	{
 		return GetDataList().Find(d => d.seasonLevel == seasonLevel);

@@ -19,7 +19,7 @@ public class SeasonScheduleData
 	{}
 }
 
-public class SeasonScheduleTBL : DicTBL<SeasonScheduleTBL, int, List<SeasonScheduleData>>
+public class SeasonScheduleTBL : GroupTBL<SeasonScheduleTBL, int, SeasonScheduleData>
 {
 	protected override void ReadRow(string[] cols)
 	{
@@ -34,13 +34,7 @@ public class SeasonScheduleTBL : DicTBL<SeasonScheduleTBL, int, List<SeasonSched
 		data.allStar	= int.Parse(cols[index++]);
 		data.stadiumID	= int.Parse(cols[index++]);
 
-		List<SeasonScheduleData> lst;
-		if (!dicData.TryGetValue(data.level, out lst))
-		{
-			lst = new List<SeasonScheduleData>();
-			dicData.Add(data.level, lst);
-		}
-		lst.Add(data);
+		AddData(data.level, data);
 	}
 
 	//------------------------------------------------------------------

@@ -4,38 +4,25 @@ using System.Collections.Generic;
 /// 셰이더별 속성 이름 (TBL/ShaderTBL, 선택) : name, useBlendColor, textureColorName,
 /// 텍스쳐 이름들 (| 로 구분), 값 이름들 (| 로 구분)
 /// </summary>
-public class ShaderTBL : Singleton<ShaderTBL>, ITable
+public class ShaderTBL : DicTBL<ShaderTBL, string, ShaderData>
 {
-	Dictionary<string, ShaderData> dicData = new Dictionary<string, ShaderData>();
+	protected override bool isOptional { get { return true; } }
 
-	public bool Initialize()
+	protected override void ReadRow(string[] data)
 	{
-		TableReader reader = new TableReader();
-		if (!reader.Open("TBL", "ShaderTBL", false)) return true;
-		string[] data;
-		while (reader.ReadLine(out data))
-		{
-			int iter = 0;
-			ShaderData info = new ShaderData();
-			info.name				= data[iter++];
-			info.useBlendColor		= int.Parse(data[iter++]) == 1;
-			info.textureColorName	= data[iter++];
-			info.textureName		= Split(data[iter++]);
-			info.valueName			= Split(data[iter++]);
-			dicData[info.name] = info;
-		}
-		reader.Close();
-		return true;
+		int iter = 0;
+		ShaderData info = new ShaderData();
+		info.name				= data[iter++];
+		info.useBlendColor		= int.Parse(data[iter++]) == 1;
+		info.textureColorName	= data[iter++];
+		info.textureName		= Split(data[iter++]);
+		info.valueName			= Split(data[iter++]);
+		dicData[info.name] = info;
 	}
 
 	static string[] Split(string s)
 	{
 		return string.IsNullOrEmpty(s) ? new string[0] : s.Split('|');
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
 	}
 
 	static public ShaderData GetData(string szShader)

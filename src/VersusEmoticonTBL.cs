@@ -5,8 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class VersusEmoticonTBL : RowTBL<VersusEmoticonTBL, EmoticonData>
 {
-	protected override string fileName { get { return "VersusEmoticonTBL"; } }
-
 	static public EmoticonData GetData(int ID)
 	{
 		return GetDataList().Find(d => d.ID == ID);

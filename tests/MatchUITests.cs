@@ -7,29 +7,13 @@ using Xunit;
 [Collection("PlayerLoop")]
 public class MatchUITests
 {
-	static readonly string[] s_StadiumObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
-
 	// A season match handed to the game scene starts from GameManager (intro, lineups, the first
 	// pitch) with the module's screens, and the pause popup's exit leaves the scene: the match is
 	// torn down and its screens go with it.
 	[Fact]
 	public void GameSceneStartsTheMatchAndItsExitLeavesIt()
 	{
-		PlayerLoop.Reset();
-		Assert.True(AppData.Initialize());
-		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, s_StadiumObjects);
-		PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
-
-		Singleton<SeasonManager>.Inst.Initialize();
-		Match.DataManager data = Singleton<SeasonManager>.Inst.matchDataMgr;
-		Assert.True(data.Initialize());
-		data.setInfo.stadiumID = 200001;
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, 3));
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 4));
-		data.SetPlayType(Match.PlayType.Simul);
-		data.SetModuleType(Match.PlayModuleType.SingleAI);
-		GameData.OnMatchMode(Match.GameMode.Season);
-
+		MatchSetup.SeasonAIMatch();
 		AppScene.Load(SceneType.GamePlayScene, true);
 		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null
 			&& Match.Instance.gameMgr.GetGameState() == Match.StateType.BatterAdmission, 60f));

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 그림자가 모델을 따라가야 하는 (발이 바닥에서 떨어지는) 애니메이션 상태. 한 줄에 종류와 상태 경로.
 /// </summary>
-public class AnimationShadowTBL : Singleton<AnimationShadowTBL>, ITable
+public class AnimationShadowTBL : LineTBL<AnimationShadowTBL>
 {
 	HashSet<string>[] setData;
 
@@ -14,30 +14,16 @@ public class AnimationShadowTBL : Singleton<AnimationShadowTBL>, ITable
 			setData[i] = new HashSet<string>();
 	}
 
-	public int length { get { int n = 0; foreach (HashSet<string> s in setData) n += s.Count; return n; } }
+	public override int length { get { int n = 0; foreach (HashSet<string> s in setData) n += s.Count; return n; } }
 
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "AnimationShadowTBL", length);
+		AnimationShadowType type;
+		if (!System.Enum.TryParse(cols[0], out type) || type == AnimationShadowType.max) return;
+		setData[(int)type].Add(cols[1]);
 	}
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", "AnimationShadowTBL")) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			AnimationShadowType type;
-			if (!System.Enum.TryParse(cols[0], out type) || type == AnimationShadowType.max) continue;
-			setData[(int)type].Add(cols[1]);
-		}
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
+	public override void Destroy()
 	{
 		foreach (HashSet<string> s in setData) s.Clear();
 	}

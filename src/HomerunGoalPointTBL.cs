@@ -1,46 +1,18 @@
-using UnityEngine;
-using System;
 using System.Collections.Generic;
 
 /// <summary>
 /// 홈런 모드 목표 점수 단계: 최고 점수를 넘는 다음 목표 점수를 고른다.
 /// </summary>
-public class HomerunGoalPointTBL : Singleton<HomerunGoalPointTBL>, ITable
+public class HomerunGoalPointTBL : ListTBL<HomerunGoalPointTBL, int>
 {
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstGoal != null ? lstGoal.Count : 0; }
+		lstData.Add(int.Parse(cols[1]));
 	}
 
-	List<int> lstGoal;
-
-	public HomerunGoalPointTBL()
+	protected override void Loaded()
 	{
-		lstGoal = new List<int>();
-	}
-
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "HomerunGoalPointTBL", lstGoal.Count);
-	}
-
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", "HomerunGoalPointTBL")) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-			lstGoal.Add(int.Parse(cols[1]));
-		lstGoal.Sort();
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
-	{
-		lstGoal.Clear();
+		lstData.Sort();
 	}
 
 	//------------------------------------------------------------------
@@ -49,7 +21,7 @@ public class HomerunGoalPointTBL : Singleton<HomerunGoalPointTBL>, ITable
 	/// </summary>
 	static public int GetGoalPoint(int bestPoint)
 	{
-		List<int> goals = Singleton<HomerunGoalPointTBL>.Inst.lstGoal;
+		List<int> goals = Singleton<HomerunGoalPointTBL>.Inst.lstData;
 		foreach (int goal in goals)
 		{
 			if (bestPoint < goal)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 경기 중 연출 조건. 한 줄에 type, group, situationID, 조건 세 쌍, 확률, 연출 시간, 카메라 대상, 카메라, 모션 대상, 모션, 모션 번호 최소/최대, 다음 연출.
 /// </summary>
-public class IngameDirectionConditionTBL : Singleton<IngameDirectionConditionTBL>, ITable
+public class IngameDirectionConditionTBL : LineTBL<IngameDirectionConditionTBL>
 {
 	Dictionary<IngameDirectionType, Dictionary<int, List<IngameDirectionConditionData>>> dicData;
 	int count;
@@ -13,70 +13,50 @@ public class IngameDirectionConditionTBL : Singleton<IngameDirectionConditionTBL
 		dicData = new Dictionary<IngameDirectionType, Dictionary<int, List<IngameDirectionConditionData>>>();
 	}
 
-	public int length { get { return count; } }
+	public override int length { get { return count; } }
 
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "IngameDirectionConditionTBL", count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "IngameDirectionConditionTBL");
-	}
-
-	public void Destroy()
+	public override void Destroy()
 	{
 		dicData.Clear();
 		count = 0;
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if (!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
+		IngameDirectionConditionData data = new IngameDirectionConditionData();
+		if (!System.Enum.TryParse(cols[0], out data.type)) return;
+		data.group = int.Parse(cols[1]);
+		data.situationID = int.Parse(cols[2]);
+		for (int i = 0; i < 3; ++i)
 		{
-			IngameDirectionConditionData data = new IngameDirectionConditionData();
-			if (!System.Enum.TryParse(cols[0], out data.type)) continue;
-			data.group = int.Parse(cols[1]);
-			data.situationID = int.Parse(cols[2]);
-			for (int i = 0; i < 3; ++i)
-			{
-				data.condition[i] = int.Parse(cols[3 + i * 2]);
-				data.conditionValue[i] = int.Parse(cols[4 + i * 2]);
-			}
-			data.probability = int.Parse(cols[9]);
-			data.directionTime = float.Parse(cols[10], System.Globalization.CultureInfo.InvariantCulture);
-			data.camTarget = int.Parse(cols[11]);
-			data.camType = cols[12];
-			data.motionPlayer = int.Parse(cols[13]);
-			data.motion = cols[14];
-			data.motionMin = int.Parse(cols[15]);
-			data.motionMax = int.Parse(cols[16]);
-			if (!System.Enum.TryParse(cols[17], out data.nextDirection))
-				data.nextDirection = IngameDirectionType.Max;
-
-			Dictionary<int, List<IngameDirectionConditionData>> groups;
-			if (!dicData.TryGetValue(data.type, out groups))
-			{
-				groups = new Dictionary<int, List<IngameDirectionConditionData>>();
-				dicData.Add(data.type, groups);
-			}
-			List<IngameDirectionConditionData> rows;
-			if (!groups.TryGetValue(data.group, out rows))
-			{
-				rows = new List<IngameDirectionConditionData>();
-				groups.Add(data.group, rows);
-			}
-			rows.Add(data);
-			++count;
+			data.condition[i] = int.Parse(cols[3 + i * 2]);
+			data.conditionValue[i] = int.Parse(cols[4 + i * 2]);
 		}
+		data.probability = int.Parse(cols[9]);
+		data.directionTime = float.Parse(cols[10], System.Globalization.CultureInfo.InvariantCulture);
+		data.camTarget = int.Parse(cols[11]);
+		data.camType = cols[12];
+		data.motionPlayer = int.Parse(cols[13]);
+		data.motion = cols[14];
+		data.motionMin = int.Parse(cols[15]);
+		data.motionMax = int.Parse(cols[16]);
+		if (!System.Enum.TryParse(cols[17], out data.nextDirection))
+			data.nextDirection = IngameDirectionType.Max;
 
-		tr.Close();
-		return true;
+		Dictionary<int, List<IngameDirectionConditionData>> groups;
+		if (!dicData.TryGetValue(data.type, out groups))
+		{
+			groups = new Dictionary<int, List<IngameDirectionConditionData>>();
+			dicData.Add(data.type, groups);
+		}
+		List<IngameDirectionConditionData> rows;
+		if (!groups.TryGetValue(data.group, out rows))
+		{
+			rows = new List<IngameDirectionConditionData>();
+			groups.Add(data.group, rows);
+		}
+		rows.Add(data);
+		++count;
 	}
 
 	/// <summary>

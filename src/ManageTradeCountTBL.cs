@@ -4,48 +4,20 @@ using UnityEngine;
 /// <summary>
 /// 트레이드 다시 제안받기 비용: 다시 제안받은 횟수별 캐시 (표에 없는 횟수는 가장 큰 횟수의 비용)
 /// </summary>
-public class ManageTradeCountTBL : Singleton<ManageTradeCountTBL>, ITable
+public class ManageTradeCountTBL : LineTBL<ManageTradeCountTBL>
 {
-	public int length
-	{
-		get { return dicData != null ? dicData.Count : 0; }
-	}
+	SortedDictionary<int, int>	dicData = new SortedDictionary<int, int>();
 
-	SortedDictionary<int, int>	dicData;
+	public override int length { get { return dicData.Count; } }
 
-	public ManageTradeCountTBL()
-	{
-		dicData = new SortedDictionary<int, int>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageTradeCountTBL", dicData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageTradeCountTBL");
-	}
-
-	public void Destroy()
+	public override void Destroy()
 	{
 		dicData.Clear();
 	}
 
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			dicData[int.Parse(cols[0])] = int.Parse(cols[1]);
-		}
-
-		tr.Close();
-		return true;
+		dicData[int.Parse(cols[0])] = int.Parse(cols[1]);
 	}
 
 	//------------------------------------------------------------------

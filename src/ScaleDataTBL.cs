@@ -4,35 +4,24 @@ using UnityEngine;
 /// <summary>
 /// 체형 프리셋 테이블 : 한 줄이 프리셋(uID) 의 뼈 하나 (이름, 위치 xyz, 크기 xyz). 선수 파츠의 ScaleUID 로 찾는다.
 /// </summary>
-public class ScaleDataTBL : Singleton<ScaleDataTBL>, ITable
+public class ScaleDataTBL : DicTBL<ScaleDataTBL, int, ScaleData>
 {
-	Dictionary<int, ScaleData>	dicData = new Dictionary<int, ScaleData>();
+	Dictionary<int, List<string[]>> rows = new Dictionary<int, List<string[]>>();	// 읽는 동안 프리셋별 줄
 
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "ScaleDataTBL", dicData.Count);
+		int uID = int.Parse(cols[0]);
+		List<string[]> list;
+		if(!rows.TryGetValue(uID, out list))
+		{
+			list = new List<string[]>();
+			rows.Add(uID, list);
+		}
+		list.Add(cols);
 	}
 
-	public bool Initialize()
+	protected override void Loaded()
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open("TBL", "ScaleDataTBL")) return false;
-
-		Dictionary<int, List<string[]>> rows = new Dictionary<int, List<string[]>>();
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			int uID = int.Parse(cols[0]);
-			List<string[]> list;
-			if(!rows.TryGetValue(uID, out list))
-			{
-				list = new List<string[]>();
-				rows.Add(uID, list);
-			}
-			list.Add(cols);
-		}
-		tr.Close();
-
 		foreach(KeyValuePair<int, List<string[]>> pair in rows)
 		{
 			int count = pair.Value.Count;
@@ -56,12 +45,7 @@ public class ScaleDataTBL : Singleton<ScaleDataTBL>, ITable
 
 			dicData[pair.Key] = data;
 		}
-		return true;
-	}
-
-	public void Destroy()
-	{
-		dicData.Clear();
+		rows.Clear();
 	}
 
 	static public ScaleData GetData(int uID)

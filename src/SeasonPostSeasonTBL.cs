@@ -34,9 +34,9 @@ public class PostSeasonScheduleData
 	{}
 }
 
-public class SeasonPostSeasonTBL : Singleton<SeasonPostSeasonTBL>, ITable
+public class SeasonPostSeasonTBL : LineTBL<SeasonPostSeasonTBL>
 {
-	public int length
+	public override int length
 	{
 		get { return dicMatch.Count + dicSchedule.Count; }
 	}
@@ -50,73 +50,53 @@ public class SeasonPostSeasonTBL : Singleton<SeasonPostSeasonTBL>, ITable
 		dicSchedule = new Dictionary<int, List<PostSeasonScheduleData>>();
 	}
 
-	public string ToString()
-	{
-		return string.Format("{0}({1})", "SeasonPostSeasonTBL", length);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "SeasonPostSeasonTBL");
-	}
-
-	public void Destroy()
+	public override void Destroy()
 	{
 		dicMatch.Clear();
 		dicSchedule.Clear();
 	}
 
 	// 한 파일에 두 종류: kind 가 match 이면 대진, schedule 이면 시리즈 일정
-	bool LoadData(string _path, string file)
+	protected override void ReadRow(string[] cols)
 	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
+		int index = 0;
+		string kind = cols[index++];
+		if (kind == "match")
 		{
-			int index = 0;
-			string kind = cols[index++];
-			if (kind == "match")
-			{
-				PostSeasonMatchData data = new PostSeasonMatchData();
-				data.seriesCase		= int.Parse(cols[index++]);
-				data.seriesType		= int.Parse(cols[index++]);
-				data.seriesMatchNo	= int.Parse(cols[index++]);
-				data.firstSeed		= int.Parse(cols[index++]);
-				data.secondSeed		= int.Parse(cols[index++]);
-				data.firstFrom		= int.Parse(cols[index++]);
-				data.secondFrom		= int.Parse(cols[index++]);
-				data.emblemName		= cols[index++];
+			PostSeasonMatchData data = new PostSeasonMatchData();
+			data.seriesCase		= int.Parse(cols[index++]);
+			data.seriesType		= int.Parse(cols[index++]);
+			data.seriesMatchNo	= int.Parse(cols[index++]);
+			data.firstSeed		= int.Parse(cols[index++]);
+			data.secondSeed		= int.Parse(cols[index++]);
+			data.firstFrom		= int.Parse(cols[index++]);
+			data.secondFrom		= int.Parse(cols[index++]);
+			data.emblemName		= cols[index++];
 
-				List<PostSeasonMatchData> lst;
-				if (!dicMatch.TryGetValue(data.seriesCase, out lst))
-				{
-					lst = new List<PostSeasonMatchData>();
-					dicMatch.Add(data.seriesCase, lst);
-				}
-				lst.Add(data);
-			}
-			else
+			List<PostSeasonMatchData> lst;
+			if (!dicMatch.TryGetValue(data.seriesCase, out lst))
 			{
-				PostSeasonScheduleData data = new PostSeasonScheduleData();
-				data.seriesType		= int.Parse(cols[index++]);
-				data.round			= int.Parse(cols[index++]);
-				data.firstHome		= int.Parse(cols[index++]);
-				data.stadiumID		= int.Parse(cols[index++]);
-
-				List<PostSeasonScheduleData> lst;
-				if (!dicSchedule.TryGetValue(data.seriesType, out lst))
-				{
-					lst = new List<PostSeasonScheduleData>();
-					dicSchedule.Add(data.seriesType, lst);
-				}
-				lst.Add(data);
+				lst = new List<PostSeasonMatchData>();
+				dicMatch.Add(data.seriesCase, lst);
 			}
+			lst.Add(data);
 		}
+		else
+		{
+			PostSeasonScheduleData data = new PostSeasonScheduleData();
+			data.seriesType		= int.Parse(cols[index++]);
+			data.round			= int.Parse(cols[index++]);
+			data.firstHome		= int.Parse(cols[index++]);
+			data.stadiumID		= int.Parse(cols[index++]);
 
-		tr.Close();
-		return true;
+			List<PostSeasonScheduleData> lst;
+			if (!dicSchedule.TryGetValue(data.seriesType, out lst))
+			{
+				lst = new List<PostSeasonScheduleData>();
+				dicSchedule.Add(data.seriesType, lst);
+			}
+			lst.Add(data);
+		}
 	}
 
 	public static List<PostSeasonMatchData> GetMatchDataList(int seriesCase)

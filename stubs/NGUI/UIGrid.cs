@@ -29,19 +29,25 @@ public class UIGrid : UIWidgetContainer
 	// The children to lay out, in the grid's sort order.
 	public List<Transform> GetChildList()
 	{
-		var list = new List<Transform>();
-		Transform t = transform;
-		for (int i = 0; i < t.childCount; i++)
-		{
-			Transform c = t.GetChild(i);
-			if (!hideInactive || (c != null && c.gameObject.activeSelf)) list.Add(c);
-		}
+		List<Transform> list = Children(transform, hideInactive);
 		if (sorting != Sorting.None && arrangement != Arrangement.CellSnap)
 		{
 			if (sorting == Sorting.Alphabetic) StableSort(list, SortByName);
 			else if (sorting == Sorting.Horizontal) StableSort(list, SortHorizontal);
 			else if (sorting == Sorting.Vertical) StableSort(list, SortVertical);
 			else Sort(list);
+		}
+		return list;
+	}
+
+	// The children of t in order, without the inactive ones when hideInactive (UITable lays them out too).
+	internal static List<Transform> Children(Transform t, bool hideInactive)
+	{
+		var list = new List<Transform>();
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Transform c = t.GetChild(i);
+			if (!hideInactive || (c != null && c.gameObject.activeSelf)) list.Add(c);
 		}
 		return list;
 	}

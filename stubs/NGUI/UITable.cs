@@ -25,13 +25,7 @@ public class UITable : UIWidgetContainer
 
 	public List<Transform> GetChildList()
 	{
-		var list = new List<Transform>();
-		Transform t = transform;
-		for (int i = 0; i < t.childCount; i++)
-		{
-			Transform c = t.GetChild(i);
-			if (!hideInactive || (c != null && c.gameObject.activeSelf)) list.Add(c);
-		}
+		List<Transform> list = UIGrid.Children(transform, hideInactive);
 		if (sorting == Sorting.Alphabetic) list.Sort(UIGrid.SortByName);
 		else if (sorting == Sorting.Horizontal) list.Sort(UIGrid.SortHorizontal);
 		else if (sorting == Sorting.Vertical) list.Sort(UIGrid.SortVertical);

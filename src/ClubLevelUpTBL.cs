@@ -39,7 +39,6 @@ public class ClubLevelUpTBL : DicTBL<ClubLevelUpTBL, int, ClubLevelUpData>
 
 	static public ClubLevelUpData GetData(int level)
 	{
-		ClubLevelUpData data;
-		return Singleton<ClubLevelUpTBL>.Inst.dicData.TryGetValue(level, out data) ? data : null;
+		return Find(level);
 	}
 }

@@ -23,7 +23,6 @@ public class ClubOccupyBuffTBL : DicTBL<ClubOccupyBuffTBL, ClubOccupyBuffType, C
 	//------------------------------------------------------------------
 	static public ClubOccupyBuffData GetData(ClubOccupyBuffType type)
 	{
-		ClubOccupyBuffData data;
-		return Singleton<ClubOccupyBuffTBL>.Inst.dicData.TryGetValue(type, out data) ? data : null;
+		return Find(type);
 	}
 }

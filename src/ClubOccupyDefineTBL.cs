@@ -4,45 +4,27 @@ using UnityEngine;
 /// Club occupy constants, one int per ClubOccupyDefine value and indexed by that enum (the first
 /// row's columns after uID).
 /// </summary>
-public class ClubOccupyDefineTBL : Singleton<ClubOccupyDefineTBL>, ITable
+public class ClubOccupyDefineTBL : LineTBL<ClubOccupyDefineTBL>
 {
-	int[]		data;
+	int[]		data = new int[(int)ClubOccupyDefine.Max];
+	int			rows;
 
-	public ClubOccupyDefineTBL()
+	public override int length { get { return data.Length; } }
+
+	public override void Destroy()
 	{
-		data = new int[(int)ClubOccupyDefine.Max];
+		rows = 0;
 	}
 
-	public override string ToString()
+	// 첫 줄만 읽는다
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", "ClubOccupyDefineTBL", data.Length);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ClubOccupyDefineTBL");
-	}
-
-	public void Destroy()
-	{}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		if(tr.ReadLine(out cols))
+		if(0 < rows++) return;
+		for(int i = 1; i < cols.Length; ++i)
 		{
-			for(int i = 1; i < cols.Length; ++i)
-			{
-				if(i - 1 < data.Length) data[i - 1] = int.Parse(cols[i]);
-				else Debug.LogErrorFormat("[TBL] {0} : data({1}) add failed!", ToString(), i - 1);
-			}
+			if(i - 1 < data.Length) data[i - 1] = int.Parse(cols[i]);
+			else Debug.LogErrorFormat("[TBL] {0} : data({1}) add failed!", ToString(), i - 1);
 		}
-
-		tr.Close();
-		return true;
 	}
 
 	//------------------------------------------------------------------

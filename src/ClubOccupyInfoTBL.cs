@@ -29,7 +29,6 @@ public class ClubOccupyInfoTBL : DicTBL<ClubOccupyInfoTBL, int, ClubOccupyInfoDa
 	//------------------------------------------------------------------
 	static public ClubOccupyInfoData GetData(int stadiumID)
 	{
-		ClubOccupyInfoData data;
-		return Singleton<ClubOccupyInfoTBL>.Inst.dicData.TryGetValue(stadiumID, out data) ? data : null;
+		return Find(stadiumID);
 	}
 }

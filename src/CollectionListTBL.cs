@@ -34,8 +34,6 @@ public class CollectionListTBL : GroupTBL<CollectionListTBL, int, CollectionList
 
 	static public List<CollectionListData> GetData(int collectionUID)
 	{
-		List<CollectionListData> val = null;
-		Singleton<CollectionListTBL>.Inst.dicData.TryGetValue(collectionUID, out val);
-		return val;
+		return Find(collectionUID);
 	}
 }

@@ -66,9 +66,7 @@ public class CollectionTBL : DicTBL<CollectionTBL, int, CollectionSeriesData>
 
 	static public CollectionSeriesData GetData(int uID)
 	{
-		CollectionSeriesData val = null;
-		Singleton<CollectionTBL>.Inst.dicData.TryGetValue(uID, out val);
-		return val;
+		return Find(uID);
 	}
 
 	static public List<CollectionSeriesData> GetListData()

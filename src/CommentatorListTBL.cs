@@ -32,8 +32,6 @@ public class CommentatorListTBL : GroupTBL<CommentatorListTBL, int, CommentatorL
 
 	static public List<CommentatorListData> GetCommentatorListData(int groupID)
 	{
-		List<CommentatorListData> val = null;
-		Singleton<CommentatorListTBL>.Inst.dicData.TryGetValue(groupID, out val);
-		return val;
+		return Find(groupID);
 	}
 }

@@ -37,8 +37,6 @@ public class CommentatorTBL : DicTBL<CommentatorTBL, CommentatorSoundType, Comme
 
 	static public CommentatorData GetCommentatorData(CommentatorSoundType situation)
 	{
-		CommentatorData val = null;
-		Singleton<CommentatorTBL>.Inst.dicData.TryGetValue(situation, out val);
-		return val;
+		return Find(situation);
 	}
 }

@@ -37,13 +37,7 @@ public class ContentsColorTBL : DicTBL<ContentsColorTBL, int, ContentsColorData>
 
 	static public ContentsColorData GetData(int uID)
 	{
-		ContentsColorData val = null;
-		if(!Singleton<ContentsColorTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: ContentsColorTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 
 	static public Color GetColor(int uID)

@@ -58,8 +58,6 @@ public class DailyGiftTBL : DicTBL<DailyGiftTBL, int, DailyGiftList>
 
 	static public DailyGiftList GetDataList(int month)
 	{
-		DailyGiftList val = null;
-		Singleton<DailyGiftTBL>.Inst.dicData.TryGetValue(month, out val);
-		return val;
+		return Find(month);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// A table whose rows go to dicData by a key that ReadRow takes from them.
@@ -13,5 +14,17 @@ public abstract class DicTBL<TBL, KEY, DATA> : LineTBL<TBL>
 	public override void Destroy()
 	{
 		dicData.Clear();
+	}
+
+	/// <summary>
+	/// The row of the key, default (null) when there is none; isLog : 없으면 로그를 남긴다
+	/// </summary>
+	static protected DATA Find(KEY key, bool isLog = false)
+	{
+		TBL tbl = Singleton<TBL>.Inst;
+		DATA data;
+		if (!tbl.dicData.TryGetValue(key, out data) && isLog)
+			Debug.LogErrorFormat("NOT Found Data :: {0} ({1})", tbl.fileName, key);
+		return data;
 	}
 }

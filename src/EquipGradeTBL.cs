@@ -33,12 +33,6 @@ public class EquipGradeTBL : DicTBL<EquipGradeTBL, int, EquipGradeData>
 
 	static public EquipGradeData GetData(int gradeNo)
 	{
-		EquipGradeData val = null;
-		if(!Singleton<EquipGradeTBL>.Inst.dicData.TryGetValue(gradeNo, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: EquipGradeTBL ({0})", gradeNo);
-			return null;
-		}
-		return val;
+		return Find(gradeNo, true);
 	}
 }

@@ -68,13 +68,7 @@ public class EquipListTBL : DicTBL<EquipListTBL, int, PlayerEquipData>
 
 	static public PlayerEquipData GetData(int uID)
 	{
-		PlayerEquipData val = null;
-		if(!Singleton<EquipListTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: EquipListTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 
 	/// <summary>

@@ -49,12 +49,6 @@ public class EquipSetTBL : DicTBL<EquipSetTBL, int, EquipSetData>
 
 	static public EquipSetData GetData(int uID)
 	{
-		EquipSetData val = null;
-		if(!Singleton<EquipSetTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: EquipSetTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 }

@@ -26,12 +26,6 @@ public class HomerunSpecialBallTBL : DicTBL<HomerunSpecialBallTBL, int, HomerunS
 	//------------------------------------------------------------------
 	static public HomerunSpecialBallData GetData(int ballID)
 	{
-		HomerunSpecialBallData val = null;
-		if (!Singleton<HomerunSpecialBallTBL>.Inst.dicData.TryGetValue(ballID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: HomerunSpecialBallTBL ({0})", ballID);
-			return null;
-		}
-		return val;
+		return Find(ballID, true);
 	}
 }

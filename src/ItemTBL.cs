@@ -45,13 +45,7 @@ public class ItemTBL : DicTBL<ItemTBL, int, ItemTBLData>
 
 	static public ItemTBLData GetData(int uID)
 	{
-		ItemTBLData val = null;
-		if(!Singleton<ItemTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: ItemTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 
 	/// <summary>

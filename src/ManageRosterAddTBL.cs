@@ -29,8 +29,6 @@ public class ManageRosterAddTBL : DicTBL<ManageRosterAddTBL, int, ManageRosterAd
 
 	static public ManageRosterAddData GetData(int rosterNo)
 	{
-		ManageRosterAddData val = null;
-		Singleton<ManageRosterAddTBL>.Inst.dicData.TryGetValue(rosterNo, out val);
-		return val;
+		return Find(rosterNo);
 	}
 }

@@ -52,8 +52,6 @@ public class ManageUniformSpecTBL : DicTBL<ManageUniformSpecTBL, int, UniformBuf
 
 	static public UniformBuffData GetBuffInfo(int specID)
 	{
-		UniformBuffData val = null;
-		Singleton<ManageUniformSpecTBL>.Inst.dicData.TryGetValue(specID, out val);
-		return val;
+		return Find(specID);
 	}
 }

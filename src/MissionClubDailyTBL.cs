@@ -25,7 +25,6 @@ public class MissionClubDailyTBL : DicTBL<MissionClubDailyTBL, int, MissionClubD
 
 	static public MissionClubData GetData(int uID)
 	{
-		MissionClubData data;
-		return Singleton<MissionClubDailyTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

@@ -25,7 +25,6 @@ public class MissionClubWeeklyTBL : DicTBL<MissionClubWeeklyTBL, int, MissionClu
 
 	static public MissionClubWeeklyData GetData(int uID)
 	{
-		MissionClubWeeklyData data;
-		return Singleton<MissionClubWeeklyTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

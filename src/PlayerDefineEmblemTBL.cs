@@ -38,8 +38,6 @@ public class PlayerDefineEmblemTBL : DicTBL<PlayerDefineEmblemTBL, int, PlayerDe
 
 	static public PlayerDefineEmblemData GetData(int subKind)
 	{
-		PlayerDefineEmblemData val = null;
-		Singleton<PlayerDefineEmblemTBL>.Inst.dicData.TryGetValue(subKind, out val);
-		return val;
+		return Find(subKind);
 	}
 }

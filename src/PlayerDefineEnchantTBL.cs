@@ -45,8 +45,6 @@ public class PlayerDefineEnchantTBL : DicTBL<PlayerDefineEnchantTBL, int, Player
 
 	static public PlayerDefineEnchantData GetData(int enchant)
 	{
-		PlayerDefineEnchantData val = null;
-		Singleton<PlayerDefineEnchantTBL>.Inst.dicData.TryGetValue(enchant, out val);
-		return val;
+		return Find(enchant);
 	}
 }

@@ -71,13 +71,7 @@ public class PlayerDefineKindTBL : DicTBL<PlayerDefineKindTBL, int, PlayerDefine
 
 	static public PlayerDefineKindData GetKindData(int kind)
 	{
-		PlayerDefineKindData val = null;
-		if(!Singleton<PlayerDefineKindTBL>.Inst.dicData.TryGetValue(kind, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: PlayerDefineKindTBL ({0})", kind);
-			return null;
-		}
-		return val;
+		return Find(kind, true);
 	}
 
 	/// <summary>

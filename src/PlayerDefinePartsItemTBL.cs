@@ -45,9 +45,7 @@ public class PlayerDefinePartsItemTBL : DicTBL<PlayerDefinePartsItemTBL, int, Pa
 
 	static public PartsItemData GetData(int partsID)
 	{
-		PartsItemData val = null;
-		Singleton<PlayerDefinePartsItemTBL>.Inst.dicData.TryGetValue(partsID, out val);
-		return val;
+		return Find(partsID);
 	}
 
 	static public Dictionary<int, PartsItemData> GetDicData()

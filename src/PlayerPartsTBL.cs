@@ -55,12 +55,6 @@ public class PlayerPartsTBL : DicTBL<PlayerPartsTBL, int, PlayerPartsData>
 
 	static public PlayerPartsData GetData(int uID)
 	{
-		PlayerPartsData val = null;
-		if(!Singleton<PlayerPartsTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: PlayerPartsTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 }

@@ -69,13 +69,7 @@ public class PlayerTBL : DicTBL<PlayerTBL, int, PlayerData>
 
 	static public PlayerData GetData(int playerID)
 	{
-		PlayerData val = null;
-		if(!Singleton<PlayerTBL>.Inst.dicData.TryGetValue(playerID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: PlayerTBL ({0})", playerID);
-			return null;
-		}
-		return val;
+		return Find(playerID, true);
 	}
 
 	/// <summary>

@@ -34,8 +34,6 @@ public class RulePackageTBL : GroupTBL<RulePackageTBL, int, RulePackageData>
 
 	static public List<RulePackageData> GetData(int itemID)
 	{
-		List<RulePackageData> val = null;
-		Singleton<RulePackageTBL>.Inst.dicData.TryGetValue(itemID, out val);
-		return val;
+		return Find(itemID);
 	}
 }

@@ -50,8 +50,6 @@ public class ScaleDataTBL : DicTBL<ScaleDataTBL, int, ScaleData>
 
 	static public ScaleData GetData(int uID)
 	{
-		ScaleData val = null;
-		Singleton<ScaleDataTBL>.Inst.dicData.TryGetValue(uID, out val);
-		return val;
+		return Find(uID);
 	}
 }

@@ -69,12 +69,6 @@ public class SeasonActionPointRewardTBL : DicTBL<SeasonActionPointRewardTBL, int
 	//------------------------------------------------------------------
 	static public SeasonActionPointRewardData GetData(int level)
 	{
-		SeasonActionPointRewardData val = null;
-		if (!Singleton<SeasonActionPointRewardTBL>.Inst.dicData.TryGetValue(level, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonActionPointRewardTBL ({0})", level);
-			return null;
-		}
-		return val;
+		return Find(level, true);
 	}
 }

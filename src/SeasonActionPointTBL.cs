@@ -40,12 +40,6 @@ public class SeasonActionPointTBL : DicTBL<SeasonActionPointTBL, int, SeasonActi
 	//------------------------------------------------------------------
 	static public SeasonActionPointData GetData(int key)
 	{
-		SeasonActionPointData val = null;
-		if(!Singleton<SeasonActionPointTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonActionPointTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

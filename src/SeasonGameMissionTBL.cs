@@ -67,12 +67,6 @@ public class SeasonGameMissionTBL : DicTBL<SeasonGameMissionTBL, int, SeasonGame
 	//------------------------------------------------------------------
 	static public SeasonGameMissionData GetData(int uID)
 	{
-		SeasonGameMissionData val = null;
-		if(!Singleton<SeasonGameMissionTBL>.Inst.dicData.TryGetValue(uID, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonGameMissionTBL ({0})", uID);
-			return null;
-		}
-		return val;
+		return Find(uID, true);
 	}
 }

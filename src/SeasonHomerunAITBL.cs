@@ -40,12 +40,6 @@ public class SeasonHomerunAITBL : DicTBL<SeasonHomerunAITBL, int, SeasonHomerunA
 	//------------------------------------------------------------------
 	static public SeasonHomerunAIData GetData(int level)
 	{
-		SeasonHomerunAIData val = null;
-		if (!Singleton<SeasonHomerunAITBL>.Inst.dicData.TryGetValue(level, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonHomerunAITBL ({0})", level);
-			return null;
-		}
-		return val;
+		return Find(level, true);
 	}
 }

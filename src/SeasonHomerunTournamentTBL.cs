@@ -44,12 +44,6 @@ public class SeasonHomerunTournamentTBL : DicTBL<SeasonHomerunTournamentTBL, int
 	//------------------------------------------------------------------
 	static public SeasonHomerunTournament GetData(int key)
 	{
-		SeasonHomerunTournament val = null;
-		if(!Singleton<SeasonHomerunTournamentTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonHomerunTournamentTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

@@ -45,12 +45,6 @@ public class SeasonMissionTBL : DicTBL<SeasonMissionTBL, int, SeasonMissionData>
 	//------------------------------------------------------------------
 	static public SeasonMissionData GetData(int key)
 	{
-		SeasonMissionData val = null;
-		if(!Singleton<SeasonMissionTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonMissionTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

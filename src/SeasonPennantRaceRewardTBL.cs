@@ -30,12 +30,6 @@ public class SeasonPennantRaceRewardTBL : DicTBL<SeasonPennantRaceRewardTBL, int
 	//------------------------------------------------------------------
 	static public SeasonPennantRaceRewardData GetData(int key)
 	{
-		SeasonPennantRaceRewardData val = null;
-		if(!Singleton<SeasonPennantRaceRewardTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonPennantRaceRewardTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

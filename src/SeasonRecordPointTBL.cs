@@ -6,43 +6,27 @@ using System.Collections.Generic;
 /// 기록 점수 테이블의 공통 부분: 타자(B)/투수(P) 기록 항목마다 한 개당 점수를 읽어, 한 선수
 /// 기록의 점수 합을 낸다. 시즌 경기 MVP 점수와 시상 점수 테이블들이 이 형식을 쓴다.
 /// </summary>
-public abstract class SeasonRecordPointTBL : ITable
+public abstract class SeasonRecordPointTBL<TBL> : LineTBL<TBL>
+	where TBL : SeasonRecordPointTBL<TBL>, new()
 {
 	Dictionary<BatterRecord.Type, float> dicBatter = new Dictionary<BatterRecord.Type, float>();
 	Dictionary<PitcherRecord.Type, float> dicPitcher = new Dictionary<PitcherRecord.Type, float>();
 
-	protected abstract string fileName { get; }
-
-	public int length
+	public override int length
 	{
 		get { return dicBatter.Count + dicPitcher.Count; }
 	}
 
-	public override string ToString()
+	protected override void ReadRow(string[] cols)
 	{
-		return string.Format("{0}({1})", fileName, length);
+		float point = float.Parse(cols[2], System.Globalization.CultureInfo.InvariantCulture);
+		if ("B" == cols[0])
+			dicBatter[(BatterRecord.Type)Enum.Parse(typeof(BatterRecord.Type), cols[1])] = point;
+		else
+			dicPitcher[(PitcherRecord.Type)Enum.Parse(typeof(PitcherRecord.Type), cols[1])] = point;
 	}
 
-	public bool Initialize()
-	{
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", fileName)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			float point = float.Parse(cols[2], System.Globalization.CultureInfo.InvariantCulture);
-			if ("B" == cols[0])
-				dicBatter[(BatterRecord.Type)Enum.Parse(typeof(BatterRecord.Type), cols[1])] = point;
-			else
-				dicPitcher[(PitcherRecord.Type)Enum.Parse(typeof(PitcherRecord.Type), cols[1])] = point;
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Destroy()
+	public override void Destroy()
 	{
 		dicBatter.Clear();
 		dicPitcher.Clear();
@@ -77,10 +61,8 @@ public abstract class SeasonRecordPointTBL : ITable
 /// <summary>
 /// 시즌 경기 MVP 점수(한 경기 기록).
 /// </summary>
-public class SeasonGameMvpPointTBL : SeasonRecordPointTBL
+public class SeasonGameMvpPointTBL : SeasonRecordPointTBL<SeasonGameMvpPointTBL>
 {
-	protected override string fileName { get { return "SeasonGameMvpPointTBL"; } }
-
 	static public int GetGamePlayPoint(BatterRecord record) { return Singleton<SeasonGameMvpPointTBL>.Inst.GetRecordPoint(record); }
 	static public int GetGamePlayPoint(PitcherRecord record) { return Singleton<SeasonGameMvpPointTBL>.Inst.GetRecordPoint(record); }
 }
@@ -88,29 +70,23 @@ public class SeasonGameMvpPointTBL : SeasonRecordPointTBL
 /// <summary>
 /// 시즌 시상 점수: 야수(타격 기록).
 /// </summary>
-public class SeasonAwardPointFielderTBL : SeasonRecordPointTBL
+public class SeasonAwardPointFielderTBL : SeasonRecordPointTBL<SeasonAwardPointFielderTBL>
 {
-	protected override string fileName { get { return "SeasonAwardPointFielderTBL"; } }
-
 	static public int GetPoint(IRecord record) { return Singleton<SeasonAwardPointFielderTBL>.Inst.GetRecordPoint(record as BatterRecord); }
 }
 
 /// <summary>
 /// 시즌 시상 점수: 선발 투수.
 /// </summary>
-public class SeasonAwardPointStarterTBL : SeasonRecordPointTBL
+public class SeasonAwardPointStarterTBL : SeasonRecordPointTBL<SeasonAwardPointStarterTBL>
 {
-	protected override string fileName { get { return "SeasonAwardPointStarterTBL"; } }
-
 	static public int GetPoint(IRecord record) { return Singleton<SeasonAwardPointStarterTBL>.Inst.GetRecordPoint(record as PitcherRecord); }
 }
 
 /// <summary>
 /// 시즌 시상 점수: 구원 투수.
 /// </summary>
-public class SeasonAwardPointRelieferTBL : SeasonRecordPointTBL
+public class SeasonAwardPointRelieferTBL : SeasonRecordPointTBL<SeasonAwardPointRelieferTBL>
 {
-	protected override string fileName { get { return "SeasonAwardPointRelieferTBL"; } }
-
 	static public int GetPoint(IRecord record) { return Singleton<SeasonAwardPointRelieferTBL>.Inst.GetRecordPoint(record as PitcherRecord); }
 }

@@ -41,12 +41,6 @@ public class SeasonScheduleTBL : GroupTBL<SeasonScheduleTBL, int, SeasonSchedule
 	// 난이도의 일정 전체, 표의 순서대로 (같은 회차의 경기는 붙어 있어야 한다).
 	static public List<SeasonScheduleData> GetSchedule(int key)
 	{
-		List<SeasonScheduleData> val = null;
-		if(!Singleton<SeasonScheduleTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonScheduleTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

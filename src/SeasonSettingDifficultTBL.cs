@@ -55,12 +55,6 @@ public class SeasonSettingDifficultTBL : DicTBL<SeasonSettingDifficultTBL, int, 
 	//------------------------------------------------------------------
 	static public SeasonSettingDifficult GetData(int level)
 	{
-		SeasonSettingDifficult val = null;
-		if(!Singleton<SeasonSettingDifficultTBL>.Inst.dicData.TryGetValue(level, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonSettingDifficultTBL ({0})", level);
-			return null;
-		}
-		return val;
+		return Find(level, true);
 	}
 }

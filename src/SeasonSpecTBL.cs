@@ -36,12 +36,6 @@ public class SeasonSpecTBL : DicTBL<SeasonSpecTBL, int, SeasonSpecData>
 	//------------------------------------------------------------------
 	static public SeasonSpecData GetData(int key)
 	{
-		SeasonSpecData val = null;
-		if(!Singleton<SeasonSpecTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonSpecTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

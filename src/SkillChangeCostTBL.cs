@@ -26,7 +26,6 @@ public class SkillChangeCostTBL : DicTBL<SkillChangeCostTBL, int, SkillChangeCos
 
 	static public SkillChangeCostData GetData(int cardKind)
 	{
-		SkillChangeCostData data;
-		return Singleton<SkillChangeCostTBL>.Inst.dicData.TryGetValue(cardKind, out data) ? data : null;
+		return Find(cardKind);
 	}
 }

@@ -22,8 +22,6 @@ public class SkillGradeTBL : DicTBL<SkillGradeTBL, int, SkillGradeData>
 
 	static public SkillGradeData GetData(int grade)
 	{
-		SkillGradeData val = null;
-		Singleton<SkillGradeTBL>.Inst.dicData.TryGetValue(grade, out val);
-		return val;
+		return Find(grade);
 	}
 }

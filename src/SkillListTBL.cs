@@ -24,7 +24,6 @@ public class SkillListTBL : DicTBL<SkillListTBL, int, SkillData>
 
 	public static SkillData GetData(int uniqueID)
 	{
-		SkillData data = null;
-		return Inst.dicData.TryGetValue(uniqueID, out data) ? data : null;
+		return Find(uniqueID);
 	}
 }

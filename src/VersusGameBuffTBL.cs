@@ -34,7 +34,6 @@ public class VersusGameBuffTBL : DicTBL<VersusGameBuffTBL, int, VersusGameBuffDa
 
 	static public VersusGameBuffData GetData(int uID)
 	{
-		VersusGameBuffData data;
-		return Singleton<VersusGameBuffTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

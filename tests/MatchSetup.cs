@@ -1,23 +1,17 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// A season match of two AI teams made ready for the game scene, as the match tests start it.
-/// </summary>
+// A season match of two AI teams (3 away, 4 home, stadium 200001, AI alone) made ready for the game scene.
 public static class MatchSetup
 {
-	// The match scene's objects, as the player's scene table gives them.
 	public static readonly string[] sceneObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
 
-	// The tables, the game scene and the main menu in the player's scene table, and the season's
-	// match data: AI teams 3 (away) and 4 (home) at stadium 200001, played out by the AI alone.
 	public static void SeasonAIMatch()
 	{
 		PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
 		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, sceneObjects);
 		PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
-
 		Singleton<SeasonManager>.Inst.Initialize();
 		Match.DataManager data = Singleton<SeasonManager>.Inst.matchDataMgr;
 		Assert.True(data.Initialize());

@@ -5,73 +5,24 @@ using Club;
 /// Root of the club scene. The main menu loads it with sub scene 0 (the club of a member) or 1
 /// (search and join for a user with no club); its sub-scenes stack on ClubSceneManager.
 /// </summary>
-public class ClubScene : MonoBehaviour, IScene
+public class ClubScene : SceneRoot<ClubSceneProtocol, ClubSceneUI, ClubSceneManager>
 {
-	public ClubSceneUI			sceneUI		{ get; private set; }
-	public ClubSceneManager		sceneMgr	{ get; private set; }
-	public ClubSceneProtocol	sceneProtocol	{ get; private set; }
-
 	public ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
-	void Start()
+	protected override void OnInitialize()
 	{
-		AppScene.Push(this);
-	}
-
-	void OnDestroy()
-	{
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-
-		if (null != sceneMgr)
-		{
-			sceneMgr.Destroy();
-			sceneMgr = null;
-		}
-
-		if (null != sceneUI)
-		{
-			UIBase.DestroyUI(sceneUI);
-			sceneUI = null;
-		}
-	}
-
-	void Update()
-	{
-		if (null != sceneMgr)
-			sceneMgr.Update();
-	}
-
-	bool Initialize()
-	{
-		if (null != sceneMgr)
-			return true;
-
-		sceneUI = UIBase.MakeUI<ClubSceneUI>(gameObject, new UIResc("Club/ClubSceneUI"));
 		sceneMgr = new ClubSceneManager(this);
-		sceneProtocol = new ClubSceneProtocol();
-		sceneProtocol.Initialize(this);
 
 		MainTopUI.Active(true);
-		return true;
-	}
-
-	public bool OnBack()
-	{
-		AppSound.PlayUISound(UIEffectSound.Cancel);
-		return (null != sceneMgr) ? sceneMgr.OnBack() : false;
 	}
 
 	/// <summary>
 	/// Called by AppScene on start and on Back between sub-scenes: the state follows the sub
 	/// scene asked for, and a user with no club always lands on the search.
 	/// </summary>
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
-		Initialize();
+		Initialize("Club/ClubSceneUI");
 
 		ClubSubScene.Type type = (ClubSubScene.Type)subScene;
 		if (!clubMgr.isJoin)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The club scene's stack of sub-scenes: Push shows a sub-scene over the current one, Pop goes
 /// back to the one below; popping the last one leaves the club scene.
 /// </summary>
-public class ClubSceneManager
+public class ClubSceneManager : ISubSceneManager
 {
 	ClubScene scene;
 	List<ClubSubScene> stack = new List<ClubSubScene>();

@@ -7,33 +7,11 @@ using Net;
 /// the sub-scene on top; a finished join moves the user into the club house. Anything else goes
 /// to GlobalProtocol.
 /// </summary>
-public class ClubSceneProtocol : IProtocol
+public class ClubSceneProtocol : SceneProtocol<ClubScene>
 {
-	private ClubScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
 	private ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as ClubScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] club scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

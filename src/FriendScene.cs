@@ -6,59 +6,24 @@ using System.Collections.Generic;
 /// 종류별(친구, 보낸 요청, 받은 요청, 추천)로 보여 주고, 이름 검색과 친구 요청, 받은 요청의 수락/거절,
 /// 보낸 요청 취소, 친구 삭제와 라인업 보기, 마일리지 보내기/받기를 한다.
 /// </summary>
-public class FriendScene : MonoBehaviour, IScene
+public class FriendScene : SceneRoot<FriendSceneProtocol, FriendSceneUI>
 {
-	public FriendSceneUI		sceneUI			{ get; private set; }
-	public FriendSceneProtocol	sceneProtocol	{ get; private set; }
-
 	FriendManager friendMgr { get { return Singleton<FriendManager>.Inst; } }
 
 	public FriendType listType { get; private set; }
 
-	void Start()
-	{
-		AppScene.Push(this);
-	}
+	protected override bool isCleanUIs { get { return true; } }
 
-	void OnDestroy()
+	protected override void OnInitialize()
 	{
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-		if (null != sceneUI)
-		{
-			UIBase.DestroyUI(sceneUI);
-			sceneUI = null;
-		}
-		MainUI.CleanUIs();
-	}
-
-	void Initialize()
-	{
-		if (null != sceneProtocol)
-			return;
-
-		sceneProtocol = new FriendSceneProtocol();
-		sceneProtocol.Initialize(this);
-		sceneUI = UIBase.MakeUI<FriendSceneUI>(gameObject, new UIResc("Friend/FriendSceneUI"));
 		sceneUI.scene = this;
 
 		MainTopUI.Active(true);
 	}
 
-	public bool OnBack()
+	public override bool OnMove(int subScene)
 	{
-		AppSound.PlayUISound(UIEffectSound.Cancel);
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
-	}
-
-	public bool OnMove(int subScene)
-	{
-		Initialize();
+		Initialize("Friend/FriendSceneUI");
 
 		listType = (subScene < 0 || (int)FriendType.Max <= subScene) ? FriendType.Accept : (FriendType)subScene;
 		Net.GProtocol.OnSend_R_FRIEND_LIST();

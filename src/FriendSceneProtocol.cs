@@ -4,32 +4,9 @@ using UnityEngine;
 /// 친구 씬이 살아 있는 동안 받는 답. 친구 목록과 요청/수락/거절/삭제의 답은 FriendManager 에 들어가고
 /// 씬이 목록을 다시 그린다. 다루지 않는 답은 GlobalProtocol 로 넘긴다 (친구 요청의 답도 그쪽이 알린다).
 /// </summary>
-public class FriendSceneProtocol : IProtocol
+public class FriendSceneProtocol : SceneProtocol<FriendScene>
 {
-	private FriendScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as FriendScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] friend scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		FriendData data;
 		FriendsGiftInfo giftInfo;

@@ -7,11 +7,8 @@ using System.Collections.Generic;
 /// 경기 씬에서 하고, 공마다 경기가 알리는 기록(점수, 홈런, 콤보, 비거리)을 모아 두었다가 돌아오면(Result)
 /// 한 판의 끝으로 보내 결과와 보상을 받는다.
 /// </summary>
-public class HomerunScene : MonoBehaviour, IScene
+public class HomerunScene : SceneRoot<HomerunSceneProtocol, HomerunSceneUI>
 {
-	public HomerunSceneUI		sceneUI			{ get; private set; }
-	public HomerunSceneProtocol	sceneProtocol	{ get; private set; }
-
 	HomerunManager homerunMgr { get { return Singleton<HomerunManager>.Inst; } }
 
 	/// <summary>
@@ -24,49 +21,17 @@ public class HomerunScene : MonoBehaviour, IScene
 	public static int playerInvenUID { get; private set; }
 	static List<int> specialBalls = new List<int>();
 
-	void Start()
-	{
-		AppScene.Push(this);
-	}
+	protected override bool isCleanUIs { get { return true; } }
 
-	void OnDestroy()
+	protected override void OnInitialize()
 	{
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-		if (null != sceneUI)
-		{
-			UIBase.DestroyUI(sceneUI);
-			sceneUI = null;
-		}
-		MainUI.CleanUIs();
-	}
-
-	void Initialize()
-	{
-		if (null != sceneProtocol)
-			return;
-
-		sceneProtocol = new HomerunSceneProtocol();
-		sceneProtocol.Initialize(this);
-		sceneUI = UIBase.MakeUI<HomerunSceneUI>(gameObject, new UIResc("Homerun/HomerunSceneUI"));
 		sceneUI.scene = this;
 		MainTopUI.Active(true);
 	}
 
-	public bool OnBack()
+	public override bool OnMove(int subScene)
 	{
-		AppSound.PlayUISound(UIEffectSound.Cancel);
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
-	}
-
-	public bool OnMove(int subScene)
-	{
-		Initialize();
+		Initialize("Homerun/HomerunSceneUI");
 
 		if ((int)HomerunManager.MenuType.Result == subScene)
 		{

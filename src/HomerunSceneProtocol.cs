@@ -4,32 +4,9 @@ using UnityEngine;
 /// 홈런 모드 씬이 살아 있는 동안 받는 답 : 모드 정보와 티켓은 HomerunManager 에 들어가고 씬이 다시 그린다.
 /// 시작의 답이 받아 주면 경기로 가고, 끝의 답은 결과와 보상을 보여 준다. 다루지 않는 답은 GlobalProtocol 로.
 /// </summary>
-public class HomerunSceneProtocol : IProtocol
+public class HomerunSceneProtocol : SceneProtocol<HomerunScene>
 {
-	private HomerunScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as HomerunScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] homerun scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The mailbox scene's tabs: one is shown at a time; a tab keeps its object (and what it read
 /// from the server) while the scene lives.
 /// </summary>
-public class MailBoxSceneManager
+public class MailBoxSceneManager : ISubSceneManager
 {
 	MailBoxScene scene;
 	Dictionary<MailBoxSubScene.Type, MailBoxSubScene> subScenes = new Dictionary<MailBoxSubScene.Type, MailBoxSubScene>();

@@ -4,33 +4,11 @@ using UnityEngine;
 /// While the mailbox scene is alive it owns the network receive callback: mail list/receive,
 /// item use/delete and the item exchange; unhandled packets go to GlobalProtocol.
 /// </summary>
-public class MailBoxSceneProtocol : IProtocol
+public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 {
-	private MailBoxScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
 	private UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as MailBoxScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] mailbox scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

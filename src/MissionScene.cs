@@ -7,41 +7,21 @@ using UnityEngine;
 /// change it. Each sub-scene tells AppScene when it is entered, so Back (AppScene.Back) returns to
 /// the previous sub-scene and then out of the scene.
 /// </summary>
-public class MissionScene : MonoBehaviour, IScene
+public class MissionScene : SceneRoot<MissionSceneProtocol, MissionSceneUI>
 {
-	public MissionSceneProtocol sceneProtocol { get; private set; }
-	public MissionSceneUI sceneUI { get; private set; }
-
 	Dictionary<MissionSubScene.Type, MissionSubScene> dicSubScene = new Dictionary<MissionSubScene.Type, MissionSubScene>();
 
 	public MissionSubScene current { get; private set; }
 	public MissionSubScene.Type currentType { get { return (null != current) ? current.sceneType : MissionSubScene.Type.None; } }
 
-	void Start()
-	{
-		AppScene.Push(this);
-		Initialize();
-	}
-
-	void OnDestroy()
+	protected override void OnDestroy()
 	{
 		if (null != current)
 		{
 			current.Exit();
 			current = null;
 		}
-
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-
-		if (null != sceneUI)
-		{
-			sceneUI = null;
-			MainUI.CleanUIs();
-		}
+		base.OnDestroy();
 	}
 
 	void Update()
@@ -50,12 +30,8 @@ public class MissionScene : MonoBehaviour, IScene
 			current.Execute();
 	}
 
-	bool Initialize()
+	protected override void OnInitialize()
 	{
-		sceneProtocol = new MissionSceneProtocol();
-		sceneProtocol.Initialize(this);
-
-		sceneUI = MainUI.ActiveUI<MissionSceneUI>(UI.MissionScene, new UIResc("Mission/MissionSceneUI"));
 		sceneUI.onClickTab = StateChange;
 
 		Add(new MissionCollection(this, true, true));
@@ -68,7 +44,6 @@ public class MissionScene : MonoBehaviour, IScene
 		if (!dicSubScene.ContainsKey(type))
 			type = MissionSubScene.Type.Collection;
 		StateChange(type);
-		return true;
 	}
 
 	void Add(MissionSubScene subScene)
@@ -102,7 +77,7 @@ public class MissionScene : MonoBehaviour, IScene
 		current.Enter();
 	}
 
-	public bool OnBack()
+	public override bool OnBack()
 	{
 		if (null != current && current.OnBack())
 			return true;
@@ -111,8 +86,9 @@ public class MissionScene : MonoBehaviour, IScene
 		return AppScene.Back();
 	}
 
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
+		Initialize("Mission/MissionSceneUI", UI.MissionScene);
 		StateChange((MissionSubScene.Type)subScene);
 		return true;
 	}

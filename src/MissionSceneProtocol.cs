@@ -5,31 +5,9 @@ using Net;
 /// Handles server replies while the mission scene is active (hall of fame lists and rankings,
 /// collection rewards); anything it does not know is passed to GlobalProtocol.
 /// </summary>
-public class MissionSceneProtocol : IProtocol
+public class MissionSceneProtocol : SceneProtocol<MissionScene>
 {
-	private MissionScene scene = null;
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as MissionScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] mission scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

@@ -4,74 +4,23 @@ using UnityEngine;
 /// 선수영입 씬. 메인 메뉴는 서브씬 0 (로비) 으로, 선수 찾기/거래소 이동은 1 (거래소) 로 연다.
 /// 프로토콜, 서브씬 관리자, 씬 UI 를 갖는다.
 /// </summary>
-public class PlayerRecruitScene : MonoBehaviour, IScene
+public class PlayerRecruitScene : SceneRoot<PlayerRecruitSceneProtocol, PlayerRecruitSceneUI, PlayerRecruitSceneManager>
 {
-    public PlayerRecruitSceneProtocol sceneProtocol { get; private set; }
-    public PlayerRecruitSceneUI sceneUI { get; private set; }
-    public PlayerRecruitSceneManager sceneMgr { get; private set; }
-
-    void Start()
+    protected override void OnInitialize()
     {
-        AppScene.Push(this);
-    }
-
-    void OnDestroy()
-    {
-        if (null != sceneMgr)
-        {
-            sceneMgr.Destroy();
-            sceneMgr = null;
-        }
-
-        if (null != sceneProtocol)
-        {
-            sceneProtocol.Destroy();
-            sceneProtocol = null;
-        }
-
-        if (null != sceneUI)
-        {
-            UIBase.DestroyUI(sceneUI);
-            sceneUI = null;
-        }
-    }
-
-    void Update()
-    {
-        if (null != sceneMgr)
-            sceneMgr.Update();
-    }
-
-    bool Initialize()
-    {
-        if (null != sceneMgr)
-            return true;
-
-        sceneProtocol = new PlayerRecruitSceneProtocol();
-        sceneProtocol.Initialize(this);
-
-        sceneUI = UIBase.MakeUI<PlayerRecruitSceneUI>(gameObject, new UIResc("PlayerRecruit/PlayerRecruitSceneUI"));
-
         sceneMgr = new PlayerRecruitSceneManager();
         sceneMgr.Initialize(this);
 
         MainTopUI.Active(true);
-        return true;
-    }
-
-    public bool OnBack()
-    {
-        AppSound.PlayUISound(UIEffectSound.Cancel);
-        return (null != sceneMgr) ? sceneMgr.OnBack() : false;
     }
 
     /// <summary>
     /// Called by AppScene on start and on Back between sub-scenes. The piece sub-scene opens only
     /// after its info arrived, so a move to it without the info goes to the lobby.
     /// </summary>
-    public bool OnMove(int subScene)
+    public override bool OnMove(int subScene)
     {
-        Initialize();
+        Initialize("PlayerRecruit/PlayerRecruitSceneUI");
 
         PlayerRecruitSubScene.Type type = (PlayerRecruitSubScene.Type)subScene;
         if (type <= PlayerRecruitSubScene.Type.None || PlayerRecruitSubScene.Type.Max <= type)

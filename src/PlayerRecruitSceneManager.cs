@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 선수영입 서브씬을 종류마다 하나씩 갖고 지금 것을 돌린다. currentScene 은 지금 서브씬의 종류.
 /// </summary>
-public class PlayerRecruitSceneManager : TStateManager<PlayerRecruitSubScene.Type>
+public class PlayerRecruitSceneManager : TStateManager<PlayerRecruitSubScene.Type>, ISubSceneManager
 {
     public PlayerRecruitSubScene.Type currentScene { get { return currentState; } }
 

@@ -4,20 +4,12 @@ using UnityEngine;
 /// The roulette: the board of each kind (gold, cash) comes from the server on entry; a spin uses a
 /// free spin or a ticket of that kind, and the slot it stops on is the reward.
 /// </summary>
-public class RouletteScene : MonoBehaviour, IScene
+public class RouletteScene : SceneRoot<RouletteSceneProtocol, RouletteSceneUI>
 {
-	public RouletteSceneProtocol sceneProtocol { get; private set; }
-	public RouletteSceneUI sceneUI { get; private set; }
 	RouletteManager rouletteMgr { get { return Singleton<RouletteManager>.Inst; } }
 
-	void Start()
+	protected override void OnInitialize()
 	{
-		AppScene.Push(this);
-
-		sceneProtocol = new RouletteSceneProtocol();
-		sceneProtocol.Initialize(this);
-
-		sceneUI = MainUI.ActiveUI<RouletteSceneUI>(UI.RouletteScene, new UIResc("Roulette/RouletteSceneUI"));
 		sceneUI.onSpin = OnSpin;
 
 		MainTopUI.Active(true);
@@ -26,27 +18,14 @@ public class RouletteScene : MonoBehaviour, IScene
 		sceneProtocol.OnSend_R_ROULETTE_INFO();
 	}
 
-	void OnDestroy()
-	{
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-		if (null != sceneUI)
-		{
-			sceneUI = null;
-			MainUI.CleanUIs();
-		}
-	}
-
-	public bool OnBack()
+	public override bool OnBack()
 	{
 		return AppScene.Back();
 	}
 
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
+		Initialize("Roulette/RouletteSceneUI", UI.RouletteScene);
 		return true;
 	}
 

@@ -5,30 +5,9 @@ using Net;
 /// Handles server replies while the roulette is active (its board and the spins); anything it does
 /// not know is passed to GlobalProtocol.
 /// </summary>
-public class RouletteSceneProtocol : IProtocol
+public class RouletteSceneProtocol : SceneProtocol<RouletteScene>
 {
-	private RouletteScene scene = null;
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as RouletteScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] roulette scene object failed!");
-			return false;
-		}
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

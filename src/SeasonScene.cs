@@ -5,33 +5,12 @@ using System.Collections.Generic;
 /// 시즌 씬의 루트. 프로토콜, 서브씬 상태 관리자와 씬 UI 를 갖고, 서버 응답에 따라 시즌을
 /// 다음 라운드/경기/홈런더비/올스타/시즌 결과로 옮긴다.
 /// </summary>
-public class SeasonScene : MonoBehaviour, IScene
+public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonSceneManager>
 {
-	public SeasonSceneProtocol sceneProtocol { get; private set; }
-	public SeasonSceneUI sceneUI { get; private set; }
-	public SeasonSceneManager sceneMgr { get; private set; }
-
 	public SeasonManager seasonMgr { get { return Singleton<SeasonManager>.Inst; } }
 	public UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
-	void Start()
-	{
-		AppScene.Push(this);
-		Initialize();
-	}
-
-	void OnDestroy()
-	{
-		Destroy();
-	}
-
-	void Update()
-	{
-		if (null != sceneMgr)
-			sceneMgr.Update();
-	}
-
-	public bool OnBack()
+	public override bool OnBack()
 	{
 		// 자동 진행 중에는 뒤로가기로 진행을 멈춘다.
 		if (Singleton<Season.AutoPlayer>.Inst.isPlaying)
@@ -42,12 +21,13 @@ public class SeasonScene : MonoBehaviour, IScene
 		return (null != sceneMgr) ? sceneMgr.OnBack() : false;
 	}
 
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
+		Initialize("Season/SeasonSceneUI", UI.SeasonScene);
 		return true;
 	}
 
-	bool Initialize()
+	protected override void OnInitialize()
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
@@ -57,11 +37,6 @@ public class SeasonScene : MonoBehaviour, IScene
 			seasonMgr.Initialize();
 			seasonMgr.RegLoad();
 		}
-
-		sceneProtocol = new SeasonSceneProtocol();
-		sceneProtocol.Initialize(this);
-
-		sceneUI = MainUI.ActiveUI<SeasonSceneUI>(UI.SeasonScene, new UIResc("Season/SeasonSceneUI"));
 
 		sceneMgr = new SeasonSceneManager();
 		sceneMgr.Initialize(this);
@@ -80,28 +55,6 @@ public class SeasonScene : MonoBehaviour, IScene
 		else
 		{
 			sceneProtocol.OnSend_R_SEASON_INFO();
-		}
-		return true;
-	}
-
-	void Destroy()
-	{
-		if (null != sceneMgr)
-		{
-			sceneMgr.Destroy();
-			sceneMgr = null;
-		}
-
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-
-		if (null != sceneUI)
-		{
-			sceneUI = null;
-			MainUI.CleanUIs();
 		}
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// 시즌 서브씬의 상태 관리자. 현재 서브씬(currentState/currentObject)을 하나만 돌리며, 프로토콜과
 /// 자동 진행(Season.Auto)이 ChangeState/IsState 로 화면을 옮기고 확인한다.
 /// </summary>
-public class SeasonSceneManager : TStateManager<SeasonSubScene.Type>
+public class SeasonSceneManager : TStateManager<SeasonSubScene.Type>, ISubSceneManager
 {
 	SeasonScene scene;
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// down before it is sent; the server's check must pass before the team is created. After the
 /// creation the user's data loads again and the main menu opens.
 /// </summary>
-public class TeamCreateScene : MonoBehaviour, IScene
+public class TeamCreateScene : SceneRoot<TeamCreateSceneProtocol, TeamCreateSceneUI>
 {
     public const int maxNameLength = 12;
 
@@ -17,32 +17,11 @@ public class TeamCreateScene : MonoBehaviour, IScene
         TeamName = 1,
     }
 
-    public TeamCreateSceneUI sceneUI { get; private set; }
-    public TeamCreateSceneProtocol sceneProtocol { get; private set; }
     public TeamCreateManager createMgr { get { return Singleton<TeamCreateManager>.Inst; } }
 
     public Step step { get; private set; }
     public string checkedName { get; private set; }
     bool isCreating;
-
-    void Start()
-    {
-        AppScene.Push(this);
-    }
-
-    void OnDestroy()
-    {
-        if (null != sceneProtocol)
-        {
-            sceneProtocol.Destroy();
-            sceneProtocol = null;
-        }
-        if (null != sceneUI)
-        {
-            UIBase.DestroyUI(sceneUI);
-            sceneUI = null;
-        }
-    }
 
     void Update()
     {
@@ -54,25 +33,17 @@ public class TeamCreateScene : MonoBehaviour, IScene
         }
     }
 
-    bool Initialize()
+    protected override void OnInitialize()
     {
-        if (null != sceneProtocol)
-            return true;
-
-        sceneProtocol = new TeamCreateSceneProtocol();
-        sceneProtocol.Initialize(this);
-
-        sceneUI = UIBase.MakeUI<TeamCreateSceneUI>(gameObject, new UIResc("TeamCreate/TeamCreateSceneUI"));
         if (null != sceneUI)
         {
             sceneUI.onSelectTeam = OnSelectTeam;
             sceneUI.onCheckName = OnCheckName;
             sceneUI.onCreate = OnCreate;
         }
-        return true;
     }
 
-    public bool OnBack()
+    public override bool OnBack()
     {
         if (Step.TeamName == step)
         {
@@ -82,9 +53,9 @@ public class TeamCreateScene : MonoBehaviour, IScene
         return false;
     }
 
-    public bool OnMove(int subScene)
+    public override bool OnMove(int subScene)
     {
-        Initialize();
+        Initialize("TeamCreate/TeamCreateSceneUI");
 
         step = (Step.TeamName == (Step)subScene && 0 < createMgr.teamNo) ? Step.TeamName : Step.SelectTeam;
         AppScene.Change((int)step);

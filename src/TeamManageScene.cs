@@ -5,56 +5,12 @@ using UnityEngine;
 /// open the roster screen on roster 1 or 2, SubSceneType.Equipment the equipment screen for the
 /// player chosen in TeamManage.App.Utility. It owns the protocol, the sub-scene state manager and the scene UI.
 /// </summary>
-public class TeamManageScene : MonoBehaviour, IScene
+public class TeamManageScene : SceneRoot<TeamManageSceneProtocol, TeamManageSceneUI, TeamManageSceneManager>
 {
-    public TeamManageSceneProtocol sceneProtocol { get; private set; }
-    public TeamManageSceneUI sceneUI { get; private set; }
-    public TeamManageSceneManager sceneMgr { get; private set; }
-
     public UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
-    void Start()
+    protected override void OnInitialize()
     {
-        AppScene.Push(this);
-    }
-
-    void OnDestroy()
-    {
-        if (null != sceneMgr)
-        {
-            sceneMgr.Destroy();
-            sceneMgr = null;
-        }
-
-        if (null != sceneProtocol)
-        {
-            sceneProtocol.Destroy();
-            sceneProtocol = null;
-        }
-
-        if (null != sceneUI)
-        {
-            UIBase.DestroyUI(sceneUI);
-            sceneUI = null;
-        }
-    }
-
-    void Update()
-    {
-        if (null != sceneMgr)
-            sceneMgr.Update();
-    }
-
-    bool Initialize()
-    {
-        if (null != sceneMgr)
-            return true;
-
-        sceneProtocol = new TeamManageSceneProtocol();
-        sceneProtocol.Initialize(this);
-
-        sceneUI = UIBase.MakeUI<TeamManageSceneUI>(gameObject, new UIResc("TeamManage/TeamManageSceneUI"));
-
         sceneMgr = new TeamManageSceneManager();
         sceneMgr.Initialize(this);
 
@@ -63,21 +19,14 @@ public class TeamManageScene : MonoBehaviour, IScene
         // 팀관리 입장 알림과 로비 정보 (훈련 슬롯, 강화 이벤트)
         sceneProtocol.OnSend_N_MANAGEMENT_ENTER();
         sceneProtocol.OnSend_R_MANAGE_LOBBY_INFO();
-        return true;
-    }
-
-    public bool OnBack()
-    {
-        AppSound.PlayUISound(UIEffectSound.Cancel);
-        return (null != sceneMgr) ? sceneMgr.OnBack() : false;
     }
 
     /// <summary>
     /// Called by AppScene on start and on Back between sub-scenes.
     /// </summary>
-    public bool OnMove(int subScene)
+    public override bool OnMove(int subScene)
     {
-        Initialize();
+        Initialize("TeamManage/TeamManageSceneUI");
 
         TeamManageSubScene.Type type = (TeamManageSubScene.Type)subScene;
         if (type <= TeamManageSubScene.Type.None || TeamManageSubScene.Type.Max <= type)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Holds the team manage sub-scenes, one per Type, and runs the current one (currentObject).
 /// A Type with no sub-scene of its own moves on to the next one that has.
 /// </summary>
-public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
+public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>, ISubSceneManager
 {
     TeamManageScene scene;
     Dictionary<TeamManageSubScene.Type, TeamManageSubScene> dicScene = new Dictionary<TeamManageSubScene.Type, TeamManageSubScene>();

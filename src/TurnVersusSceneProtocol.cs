@@ -4,36 +4,9 @@ using UnityEngine;
 /// While the turn-versus scene is alive it owns the network receive callback and passes unhandled
 /// packets to GlobalProtocol.
 /// </summary>
-public class TurnVersusSceneProtocol : IProtocol
+public class TurnVersusSceneProtocol : SceneProtocol<TurnVersusScene>
 {
-    private TurnVersusScene scene { get; set; }
-
-    #region Network
-    private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-    #endregion
-
-    public bool Initialize(IScene obj)
-    {
-        scene = obj as TurnVersusScene;
-        if (null == scene)
-        {
-            Debug.LogError("[PROTOCOL] turn versus scene object failed!");
-            return false;
-        }
-
-        netMgr.CallBackRecv(OnRecvMessage);
-
-        return true;
-    }
-
-    public void Destroy()
-    {
-        scene = null;
-
-        netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-    }
-
-    public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+    public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
     {
         switch (pType)
         {

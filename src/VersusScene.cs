@@ -6,7 +6,7 @@ using System;
 /// Simulation); an accepted friendly invitation loads it with 3, the friendly match room. It sets
 /// the mode on VersusManager and asks the server for the mode's info.
 /// </summary>
-public class VersusScene : MonoBehaviour, IScene
+public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 {
 	// 친선전 방 (초대 수락 후)
 	public const int FriendlyRoom = 3;
@@ -15,37 +15,10 @@ public class VersusScene : MonoBehaviour, IScene
 
 	public Versus.eModeType modeType { get; private set; }
 
-	public VersusSceneUI		sceneUI			{ get; private set; }
-	public VersusSceneProtocol	sceneProtocol	{ get; private set; }
+	protected override bool isCleanUIs { get { return true; } }
 
-	void Start()
+	protected override void OnInitialize()
 	{
-		AppScene.Push(this);
-	}
-
-	void OnDestroy()
-	{
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-		if (null != sceneUI)
-		{
-			UIBase.DestroyUI(sceneUI);
-			sceneUI = null;
-		}
-		MainUI.CleanUIs();
-	}
-
-	void Initialize()
-	{
-		if (null != sceneProtocol)
-			return;
-
-		sceneProtocol = new VersusSceneProtocol();
-		sceneProtocol.Initialize(this);
-		sceneUI = UIBase.MakeUI<VersusSceneUI>(gameObject, new UIResc("Versus/VersusSceneUI"));
 		if (null != sceneUI)
 		{
 			sceneUI.onHistory = OnHistory;
@@ -99,27 +72,23 @@ public class VersusScene : MonoBehaviour, IScene
 		Net.GProtocol.OnSend_R_USER_JOIN(Singleton<ServiceModule>.Inst.GetPID(), BuildConfig.VersionName, (byte)BuildConfig.buildMarket);
 	}
 
-	public bool OnBack()
+	public override bool OnBack()
 	{
-		AppSound.PlayUISound(UIEffectSound.Cancel);
-
 		// 친선전 대기 중이면 대기를 풀고 나간다
 		if (versusMgr.status == Versus.eStatus.FriendlyWait)
 			versusMgr.OnStatus(Versus.eStatus.None);
 
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
+		return base.OnBack();
 	}
 
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
 		modeType = (subScene == FriendlyRoom || subScene < 0 || (int)Versus.eModeType.Max <= subScene)
 			? Versus.eModeType.Friendly : (Versus.eModeType)subScene;
 
 		versusMgr.SetModeType(modeType);
 		AppScene.Change(subScene);
-		Initialize();
+		Initialize("Versus/VersusSceneUI");
 
 		MainTopUI.Active(true);
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);

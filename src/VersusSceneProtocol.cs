@@ -5,32 +5,9 @@ using Net;
 /// While the versus scene is alive it owns the network receive callback: the mode's info and
 /// match history refresh the versus screen; anything else goes to GlobalProtocol.
 /// </summary>
-public class VersusSceneProtocol : IProtocol
+public class VersusSceneProtocol : SceneProtocol<VersusScene>
 {
-	private VersusScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
-
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as VersusScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] versus scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{

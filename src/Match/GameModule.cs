@@ -163,6 +163,9 @@ namespace Match
 
         public LocalModule(PlayModuleType type) : base(type) { }
 
+        // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
+        bool aiSwung, hitSent;
+
         protected bool isAI { get { return moduleType == PlayModuleType.SingleAI || moduleType == PlayModuleType.ClubOccupyAI; } }
 
         protected override void OnEnter(StateType state)
@@ -188,8 +191,9 @@ namespace Match
                     break;
 
                 case StateType.MatchInfo:
-                    // 경기 시작 : 수비 팀의 투수와 야수를 세운다 (타자는 타석마다, 교대 뒤에는 ChangeInningEnd 에서).
+                    // 경기 시작 : 수비 팀의 투수, 첫 타자와 야수를 세운다 (다음 타자는 타석마다, 교대 뒤에는 ChangeInningEnd 에서).
                     gameMgr.playerMgr.CreatePitcher();
+                    NewBatter();
                     gameMgr.playerMgr.CreateDefender();
                     gameMgr.defenseAIMgr.SetDefensePlayer();
                     break;
@@ -199,6 +203,7 @@ namespace Match
                     break;
 
                 case StateType.ThrowStart:
+                    aiSwung = hitSent = false;
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;
@@ -292,6 +297,23 @@ namespace Match
                     break;
 
                 case StateType.Throw:
+                    // AI 타자는 공이 스윙 시작 지점(hitRatio)에 오면 PitchAndSteal 에서 정해 둔 스윙(번트)을 한다.
+                    if (isAI && (gameInfo.aiSwing || gameInfo.aiBunt) && !aiSwung && gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio)
+                    {
+                        aiSwung = true;
+                        if (gameInfo.aiBunt)
+                            gameMgr.gameInterface.OnBunt(true);
+                        else
+                            gameMgr.gameInterface.OnSwing(true);
+                    }
+                    // 스윙 클립의 타격 순간(스윙 시작 뒤 hitMotionTime) : Unity 에서는 클립 이벤트가 보내는 Hit
+                    if (gameInfo.isSwing && gameInfo.isHit && !hitSent && gameInfo.ballSpeed > 0.0f &&
+                        gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio + Singleton<GameGlobal>.Inst.hitMotionTime / gameInfo.ballSpeed)
+                    {
+                        hitSent = true;
+                        gameMgr.OnAnimatorEvent(AnimatorEventType.Hit, gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_BATTER));
+                        break;
+                    }
                     // 치지 못한 투구가 포수 미트에 닿으면 판정 : 사구, 스트라이크(헛스윙 포함)나 삼진, 볼이나 볼넷
                     if (gameMgr.ballMgr.isPitchEnd && !gameInfo.isHit)
                     {

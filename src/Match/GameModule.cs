@@ -165,6 +165,7 @@ namespace Match
 
         // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
         bool aiSwung, hitSent;
+        float swingTime;
 
         protected bool isAI { get { return moduleType == PlayModuleType.SingleAI || moduleType == PlayModuleType.ClubOccupyAI; } }
 
@@ -204,6 +205,9 @@ namespace Match
 
                 case StateType.ThrowStart:
                     aiSwung = hitSent = false;
+                    // PitchAndSteal 의 계산이 타구를 만들어 두었으면, 정해진 투구를 다시 공으로 세운다.
+                    if (gameMgr.ballMgr.ballType != BallType.PitchBall)
+                        gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;
@@ -301,14 +305,14 @@ namespace Match
                     if (isAI && (gameInfo.aiSwing || gameInfo.aiBunt) && !aiSwung && gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio)
                     {
                         aiSwung = true;
+                        swingTime = Time.time;
                         if (gameInfo.aiBunt)
                             gameMgr.gameInterface.OnBunt(true);
                         else
                             gameMgr.gameInterface.OnSwing(true);
                     }
-                    // 스윙 클립의 타격 순간(스윙 시작 뒤 hitMotionTime) : Unity 에서는 클립 이벤트가 보내는 Hit
-                    if (gameInfo.isSwing && gameInfo.isHit && !hitSent && gameInfo.ballSpeed > 0.0f &&
-                        gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio + Singleton<GameGlobal>.Inst.hitMotionTime / gameInfo.ballSpeed)
+                    // 스윙 클립의 타격 순간(스윙 시작 뒤 hitMotionTime 초) : Unity 에서는 클립 이벤트가 보내는 Hit
+                    if (aiSwung && gameInfo.isHit && !hitSent && Time.time - swingTime >= Singleton<GameGlobal>.Inst.hitMotionTime)
                     {
                         hitSent = true;
                         gameMgr.OnAnimatorEvent(AnimatorEventType.Hit, gameMgr.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_BATTER));

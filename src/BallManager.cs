@@ -126,12 +126,15 @@ public class BallManager
 	}
 
 	/// <summary>
-	/// 공이 방망이에 맞은 자리
+	/// 공이 방망이에 맞은 자리 : 이때부터 공은 타구로 날아간다 (MakeHitBall 은 궤적만 계산하므로,
+	/// 스윙 판정(OnSwing) 이나 AI 의 미리 계산이 만든 궤적은 투구를 멈추지 않는다).
 	/// </summary>
 	public void OnHit(Vector3 hitPos)
 	{
 		if (ballObject != null)
 			ballObject.transform.position = hitPos;
+		ballType = BallType.HitBall;
+		reportImpact = reportEnd = reportDead = false;
 	}
 	#endregion
 
@@ -151,10 +154,7 @@ public class BallManager
 		ballPhysics.SetLHDegree(LH);
 		ballPhysics.SetLRDegree(slice ? LR + sliceAngle * slicePoint : LR);
 		ballPhysics.AddForce(force, true, true, true);
-		ballObject.transform.position = hitPos;
 		destroyTime = -1.0f;
-		ballType = BallType.HitBall;
-		reportImpact = reportEnd = reportDead = false;
 	}
 
 	/// <summary>

@@ -43,7 +43,8 @@ public class AnimTests
 		try
 		{
 			GameManager gm = StartAIGame(out light);
-			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
+			// the first pitch that the AI batter does not put in play (a batted one goes to Hit instead)
+			for (int f = 0; f < 30000 && (gm.GetGameState() != StateType.ThrowStart || gm.gameInfo.isHit); ++f) Frame();
 			Assert.Equal(StateType.ThrowStart, gm.GetGameState());
 
 			Match.Player pitcher = gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_P);

@@ -205,9 +205,6 @@ namespace Match
 
                 case StateType.ThrowStart:
                     aiSwung = hitSent = false;
-                    // PitchAndSteal 의 계산이 타구를 만들어 두었으면, 정해진 투구를 다시 공으로 세운다.
-                    if (gameMgr.ballMgr.ballType != BallType.PitchBall)
-                        gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;

@@ -16,6 +16,8 @@ public class MainUI : UIManager
 			{
 				GameObject go = new GameObject("MainUI");
 				Object.DontDestroyOnLoad(go);
+				// UI 를 그리는 카메라 (uiCamera)
+				new GameObject("Camera", typeof(Camera)).transform.parent = go.transform;
 				s_main = go.AddComponent<MainUI>();
 				s_main.Init();
 			}

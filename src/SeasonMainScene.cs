@@ -84,7 +84,7 @@ public class SeasonMainScene : SeasonSubScene
 	/// </summary>
 	public void OnClickPlay()
 	{
-		seasonMgr.ApplyPlayType(Match.PlayType.View, Match.PlayStyle.All, false);
+		seasonMgr.ApplyPlayType(Match.PlayType.Play, Match.PlayStyle.All, false);
 		OnMatchStart();
 	}
 

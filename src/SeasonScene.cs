@@ -164,18 +164,7 @@ public class SeasonScene : MonoBehaviour, IScene
 		seasonMgr.ApplyNextRound();
 		seasonMgr.OnStatus(SeasonStatus.Playing);
 
-		if (seasonMgr.isPlayHRDerby)
-		{
-			sceneProtocol.OnSend_R_SEASON_HRDERBY_INFO();
-			return;
-		}
-
-		if (seasonMgr.isPlayAllStar)
-		{
-			OnAllStarBreak();
-			return;
-		}
-
+		// 홈런더비/올스타전 차례면 메인에서 경기 시작이 연다(자동 진행은 메인에서 멈춘다).
 		if (!sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true))
 			return;
 

@@ -29,7 +29,7 @@ public class SeasonMatchSimulScene : SeasonSubScene
 		// Exit.
 		WaitingUI.Active(true);
 
-        Match.Instance.Initialize(seasonMgr.matchDataMgr);
+        Match.Instance.Initialize(seasonMgr.matchDataMgr, null, true);
         Match.Instance.Loading();
 
         if (null != seasonMgr.matchDataMgr.gameLoader)

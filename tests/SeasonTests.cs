@@ -341,3 +341,65 @@ public class SeasonTests
 		Singleton<UserBase>.Inst.TeamNo = 1;
 	}
 }
+
+// The season as a player walks it from the main menu: the game modes, the season's level list, a
+// season made, a match of it simulated (SeasonSub.MatchSimulScene through the match simulator), its
+// result pages, and the main screen with the standings that took the result in.
+public class SeasonPlayTests : OnlineTest
+{
+	public SeasonPlayTests() : base(typeof(GameModeScene), typeof(SeasonScene)) { }
+
+	static SeasonScene scene { get { return UnityEngine.Object.FindObjectOfType<SeasonScene>(); } }
+	static SeasonManager season { get { return Singleton<SeasonManager>.Inst; } }
+
+	static bool RunUntilState(SeasonSubScene.Type type)
+	{
+		return UnityEngine.PlayerLoop.RunUntil(() => null != scene && null != scene.sceneMgr && scene.sceneMgr.IsState(type), 30f);
+	}
+
+	// The main menu's play mode, the season card, the first level and the create box's OK.
+	void CreateSeason()
+	{
+		season.Initialize();		// as the app starts: no season of an earlier test
+		Login();
+		season.lobbyInfo.Clear();
+		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GameModeScene && season.lobbyInfo.isInitialzed, 30f));
+		UnityEngine.Object.FindObjectOfType<GameModeScene>().sceneUI.GetComponentInChildren<GameModeItemUI>().OnSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonCreate));
+		MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonCreateSceneUI>().OnCreate();
+		MainUI.GetUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI).OnClick1stBtn();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	// The result screen's pages through to the season's main screen.
+	static void NextPagesToMain()
+	{
+		Assert.True(RunUntilState(SeasonSubScene.Type.MatchResult));
+		for (int page = 0; page < 3 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
+			((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	[Fact]
+	public void ASimulatedMatchOfANewSeasonGoesIntoItsStandings()
+	{
+		CreateSeason();
+		Assert.Equal(1, season.roundNumber);
+		Season.MatchInfo mine = season.GetUserMatchPlay().matchInfo;
+
+		((SeasonMainScene)scene.sceneMgr.currentObject).OnClickSimul();
+		NextPagesToMain();
+
+		Assert.Equal(2, season.roundNumber);
+		Assert.True(mine.isMatchEnd);
+		Season.Team user = season.userTeam;
+		Assert.Equal(1, user.rankInfo.gameCount);
+		int my = mine.homeTeamID == user.teamID ? mine.homeTeamScore : mine.awayTeamScore;
+		int other = mine.homeTeamID == user.teamID ? mine.awayTeamScore : mine.homeTeamScore;
+		Assert.Equal(my > other ? 1 : 0, user.rankInfo.winCount);
+		Assert.Equal(my < other ? 1 : 0, user.rankInfo.loseCount);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(1, team.rankInfo.gameCount);
+	}
+}

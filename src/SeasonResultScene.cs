@@ -70,7 +70,15 @@ public class SeasonResultScene : SeasonSubScene
 			return;
 		}
 
-		// 마지막 페이지: 시즌을 끝낸다(응답에서 다음 시즌 여부를 묻는다).
+		// 마지막 페이지: 포스트시즌이 남았으면 그 대진을 받고(응답이 첫 라운드를 연다), 아니면 시즌을
+		// 끝낸다(응답에서 다음 시즌 여부를 묻는다).
+		SeasonSeries nextSeries = seasonMgr.seasonInfo.nextSeriesType;
+		if (SeasonSeries.PostSeason_C <= nextSeries && nextSeries <= SeasonSeries.PostSeason_S)
+		{
+			seasonMgr.Reset(nextSeries, 0, SeasonMatchStatus.Waiting);
+			sceneProtocol.OnSend_R_SEASON_POSTSEASON_INFO();
+			return;
+		}
 		sceneProtocol.OnSend_R_SEASON_END();
 	}
 }

@@ -128,29 +128,28 @@ public class SeasonScene : MonoBehaviour, IScene
 	}
 
 	/// <summary>
-	/// 라운드를 마친다. isRoundEnd 이면 이번 라운드의 모든 경기 결과를 순위에 넣고 AI 기록을 서버에
-	/// 알린 뒤, 서버가 정해 준 다음 시리즈/라운드로 넘어가 그 라운드 경기를 편성한다.
-	/// 다음 시리즈가 시즌 결과이거나 페넌트레이스가 끝났으면 시즌 보상(시상)을 받고, 홈런더비나
-	/// 올스타전이 잡혀 있으면 그쪽으로, 아니면 시즌 메인으로 간다.
+	/// 라운드를 마친다. isRoundEnd 이면 이번 라운드의 모든 경기 결과를 순위(포스트시즌은 시리즈 승수)에
+	/// 넣고 페넌트레이스면 AI 기록을 서버에 알린 뒤, 서버가 정해 준 다음 시리즈/라운드로 넘어가 그
+	/// 라운드 경기를 편성하고 시즌 메인으로 간다. 페넌트레이스가 끝났으면 시즌 보상(시상)을,
+	/// 포스트시즌이 끝났으면(다음이 시리즈 결과) 포스트시즌 보상을 받는다.
 	/// </summary>
 	public void OnNextRound(bool isRoundEnd)
 	{
 		SeasonInfo info = seasonMgr.seasonInfo;
+		Season.MatchPlaying playing = seasonMgr.GetMatchPlaying();
 
-		if (isRoundEnd && seasonMgr.isPennantRace)
+		if (isRoundEnd && null != playing)
 		{
-			Season.MatchPlaying playing = seasonMgr.GetMatchPlaying();
-			if (null != playing && !playing.IsRoundEnd())
+			if (!playing.IsRoundEnd())
 				seasonMgr.ApplyRoundFinish(false);
 
-			if (seasonMgr.ApplyRoundResult())
+			if (seasonMgr.ApplyRoundResult() && seasonMgr.isPennantRace && !playing.isAllStar)
 				sceneProtocol.OnSend_N_SEASON_MATCHEND(seasonMgr.userTeamLeague);
 		}
 
 		SeasonSeries nextSeries = info.nextSeriesType;
 		int nextRound = info.nextRoundIndex;
-		bool isSeasonEnd = info.isSeasonResult ||
-			(seasonMgr.isPennantRace && SeasonSeries.PennantRace < nextSeries && nextSeries <= SeasonSeries.SeasonEnd) ||
+		bool isSeasonEnd = (seasonMgr.isPennantRace && SeasonSeries.PennantRace < nextSeries && nextSeries <= SeasonSeries.SeasonEnd) ||
 			(seasonMgr.isPennantRace && seasonMgr.pennantRace.maxRoundNumber <= info.roundNumber && isRoundEnd);
 
 		if (isSeasonEnd)
@@ -158,6 +157,20 @@ public class SeasonScene : MonoBehaviour, IScene
 			// 페넌트레이스 종료: 시상(MVP/골든글러브/개인기록)을 정해 서버에 보낸다.
 			sceneProtocol.OnSend_R_SEASON_REWARD();
 			return;
+		}
+
+		if (!seasonMgr.isPennantRace)
+		{
+			if (SeasonSeries.PostSeason_S < nextSeries)
+			{
+				// 포스트시즌 종료: 시리즈 순위 보상을 받는다.
+				sceneProtocol.OnSend_R_SEASON_POSTSEASON_REWARD();
+				return;
+			}
+
+			// 시리즈가 끝났다: 이긴 팀들로 다음 시리즈 대진을 채운다.
+			if (seasonMgr.seriesType < nextSeries)
+				seasonMgr.ApplyNextSeries(nextSeries);
 		}
 
 		seasonMgr.Reset(nextSeries, nextRound, SeasonMatchStatus.Waiting);
@@ -224,6 +237,7 @@ public class SeasonScene : MonoBehaviour, IScene
 		{
 			sceneProtocol.OnSend_N_SEASON_ALLSTAR_SKIP();
 			seasonMgr.ClearAllStarTeams();
+			seasonMgr.ApplyNextRound();		// 올스타전 자리에 이번 라운드 경기를 다시 편성한다
 			sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true);
 			return;
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -401,5 +402,104 @@ public class SeasonPlayTests : OnlineTest
 		Assert.Equal(my < other ? 1 : 0, user.rankInfo.loseCount);
 		foreach (Season.Team team in season.teamMgr.teams)
 			Assert.Equal(1, team.rankInfo.gameCount);
+	}
+
+	// Plays the season on as a player does until the condition holds: auto play in the pennant race,
+	// a simulated match where a derby or all-star break or the post-season waits, the result pages,
+	// the derby's bouts. Auto play's waits are cut short (they count real time).
+	static bool PlayOn(Func<bool> until)
+	{
+		Season.AutoPlayer auto = Singleton<Season.AutoPlayer>.Inst;
+		UnityEngine.PlayerLoop.minFrameMilliseconds = 1;
+		try
+		{
+			for (int step = 0; step < 3000; step++)
+			{
+				UnityEngine.PlayerLoop.RunFrames(5);
+				if (auto.isPlaying)
+				{
+					auto.autoCfg.delayTicks = 10;
+					auto.autoCfg.resultViewTime = 0.01f;
+					continue;
+				}
+				if ((null != WaitingUI.main && WaitingUI.main.isActive) || null == scene || null == scene.sceneMgr)
+					continue;
+				if (until())
+					return true;
+				switch (scene.sceneMgr.currentState)
+				{
+					case SeasonSubScene.Type.SeasonMain:
+						SeasonMainScene main = (SeasonMainScene)scene.sceneMgr.currentObject;
+						if (season.isPennantRace && !season.isPlayHRDerby && !season.isPlayAllStar) main.OnClickAuto();
+						else main.OnClickSimul();
+						break;
+					case SeasonSubScene.Type.MatchResult: ((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage(); break;
+					case SeasonSubScene.Type.HRDerby:
+					case SeasonSubScene.Type.HRDerbyResult: ((SeasonHRDerbyScene)scene.sceneMgr.currentObject).OnClickPlay(); break;
+					case SeasonSubScene.Type.SeasonResult: ((SeasonResultScene)scene.sceneMgr.currentObject).OnNextPage(); break;
+				}
+			}
+			return false;
+		}
+		finally
+		{
+			UnityEngine.PlayerLoop.minFrameMilliseconds = 0;
+		}
+	}
+
+	// Auto play (the main screen's auto button) simulates round after round, each into the
+	// standings, and stops at the round that holds the home run derby.
+	[Fact]
+	public void AutoPlayTakesTheSeasonOnUntilTheHomeRunDerby()
+	{
+		CreateSeason();
+		Assert.True(PlayOn(() => season.isPlayHRDerby));
+
+		Assert.Equal(6, season.roundNumber);
+		Assert.False(Singleton<Season.AutoPlayer>.Inst.isPlaying);
+		Assert.True(scene.sceneMgr.IsState(SeasonSubScene.Type.SeasonMain));
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(5, team.rankInfo.gameCount);
+		int wins = 0, losses = 0;
+		foreach (Season.Team team in season.teamMgr.teams)
+		{
+			wins += team.rankInfo.winCount;
+			losses += team.rankInfo.loseCount;
+		}
+		Assert.Equal(wins, losses);
+	}
+
+	// The season's end as the client's code runs it: the derby and the all-star break of round 6,
+	// the rest of the pennant race, its awards, the post-season's series (C to S, each pairing to
+	// its winner), the post-season's reward by the rank reached, the season's end, and the question
+	// of a next season. The server stand-in pays what the reward answers say.
+	[Fact]
+	public void TheSeasonEndsThroughItsAllStarBreakAndPostSeasonWithItsAwards()
+	{
+		UnityEngine.Random.InitState(7);
+		CreateSeason();
+		GameServer.Account account = server.GetAccount(Gong.Platform.GPSDK.getUser().platformUID);
+
+		Assert.True(PlayOn(() => SeasonSeries.PostSeason_C == season.seriesType));
+		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
+		Assert.Equal(1, season.seasonInfo.allStarIndex);
+		Assert.True(0 < season.rewardInfo.providedRewardInfo.seasonRank);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(10, team.rankInfo.gameCount);
+
+		long gold = account.point;
+		Assert.True(PlayOn(() => SeasonSeries.SeriesResult == season.seasonInfo.nextSeriesType && scene.sceneMgr.IsState(SeasonSubScene.Type.SeasonResult)));
+		Season.ProvidedRewardInfo provided = season.rewardInfo.providedRewardInfo;
+		int rank = season.seasonInfo.seriesRank;
+		Assert.Equal(rank, provided.seriesRank);
+		Assert.True(season.postSeason.IsSeriesEnding(SeasonSeries.PostSeason_S));
+		SeasonPostSeasonRewardData table = SeasonPostSeasonRewardTBL.GetData(rank, 1);
+		Assert.Equal(null == table ? 0 : table.GetRewardCount(), provided.rewardItems.Count);
+		Assert.True(gold < account.point || null == table);
+
+		Assert.True(PlayOn(() => null != MessageBoxUI.main && MessageBoxUI.main.isActive));
+		Assert.False(season.isValid);
+		scene.OnNextSeason(MsgID.Cancel);		// the box's cancel: its widgets are not in the placeholder
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
 	}
 }

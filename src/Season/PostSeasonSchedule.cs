@@ -4,7 +4,8 @@ using UnityEngine;
 namespace Season
 {
     /// <summary>
-    /// 포스트시즌 한 시리즈 대진: 두 팀, 일정표, 승수. 한 팀이 과반을 이기면 시리즈가 끝난다.
+    /// 포스트시즌 한 시리즈 대진: 두 팀, 일정표, 승수. 한 팀이 과반을 이기면(무승부로 과반이 없으면
+    /// 일정이 끝날 때) 시리즈가 끝난다.
     /// </summary>
     public class PostSeasonSchedule
     {
@@ -137,6 +138,9 @@ namespace Season
 
             if (needWinCount <= firstTeam.winCount) winTeamID = firstTeam.teamID;
             else if (needWinCount <= secondTeam.winCount) winTeamID = secondTeam.teamID;
+            // 무승부로 일정이 다 끝나도 과반이 없으면: 더 많이 이긴 팀, 같으면 윗 시드(first) 팀
+            else if (0 < matchSchedule.matchCount && matchSchedule.matchInfos.TrueForAll(x => x.isMatchEnd))
+                winTeamID = (firstTeam.winCount < secondTeam.winCount) ? secondTeam.teamID : firstTeam.teamID;
         }
 
         public void Clear()

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the season mode's answers (season list, start, standings, rounds, match start/end, rewards, end) and the season's home run derby, kept per account.
+// Stand-in for the game server: the season mode's answers (season list, start, standings, rounds, match start/end, rewards, all-star break, post-season, end) and the season's home run derby, kept per account.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,9 @@ namespace GameServer
 		// SeasonSeries values of the client
 		const byte SERIES_PENNANTRACE = 1;
 		const byte SERIES_PENNANTRESULT = 2;
+		const byte SERIES_POSTSEASON_C = 4, SERIES_POSTSEASON_S = 7;
 		const byte SERIES_SERIESRESULT = 8;
+		const int POSTSEASON_CASE = 1;		// the bracket of SeasonPostSeasonTBL the seasons play
 
 		// PlayerPosition values of the client, and "none" for a lineup slot
 		const byte POS_SP = 10, POS_RP = 11, POS_CP = 12;
@@ -32,6 +34,19 @@ namespace GameServer
 			public int awayID, homeID;
 			public int awayScore, homeScore;
 			public bool isEnd;
+		}
+
+		/// <summary>
+		/// One pairing of a post-season series: its two teams (by seed, or the winners of two
+		/// pairings of the series before), its games and, once a team has won most of them, its winner.
+		/// </summary>
+		class PostBracket
+		{
+			public byte series;
+			public int matchNo;
+			public int firstFrom, secondFrom;		// pairings of the series before (0: seeded)
+			public int firstID, secondID, winnerID;
+			public List<SeasonMatch> games = new List<SeasonMatch>();
 		}
 
 		class DerbyRanker
@@ -64,6 +79,7 @@ namespace GameServer
 			public int maxRound;
 			public byte matchState;	// 0 waiting, 1 playing
 			public int hrDerbyIndex;
+			public int allStarIndex;	// all-star breaks played or skipped
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -72,6 +88,9 @@ namespace GameServer
 			public Dictionary<int, int[]> pitcherRecords = new Dictionary<int, int[]>();
 			public Dictionary<int, int> cardExp = new Dictionary<int, int>();
 			public DerbyState derby;
+			public List<PostBracket> brackets;	// the post-season, once the pennant race is over
+			public int seriesRank;				// 1 champion .. 5 out in the first series, 0 not in it
+			public bool isPostSeasonPaid;
 			public int derbyUserHome, derbyUserAway, derbyUserHomeHR, derbyUserAwayHR;
 		}
 
@@ -98,6 +117,11 @@ namespace GameServer
 			On(PROTOCOL_TYPE.N_SEASON_MATCHEND, OnSeasonAIRecords);
 			On(PROTOCOL_TYPE.R_SEASON_BREAKTIME, OnSeasonBreakTime);
 			On(PROTOCOL_TYPE.R_SEASON_REWARD, OnSeasonReward);
+			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_INFO, OnPostSeasonInfo);
+			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHSTART, OnPostSeasonMatchStart);
+			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHEND, OnPostSeasonMatchEnd);
+			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD, OnPostSeasonReward);
+			On(PROTOCOL_TYPE.N_SEASON_ALLSTAR_SKIP, (s, b, e) => { SeasonState st = CurrentSeason(s); if (st != null) st.allStarIndex++; });
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
@@ -287,7 +311,7 @@ namespace GameServer
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Int(s.teamID).UShort(s.year).Byte(s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
-			w.Byte(s.hrDerbyIndex).Byte(0);					// derby index, all-star state
+			w.Byte(s.hrDerbyIndex).Byte(s.allStarIndex);
 			w.Byte(s.prevRank).Byte(0).Byte(0);				// last result: rank, series rank, post season
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
 			w.Int(s.actionPoint);
@@ -452,6 +476,21 @@ namespace GameServer
 		/// </summary>
 		void OnSeasonMatchStart(Session session, BodyReader body, byte enc)
 		{
+			StartMatch(session, body, enc, PROTOCOL_TYPE.A_SEASON_MATCHSTART,
+				(s, homeID, awayID) => s.series == SERIES_PENNANTRACE && null != s.matches.Find(m => m.round == s.roundIndex + 1 && m.homeID == homeID && m.awayID == awayID && !m.isEnd));
+		}
+
+		/// <summary>
+		/// The user's game of this round of the post-season series (same answer as the pennant race's).
+		/// </summary>
+		void OnPostSeasonMatchStart(Session session, BodyReader body, byte enc)
+		{
+			StartMatch(session, body, enc, PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHSTART,
+				(s, homeID, awayID) => null != FindPostGame(s, homeID, awayID));
+		}
+
+		void StartMatch(Session session, BodyReader body, byte enc, PROTOCOL_TYPE answer, Func<SeasonState, int, int, bool> isPending)
+		{
 			body.Byte();			// roster
 			body.Byte();			// play type
 			body.Byte();			// play style
@@ -462,10 +501,9 @@ namespace GameServer
 
 			Account a = session.account;
 			SeasonState s = CurrentSeason(session);
-			int round = (s != null) ? s.roundIndex + 1 : 0;
-			if (s == null || null == s.matches.Find(m => m.round == round && m.homeID == homeID && m.awayID == awayID && !m.isEnd))
+			if (s == null || !isPending(s, homeID, awayID))
 			{
-				session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, new BodyWriter().Byte(3), enc);
+				session.Send(answer, new BodyWriter().Byte(3), enc);
 				return;
 			}
 
@@ -486,7 +524,7 @@ namespace GameServer
 			w.Byte(0).Byte(0);		// added stats
 			w.Byte(0).Byte(0);		// synergies
 			w.Int(0).Int(0);		// uniforms
-			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHSTART, w, enc);
+			session.Send(answer, w, enc);
 		}
 
 		static void WritePlayer(BodyWriter w, int uniqueID, int playerID, int enchant, int condition, int pitcherPos, int pitcherIdx, int batterPos, int batterIdx)
@@ -552,22 +590,48 @@ namespace GameServer
 			body.Int();				// MVP
 
 			SeasonMatch mine = s.matches.Find(m => m.round == round && (m.homeID == s.teamID || m.awayID == s.teamID));
-			int teamResult = 2;		// 0 win, 1 lose, 2 draw
-			if (mine != null && mine.homeScore != mine.awayScore)
-			{
-				bool homeWin = mine.homeScore > mine.awayScore;
-				teamResult = ((mine.homeID == s.teamID) == homeWin) ? 0 : 1;
-			}
-			float rate = GetRewardRate(s.level);
-			int reward = (int)((teamResult == 0 ? 300 : teamResult == 2 ? 150 : 100) * rate);
-			a.point += reward;
-			s.actionPoint += (teamResult == 0) ? 20 : 10;
+			int teamResult = TeamResult(s, mine);
+			int reward = PayMatch(a, s, teamResult);
 
 			BodyWriter w = new BodyWriter().Byte(0);
-			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(0);
+			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(IsSeeded(s) ? 1 : 0);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
 			w.Long(a.point).Int(s.actionPoint).Byte(0);
+			WriteCardExp(w, a, s, teamResult);
+			w.Byte(0).Byte(0);						// missions cleared, bonus rewards
+			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
+			w.Double(180.0).Double(180.0 * s.roundIndex);
+			w.Byte(0);								// used items
+			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, w, enc);
+		}
 
+		/// <summary>
+		/// 0 win, 1 lose, 2 draw (or no game) of the user's team in the game.
+		/// </summary>
+		static int TeamResult(SeasonState s, SeasonMatch mine)
+		{
+			if (mine == null || mine.homeScore == mine.awayScore)
+				return 2;
+			bool homeWin = mine.homeScore > mine.awayScore;
+			return ((mine.homeID == s.teamID) == homeWin) ? 0 : 1;
+		}
+
+		/// <summary>
+		/// The user is paid for a game (more for a win, times the level's reward rate) and gains activity points.
+		/// </summary>
+		static int PayMatch(Account a, SeasonState s, int teamResult)
+		{
+			int reward = (int)((teamResult == 0 ? 300 : teamResult == 2 ? 150 : 100) * GetRewardRate(s.level));
+			a.point += reward;
+			s.actionPoint += (teamResult == 0) ? 20 : 10;
+			return reward;
+		}
+
+		/// <summary>
+		/// The lineup's cards gain experience from the game (more for a win).
+		/// </summary>
+		static void WriteCardExp(BodyWriter w, Account a, SeasonState s, int teamResult)
+		{
 			List<Card> lineup = a.cards.FindAll(c => 0 < c.batNum || c.position == POS_SP);
 			w.Byte(lineup.Count);
 			foreach (Card c in lineup)
@@ -578,11 +642,6 @@ namespace GameServer
 				s.cardExp[c.uniqueID] = exp;
 				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
 			}
-			w.Byte(0).Byte(0);						// missions cleared, bonus rewards
-			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
-			w.Double(180.0).Double(180.0 * s.roundIndex);
-			w.Byte(0);								// used items
-			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, w, enc);
 		}
 
 		/// <summary>
@@ -599,12 +658,13 @@ namespace GameServer
 			}
 			ReadRoundResults(s, body);
 			session.Send(PROTOCOL_TYPE.A_SEASON_BREAKTIME, new BodyWriter().Byte(0).Byte(s.roundIndex).Byte(s.series)
-				.Byte(Ranking(s, s.teamID)).Byte(0).Byte(0).Byte(0), enc);
+				.Byte(Ranking(s, s.teamID)).Byte(0).Byte(IsSeeded(s) ? 1 : 0).Byte(0), enc);
 		}
 
 		/// <summary>
 		/// End of the pennant race: the standing's reward (times the level's rate) is paid, and the
-		/// awards the client chose are paid by rank. A champion opens the next level.
+		/// awards the client chose are paid by rank. A champion opens the next level; the season goes on to
+		/// its post-season (or straight to its result when the level has no bracket).
 		/// </summary>
 		void OnSeasonReward(Session session, BodyReader body, byte enc)
 		{
@@ -635,7 +695,8 @@ namespace GameServer
 			int rankReward = (int)(GetRankReward(rank) * rate);
 			a.point += rankReward + mvp + golden + record;
 			s.prevRank = rank;
-			s.series = SERIES_SERIESRESULT;
+			s.series = BuildPostSeason(s) ? SERIES_POSTSEASON_C : SERIES_SERIESRESULT;
+			s.roundIndex = 0;
 
 			SeasonAccount sa = GetSeasonAccount(a);
 			if (rank == 1 && s.level == sa.openLevel && FindRow("SeasonSpecTBL", s.level + 1) != null)
@@ -644,7 +705,7 @@ namespace GameServer
 				sa.lastWonLevel = sa.openLevel;
 			}
 
-			session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, new BodyWriter().Byte(0).Byte(SERIES_SERIESRESULT)
+			session.Send(PROTOCOL_TYPE.A_SEASON_REWARD, new BodyWriter().Byte(0).Byte(s.series)
 				.Int(mvp).Int(rankReward).Int(golden).Int(record).Byte(0), enc);
 		}
 
@@ -673,6 +734,254 @@ namespace GameServer
 			}
 			GetSeasonAccount(session.account).season = null;
 			session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, new BodyWriter().Byte(0), enc);
+		}
+
+		#endregion
+
+		#region Post-season
+
+		/// <summary>
+		/// Seeds that a bracket of the post-season takes (the highest seed of SeasonPostSeasonTBL).
+		/// </summary>
+		static int PostSeasonSeeds()
+		{
+			int seeds = 0;
+			foreach (string[] row in ReadTable("SeasonPostSeasonTBL"))
+				if (row[0] == "match" && int.Parse(row[1]) == POSTSEASON_CASE)
+					seeds = Math.Max(seeds, Math.Max(int.Parse(row[4]), int.Parse(row[5])));
+			return seeds;
+		}
+
+		/// <summary>
+		/// Whether the user's team stands among the post-season's seeds.
+		/// </summary>
+		static bool IsSeeded(SeasonState s)
+		{
+			int rank = Ranking(s, s.teamID);
+			return 0 < rank && rank <= PostSeasonSeeds();
+		}
+
+		/// <summary>
+		/// The post-season's pairings from the standings: a seeded pairing takes the teams of its
+		/// seeds (seed = rank), the others wait for the winners of the series before.
+		/// </summary>
+		static bool BuildPostSeason(SeasonState s)
+		{
+			List<SeasonTeam> sorted = SortedTeams(s);
+			s.brackets = new List<PostBracket>();
+			foreach (string[] row in ReadTable("SeasonPostSeasonTBL"))
+			{
+				if (row[0] != "match" || int.Parse(row[1]) != POSTSEASON_CASE)
+					continue;
+				int firstSeed = int.Parse(row[4]), secondSeed = int.Parse(row[5]);
+				PostBracket b = new PostBracket { series = byte.Parse(row[2]), matchNo = int.Parse(row[3]), firstFrom = int.Parse(row[6]), secondFrom = int.Parse(row[7]) };
+				b.firstID = (0 < firstSeed && firstSeed <= sorted.Count) ? sorted[firstSeed - 1].teamID : 0;
+				b.secondID = (0 < secondSeed && secondSeed <= sorted.Count) ? sorted[secondSeed - 1].teamID : 0;
+				MakeGames(b);
+				s.brackets.Add(b);
+			}
+			return 0 < s.brackets.Count;
+		}
+
+		/// <summary>
+		/// A pairing's games once both teams are known: one a round of its series, at the first
+		/// team's home where the schedule says so.
+		/// </summary>
+		static void MakeGames(PostBracket b)
+		{
+			if (b.firstID <= 0 || b.secondID <= 0)
+				return;
+			foreach (string[] row in ReadTable("SeasonPostSeasonTBL"))
+			{
+				if (row[0] != "schedule" || int.Parse(row[1]) != b.series)
+					continue;
+				bool firstHome = 0 < int.Parse(row[3]);
+				b.games.Add(new SeasonMatch { round = int.Parse(row[2]), homeID = firstHome ? b.firstID : b.secondID, awayID = firstHome ? b.secondID : b.firstID });
+			}
+		}
+
+		/// <summary>
+		/// The unplayed game of these teams in this round of the current series.
+		/// </summary>
+		static SeasonMatch FindPostGame(SeasonState s, int homeID, int awayID)
+		{
+			if (s.brackets == null)
+				return null;
+			foreach (PostBracket b in s.brackets)
+			{
+				if (b.series != s.series || b.winnerID != 0)
+					continue;
+				SeasonMatch m = b.games.Find(x => x.round == s.roundIndex + 1 && x.homeID == homeID && x.awayID == awayID && !x.isEnd);
+				if (m != null)
+					return m;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// A pairing is won by the team that has won most of its games (as the client counts it).
+		/// </summary>
+		static void RefreshBracket(PostBracket b)
+		{
+			int first = 0, second = 0;
+			foreach (SeasonMatch m in b.games)
+			{
+				if (!m.isEnd || m.homeScore == m.awayScore)
+					continue;
+				int winner = m.homeScore > m.awayScore ? m.homeID : m.awayID;
+				if (winner == b.firstID) first++;
+				else second++;
+			}
+			int need = (b.games.Count >> 1) + 1;
+			b.winnerID = (need <= first) ? b.firstID : (need <= second) ? b.secondID : 0;
+			// draws left no majority when the games ran out: more wins, else the higher seed (first)
+			if (b.winnerID == 0 && b.games.TrueForAll(m => m.isEnd))
+				b.winnerID = (first < second) ? b.secondID : b.firstID;
+		}
+
+		/// <summary>
+		/// The series is over once each of its pairings has a winner: the user's team, if it lost,
+		/// takes the rank of that series; the next series' pairings take the winners, and past the
+		/// last series the season goes to its result (its champion first).
+		/// </summary>
+		static void NextSeries(SeasonState s)
+		{
+			List<PostBracket> series = s.brackets.FindAll(b => b.series == s.series && 0 < b.games.Count);
+			if (series.Exists(b => b.winnerID == 0))
+				return;
+
+			// S lost: 2, A lost: 3, B lost: 4, C lost: 5 (SeasonPostSeasonRewardTBL's types)
+			int lostRank = SERIES_POSTSEASON_S - s.series + 2;
+			foreach (PostBracket b in series)
+			{
+				bool isIn = b.firstID == s.teamID || b.secondID == s.teamID;
+				if (isIn)
+					s.seriesRank = (b.winnerID == s.teamID) ? (s.series == SERIES_POSTSEASON_S ? 1 : 0) : lostRank;
+			}
+
+			s.roundIndex = 0;
+			if (SERIES_POSTSEASON_S <= s.series)
+			{
+				s.series = SERIES_SERIESRESULT;
+				return;
+			}
+			s.series++;
+			foreach (PostBracket b in s.brackets.FindAll(x => x.series == s.series))
+			{
+				PostBracket from;
+				if (0 < b.firstFrom && null != (from = series.Find(x => x.matchNo == b.firstFrom))) b.firstID = from.winnerID;
+				if (0 < b.secondFrom && null != (from = series.Find(x => x.matchNo == b.secondFrom))) b.secondID = from.winnerID;
+				MakeGames(b);
+			}
+		}
+
+		/// <summary>
+		/// The standings' seeds and the post-season's games played so far.
+		/// </summary>
+		void OnPostSeasonInfo(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.brackets == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_INFO, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			int seeds = PostSeasonSeeds();
+			List<SeasonTeam> sorted = SortedTeams(s);
+			BodyWriter w = new BodyWriter().Byte(0).Byte(sorted.Count);
+			for (int i = 0; i < sorted.Count; i++)
+				w.Int(sorted[i].teamID).Byte(i + 1).Byte(i < seeds ? i + 1 : 0);
+
+			List<KeyValuePair<byte, SeasonMatch>> played = new List<KeyValuePair<byte, SeasonMatch>>();
+			foreach (PostBracket b in s.brackets)
+				foreach (SeasonMatch m in b.games)
+					if (m.isEnd) played.Add(new KeyValuePair<byte, SeasonMatch>(b.series, m));
+			w.Byte(played.Count);
+			foreach (KeyValuePair<byte, SeasonMatch> p in played)
+				w.Byte(p.Key).Byte(p.Value.round).Int(p.Value.homeID).Int(p.Value.awayID).Short(p.Value.homeScore).Short(p.Value.awayScore).Int(0).Int(0);
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A round of the series (the user's game, if any, and the others the client simulated):
+		/// its results go into the pairings, the user is paid for its game, and the series (then
+		/// the post-season) moves on once its pairings are won.
+		/// </summary>
+		void OnPostSeasonMatchEnd(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.brackets == null || s.series < SERIES_POSTSEASON_C || SERIES_POSTSEASON_S < s.series)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, new BodyWriter().Byte(1), enc);
+				return;
+			}
+
+			SeasonMatch mine = null;
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int homeID = body.Int(), awayID = body.Int();
+				int homeScore = body.UShort(), awayScore = body.UShort();
+				body.Int(); body.Int();		// pitchers
+				SeasonMatch m = FindPostGame(s, homeID, awayID);
+				if (m == null) continue;
+				m.isEnd = true;
+				m.homeScore = homeScore;
+				m.awayScore = awayScore;
+				if (homeID == s.teamID || awayID == s.teamID) mine = m;
+			}
+			foreach (PostBracket b in s.brackets)
+				if (b.series == s.series) RefreshBracket(b);
+			s.roundIndex++;
+			s.matchState = 0;
+			NextSeries(s);
+
+			int teamResult = TeamResult(s, mine);
+			int reward = (mine != null) ? PayMatch(a, s, teamResult) : 0;
+			BodyWriter w = new BodyWriter().Byte(0);
+			w.Byte(teamResult).Byte(s.series).Byte(s.seriesRank).Byte(s.roundIndex);
+			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(mine != null ? (teamResult == 0 ? 20 : 10) : 0).Int(s.actionPoint);
+			w.Byte(0).Long(a.point);
+			if (mine != null) WriteCardExp(w, a, s, teamResult);
+			else w.Byte(0);
+			w.Int(0).Byte(0).Int(0).Int(0);		// mission
+			w.Double(180.0).Double(20.0);
+			w.Byte(0).Byte(0);					// items, deco items
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, w, enc);
+		}
+
+		/// <summary>
+		/// The post-season's reward, once, by the rank the user's team reached (the items of
+		/// SeasonPostSeasonRewardTBL for that rank and level); the season then waits for its end.
+		/// </summary>
+		void OnPostSeasonReward(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.brackets == null || s.series != SERIES_SERIESRESULT || s.isPostSeasonPaid)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_REWARD, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			s.isPostSeasonPaid = true;
+
+			List<int[]> items = new List<int[]>();
+			foreach (string[] row in ReadTable("SeasonPostSeasonRewardTBL"))
+			{
+				if (int.Parse(row[0]) != s.seriesRank || int.Parse(row[1]) != s.level)
+					continue;
+				for (int i = 2; i + 1 < row.Length; i += 2)
+					if (0 < int.Parse(row[i])) items.Add(new[] { int.Parse(row[i]), int.Parse(row[i + 1]) });
+			}
+			BodyWriter w = new BodyWriter().Byte(0).Byte(SERIES_SERIESRESULT).Int(s.seriesRank).Int(0).Byte(items.Count);
+			foreach (int[] item in items)
+			{
+				PayItem(a, item[0], item[1]);
+				w.Int(item[0]).Int(item[1]);
+			}
+			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_REWARD, w, enc);
 		}
 
 		#endregion

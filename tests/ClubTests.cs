@@ -227,13 +227,12 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	// The match's play data has come: the match start counts down into the match scene (its
-	// countdown screen needs the prefab's labels, so its end is called here), the match starts, the
-	// user's half ends (the match's inning change) and the answer brings the turn versus result back.
+	// The match's play data has come: the match start counts down into the match scene, the match
+	// starts, the user's half ends (the match's inning change) and the answer brings the turn versus
+	// result back.
 	static TurnVersus.MatchReward PlayTurn(out uint matchIDx)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
-		((TurnVersusScene)AppScene.scene).OnMatchStart();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
 		matchIDx = (uint)Match.Instance.gameMgr.gameKeeper.gameNo;
 		Assert.True(Match.GameKeeper.OnSend_INGAME_INNING_CHANGE());

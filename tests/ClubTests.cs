@@ -179,7 +179,7 @@ public class ClubVersusServerTests : System.IDisposable
 		int eventType;
 		Net.GProtocol.OnRecv_E_VERSUS_MATCHING(Answer(PROTOCOL_TYPE.E_VERSUS_MATCHING), out eventType);
 		Assert.Equal("127.0.0.1", vs.matchNetIP);
-		Assert.Equal(server.Port, vs.matchNetPort);
+		Assert.Equal(server.MatchPort, vs.matchNetPort);
 	}
 
 	[Fact]

@@ -562,19 +562,20 @@ namespace GameServer
 
 		uint m_NextVersusMatch = 3001;
 
-		// 찾은 대전 : 모드, 상대 순위 유저
-		readonly Dictionary<uint, int[]> m_VersusMatches = new Dictionary<uint, int[]>();
+		// 찾은 대전 (경기 서버가 치른다)
+		readonly Dictionary<uint, VersusMatch> m_VersusMatches = new Dictionary<uint, VersusMatch>();
 
 		/// <summary>
 		/// The request is taken (0) and the match found at once against the mode's ranker nearest
-		/// the account's point: its number and the match server to play it on (this server's
-		/// address, where the match server's answers are kept).
+		/// the account's point: its number and the match server to play it on.
 		/// </summary>
 		void OnVersusJoin(Session session, BodyReader body, byte enc)
 		{
 			body.Byte();						// roster
 			int mode = body.Byte() == 0 ? 0 : 1;
-			body.Byte(); body.Byte(); body.Byte();	// rule, innings, overall
+			body.Byte();						// rule
+			int inningType = Math.Min(2, (int)body.Byte());
+			body.Byte();						// overall
 
 			Account a = session.account;
 			if (a == null)
@@ -586,9 +587,10 @@ namespace GameServer
 			Ranker rival = m_Rankers[mode].Where(r => r.account == null).OrderBy(r => Math.Abs(r.point - v.point)).First();
 			session.Send(PROTOCOL_TYPE.A_VERSUS_JOIN, new BodyWriter().Byte(0), enc);
 
+			StartMatchServer();
 			uint matchID = m_NextVersusMatch++;
-			m_VersusMatches[matchID] = new[] { mode, rival.userIndex };
-			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(m_Port), enc);
+			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, inningType = inningType, user = a, rival = rival };
+			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(MatchPort), enc);
 		}
 
 		#endregion

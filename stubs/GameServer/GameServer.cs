@@ -82,7 +82,7 @@ namespace GameServer
 			m_Listener = new TcpListener(IPAddress.Loopback, m_Port);
 			m_Listener.Start();
 			m_Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
-			Task.Run(() => AcceptLoop(m_Stop.Token));
+			Task.Run(() => AcceptLoop(m_Listener, m_Handlers, m_Stop.Token));
 
 			if (m_CdnPort == 0)
 				m_CdnPort = FreePort();
@@ -121,20 +121,20 @@ namespace GameServer
 			return port;
 		}
 
-		async Task AcceptLoop(CancellationToken stop)
+		async Task AcceptLoop(TcpListener listener, Dictionary<ushort, Handler> handlers, CancellationToken stop)
 		{
 			while (!stop.IsCancellationRequested)
 			{
 				TcpClient client;
-				try { client = await m_Listener.AcceptTcpClientAsync(stop); }
+				try { client = await listener.AcceptTcpClientAsync(stop); }
 				catch (Exception) { return; }
 				lock (m_Clients) m_Clients.Add(client);
-				Thread t = new Thread(() => Serve(client)) { IsBackground = true, Name = "GameServer client" };
+				Thread t = new Thread(() => Serve(client, handlers)) { IsBackground = true, Name = "GameServer client" };
 				t.Start();
 			}
 		}
 
-		void Serve(TcpClient client)
+		void Serve(TcpClient client, Dictionary<ushort, Handler> handlers)
 		{
 			Session session = new Session(client.GetStream());
 			try
@@ -143,7 +143,7 @@ namespace GameServer
 				byte enc;
 				byte[] body;
 				while (session.Read(out type, out enc, out body))
-					Dispatch(session, type, enc, body);
+					Dispatch(session, handlers, type, enc, body);
 			}
 			catch (Exception e)
 			{
@@ -157,15 +157,16 @@ namespace GameServer
 			}
 		}
 
-		void Dispatch(Session session, ushort type, byte enc, byte[] body)
+		void Dispatch(Session session, Dictionary<ushort, Handler> handlers, ushort type, byte enc, byte[] body)
 		{
+			string name = handlers == m_Handlers ? Name(type) : ((PROTOCOL_TYPE_AX)type).ToString();
 			Handler handler;
-			if (!m_Handlers.TryGetValue(type, out handler))
+			if (!handlers.TryGetValue(type, out handler))
 			{
-				Log.WriteLine("[GameServer] no handler for packet {0}", Name(type));
+				Log.WriteLine("[GameServer] no handler for packet {0}", name);
 				return;
 			}
-			Log.WriteLine("[GameServer] {0}", Name(type));
+			Log.WriteLine("[GameServer] {0}", name);
 			lock (m_Lock)
 				handler(session, new BodyReader(body), enc);
 		}

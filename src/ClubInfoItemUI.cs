@@ -40,6 +40,14 @@ public class ClubInfoItemUI : UIBase
 		SetReward(data.rewardItemID, data.rewardItemCount);
 	}
 
+	// 점령전 구장의 필드 하나 : 이름과 참여 클럽 수
+	public void Apply(Club.OccupyField field)
+	{
+		UIUtil.SetLabel(label_Title, Club.Utility.GetFieldName(field.stadiumID, field.fieldIdx));
+		UIUtil.SetLabel(label_Desc, field.joinCount.ToString());
+		UIUtil.SetLabel(label_Reward, string.Empty);
+	}
+
 	void SetReward(int itemID, int itemCount)
 	{
 		ItemTBLData item = (0 < itemID) ? ItemTBL.GetData(itemID) : null;

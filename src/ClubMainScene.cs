@@ -4,7 +4,7 @@ using Club;
 /// <summary>
 /// The club house sub-scene of a member: on entering it asks for the club's info and its member
 /// list; the daily check and the donation go to the server from here, and their answers refresh
-/// the screen.
+/// the screen; the club occupation opens from here.
 /// </summary>
 public class ClubMainScene : ClubSubScene
 {
@@ -28,6 +28,7 @@ public class ClubMainScene : ClubSubScene
 			subSceneUI.onDailyCheck	= OnDailyCheck;
 			subSceneUI.onDonate		= OnDonate;
 			subSceneUI.onSearch		= OnSearch;
+			subSceneUI.onOccupy		= OnOccupy;
 			subSceneUI.Apply();
 		}
 
@@ -83,5 +84,10 @@ public class ClubMainScene : ClubSubScene
 	void OnSearch()
 	{
 		scene.sceneMgr.Push(Type.Search);
+	}
+
+	void OnOccupy()
+	{
+		scene.sceneMgr.Push(Type.OccupyMain);
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The club house of a member: the club's card and money, its member list, the daily check and
-/// the donation buttons, and a button back to the club search.
+/// the donation buttons, a button to the club occupation and one back to the club search.
 /// </summary>
 public class ClubMainSceneUI : UIBase
 {
@@ -18,8 +18,15 @@ public class ClubMainSceneUI : UIBase
 	public Action	onDailyCheck	{ get; set; }
 	public Action	onDonate		{ get; set; }
 	public Action	onSearch		{ get; set; }
+	public Action	onOccupy		{ get; set; }
 
 	ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
+
+	public override void Init()
+	{
+		base.Init();
+		if (unit_MemberList != null) unit_MemberList.Init();
+	}
 
 	public void Apply()
 	{
@@ -71,5 +78,11 @@ public class ClubMainSceneUI : UIBase
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 		if (onSearch != null) onSearch();
+	}
+
+	public void OnClickOccupy()
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		if (onOccupy != null) onOccupy();
 	}
 }

@@ -24,6 +24,7 @@ public class ClubSceneManager
 		{
 			case ClubSubScene.Type.Main: return new ClubMainScene(scene);
 			case ClubSubScene.Type.Search: return new ClubSearchScene(scene);
+			case ClubSubScene.Type.OccupyMain: return new ClubOccupyMainScene(scene);
 		}
 		return null;
 	}

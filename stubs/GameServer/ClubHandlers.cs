@@ -1,5 +1,5 @@
 // Stand-in for the game server: the club answers (search, create, join, members, daily check,
-// donation) and the versus answers (mode info, rankings, match history), from the clubs and
+// donation, occupy) and the versus answers (mode info, rankings, match history), from the clubs and
 // rankers it holds and the accounts' own club and versus state.
 using System;
 using System.Collections.Generic;
@@ -69,6 +69,7 @@ namespace GameServer
 			public int createTime;
 			public List<ClubMember> members = new List<ClubMember>();
 			public List<int> waiting = new List<int>();		// userKeys asking to join
+			public int occupyApplied;						// the stadium the club applied for this week
 
 			public byte maxMembers { get { return (byte)(CLUB_MIN_MEMBERS + 5 * (level - 1)); } }
 			public byte overall { get { return (byte)(members.Count == 0 ? 0 : members.Sum(m => (int)m.overall) / members.Count); } }
@@ -103,6 +104,7 @@ namespace GameServer
 		partial void RegisterClubHandlers()
 		{
 			SeedClubs();
+			SeedOccupy();
 			SeedRankers();
 			On(PROTOCOL_TYPE.R_CLUB_SEARCH, OnClubSearch);
 			On(PROTOCOL_TYPE.R_CLUB_CREATE, OnClubCreate);
@@ -111,6 +113,9 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_CLUB_MEMBER_LIST, OnClubMemberList);
 			On(PROTOCOL_TYPE.R_CLUB_ATTENDANCE_RECV, OnClubAttendance);
 			On(PROTOCOL_TYPE.R_CLUB_MONEY_DONATION, OnClubDonation);
+			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_INTO, OnClubOccupyInfo);
+			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_DETAIL, OnClubOccupyDetail);
+			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_REGIST, OnClubOccupyRegist);
 			On(PROTOCOL_TYPE.R_VERSUS_INFO, OnVersusInfo);
 			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
 			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
@@ -150,10 +155,11 @@ namespace GameServer
 
 		static ClubMember FindMember(Club c, Account a) { return c == null || a == null ? null : c.members.Find(m => m.userKey == a.userKey); }
 
-		static BodyWriter ClubDetail(BodyWriter w, Club c, int ranking)
+		BodyWriter ClubDetail(BodyWriter w, Club c, int ranking)
 		{
 			w.Int(c.key).Str(c.name).Int(c.emblemKey);
-			w.Int(0).Byte(0);					// occupied stadium, wins
+			OccupyStadium held = m_Occupy.Find(o => o.holder == c);
+			w.Int(held == null ? 0 : held.id).Byte(held == null ? 0 : held.successive);	// occupied stadium, wins
 			w.Byte(c.nation).Byte(c.level).Byte(c.members.Count).Byte(c.maxMembers).Byte(c.overall);
 			w.Long(c.exp).Long(c.actionPoint);
 			w.Str(c.intro).Int(c.createTime).Byte(c.joinType).Byte(c.accessType).Int(ranking);
@@ -429,6 +435,130 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(usePoint).Int(useCash).Int(cp).Int(exp);
 			w.Long(a.point).Long(a.cash).Long(c.clubPoint).Long(c.exp).Long(c.actionPoint);
 			session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION, w, enc);
+		}
+
+		#endregion
+
+		#region Occupy
+
+		// ClubOccupyDefineTBL (Apply_CP, Apply_Level) and ClubOccupyInfoTBL (stadiums, fields).
+		public const int CLUB_OCCUPY_APPLY_CP = 100;
+		public const int CLUB_OCCUPY_APPLY_LEVEL = 3;
+		public const int CLUB_OCCUPY_FIELDS = 5;
+		static readonly int[] OCCUPY_STADIUMS = { 1, 2, 3 };
+
+		// Occupy answer codes.
+		public const byte OCCUPY_NOT_MEMBER = 1;
+		public const byte OCCUPY_LOW_LEVEL = 2;
+		public const byte OCCUPY_NOT_ENOUGH_CP = 3;
+		public const byte OCCUPY_APPLIED = 4;
+		public const byte OCCUPY_NO_STADIUM = 5;
+
+		/// <summary>
+		/// A stadium of this week's occupation: the club that holds it and the clubs that applied.
+		/// </summary>
+		public class OccupyStadium
+		{
+			public int id;
+			public Club holder;
+			public byte successive;			// weeks the holder has kept it
+			public List<Club> applied = new List<Club>();
+		}
+
+		readonly List<OccupyStadium> m_Occupy = new List<OccupyStadium>();
+		int m_OccupyWeek = 1;
+
+		/// <summary>
+		/// The first clubs hold the first stadiums; the last stadium is free.
+		/// </summary>
+		void SeedOccupy()
+		{
+			for (int i = 0; i < OCCUPY_STADIUMS.Length; i++)
+				m_Occupy.Add(new OccupyStadium { id = OCCUPY_STADIUMS[i], holder = i < OCCUPY_STADIUMS.Length - 1 ? m_Clubs[i] : null,
+					successive = (byte)(OCCUPY_STADIUMS.Length - 1 - i) });
+		}
+
+		// Applying is open until the day before the week ends; the contest runs on that last day.
+		static int OccupyStartSeconds() { return Math.Max(0, WeekLeftSeconds() - 86400); }
+
+		Club MemberClub(Account a)
+		{
+			Club c = a == null ? null : FindClub(a.clubKey);
+			return FindMember(c, a) == null ? null : c;
+		}
+
+		/// <summary>
+		/// The week, the stadium the user's club applied for and every stadium with its holder,
+		/// its times and the clubs that applied.
+		/// </summary>
+		void OnClubOccupyInfo(Session session, BodyReader body, byte enc)
+		{
+			Club mine = MemberClub(session.account);
+			if (mine == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO, new BodyWriter().Byte(OCCUPY_NOT_MEMBER), enc);
+				return;
+			}
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(0).Int(m_OccupyWeek).Int(WeekLeftSeconds()).Int(mine.occupyApplied);
+			w.Byte(m_Occupy.Count);
+			foreach (OccupyStadium o in m_Occupy)
+			{
+				w.Int(o.id).Int(o.holder == null ? 0 : o.holder.key).Str(o.holder == null ? string.Empty : o.holder.name);
+				w.Int(o.holder == null ? 0 : o.holder.emblemKey).Byte(o.successive);
+				w.Int(OccupyStartSeconds()).Int(WeekLeftSeconds()).Int(o.applied.Count);
+			}
+			session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO, w, enc);
+		}
+
+		/// <summary>
+		/// A stadium's fields (no points before the contest) and its holder.
+		/// </summary>
+		void OnClubOccupyDetail(Session session, BodyReader body, byte enc)
+		{
+			int stadiumID = body.Int();
+			OccupyStadium o = m_Occupy.Find(s => s.id == stadiumID);
+			if (o == null || MemberClub(session.account) == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_DETAIL, new BodyWriter().Byte(o == null ? OCCUPY_NO_STADIUM : OCCUPY_NOT_MEMBER), enc);
+				return;
+			}
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(o.id).Byte(0).Byte(0).Byte(CLUB_OCCUPY_FIELDS);
+			for (int i = 0; i < CLUB_OCCUPY_FIELDS; i++)
+				w.Byte(i).Byte(i).Long(0).Byte(0).Int(o.applied.Count);
+			w.Int(o.holder == null ? 0 : o.holder.key).Str(o.holder == null ? string.Empty : o.holder.name).Int(o.holder == null ? 0 : o.holder.emblemKey);
+			session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_DETAIL, w, enc);
+		}
+
+		/// <summary>
+		/// A club applies for one stadium a week, from the level and with the club points of the
+		/// table; the points are paid from the club's.
+		/// </summary>
+		void OnClubOccupyRegist(Session session, BodyReader body, byte enc)
+		{
+			int stadiumID = body.Int();
+			body.Byte();						// the member's level
+			Club c = MemberClub(session.account);
+			OccupyStadium o = m_Occupy.Find(s => s.id == stadiumID);
+			byte ret = CLUB_OK;
+			if (c == null)
+				ret = OCCUPY_NOT_MEMBER;
+			else if (o == null)
+				ret = OCCUPY_NO_STADIUM;
+			else if (c.occupyApplied != 0)
+				ret = OCCUPY_APPLIED;
+			else if (c.level < CLUB_OCCUPY_APPLY_LEVEL)
+				ret = OCCUPY_LOW_LEVEL;
+			else if (c.clubPoint < CLUB_OCCUPY_APPLY_CP)
+				ret = OCCUPY_NOT_ENOUGH_CP;
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST, new BodyWriter().Byte(ret), enc);
+				return;
+			}
+			c.clubPoint -= CLUB_OCCUPY_APPLY_CP;
+			c.occupyApplied = o.id;
+			o.applied.Add(c);
+			session.Send(PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST, new BodyWriter().Byte(CLUB_OK).Int(o.id).Int(CLUB_OCCUPY_APPLY_CP).Long(c.clubPoint), enc);
 		}
 
 		#endregion

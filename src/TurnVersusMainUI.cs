@@ -22,6 +22,12 @@ public class TurnVersusMainUI : UIBase
 	public Action<MatchInfo>	onInfo		{ get; set; }
 	public Action<MatchInfo>	onPush		{ get; set; }
 
+	public override void Init()
+	{
+		base.Init();
+		if (unit_MatchList != null) unit_MatchList.Init();
+	}
+
 	public void Apply(TurnVersusManager mgr)
 	{
 		if (mgr == null || mgr.weeklyInfo == null) return;

@@ -21,6 +21,8 @@ public abstract class OnlineTest : IDisposable
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
+		// A fresh device: no guest of an earlier test signs itself in again beside the test's own login.
+		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = TextWriter.Null;
 		server.Start();

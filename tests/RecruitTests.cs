@@ -10,7 +10,10 @@ using Gong.Platform;
 // recruit scene's auction, scout and piece screens and the mailbox's item exchange are used.
 public class RecruitTests : OnlineTest
 {
-	public RecruitTests() : base(typeof(PlayerRecruitScene), typeof(MailBoxScene)) { }
+	public RecruitTests() : base(typeof(PlayerRecruitScene), typeof(MailBoxScene))
+	{
+		TeamManageScreenTests.ForgetCards();
+	}
 
 	static PlayerRecruitScene Recruit(PlayerRecruitSubScene.Type type)
 	{
@@ -44,6 +47,7 @@ public class RecruitTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => account.cards.Count == cards + 1, 30f));
 		PlayerLoop.RunFrames(3);
 		Assert.Equal(select.playerID, account.cards.Last().playerID);
+		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards.Last().uniqueID));
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.True(account.point < gold);
 	}
@@ -83,6 +87,7 @@ public class RecruitTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => account.cards.Count == cards + 1, 30f));
 		Assert.Equal(slot.playerUID, account.cards.Last().playerID);
 		PlayerLoop.RunFrames(3);
+		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards.Last().uniqueID));
 		Assert.True(slot.isHave);
 	}
 

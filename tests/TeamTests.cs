@@ -315,3 +315,58 @@ public class TeamTests
 	}
 }
 
+
+// The team manage screens reached from the main menu by the player's clicks, against the server
+// stand-in: each test logs a guest in and leaves through OnlineTest.
+public class TeamManageScreenTests : OnlineTest
+{
+	public TeamManageScreenTests() : base(typeof(TeamManageScene))
+	{
+		ForgetCards();
+	}
+
+	// Cards and rosters of an earlier login in this process are not what the next login loads.
+	internal static void ForgetCards()
+	{
+		CardManager cards = Singleton<CardManager>.Inst;
+		foreach (PlayerBase p in cards.GetPlayers()) cards.RemoveCard(p.uniqueID);
+		Singleton<RosterManager>.Inst.Initialize();
+	}
+
+	static T Active<T>() where T : UnityEngine.Component
+	{
+		return System.Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), c => c.gameObject.activeInHierarchy);
+	}
+
+	// The main menu's team management button: the team manage scene opens on its roster screen.
+	static TeamManageScene TeamManage()
+	{
+		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_TeamManagement();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is TeamManageScene && ((TeamManageScene)AppScene.scene).sceneMgr.currentScene is TeamManageRosterScene, 30f));
+		return (TeamManageScene)AppScene.scene;
+	}
+
+	// Three cards out of the lineup, picked by the trade screen's own auto-select, are traded for
+	// the one offer; the offer taken, its player joins the cards and the three are gone.
+	[Fact]
+	public void TradeGivesThreeSpareCardsForTheOfferTaken()
+	{
+		GameServer.Account account = Login();
+		Assert.Equal(3, Singleton<CardManager>.Inst.GetNonRosterPlayers().Count);
+
+		TeamManageScene scene = TeamManage();
+		Click("button_Trade");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerTradeScene, 30f));
+		PlayerTradeScene trade = (PlayerTradeScene)scene.sceneMgr.currentScene;
+		Active<PlayerTradeTargetListUI>().AutoSelect_Three();
+		Active<PlayerTradeInfoUI>().ClickTradeBtn();
+		Active<PlayerTradePopupUI>().OnClickTradeBtn();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => trade.lstSuggestData != null, 30f));
+		Assert.Equal(22, account.cards.Count);
+		Active<PlayerTradeSuggestUI>().OnClick_OK();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => account.cards.Count == 23, 30f));
+		UnityEngine.PlayerLoop.RunFrames(3);
+		Assert.Null(Singleton<CardManager>.Inst.FindCard(1031));
+		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards[22].uniqueID));
+	}
+}

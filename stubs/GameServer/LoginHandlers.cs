@@ -195,8 +195,9 @@ namespace GameServer
 				w.Int(0);						// enchant point
 			}
 			w.UShort(0);						// training stats
-			w.Byte(a.cards.Count);				// lineup of roster 1
-			foreach (Card c in a.cards)
+			List<Card> lineup = a.cards.FindAll(c => c.position != 0 || c.batNum != 0);	// (0, 0): out of the lineup
+			w.Byte(lineup.Count);				// lineup of roster 1
+			foreach (Card c in lineup)
 				w.Byte(1).Byte(c.position).Byte(c.batNum).Int(c.uniqueID).Byte(0);
 			w.Byte(0);							// cards in training
 			w.Byte(0);							// favourite players

@@ -150,6 +150,34 @@ namespace GameServer
 			return c;
 		}
 
+		/// <summary>
+		/// A new card as the answers and the card open event carry it: unique id, player, enchant,
+		/// recharges, skill, price and rental state.
+		/// </summary>
+		static BodyWriter WriteNewCard(BodyWriter w, Card c, long price)
+		{
+			return w.Int(c.uniqueID).Int(c.playerID).Byte(c.enchant).Byte(3).Int(0).Long(price).Byte(0);
+		}
+
+		/// <summary>
+		/// A card that the answer names only by its player reaches the client before the answer,
+		/// as a card open event (E_CARD_OPEN) of the item it came from.
+		/// </summary>
+		void SendCardOpen(Session session, int openItemID, Card c)
+		{
+			session.Send(PROTOCOL_TYPE.E_CARD_OPEN, WriteNewCard(new BodyWriter().Int(openItemID).Byte(1), c, BasePrice(c.playerID, c.enchant)));
+		}
+
+		// A count (one byte) and that many ints, as the client's lists of unique ids go.
+		static List<int> ReadInts(BodyReader body)
+		{
+			int n = body.Byte();
+			List<int> list = new List<int>();
+			for (int i = 0; i < n; i++)
+				list.Add(body.Int());
+			return list;
+		}
+
 		static int PieceCount(Account a)
 		{
 			Item i = a.items.Find(x => x.itemID == PIECE_ITEM_ID);
@@ -171,6 +199,12 @@ namespace GameServer
 		{
 			ExpireListings();
 			return m_Market.FindAll(l => l.sellerKey == a.userKey);
+		}
+
+		// The seller's failed listing of that number, to relist or take back (null: none).
+		Listing FailedListing(Account a, long tradeNo)
+		{
+			return MyListings(a).Find(x => x.tradeNo == tradeNo && x.stat == 2);
 		}
 
 		int RegistCount(Account a)
@@ -388,7 +422,7 @@ namespace GameServer
 			if (ret == 0)
 			{
 				a.point -= price;
-				AddCard(a, playerID, enchant);
+				SendCardOpen(session, 0, AddCard(a, playerID, enchant));
 				if (best.sellerKey == 0)
 					m_Market.Remove(best);
 				else
@@ -504,7 +538,7 @@ namespace GameServer
 		{
 			Account a = session.account;
 			long tradeNo = body.Long();
-			Listing l = MyListings(a).Find(x => x.tradeNo == tradeNo && x.stat == 2);
+			Listing l = FailedListing(a, tradeNo);
 			if (l == null)
 			{
 				session.Send(PROTOCOL_TYPE.A_AUCTION_REREGIST_INFO, new BodyWriter().Int(1), enc);
@@ -527,7 +561,7 @@ namespace GameServer
 			body.Byte();	// enchant
 			long price = body.Long();
 
-			Listing l = MyListings(a).Find(x => x.tradeNo == tradeNo && x.stat == 2);
+			Listing l = FailedListing(a, tradeNo);
 			long market = l != null ? MarketPrice(l.playerID, l.enchant) : 0;
 			long fee = price / 100;
 			int ret = 0;
@@ -608,7 +642,7 @@ namespace GameServer
 		{
 			Account a = session.account;
 			long tradeNo = body.Long();
-			Listing l = MyListings(a).Find(x => x.tradeNo == tradeNo && x.stat == 2);
+			Listing l = FailedListing(a, tradeNo);
 			if (l == null)
 			{
 				session.Send(PROTOCOL_TYPE.A_AUCTION_FAILED_RECV, new BodyWriter().Int(1), enc);
@@ -773,7 +807,7 @@ namespace GameServer
 			s.scouts.Remove(kind);
 			Card card = AddCard(a, p.playerID, p.enchant);
 			w.Byte(0).Byte(kind).Byte(index).Long(a.point).Byte(0);
-			w.Int(card.uniqueID).Int(card.playerID).Byte(card.enchant).Byte(3).Int(0).Long(BasePrice(card.playerID, card.enchant)).Byte(0);
+			WriteNewCard(w, card, BasePrice(card.playerID, card.enchant));
 			session.Send(PROTOCOL_TYPE.A_SCOUT_RECRUIT, w, enc);
 		}
 
@@ -838,7 +872,7 @@ namespace GameServer
 				if (!s.pieceOwned.Contains(slot))
 					s.pieceOwned.Add(slot);
 				int playerID = PiecePlayer(slot);
-				AddCard(a, playerID, 0);
+				SendCardOpen(session, PIECE_ITEM_ID, AddCard(a, playerID, 0));
 				w.Byte(slot).Int(PIECE_BUY_GOLD).Long(a.point).Int(playerID).Byte(0).Long(MarketPrice(playerID, 0)).UShort(PIECE_NEED);
 			}
 			session.Send(PROTOCOL_TYPE.A_PIECE_EXCHANGE, w, enc);
@@ -875,7 +909,7 @@ namespace GameServer
 		List<Offer> MakeOffers(int count)
 		{
 			List<Offer> offers = new List<Offer>();
-			for (byte i = 0; i < count; i++)
+			for (byte i = 1; i <= count; i++)
 			{
 				int playerID = s_PlayerPool[m_Random.Next(s_PlayerPool.Length)];
 				offers.Add(new Offer { index = i, playerID = playerID, price = BasePrice(playerID, 0) });
@@ -912,11 +946,10 @@ namespace GameServer
 			byte overallUp = body.Byte();
 			byte league = body.Byte();
 			byte division = body.Byte();
-			int n = body.Byte();
+			List<int> uids = ReadInts(body);
 			List<Card> cards = new List<Card>();
-			for (int i = 0; i < n; i++)
+			foreach (int uid in uids)
 			{
-				int uid = body.Int();
 				Card c = a.cards.Find(x => x.uniqueID == uid);
 				if (c != null && !cards.Contains(c))
 					cards.Add(c);
@@ -924,7 +957,7 @@ namespace GameServer
 
 			long cash = offerUp != 0 ? TRADE_REOFFER_CASH : 0;
 			byte ret = TRADE_OK;
-			if (cards.Count < 3 || cards.Count != n || s.offers.Count > 0 || a.cash < cash)
+			if (cards.Count < 3 || cards.Count != uids.Count || s.offers.Count > 0 || a.cash < cash)
 				ret = TRADE_FAILED;
 
 			BodyWriter w = new BodyWriter().Byte(ret).Byte(offerUp).Byte(overallUp).Byte(league).Byte(division);
@@ -967,7 +1000,7 @@ namespace GameServer
 			s.offers.Clear();
 			Card card = AddCard(a, o.playerID, 0);
 			BodyWriter w = new BodyWriter().Byte(TRADE_OK).Byte(TRADE_OK).Int(0).Long(a.point);
-			w.Int(card.uniqueID).Int(card.playerID).Byte(card.enchant).Byte(3).Int(0).Long(o.price).Byte(0);
+			WriteNewCard(w, card, o.price);
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_TRADE_SELECT, w, enc);
 		}
 
@@ -1023,10 +1056,7 @@ namespace GameServer
 			byte isEvent = body.Byte();
 			int uid = body.Int();
 			int count = body.Short();
-			int n = body.Byte();
-			List<int> invenIDs = new List<int>();
-			for (int i = 0; i < n; i++)
-				invenIDs.Add(body.Int());
+			List<int> invenIDs = ReadInts(body);
 
 			Exchange ex = isEvent == 0 ? Array.Find(s_Exchanges, x => x.uid == uid) : null;
 			int done;

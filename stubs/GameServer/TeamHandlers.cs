@@ -35,8 +35,9 @@ namespace GameServer
 		public int nextUID = 7001;
 
 		/// <summary>
-		/// What a new account holds for team management: a bench and a bullpen, four
-		/// grade 1 bats, transcend stones, a team uniform and two empty training slots.
+		/// What a new account holds for team management: a bench and a bullpen, three spare
+		/// cards out of the roster (to trade), four grade 1 bats, transcend stones, a team uniform
+		/// and two empty training slots.
 		/// </summary>
 		public void AddTeamDefaults()
 		{
@@ -46,6 +47,8 @@ namespace GameServer
 				cards.Add(new Card { uniqueID = 1011 + i, playerID = 10016 + i, position = 13, batNum = (byte)(10 + i) });
 				cards.Add(new Card { uniqueID = 1021 + i, playerID = 10010 + i, position = 11, batNum = (byte)(1 + i) });
 			}
+			for (int i = 0; i < 3; i++)
+				cards.Add(new Card { uniqueID = 1031 + i, playerID = 10022 + i });
 			for (int i = 0; i < 4; i++)
 				equips.Add(new Equip { uniqueID = nextUID++, itemID = GameServer.EQUIP_GRADE1_ITEM });
 			items.Add(new Item { uniqueID = 5101, itemID = GameServer.TRANSCEND_STONE_ITEM, count = 4 });
@@ -501,10 +504,7 @@ namespace GameServer
 		void OnUnequipItem(Session session, BodyReader body, byte enc)
 		{
 			int cardUID = body.Int();
-			int count = body.Byte();
-			List<int> uids = new List<int>();
-			for (int i = 0; i < count; i++)
-				uids.Add(body.Int());
+			List<int> uids = ReadInts(body);
 
 			Account a = session.account;
 			if (a == null || FindCard(a, cardUID) == null || uids.Exists(u => !a.equips.Exists(e => e.uniqueID == u && e.playerUID == cardUID)))
@@ -529,10 +529,7 @@ namespace GameServer
 		void OnEquipExpUp(Session session, BodyReader body, byte enc)
 		{
 			int eqUID = body.Int();
-			int count = body.Byte();
-			List<int> mats = new List<int>();
-			for (int i = 0; i < count; i++)
-				mats.Add(body.Int());
+			List<int> mats = ReadInts(body);
 			int itemCount = body.Byte();
 			for (int i = 0; i < itemCount; i++)
 			{
@@ -587,9 +584,7 @@ namespace GameServer
 		void OnEquipTranscend(Session session, BodyReader body, byte enc)
 		{
 			int eqUID = body.Int();
-			int count = body.Byte();
-			for (int i = 0; i < count; i++)
-				body.Int();
+			ReadInts(body);		// the stones' unique ids
 
 			Account a = session.account;
 			Equip target = a != null ? a.equips.Find(e => e.uniqueID == eqUID) : null;
@@ -631,10 +626,7 @@ namespace GameServer
 		/// </summary>
 		void OnEquipMix(Session session, BodyReader body, byte enc)
 		{
-			int count = body.Byte();
-			List<int> uids = new List<int>();
-			for (int i = 0; i < count; i++)
-				uids.Add(body.Int());
+			List<int> uids = ReadInts(body);
 
 			Account a = session.account;
 			List<Equip> mats = new List<Equip>();
@@ -688,10 +680,8 @@ namespace GameServer
 
 		#region Uniform
 
-		/// <summary>
-		/// The uniform goes on each roster asked for (taking off what that roster wore).
-		/// </summary>
-		void OnEquipUniform(Session session, BodyReader body, byte enc)
+		// The uniforms (inventory id) and the roster each goes on or off.
+		static List<KeyValuePair<int, byte>> ReadUniformAsks(BodyReader body)
 		{
 			int count = body.Byte();
 			List<KeyValuePair<int, byte>> asks = new List<KeyValuePair<int, byte>>();
@@ -700,6 +690,15 @@ namespace GameServer
 				int invenID = body.Int();
 				asks.Add(new KeyValuePair<int, byte>(invenID, body.Byte()));
 			}
+			return asks;
+		}
+
+		/// <summary>
+		/// The uniform goes on each roster asked for (taking off what that roster wore).
+		/// </summary>
+		void OnEquipUniform(Session session, BodyReader body, byte enc)
+		{
+			List<KeyValuePair<int, byte>> asks = ReadUniformAsks(body);
 
 			Account a = session.account;
 			if (a == null || asks.Count == 0 || asks.Exists(p => !a.items.Exists(i => i.uniqueID == p.Key && i.itemID == UNIFORM_ITEM) || p.Value != 1))
@@ -724,13 +723,7 @@ namespace GameServer
 
 		void OnUnequipUniform(Session session, BodyReader body, byte enc)
 		{
-			int count = body.Byte();
-			List<KeyValuePair<int, byte>> asks = new List<KeyValuePair<int, byte>>();
-			for (int i = 0; i < count; i++)
-			{
-				int invenID = body.Int();
-				asks.Add(new KeyValuePair<int, byte>(invenID, body.Byte()));
-			}
+			List<KeyValuePair<int, byte>> asks = ReadUniformAsks(body);
 
 			Account a = session.account;
 			int bits = 0;

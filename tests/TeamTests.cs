@@ -35,16 +35,6 @@ public class TeamTests
 		Assert.False(top.isTranscend);
 	}
 
-	// The scene tests end on the main menu with no way back, as a user's session would, so the next
-	// test starts from there.
-	static void LeaveToMainMenu()
-	{
-		UnityEngine.PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
-		AppScene.Load(SceneType.MainMenuScene, true);
-		UnityEngine.PlayerLoop.RunFrames(1);
-		UnityEngine.PlayerLoop.Reset();
-	}
-
 	// A logged-in user of the game server stand-in: the login's loads go through the client's own
 	// load handlers (cards, rosters, items, equipment), then each team manage request is sent by
 	// Net.GProtocol and its answer read by the matching OnRecv handler.
@@ -252,69 +242,7 @@ public class TeamTests
 			Assert.True(uniform.xEquipSlot[1]);
 		}
 	}
-
-	// From the team manage scene's enchant screen: an enchant with no material picked is refused by
-	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
-	// answer leaves the material used up.
-	[Fact]
-	public void EnchantScreenRefusesWithoutMaterialAndEnchantsWithOne()
-	{
-		using (Online online = new Online("team-enchant-screen"))
-		{
-			UnityEngine.PlayerLoop.Reset();
-			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
-			AppScene.Load(SceneType.TeamManageScene, 0, true);
-			UnityEngine.PlayerLoop.RunFrames(2);
-			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
-			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
-
-			Assert.True(scene.ChangeScene(TeamManageSubScene.Type.PlayerEnchant));
-			PlayerEnchantScene enchant = Assert.IsType<PlayerEnchantScene>(scene.sceneMgr.currentScene);
-
-			PlayerEnchantMaterialListUI list = enchant.uiScene.GetComponentInChildren<PlayerEnchantMaterialListUI>(true);
-			PlayerEnchantInfoUI info = enchant.uiScene.GetComponentInChildren<PlayerEnchantInfoUI>(true);
-			list.OnClickCard(1011);
-			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE));
-			info.OnClick_Enchant();
-			Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
-
-			list.OnClickCard(1012);
-			info.OnClick_Enchant();
-			Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
-			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT, online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT));
-			Assert.Null(Singleton<CardManager>.Inst.FindCard(1012));
-			LeaveToMainMenu();
-		}
-	}
-
-	// From the main menu's team management: the roster screen's Optimize sends the optimizer's
-	// lineup and, once answered, shows it: the first row is the optimizer's first batter.
-	[Fact]
-	public void RosterScreenShowsTheOptimizedBattingOrder()
-	{
-		using (Online online = new Online("team-roster-screen"))
-		{
-			UnityEngine.PlayerLoop.Reset();
-			UnityEngine.PlayerLoop.AddScene("TeamManageScene", typeof(TeamManageScene));
-			AppScene.Load(SceneType.TeamManageScene, 0, true);
-			UnityEngine.PlayerLoop.RunFrames(2);
-			TeamManageScene scene = Assert.IsType<TeamManageScene>(AppScene.scene);
-			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, online.Receive(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO));
-			TeamManageRosterScene roster = Assert.IsType<TeamManageRosterScene>(scene.sceneMgr.currentScene);
-
-			EventDelegate.Execute(roster.uiRoster.transform.Find("button_Optimize").GetComponent<UIButton>().onClick);
-			scene.sceneProtocol.OnRecvMessage(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE, online.Receive(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE));
-			UnityEngine.PlayerLoop.RunFrames(1);
-
-			List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
-			OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
-			UILabel row = roster.uiRoster.transform.Find("goRoot_List/button_Lineup1").GetComponent<UILabel>();
-			Assert.Equal(string.Format("1. {0} {1}", first.position, first.playerBase.name), row.text);
-			LeaveToMainMenu();
-		}
-	}
 }
-
 
 // The team manage screens reached from the main menu by the player's clicks, against the server
 // stand-in: each test logs a guest in and leaves through OnlineTest.
@@ -368,5 +296,57 @@ public class TeamManageScreenTests : OnlineTest
 		UnityEngine.PlayerLoop.RunFrames(3);
 		Assert.Null(Singleton<CardManager>.Inst.FindCard(1031));
 		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards[22].uniqueID));
+	}
+
+	// From the roster screen's enchant button: an enchant with no material picked is refused by
+	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
+	// answer leaves the material used up.
+	[Fact]
+	public void EnchantScreenRefusesWithoutMaterialAndEnchantsWithOne()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Enchant");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerEnchantScene, 30f));
+
+		Active<PlayerEnchantMaterialListUI>().OnClickCard(1011);
+		UnityEngine.PlayerLoop.RunFrames(3);
+		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
+		Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+
+		Active<PlayerEnchantMaterialListUI>().OnClickCard(1012);
+		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
+		Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1012) == null, 30f));
+	}
+
+	// The roster screen's Optimize sends the optimizer's lineup and, once answered, shows it: the
+	// first row is the optimizer's first batter.
+	[Fact]
+	public void RosterScreenShowsTheOptimizedBattingOrder()
+	{
+		Login();
+		TeamManage();
+		List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
+		OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
+		string row = string.Format("1. {0} {1}", first.position, first.playerBase.name);
+
+		Click("button_Optimize");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text == row, 30f));
+	}
+
+	// Two batters picked on the roster screen, one row and then another, change places: the first
+	// row shows the one who batted second.
+	[Fact]
+	public void RosterScreenSwapsTwoBattersInTheOrder()
+	{
+		Login();
+		Roster roster = ((TeamManageRosterScene)TeamManage().sceneMgr.currentScene).roster;
+		PlayerBase second = roster.GetLineupBatters()[1];
+
+		Click("button_Lineup1");
+		Click("button_Lineup2");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.GetLineupBatters()[0] == second, 30f));
+		Assert.EndsWith(second.name, UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text);
 	}
 }

@@ -109,5 +109,7 @@ public class RecruitTests : OnlineTest
 		int made = stones() - before;
 		Assert.Equal(pieces / 5, made);
 		Assert.Equal(pieces - made * 5, account.items.Where(x => x.itemID == GameServer.GameServer.PIECE_ITEM_ID).Sum(x => x.count));
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(stones(), Singleton<ItemManager>.Inst.GetItemByItemID(42100001).nStackCount);
 	}
 }

@@ -168,6 +168,19 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.E_CARD_OPEN, WriteNewCard(new BodyWriter().Int(openItemID).Byte(1), c, BasePrice(c.playerID, c.enchant)));
 		}
 
+		/// <summary>
+		/// Items got reach the client before the answer as a package open event (E_PACKAGE_OPEN) of
+		/// that item: what was got, then the inventory stack it went into (its new count), no
+		/// equipment, and the money held.
+		/// </summary>
+		void SendPackageOpen(Session session, Account a, Item stack, int got)
+		{
+			BodyWriter w = new BodyWriter().Byte(0).Byte(1).Int(stack.itemID).Int(got);
+			w.Byte(1).Int(stack.uniqueID).Int(stack.itemID).Int(stack.count);
+			w.Byte(0).Int(0).Int(0).Int(0).Long(a.point).Long(a.cash).Long(a.mileage).Int(stack.itemID);
+			session.Send(PROTOCOL_TYPE.E_PACKAGE_OPEN, w);
+		}
+
 		// A count (one byte) and that many ints, as the client's lists of unique ids go.
 		static List<int> ReadInts(BodyReader body)
 		{
@@ -903,7 +916,7 @@ namespace GameServer
 		static void WriteOffers(BodyWriter w, List<Offer> offers)
 		{
 			foreach (Offer o in offers)
-				w.Byte(o.index).Byte(1).Int(0).Int(o.playerID).Long(o.price);
+				w.Byte(o.index).Byte(0).Int(0).Int(o.playerID).Long(o.price);		// type 0: a player
 		}
 
 		List<Offer> MakeOffers(int count)
@@ -1090,6 +1103,7 @@ namespace GameServer
 					a.items.Add(reward = new Item { uniqueID = m_NextItemUID++, itemID = ex.rewardItem });
 				reward.count += count;
 				s.exchanged[uid] = done + count;
+				SendPackageOpen(session, a, reward, count);
 
 				w.Int(uid).Short(count).Int(ex.rewardItem).Long(a.point);
 				w.Byte(mats.Count);

@@ -123,3 +123,29 @@ public class MainMenuTests
 		PlayerLoop.exceptionCount = 0;
 	}
 }
+
+// The modes through the game's code against the server stand-in, from a guest's login.
+public class OnlineModesTests : OnlineTest
+{
+	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene)) { }
+
+	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
+	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's.
+	[Fact]
+	public void FreeGoldSpinCreditsTheServersRewardToTheMoneyShown()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point;
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Roulette();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && Singleton<RouletteManager>.Inst.GetRouletteData(Roulette.eType.GOLD) != null, 30f));
+		Assert.Equal(1, Singleton<RouletteManager>.Inst.freeRouletteCount);
+
+		((RouletteScene)AppScene.scene).sceneUI.OnClick_SpinGold();
+		Assert.True(PlayerLoop.RunUntil(() => Singleton<RouletteManager>.Inst.freeRouletteCount == 0, 30f));
+		PlayerLoop.RunFrames(1);
+		Assert.True(account.point > gold);
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
+	}
+}

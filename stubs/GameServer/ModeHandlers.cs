@@ -22,7 +22,8 @@ namespace GameServer
 		const byte COLLECTION_NOT_ENOUGH = 3;
 
 		// Item IDs that are money (ItemTBL)
-		const int ITEM_GOLD = 49900001, ITEM_CASH = 49900002, ITEM_MILEAGE = 49900003;
+		public const int ITEM_GOLD = 49900001;
+		const int ITEM_CASH = 49900002, ITEM_MILEAGE = 49900003;
 
 		// What the modes keep per account.
 		class ModeState

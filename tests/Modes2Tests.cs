@@ -148,4 +148,19 @@ public class Modes2ToolTests : IDisposable
 		Time.timeScale = 1f;
 		UnityEngine.Object.Destroy(go);
 	}
+
+	// 디버그 도구 AppMoveTester: its GUI button "미션 명예의전당", pressed as the player's click presses
+	// it, moves by its link (AppMoveTBL 300/4) to the mission scene's hall of fame.
+	[Fact]
+	public void AppMoveTesterButtonMovesToTheMissionScenesHallOfFame()
+	{
+		Assert.True(AppData.Initialize());
+		PlayerLoop.AddScene("MissionScene", typeof(MissionScene));
+		AppMoveTester.Build(new GameObject("AppMoveTester"));
+
+		Assert.True(GUI.Press("미션 명예의전당"));
+		PlayerLoop.RunFrames(3);
+		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
+		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
+	}
 }

@@ -138,7 +138,7 @@ public class OnlineModesTests : OnlineTest
 		long gold = account.point;
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Roulette();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && Singleton<RouletteManager>.Inst.GetRouletteData(Roulette.eType.GOLD) != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && GameObject.Find("MainUI/RouletteSceneUI/label_GoldBoard").GetComponent<UILabel>().text != "", 30f));
 		Assert.Equal(1, Singleton<RouletteManager>.Inst.freeRouletteCount);
 
 		((RouletteScene)AppScene.scene).sceneUI.OnClick_SpinGold();
@@ -147,5 +147,31 @@ public class OnlineModesTests : OnlineTest
 		Assert.True(account.point > gold);
 		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
 		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
+	}
+
+	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records; a record's row
+	// opens this week's ranking of its kind as the server holds it (the guest's team and gold).
+	[Fact]
+	public void HallOfFameRecordOpensTheServersRanking()
+	{
+		GameServer.Account account = Login();
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
+		((MissionScene)AppScene.scene).sceneUI.OnClick_HallofFame();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("HallofFameRecord_0") != null, 30f));
+
+		GameObject.Find("HallofFameRecord_0").SendMessage("OnClick");
+		HallofFameRankingBox box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = MainUI.GetUI<HallofFameRankingBox>(UI.HallofFameRankingBox)) != null && box.isActive, 30f));
+		Assert.Equal(HallofFameManager.TYPE.WEEKLY, box.type);
+		Assert.Equal(GameServer.GameServer.HOF_RECORD_POINT, box.subType);
+		HallofFameRankingBoxItem row = box.GetComponentInChildren<HallofFameRankingBoxItem>();
+		System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+		foreach (UILabel label in row.GetComponentsInChildren<UILabel>())
+			shown.Add(label.text);
+		Assert.Contains(account.teamName, shown);
+		Assert.Contains(Manage.Utility.GetMoneyText(account.point), shown);
+		PlayerLoop.exceptionCount = 0;
 	}
 }

@@ -96,7 +96,7 @@ class Commands
 	void Click(string name)
 	{
 		GameObject go = FindActive(name);
-		if (go == null && CallHandler(name)) return;
+		if (go == null && (CallHandler(name) || GUI.Press(name))) return;
 		if (go == null) { m_Out.WriteLine("no active object named " + name); return; }
 		Component button = Widget(go, "UIButton");
 		if (button != null && Get(button, "isEnabled") is bool on && !on) { m_Out.WriteLine("button " + name + " is disabled"); return; }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the immediate-mode GUI, Gizmos and fonts; nothing is drawn and no GUI button is ever pressed.
+// Stand-in for the Unity engine: the immediate-mode GUI, Gizmos and fonts; nothing is drawn, and a GUI button is pressed only by GUI.Press (the player's click naming its text).
 namespace UnityEngine
 {
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
@@ -62,8 +62,30 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) => false;
-		public static bool Button(Rect position, string text, GUIStyle style) => false;
+		public static bool Button(Rect position, string text) => Button(position, text, null);
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			if (s_Pressed == null || text != s_Pressed || !enabled) return false;
+			s_Pressed = null;
+			return true;
+		}
+
+		static string s_Pressed;
+
+		// A press of the GUI button of that text: each active behaviour's OnGUI is run once, as the
+		// engine runs them for a mouse event, and the first Button drawn with that text returns true.
+		public static bool Press(string text)
+		{
+			s_Pressed = text;
+			foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>())
+			{
+				System.Reflection.MethodInfo onGUI = mb.GetType().GetMethod("OnGUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+				if (onGUI != null && mb.isActiveAndEnabled) onGUI.Invoke(mb, null);
+				if (s_Pressed == null) return true;
+			}
+			s_Pressed = null;
+			return false;
+		}
 		public static string TextField(Rect position, string text) => text;
 		public static void DrawTexture(Rect position, Texture image) { }
 	}

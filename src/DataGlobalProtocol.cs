@@ -61,6 +61,7 @@ Debug.LogWarning("##Network : " + type.ToString());
 		case PROTOCOL_TYPE.E_FRIEND_REQUEST:						OnRecv_E_FRIEND_REQUEST(reader);			break;
 		case PROTOCOL_TYPE.A_FRIEND_REQUEST:						OnRecv_A_FRIEND_REQUEST(reader);			break;
 		case PROTOCOL_TYPE.E_DAILY_MISSION_CHECK: OnRecv_E_DAILY_MISSION_CHECK(reader);	break;
+		case PROTOCOL_TYPE.E_HOF_REWARD:          OnRecv_E_HOF_REWARD(reader);			break;
 		case PROTOCOL_TYPE.E_SPACIAL_EVENT:       OnRecv_E_SPACIAL_EVENT(reader);			break;
 		case PROTOCOL_TYPE.A_TUTORIAL_COMPLETE:   OnRecv_A_TUTORIAL_COMPLETE(reader);		break;
 		case PROTOCOL_TYPE.A_AUCTION_WEEKLY_PRICE:OnRecv_A_AUCTION_WEEKLY_GRAPH(reader);		break;
@@ -1177,6 +1178,15 @@ Debug.LogWarning("##Network : " + type.ToString());
                 Singleton<MissionNoticeManager>.Inst.Add(Utility.GetString(data.szMission_Name));
             }
 		}
+	}
+
+	// 명예의 전당 주간 보상: 알림 표시, 명예의 전당을 보고 있으면 보상 창.
+	void OnRecv_E_HOF_REWARD(PacketRead reader)
+	{
+		List<HallofFameRankingData> ranks = null;
+		MissionScene scene = AppScene.scene as MissionScene;
+		if (Net.GProtocol.OnRecv_E_HOF_REWARD(reader, ref ranks).isOK && scene != null && scene.current is HallofFame)
+			((HallofFame)scene.current).RecvReward(ranks.Count, ranks);
 	}
 
     void OnRecv_E_DAILY_UPDATE(PacketRead reader)

@@ -149,7 +149,8 @@ public class OnlineModesTests : OnlineTest
 		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
 	}
 
-	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records; a record's row
+	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records, and the week's
+	// reward event (the guest is first in both record kinds) opens the reward box; a record's row
 	// opens this week's ranking of its kind as the server holds it (the guest's team and gold).
 	[Fact]
 	public void HallOfFameRecordOpensTheServersRanking()
@@ -160,6 +161,10 @@ public class OnlineModesTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
 		((MissionScene)AppScene.scene).sceneUI.OnClick_HallofFame();
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("HallofFameRecord_0") != null, 30f));
+		HallofFameRewardBox reward = MainUI.GetUI<HallofFameRewardBox>(UI.HallofFameRewardBox);
+		Assert.True(reward != null && reward.isActive);
+		Assert.Equal(2, reward.GetComponentsInChildren<HallofFameRankingBoxRewardItem>().Length);
+		reward.OnClick_Close();
 
 		GameObject.Find("HallofFameRecord_0").SendMessage("OnClick");
 		HallofFameRankingBox box = null;

@@ -11,6 +11,7 @@ namespace GameServer
 		public const int HOF_RECORD_CARDS = 2;		// player cards held
 		static readonly int[] HOF_RECORDS = { HOF_RECORD_POINT, HOF_RECORD_CARDS };
 		const int HOF_RANK_MAX = 50;
+		const int HOF_REWARD_RANK = 3;		// the ranks of a record kind that earn the weekly reward
 
 		// HallofFameManager.TYPE of the client
 		const byte HOF_DAILY = 0, HOF_TOTAL = 1, HOF_WEEKLY = 2;
@@ -30,6 +31,7 @@ namespace GameServer
 		{
 			public List<int> rewardedCollections = new List<int>();
 			public int freeRoulette = ROULETTE_FREE_PER_DAY;
+			public int hofRewardWeek;
 		}
 
 		// The roulette boards (Roulette.eType of the client: 0 gold, 1 cash): 8 slots each, a money
@@ -103,6 +105,7 @@ namespace GameServer
 		void OnHofList(Session session, BodyReader body, byte enc)
 		{
 			DateTime now = DateTime.Now;
+			HofReward(session, WeekOfYear(now));
 			int daysLeft = ((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7;
 			if (daysLeft == 0) daysLeft = 7;
 			int secondsLeft = (int)(now.Date.AddDays(daysLeft) - now).TotalSeconds;
@@ -123,6 +126,31 @@ namespace GameServer
 			}
 			w.Byte(0).Byte(0);		// daily and all-time nation records
 			session.Send(PROTOCOL_TYPE.A_HOF_LIST, w);
+		}
+
+		/// <summary>
+		/// The weekly reward, on the account's first hall of fame visit of a week: its rank in each
+		/// record kind where it is among the rewarded ranks (the stand-in keeps no past weeks, so the
+		/// ranking it holds stands for the week closed). Nothing is sent when it earned none.
+		/// </summary>
+		void HofReward(Session session, int week)
+		{
+			Account a = session.account;
+			if (a == null || StateOf(a).hofRewardWeek == week)
+				return;
+			StateOf(a).hofRewardWeek = week;
+
+			List<int> records = new List<int>(HOF_RECORDS);
+			records.RemoveAll(record => { int rank = HofRanking(record).IndexOf(a) + 1; return rank < 1 || HOF_REWARD_RANK < rank; });
+			if (records.Count == 0)
+				return;
+			BodyWriter w = new BodyWriter().Byte(records.Count);
+			foreach (int record in records)
+			{
+				int rank = HofRanking(record).IndexOf(a) + 1;
+				w.Int(record).Long(HofValue(a, record)).Int(rank).Int(rank);		// grade: the rank
+			}
+			session.Send(PROTOCOL_TYPE.E_HOF_REWARD, w);
 		}
 
 		/// <summary>

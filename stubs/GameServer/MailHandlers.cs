@@ -1,4 +1,4 @@
-// Stand-in for the game server: the mail box's welcome mail and the receipt of mails' items into the account.
+// Stand-in for the game server: the mail box's welcome mail, the receipt of mails' items into the account and the deletion of a mail.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -14,6 +14,7 @@ namespace GameServer
 		partial void RegisterMailHandlers()
 		{
 			On(PROTOCOL_TYPE.R_MAIL_RECV, OnMailRecv);
+			On(PROTOCOL_TYPE.R_MAIL_DELETE, OnMailDelete);
 		}
 
 		/// <summary>A new account's mail box: one welcome mail with some gold.</summary>
@@ -51,6 +52,7 @@ namespace GameServer
 				return;
 			}
 
+			DailyMissionDone(a, DAILY_MAIL);
 			int gold = 0, cash = 0, mileage = 0;
 			List<Mail> itemMails = new List<Mail>();
 			foreach (Mail m in taken)
@@ -80,6 +82,23 @@ namespace GameServer
 			w.Byte(0);		// players
 			w.Byte(0);		// equipment
 			session.Send(PROTOCOL_TYPE.A_MAIL_RECV, w, enc);
+		}
+
+		/// <summary>
+		/// A mail the account holds is thrown away with its item; the answer names it.
+		/// </summary>
+		void OnMailDelete(Session session, BodyReader body, byte enc)
+		{
+			int mailUID = body.Int();
+			Account a = session.account;
+			Mail mail = a == null ? null : MailsOf(a).Find(m => m.mailUID == mailUID);
+			if (mail == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_MAIL_DELETE, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			MailsOf(a).Remove(mail);
+			session.Send(PROTOCOL_TYPE.A_MAIL_DELETE, new BodyWriter().Byte(0).Int(mailUID), enc);
 		}
 	}
 }

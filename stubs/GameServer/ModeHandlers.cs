@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -32,6 +32,9 @@ namespace GameServer
 			public List<int> rewardedCollections = new List<int>();
 			public int freeRoulette = ROULETTE_FREE_PER_DAY;
 			public int hofRewardWeek;
+			public DateTime missionDay;
+			public int[] missionCurrent = new int[DAILY_MISSIONS.Length];
+			public bool[] missionRewarded = new bool[DAILY_MISSIONS.Length];
 		}
 
 		// The roulette boards (Roulette.eType of the client: 0 gold, 1 cash): 8 slots each, a money
@@ -65,6 +68,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
 			On(PROTOCOL_TYPE.R_ROULETTE_INFO, OnRouletteInfo);
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
+			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
+			On(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD, OnDailyMissionReward);
 		}
 
 		#region Hall of fame
@@ -309,12 +314,115 @@ namespace GameServer
 			else if (--ticket.count == 0)
 				a.items.Remove(ticket);
 
+			DailyMissionDone(a, DAILY_ROULETTE);
 			int slot = m_Random.Next(ROULETTE_COUNTS[type].Length);
 			PayItem(a, ROULETTE_ITEMS[type], ROULETTE_COUNTS[type][slot]);
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(isFree ? 0 : ticketUID).Byte(type).Byte(slot + 1).Byte(state.freeRoulette);
 			w.Long(a.point).Long(a.cash).Long(a.mileage);
 			session.Send(PROTOCOL_TYPE.A_ROULETTE_RECV, w);
+		}
+
+		#endregion
+
+		#region Daily missions
+
+		// Today's missions (MissionDailyTBL uID): what counts toward each, how many make it, and its
+		// reward item and count. The login counts once the account asks for its missions.
+		const int DAILY_LOGIN = 1, DAILY_ROULETTE = 2, DAILY_MAIL = 3;
+		static readonly int[][] DAILY_MISSIONS =
+		{
+			//			uID,			condition,	reward item,	count
+			new[] {	DAILY_LOGIN,	1,			ITEM_GOLD,		1000 },
+			new[] {	DAILY_ROULETTE,	1,			ITEM_GOLD,		2000 },
+			new[] {	DAILY_MAIL,		1,			ITEM_CASH,		10 },
+		};
+
+		// MissionDailyData.State of the client
+		const byte MISSION_DOING = 0, MISSION_COMPLETE = 1, MISSION_REWARD = 2;
+
+		// The account's missions of today (a new day starts them over).
+		ModeState MissionsOf(Account a)
+		{
+			ModeState s = StateOf(a);
+			if (s.missionDay != DateTime.Today)
+			{
+				s.missionDay = DateTime.Today;
+				s.missionCurrent = new int[DAILY_MISSIONS.Length];
+				s.missionRewarded = new bool[DAILY_MISSIONS.Length];
+			}
+			return s;
+		}
+
+		// One more of what a mission counts, up to its condition.
+		void DailyMissionDone(Account a, int missionUID)
+		{
+			ModeState s = MissionsOf(a);
+			int i = Array.FindIndex(DAILY_MISSIONS, m => m[0] == missionUID);
+			s.missionCurrent[i] = Math.Min(s.missionCurrent[i] + 1, DAILY_MISSIONS[i][1]);
+		}
+
+		static byte MissionState(ModeState s, int i)
+		{
+			if (s.missionRewarded[i]) return MISSION_REWARD;
+			return s.missionCurrent[i] >= DAILY_MISSIONS[i][1] ? MISSION_COMPLETE : MISSION_DOING;
+		}
+
+		/// <summary>
+		/// Today's missions with their progress and state, then no mission event.
+		/// </summary>
+		void OnDailyMissionInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, new BodyWriter().Byte(1).Byte(0).Byte(0).Byte(0).Byte(0).Int(0).Int(0));
+				return;
+			}
+			DailyMissionDone(a, DAILY_LOGIN);
+			ModeState s = MissionsOf(a);
+			BodyWriter w = new BodyWriter().Byte(0).Byte(DAILY_MISSIONS.Length);
+			for (int i = 0; i < DAILY_MISSIONS.Length; ++i)
+				w.Int(DAILY_MISSIONS[i][0]).Byte(s.missionCurrent[i]).Byte(MissionState(s, i));
+			w.Byte(0).Byte(0).Byte(0).Int(0).Int(0);		// event: not open
+			session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, w);
+		}
+
+		/// <summary>
+		/// The rewards of the asked missions that are complete and not yet rewarded are paid; the
+		/// answer names them, then no progress pairs, no event, and the money held.
+		/// </summary>
+		void OnDailyMissionReward(Session session, BodyReader body, byte enc)
+		{
+			int count = body.Byte();
+			List<int> asked = new List<int>();
+			for (int i = 0; i < count; ++i)
+				asked.Add(body.Int());
+
+			Account a = session.account;
+			List<int> paid = new List<int>();
+			if (a != null)
+			{
+				ModeState s = MissionsOf(a);
+				for (int i = 0; i < DAILY_MISSIONS.Length; ++i)
+				{
+					if (!asked.Contains(DAILY_MISSIONS[i][0]) || MissionState(s, i) != MISSION_COMPLETE) continue;
+					s.missionRewarded[i] = true;
+					PayItem(a, DAILY_MISSIONS[i][2], DAILY_MISSIONS[i][3]);
+					paid.Add(DAILY_MISSIONS[i][0]);
+				}
+			}
+			if (paid.Count == 0)
+			{
+				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_REWARD, new BodyWriter().Byte(1));
+				return;
+			}
+			BodyWriter w = new BodyWriter().Byte(0).Byte(paid.Count);
+			foreach (int uid in paid)
+				w.Int(uid);
+			w.Byte(0).Byte(0).Byte(0);		// progress pairs, event open and count
+			w.Long(a.point).Long(a.cash).Long(a.mileage);
+			session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_REWARD, w);
 		}
 
 		#endregion

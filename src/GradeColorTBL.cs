@@ -34,11 +34,6 @@ public abstract class GradeColorTBL<TBL, DATA> : ListTBL<TBL, DATA>
 
 	static public DATA GetData(int value)
 	{
-		foreach (DATA data in Singleton<TBL>.Inst.lstData)
-		{
-			if (data.minValue <= value)
-				return data;
-		}
-		return null;
+		return Singleton<TBL>.Inst.lstData.Find(data => data.minValue <= value);
 	}
 }

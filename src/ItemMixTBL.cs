@@ -39,12 +39,7 @@ public class ItemMixTBL : ListTBL<ItemMixTBL, itemMixGuaranteed>
 
 	static public itemMixGuaranteed GetData(int mixPart)
 	{
-		foreach (itemMixGuaranteed data in Singleton<ItemMixTBL>.Inst.lstData)
-		{
-			if (data.minPart <= mixPart)
-				return data;
-		}
-		return null;
+		return Singleton<ItemMixTBL>.Inst.lstData.Find(data => data.minPart <= mixPart);
 	}
 
 	static public void GetMixCost(int mixPart, out int epCost, out int starPoint)

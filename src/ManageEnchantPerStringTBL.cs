@@ -33,11 +33,6 @@ public class ManageEnchantPerStringTBL : ListTBL<ManageEnchantPerStringTBL, Mana
 
 	static public ManageEnchantPerStringData GetData(double chance)
 	{
-		foreach (ManageEnchantPerStringData data in Singleton<ManageEnchantPerStringTBL>.Inst.lstData)
-		{
-			if (data.minPer <= chance)
-				return data;
-		}
-		return null;
+		return Singleton<ManageEnchantPerStringTBL>.Inst.lstData.Find(data => data.minPer <= chance);
 	}
 }

@@ -35,11 +35,6 @@ public class ManageLevelupNeedPointTBL : ListTBL<ManageLevelupNeedPointTBL, Mana
 
 	static public ManageLevelupNeedPointData GetData(int value)
 	{
-		foreach (ManageLevelupNeedPointData data in Singleton<ManageLevelupNeedPointTBL>.Inst.lstData)
-		{
-			if (data.minValue <= value)
-				return data;
-		}
-		return null;
+		return Singleton<ManageLevelupNeedPointTBL>.Inst.lstData.Find(data => data.minValue <= value);
 	}
 }

@@ -37,10 +37,6 @@ public class VersusNewWeeklyResultRewardTBL : CellTBL<VersusNewWeeklyResultRewar
 	//------------------------------------------------------------------
 	static public VersusNewResultRewardData GetData(Versus.eModeType modeType, Versus.eRankKind rankKind, int classID)
 	{
-		foreach (VersusNewResultRewardData data in Singleton<VersusNewWeeklyResultRewardTBL>.Inst.lstData)
-		{
-			if (data.modeType == modeType && data.rankKind == rankKind && data.classID == classID) return data;
-		}
-		return null;
+		return Singleton<VersusNewWeeklyResultRewardTBL>.Inst.lstData.Find(data => data.modeType == modeType && data.rankKind == rankKind && data.classID == classID);
 	}
 }

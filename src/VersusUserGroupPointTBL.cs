@@ -42,19 +42,11 @@ public class VersusUserGroupPointTBL : CellTBL<VersusUserGroupPointTBL>
 	/// </summary>
 	static public VersusUserGroupPointData GetData(Versus.eModeType modeType, int point)
 	{
-		foreach (VersusUserGroupPointData data in Singleton<VersusUserGroupPointTBL>.Inst.lstData)
-		{
-			if (data.modeType == modeType && data.IsInRange(point)) return data;
-		}
-		return null;
+		return Singleton<VersusUserGroupPointTBL>.Inst.lstData.Find(data => data.modeType == modeType && data.IsInRange(point));
 	}
 
 	static public VersusUserGroupPointData GetDataByClassID(Versus.eModeType modeType, int classID)
 	{
-		foreach (VersusUserGroupPointData data in Singleton<VersusUserGroupPointTBL>.Inst.lstData)
-		{
-			if (data.modeType == modeType && data.classID == classID) return data;
-		}
-		return null;
+		return Singleton<VersusUserGroupPointTBL>.Inst.lstData.Find(data => data.modeType == modeType && data.classID == classID);
 	}
 }

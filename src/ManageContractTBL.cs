@@ -2,23 +2,17 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Contract renewal (recharter) cost per remaining renewal, by card kind, enchant range and overall
-/// range. GetData gives the first row whose ranges hold the card.
-/// </summary>
-/// <summary>
 /// 재계약 비용 한 줄: 카드 종류, 강화 범위, 오버롤 범위와 남은 횟수당 비용.
 /// </summary>
-public class ManageContractData
+public class ManageContractData : CardRangeData
 {
-	public int	uID;
-	public int	cardKind;
-	public int	enchantMin;
-	public int	enchantMax;
-	public int	overallMin;
-	public int	overallMax;
 	public int	cost;
 }
 
+/// <summary>
+/// Contract renewal (recharter) cost per remaining renewal, by card kind, enchant range and overall
+/// range. GetData gives the first row whose ranges hold the card.
+/// </summary>
 public class ManageContractTBL : ListTBL<ManageContractTBL, ManageContractData>
 {
 	protected override void ReadRow(string[] cols)
@@ -26,12 +20,7 @@ public class ManageContractTBL : ListTBL<ManageContractTBL, ManageContractData>
 		ManageContractData data = new ManageContractData();
 
 		int index = 0;
-		data.uID	= int.Parse(cols[index++]);
-		data.cardKind	= int.Parse(cols[index++]);
-		data.enchantMin	= int.Parse(cols[index++]);
-		data.enchantMax	= int.Parse(cols[index++]);
-		data.overallMin	= int.Parse(cols[index++]);
-		data.overallMax	= int.Parse(cols[index++]);
+		data.ReadRange(cols, ref index);
 		data.cost	= int.Parse(cols[index++]);
 
 		lstData.Add(data);
@@ -41,8 +30,6 @@ public class ManageContractTBL : ListTBL<ManageContractTBL, ManageContractData>
 
 	static public ManageContractData GetData(int cardKind, int enchant, int overall)
 	{
-		return Singleton<ManageContractTBL>.Inst.lstData.Find(x => x.cardKind == cardKind
-			&& x.enchantMin <= enchant && enchant <= x.enchantMax
-			&& x.overallMin <= overall && overall <= x.overallMax);
+		return Singleton<ManageContractTBL>.Inst.lstData.Find(x => x.IsIn(cardKind, enchant, overall));
 	}
 }

@@ -1,13 +1,7 @@
 /// <summary>
 /// 방출 보상 구간 한 줄
 /// </summary>
-public class ManageReleaseData
+public class ManageReleaseData : CardRangeData
 {
-	public int uID;
-	public int cardKind;
-	public int enchantMin;
-	public int enchantMax;
-	public int overallMin;
-	public int overallMax;
 	public int releaseReturn;		// 돌려 주는 캐시
 }

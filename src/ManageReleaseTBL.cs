@@ -10,12 +10,7 @@ public class ManageReleaseTBL : DicTBL<ManageReleaseTBL, int, ManageReleaseData>
 	{
 		int col = 0;
 		ManageReleaseData data = new ManageReleaseData();
-		data.uID = int.Parse(cols[col++]);
-		data.cardKind = int.Parse(cols[col++]);
-		data.enchantMin = int.Parse(cols[col++]);
-		data.enchantMax = int.Parse(cols[col++]);
-		data.overallMin = int.Parse(cols[col++]);
-		data.overallMax = int.Parse(cols[col++]);
+		data.ReadRange(cols, ref col);
 		data.releaseReturn = int.Parse(cols[col++]);
 		dicData[data.uID] = data;
 	}
@@ -27,9 +22,7 @@ public class ManageReleaseTBL : DicTBL<ManageReleaseTBL, int, ManageReleaseData>
 	{
 		foreach (ManageReleaseData data in Inst.dicData.Values)
 		{
-			if (data.cardKind == cardKind
-				&& data.enchantMin <= enchant && enchant <= data.enchantMax
-				&& data.overallMin <= overall && overall <= data.overallMax)
+			if (data.IsIn(cardKind, enchant, overall))
 				return data;
 		}
 		return null;

@@ -641,10 +641,7 @@ namespace GameServer
 
 		TurnWeek GetTurnWeek(Account a)
 		{
-			TurnWeek w;
-			if (!m_TurnWeeks.TryGetValue(a, out w))
-				m_TurnWeeks.Add(a, w = new TurnWeek());
-			return w;
+			return StateOf(m_TurnWeeks, a);
 		}
 
 		static int WeekLeftSeconds()

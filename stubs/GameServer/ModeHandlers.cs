@@ -46,13 +46,7 @@ namespace GameServer
 
 		ModeState StateOf(Account a)
 		{
-			ModeState s;
-			if (!m_ModeStates.TryGetValue(a, out s))
-			{
-				s = new ModeState();
-				m_ModeStates.Add(a, s);
-			}
-			return s;
+			return StateOf(m_ModeStates, a);
 		}
 
 		partial void RegisterModeHandlers()

@@ -97,12 +97,7 @@ namespace GameServer
 
 		RecruitState Recruit(Account a)
 		{
-			RecruitState s;
-			if (!m_Recruit.TryGetValue(a, out s))
-			{
-				m_Recruit.Add(a, s = new RecruitState());
-			}
-			return s;
+			return StateOf(m_Recruit, a);
 		}
 
 		/// <summary>

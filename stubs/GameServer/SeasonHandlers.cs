@@ -118,13 +118,7 @@ namespace GameServer
 
 		SeasonAccount GetSeasonAccount(Account a)
 		{
-			SeasonAccount sa;
-			if (!m_Seasons.TryGetValue(a, out sa))
-			{
-				sa = new SeasonAccount();
-				m_Seasons.Add(a, sa);
-			}
-			return sa;
+			return StateOf(m_Seasons, a);
 		}
 
 		#region Tables (the client's own season tables)

@@ -30,7 +30,7 @@ public class ClubScene : SceneRoot<ClubSceneProtocol, ClubSceneUI, ClubSceneMana
 
 		clubMgr.OnStatus(type == ClubSubScene.Type.Search ? ClubSceneState.Search : ClubSceneState.Main);
 
-		if (null != sceneMgr.top && sceneMgr.top.subType == type)
+		if (null != sceneMgr.top && sceneMgr.top.sceneType == type)
 			return true;
 		return sceneMgr.Push(type);
 	}

@@ -5,7 +5,7 @@ using Club;
 /// Base of the club scene's sub-scenes; ClubSceneManager keeps them on a stack and the top one is
 /// shown. Type numbers are the sub scene numbers that AppScene hands to the club scene.
 /// </summary>
-public class ClubSubScene
+public class ClubSubScene : SubScene<ClubScene, ClubSubScene.Type>
 {
 	public enum Type
 	{
@@ -18,40 +18,16 @@ public class ClubSubScene
 	}
 
 	public ClubSubScene(ClubScene root, Type type)
+		: base(root, type, false, false, "CLUB")
 	{
-		scene		= root;
-		subType		= type;
 	}
-
-	public ClubScene	scene		{ get; private set; }
-	public Type			subType		{ get; private set; }
-	public bool			isEntered	{ get; private set; }
 
 	public ClubSceneUI	sceneUI		{ get { return (null != scene) ? scene.sceneUI : null; } }
 	public ClubManager	clubMgr		{ get { return Singleton<ClubManager>.Inst; } }
 
-	public virtual void Enter()
+	public override void Enter()
 	{
-		isEntered = true;
-		AppScene.Change((int)subType);
-		Debug.LogFormat("[CLUB] Enter {0}", subType);
-	}
-
-	public virtual void Exit()
-	{
-		isEntered = false;
-		Debug.LogFormat("[CLUB] Exit {0}", subType);
-	}
-
-	public virtual void Execute()
-	{
-	}
-
-	/// <summary>
-	/// True when the sub-scene used the back key itself.
-	/// </summary>
-	public virtual bool OnBack()
-	{
-		return false;
+		AppScene.Change((int)sceneType);
+		base.Enter();
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base of the mailbox scene's tabs (mail, inventory, exchange); MailBoxSceneManager shows one at
 /// a time. Type numbers are the sub scene numbers that AppScene hands to the mailbox scene.
 /// </summary>
-public class MailBoxSubScene
+public class MailBoxSubScene : SubScene<MailBoxScene, MailBoxSubScene.Type>
 {
 	public enum Type
 	{
@@ -15,40 +15,16 @@ public class MailBoxSubScene
 	}
 
 	public MailBoxSubScene(MailBoxScene root, Type type)
+		: base(root, type, false, false, "MAILBOX")
 	{
-		scene		= root;
-		subType		= type;
 	}
-
-	public MailBoxScene			scene		{ get; private set; }
-	public Type					subType		{ get; private set; }
-	public bool					isEntered	{ get; private set; }
 
 	public MailBoxSceneUI		sceneUI			{ get { return (null != scene) ? scene.sceneUI : null; } }
 	public MailBoxSceneProtocol	sceneProtocol	{ get { return (null != scene) ? scene.sceneProtocol : null; } }
 
-	public virtual void Enter()
+	public override void Enter()
 	{
-		isEntered = true;
-		AppScene.Change((int)subType);
-		Debug.LogFormat("[MAILBOX] Enter {0}", subType);
-	}
-
-	public virtual void Exit()
-	{
-		isEntered = false;
-		Debug.LogFormat("[MAILBOX] Exit {0}", subType);
-	}
-
-	public virtual void Execute()
-	{
-	}
-
-	/// <summary>
-	/// True when the tab used the back key itself.
-	/// </summary>
-	public virtual bool OnBack()
-	{
-		return false;
+		AppScene.Change((int)sceneType);
+		base.Enter();
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// AppScene keeps as the sub scene), a root flag (Back from it leaves the scene) and a back flag
 /// (Back returns to it from the next sub-scene).
 /// </summary>
-public class MissionSubScene
+public class MissionSubScene : SubScene<MissionScene, MissionSubScene.Type>
 {
 	public enum Type
 	{
@@ -18,40 +18,10 @@ public class MissionSubScene
 	}
 
 	public MissionSubScene(MissionScene root, Type type, bool bRootScene, bool bBackScene)
+		: base(root, type, bRootScene, bBackScene, "MISSION")
 	{
-		scene = root;
-		sceneType = type;
-		isRootScene = bRootScene;
-		isBackScene = bBackScene;
 	}
-
-	public MissionScene scene { get; private set; }
-	public Type sceneType { get; private set; }
-	public bool isRootScene { get; private set; }
-	public bool isBackScene { get; private set; }
 
 	public MissionSceneUI sceneUI { get { return (null != scene) ? scene.sceneUI : null; } }
 	public MissionSceneProtocol sceneProtocol { get { return (null != scene) ? scene.sceneProtocol : null; } }
-
-	public virtual void Enter()
-	{
-		Debug.LogFormat("[MISSION] Enter {0}", sceneType);
-	}
-
-	public virtual void Exit()
-	{
-		Debug.LogFormat("[MISSION] Exit {0}", sceneType);
-	}
-
-	public virtual void Execute()
-	{
-	}
-
-	/// <summary>
-	/// False leaves the back key to the scene.
-	/// </summary>
-	public virtual bool OnBack()
-	{
-		return false;
-	}
 }

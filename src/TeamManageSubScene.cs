@@ -6,7 +6,7 @@ using UnityEngine;
 /// leaves the scene) and a back flag (Back may return to it). The team manage scene's state
 /// manager runs the current one; replies of the scene protocol reach it through Adjust.
 /// </summary>
-public class TeamManageSubScene : IState
+public class TeamManageSubScene : SubScene<TeamManageScene, TeamManageSubScene.Type>
 {
     public enum Type
     {
@@ -24,18 +24,9 @@ public class TeamManageSubScene : IState
     }
 
     public TeamManageSubScene(TeamManageScene root, Type type, bool bRootScene, bool bBackScene)
+        : base(root, type, bRootScene, bBackScene, "TEAMMANAGE")
     {
-        scene = root;
-        sceneType = type;
-        isRootScene = bRootScene;
-        isBackScene = bBackScene;
     }
-
-    public TeamManageScene scene { get; private set; }
-    public Type sceneType { get; private set; }
-    public bool isRootScene { get; private set; }
-    public bool isBackScene { get; private set; }
-    public bool isEntered { get; private set; }
 
     public TeamManageSceneUI sceneUI { get { return (null != scene) ? scene.sceneUI : null; } }
     public TeamManageSceneProtocol sceneProtocol { get { return (null != scene) ? scene.sceneProtocol : null; } }
@@ -45,30 +36,6 @@ public class TeamManageSubScene : IState
     public CardManager cardMgr { get { return Singleton<CardManager>.Inst; } }
     public RosterManager rosterMgr { get { return Singleton<RosterManager>.Inst; } }
     public EquipManager equipMgr { get { return Singleton<EquipManager>.Inst; } }
-
-    public virtual void Enter()
-    {
-        isEntered = true;
-        Debug.LogFormat("[TEAMMANAGE] Enter {0}", sceneType);
-    }
-
-    public virtual void Exit()
-    {
-        isEntered = false;
-        Debug.LogFormat("[TEAMMANAGE] Exit {0}", sceneType);
-    }
-
-    public virtual void Execute()
-    {
-    }
-
-    /// <summary>
-    /// True when the sub-scene used the back key itself.
-    /// </summary>
-    public virtual bool OnBack()
-    {
-        return false;
-    }
 
     /// <summary>
     /// Brings the screen in line with the data after a reply changed it.

@@ -128,6 +128,17 @@ public class AppScene : Singleton<AppScene>
 		return true;
 	}
 
+	/// <summary>
+	/// Back (as Back(subScene)), or to the main menu (with no way back) when there is nowhere to go
+	/// back to.
+	/// </summary>
+	public static bool BackOrMainMenu(int subScene = -1)
+	{
+		if (!Back(subScene))
+			Load(SceneType.MainMenuScene, true);
+		return true;
+	}
+
 	void AddHistory(SceneType type, int subScene)
 	{
 		History h;

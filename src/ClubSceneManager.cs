@@ -60,9 +60,7 @@ public class ClubSceneManager : ISubSceneManager
 		}
 
 		// 마지막 서브씬이 빠지면 클럽씬을 떠난다
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
+		return AppScene.BackOrMainMenu();
 	}
 
 	public void Update()

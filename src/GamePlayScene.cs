@@ -186,8 +186,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 		Time.timeScale = 1.0f;
 		// 경기가 돌아갈 서브씬을 정했으면 (턴 대전 : 이닝 끝의 결과) 그리로
 		int subScene = Singleton<AppScene>.Inst.subSceneType;
-		if (!AppScene.Back(subScene > 0 ? subScene : -1))
-			AppScene.Load(SceneType.MainMenuScene, true);
+		AppScene.BackOrMainMenu(subScene > 0 ? subScene : -1);
 	}
 
 	void Destroy()

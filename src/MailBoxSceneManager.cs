@@ -73,9 +73,7 @@ public class MailBoxSceneManager : ISubSceneManager
 	{
 		if (null != top && top.OnBack())
 			return true;
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
+		return AppScene.BackOrMainMenu();
 	}
 
 	public void Destroy()

@@ -31,9 +31,7 @@ public class OptionScene : MonoBehaviour, IScene
 			return true;
 
 		AppSound.PlayUISound(UIEffectSound.Cancel);
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
+		return AppScene.BackOrMainMenu();
 	}
 
 	public bool OnMove(int subScene)

@@ -37,10 +37,6 @@ public class PlayerRecruitSceneManager : TStateManager<PlayerRecruitSubScene.Typ
         if (null != current && current.OnBack())
             return true;
 
-        if (AppScene.Back())
-            return true;
-
-        AppScene.Load(SceneType.MainMenuScene, true);
-        return true;
+        return AppScene.BackOrMainMenu();
     }
 }

@@ -67,9 +67,7 @@ public abstract class SceneRoot<TProtocol, TUI> : MonoBehaviour, IScene
 	public virtual bool OnBack()
 	{
 		AppSound.PlayUISound(UIEffectSound.Cancel);
-		if (!AppScene.Back())
-			AppScene.Load(SceneType.MainMenuScene, true);
-		return true;
+		return AppScene.BackOrMainMenu();
 	}
 
 	public abstract bool OnMove(int subScene);

@@ -73,11 +73,7 @@ public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>, IS
         if (null != current && current.OnBack())
             return true;
 
-        // 이전 서브씬이나 이전 씬으로
-        if (AppScene.Back())
-            return true;
-
-        AppScene.Load(SceneType.MainMenuScene, true);
-        return true;
+        // 이전 서브씬이나 이전 씬으로 (없으면 메인 메뉴로)
+        return AppScene.BackOrMainMenu();
     }
 }

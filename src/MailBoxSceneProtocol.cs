@@ -61,9 +61,7 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
 		if (mailScene != null)
 			mailScene.OnReceived(openInfo);
-		InventoryGroupScene inventoryScene = Find<InventoryGroupScene>(MailBoxSubScene.Type.Inventory);
-		if (inventoryScene != null)
-			inventoryScene.RefreshInven();
+		RefreshInven();
 	}
 	#endregion
 

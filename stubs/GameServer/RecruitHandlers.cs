@@ -1093,10 +1093,7 @@ namespace GameServer
 				a.point -= (long)ex.gold * count;
 				for (int i = 0; i < mats.Count; i++)
 					mats[i].count -= ex.matCount[i] * count;
-				Item reward = a.items.Find(x => x.itemID == ex.rewardItem);
-				if (reward == null)
-					a.items.Add(reward = new Item { uniqueID = m_NextItemUID++, itemID = ex.rewardItem });
-				reward.count += count;
+				Item reward = AddItem(a, ex.rewardItem, count);
 				s.exchanged[uid] = done + count;
 				SendPackageOpen(session, a, reward, count);
 

@@ -78,12 +78,7 @@ namespace GameServer
 					break;
 				}
 				if (ret == SHOP_OK)
-				{
-					item = a.items.Find(i => i.itemID == g.itemID);
-					if (item == null)
-						a.items.Add(item = new Item { uniqueID = m_NextItemUID++, itemID = g.itemID });
-					item.count += g.count;
-				}
+					item = AddItem(a, g.itemID, g.count);
 			}
 
 			BodyWriter w = new BodyWriter().Byte(ret).Int(goodsID).Byte(slotIndex);

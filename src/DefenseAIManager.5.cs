@@ -356,6 +356,9 @@ public partial class DefenseAIManager
                 }
             }
 
+            // 중계할 야수가 없으면 외야수는 공을 투수에게 돌려준다 (IsEnableTurnEnd 가 기다리는 송구)
+            if (RecieveRole == E_PLAYER_POSITION.ePP_NONE && !throwPlayer.IsInFielder)
+                RecieveRole = E_PLAYER_POSITION.ePP_P;
             if (RecieveRole == E_PLAYER_POSITION.ePP_NONE)
             {
                 ThrowTargetPlayer = E_PLAYER_POSITION.ePP_NONE;
@@ -373,6 +376,13 @@ public partial class DefenseAIManager
         else
         { 
             RecieveRole = FindBasePlayer(target);
+            // 송구할 베이스가 없는 외야수도 공을 투수에게 돌려준다
+            if ((target == DEFENSE_ACTION_BASE.None || RecieveRole == E_PLAYER_POSITION.ePP_NONE) && !throwPlayer.IsInFielder)
+            {
+                target = DEFENSE_ACTION_BASE.Relay;
+                RecieveRole = E_PLAYER_POSITION.ePP_P;
+                targetPosition = GetDefensePlayer(RecieveRole).m_Player.GetFootStepPos_YZero();
+            }
         }
 
         // RecieveRole > 0 excludes ePP_NONE, assuming NONE is zero or negative. It also stops the

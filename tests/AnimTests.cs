@@ -19,6 +19,8 @@ public class AnimTests
 		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 2));
 		light = new GameObject("Directional Light");
 		light.AddComponent<Light>();
+		// the field camera that follows a batted and a thrown ball (the stadium scene's object)
+		new GameObject("InFieldCamera").AddComponent<Camera>().transform.parent = light.transform;
 		Assert.True(Match.Instance.Initialize(data));
 		GameManager gm = Match.Instance.gameMgr;
 		for (int i = 0; i < 1000 && Match.Instance.isLoading; ++i) { Match.Instance.Loading(); PlayerLoop.Step(); }
@@ -43,8 +45,10 @@ public class AnimTests
 		try
 		{
 			GameManager gm = StartAIGame(out light);
-			// the first pitch that the AI batter does not put in play (a batted one goes to Hit instead)
-			for (int f = 0; f < 30000 && (gm.GetGameState() != StateType.ThrowStart || gm.gameInfo.isHit); ++f) Frame();
+			// the play module's forced swing miss: the AI batter swings and misses, the pitch goes to the mitt
+			gm.gameForce.Start();
+			gm.gameForce.hitForce.isHitMiss = true;
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Assert.Equal(StateType.ThrowStart, gm.GetGameState());
 
 			Match.Player pitcher = gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_P);
@@ -92,11 +96,21 @@ public class AnimTests
 		AppScene.Load(SceneType.GamePlayScene);
 		int pitches = 0;
 		StateType last = StateType.None;
+		// the AI's substitutions go to the server, which answers with the change: here the test answers
+		System.Collections.Generic.List<ChangeData> change = null;
+		FieldType changeSide = FieldType.Max;
 		Assert.True(PlayerLoop.RunUntil(() =>
 		{
 			GameManager g = Match.Instance.gameMgr;
 			if (g == null) return false;
-			if (g.GetGameState() != last && (last = g.GetGameState()) == StateType.ThrowEnd) ++pitches;
+			GameKeeper.onSendPlayerChange = (isAway, list) => { changeSide = isAway ? FieldType.Away : FieldType.Home; change = list; return true; };
+			if (g.GetGameState() != last && (last = g.GetGameState()) == StateType.Throw) ++pitches;
+			if (last == StateType.Pause && change != null)
+			{
+				g.ChangePlayer(changeSide, change, null);
+				g.SetGameState(StateType.ChangePlayer, true);
+				change = null;
+			}
 			return last == StateType.GameEnd;
 		}, 3000f));
 

@@ -166,6 +166,9 @@ namespace Match
         // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
         bool aiSwung, hitSent;
         float swingTime;
+        // 공을 든 야수가 송구를 다시 정하는 간격 (초)과 다음 때
+        const float RETHROW_TIME = 2.0f;
+        float rethrowTime;
 
         protected bool isAI { get { return moduleType == PlayModuleType.SingleAI || moduleType == PlayModuleType.ClubOccupyAI; } }
 
@@ -183,6 +186,8 @@ namespace Match
                     break;
 
                 case StateType.PitchAndSteal:
+                    // 투구마다 공, 주자, 수비 AI 와 선수들을 처음 자리로 (지난 플레이의 동작과 송구를 지운다)
+                    gameMgr.gameInterface.OnReset();
                     // AI 가 던지고 치는 쪽은 투구 결과까지 한 번에 계산해 둔다.
                     if (isAI || gameMgr.defenseTeam.isAI)
                     {
@@ -205,6 +210,7 @@ namespace Match
 
                 case StateType.ThrowStart:
                     aiSwung = hitSent = false;
+                    rethrowTime = RETHROW_TIME;
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;
@@ -243,6 +249,7 @@ namespace Match
                     // 공수 교대 : 새 수비 팀의 투수와 야수, 새 공격 팀의 타자를 세운다.
                     gameInfo.ChangeInning();
                     gameMgr.ChangeInning(gameInfo.inningType);
+                    gameMgr.playerMgr.ClearRunner();
                     gameMgr.attackTeam.ClearPlayer();
                     gameMgr.defenseTeam.ClearPlayer();
                     gameMgr.playerMgr.CreatePitcher();
@@ -329,9 +336,17 @@ namespace Match
                     break;
 
                 case StateType.Control:
-                    // 주자가 모두 멈추고 공이 투수에게 돌아가면 (또는 세 번째 아웃, 파울) 플레이 끝
-                    if (gameMgr.playerMgr.IsEnableTurnEnd())
+                    // 주자가 모두 멈추고 공이 투수에게 돌아가면 (또는 세 번째 아웃, 파울) 플레이 끝.
+                    // 인정 2루타는 공이 죽었으므로 주자가 안전 진루를 마치면 끝.
+                    if (gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.hitResult == HitResult.GroundDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
+                    // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 송구를 다시 정한다 (외야수는 투수에게 돌려준다)
+                    else if (gameMgr.defenseAIMgr.BallCatchDone && gameMgr.defenseAIMgr.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE
+                        && gameMgr.ballMgr.ballType == BallType.CatchBall && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd() && stateTime >= rethrowTime)
+                    {
+                        rethrowTime = stateTime + RETHROW_TIME;
+                        gameMgr.defenseAIMgr.MakeDefenseSenario_ThrowBall();
+                    }
                     break;
 
                 case StateType.ThrowEnd:
@@ -379,6 +394,9 @@ namespace Match
         /// </summary>
         protected bool IsTurnOver()
         {
+            // 파울이 아닌 타구는 (아웃이든 안타든) 타석을 끝낸다
+            if (gameInfo.isHit && !gameInfo.isFoul)
+                return true;
             switch (gameInfo.turnResult)
             {
                 case TurnResult.None:
@@ -410,6 +428,7 @@ namespace Match
                 return;
             }
 
+            SettleRunners();
             NewBatter();
 
             if (gameMgr.CheckPlayerChange())
@@ -531,6 +550,28 @@ namespace Match
                 case 4: return GameSituationType.HR;
             }
             return GameSituationType.HIT;
+        }
+
+        /// <summary>
+        /// 타석이 끝나면 살아서 베이스에 선 주자(타자 주자 포함)를 그 베이스의 주자로 다시 세운다.
+        /// </summary>
+        protected void SettleRunners()
+        {
+            AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
+            int[] onBase = new int[4];
+            for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
+            {
+                PlayerAIAttack runner = runnerMgr.GetRunner(pos);
+                if (runner != null && !runner.isOut && !runner.isScore && runner.targetBase >= 1 && runner.targetBase <= 3)
+                    onBase[runner.targetBase] = runner.m_Player.playerID;
+            }
+            gameMgr.playerMgr.ClearRunner();
+            gameMgr.playerMgr.DestoyPlayer(E_PLAYER_POSITION.ePP_BATTER);
+            for (int i = 1; i <= 3; ++i)
+            {
+                if (onBase[i] != 0)
+                    gameMgr.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + (i - 1), onBase[i]);
+            }
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 선수 성장 페이지, 다음 버튼.
+/// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 이닝별 점수판, 선수 성장 페이지, 다음 버튼.
 /// </summary>
 public class SeasonMatchResultUI : UIBase
 {
@@ -11,6 +11,7 @@ public class SeasonMatchResultUI : UIBase
 	[SerializeField] private UILabel label_HomeTeam;
 	[SerializeField] private UILabel label_Score;
 	[SerializeField] private UILabel label_Result;
+	[SerializeField] private MatchScoreBoardUI uiScoreBoard;
 	[SerializeField] private UIButton button_Next;
 
 	public dgOnUIEvent onNext;
@@ -20,6 +21,7 @@ public class SeasonMatchResultUI : UIBase
 		base.Init();
 
 		if (null != uiTitle) uiTitle.Init();
+		if (null != uiScoreBoard) uiScoreBoard.Init();
 		if (null != uiGrow)
 		{
 			uiGrow.Init();
@@ -45,6 +47,8 @@ public class SeasonMatchResultUI : UIBase
 		UIUtil.SetLabel(label_AwayTeam, GetTeamName(match.awayTeamID));
 		UIUtil.SetLabel(label_HomeTeam, GetTeamName(match.homeTeamID));
 		UIUtil.SetLabel(label_Score, string.Format("{0} : {1}", match.matchResult.awayScore, match.matchResult.homeScore));
+		if (null != uiScoreBoard)
+			uiScoreBoard.Apply(sMgr.teamMgr.FindTeam(match.awayTeamID), sMgr.teamMgr.FindTeam(match.homeTeamID), match.matchResult.gameScore);
 
 		// 유저 쪽에서 본 승/패/무
 		int my = match.matchResult.homeScore, other = match.matchResult.awayScore;

@@ -18,6 +18,7 @@ public abstract class OnlineTest : IDisposable
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
+		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
@@ -50,6 +51,7 @@ public abstract class OnlineTest : IDisposable
 		PacketChecker.UnlockAll();
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
+		PlayerLoop.minFrameMilliseconds = 0;
 	}
 
 	// The login scene's steps up to the enter button (a guest signs in, the account is logged in and loaded).

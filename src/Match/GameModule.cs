@@ -300,6 +300,11 @@ namespace Match
                     }
                     break;
 
+                case StateType.ThrowWait:
+                    // 사람이 고른 투구 (GameInterface.OnPitch) : 투구 모션으로
+                    gameMgr.SetGameState(StateType.ThrowStart);
+                    break;
+
                 case StateType.Hit:
                     // 타구가 나가면 수비와 주루가 움직이는 인플레이로
                     gameMgr.SetGameState(StateType.Control);

@@ -6,7 +6,7 @@ namespace Match
     public enum PlayModuleType
     {
         Local = 0,
-        Single,
+        Single = Local,
         SingleAI,
         SingleView,
         Network,

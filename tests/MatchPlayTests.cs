@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// A season match from the login, as a player reaches it: game modes, the season card, the first
+// level, the season's Play; the match runs in the game scene to its end (the user's team played by
+// the game's own controls and options, the other by its AI), and the season's result screen shows
+// the score, the inning board and the result that the match recorded, then leads back to the season.
+public class MatchPlayTests : OnlineTest
+{
+	public MatchPlayTests() : base(typeof(GameModeScene), typeof(SeasonScene), typeof(GamePlayScene)) { }
+
+	public override void Dispose()
+	{
+		SetPlayOptions(false);
+		base.Dispose();
+	}
+
+	// The game's own play options: the catcher picks the pitch and its course, fielders throw and
+	// runners run by themselves.
+	static void SetPlayOptions(bool on)
+	{
+		GameSetting.UpdateSetting(SettingType.PlayOptionCatcherLead, on);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, on);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, on);
+	}
+
+	[Fact]
+	public void ASeasonMatchIsPlayedToItsEndAndTheResultBoardShowsWhatTheMatchRecorded()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		Login();
+		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
+		GameModeItemUI card = null;
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GameModeScene && (card = Object.FindObjectOfType<GameModeItemUI>()) != null
+			&& card.onClickAction != null, 30f));
+		card.OnSeason();
+		SeasonCreateSceneUI createUI = null;
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is SeasonScene && (createUI = Object.FindObjectOfType<SeasonCreateSceneUI>()) != null
+			&& createUI.GetComponentInChildren<SeasonLevelSelectListItem>() != null, 30f));
+		createUI.GetComponentInChildren<SeasonLevelSelectListItem>().OnSelectLevel();
+		createUI.OnCreate();
+		SeasonCreateConfirmBoxUI confirmBox = null;
+		Assert.True(PlayerLoop.RunUntil(() => (confirmBox = Object.FindObjectOfType<SeasonCreateConfirmBoxUI>()) != null, 30f));
+		confirmBox.OnClick1stBtn();
+		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<SeasonMainUI>() != null, 30f));
+		SeasonManager seasonMgr = Singleton<SeasonManager>.Inst;
+		Season.MatchPlay userMatch = seasonMgr.GetUserMatchPlay();
+
+		// The user's pitcher by the pitch button that the catcher's lead shows: pressed, the gauge
+		// rises, released near its top.
+		SetPlayOptions(true);
+		Click("button_Play");
+		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null, 30f));
+		// The match waits for the server's answers where it needs them: its frames run as fast as they can.
+		PlayerLoop.minFrameMilliseconds = 0;
+		int pitches = 0;
+		float limit = Time.time + 3600f;
+		while (Match.Instance.gameMgr.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
+		{
+			Match.GameManager m = Match.Instance.gameMgr;
+			if (m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl)
+			{
+				MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
+				Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
+				pitcherUI.OnPressPitching();
+				PlayerLoop.RunFor(0.85f);
+				pitcherUI.OnReleasePitching();
+				++pitches;
+			}
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(Match.Instance.gameMgr.GetGameState() == Match.StateType.GameEnd, State());
+		Assert.True(0 < pitches);
+
+		// What the match recorded: the score with its innings, each team's runs and hits in the recorder.
+		Match.GameManager gameMgr = Match.Instance.gameMgr;
+		Assert.Equal(Match.PlayModuleType.Single, gameMgr.curModuleType);
+		bool userAway = gameMgr.awayTeam.isUserTeam;
+		Assert.True((userAway ? gameMgr.awayTeam : gameMgr.homeTeam).isControl);
+		Assert.False(gameMgr.awayTeam.isUserTeam && gameMgr.homeTeam.isUserTeam);
+		Match.GameScore score = gameMgr.gameInfo.gameScore.Clone();
+		int[] runs = { Sum(gameMgr.gameRecorder.awayTeam, BatterRecord.Type.Runs), Sum(gameMgr.gameRecorder.homeTeam, BatterRecord.Type.Runs) };
+		Assert.Equal(score.awayScore, runs[0]);
+		Assert.Equal(score.homeScore, runs[1]);
+		Assert.True(0 < gameMgr.gameRecorder.pitchCount);
+
+		PlayerLoop.minFrameMilliseconds = 1;
+		SeasonMatchResultUI resultUI = null;
+		Assert.True(PlayerLoop.RunUntil(() => (resultUI = Object.FindObjectOfType<SeasonMatchResultUI>()) != null, 60f));
+		Assert.Null(Match.Instance.gameMgr);
+		Assert.Equal(string.Format("{0} : {1}", runs[0], runs[1]), Label(resultUI, "label_Score"));
+		int userRuns = userAway ? runs[0] : runs[1], otherRuns = runs[0] + runs[1] - userRuns;
+		Assert.Equal(userRuns > otherRuns ? "WIN" : userRuns < otherRuns ? "LOSE" : "DRAW", Label(resultUI, "label_Result"));
+
+		// The inning board: a column for each inning, the away team's runs on top, the home team's below
+		// ("-" for a half not played), and the runs column.
+		MatchScoreBoardUI board = resultUI.GetComponentInChildren<MatchScoreBoardUI>();
+		MatchScoreBoardItemUI[] innings = board.match_InningScore.GetComponentsInChildren<MatchScoreBoardItemUI>();
+		Assert.Equal(Mathf.Max(12, score.inning), innings.Length);
+		for (int i = 1; i <= innings.Length; ++i)
+		{
+			Assert.Equal(i.ToString(), Label(innings[i - 1], "label_Title"));
+			Assert.Equal(i <= score.inning ? score.GetInningScore(i, Match.InningType.Top).ToString() : "-", Label(innings[i - 1], "label_TopValue"));
+			bool bottomPlayed = i < score.inning || (i == score.inning && score.inningType == Match.InningType.Bottom);
+			Assert.Equal(bottomPlayed ? score.GetInningScore(i, Match.InningType.Bottom).ToString() : "-", Label(innings[i - 1], "label_BotValue"));
+		}
+		MatchScoreBoardItemUI runsItem = board.match_scoreRecord.GetComponentsInChildren<MatchScoreBoardItemUI>()[0];
+		Assert.Equal(runs[0].ToString(), Label(runsItem, "label_TopValue"));
+		Assert.Equal(runs[1].ToString(), Label(runsItem, "label_BotValue"));
+		Assert.True(score.IsGameEnd(3) || score.IsGameEnd(0));
+
+		// The season took the match in: the user's game of the round has this result; Next leads on
+		// through the result pages back to the season's main screen.
+		Assert.Equal(runs[0], userMatch.matchResult.awayScore);
+		Assert.Equal(runs[1], userMatch.matchResult.homeScore);
+		for (int i = 0; i < 3 && Object.FindObjectOfType<SeasonMainUI>() == null; ++i)
+		{
+			Click("button_Next");
+			PlayerLoop.RunFrames(3);
+		}
+		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<SeasonMainUI>() != null, 30f));
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	static string State()
+	{
+		Match.GameManager m = Match.Instance.gameMgr;
+		return m == null ? AppScene.sceneType.ToString() : string.Format("{0} {1} inning {2} {3} outs {4} balls {5} strikes {6} attack user {7} control {8} ai {9} defense control {10} ai {11}",
+			m.curModuleType, m.GetGameState(), m.gameInfo.inning, m.gameInfo.inningType, m.gameInfo.outCount, m.gameInfo.ballCount, m.gameInfo.strikeCount,
+			m.attackTeam.isUserTeam, m.attackTeam.isControl, m.attackTeam.isAI, m.defenseTeam.isControl, m.defenseTeam.isAI);
+	}
+
+	static int Sum(Match.TeamRecorder team, BatterRecord.Type type)
+	{
+		int sum = 0;
+		foreach (BatterRecord record in team.GetTeamRecord().batterRecords)
+			sum += record.GetRecord(type);
+		return sum;
+	}
+
+	static string Label(Component ui, string name)
+	{
+		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
+			if (label.name == name) return label.text;
+		return null;
+	}
+}

@@ -18,10 +18,12 @@ public abstract class OnlineTest : IDisposable
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
-		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
+		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits, however busy the machine
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
+		// A fresh device: no guest of an earlier test signs itself in again beside the test's own login.
+		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = TextWriter.Null;
 		server.Start();

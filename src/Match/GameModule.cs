@@ -183,12 +183,15 @@ namespace Match
                     break;
 
                 case StateType.PitchAndSteal:
+                    gameInfo.ResetResult();
                     // AI 가 던지고 치는 쪽은 투구 결과까지 한 번에 계산해 둔다.
-                    if (isAI || gameMgr.defenseTeam.isAI)
+                    if (isAI || gameMgr.defenseTeam.isAI && gameMgr.attackTeam.isAI)
                     {
                         gameMgr.CalcAIPitchAndSteal();
                         gameMgr.SetGameState(StateType.ThrowStart);
                     }
+                    else if (gameMgr.defenseTeam.isAI)
+                        gameMgr.gameInterface.OnBatterReady();  // 사람 타자에게 AI 투수가 던진다 (치는 것은 사람)
                     break;
 
                 case StateType.MatchInfo:
@@ -324,7 +327,8 @@ namespace Match
                     break;
 
                 case StateType.ThrowWait:
-                    // 사람이 고른 투구 (GameInterface.OnPitch) : 투구 모션으로
+                    // 정해진 투구 (사람이 고른 투구, 사람 타자에게 던지는 AI 투구) : 공의 길을 만들고 투구 모션으로
+                    gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
                     gameMgr.SetGameState(StateType.ThrowStart);
                     break;
 

@@ -362,7 +362,9 @@ public class SeasonPlayTests : OnlineTest
 	void CreateSeason()
 	{
 		season.Initialize();		// as the app starts: no season of an earlier test
+		UnityEngine.PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
 		Login();
+		UnityEngine.PlayerLoop.minFrameMilliseconds = 0;
 		season.lobbyInfo.Clear();
 		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GameModeScene && season.lobbyInfo.isInitialzed, 30f));

@@ -5,17 +5,22 @@ using Xunit;
 [Collection("PlayerLoop")]
 public class SeasonTests
 {
+	// The tables a test reads, loaded from the shipped files.
+	static void LoadTables(params ITable[] list)
+	{
+		TableManager tables = new TableManager();
+		foreach (ITable table in list)
+			tables.Register(table);
+		Assert.True(tables.Initialize());
+	}
+
 	// The pennant race finds the user's game of each round (GetRoundUserMatch) and numbers the user's
 	// games 1..N (AdjustMatchNo): every difficulty's shipped schedule gives the season team one game a
 	// round, as many as the difficulty's game count, for each of the season's teams.
 	[Fact]
 	public void EveryDifficultyScheduleGivesTheSeasonTeamOneGameEachRound()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonSettingDifficultTBL>.Inst);
-		tables.Register(Singleton<SeasonSpecTBL>.Inst);
-		tables.Register(Singleton<SeasonScheduleTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonSettingDifficultTBL>.Inst, Singleton<SeasonSpecTBL>.Inst, Singleton<SeasonScheduleTBL>.Inst);
 
 		for (int level = 1; level <= Singleton<SeasonSettingDifficultTBL>.Inst.length; level++)
 		{
@@ -48,11 +53,7 @@ public class SeasonTests
 	[Fact]
 	public void EverySeasonTeamHasALineupOfItsOwnPlayers()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<PlayerTBL>.Inst);
-		tables.Register(Singleton<SeasonSpecTBL>.Inst);
-		tables.Register(Singleton<SeasonTeamLineupTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<PlayerTBL>.Inst, Singleton<SeasonSpecTBL>.Inst, Singleton<SeasonTeamLineupTBL>.Inst);
 
 		for (int level = 1; level <= Singleton<SeasonSpecTBL>.Inst.length; level++)
 		{
@@ -85,9 +86,7 @@ public class SeasonTests
 	[Fact]
 	public void ActionPointRewardStepsGiveOnlyTheReachedItems()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonActionPointRewardTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonActionPointRewardTBL>.Inst);
 
 		SeasonActionPointRewardData data = SeasonActionPointRewardTBL.GetData(1);
 		SeasonActionPointRewardData.Step first = data.GetRewardStep(0);
@@ -105,9 +104,7 @@ public class SeasonTests
 	[Fact]
 	public void GameRewardItemsAreDistinctAndSkipTheTakenItem()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonGameRewardItemTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonGameRewardItemTBL>.Inst);
 
 		for (int i = 0; i < 20; i++)
 		{
@@ -118,20 +115,29 @@ public class SeasonTests
 		}
 		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
+	// A season of the first level as the season manager starts one, its first round set up; the
+	// user's team number 0 leaves the user's team out of it (every game is the AI's).
+	static SeasonManager StartSeason(int teamNo)
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = teamNo;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 0 < teamNo ? teamNo : 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		return season;
+	}
+
 	// A season of the first level: its teams and schedule are made, the first round's games are
 	// played (each home team wins), and the standings take the round in: winners 1-0 above the
 	// losers 0-1.
 	[Fact]
 	public void ARoundOfTheSeasonGoesIntoTheStandings()
 	{
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 1;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 1, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(1);
 		Assert.Equal(10, season.pennantRace.maxRoundNumber);
 		Assert.NotNull(season.GetUserMatchPlay());
 
@@ -239,13 +245,7 @@ public class SeasonTests
 	[Fact]
 	public void TheSeasonsHomeRunTitleGoesToTheBatterWithTheMostHomeRuns()
 	{
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 1;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 1, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		SeasonManager season = StartSeason(1);
 
 		int[] teams = { 3, 4, 5 };
 		int[] players = { 30001, 30016, 30031 };
@@ -271,15 +271,7 @@ public class SeasonTests
 	[Fact]
 	public void ASimulatedRoundEndsEveryGameAndTheStandingsCountIt()
 	{
-		UnityEngine.PlayerLoop.Reset();
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 0;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 99, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(0);
 		Assert.Null(season.GetUserMatchPlay());
 
 		Assert.True(season.ApplyRoundFinish(false));
@@ -304,15 +296,7 @@ public class SeasonTests
 	[Fact]
 	public void TheSeasonSceneMovesTheSeasonOnRoundByRound()
 	{
-		UnityEngine.PlayerLoop.Reset();
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 0;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 99, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(0);
 		SeasonScene scene = new UnityEngine.GameObject("SeasonScene").AddComponent<SeasonScene>();
 		UnityEngine.PlayerLoop.RunFrames(2);
 

@@ -434,9 +434,11 @@ public class SeasonPlayTests : OnlineTest
 	}
 
 	// Auto play (the main screen's auto button) simulates round after round, each into the
-	// standings, and stops at the round that holds the home run derby.
+	// standings, and stops at the round that holds the home run derby; the match start then opens
+	// the derby, whose bouts are played round by round to their counts of home runs, the batter
+	// with more going on, up to its champion.
 	[Fact]
-	public void AutoPlayTakesTheSeasonOnUntilTheHomeRunDerby()
+	public void AutoPlayTakesTheSeasonOnUntilTheHomeRunDerbyThatIsPlayedToItsChampion()
 	{
 		CreateSeason();
 		Assert.True(PlayOn(() => season.isPlayHRDerby));
@@ -453,6 +455,22 @@ public class SeasonPlayTests : OnlineTest
 			losses += team.rankInfo.loseCount;
 		}
 		Assert.Equal(wins, losses);
+
+		Assert.True(PlayOn(() => scene.sceneMgr.IsState(SeasonSubScene.Type.HRDerbyResult)));
+		Match.HRDerbyRounds rounds = season.hrDerbyMgr.rounds;
+		for (int no = 1; no <= rounds.noMaxRound; no++)
+		{
+			List<Match.HRDerbyRound> bouts = rounds.GetRounds(no);
+			Assert.Equal(1 << (rounds.noMaxRound - no), bouts.Count);
+			foreach (Match.HRDerbyRound bout in bouts)
+			{
+				Match.HRDerbyPlayerEx winner = bout.GetWinner();
+				Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
+				Assert.True(winner.totalCount > loser.totalCount);
+			}
+		}
+		Assert.True(season.hrDerbyMgr.info.isEnding);
+		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
 	}
 
 	// The season's end as the client's code runs it: the derby and the all-star break of round 6,

@@ -31,7 +31,7 @@ public class SeasonLoadScene : SeasonSubScene
 
 	/// <summary>
 	/// 기록을 다 받았다: 이번 라운드 경기를 편성하고 시즌 메인으로 (경기 중이던 시즌은 메인이
-	/// 이어하기를 요청한다).
+	/// 이어하기를 요청한다). 포스트시즌은 대진부터 다시 받는다.
 	/// </summary>
 	void OnLoaded()
 	{
@@ -41,7 +41,11 @@ public class SeasonLoadScene : SeasonSubScene
 		if (seasonMgr.isPennantRace)
 			seasonMgr.ApplyNextRound();
 		else if (seasonMgr.postSeason.isValid)
-			seasonMgr.ApplyPostSeason();
+		{
+			// 포스트시즌: 시드와 치른 경기를 받아 대진을 다시 짠다(응답이 이번 라운드를 연다).
+			sceneProtocol.OnSend_R_SEASON_POSTSEASON_INFO();
+			return;
+		}
 
 		seasonMgr.OnStatus(SeasonStatus.Playing);
 		sceneMgr.ChangeState(Type.SeasonMain, true);

@@ -349,14 +349,20 @@ public class SeasonPlayTests : OnlineTest
 		UnityEngine.PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
 		Login();
 		UnityEngine.PlayerLoop.minFrameMilliseconds = 0;
-		season.lobbyInfo.Clear();
-		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
-		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GameModeScene && season.lobbyInfo.isInitialzed, 30f));
-		UnityEngine.Object.FindObjectOfType<GameModeScene>().sceneUI.GetComponentInChildren<GameModeItemUI>().OnSeason();
+		EnterSeason();
 		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonCreate));
 		MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonCreateSceneUI>().OnCreate();
 		MainUI.GetUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI).OnClick1stBtn();
 		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	// From the main menu: play mode, then the season card.
+	static void EnterSeason()
+	{
+		season.lobbyInfo.Clear();
+		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GameModeScene && season.lobbyInfo.isInitialzed, 30f));
+		UnityEngine.Object.FindObjectOfType<GameModeScene>().sceneUI.GetComponentInChildren<GameModeItemUI>().OnSeason();
 	}
 
 	// The result screen's pages through to the season's main screen.
@@ -490,6 +496,20 @@ public class SeasonPlayTests : OnlineTest
 		Assert.True(0 < season.rewardInfo.providedRewardInfo.seasonRank);
 		foreach (Season.Team team in season.teamMgr.teams)
 			Assert.Equal(10, team.rankInfo.gameCount);
+
+		// the app started again: the season comes back in its post-season, its bracket from the server
+		Season.PostSeasonSchedule first = season.postSeason.FindScheduleByMatchNo(SeasonSeries.PostSeason_C, 1);
+		int firstID = first.firstTeam.teamID, secondID = first.secondTeam.teamID;
+		AppScene.Load(SceneType.MainMenuScene, true);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		season.Initialize();
+		EnterSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+		Assert.Equal(SeasonSeries.PostSeason_C, season.seriesType);
+		first = season.postSeason.FindScheduleByMatchNo(SeasonSeries.PostSeason_C, 1);
+		Assert.Equal(firstID, first.firstTeam.teamID);
+		Assert.Equal(secondID, first.secondTeam.teamID);
+		Assert.Single(season.GetMatchPlaying().roundMatches);
 
 		long gold = account.point;
 		Assert.True(PlayOn(() => SeasonSeries.SeriesResult == season.seasonInfo.nextSeriesType && scene.sceneMgr.IsState(SeasonSubScene.Type.SeasonResult)));

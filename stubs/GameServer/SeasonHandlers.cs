@@ -309,8 +309,9 @@ namespace GameServer
 			// A match left playing (the app was closed) is played again from its start.
 			s.matchState = 0;
 
+			// a season that only waits for its end is told as the last series (the client then ends it)
 			BodyWriter w = new BodyWriter().Byte(0);
-			w.Int(s.teamID).UShort(s.year).Byte(s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
+			w.Int(s.teamID).UShort(s.year).Byte(s.series == SERIES_SERIESRESULT ? SERIES_POSTSEASON_S : s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
 			w.Byte(s.hrDerbyIndex).Byte(s.allStarIndex);
 			w.Byte(s.prevRank).Byte(0).Byte(0);				// last result: rank, series rank, post season
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
@@ -711,8 +712,9 @@ namespace GameServer
 
 		void OnSeasonEnd(Session session, BodyReader body, byte enc)
 		{
+			// the client also ends a season that the season info told as in its last series
 			SeasonState s = CurrentSeason(session);
-			if (s == null || s.series != SERIES_SERIESRESULT)
+			if (s == null || (s.series != SERIES_SERIESRESULT && s.series != SERIES_POSTSEASON_S))
 			{
 				session.Send(PROTOCOL_TYPE.A_SEASON_END, new BodyWriter().Byte(1), enc);
 				return;

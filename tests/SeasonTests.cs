@@ -486,7 +486,6 @@ public class SeasonPlayTests : OnlineTest
 	[Fact]
 	public void TheSeasonEndsThroughItsAllStarBreakAndPostSeasonWithItsAwards()
 	{
-		UnityEngine.Random.InitState(7);
 		CreateSeason();
 		GameServer.Account account = server.GetAccount(Gong.Platform.GPSDK.getUser().platformUID);
 

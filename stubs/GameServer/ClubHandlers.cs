@@ -441,11 +441,11 @@ namespace GameServer
 
 		#region Occupy
 
-		// ClubOccupyDefineTBL (Apply_CP, Apply_Level) and ClubOccupyInfoTBL (stadiums, fields).
+		// ClubOccupyDefineTBL (Apply_CP, Apply_Level) and ClubOccupyInfoTBL (stadiums of StadiumTBL, fields).
 		public const int CLUB_OCCUPY_APPLY_CP = 100;
 		public const int CLUB_OCCUPY_APPLY_LEVEL = 3;
 		public const int CLUB_OCCUPY_FIELDS = 5;
-		static readonly int[] OCCUPY_STADIUMS = { 1, 2, 3 };
+		public static readonly int[] OCCUPY_STADIUMS = { 200001, 210019, 220001 };
 
 		// Occupy answer codes.
 		public const byte OCCUPY_NOT_MEMBER = 1;

@@ -161,6 +161,28 @@ public class ClubVersusServerTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AClubBelowTheOccupationLevelIsTurnedDownAndPaysNothing()
+	{
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		clubMgr.Initialize();
+		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
+		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
+		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
+		int cp, exp;
+		Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp);
+		Assert.True(clubMgr.clubBase.clubPoint >= ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP));
+		long points = clubMgr.clubBase.clubPoint;
+
+		Net.OccupyRegistInfo info;
+		Net.GProtocol.OnSend_R_CLUB_OCCUPY_REGIST(GameServer.GameServer.OCCUPY_STADIUMS[2], (byte)ClubMemberLevel.Manager);
+		Assert.Equal(GameServer.GameServer.OCCUPY_LOW_LEVEL, Net.GProtocol.OnRecv_A_CLUB_OCCUPY_REGIST(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST), out info).server);
+		Assert.Equal(points, clubMgr.clubBase.clubPoint);
+		Net.GProtocol.OnSend_R_CLUB_OCCUPY_INFO();
+		Assert.True(Net.GProtocol.OnRecv_A_CLUB_OCCUPY_INFO(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO)).isOK);
+		Assert.False(clubMgr.occupyMgr.IsSubmit());
+	}
+
+	[Fact]
 	public void VersusInfoShowsTheRankAndWeeklyRecordsTheServerHoldsAndAMatchIsFound()
 	{
 		VersusManager vs = Singleton<VersusManager>.Inst;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
-using NetworkManager = Net.NetworkManager;
 
 [Collection("PlayerLoop")]
 public class TeamTests
@@ -34,214 +32,6 @@ public class TeamTests
 		Assert.True(top.isTranscendMax);
 		Assert.False(top.isTranscend);
 	}
-
-	// A logged-in user of the game server stand-in: the login's loads go through the client's own
-	// load handlers (cards, rosters, items, equipment), then each team manage request is sent by
-	// Net.GProtocol and its answer read by the matching OnRecv handler.
-	sealed class Online : IDisposable
-	{
-		public readonly GameServer.GameServer server;
-		public readonly NetworkManager net = Singleton<NetworkManager>.Inst;
-
-		public Online(string user)
-		{
-			if (!AppTables.isValid) Assert.True(AppTables.Initialize());
-			CardManager cards = Singleton<CardManager>.Inst;
-			foreach (PlayerBase p in cards.GetPlayers()) cards.RemoveCard(p.uniqueID);
-			Singleton<RosterManager>.Inst.Initialize();
-			Singleton<EquipManager>.Inst.Clear();
-			Singleton<ItemManager>.Inst.Initialize();
-
-			server = new GameServer.GameServer(0, 0);
-			server.Log = TextWriter.Null;
-			server.Start();
-			net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
-			net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
-			Assert.True(Pump(NETWORK_ACTION.eNET_ONCONNECT).bResult);
-
-			PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES);
-			foreach (string a in new[] { user, "token-" + user, "uid", "1.0.0" }) w.SerializeA(a);
-			w.Serialize((byte)0);
-			foreach (string a in new[] { string.Empty, "model", "127.0.0.1" }) w.SerializeA(a);
-			w.Serialize((byte)0); w.Serialize((byte)1); w.Serialize(false); w.Serialize(0.0); w.SerializeA("tblcrc32");
-			Assert.True(w.SendPacketEx());
-			Assert.Equal(0, Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN).ReadByte());
-
-			Net.GProtocol.OnRecv_E_LOAD_GAMEINFO(Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO));
-			Net.GProtocol.OnRecv_E_LOAD_CARDINFO(Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO));
-			List<ItemTBLData> deleted = null;
-			Net.GProtocol.OnRecv_E_LOAD_ITEMINFO(Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO), ref deleted);
-		}
-
-		NetworkAction Pump(NETWORK_ACTION kind)
-		{
-			for (int i = 0; i < 1000; i++)
-			{
-				NetworkAction action = net.frameUpdate(i * 0.01f);
-				if (action != null && action.eAction == kind)
-					return action;
-				if (action == null)
-					System.Threading.Thread.Sleep(5);
-			}
-			throw new TimeoutException(kind.ToString());
-		}
-
-		public PacketRead Receive(PROTOCOL_TYPE expected)
-		{
-			NetworkAction action = Pump(NETWORK_ACTION.eNET_RECV_TCP);
-			Assert.Equal(expected, (PROTOCOL_TYPE)action.packetType);
-			return new PacketRead(action._buff);
-		}
-
-		public void Dispose()
-		{
-			net.Release();
-			server.Stop();
-		}
-	}
-
-	// The lineup the client's optimizer computes from the team's players is sent, checked and stored
-	// by the server, and comes back into the roster: the batting order is the optimizer's.
-	[Fact]
-	public void OptimizedLineupBecomesTheRostersBattingOrder()
-	{
-		using (Online online = new Online("team-optimize"))
-		{
-			List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
-			Assert.NotNull(lineup);
-
-			Assert.True(Net.GProtocol.OnSend_R_LINEUP_OPTIMIZE(1, 0, lineup).isOK);
-			Roster roster = null;
-			Assert.True(Net.GProtocol.OnRecv_A_LINEUP_OPTIMIZE(online.Receive(PROTOCOL_TYPE.A_LINEUP_OPTIMIZE), ref roster).isOK);
-
-			Assert.NotNull(roster);
-			foreach (OptimizerData data in lineup)
-			{
-				if (data.playerBase == null || data.lineupIndex >= 9 || data.position >= PlayerPosition.SP)
-					continue;
-				Assert.Same(data.playerBase, roster.GetLineupBatterByIndex(data.lineupIndex));
-			}
-		}
-	}
-
-	// A piece no one wears goes on a player; the same piece cannot go on a second one.
-	[Fact]
-	public void EquipmentGoesOnOnePlayerAndIsRefusedForASecond()
-	{
-		using (Online online = new Online("team-equip"))
-		{
-			EquipBase bat = Singleton<EquipManager>.Inst.GetNoneEquips()[0];
-			List<PlayerBase> players = Singleton<CardManager>.Inst.GetPlayers();
-
-			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[0].uniqueID, bat.uniqueID).isOK);
-			Net.PlayerEquipResultInfo result = null;
-			Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
-			Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
-
-			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[1].uniqueID, bat.uniqueID).isOK);
-			Assert.False(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
-			Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
-		}
-	}
-
-	// The enchant uses the material card up; the target goes up one step, or on a failure without
-	// protection falls back to step 1 and keeps the failure's points.
-	[Fact]
-	public void EnchantUsesTheMaterialAndRaisesOrResetsTheTarget()
-	{
-		using (Online online = new Online("team-enchant"))
-		{
-			CardManager cards = Singleton<CardManager>.Inst;
-			PlayerBase target = cards.FindCard(1011);
-			PlayerBase material = cards.FindCard(1012);
-			target.playerEnchant = 1;
-
-			Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_ENCHANT(target.uniqueID, material.uniqueID, 0, 0).isOK);
-			PlayerBase[] result; bool success, isProtected; int point;
-			Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_ENCHANT(online.Receive(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT), out result, out success, out isProtected, out point).isOK);
-
-			Assert.Null(cards.FindCard(1012));
-			if (success)
-				Assert.Equal(2, target.playerEnchant);
-			else
-				Assert.True(1 == target.playerEnchant && 0 < target.playerEnchantPoint);
-		}
-	}
-
-	// A player put into a training slot trains; when the time is over the training is closed and the
-	// player is one enchant step up. Closing it early is refused.
-	[Fact]
-	public void TrainingRaisesThePlayerOneStepOnlyAfterItsTime()
-	{
-		using (Online online = new Online("team-training"))
-		{
-			TrainingManager training = Singleton<TrainingManager>.Inst;
-			Assert.True(Net.GProtocol.OnSend_R_TRAINING_INFO().isOK);
-			Net.GProtocol.OnRecv_A_TRAINING_INFO(online.Receive(PROTOCOL_TYPE.A_TRAINING_INFO));
-			TrainingSlotData slot = training.GetDataByCardUID(0);
-			Assert.NotNull(slot);
-
-			PlayerBase player = Singleton<CardManager>.Inst.FindCard(1001);
-			int enchant = player.playerEnchant;
-			slot.Apply(player);
-			Assert.True(Net.GProtocol.OnSend_R_TRAINING_START(slot.slotIndex, player.uniqueID, 0, 0).isOK);
-			TraningData started;
-			Assert.True(Net.GProtocol.OnRecv_A_TRAINING_START(online.Receive(PROTOCOL_TYPE.A_TRAINING_START), out started).isOK);
-			Assert.True(slot.isTraining);
-
-			PlayerBase[] players; bool finished = false; int step = 0; TraningData data;
-			Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
-			Assert.False(Net.GProtocol.OnRecv_A_TRAINING_END(online.Receive(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
-
-			System.Threading.Thread.Sleep(GameServer.GameServer.TRAINING_SECONDS * 1000 + 200);
-			Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
-			Assert.True(Net.GProtocol.OnRecv_A_TRAINING_END(online.Receive(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
-			Assert.True(finished);
-			Assert.Equal(enchant + 1, player.playerEnchant);
-			Assert.True(slot.isEmpty);
-		}
-	}
-
-	// A piece absorbs another as experience; two pieces combine into a new one and are used up.
-	[Fact]
-	public void EquipmentGainsExperienceFromMaterialAndCombinesIntoANewPiece()
-	{
-		using (Online online = new Online("team-upgrade"))
-		{
-			EquipManager equips = Singleton<EquipManager>.Inst;
-			List<EquipBase> pieces = equips.GetNoneEquips();
-			Assert.Equal(4, pieces.Count);
-
-			Assert.True(Net.GProtocol.OnSend_R_EQUIP_EXPUP(pieces[0].uniqueID, new[] { pieces[1].uniqueID }, new List<ItemData>()).isOK);
-			Net.GProtocol.EquipExpUpResultInfo expup = new Net.GProtocol.EquipExpUpResultInfo();
-			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_EXPUP(online.Receive(PROTOCOL_TYPE.A_EQUIP_EXPUP), ref expup).isOK);
-			Assert.Equal(pieces[0].addExpPoint, pieces[0].exp);
-			Assert.Null(equips.FindEquip(pieces[1].uniqueID));
-
-			Assert.True(Net.GProtocol.OnSend_R_EQUIP_ITEM_MIX(new[] { pieces[2].uniqueID, pieces[3].uniqueID }).isOK);
-			int made; List<int> used;
-			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_ITEM_MIX(online.Receive(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX), out made, out used).isOK);
-			Assert.Equal(2, used.Count);
-			Assert.NotNull(equips.FindEquip(made));
-			Assert.Equal(2, equips.equips.Count);
-		}
-	}
-
-	// The team uniform is put on roster 1.
-	[Fact]
-	public void UniformIsPutOnTheRoster()
-	{
-		using (Online online = new Online("team-uniform"))
-		{
-			ItemData uniform = Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.UNIFORM_ITEM);
-			Assert.NotNull(uniform);
-
-			Assert.True(Net.GProtocol.OnSend_R_EQUIP_UNIFORM(new List<int> { 1 }, uniform.nUniqueID).isOK);
-			List<Net.EquipInfo> result;
-			Assert.True(Net.GProtocol.OnRecv_A_EQUIP_UNIFORM(online.Receive(PROTOCOL_TYPE.A_EQUIP_UNIFORM), out result).isOK);
-			Assert.True(uniform.xEquipSlot[1]);
-		}
-	}
 }
 
 // The team manage screens reached from the main menu by the player's clicks, against the server
@@ -253,12 +43,24 @@ public class TeamManageScreenTests : OnlineTest
 		ForgetCards();
 	}
 
-	// Cards and rosters of an earlier login in this process are not what the next login loads.
+	// Cards, rosters and equipment of an earlier login in this process are not what the next login loads.
 	internal static void ForgetCards()
 	{
 		CardManager cards = Singleton<CardManager>.Inst;
 		foreach (PlayerBase p in cards.GetPlayers()) cards.RemoveCard(p.uniqueID);
 		Singleton<RosterManager>.Inst.Initialize();
+		Singleton<EquipManager>.Inst.Clear();
+	}
+
+	// The server's answer of that type to a request a test sends by Net.GProtocol, taken before
+	// the main menu's protocol sees it, for the test to read with the matching OnRecv handler.
+	static PacketRead Answer(PROTOCOL_TYPE type)
+	{
+		PacketRead answer = null;
+		Singleton<Net.NetworkManager>.Inst.CallBackRecv((t, r) => { if (t == type) answer = r; else GlobalProtocol.OnRecvMessage(t, r); });
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => answer != null, 30f));
+		Singleton<Net.NetworkManager>.Inst.CallBackRecv(GlobalProtocol.OnRecvMessage);
+		return answer;
 	}
 
 	static T Active<T>() where T : UnityEngine.Component
@@ -320,19 +122,22 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1012) == null, 30f));
 	}
 
-	// The roster screen's Optimize sends the optimizer's lineup and, once answered, shows it: the
-	// first row is the optimizer's first batter.
+	// The roster screen's Optimize sends the optimizer's lineup, the server checks and stores it,
+	// and once answered the screen shows it: each row of the order is the optimizer's batter.
 	[Fact]
 	public void RosterScreenShowsTheOptimizedBattingOrder()
 	{
 		Login();
 		TeamManage();
 		List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
-		OptimizerData first = lineup.Find(x => x.lineupIndex == 0 && x.position < PlayerPosition.SP);
-		string row = string.Format("1. {0} {1}", first.position, first.playerBase.name);
+		List<OptimizerData> order = lineup.FindAll(x => x.playerBase != null && x.lineupIndex < 9 && x.position < PlayerPosition.SP);
+		Func<OptimizerData, string> row = x => UnityEngine.GameObject.Find("button_Lineup" + (x.lineupIndex + 1)).GetComponent<UILabel>().text;
 
 		Click("button_Optimize");
-		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text == row, 30f));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => row(order[0]).EndsWith(order[0].playerBase.name), 30f));
+		Assert.Equal(9, order.Count);
+		foreach (OptimizerData x in order)
+			Assert.Equal(string.Format("{0}. {1} {2}", x.lineupIndex + 1, x.position, x.playerBase.name), row(x));
 	}
 
 	// Two batters picked on the roster screen, one row and then another, change places: the first
@@ -348,5 +153,114 @@ public class TeamManageScreenTests : OnlineTest
 		Click("button_Lineup2");
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.GetLineupBatters()[0] == second, 30f));
 		Assert.EndsWith(second.name, UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text);
+	}
+
+	// A piece no one wears goes on a player; the same piece cannot go on a second one.
+	[Fact]
+	public void EquipmentGoesOnOnePlayerAndIsRefusedForASecond()
+	{
+		Login();
+		EquipBase bat = Singleton<EquipManager>.Inst.GetNoneEquips()[0];
+		List<PlayerBase> players = Singleton<CardManager>.Inst.GetPlayers();
+
+		Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[0].uniqueID, bat.uniqueID).isOK);
+		Net.PlayerEquipResultInfo result = null;
+		Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(Answer(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
+		Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
+
+		Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[1].uniqueID, bat.uniqueID).isOK);
+		Assert.False(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(Answer(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
+		Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
+	}
+
+	// The enchant uses the material card up; the target goes up one step, or on a failure without
+	// protection falls back to step 1 and keeps the failure's points.
+	[Fact]
+	public void EnchantUsesTheMaterialAndRaisesOrResetsTheTarget()
+	{
+		Login();
+		CardManager cards = Singleton<CardManager>.Inst;
+		PlayerBase target = cards.FindCard(1011);
+		PlayerBase material = cards.FindCard(1012);
+		target.playerEnchant = 1;
+
+		Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_ENCHANT(target.uniqueID, material.uniqueID, 0, 0).isOK);
+		PlayerBase[] result; bool success, isProtected; int point;
+		Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_ENCHANT(Answer(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT), out result, out success, out isProtected, out point).isOK);
+
+		Assert.Null(cards.FindCard(1012));
+		if (success)
+			Assert.Equal(2, target.playerEnchant);
+		else
+			Assert.True(1 == target.playerEnchant && 0 < target.playerEnchantPoint);
+	}
+
+	// A player put into a training slot trains; when the time is over the training is closed and the
+	// player is one enchant step up. Closing it early is refused.
+	[Fact]
+	public void TrainingRaisesThePlayerOneStepOnlyAfterItsTime()
+	{
+		Login();
+		TrainingManager training = Singleton<TrainingManager>.Inst;
+		Assert.True(Net.GProtocol.OnSend_R_TRAINING_INFO().isOK);
+		Net.GProtocol.OnRecv_A_TRAINING_INFO(Answer(PROTOCOL_TYPE.A_TRAINING_INFO));
+		TrainingSlotData slot = training.GetDataByCardUID(0);
+		Assert.NotNull(slot);
+
+		PlayerBase player = Singleton<CardManager>.Inst.FindCard(1001);
+		int enchant = player.playerEnchant;
+		slot.Apply(player);
+		Assert.True(Net.GProtocol.OnSend_R_TRAINING_START(slot.slotIndex, player.uniqueID, 0, 0).isOK);
+		TraningData started;
+		Assert.True(Net.GProtocol.OnRecv_A_TRAINING_START(Answer(PROTOCOL_TYPE.A_TRAINING_START), out started).isOK);
+		Assert.True(slot.isTraining);
+
+		PlayerBase[] players; bool finished = false; int step = 0; TraningData data;
+		Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
+		Assert.False(Net.GProtocol.OnRecv_A_TRAINING_END(Answer(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
+
+		System.Threading.Thread.Sleep(GameServer.GameServer.TRAINING_SECONDS * 1000 + 200);
+		Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
+		Assert.True(Net.GProtocol.OnRecv_A_TRAINING_END(Answer(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
+		Assert.True(finished);
+		Assert.Equal(enchant + 1, player.playerEnchant);
+		Assert.True(slot.isEmpty);
+	}
+
+	// A piece absorbs another as experience; two pieces combine into a new one and are used up.
+	[Fact]
+	public void EquipmentGainsExperienceFromMaterialAndCombinesIntoANewPiece()
+	{
+		Login();
+		EquipManager equips = Singleton<EquipManager>.Inst;
+		List<EquipBase> pieces = equips.GetNoneEquips();
+		Assert.Equal(4, pieces.Count);
+
+		Assert.True(Net.GProtocol.OnSend_R_EQUIP_EXPUP(pieces[0].uniqueID, new[] { pieces[1].uniqueID }, new List<ItemData>()).isOK);
+		Net.GProtocol.EquipExpUpResultInfo expup = new Net.GProtocol.EquipExpUpResultInfo();
+		Assert.True(Net.GProtocol.OnRecv_A_EQUIP_EXPUP(Answer(PROTOCOL_TYPE.A_EQUIP_EXPUP), ref expup).isOK);
+		Assert.Equal(pieces[0].addExpPoint, pieces[0].exp);
+		Assert.Null(equips.FindEquip(pieces[1].uniqueID));
+
+		Assert.True(Net.GProtocol.OnSend_R_EQUIP_ITEM_MIX(new[] { pieces[2].uniqueID, pieces[3].uniqueID }).isOK);
+		int made; List<int> used;
+		Assert.True(Net.GProtocol.OnRecv_A_EQUIP_ITEM_MIX(Answer(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX), out made, out used).isOK);
+		Assert.Equal(2, used.Count);
+		Assert.NotNull(equips.FindEquip(made));
+		Assert.Equal(2, equips.equips.Count);
+	}
+
+	// The team uniform is put on roster 1.
+	[Fact]
+	public void UniformIsPutOnTheRoster()
+	{
+		Login();
+		ItemData uniform = Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.UNIFORM_ITEM);
+		Assert.NotNull(uniform);
+
+		Assert.True(Net.GProtocol.OnSend_R_EQUIP_UNIFORM(new List<int> { 1 }, uniform.nUniqueID).isOK);
+		List<Net.EquipInfo> result;
+		Assert.True(Net.GProtocol.OnRecv_A_EQUIP_UNIFORM(Answer(PROTOCOL_TYPE.A_EQUIP_UNIFORM), out result).isOK);
+		Assert.True(uniform.xEquipSlot[1]);
 	}
 }

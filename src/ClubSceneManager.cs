@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The club scene's stack of sub-scenes: Push shows a sub-scene over the current one, Pop goes
 /// back to the one below; popping the last one leaves the club scene.
 /// </summary>
-public class ClubSceneManager
+public class ClubSceneManager : ISubSceneManager
 {
 	ClubScene scene;
 	List<ClubSubScene> stack = new List<ClubSubScene>();
@@ -24,6 +24,7 @@ public class ClubSceneManager
 		{
 			case ClubSubScene.Type.Main: return new ClubMainScene(scene);
 			case ClubSubScene.Type.Search: return new ClubSearchScene(scene);
+			case ClubSubScene.Type.OccupyMain: return new ClubOccupyMainScene(scene);
 		}
 		return null;
 	}

@@ -77,7 +77,8 @@ public class TeamManageScreenTests : OnlineTest
 	}
 
 	// Three cards out of the lineup, picked by the trade screen's own auto-select, are traded for
-	// the one offer; the offer taken, its player joins the cards and the three are gone.
+	// the one offer, which waits while the screen is left; the offer taken, its player joins the
+	// cards and the three are gone.
 	[Fact]
 	public void TradeGivesThreeSpareCardsForTheOfferTaken()
 	{
@@ -93,6 +94,12 @@ public class TeamManageScreenTests : OnlineTest
 		Active<PlayerTradePopupUI>().OnClickTradeBtn();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => trade.lstSuggestData != null, 30f));
 		Assert.Equal(22, account.cards.Count);
+
+		// Left before one is taken, the offers wait: the trade screen opened again shows them.
+		Click("button_Back");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is TeamManageRosterScene, 30f));
+		Click("button_Trade");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene == trade && trade.lstSuggestData != null, 30f));
 		Active<PlayerTradeSuggestUI>().OnClick_OK();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => account.cards.Count == 23, 30f));
 		UnityEngine.PlayerLoop.RunFrames(3);

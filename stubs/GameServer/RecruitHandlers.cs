@@ -910,7 +910,7 @@ namespace GameServer
 		#region Trade
 
 		const byte TRADE_OK = 0;
-		const byte TRADE_RESET_SUCCESS = 5;		// offers wait to be chosen
+		const byte TRADE_RESET_SUCCESS = 1;		// offers wait to be chosen
 		const byte TRADE_FAILED = 11;
 
 		static void WriteOffers(BodyWriter w, List<Offer> offers)

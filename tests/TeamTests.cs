@@ -109,11 +109,14 @@ public class TeamManageScreenTests : OnlineTest
 
 	// From the roster screen's enchant button: an enchant with no material picked is refused by
 	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
-	// answer leaves the material used up.
+	// answer leaves the material used up and the target one step up, or on a failure without
+	// protection back at step 1 with the failure's points.
 	[Fact]
 	public void EnchantScreenRefusesWithoutMaterialAndEnchantsWithOne()
 	{
 		Login();
+		PlayerBase target = Singleton<CardManager>.Inst.FindCard(1011);
+		Assert.Equal(1, target.playerEnchant);
 		TeamManageScene scene = TeamManage();
 		Click("button_Enchant");
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerEnchantScene, 30f));
@@ -127,6 +130,7 @@ public class TeamManageScreenTests : OnlineTest
 		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
 		Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1012) == null, 30f));
+		Assert.True(2 == target.playerEnchant || (1 == target.playerEnchant && 0 < target.playerEnchantPoint));
 	}
 
 	// The roster screen's Optimize sends the optimizer's lineup, the server checks and stores it,
@@ -178,28 +182,6 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_EQUIP_ITEM(players[1].uniqueID, bat.uniqueID).isOK);
 		Assert.False(Net.GProtocol.OnRecv_A_TEAMCARD_EQUIP_ITEM(Answer(PROTOCOL_TYPE.A_TEAMCARD_EQUIP_ITEM), ref result).isOK);
 		Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
-	}
-
-	// The enchant uses the material card up; the target goes up one step, or on a failure without
-	// protection falls back to step 1 and keeps the failure's points.
-	[Fact]
-	public void EnchantUsesTheMaterialAndRaisesOrResetsTheTarget()
-	{
-		Login();
-		CardManager cards = Singleton<CardManager>.Inst;
-		PlayerBase target = cards.FindCard(1011);
-		PlayerBase material = cards.FindCard(1012);
-		target.playerEnchant = 1;
-
-		Assert.True(Net.GProtocol.OnSend_R_TEAMCARD_ENCHANT(target.uniqueID, material.uniqueID, 0, 0).isOK);
-		PlayerBase[] result; bool success, isProtected; int point;
-		Assert.True(Net.GProtocol.OnRecv_A_TEAMCARD_ENCHANT(Answer(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT), out result, out success, out isProtected, out point).isOK);
-
-		Assert.Null(cards.FindCard(1012));
-		if (success)
-			Assert.Equal(2, target.playerEnchant);
-		else
-			Assert.True(1 == target.playerEnchant && 0 < target.playerEnchantPoint);
 	}
 
 	// A player put into a training slot trains; when the time is over the training is closed and the

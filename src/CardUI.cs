@@ -90,6 +90,17 @@ public class CardUI : MonoBehaviour
     public virtual void SetSlotNo(int index) { slotNo = index; }
 
     /// <summary>
+    /// NGUI 가 터치한 카드에 보내는 클릭: playerID 는 onClick, uniqueID 는 onClickUID 로 넘긴다.
+    /// </summary>
+    public void OnClick()
+    {
+        if (onClick != null)
+            onClick(playerID);
+        if (onClickUID != null)
+            onClickUID(uniqueID);
+    }
+
+    /// <summary>
     /// 카드 터치를 켜고 끈다 (카드에 붙은 콜라이더).
     /// </summary>
     public void SetEnableCollider(bool isEnable)

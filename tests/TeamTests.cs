@@ -107,8 +107,8 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards[22].uniqueID));
 	}
 
-	// From the roster screen's enchant button: an enchant with no material picked is refused by
-	// the screen's own check (nothing is sent); with a target and a material it is sent, and the
+	// From the roster screen's enchant button, cards tapped in the list: an enchant with no material
+	// is refused by the screen's own check (nothing is sent); with a target and a material it is sent, and the
 	// answer leaves the material used up and the target one step up, or on a failure without
 	// protection back at step 1 with the failure's points.
 	[Fact]
@@ -121,12 +121,13 @@ public class TeamManageScreenTests : OnlineTest
 		Click("button_Enchant");
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerEnchantScene, 30f));
 
-		Active<PlayerEnchantMaterialListUI>().OnClickCard(1011);
+		Func<int, CardUI> card = uID => Array.Find(Active<PlayerEnchantMaterialListUI>().GetComponentsInChildren<CardUI>(), c => c.uniqueID == uID);
+		card(1011).OnClick();
 		UnityEngine.PlayerLoop.RunFrames(3);
 		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
 		Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
 
-		Active<PlayerEnchantMaterialListUI>().OnClickCard(1012);
+		card(1012).OnClick();
 		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
 		Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1012) == null, 30f));

@@ -60,8 +60,12 @@ public class Modes2Tests : IDisposable
 
 		SceneManager.LoadNow("LoginScene");
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<LoginScene>()?.stateMgr?.currentState == LoginSceneSeq.Authentication));
-		MainUI.GetUI<LoginSceneUI>(UI.LoginScene).OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
+		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
+		if (loginUI.uiSelectChannel.activeSelf)		// not signed in again by the reconnect login
+		{
+			loginUI.OnClick_Guest();
+			MessageLogoBoxUI.main.OnOk();
+		}
 		Assert.True(RunUntil(() => Net.GServer.isLogin));
 
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
@@ -162,5 +166,24 @@ public class Modes2ToolTests : IDisposable
 		PlayerLoop.RunFrames(3);
 		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
+	}
+
+	// 디버그 도구 StadiumViewer: its scene (with the stadium scene's light and root) lists each used
+	// stadium of StadiumTBL; a row's click builds that stadium under the stadium root.
+	[Fact]
+	public void StadiumViewerListsTheStadiumsAndBuildsTheOneClicked()
+	{
+		PlayerLoop.AddScene("StadiumViewer", new[] { typeof(StadiumViewer) }, new[] { "Directional Light", "[Stadium]" });
+		SceneManager.LoadNow("StadiumViewer");
+		PlayerLoop.RunFrames(1);
+		GameObject row = GameObject.Find("Stadium 210019");
+		Assert.NotNull(row);
+		Assert.Equal(0, GameObject.Find("[Stadium]").transform.childCount);
+
+		row.SendMessage("OnClick");
+		Transform stadium = GameObject.Find("[Stadium]").transform;
+		Assert.Equal(1, stadium.childCount);
+		Assert.Contains("210019", stadium.GetChild(0).name);
+		Assert.True(stadium.GetChild(0).gameObject.activeSelf);
 	}
 }

@@ -18,7 +18,6 @@ public abstract class OnlineTest : IDisposable
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
-		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits, however busy the machine
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
@@ -51,7 +50,6 @@ public abstract class OnlineTest : IDisposable
 		PacketChecker.UnlockAll();
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
-		PlayerLoop.minFrameMilliseconds = 0;
 	}
 
 	// The login scene's steps up to the enter button (a guest signs in, the account is logged in and loaded).
@@ -60,8 +58,13 @@ public abstract class OnlineTest : IDisposable
 		SceneManager.LoadNow("LoginScene");
 		PlayerLoop.RunFrames(3);
 		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
+		// The device's guest of an earlier login signs in again by itself (the reconnect login);
+		// only a first login shows the channel buttons.
+		if (loginUI.uiSelectChannel.activeSelf)
+		{
+			loginUI.OnClick_Guest();
+			MessageLogoBoxUI.main.OnOk();
+		}
 		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
 		return loginUI;
 	}

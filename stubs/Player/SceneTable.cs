@@ -13,6 +13,8 @@ static class SceneTable
 		"TeamCreateScene", "TeamManageScene", "PlayerRecruitScene", "MissionScene", "MailBoxScene",
 		"FriendScene", "RouletteScene", "ClubScene", "SeasonScene", "VersusScene", "TurnVersusScene",
 		"HomerunScene",
+		// the development tools' scenes (FIRST_SCENE names one to start with)
+		"StadiumViewer", "StadiumTool", "ScaleTool",
 	};
 
 	// The named objects a scene holds besides its class (the stadium scenes' roots, light and camera, found by name).
@@ -21,6 +23,9 @@ static class SceneTable
 	{
 		{ "GamePlayScene", s_StadiumObjects },
 		{ "HomerunScene", s_StadiumObjects },
+		{ "StadiumViewer", s_StadiumObjects },
+		{ "StadiumTool", s_StadiumObjects },
+		{ "ScaleTool", s_StadiumObjects },
 	};
 
 	// Created once at start, kept across scenes.

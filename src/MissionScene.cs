@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The mission scene: collections and the hall of fame, one sub-scene shown at a time. It starts
-/// on the sub scene AppScene holds (the collection when none is given), and the scene's tabs
+/// The mission scene: daily missions, collections and the hall of fame, one sub-scene shown at a
+/// time. It starts on the sub scene AppScene holds (the collection for one it lacks), and the scene's tabs
 /// change it. Each sub-scene tells AppScene when it is entered, so Back (AppScene.Back) returns to
 /// the previous sub-scene and then out of the scene.
 /// </summary>
@@ -34,12 +34,12 @@ public class MissionScene : SceneRoot<MissionSceneProtocol, MissionSceneUI>
 	{
 		sceneUI.onClickTab = StateChange;
 
+		Add(new MissionDaily(this, true, true));
 		Add(new MissionCollection(this, true, true));
 		Add(new HallofFame(this, true, true));
 
 		MainTopUI.Active(true);
 
-		// 미션(0) 은 따로 화면이 없으므로 컬렉션부터 보여준다.
 		MissionSubScene.Type type = (MissionSubScene.Type)Singleton<AppScene>.Inst.subSceneType;
 		if (!dicSubScene.ContainsKey(type))
 			type = MissionSubScene.Type.Collection;

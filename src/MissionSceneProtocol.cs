@@ -2,8 +2,8 @@ using UnityEngine;
 using Net;
 
 /// <summary>
-/// Handles server replies while the mission scene is active (hall of fame lists and rankings,
-/// collection rewards); anything it does not know is passed to GlobalProtocol.
+/// Handles server replies while the mission scene is active (daily missions and their rewards, hall
+/// of fame lists and rankings, collection rewards); anything it does not know is passed to GlobalProtocol.
 /// </summary>
 public class MissionSceneProtocol : SceneProtocol<MissionScene>
 {
@@ -11,6 +11,8 @@ public class MissionSceneProtocol : SceneProtocol<MissionScene>
 	{
 		switch (pType)
 		{
+			case PROTOCOL_TYPE.A_DAILY_MISSION_INFO:	OnRecv_A_DAILY_MISSION_INFO(reader); break;
+			case PROTOCOL_TYPE.A_DAILY_MISSION_REWARD:	OnRecv_A_DAILY_MISSION_REWARD(reader); break;
 			case PROTOCOL_TYPE.A_HOF_LIST:				OnRecv_A_HOF_LIST(reader); break;
 			case PROTOCOL_TYPE.A_HOF_RANK:				OnRecv_A_HOF_RANK(reader); break;
 			case PROTOCOL_TYPE.A_COLLECTION_REWARD:		OnRecv_A_COLLECTION_REWARD(reader); break;
@@ -22,6 +24,39 @@ public class MissionSceneProtocol : SceneProtocol<MissionScene>
 	{
 		return (null != scene) ? scene.GetSubScene(type) as T : null;
 	}
+
+	#region Daily mission
+	// 오늘의 일일 미션
+	public void OnSend_R_DAILY_MISSION_INFO()
+	{
+		GProtocol.OnSend_R_DAILY_MISSION_INFO();
+	}
+
+	// 달성한 미션들의 보상 받기
+	public void OnSend_R_DAILY_MISSION_REWARD(System.Collections.Generic.List<int> missionUIDs)
+	{
+		GProtocol.OnSend_R_DAILY_MISSION_REWARD(missionUIDs);
+	}
+
+	void OnRecv_A_DAILY_MISSION_INFO(PacketRead reader)
+	{
+		GProtocol.OnRecv_A_DAILY_MISSION_INFO(reader);
+
+		MissionDaily daily = GetSubScene<MissionDaily>(MissionSubScene.Type.Mission);
+		if (null != daily)
+			daily.Refresh();
+	}
+
+	void OnRecv_A_DAILY_MISSION_REWARD(PacketRead reader)
+	{
+		System.Collections.Generic.List<MissionDailyData> rewarded = null;
+		Result result = GProtocol.OnRecv_A_DAILY_MISSION_REWARD(reader, ref rewarded);
+
+		MissionDaily daily = GetSubScene<MissionDaily>(MissionSubScene.Type.Mission);
+		if (null != daily)
+			daily.OnRecvReward(result.isOK);
+	}
+	#endregion
 
 	#region HallofFame
 	// 명예의 전당 1위 기록들

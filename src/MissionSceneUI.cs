@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MissionSceneUI : UIManager
 {
+	[SerializeField] GameObject goTab_Mission;
 	[SerializeField] GameObject goTab_Collection;
 	[SerializeField] GameObject goTab_HallofFame;
 
@@ -23,6 +24,9 @@ public class MissionSceneUI : UIManager
 		UIBase ui = null;
 		switch (type)
 		{
+			case MissionSubScene.Type.Mission:
+				ui = Active<MissionDailyUI>((int)type, new UIResc("Mission/MissionDailyUI"));
+				break;
 			case MissionSubScene.Type.Collection:
 				ui = Active<CollectionUI>((int)type, new UIResc("Mission/CollectionUI"));
 				break;
@@ -46,8 +50,15 @@ public class MissionSceneUI : UIManager
 	// 선택된 탭 표시
 	public void SelectTab(MissionSubScene.Type type)
 	{
+		UIUtil.SetActive(goTab_Mission, type == MissionSubScene.Type.Mission);
 		UIUtil.SetActive(goTab_Collection, type == MissionSubScene.Type.Collection);
 		UIUtil.SetActive(goTab_HallofFame, type == MissionSubScene.Type.HallofFame);
+	}
+
+	public void OnClick_Mission()
+	{
+		AppSound.PlayUISound(UIEffectSound.MenuSelect);
+		if (onClickTab != null) onClickTab(MissionSubScene.Type.Mission);
 	}
 
 	public void OnClick_Collection()

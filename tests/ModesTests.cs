@@ -90,8 +90,8 @@ public class FrameModesTests
 [Collection("PlayerLoop")]
 public class MainMenuTests
 {
-	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its
-	// collections; its tab moves on to the hall of fame and shows the hall of fame screen.
+	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its daily
+	// missions; its tab moves on to the hall of fame and shows the hall of fame screen.
 	[Fact]
 	public void MainMenuMissionButtonReachesCollectionsAndHallOfFame()
 	{
@@ -107,7 +107,7 @@ public class MainMenuTests
 		menu.sceneUI.OnClick_Mission();
 		PlayerLoop.RunFrames(3);
 		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
-		Assert.Equal(MissionSubScene.Type.Collection, mission.currentType);
+		Assert.Equal(MissionSubScene.Type.Mission, mission.currentType);
 
 		mission.sceneUI.OnClick_HallofFame();
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
@@ -178,5 +178,28 @@ public class OnlineModesTests : OnlineTest
 		Assert.Contains(account.teamName, shown);
 		Assert.Contains(Manage.Utility.GetMoneyText(account.point), shown);
 		PlayerLoop.exceptionCount = 0;
+	}
+
+	// 일일 미션: the menu's Mission button opens today's missions as the server holds them; the login
+	// mission is complete, its row's reward button takes its reward, and the gold the client shows
+	// is the server's.
+	[Fact]
+	public void DailyMissionRewardIsTakenFromItsRow()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point;
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MissionDaily_2") != null, 30f));
+		MissionDailyData login = Singleton<MissionDailyManager>.Inst.GetMissionDailyData(1);
+		Assert.True(login.isComplete);
+
+		Transform row = GameObject.Find("MissionDaily_0").transform;
+		EventDelegate.Execute(row.Find("button_Reward").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => login.isReward, 30f));
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(gold + 1000, account.point);
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Assert.False(GameObject.Find("MissionDaily_2").transform.Find("button_Reward").gameObject.activeSelf);
 	}
 }

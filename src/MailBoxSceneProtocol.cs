@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// While the mailbox scene is alive it owns the network receive callback: mail list/receive,
+/// While the mailbox scene is alive it owns the network receive callback: mail list/receive/delete,
 /// item use/delete and the item exchange; unhandled packets go to GlobalProtocol.
 /// </summary>
 public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
@@ -14,6 +14,7 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 		{
 			case PROTOCOL_TYPE.A_MAIL_LIST:				OnRecv_A_MAIL_LIST(reader); break;
 			case PROTOCOL_TYPE.A_MAIL_RECV:				OnRecv_A_MAIL_RECV(reader); break;
+			case PROTOCOL_TYPE.A_MAIL_DELETE:			OnRecv_A_MAIL_DELETE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_USE:				OnRecv_A_ITEM_USE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_DELETE:			OnRecv_A_ITEM_DELETE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:	OnRecv_A_ITEM_EXCHANGE_INFO(reader); break;
@@ -40,6 +41,20 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
 		if (result.isOK && mailScene != null)
 			mailScene.Apply(recvInfo);
+	}
+
+	public void OnSend_R_MAIL_DELETE(int mailUID)
+	{
+		Net.GProtocol.OnSend_R_MAIL_DELETE(mailUID);
+	}
+
+	void OnRecv_A_MAIL_DELETE(PacketRead reader)
+	{
+		int mailUID = 0;
+		Net.Result result = Net.GProtocol.OnRecv_A_MAIL_DELETE(reader, ref mailUID);
+		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
+		if (result.isOK && mailScene != null)
+			mailScene.OnDeleted(mailUID);
 	}
 
 	public void OnSend_R_MAIL_RECV(System.Collections.Generic.List<MailData> mails)

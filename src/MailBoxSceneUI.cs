@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The mailbox scene's screen: the three tab buttons, the mail list, and the inventory and
-/// exchange panels that the tabs show.
+/// The mailbox scene's screen: the three tab buttons, the mail list (a MailItemUI row each, named
+/// Mail_N), and the inventory and exchange panels that the tabs show.
 /// </summary>
 public class MailBoxSceneUI : UIBase
 {
@@ -13,7 +13,7 @@ public class MailBoxSceneUI : UIBase
 	[SerializeField] UIButton button_Exchange;
 
 	[SerializeField] GameObject group_Mail;
-	[SerializeField] UILabel label_MailList;
+	[SerializeField] Unit.ScrollViewUI unit_MailList;
 	[SerializeField] UIButton button_RecvAll;
 
 	[SerializeField] InventoryGroupUI inventoryUI;
@@ -21,6 +21,8 @@ public class MailBoxSceneUI : UIBase
 
 	public Action<MailBoxSubScene.Type> onTab;
 	Action onRecvAll;
+	Action<MailData> onOpen;
+	Action<MailData> onDelete;
 
 	public override void Init()
 	{
@@ -31,6 +33,8 @@ public class MailBoxSceneUI : UIBase
 		AddClick(button_Inventory, () => OnTab(MailBoxSubScene.Type.Inventory));
 		AddClick(button_Exchange, () => OnTab(MailBoxSubScene.Type.Exchange));
 		AddClick(button_RecvAll, () => { if (onRecvAll != null) onRecvAll(); });
+		if (unit_MailList != null)
+			unit_MailList.Init();
 
 		// 탭이 들어올 때 자기 패널을 켠다
 		if (group_Mail != null)
@@ -52,9 +56,11 @@ public class MailBoxSceneUI : UIBase
 	}
 
 	#region Mail
-	public void ActiveMailUI(Action recvAll)
+	public void ActiveMailUI(Action recvAll, Action<MailData> open, Action<MailData> delete)
 	{
 		onRecvAll = recvAll;
+		onOpen = open;
+		onDelete = delete;
 		if (group_Mail != null)
 			group_Mail.SetActive(true);
 	}
@@ -68,17 +74,32 @@ public class MailBoxSceneUI : UIBase
 
 	public void ApplyMails(List<MailData> mails)
 	{
-		System.Text.StringBuilder text = new System.Text.StringBuilder();
-		foreach (MailData mail in mails)
+		if (unit_MailList != null)
 		{
-			ItemTBLData item = ItemTBL.GetData(mail.nItemUID);
-			if (text.Length > 0)
-				text.Append('\n');
-			text.AppendFormat("{0} x{1}", (item != null) ? item.GetItemName() : mail.nItemUID.ToString(), mail.nItemCount);
+			unit_MailList.RemoveAll();
+			for (int i = 0; i < mails.Count; ++i)
+			{
+				MailItemUI item = unit_MailList.AddItem<MailItemUI>();
+				if (item == null) continue;
+				item.gameObject.name = "Mail_" + i;
+				item.Apply(mails[i], OnOpen, OnDelete);
+			}
+			unit_MailList.Reposition();
 		}
-		UIUtil.SetLabel(label_MailList, text.ToString());
 		if (button_RecvAll != null)
 			button_RecvAll.isEnabled = mails.Count > 0;
+	}
+
+	void OnOpen(MailData mail)
+	{
+		if (onOpen != null)
+			onOpen(mail);
+	}
+
+	void OnDelete(MailData mail)
+	{
+		if (onDelete != null)
+			onDelete(mail);
 	}
 	#endregion
 

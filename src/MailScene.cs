@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Manage;
 
 /// <summary>
-/// Mailbox mail tab: the mail list (by page) from the server; receiving takes every mail's
-/// item at once and the list is asked for again.
+/// Mailbox mail tab: the mail list (by page) from the server; a mail is opened (its item received)
+/// or thrown away on its own, or every mail's item is received at once.
 /// </summary>
 public class MailScene : MailBoxSubScene
 {
@@ -20,7 +20,7 @@ public class MailScene : MailBoxSubScene
 	{
 		base.Enter();
 		MainBottomUI.Active(MainBottomUI.Type.Default, Utility.GetString(981011));
-		sceneUI.ActiveMailUI(OnRecvAll);
+		sceneUI.ActiveMailUI(OnRecvAll, OnOpen, OnDelete);
 		sceneProtocol.OnSend_R_MAIL_LIST(1);
 	}
 
@@ -44,6 +44,25 @@ public class MailScene : MailBoxSubScene
 	{
 		mails.RemoveAll(x => openInfo.openMailUIDs.Contains(x.nMailUID));
 		sceneUI.ApplyMails(mails);
+	}
+
+	/// <summary>
+	/// 버린 우편은 목록에서 뺀다.
+	/// </summary>
+	public void OnDeleted(int mailUID)
+	{
+		mails.RemoveAll(x => x.nMailUID == mailUID);
+		sceneUI.ApplyMails(mails);
+	}
+
+	void OnOpen(MailData mail)
+	{
+		sceneProtocol.OnSend_R_MAIL_RECV(new List<MailData> { mail });
+	}
+
+	void OnDelete(MailData mail)
+	{
+		sceneProtocol.OnSend_R_MAIL_DELETE(mail.nMailUID);
 	}
 
 	void OnRecvAll()

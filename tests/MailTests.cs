@@ -6,29 +6,57 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // The mail box through the game's code against the server stand-in: a guest logs in, opens the
-// mail box from the main menu and receives the welcome mail.
+// mail box from the main menu and receives or throws away the welcome mails.
 public class MailTests : OnlineTest
 {
 	public MailTests() : base(typeof(MailBoxScene)) { }
 
-	// 우편함: the welcome mail is listed; receiving all pays its gold into the money the client
-	// shows and leaves the list empty.
-	[Fact]
-	public void ReceivingTheWelcomeMailPaysItsGoldAndEmptiesTheList()
+	// The main menu's Mail button, up to the mail tab listing the account's welcome mails.
+	MailScene OpenMailBox()
 	{
-		GameServer.Account account = Login();
-		long gold = account.point;
-
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mail();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MailBoxScene, 30f));
 		MailBoxScene scene = (MailBoxScene)AppScene.scene;
 		MailScene mail = null;
-		Assert.True(PlayerLoop.RunUntil(() => (mail = scene.sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 1, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => (mail = scene.sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 2, 30f));
+		return mail;
+	}
+
+	// 우편함: the welcome mails are listed; receiving all pays their gold and cash into the money the
+	// client shows and leaves the list empty.
+	[Fact]
+	public void ReceivingTheWelcomeMailsPaysTheirMoneyAndEmptiesTheList()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point, cash = account.cash;
+		MailScene mail = OpenMailBox();
 		Assert.Equal(49900001, mail.mails[0].nItemUID);
 
 		EventDelegate.Execute(GameObject.Find("button_RecvAll").GetComponent<UIButton>().onClick);
 		Assert.True(PlayerLoop.RunUntil(() => mail.mails.Count == 0, 30f));
 		Assert.Equal(gold + GameServer.GameServer.WELCOME_MAIL_GOLD, account.point);
+		Assert.Equal(cash + GameServer.GameServer.WELCOME_MAIL_CASH, account.cash);
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+	}
+
+	// 우편 열기 / 버리기: the gold mail's row opens it (its gold received), the cash mail's row throws it
+	// away (no cash paid), and the list is empty.
+	[Fact]
+	public void AMailIsOpenedFromItsRowAndAnotherThrownAway()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point, cash = account.cash;
+		MailScene mail = OpenMailBox();
+
+		Transform row = GameObject.Find("Mail_0").transform;
+		EventDelegate.Execute(row.Find("button_Open").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => mail.mails.Count == 1, 30f));
+		Assert.Equal(gold + GameServer.GameServer.WELCOME_MAIL_GOLD, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+
+		row = GameObject.Find("Mail_0").transform;
+		EventDelegate.Execute(row.Find("button_Delete").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => mail.mails.Count == 0, 30f));
+		Assert.Equal(cash, account.cash);
+		Assert.Equal(gold + GameServer.GameServer.WELCOME_MAIL_GOLD, account.point);
 	}
 }

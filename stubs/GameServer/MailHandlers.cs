@@ -6,7 +6,8 @@ namespace GameServer
 	public partial class GameServer
 	{
 		public const int WELCOME_MAIL_TYPE = 1;
-		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the welcome mail holds
+		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the first welcome mail holds
+		public const int WELCOME_MAIL_CASH = 100;		// cash (ItemTBL 49900002) the second holds
 		const short MAIL_KEEP_HOURS = 24 * 7;
 
 		int m_NextMailUID = 1;
@@ -17,11 +18,12 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_MAIL_DELETE, OnMailDelete);
 		}
 
-		/// <summary>A new account's mail box: one welcome mail with some gold.</summary>
+		/// <summary>A new account's mail box: two welcome mails, one with some gold, one with some cash.</summary>
 		List<Mail> WelcomeMails()
 		{
 			List<Mail> mails = new List<Mail>();
 			mails.Add(new Mail { mailUID = m_NextMailUID++, mailType = WELCOME_MAIL_TYPE, itemID = ITEM_GOLD, count = WELCOME_MAIL_GOLD, remainHour = MAIL_KEEP_HOURS });
+			mails.Add(new Mail { mailUID = m_NextMailUID++, mailType = WELCOME_MAIL_TYPE, itemID = ITEM_CASH, count = WELCOME_MAIL_CASH, remainHour = MAIL_KEEP_HOURS });
 			return mails;
 		}
 

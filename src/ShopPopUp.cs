@@ -1,13 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The shop box: Open shows the shop of a type (its tab list comes from the goods the server
-/// sent) at a tab. The refresh calls update an open shop after a purchase.
+/// The shop box: Open shows the shop of a type at a tab and asks the server for that tab's goods
+/// (a GoodsItemUI row each, named Goods_N); a row's buy button buys it: a goods charged through
+/// the market goes to the platform's billing, the others to the server. The refresh calls update
+/// an open shop after a purchase.
 /// </summary>
 public class ShopPopUp : UIBase
 {
 	[SerializeField] UILabel label_Mileage;
 	[SerializeField] UIButton button_Close;
+	[SerializeField] Unit.ScrollViewUI unit_GoodsList;
 
 	public int shopType { get; private set; }
 	public int tabIndex { get; private set; }
@@ -18,6 +21,7 @@ public class ShopPopUp : UIBase
 	{
 		base.Init();
 		if (button_Close != null) EventDelegate.Add(button_Close.onClick, OnClose);
+		if (unit_GoodsList != null) unit_GoodsList.Init();
 	}
 
 	public override bool Shuts()
@@ -35,7 +39,47 @@ public class ShopPopUp : UIBase
 		ui.shopType = shopType;
 		ui.tabIndex = tabIndex;
 		ui.RefreshMileage();
+		RefreshUI.Register("ShopPopUp", RefreshType.Shop_ReqeustList, ui.RefreshGoods);
+		Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST(ui.category);
 		return ui;
+	}
+
+	/// <summary>
+	/// The goods category of the shop's tab: the charge shop (6) sells cash (tab 0) and gold (tab 1);
+	/// the other shops their items.
+	/// </summary>
+	public GoodsCategory category
+	{
+		get
+		{
+			if (shopType == 6)
+				return (tabIndex == 0) ? GoodsCategory.Cash : GoodsCategory.Gold;
+			return GoodsCategory.Item;
+		}
+	}
+
+	void RefreshGoods()
+	{
+		if (unit_GoodsList == null) return;
+		unit_GoodsList.RemoveAll();
+		System.Collections.Generic.List<GoodsData> list = Singleton<GoodsManager>.Inst.GetGoodsList(category);
+		for (int i = 0; list != null && i < list.Count; ++i)
+		{
+			GoodsItemUI item = unit_GoodsList.AddItem<GoodsItemUI>();
+			if (item == null) continue;
+			item.gameObject.name = "Goods_" + i;
+			item.Apply(list[i], OnBuy);
+		}
+		unit_GoodsList.Reposition();
+	}
+
+	void OnBuy(GoodsData goods)
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		if (goods.buyMethod == GoodsBuyMethod.Directly)
+			PurchaseManager.Purchase(goods);
+		else
+			Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_BUY(goods.goodsID, 0);
 	}
 
 	/// <summary>
@@ -84,6 +128,7 @@ public class ShopPopUp : UIBase
 	public void OnClose()
 	{
 		MainUI.InactiveUI<ShopPopUp>(UI.ShopPopUp);
+		RefreshUI.Remove("ShopPopUp");
 		RefreshUI.Action(RefreshType.Shop_Close);
 	}
 }

@@ -202,4 +202,24 @@ public class OnlineModesTests : OnlineTest
 		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
 		Assert.False(GameObject.Find("MissionDaily_2").transform.Find("button_Reward").gameObject.activeSelf);
 	}
+
+	// 상점: the menu's Shop button opens the charge shop, whose cash goods the server lists from
+	// ChargeTBL; the row's buy button starts the market purchase, which billing refuses as unpaid.
+	[Fact]
+	public void ShopListsTheServersCashGoodsAndItsPurchaseIsRefusedAsUnpaid()
+	{
+		GameServer.Account account = Login();
+		long cash = account.cash;
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Shop();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_0") != null, 30f));
+		Transform row = GameObject.Find("Goods_0").transform;
+		EventDelegate.Execute(row.Find("button_Buy").GetComponent<UIButton>().onClick);
+		Assert.Equal(1, PurchaseManager.purchasing.chargeID);
+
+		Assert.True(PlayerLoop.RunUntil(() => PurchaseManager.purchasing == null, 30f));
+		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
+		Assert.Equal(cash, account.cash);
+		ShopPopUp.main.OnClose();
+	}
 }

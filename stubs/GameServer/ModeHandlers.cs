@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -70,6 +70,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD, OnDailyMissionReward);
+			On(PROTOCOL_TYPE.R_SHOP_LIST, OnShopList);
 		}
 
 		#region Hall of fame
@@ -423,6 +424,38 @@ namespace GameServer
 			w.Byte(0).Byte(0).Byte(0);		// progress pairs, event open and count
 			w.Long(a.point).Long(a.cash).Long(a.mileage);
 			session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_REWARD, w);
+		}
+
+		#endregion
+
+		#region Charge shop
+
+		// GoodsCategory and GoodsBuyMethod of the client
+		const byte GOODS_CASH = 2, BUY_DIRECTLY = 5;
+		const int CHARGE_MARKET = 1;		// ChargeMarketType.GPS_AOS
+		const int GOODS_SLOT_MAX = 4;		// GoodsData.slotMaxCount
+
+		/// <summary>
+		/// The goods of a category: cash is charged through the market, one goods a product of
+		/// ChargeTBL (paid by the platform's billing); the stand-in sells no other category here.
+		/// </summary>
+		void OnShopList(Session session, BodyReader body, byte enc)
+		{
+			byte category = body.Byte();
+			if (ChargeTBL.GetList(CHARGE_MARKET).Count == 0) Singleton<ChargeTBL>.Inst.Initialize();
+			List<NewChargeData> products = category == GOODS_CASH ? ChargeTBL.GetList(CHARGE_MARKET) : new List<NewChargeData>();
+
+			BodyWriter w = new BodyWriter().Int(0).Byte(products.Count);
+			foreach (NewChargeData product in products)
+			{
+				int price = int.Parse(product.realPrice);
+				w.Int(product.UID).Byte(category).Byte(0).Byte(BUY_DIRECTLY).Int(ITEM_CASH).Int(product.UID);
+				for (int slot = 0; slot < GOODS_SLOT_MAX; ++slot)
+					w.Int(slot == 0 ? 1 : 0).Int(slot == 0 ? price : 0).Int(slot == 0 ? price : 0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Str(string.Empty).Byte(0).Int(product.UID).Byte(0).Int(0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Byte(0);		// group purchase, show date, club level
+			}
+			session.Send(PROTOCOL_TYPE.A_SHOP_LIST, w);
 		}
 
 		#endregion

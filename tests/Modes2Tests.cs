@@ -73,6 +73,22 @@ public class Modes2Tests : IDisposable
 		File.Delete(bundle);
 		File.Delete(Garlania.Service.Patch.PatchDir.resourcesJsonPath);
 	}
+
+	// 디버그 도구 NetTest: its GUI button "Connect" connects to the game server the settings name and
+	// sends the user connect; once connected the button is no longer drawn.
+	[Fact]
+	public void NetTestConnectButtonConnectsAndIsThenGone()
+	{
+		GameObject go = new GameObject("NetTest");
+		go.AddComponent<NetTest>();
+		PlayerLoop.RunFrames(1);
+
+		Assert.True(GUI.Press("Connect"));
+		Assert.True(RunUntil(() => Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.GSERVER)));
+		PlayerLoop.RunFrames(3);
+		Assert.False(GUI.Press("Connect"));
+		UnityEngine.Object.Destroy(go);
+	}
 }
 
 // The tutorial and the debug tools, with no server.

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list, the network test tool's connect), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -71,6 +71,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD, OnDailyMissionReward);
 			On(PROTOCOL_TYPE.R_SHOP_LIST, OnShopList);
+			On(PROTOCOL_TYPE.R_USER_CONNECT, OnUserConnect);
 		}
 
 		#region Hall of fame
@@ -459,5 +460,15 @@ namespace GameServer
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The network test tool's connect (NetTest): accepted, the user it names, no bounce, and the
+		/// port it reached.
+		/// </summary>
+		void OnUserConnect(Session session, BodyReader body, byte enc)
+		{
+			uint userID = body.UInt();
+			session.Send(PROTOCOL_TYPE.A_USER_CONNECT, new BodyWriter().Byte(0).UInt(userID).UShort(0).UShort(m_Port));
+		}
 	}
 }

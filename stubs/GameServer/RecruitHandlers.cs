@@ -97,12 +97,7 @@ namespace GameServer
 
 		RecruitState Recruit(Account a)
 		{
-			RecruitState s;
-			if (!m_Recruit.TryGetValue(a, out s))
-			{
-				m_Recruit.Add(a, s = new RecruitState());
-			}
-			return s;
+			return StateOf(m_Recruit, a);
 		}
 
 		/// <summary>
@@ -1098,10 +1093,7 @@ namespace GameServer
 				a.point -= (long)ex.gold * count;
 				for (int i = 0; i < mats.Count; i++)
 					mats[i].count -= ex.matCount[i] * count;
-				Item reward = a.items.Find(x => x.itemID == ex.rewardItem);
-				if (reward == null)
-					a.items.Add(reward = new Item { uniqueID = m_NextItemUID++, itemID = ex.rewardItem });
-				reward.count += count;
+				Item reward = AddItem(a, ex.rewardItem, count);
 				s.exchanged[uid] = done + count;
 				SendPackageOpen(session, a, reward, count);
 

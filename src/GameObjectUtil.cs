@@ -14,15 +14,23 @@ public static class GameObjectUtil
 		return (t != null) ? t.gameObject : null;
 	}
 
+	/// <summary>
+	/// Searches every level below root; not found there, the root's own Find has the last word.
+	/// </summary>
 	public static Transform FindChildByName(Transform root, string name)
 	{
 		if (root == null) return null;
+		return FindInChildren(root, name) ?? root.Find(name);
+	}
+
+	static Transform FindInChildren(Transform root, string name)
+	{
 		for (int i = 0; i < root.childCount; ++i)
 		{
 			Transform child = root.GetChild(i);
 			if (child.name == name) return child;
 
-			Transform found = FindChildByName(child, name);
+			Transform found = FindInChildren(child, name);
 			if (found != null) return found;
 		}
 		return null;

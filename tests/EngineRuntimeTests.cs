@@ -101,4 +101,24 @@ public class EngineRuntimeTests
 		ui.Init();
 		Assert.Equal((int)GameModeSelectUI.BTN.MAX, go.GetComponentsInChildren<GameModeItemUI>(true).Length);
 	}
+
+	// The equipment combine screen as its prefab loads: a piece picked in its list goes into the first
+	// of the three material slots, the other two stay empty (the slots the class sized itself were null).
+	[Fact]
+	public void CombineScreenPutsAPickedPieceInTheFirstMaterialSlot()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("EquipCombineUI"));
+		EquipCombineUI ui = go.GetComponent<EquipCombineUI>();
+		ui.Init();
+		ui.Refresh();
+
+		ui.uiCombineEquipList.OnSelectEquip(new EquipBase(1, 41000101));
+
+		var empty = new List<bool>();
+		foreach (Transform child in ui.uiCombineMain.transform)
+			if (child.name == "label_NoneSelect") empty.Add(child.gameObject.activeSelf);
+		Assert.Equal(new[] { false, true, true }, empty);
+	}
 }

@@ -50,4 +50,19 @@ public class NguiTests
 		Assert.False(time.gameObject.activeSelf);
 		Assert.True(waiting.activeSelf);
 	}
+
+	// A confirm box: its OK closes the box and hands the callback Ok, once.
+	[Fact]
+	public void ConfirmBoxOkHandsTheCallbackOk()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		var answers = new List<MsgID>();
+		MessageBoxUI box = MessageBoxUI.Open(MsgType.OkCancel, "Sure?", answers.Add, NotiType.Question);
+
+		box.OnOk();
+
+		Assert.Equal(new[] { MsgID.Ok }, answers);
+		Assert.False(box.gameObject.activeSelf);
+	}
 }

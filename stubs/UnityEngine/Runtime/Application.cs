@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Application (no device here: a desktop player; settings from the environment).
 using System;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -53,7 +54,11 @@ namespace UnityEngine
 
 		public static string dataPath => Resources.root;
 		public static string streamingAssetsPath => Path.Combine(Resources.root, "StreamingAssets");
-		public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "unity-player", "cache");
+		// The device's own folders: one set for each checkout (named after its resources folder), so that
+		// runs from other checkouts on the machine don't see each other's files.
+		static string DeviceDir => Path.Combine(Path.GetTempPath(), "unity-player",
+			string.Concat(Path.GetFullPath(Resources.root).Select(c => char.IsLetterOrDigit(c) ? c : '_')).Trim('_'));
+		public static string temporaryCachePath => Path.Combine(DeviceDir, "cache");
 		// A folder under the temp dir (UNITY_PERSISTENT_PATH names another).
 		public static string persistentDataPath
 		{
@@ -61,7 +66,7 @@ namespace UnityEngine
 			{
 				if (s_PersistentDataPath == null)
 				{
-					s_PersistentDataPath = Setting("UNITY_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "unity-player", "persistent"));
+					s_PersistentDataPath = Setting("UNITY_PERSISTENT_PATH", Path.Combine(DeviceDir, "persistent"));
 					Directory.CreateDirectory(s_PersistentDataPath);
 				}
 				return s_PersistentDataPath;

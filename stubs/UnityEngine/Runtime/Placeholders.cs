@@ -84,7 +84,22 @@ namespace UnityEngine.Runtime
 				if (IsStubType(t)) break;
 				foreach (FieldInfo f in Cloner.FieldsOf(t))
 				{
-					if (!IsSerialized(f) || f.GetValue(target) != null) continue;
+					if (!IsSerialized(f)) continue;
+					object cur = f.GetValue(target);
+					// A field the class initialises itself (new T[3], new StringUIs(9)) or a struct is wired inside, as its prefab would be.
+					if (cur is Array given) { FillEntries(given, f.Name, owner, depth, chain); continue; }
+					if (cur != null)
+					{
+						Type ct = cur.GetType();
+						if (IsSerializableType(ct) && depth < MaxDepth && !chain.Contains(ct))
+						{
+							chain.Add(ct);
+							FillObject(cur, ct, owner, depth + 1, chain);
+							chain.RemoveAt(chain.Count - 1);
+							if (ct.IsValueType) f.SetValue(target, cur);
+						}
+						continue;
+					}
 					object v = f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
 					if (v != null) f.SetValue(target, v);
 				}
@@ -99,13 +114,25 @@ namespace UnityEngine.Runtime
 			Type et = f.FieldType.GetElementType();
 			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
 			Array a = Array.CreateInstance(et, n);
-			for (int i = 0; i < n; i++)
-			{
-				object v = et.IsArray ? null : Blank(et, f.Name + "[" + i + "]", owner, depth, chain);
-				if (v != null) a.SetValue(v, i);
-			}
+			FillEntries(a, f.Name, owner, depth, chain);
 			return a;
 		}
+
+		// Each null entry of a one-dimensional array filled as a single field would be.
+		static void FillEntries(Array a, string name, GameObject owner, int depth, List<Type> chain)
+		{
+			Type et = a.GetType().GetElementType();
+			if (a.Rank != 1 || et.IsArray || et.IsValueType) return;
+			for (int i = 0; i < a.Length; i++)
+			{
+				if (a.GetValue(i) != null) continue;
+				object v = Blank(et, name + "[" + i + "]", owner, depth, chain);
+				if (v != null) a.SetValue(v, i);
+			}
+		}
+
+		static bool IsSerializableType(Type ft) => (ft.IsClass || (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum)) && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && !IsStubType(ft)
+			&& ft.Namespace?.StartsWith("System") != true;
 
 		static string TypeKey(Type t) => t.IsNested ? TypeKey(t.DeclaringType) + "." + t.Name : t.Name;
 
@@ -143,8 +170,7 @@ namespace UnityEngine.Runtime
 			}
 			if (typeof(Object).IsAssignableFrom(ft)) return ft == typeof(Object) ? null : MakeAsset(ft, name);
 			if (typeof(Delegate).IsAssignableFrom(ft)) return null;
-			if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && !IsStubType(ft) && ft.Namespace?.StartsWith("System") != true
-				&& ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
+			if (ft.IsClass && IsSerializableType(ft) && ft.GetConstructor(Type.EmptyTypes) != null && depth < MaxDepth && !chain.Contains(ft))
 			{
 				object o;
 				try { o = Activator.CreateInstance(ft); } catch { return null; }

@@ -16,6 +16,7 @@ public class g_AppManager : MonoBehaviour
 	void Awake()
 	{
 		Singleton<NetworkManager>.Inst.Initialize(new AppNetworkAction());
+		AppSound.Initialize(gameObject);
 	}
 
 	public void OnApplicationPause(bool pause)

@@ -65,4 +65,20 @@ public class NguiTests
 		Assert.Equal(new[] { MsgID.Ok }, answers);
 		Assert.False(box.gameObject.activeSelf);
 	}
+
+	// The option screen's music slider keeps the volume, 0 to 100, and applies it to the sound.
+	[Fact]
+	public void OptionScreenMusicSliderKeepsTheVolume()
+	{
+		PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
+		PlayerLoop.AddScene("OptionScene", typeof(OptionScene));
+		UnityEngine.SceneManagement.SceneManager.LoadNow("OptionScene");
+		PlayerLoop.RunFrames(2);
+
+		GameObject.Find("slider_BGM").GetComponent<UISlider>().value = 0.3f;
+
+		Assert.Equal(30f, GameSetting.fVolume_BGM, 3);
+	}
 }

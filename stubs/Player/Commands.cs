@@ -13,8 +13,16 @@ class Commands
 	readonly TextWriter m_Out;
 	public Commands(TextWriter output) { m_Out = output; }
 
-	// Runs one command line; false on quit.
+	// Runs one command line; false on quit. A handler that throws is logged and the player runs on, as Unity's does.
 	public bool Run(string line)
+	{
+		try { return RunCommand(line); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+		catch (Exception e) { Debug.LogException(e); }
+		return true;
+	}
+
+	bool RunCommand(string line)
 	{
 		string[] parts = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		string cmd = parts[0].ToLowerInvariant();
@@ -141,6 +149,9 @@ class Commands
 	void Type(string name, string text)
 	{
 		GameObject go = FindActive(name);
+		// A slider takes the value typed (0 to 1), as a drag of its thumb would leave it.
+		Component slider = go != null ? Widget(go, "UISlider") : null;
+		if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) { Set(slider, "value", v); return; }
 		Component input = go != null ? Widget(go, "UIInput") : null;
 		if (input == null) { m_Out.WriteLine("no active input named " + name); return; }
 		Set(input, "value", text);
@@ -166,6 +177,8 @@ class Commands
 						m_Out.WriteLine("  button " + PathOf(go) + (enabled ? "" : " (disabled)"));
 						break;
 					case "UIInput": m_Out.WriteLine("  input  " + PathOf(go) + " = " + OneLine(Get(c, "value"))); break;
+					case "UIToggle": m_Out.WriteLine("  toggle " + PathOf(go) + " = " + (Get(c, "value") is true ? "on" : "off")); break;
+					case "UISlider": m_Out.WriteLine("  slider " + PathOf(go) + " = " + ((float)Get(c, "value")).ToString("0.##", CultureInfo.InvariantCulture)); break;
 				}
 			}
 		}
@@ -179,7 +192,7 @@ class Commands
 	static string WidgetKind(Component c)
 	{
 		for (Type t = c.GetType(); t != null; t = t.BaseType)
-			if (t.Name == "UILabel" || t.Name == "UISprite" || t.Name == "UIButton" || t.Name == "UIInput") return t.Name;
+			if (t.Name == "UILabel" || t.Name == "UISprite" || t.Name == "UIButton" || t.Name == "UIInput" || t.Name == "UIToggle" || t.Name == "UISlider") return t.Name;
 		return null;
 	}
 

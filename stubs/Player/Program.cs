@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: the program's start. Starts the game server stand-in and the first
 // scene, runs frames, and reads commands one a line on standard input:
-//   click NAME[#N] | type NAME TEXT | key KEY | wait SECONDS | screen | quit
+//   click NAME[#N] | type NAME TEXT (an input, or a slider 0..1) | key KEY | wait SECONDS | screen | quit
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,8 +47,11 @@ static class Program
 		ConstructorInfo ctor = type?.GetConstructor(new[] { typeof(int), typeof(int), typeof(string) });
 		MethodInfo start = type?.GetMethod("Start", Type.EmptyTypes);
 		if (ctor == null || start == null) { Console.Error.WriteLine("player: the game server stand-in has no GameServer(port, cdnPort, cdnDir).Start()"); return; }
-		s_Server = ctor.Invoke(new object[] { Settings.Int("GAME_SERVER_PORT", 30100), Settings.Int("GAME_CDN_PORT", 0), null });
+		s_Server = ctor.Invoke(new object[] { Settings.Int("GAME_SERVER_PORT", 0), Settings.Int("GAME_CDN_PORT", 0), null });
 		start.Invoke(s_Server, null);
+		// The ports it took (a free one for 0), for the game to connect to.
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", type.GetProperty("Port").GetValue(s_Server).ToString());
+		Environment.SetEnvironmentVariable("CDN_ROOT", (string)type.GetProperty("CdnRoot").GetValue(s_Server));
 	}
 	static object s_Server;
 }

@@ -81,6 +81,9 @@ public class MatchPlayTests : OnlineTest
 		Assert.False(gameMgr.awayTeam.isUserTeam && gameMgr.homeTeam.isUserTeam);
 		Match.GameScore score = gameMgr.gameInfo.gameScore.Clone();
 		int[] runs = { Sum(gameMgr.gameRecorder.awayTeam, BatterRecord.Type.Runs), Sum(gameMgr.gameRecorder.homeTeam, BatterRecord.Type.Runs) };
+		int[] hits = { Sum(gameMgr.gameRecorder.awayTeam, BatterRecord.Type.Hit1, BatterRecord.Type.Hit2, BatterRecord.Type.Hit3, BatterRecord.Type.Homerun),
+			Sum(gameMgr.gameRecorder.homeTeam, BatterRecord.Type.Hit1, BatterRecord.Type.Hit2, BatterRecord.Type.Hit3, BatterRecord.Type.Homerun) };
+		int[] walks = { Sum(gameMgr.gameRecorder.awayTeam, BatterRecord.Type.Balls), Sum(gameMgr.gameRecorder.homeTeam, BatterRecord.Type.Balls) };
 		Assert.Equal(score.awayScore, runs[0]);
 		Assert.Equal(score.homeScore, runs[1]);
 		Assert.True(0 < gameMgr.gameRecorder.pitchCount);
@@ -105,9 +108,13 @@ public class MatchPlayTests : OnlineTest
 			bool bottomPlayed = i < score.inning || (i == score.inning && score.inningType == Match.InningType.Bottom);
 			Assert.Equal(bottomPlayed ? score.GetInningScore(i, Match.InningType.Bottom).ToString() : "-", Label(innings[i - 1], "label_BotValue"));
 		}
-		MatchScoreBoardItemUI runsItem = board.match_scoreRecord.GetComponentsInChildren<MatchScoreBoardItemUI>()[0];
-		Assert.Equal(runs[0].ToString(), Label(runsItem, "label_TopValue"));
-		Assert.Equal(runs[1].ToString(), Label(runsItem, "label_BotValue"));
+		// R, H, E, B: the runs, hits and walks columns hold the recorder's totals.
+		foreach (var column in new[] { new { name = "R_Item", values = runs }, new { name = "H_Item", values = hits }, new { name = "B_Item", values = walks } })
+		{
+			MatchScoreBoardItemUI item = System.Array.Find(board.match_scoreRecord.GetComponentsInChildren<MatchScoreBoardItemUI>(), i => i.name == column.name);
+			Assert.Equal(column.values[0].ToString(), Label(item, "label_TopValue"));
+			Assert.Equal(column.values[1].ToString(), Label(item, "label_BotValue"));
+		}
 		Assert.True(score.IsGameEnd(3) || score.IsGameEnd(0));
 
 		// The season took the match in: the user's game of the round has this result; Next leads on
@@ -131,11 +138,12 @@ public class MatchPlayTests : OnlineTest
 			m.attackTeam.isUserTeam, m.attackTeam.isControl, m.attackTeam.isAI, m.defenseTeam.isControl, m.defenseTeam.isAI);
 	}
 
-	static int Sum(Match.TeamRecorder team, BatterRecord.Type type)
+	static int Sum(Match.TeamRecorder team, params BatterRecord.Type[] types)
 	{
 		int sum = 0;
 		foreach (BatterRecord record in team.GetTeamRecord().batterRecords)
-			sum += record.GetRecord(type);
+			foreach (BatterRecord.Type type in types)
+				sum += record.GetRecord(type);
 		return sum;
 	}
 

@@ -189,6 +189,8 @@ namespace Match
             PlayerRecorder b = batter.recorder;
             PlayerRecorder p = (pitcher != null) ? pitcher.recorder : null;
             PitcherRecord inning = (inst != null) ? inst.CurInningRecord(p) : null;
+            // 점수판의 팀 안타, 볼넷 (초는 원정, 말은 홈의 공격)
+            BaseRecord board = (inst == null) ? null : inst.gameMgr.gameInfo.gameScore.inningType == InningType.Top ? inst.gameMgr.gameInfo.gameScore.awayRecord : inst.gameMgr.gameInfo.gameScore.homeRecord;
 
             b.AddRecord(BatterRecord.Type.Bat);
             if (p != null) p.AddRecord(PitcherRecord.Type.OpponentBat);
@@ -205,6 +207,7 @@ namespace Match
                               : BatterRecord.Type.Homerun);
                     if (p != null) p.AddRecord(PitcherRecord.Type.PHit);
                     if (inning != null) inning.AddRecord(PitcherRecord.Type.PHit);
+                    if (board != null) board.hits++;
                     if (result == GameSituationType.HR)
                     {
                         if (p != null) p.AddRecord(PitcherRecord.Type.PHomerun);
@@ -214,6 +217,7 @@ namespace Match
 
                 case GameSituationType.BB:
                     b.AddRecord(BatterRecord.Type.Balls);
+                    if (board != null) board.balls++;
                     if (p != null) p.AddRecord(PitcherRecord.Type.Balls);
                     if (inning != null) inning.AddRecord(PitcherRecord.Type.Balls);
                     break;

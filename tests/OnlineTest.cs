@@ -21,6 +21,7 @@ public abstract class OnlineTest : IDisposable
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 1;		// the server answers in real time: game-time waits keep up with it
 		// A fresh device: no guest of an earlier test signs itself in again beside the test's own login.
 		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
@@ -50,6 +51,7 @@ public abstract class OnlineTest : IDisposable
 		server.Stop();
 		Net.GServer.OnLogin(false);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 0;
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 	}

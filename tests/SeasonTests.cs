@@ -346,9 +346,7 @@ public class SeasonPlayTests : OnlineTest
 	void CreateSeason()
 	{
 		season.Initialize();		// as the app starts: no season of an earlier test
-		UnityEngine.PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
 		Login();
-		UnityEngine.PlayerLoop.minFrameMilliseconds = 0;
 		EnterSeason();
 		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonCreate));
 		MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonCreateSceneUI>().OnCreate();
@@ -435,7 +433,7 @@ public class SeasonPlayTests : OnlineTest
 		}
 		finally
 		{
-			UnityEngine.PlayerLoop.minFrameMilliseconds = 0;
+			UnityEngine.PlayerLoop.minFrameMilliseconds = 1;
 		}
 	}
 

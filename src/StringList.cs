@@ -6,47 +6,27 @@ using UnityEngine;
 /// column per language in GameSetting.LANGUAGE order. A text missing in the asked language falls
 /// back to the first language that has one.
 /// </summary>
-public class StringList
+public class StringList : TableList
 {
 	Dictionary<int, string[]> dicString = new Dictionary<int, string[]>();
 
-	public string name { get; private set; }
-	public int Count { get { return dicString.Count; } }
+	public override int Count { get { return dicString.Count; } }
 
-	/// <summary>
-	/// isLoad true reads the file at once.
-	/// </summary>
-	public StringList(string name, bool isLoad)
+	public StringList(string name, bool isLoad) : base(name, isLoad)
+	{}
+
+	protected override void ReadRow(string[] cols)
 	{
-		this.name = name;
-		if (isLoad)
-			Load(name, true);
+		int id;
+		if (!int.TryParse(cols[0], out id)) return;
+
+		string[] texts = new string[cols.Length - 1];
+		for (int i = 0; i < texts.Length; ++i)
+			texts[i] = cols[i + 1].Replace("\\t", "\t");
+		dicString[id] = texts;
 	}
 
-	public bool Load(string file, bool isLog)
-	{
-		name = file;
-
-		TableReader tr = new TableReader();
-		if (!tr.Open("TBL", file, isLog)) return false;
-
-		string[] cols;
-		while (tr.ReadLine(out cols))
-		{
-			int id;
-			if (!int.TryParse(cols[0], out id)) continue;
-
-			string[] texts = new string[cols.Length - 1];
-			for (int i = 0; i < texts.Length; ++i)
-				texts[i] = cols[i + 1].Replace("\\t", "\t");
-			dicString[id] = texts;
-		}
-
-		tr.Close();
-		return true;
-	}
-
-	public void Clear()
+	public override void Clear()
 	{
 		dicString.Clear();
 	}
@@ -71,10 +51,5 @@ public class StringList
 				return text;
 		}
 		return null;
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", name, dicString.Count);
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list, the network test tool's connect), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -52,13 +52,7 @@ namespace GameServer
 
 		ModeState StateOf(Account a)
 		{
-			ModeState s;
-			if (!m_ModeStates.TryGetValue(a, out s))
-			{
-				s = new ModeState();
-				m_ModeStates.Add(a, s);
-			}
-			return s;
+			return StateOf(m_ModeStates, a);
 		}
 
 		partial void RegisterModeHandlers()
@@ -70,6 +64,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD, OnDailyMissionReward);
+			On(PROTOCOL_TYPE.R_SHOP_LIST, OnShopList);
+			On(PROTOCOL_TYPE.R_USER_CONNECT, OnUserConnect);
 		}
 
 		#region Hall of fame
@@ -426,5 +422,47 @@ namespace GameServer
 		}
 
 		#endregion
+
+		#region Charge shop
+
+		// GoodsCategory and GoodsBuyMethod of the client
+		const byte GOODS_CASH = 2, BUY_DIRECTLY = 5;
+		const int CHARGE_MARKET = 1;		// ChargeMarketType.GPS_AOS
+		const int GOODS_SLOT_MAX = 4;		// GoodsData.slotMaxCount
+
+		/// <summary>
+		/// The goods of a category: cash is charged through the market, one goods a product of
+		/// ChargeTBL (paid by the platform's billing); the stand-in sells no other category here.
+		/// </summary>
+		void OnShopList(Session session, BodyReader body, byte enc)
+		{
+			byte category = body.Byte();
+			if (ChargeTBL.GetList(CHARGE_MARKET).Count == 0) Singleton<ChargeTBL>.Inst.Initialize();
+			List<NewChargeData> products = category == GOODS_CASH ? ChargeTBL.GetList(CHARGE_MARKET) : new List<NewChargeData>();
+
+			BodyWriter w = new BodyWriter().Int(0).Byte(products.Count);
+			foreach (NewChargeData product in products)
+			{
+				int price = int.Parse(product.realPrice);
+				w.Int(product.UID).Byte(category).Byte(0).Byte(BUY_DIRECTLY).Int(ITEM_CASH).Int(product.UID);
+				for (int slot = 0; slot < GOODS_SLOT_MAX; ++slot)
+					w.Int(slot == 0 ? 1 : 0).Int(slot == 0 ? price : 0).Int(slot == 0 ? price : 0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Str(string.Empty).Byte(0).Int(product.UID).Byte(0).Int(0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Byte(0);		// group purchase, show date, club level
+			}
+			session.Send(PROTOCOL_TYPE.A_SHOP_LIST, w);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// The network test tool's connect (NetTest): accepted, the user it names, no bounce, and the
+		/// port it reached.
+		/// </summary>
+		void OnUserConnect(Session session, BodyReader body, byte enc)
+		{
+			uint userID = body.UInt();
+			session.Send(PROTOCOL_TYPE.A_USER_CONNECT, new BodyWriter().Byte(0).UInt(userID).UShort(0).UShort(m_Port));
+		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// AI 도루 조건
 /// </summary>

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Club levels: the exp to reach each level, its member and buff slot counts and its reward,
 /// keyed by level.

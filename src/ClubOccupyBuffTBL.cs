@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Club occupy paid buffs, keyed by ClubOccupyBuffType: the effect and its gold and cash prices.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Club occupy constants, one int per ClubOccupyDefine value and indexed by that enum (the first
 /// row's columns after uID).

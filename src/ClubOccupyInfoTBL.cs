@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Club occupy stadiums: each stadium open to occupation and its number of fields, keyed by
 /// stadium ID. fieldCount is the most fields any stadium has, the ID of the total row.

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 방송 메시지 (TBL/CommonBroadCastTBL): 방송 코드마다 메시지 형식의 문자열 ID ({0} 닉네임, {1} 카드 종류, {2} 연도, {3} 선수, {4} 결과, {5} 금액).
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 클럽 글의 금칙어 (TBL/CommonClubSlangTBL).
 /// </summary>

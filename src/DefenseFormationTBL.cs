@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 수비 위치 (경기장, 그룹별)
 /// </summary>

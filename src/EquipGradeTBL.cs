@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 장비 등급 하나: 번호, 이름, 다음 등급 (0 이면 최고 등급이라 초월 불가).
 /// </summary>

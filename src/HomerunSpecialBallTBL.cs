@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 홈런 모드 특수구 한 종류: 이름(화면 문구)과 종류(1,2 점수 / 3 시간 / 4 버프).
 /// </summary>

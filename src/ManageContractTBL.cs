@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 재계약 비용 한 줄: 카드 종류, 강화 범위, 오버롤 범위와 남은 횟수당 비용.
 /// </summary>

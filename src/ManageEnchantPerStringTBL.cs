@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class ManageEnchantPerStringData
 {
 	public int	minPer;		// 이 확률(%) 이상이면

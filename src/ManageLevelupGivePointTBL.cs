@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Rows of TBL/ManageLevelupGivePointTBL by their uID (first column), each kept as its cells. It is loaded with the
 /// other tables at start; no screen reads its columns.

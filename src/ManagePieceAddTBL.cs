@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 선수조각 하루 최대 조각 수 늘리기: 한 번에 늘어나는 조각 수와 캐시 비용 (첫 줄을 쓴다)
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 선수 방출 (TBL/ManageReleaseTBL): 카드 종류, 강화와 오버롤 구간마다 돌려 주는 캐시.
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 스카우터 특수 옵션: 옵션 종류(SCOUTER_OPTION_TYPE)마다 고를 수 있는 항목(OptionKey)과 그 이름/툴팁,
 /// 옵션 비용 (재화 종류 1 골드, 2 캐시). 모두 랜덤(eOPTKEY_ALL)은 항상 있고 비용이 없다.

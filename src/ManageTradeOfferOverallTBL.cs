@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 트레이드로 제안받을 선수의 오버롤 범위: 카드 종류와 내놓은 선수들의 평균 오버롤 구간별
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 트레이드에 내놓는 선수 한 명의 점수 (카드 종류별)
 /// </summary>

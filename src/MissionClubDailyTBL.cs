@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// 클럽 일일 미션 (uID 로 찾는다).
 /// </summary>

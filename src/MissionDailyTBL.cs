@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 일일 미션 (TBL/MissionDailyTBL): 미션 uID 와 미션 이름의 문자열 ID.
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 업적 (TBL/MissionGoogleAchTBL): 업적 uID 마다 단계별 업적 코드와 달성 수 (코드, 수 쌍이 이어진다).
 /// </summary>

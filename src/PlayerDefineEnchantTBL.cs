@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// The look of each enchant level (uID): card border and icon sprites, small and large, and the
 /// effect versions of both.

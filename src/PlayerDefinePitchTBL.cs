@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 구종 정의 (번호는 선수 표의 Pitch1ID ~ Pitch4ID, 공 궤적 표 BallDataTBL 의 uID 와 같다)
 /// </summary>

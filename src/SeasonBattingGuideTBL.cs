@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 시즌 난이도별 타격 안내 : 자동 추적 타격과 수동 타격에서 공 위치 안내를 보여 줄지.
 /// </summary>

@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 페넌트레이스 순위 보상 한 줄: 최종 순위와 보상 골드.
 /// </summary>

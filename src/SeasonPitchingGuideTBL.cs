@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 시즌 난이도별 투구 안내 : 보여 줄지, 몇 번까지
 /// </summary>

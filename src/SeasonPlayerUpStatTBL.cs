@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 시즌 난이도별로 AI 선수 한 명에게 주는 훈련 레벨과 능력치 상승(PlayerAddStat 순서의 값들).
 /// </summary>

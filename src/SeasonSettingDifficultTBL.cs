@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 시즌 난이도 한 줄: 이름/설명/경기 수 문자열, 아이콘, 개방 조건(이전 시즌 우승 횟수), 보상 배율, AI 수준.
 /// </summary>

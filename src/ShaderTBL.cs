@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 셰이더별 속성 이름 (TBL/ShaderTBL, 선택) : name, useBlendColor, textureColorName,
 /// 텍스쳐 이름들 (| 로 구분), 값 이름들 (| 로 구분)

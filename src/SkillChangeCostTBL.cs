@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// 선수 스킬 다시 받기 비용 (카드 종류별 캐시와 골드)
 /// </summary>

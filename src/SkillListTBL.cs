@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 스킬 목록 (TBL/SkillListTBL) : 스킬 ID 로 찾는다.
 /// </summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// The volume of each sound group, 0 to 1 (group number, volume); the user's own volume setting
 /// scales it.

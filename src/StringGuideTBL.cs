@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// The guide pages: for each page and guide number, whether it is shown, its image and its text
 /// in each language.

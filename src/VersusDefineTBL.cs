@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Rows of TBL/VersusDefineTBL by their uID (first column), each kept as its cells. The versus
 /// constants are the first row's columns after uID, in the order of VersusDefineData's fields.

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 대전 중 보내는 이모티콘 (번호와 텍스처 이름)
 /// </summary>

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Versus match buffs (occupation and other special modes), keyed by uID.
 /// </summary>

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Club levels: the exp to reach each level, its member and buff slot counts and its reward,
 /// keyed by level.
@@ -39,7 +36,6 @@ public class ClubLevelUpTBL : DicTBL<ClubLevelUpTBL, int, ClubLevelUpData>
 
 	static public ClubLevelUpData GetData(int level)
 	{
-		ClubLevelUpData data;
-		return Singleton<ClubLevelUpTBL>.Inst.dicData.TryGetValue(level, out data) ? data : null;
+		return Find(level);
 	}
 }

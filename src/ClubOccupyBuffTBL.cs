@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Club occupy paid buffs, keyed by ClubOccupyBuffType: the effect and its gold and cash prices.
 /// </summary>
@@ -23,7 +20,6 @@ public class ClubOccupyBuffTBL : DicTBL<ClubOccupyBuffTBL, ClubOccupyBuffType, C
 	//------------------------------------------------------------------
 	static public ClubOccupyBuffData GetData(ClubOccupyBuffType type)
 	{
-		ClubOccupyBuffData data;
-		return Singleton<ClubOccupyBuffTBL>.Inst.dicData.TryGetValue(type, out data) ? data : null;
+		return Find(type);
 	}
 }

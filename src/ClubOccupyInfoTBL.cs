@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// Club occupy stadiums: each stadium open to occupation and its number of fields, keyed by
 /// stadium ID. fieldCount is the most fields any stadium has, the ID of the total row.
@@ -29,7 +26,6 @@ public class ClubOccupyInfoTBL : DicTBL<ClubOccupyInfoTBL, int, ClubOccupyInfoDa
 	//------------------------------------------------------------------
 	static public ClubOccupyInfoData GetData(int stadiumID)
 	{
-		ClubOccupyInfoData data;
-		return Singleton<ClubOccupyInfoTBL>.Inst.dicData.TryGetValue(stadiumID, out data) ? data : null;
+		return Find(stadiumID);
 	}
 }

@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 장비 등급 하나: 번호, 이름, 다음 등급 (0 이면 최고 등급이라 초월 불가).
 /// </summary>
@@ -33,12 +29,6 @@ public class EquipGradeTBL : DicTBL<EquipGradeTBL, int, EquipGradeData>
 
 	static public EquipGradeData GetData(int gradeNo)
 	{
-		EquipGradeData val = null;
-		if(!Singleton<EquipGradeTBL>.Inst.dicData.TryGetValue(gradeNo, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: EquipGradeTBL ({0})", gradeNo);
-			return null;
-		}
-		return val;
+		return Find(gradeNo, true);
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class itemMixGuaranteed
 {
 	public int	minPart;
@@ -39,12 +36,7 @@ public class ItemMixTBL : ListTBL<ItemMixTBL, itemMixGuaranteed>
 
 	static public itemMixGuaranteed GetData(int mixPart)
 	{
-		foreach (itemMixGuaranteed data in Singleton<ItemMixTBL>.Inst.lstData)
-		{
-			if (data.minPart <= mixPart)
-				return data;
-		}
-		return null;
+		return Singleton<ItemMixTBL>.Inst.lstData.Find(data => data.minPart <= mixPart);
 	}
 
 	static public void GetMixCost(int mixPart, out int epCost, out int starPoint)

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class ManageEnchantPerStringData
 {
 	public int	minPer;		// 이 확률(%) 이상이면
@@ -33,11 +30,6 @@ public class ManageEnchantPerStringTBL : ListTBL<ManageEnchantPerStringTBL, Mana
 
 	static public ManageEnchantPerStringData GetData(double chance)
 	{
-		foreach (ManageEnchantPerStringData data in Singleton<ManageEnchantPerStringTBL>.Inst.lstData)
-		{
-			if (data.minPer <= chance)
-				return data;
-		}
-		return null;
+		return Singleton<ManageEnchantPerStringTBL>.Inst.lstData.Find(data => data.minPer <= chance);
 	}
 }

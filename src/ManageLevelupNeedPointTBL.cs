@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class ManageLevelupNeedPointData
 {
 	public int	minValue;
@@ -35,11 +32,6 @@ public class ManageLevelupNeedPointTBL : ListTBL<ManageLevelupNeedPointTBL, Mana
 
 	static public ManageLevelupNeedPointData GetData(int value)
 	{
-		foreach (ManageLevelupNeedPointData data in Singleton<ManageLevelupNeedPointTBL>.Inst.lstData)
-		{
-			if (data.minValue <= value)
-				return data;
-		}
-		return null;
+		return Singleton<ManageLevelupNeedPointTBL>.Inst.lstData.Find(data => data.minValue <= value);
 	}
 }

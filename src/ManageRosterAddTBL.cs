@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class ManageRosterAddData
 {
 	public int	rosterNo;
@@ -29,8 +26,6 @@ public class ManageRosterAddTBL : DicTBL<ManageRosterAddTBL, int, ManageRosterAd
 
 	static public ManageRosterAddData GetData(int rosterNo)
 	{
-		ManageRosterAddData val = null;
-		Singleton<ManageRosterAddTBL>.Inst.dicData.TryGetValue(rosterNo, out val);
-		return val;
+		return Find(rosterNo);
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class UniformBuffData
 {
 	public int	specID;
@@ -52,8 +49,6 @@ public class ManageUniformSpecTBL : DicTBL<ManageUniformSpecTBL, int, UniformBuf
 
 	static public UniformBuffData GetBuffInfo(int specID)
 	{
-		UniformBuffData val = null;
-		Singleton<ManageUniformSpecTBL>.Inst.dicData.TryGetValue(specID, out val);
-		return val;
+		return Find(specID);
 	}
 }

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// 클럽 일일 미션 (uID 로 찾는다).
 /// </summary>
@@ -25,7 +22,6 @@ public class MissionClubDailyTBL : DicTBL<MissionClubDailyTBL, int, MissionClubD
 
 	static public MissionClubData GetData(int uID)
 	{
-		MissionClubData data;
-		return Singleton<MissionClubDailyTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

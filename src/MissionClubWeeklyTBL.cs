@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// 클럽 주간 미션 (uID 로 찾는다).
 /// </summary>
@@ -25,7 +22,6 @@ public class MissionClubWeeklyTBL : DicTBL<MissionClubWeeklyTBL, int, MissionClu
 
 	static public MissionClubWeeklyData GetData(int uID)
 	{
-		MissionClubWeeklyData data;
-		return Singleton<MissionClubWeeklyTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class PlayerDefineEmblemData
 {
 	public int		subKind;
@@ -38,8 +35,6 @@ public class PlayerDefineEmblemTBL : DicTBL<PlayerDefineEmblemTBL, int, PlayerDe
 
 	static public PlayerDefineEmblemData GetData(int subKind)
 	{
-		PlayerDefineEmblemData val = null;
-		Singleton<PlayerDefineEmblemTBL>.Inst.dicData.TryGetValue(subKind, out val);
-		return val;
+		return Find(subKind);
 	}
 }

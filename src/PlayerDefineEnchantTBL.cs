@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// The look of each enchant level (uID): card border and icon sprites, small and large, and the
 /// effect versions of both.
@@ -45,8 +42,6 @@ public class PlayerDefineEnchantTBL : DicTBL<PlayerDefineEnchantTBL, int, Player
 
 	static public PlayerDefineEnchantData GetData(int enchant)
 	{
-		PlayerDefineEnchantData val = null;
-		Singleton<PlayerDefineEnchantTBL>.Inst.dicData.TryGetValue(enchant, out val);
-		return val;
+		return Find(enchant);
 	}
 }

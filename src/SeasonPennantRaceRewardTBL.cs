@@ -1,7 +1,3 @@
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 /// <summary>
 /// 페넌트레이스 순위 보상 한 줄: 최종 순위와 보상 골드.
 /// </summary>
@@ -30,12 +26,6 @@ public class SeasonPennantRaceRewardTBL : DicTBL<SeasonPennantRaceRewardTBL, int
 	//------------------------------------------------------------------
 	static public SeasonPennantRaceRewardData GetData(int key)
 	{
-		SeasonPennantRaceRewardData val = null;
-		if(!Singleton<SeasonPennantRaceRewardTBL>.Inst.dicData.TryGetValue(key, out val))
-		{
-			Debug.LogErrorFormat("NOT Found Data :: SeasonPennantRaceRewardTBL ({0})", key);
-			return null;
-		}
-		return val;
+		return Find(key, true);
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class SkillGradeData
 {
 	public int		grade;
@@ -22,8 +19,6 @@ public class SkillGradeTBL : DicTBL<SkillGradeTBL, int, SkillGradeData>
 
 	static public SkillGradeData GetData(int grade)
 	{
-		SkillGradeData val = null;
-		Singleton<SkillGradeTBL>.Inst.dicData.TryGetValue(grade, out val);
-		return val;
+		return Find(grade);
 	}
 }

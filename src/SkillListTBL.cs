@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 스킬 목록 (TBL/SkillListTBL) : 스킬 ID 로 찾는다.
 /// </summary>
@@ -24,7 +22,6 @@ public class SkillListTBL : DicTBL<SkillListTBL, int, SkillData>
 
 	public static SkillData GetData(int uniqueID)
 	{
-		SkillData data = null;
-		return Inst.dicData.TryGetValue(uniqueID, out data) ? data : null;
+		return Find(uniqueID);
 	}
 }

@@ -1,6 +1,3 @@
-using UnityEngine;
-using System.Collections.Generic;
-
 /// <summary>
 /// Versus match buffs (occupation and other special modes), keyed by uID.
 /// </summary>
@@ -34,7 +31,6 @@ public class VersusGameBuffTBL : DicTBL<VersusGameBuffTBL, int, VersusGameBuffDa
 
 	static public VersusGameBuffData GetData(int uID)
 	{
-		VersusGameBuffData data;
-		return Singleton<VersusGameBuffTBL>.Inst.dicData.TryGetValue(uID, out data) ? data : null;
+		return Find(uID);
 	}
 }

@@ -18,10 +18,10 @@ public abstract class OnlineTest : IDisposable
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
-		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits, however busy the machine
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 1;		// the server answers in real time: game-time waits keep up with it
 		// A fresh device: no guest of an earlier test signs itself in again beside the test's own login.
 		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
@@ -51,9 +51,9 @@ public abstract class OnlineTest : IDisposable
 		server.Stop();
 		Net.GServer.OnLogin(false);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 0;
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
-		PlayerLoop.minFrameMilliseconds = 0;
 	}
 
 	// The login scene's steps up to the enter button (a guest signs in, the account is logged in and loaded).
@@ -62,8 +62,13 @@ public abstract class OnlineTest : IDisposable
 		SceneManager.LoadNow("LoginScene");
 		PlayerLoop.RunFrames(3);
 		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
+		// The device's guest of an earlier login signs in again by itself (the reconnect login);
+		// only a first login shows the channel buttons.
+		if (loginUI.uiSelectChannel.activeSelf)
+		{
+			loginUI.OnClick_Guest();
+			MessageLogoBoxUI.main.OnOk();
+		}
 		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
 		return loginUI;
 	}

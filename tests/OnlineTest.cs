@@ -12,9 +12,6 @@ public abstract class OnlineTest : IDisposable
 {
 	protected readonly GameServer.GameServer server;
 
-	// The match scene's objects, as the player's scene table gives them.
-	protected static readonly string[] matchSceneObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
-
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
@@ -33,7 +30,7 @@ public abstract class OnlineTest : IDisposable
 		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
 		foreach (Type scene in scenes)
 		{
-			if (scene == typeof(GamePlayScene)) PlayerLoop.AddScene(scene.Name, new[] { scene }, matchSceneObjects);
+			if (scene == typeof(GamePlayScene)) PlayerLoop.AddScene(scene.Name, new[] { scene }, MatchSetup.sceneObjects);
 			else PlayerLoop.AddScene(scene.Name, scene);
 		}
 		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));

@@ -3,7 +3,7 @@ using Net;
 
 /// <summary>
 /// While the club scene is alive it owns the network receive callback: the answers to the club
-/// search, creation, member list, daily check and donation update the club manager and refresh
+/// search, creation, member list, daily check, donation and occupation update the club manager and refresh
 /// the sub-scene on top; a finished join moves the user into the club house. Anything else goes
 /// to GlobalProtocol.
 /// </summary>
@@ -22,6 +22,9 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 			case PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV:	OnRecv_A_CLUB_ATTENDANCE_RECV(reader);	break;
 			case PROTOCOL_TYPE.A_CLUB_MONEY_DONATION:	OnRecv_A_CLUB_MONEY_DONATION(reader);	break;
 			case PROTOCOL_TYPE.E_CLUB_JOIN_FINISH:		OnRecv_E_CLUB_JOIN_FINISH(pType, reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO:		OnRecv_A_CLUB_OCCUPY_INFO(reader);		break;
+			case PROTOCOL_TYPE.A_CLUB_OCCUPY_DETAIL:	OnRecv_A_CLUB_OCCUPY_DETAIL(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST:	OnRecv_A_CLUB_OCCUPY_REGIST(reader);	break;
 			default:									GlobalProtocol.OnRecvMessage(pType, reader);	break;
 		}
 	}
@@ -167,5 +170,28 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 		scene.AdjustScene();
 		if (Top<ClubMainScene>() == null)
 			scene.sceneMgr.Push(ClubSubScene.Type.Main);
+	}
+
+	void OnRecv_A_CLUB_OCCUPY_INFO(PacketRead reader)
+	{
+		GProtocol.OnRecv_A_CLUB_OCCUPY_INFO(reader);
+		ClubOccupyMainScene top = Top<ClubOccupyMainScene>();
+		if (top != null) top.Refresh();
+	}
+
+	void OnRecv_A_CLUB_OCCUPY_DETAIL(PacketRead reader)
+	{
+		Club.Occupy occupy;
+		Result result = GProtocol.OnRecv_A_CLUB_OCCUPY_DETAIL(reader, out occupy);
+		ClubOccupyMainScene top = Top<ClubOccupyMainScene>();
+		if (top != null && result.isOK) top.RefreshFields(occupy);
+	}
+
+	void OnRecv_A_CLUB_OCCUPY_REGIST(PacketRead reader)
+	{
+		OccupyRegistInfo info;
+		Result result = GProtocol.OnRecv_A_CLUB_OCCUPY_REGIST(reader, out info);
+		ClubOccupyMainScene top = Top<ClubOccupyMainScene>();
+		if (top != null) top.OnRegistResult(result);
 	}
 }

@@ -52,14 +52,15 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 	}
 
 	/// <summary>
-	/// A match was found: the match server it is played on is joined with the match's number.
+	/// A match was found: the match server it is played on is joined with the match's number; its
+	/// answers go to VersusMatchProtocol.
 	/// </summary>
 	public void OnMatched()
 	{
 		NetworkManager netMgr = Singleton<NetworkManager>.Inst;
 		netMgr.UpdateServerInfo(SERVER_TYPE.ASERVER, versusMgr.matchNetIP, versusMgr.matchNetPort);
 		netMgr.ConnectToServerEx(OnMatchServerConnect, SERVER_TYPE.ASERVER);
-		netMgr.CallBackRecvAx(GlobalProtocol.OnRecvMessageAX);
+		netMgr.CallBackRecvAx(VersusMatchProtocol.OnRecvMessageAx);
 	}
 
 	void OnMatchServerConnect(NetworkResult result)

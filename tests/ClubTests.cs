@@ -224,22 +224,34 @@ public class ClubVersusServerTests : System.IDisposable
 	}
 }
 
-// A turn versus game from the turn versus scene through the match scene and back, against the game
-// server stand-in: each turn the user's half is ended the way the match ends it (its inning change
-// sends the half's records and the inning end), the answer comes to the match scene, which goes
-// back to the turn versus result; the next turn is played from the lobby until the server ends the game.
-public class TurnVersusGameTests : OnlineTest
+// Online tests whose frames take at least 1 ms, so that the server's answers keep up with the
+// game-time waits.
+public abstract class PacedOnlineTest : OnlineTest
 {
-	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene))
+	protected PacedOnlineTest(params System.Type[] scenes) : base(scenes)
 	{
-		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
+		PlayerLoop.minFrameMilliseconds = 1;
 	}
 
 	public override void Dispose()
 	{
 		base.Dispose();
-		PlayerLoop.Reset();
 		PlayerLoop.minFrameMilliseconds = 0;
+	}
+}
+
+// A turn versus game from the turn versus scene through the match scene and back, against the game
+// server stand-in: each turn the user's half is ended the way the match ends it (its inning change
+// sends the half's records and the inning end), the answer comes to the match scene, which goes
+// back to the turn versus result; the next turn is played from the lobby until the server ends the game.
+public class TurnVersusGameTests : PacedOnlineTest
+{
+	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene)) { }
+
+	public override void Dispose()
+	{
+		base.Dispose();
+		PlayerLoop.Reset();
 		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
 	}
 
@@ -290,5 +302,87 @@ public class TurnVersusGameTests : OnlineTest
 		Assert.InRange(turns, GameServer.GameServer.TURNVERSUS_INNINGS, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.True(account.point > gold);
+	}
+}
+
+// A versus match from the versus scene: found by the game server, joined on the match server
+// stand-in with both teams, played there to its result; the versus screen shows the records after it.
+public class VersusMatchTests : PacedOnlineTest
+{
+	public VersusMatchTests() : base(typeof(VersusScene)) { }
+
+	[Fact]
+	public void AVersusMatchIsFoundJoinedAndPlayedToItsResultWhichTheVersusScreenShows()
+	{
+		Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusSceneUI ui = null;
+		Assert.True(PlayerLoop.RunUntil(() => (ui = UnityEngine.Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
+		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
+
+		ui.OnClickStart();
+		Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == 1, 30f));
+
+		// the joined match: the user's team away against the rival found, the score the match server sent
+		Match.DataManager match = Singleton<VersusManager>.Inst.matchDataMgr;
+		Assert.True(match.teamMgr.awayTeam.userInfo != null && match.teamMgr.homeTeam.userInfo != null);
+		Assert.StartsWith("Rival", match.teamMgr.homeTeam.teamName);
+		int away = VersusMatchProtocol.awayScore, home = VersusMatchProtocol.homeScore;
+		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT;
+		if (away > home) { Assert.Equal(1, info.rateInfo.nWinCount); point += GameServer.GameServer.VERSUS_WIN_POINT; }
+		else if (away < home) { Assert.Equal(1, info.rateInfo.nLoseCount); point -= GameServer.GameServer.VERSUS_LOSE_POINT; }
+		else Assert.Equal(1, info.rateInfo.nDrawCount);
+		Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
+	}
+}
+
+// The club occupation from the club scene: a user who joins a club from the search and makes the
+// daily check opens the occupation from the club house, sees the week's stadiums and their
+// holders, and the club applies for the free one with the club points it costs.
+public class ClubOccupyTests : PacedOnlineTest
+{
+	public ClubOccupyTests() : base(typeof(ClubScene)) { }
+
+	static T Top<T>() where T : ClubSubScene
+	{
+		ClubScene scene = AppScene.scene as ClubScene;
+		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
+	}
+
+	[Fact]
+	public void AClubAppliesForAStadiumOfTheOccupationPayingTheClubPointsOfTheTable()
+	{
+		Login();
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		AppScene.Load(SceneType.ClubScene);
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
+
+		// a club of the level the occupation asks for, which takes members at once
+		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
+		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null, 30f));
+		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
+
+		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickOccupy();
+		Club.OccupyManager occupy = clubMgr.occupyMgr;
+		int[] stadiums = GameServer.GameServer.OCCUPY_STADIUMS;
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubOccupyMainScene>() != null && occupy.lstOccupy.Count == 3, 30f));
+		Assert.Equal("Seoul Sluggers", occupy.At(stadiums[0]).occupiedClub.clubBase.clubName);
+		Assert.True(occupy.At(stadiums[2]).isEmptyClub);
+		Assert.False(occupy.IsSubmit());
+
+		ClubOccupyStadiumItemUI free = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ClubOccupyStadiumItemUI>(), i => i.occupy.stadiumID == stadiums[2]);
+		free.OnClickDetail();
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ClubInfoItemUI>().Length == GameServer.GameServer.CLUB_OCCUPY_FIELDS, 30f));
+		free.OnClickRegist();
+		Assert.True(PlayerLoop.RunUntil(() => occupy.IsSubmit(), 30f));
+		Assert.Equal(stadiums[2], occupy.myClub.stadiumID);
+		Assert.True(occupy.At(stadiums[2]).isUserOccupy);
+		Assert.Equal(1, occupy.At(stadiums[2]).joinCount);
+		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP), clubMgr.clubBase.clubPoint);
 	}
 }

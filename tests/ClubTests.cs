@@ -335,6 +335,13 @@ public class VersusMatchTests : PacedOnlineTest
 		else Assert.Equal(1, info.rateInfo.nDrawCount);
 		Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
+
+		// the match history asked again after it: the rival and the score, the user's runs first
+		Assert.True(PlayerLoop.RunUntil(() => info.vsHistory.matchResultPoints.Count == 1, 30f));
+		Versus.MatchPoint played = info.vsHistory.matchResultPoints[0];
+		Assert.Equal(match.teamMgr.homeTeam.teamName, played.vsTeamName);
+		Assert.Equal(away, played.homeScore);
+		Assert.Equal(home, played.awayScore);
 	}
 }
 

@@ -80,7 +80,7 @@ namespace GameServer
 			public int point = VERSUS_DEFAULT_POINT;
 			public int win, draw, lose, successive, maxSuccessive, homerun, strikeOut;
 			public int prevRank, prevSuccessive, prevHomerun, prevStrikeOut;
-			public List<int[]> matches = new List<int[]>();		// vs team id, home, away, result, point, type
+			public List<int[]> matches = new List<int[]>();		// vs team id, the user's runs, the rival's, result, point, type
 		}
 
 		public class Ranker

@@ -163,7 +163,7 @@ namespace GameServer
 					v.successive = 0;
 					break;
 			}
-			v.matches.Add(new[] { m.rival.teamNo, m.homeScore, m.awayScore, result, v.point, m.mode });
+			v.matches.Add(new[] { m.rival.teamNo, m.awayScore, m.homeScore, result, v.point, m.mode });	// the user's runs first
 		}
 	}
 }

@@ -224,27 +224,11 @@ public class ClubVersusServerTests : System.IDisposable
 	}
 }
 
-// Online tests whose frames take at least 1 ms, so that the server's answers keep up with the
-// game-time waits.
-public abstract class PacedOnlineTest : OnlineTest
-{
-	protected PacedOnlineTest(params System.Type[] scenes) : base(scenes)
-	{
-		PlayerLoop.minFrameMilliseconds = 1;
-	}
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		PlayerLoop.minFrameMilliseconds = 0;
-	}
-}
-
 // A turn versus game from the turn versus scene through the match scene and back, against the game
 // server stand-in: each turn the user's half is ended the way the match ends it (its inning change
 // sends the half's records and the inning end), the answer comes to the match scene, which goes
 // back to the turn versus result; the next turn is played from the lobby until the server ends the game.
-public class TurnVersusGameTests : PacedOnlineTest
+public class TurnVersusGameTests : OnlineTest
 {
 	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene)) { }
 
@@ -307,7 +291,7 @@ public class TurnVersusGameTests : PacedOnlineTest
 
 // A versus match from the versus scene: found by the game server, joined on the match server
 // stand-in with both teams, played there to its result; the versus screen shows the records after it.
-public class VersusMatchTests : PacedOnlineTest
+public class VersusMatchTests : OnlineTest
 {
 	public VersusMatchTests() : base(typeof(VersusScene)) { }
 
@@ -348,7 +332,7 @@ public class VersusMatchTests : PacedOnlineTest
 // The club occupation from the club scene: a user who joins a club from the search and makes the
 // daily check opens the occupation from the club house, sees the week's stadiums and their
 // holders, and the club applies for the free one with the club points it costs.
-public class ClubOccupyTests : PacedOnlineTest
+public class ClubOccupyTests : OnlineTest
 {
 	public ClubOccupyTests() : base(typeof(ClubScene)) { }
 

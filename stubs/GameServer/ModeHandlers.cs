@@ -244,16 +244,7 @@ namespace GameServer
 				case ITEM_CASH: a.cash += count; return;
 				case ITEM_MILEAGE: a.mileage += count; return;
 			}
-			Item item = a.items.Find(x => x.itemID == itemID);
-			if (item == null)
-			{
-				int uniqueID = 5001;
-				foreach (Item held in a.items)
-					uniqueID = Math.Max(uniqueID, held.uniqueID + 1);
-				item = new Item { uniqueID = uniqueID, itemID = itemID };
-				a.items.Add(item);
-			}
-			item.count += count;
+			AddItem(a, itemID, count);
 		}
 
 		#endregion

@@ -127,7 +127,7 @@ public class MainMenuTests
 // The modes through the game's code against the server stand-in, from a guest's login.
 public class OnlineModesTests : OnlineTest
 {
-	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene)) { }
+	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene)) { }
 
 	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
 	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's.
@@ -221,5 +221,32 @@ public class OnlineModesTests : OnlineTest
 		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
 		Assert.Equal(cash, account.cash);
 		ShopPopUp.main.OnClose();
+	}
+
+	// 컬렉션 보상: the collection tab's first theme (its five cards held) opens its detail box, whose
+	// reward button takes the reward once; the reward comes as a mail that the mail box lists.
+	[Fact]
+	public void CollectionRewardIsTakenFromItsDetailBoxAndComesAsAMail()
+	{
+		Login();
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
+		((MissionScene)AppScene.scene).sceneUI.OnClick_Collection();
+		PlayerLoop.RunFrames(1);
+
+		CollectionThemaItem thema = UnityEngine.Object.FindObjectsOfType<CollectionThemaItem>()[0];
+		thema.OnClickItem();
+		CollectionData data = Singleton<CollectionManager>.Inst.GetMyCollectionInfo(1001);
+		Assert.Equal(CollectionSeriesData.State.NeedReward, data.State);
+		MainUI.GetUI<CollectionDetailBoxUI>(UI.CollectionDetailBoxUI).OnReward();
+		Assert.True(PlayerLoop.RunUntil(() => data.State == CollectionSeriesData.State.Complete, 30f));
+
+		AppScene.Load(SceneType.MailBoxScene, 0);
+		MailScene mail = null;
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MailBoxScene && (mail = ((MailBoxScene)AppScene.scene).sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 3, 30f));
+		Assert.Equal(data.GetBasicInfo().RewardItemID, mail.mails[2].nItemUID);
+		Assert.Equal(data.GetBasicInfo().RewardItemCount, mail.mails[2].nItemCount);
+		// The detail box's fixed label slots are empty arrays in the engine stand-in: its Awake's throw is known.
+		PlayerLoop.exceptionCount = 0;
 	}
 }

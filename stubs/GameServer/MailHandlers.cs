@@ -6,6 +6,7 @@ namespace GameServer
 	public partial class GameServer
 	{
 		public const int WELCOME_MAIL_TYPE = 1;
+		public const int COLLECTION_MAIL_TYPE = 2;		// a collection's reward
 		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the first welcome mail holds
 		public const int WELCOME_MAIL_CASH = 100;		// cash (ItemTBL 49900002) the second holds
 		const short MAIL_KEEP_HOURS = 24 * 7;

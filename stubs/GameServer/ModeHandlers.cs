@@ -60,6 +60,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_HOF_LIST, OnHofList);
 			On(PROTOCOL_TYPE.R_HOF_RANK, OnHofRank);
 			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
+			On(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_EX, OnCollectionCardPrices);
 			On(PROTOCOL_TYPE.R_ROULETTE_INFO, OnRouletteInfo);
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
@@ -186,7 +187,8 @@ namespace GameServer
 
 		/// <summary>
 		/// A collection's reward, once: the cards sent must be the account's own and make up at
-		/// least the collection's complete rate of its cards. The reward item is paid in.
+		/// least the collection's complete rate of its cards. The reward item comes as a mail (the
+		/// answer carries no money: the client's money stays as it is until the mail is received).
 		/// </summary>
 		void OnCollectionReward(Session session, BodyReader body, byte enc)
 		{
@@ -231,8 +233,28 @@ namespace GameServer
 				return COLLECTION_NOT_ENOUGH;
 
 			state.rewardedCollections.Add(collectionUID);
-			PayItem(a, series.RewardItemID, series.RewardItemCount);
+			MailsOf(a).Add(new Mail { mailUID = m_NextMailUID++, mailType = COLLECTION_MAIL_TYPE, itemID = series.RewardItemID, count = series.RewardItemCount, remainHour = MAIL_KEEP_HOURS });
 			return COLLECTION_OK;
+		}
+
+		const int CARD_PRICE_KEEP_SECONDS = 600;
+
+		/// <summary>
+		/// The prices of a collection's cards (player and enchant) as the auction market holds them,
+		/// each kept by the client for a while.
+		/// </summary>
+		void OnCollectionCardPrices(Session session, BodyReader body, byte enc)
+		{
+			SeedMarket();
+			int count = body.Byte();
+			BodyWriter w = new BodyWriter().Byte(count);
+			for (int i = 0; i < count; ++i)
+			{
+				int playerID = body.Int();
+				byte enchant = body.Byte();
+				w.Int(playerID).Byte(enchant).Long(MarketPrice(playerID, enchant)).Int(CARD_PRICE_KEEP_SECONDS);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_BASEPRICE_EX, w, enc);
 		}
 
 		// Money items go into the account's money; any other item into its items.

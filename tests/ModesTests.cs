@@ -130,12 +130,14 @@ public class OnlineModesTests : OnlineTest
 	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene)) { }
 
 	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
-	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's.
+	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's;
+	// the spin completes the roulette's daily mission, whose event marks the missions.
 	[Fact]
 	public void FreeGoldSpinCreditsTheServersRewardToTheMoneyShown()
 	{
 		GameServer.Account account = Login();
 		long gold = account.point;
+		Singleton<NoticeMarkManager>.Inst.SetNotiData(NoticeType.DailyMission, 0);
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Roulette();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && GameObject.Find("MainUI/RouletteSceneUI/label_GoldBoard").GetComponent<UILabel>().text != "", 30f));
@@ -147,6 +149,7 @@ public class OnlineModesTests : OnlineTest
 		Assert.True(account.point > gold);
 		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
 		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
+		Assert.Equal(1, Singleton<NoticeMarkManager>.Inst.GetNotiData(NoticeType.DailyMission));
 	}
 
 	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records, and the week's

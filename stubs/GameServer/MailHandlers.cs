@@ -55,7 +55,7 @@ namespace GameServer
 				return;
 			}
 
-			DailyMissionDone(a, DAILY_MAIL);
+			DailyMissionDone(session, DAILY_MAIL);
 			int gold = 0, cash = 0, mileage = 0;
 			List<Mail> itemMails = new List<Mail>();
 			foreach (Mail m in taken)

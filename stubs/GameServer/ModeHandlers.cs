@@ -323,7 +323,7 @@ namespace GameServer
 			else if (--ticket.count == 0)
 				a.items.Remove(ticket);
 
-			DailyMissionDone(a, DAILY_ROULETTE);
+			DailyMissionDone(session, DAILY_ROULETTE);
 			int slot = m_Random.Next(ROULETTE_COUNTS[type].Length);
 			PayItem(a, ROULETTE_ITEMS[type], ROULETTE_COUNTS[type][slot]);
 
@@ -363,12 +363,16 @@ namespace GameServer
 			return s;
 		}
 
-		// One more of what a mission counts, up to its condition.
-		void DailyMissionDone(Account a, int missionUID)
+		// One more of what a mission counts, up to its condition; the account's session is told
+		// when the mission is done (E_DAILY_MISSION_CHECK).
+		void DailyMissionDone(Session session, int missionUID)
 		{
-			ModeState s = MissionsOf(a);
+			ModeState s = MissionsOf(session.account);
 			int i = Array.FindIndex(DAILY_MISSIONS, m => m[0] == missionUID);
-			s.missionCurrent[i] = Math.Min(s.missionCurrent[i] + 1, DAILY_MISSIONS[i][1]);
+			if (s.missionCurrent[i] >= DAILY_MISSIONS[i][1])
+				return;
+			if (++s.missionCurrent[i] == DAILY_MISSIONS[i][1])
+				session.Send(PROTOCOL_TYPE.E_DAILY_MISSION_CHECK, new BodyWriter().Int(missionUID));
 		}
 
 		static byte MissionState(ModeState s, int i)
@@ -388,7 +392,7 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, new BodyWriter().Byte(1).Byte(0).Byte(0).Byte(0).Byte(0).Int(0).Int(0));
 				return;
 			}
-			DailyMissionDone(a, DAILY_LOGIN);
+			DailyMissionDone(session, DAILY_LOGIN);
 			ModeState s = MissionsOf(a);
 			BodyWriter w = new BodyWriter().Byte(0).Byte(DAILY_MISSIONS.Length);
 			for (int i = 0; i < DAILY_MISSIONS.Length; ++i)

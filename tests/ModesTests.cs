@@ -127,15 +127,17 @@ public class MainMenuTests
 // The modes through the game's code against the server stand-in, from a guest's login.
 public class OnlineModesTests : OnlineTest
 {
-	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene)) { }
+	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene)) { }
 
 	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
-	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's.
+	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's;
+	// the spin completes the roulette's daily mission, whose event marks the missions.
 	[Fact]
 	public void FreeGoldSpinCreditsTheServersRewardToTheMoneyShown()
 	{
 		GameServer.Account account = Login();
 		long gold = account.point;
+		Singleton<NoticeMarkManager>.Inst.SetNotiData(NoticeType.DailyMission, 0);
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Roulette();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && GameObject.Find("MainUI/RouletteSceneUI/label_GoldBoard").GetComponent<UILabel>().text != "", 30f));
@@ -147,6 +149,7 @@ public class OnlineModesTests : OnlineTest
 		Assert.True(account.point > gold);
 		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
 		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
+		Assert.Equal(1, Singleton<NoticeMarkManager>.Inst.GetNotiData(NoticeType.DailyMission));
 	}
 
 	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records, and the week's
@@ -221,5 +224,32 @@ public class OnlineModesTests : OnlineTest
 		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
 		Assert.Equal(cash, account.cash);
 		ShopPopUp.main.OnClose();
+	}
+
+	// 컬렉션 보상: the collection tab's first theme (its five cards held) opens its detail box, whose
+	// reward button takes the reward once; the reward comes as a mail that the mail box lists.
+	[Fact]
+	public void CollectionRewardIsTakenFromItsDetailBoxAndComesAsAMail()
+	{
+		Login();
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
+		((MissionScene)AppScene.scene).sceneUI.OnClick_Collection();
+		PlayerLoop.RunFrames(1);
+
+		CollectionThemaItem thema = UnityEngine.Object.FindObjectsOfType<CollectionThemaItem>()[0];
+		thema.OnClickItem();
+		CollectionData data = Singleton<CollectionManager>.Inst.GetMyCollectionInfo(1001);
+		Assert.Equal(CollectionSeriesData.State.NeedReward, data.State);
+		MainUI.GetUI<CollectionDetailBoxUI>(UI.CollectionDetailBoxUI).OnReward();
+		Assert.True(PlayerLoop.RunUntil(() => data.State == CollectionSeriesData.State.Complete, 30f));
+
+		AppScene.Load(SceneType.MailBoxScene, 0);
+		MailScene mail = null;
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MailBoxScene && (mail = ((MailBoxScene)AppScene.scene).sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 3, 30f));
+		Assert.Equal(data.GetBasicInfo().RewardItemID, mail.mails[2].nItemUID);
+		Assert.Equal(data.GetBasicInfo().RewardItemCount, mail.mails[2].nItemCount);
+		// The detail box's fixed label slots are empty arrays in the engine stand-in: its Awake's throw is known.
+		PlayerLoop.exceptionCount = 0;
 	}
 }

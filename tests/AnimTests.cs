@@ -9,8 +9,25 @@ using Xunit;
 [Collection("PlayerLoop")]
 public class AnimTests
 {
+	// An AI game of two season teams, driven frame by frame by the test's body, then taken down
+	static void PlayAIGame(System.Action<GameManager> body)
+	{
+		GameObject light = null;
+		try
+		{
+			body(StartAIGame(out light));
+		}
+		finally
+		{
+			Match.Instance.Destroy();
+			if (light != null) Object.Destroy(light);
+		}
+	}
+
 	static GameManager StartAIGame(out GameObject light)
 	{
+		// the AI's pitches and swings draw on the engine's random numbers: the same game each run
+		Random.InitState(7);
 		Assert.True(AppTables.Initialize());
 		Match.DataManager data = new Match.DataManager(Match.GameMode.Season);
 		Assert.True(data.Initialize());
@@ -26,6 +43,8 @@ public class AnimTests
 		for (int i = 0; i < 1000 && Match.Instance.isLoading; ++i) { Match.Instance.Loading(); PlayerLoop.Step(); }
 		gm.ChangeModule(data.moduleType, true);
 		gm.SetGameState(StateType.NormalGame);
+		// the play module's forcing, on: each test sets what it forces (nothing else is forced)
+		gm.gameForce.Start();
 		return gm;
 	}
 
@@ -38,15 +57,14 @@ public class AnimTests
 
 	// The pitcher's controller goes from its wait to its throw motion at the throw start; the end of the
 	// throw clip (the ball leaving the hand) moves the game to Throw, and the ball flies to the mitt.
+	// The batter, made to miss, has swung through two strikes in the AI's reckoning: the one pitch
+	// thrown is the third strike, and the recorder has one pitch and the strike-out on both sides.
 	[Fact]
-	public void The_pitchers_throw_motion_lets_the_ball_go_and_the_pitch_reaches_the_catcher()
+	public void The_pitchers_throw_motion_lets_the_ball_go_and_the_pitch_reaches_the_catcher_for_a_recorded_strike_out()
 	{
-		GameObject light = null;
-		try
+		PlayAIGame(gm =>
 		{
-			GameManager gm = StartAIGame(out light);
 			// the play module's forced swing miss: the AI batter swings and misses, the pitch goes to the mitt
-			gm.gameForce.Start();
 			gm.gameForce.hitForce.isHitMiss = true;
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Assert.Equal(StateType.ThrowStart, gm.GetGameState());
@@ -63,12 +81,62 @@ public class AnimTests
 			Assert.True(gm.ballMgr.isPitchEnd);
 			Assert.InRange(gm.gameInfo.ballSpeed, 0.3f, 1.0f);
 			Assert.True(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_C).animator.GetCurrentAnimatorStateInfo(0).IsName("DEFENDER.CATCHER.C_CATCH.C_catch"));
-		}
-		finally
+			Assert.Equal(1, gm.gameRecorder.pitchCount);
+			Assert.Equal(HitResult.StrikeOut, gm.gameInfo.hitResult);
+
+			Match.Player batter = gm.attackTeam.curBatter;
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(1, gm.gameInfo.outCount);
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.Bat));
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.StrikeOut));
+			Assert.Equal(1, gm.defenseTeam.pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.PStrikeOut));
+			Assert.Equal(1, gm.defenseTeam.pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.Outs));
+		});
+	}
+
+	// The play module's forced hit: the leadoff batter's drive leaves the park by the ball's own flight,
+	// the batter scores, and the recorder has his home run, run and run batted in, the pitcher's run
+	// allowed, and the score and the first inning's line one run each.
+	[Fact]
+	public void A_drive_over_the_fence_scores_the_batter_in_the_recorder_and_on_the_board()
+	{
+		PlayAIGame(gm =>
 		{
-			Match.Instance.Destroy();
-			if (light != null) Object.Destroy(light);
-		}
+			gm.gameForce.hitForce.isForceHit = true;
+			gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
+			gm.gameForce.hitForce.LHValue = 28.0f;
+			gm.gameForce.hitForce.LRValue = 0.0f;
+			gm.gameForce.hitForce.hitForce = 170.0f;   // km/h off the bat
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
+			Match.Player batter = gm.attackTeam.curBatter;
+			Match.Player pitcher = gm.defenseTeam.pitcher;
+
+			bool homeRun = false;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
+			{
+				Frame();
+				homeRun |= gm.GetGameState() == StateType.HomeRun;
+			}
+			Assert.True(homeRun);
+			Assert.Equal(StateType.TurnEnd, gm.GetGameState());
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.Homerun));
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.Runs));
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.RBI));
+			Assert.Equal(1, pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.PRuns));
+			Assert.Equal(1, gm.gameInfo.awayScore);
+			Assert.Equal(1, gm.gameInfo.gameScore.GetInningScore(1, InningType.Top));
+		});
+	}
+
+	// The team's batters' records of these kinds, summed
+	static int Total(Team team, params BatterRecord.Type[] types)
+	{
+		int sum = 0;
+		foreach (Match.Player batter in team.batters)
+			if (batter != null && batter.recorder != null)
+				foreach (BatterRecord.Type type in types)
+					sum += batter.recorder.batterRecord.GetRecord(type);
+		return sum;
 	}
 
 	static readonly string[] s_StadiumObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
@@ -76,10 +144,12 @@ public class AnimTests
 	// A whole AI-vs-AI season match in the game scene, pitch by pitch through the players' animators,
 	// from the intro to the game's end: at least the regulation innings are played, the last half
 	// ends with three outs (or a walk-off), and the final score is the sum of the inning-by-inning board.
+	// The batters put balls in play: there are hits, and the runs the recorder gives the runners make the score.
 	[Fact]
 	public void An_AI_match_runs_through_every_pitch_to_its_final_score()
 	{
 		PlayerLoop.Reset();
+		Random.InitState(11);
 		Assert.True(AppData.Initialize());
 		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, s_StadiumObjects);
 		PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
@@ -126,6 +196,11 @@ public class AnimTests
 		}
 		Assert.Equal(away, score.awayScore);
 		Assert.Equal(home, score.homeScore);
+		Assert.True(away + home >= 1);
+		Assert.True(Total(gm.awayTeam, BatterRecord.Type.Hit1, BatterRecord.Type.Hit2, BatterRecord.Type.Hit3, BatterRecord.Type.Homerun)
+			+ Total(gm.homeTeam, BatterRecord.Type.Hit1, BatterRecord.Type.Hit2, BatterRecord.Type.Hit3, BatterRecord.Type.Homerun) >= 1);
+		Assert.Equal(away, Total(gm.awayTeam, BatterRecord.Type.Runs));
+		Assert.Equal(home, Total(gm.homeTeam, BatterRecord.Type.Runs));
 
 		// leave the match for the tests that follow
 		gm.gameInterface.OnGameExit(Match.GameMode.Season, gm.curModuleType);

@@ -125,6 +125,7 @@ public class AnimTests
 			Assert.Equal(1, pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.PRuns));
 			Assert.Equal(1, gm.gameInfo.awayScore);
 			Assert.Equal(1, gm.gameInfo.gameScore.GetInningScore(1, InningType.Top));
+			Assert.Equal(GameSituationType.HR, gm.gameSituation.FindFromDesc(batter.playerID, InningType.Top).situation);
 		});
 	}
 

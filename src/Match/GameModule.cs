@@ -500,7 +500,9 @@ namespace Match
             Player pitcher = gameMgr.defenseTeam.pitcher;
             for (int i = outsAtBat; i < gameInfo.outCount; ++i)
                 GameRecorder.OnOut(pitcher);
-            GameRecorder.OnAtBatEnd(batter, pitcher, GetAtBatResult());
+            GameSituationType result = GetAtBatResult();
+            GameRecorder.OnAtBatEnd(batter, pitcher, result);
+            GameRecorder.OnSituation(batter, result);
             outsAtBat = gameInfo.outCount;
         }
 

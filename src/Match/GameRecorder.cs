@@ -242,6 +242,50 @@ namespace Match
 
             b.RefreshTotalReocrd();
             if (p != null) p.RefreshTotalReocrd();
+            Keep(batter);
+            Keep(pitcher);
+        }
+
+        /// <summary>
+        /// 경기 상황 하나 (타석의 결과, 도루) : 경기 상황 목록에 적는다 (이어하기, 상황 보기, 투수 회복이 읽는다)
+        /// </summary>
+        public static void OnSituation(Player player, GameSituationType situation)
+        {
+            if (inst == null || inst.gameMgr == null || inst.gameMgr.gameSituation == null || player == null)
+                return;
+
+            GameInfo gameInfo = inst.gameMgr.gameInfo;
+            GameSituationInfo info = new GameSituationInfo();
+            info.inning = gameInfo.inning;
+            info.inningType = gameInfo.inningType;
+            info.playerID = player.playerID;
+            info.situation = situation;
+            info.position = player.position;
+            info.overall = player.gameOverall;
+            inst.gameMgr.gameSituation.Happend(info);
+        }
+
+        /// <summary>
+        /// 이 선수의 지금까지의 기록을 경기 지킴이(GameKeeper)의 팀 기록에 (타석이 끝날 때 서버로 보낸다)
+        /// </summary>
+        static void Keep(Player player)
+        {
+            if (inst == null || inst.gameMgr == null || inst.gameMgr.gameKeeper == null || player == null || player.recorder == null)
+                return;
+
+            TeamKeepData data = player.isHomeTeam ? inst.gameMgr.gameKeeper.homeTeamData : inst.gameMgr.gameKeeper.awayTeamData;
+            if (data == null)
+                return;
+            for (int i = 0; i < (int)BatterRecord.Type.MAX; ++i)
+            {
+                int value = player.recorder.batterRecord.GetRecord((BatterRecord.Type)i);
+                if (value != 0) data.AddRecord(player.playerID, (BatterRecord.Type)i, value);
+            }
+            for (int i = 0; i < (int)PitcherRecord.Type.RecordMax; ++i)
+            {
+                int value = player.recorder.pitcherRecord.GetRecord((PitcherRecord.Type)i);
+                if (value != 0) data.AddRecord(player.playerID, (PitcherRecord.Type)i, value);
+            }
         }
 
         /// <summary>
@@ -252,6 +296,7 @@ namespace Match
             if (pitcher == null || pitcher.recorder == null)
                 return;
             pitcher.recorder.AddRecord(PitcherRecord.Type.Outs);
+            Keep(pitcher);
         }
 
         /// <summary>
@@ -263,6 +308,7 @@ namespace Match
                 return;
 
             runner.recorder.AddRecord(BatterRecord.Type.Runs);
+            Keep(runner);
             PlayerRecorder pitcher = runner.recorder.opponentPitcher;
             if (pitcher != null)
             {

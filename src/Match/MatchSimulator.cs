@@ -125,7 +125,7 @@ namespace Match
             }
 
             GameRecorder.OnAtBatEnd(batter, pitcher, result);
-            Record(batter, result);
+            GameRecorder.OnSituation(batter, result);
 
             int runs = 0;
             foreach (int id in scored)
@@ -290,13 +290,13 @@ namespace Match
                         GameRecorder.OnRunScored(runner);
                         gameInfo.AddScore(1);
                     }
-                    Record(runner, GameSituationType.SB);
+                    GameRecorder.OnSituation(runner, GameSituationType.SB);
                 }
                 else
                 {
                     bases.Remove(nBase);
                     AddOut(pitcher);
-                    Record(runner, GameSituationType.CS);
+                    GameRecorder.OnSituation(runner, GameSituationType.CS);
                 }
             }
         }
@@ -305,21 +305,6 @@ namespace Match
         {
             gameInfo.IncOutCount();
             GameRecorder.OnOut(pitcher);
-        }
-
-        void Record(Player player, GameSituationType situation)
-        {
-            if (player == null || gameMgr.gameSituation == null)
-                return;
-
-            GameSituationInfo info = new GameSituationInfo();
-            info.inning = gameInfo.inning;
-            info.inningType = gameInfo.inningType;
-            info.playerID = player.playerID;
-            info.situation = situation;
-            info.position = player.position;
-            info.overall = player.gameOverall;
-            gameMgr.gameSituation.Happend(info);
         }
     }
 }

@@ -168,6 +168,7 @@ namespace Match
             if (!made.TryGetValue(playerBase.playerID, out player))
             {
                 player = new Player(playerBase);
+                player.isHomeTeam = teamInfo.fieldType == FieldType.Home;
                 made.Add(playerBase.playerID, player);
             }
             return player;

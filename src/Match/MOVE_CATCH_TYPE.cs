@@ -6,7 +6,7 @@ namespace Match
     public enum MOVE_CATCH_TYPE
     {
         None = 0,
-        Normal,
+        Normal = None,      // 서서 받기 (이동 포구가 아님) : 송구 코드는 None 과 Normal 을 같은 뜻으로 읽는다
         Step,
         Tag,
     }

@@ -129,6 +129,29 @@ public class AnimTests
 		});
 	}
 
+	// A forced grounder to the left side: the fielder throws to first, whose baseman takes it on the
+	// bag before the batter gets there: a ground out, one out, the out the pitcher's.
+	[Fact]
+	public void A_grounder_fielded_and_thrown_to_first_puts_the_batter_out()
+	{
+		PlayAIGame(gm =>
+		{
+			gm.gameForce.hitForce.isForceHit = true;
+			gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
+			gm.gameForce.hitForce.LHValue = -3.0f;
+			gm.gameForce.hitForce.LRValue = -15.0f;
+			gm.gameForce.hitForce.hitForce = 100.0f;
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
+			Match.Player batter = gm.attackTeam.curBatter;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(StateType.TurnEnd, gm.GetGameState());
+			Assert.Equal(HitResult.GroundBall, gm.gameInfo.hitResult);
+			Assert.Equal(1, gm.gameInfo.outCount);
+			Assert.Equal(GameSituationType.GO, gm.gameSituation.FindFromDesc(batter.playerID, InningType.Top).situation);
+			Assert.Equal(1, gm.defenseTeam.pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.Outs));
+		});
+	}
+
 	// The team's batters' records of these kinds, summed
 	static int Total(Team team, params BatterRecord.Type[] types)
 	{

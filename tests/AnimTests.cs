@@ -152,6 +152,34 @@ public class AnimTests
 		});
 	}
 
+	// Bases loaded and the batter hit by the pitch: every runner is forced one base on, the runner
+	// from third scores (the batter's run batted in), and the next batter faces the bases loaded again.
+	[Fact]
+	public void A_batter_hit_by_the_pitch_with_the_bases_loaded_forces_in_a_run()
+	{
+		PlayAIGame(gm =>
+		{
+			gm.gameForce.pitchForce.isHitByPitch = true;
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
+			for (int i = 0; i < 3; ++i)
+				gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i, gm.attackTeam.batters[6 + i].playerID);
+			Match.Player fromThird = gm.attackTeam.batters[8];
+			Match.Player batter = gm.attackTeam.curBatter;
+
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(HitResult.HitByPitch, gm.gameInfo.hitResult);
+			Assert.Equal(1, gm.gameInfo.awayScore);
+			Assert.Equal(1, fromThird.recorder.batterRecord.GetRecord(BatterRecord.Type.Runs));
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.BallD));
+			Assert.Equal(1, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.RBI));
+
+			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(batter.playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B).playerID);
+			Assert.Equal(gm.attackTeam.batters[6].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B).playerID);
+			Assert.Equal(gm.attackTeam.batters[7].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_3B).playerID);
+		});
+	}
+
 	// The team's batters' records of these kinds, summed
 	static int Total(Team team, params BatterRecord.Type[] types)
 	{

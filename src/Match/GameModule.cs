@@ -351,7 +351,8 @@ namespace Match
 
                 case StateType.ThrowEnd:
                 case StateType.ControlEnd:
-                    if (stateTime > STAGE_TIME)
+                    // 볼넷, 사구로 밀려 가는 주자(밀어내기 득점)와 도루하는 주자가 멈출 때까지
+                    if (stateTime > STAGE_TIME && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd())
                         gameMgr.SetGameState(IsTurnOver() ? StateType.TurnEnd : StateType.Wait);
                     break;
 
@@ -470,13 +471,14 @@ namespace Match
         protected void CountRuns()
         {
             AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
-            // 홈런은 타자와 누상의 주자가 모두 들어온다
+            // 홈런은 타자와 누상의 주자가 모두 들어온다. 볼넷, 사구는 밀려서 홈이 주어진 주자가 들어온다.
             bool homerun = gameInfo.hitResult == HitResult.Homerun;
+            bool awarded = gameInfo.turnResult == TurnResult.BaseOnBalls || gameInfo.turnResult == TurnResult.HitByPitch;
             int runs = 0;
             for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
             {
                 PlayerAIAttack runner = runnerMgr.GetRunner(pos);
-                if (runner == null || !(runner.isScore || homerun) || runner.isOut || scoredRunners.Contains(runner))
+                if (runner == null || !(runner.isScore || homerun || (awarded && runner.targetBase >= 4)) || runner.isOut || scoredRunners.Contains(runner))
                     continue;
                 scoredRunners.Add(runner);
                 GameRecorder.OnRunScored(runner.m_Player);

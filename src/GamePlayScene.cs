@@ -152,6 +152,8 @@ public class GamePlayScene : MonoBehaviour, IScene
 	/// </summary>
 	void OnGameEnd(object[] args)
 	{
+		// 경기를 부른 컨텐츠(시즌)가 가져갈 결과 : 점수, 이닝 점수, 기록
+		dataMgr.gameResult.GatherBy(gameMgr);
 		Debug.LogFormat("[GAME PLAY] game end : away {0} - home {1}", gameMgr.gameInfo.awayScore, gameMgr.gameInfo.homeScore);
 
 		if (!gameMgr.isAIGame)
@@ -186,8 +188,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 		Time.timeScale = 1.0f;
 		// 경기가 돌아갈 서브씬을 정했으면 (턴 대전 : 이닝 끝의 결과) 그리로
 		int subScene = Singleton<AppScene>.Inst.subSceneType;
-		if (!AppScene.Back(subScene > 0 ? subScene : -1))
-			AppScene.Load(SceneType.MainMenuScene, true);
+		AppScene.BackOrMainMenu(subScene > 0 ? subScene : -1);
 	}
 
 	void Destroy()

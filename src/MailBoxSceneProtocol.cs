@@ -1,41 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// While the mailbox scene is alive it owns the network receive callback: mail list/receive,
+/// While the mailbox scene is alive it owns the network receive callback: mail list/receive/delete,
 /// item use/delete and the item exchange; unhandled packets go to GlobalProtocol.
 /// </summary>
-public class MailBoxSceneProtocol : IProtocol
+public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 {
-	private MailBoxScene scene { get; set; }
-
-	private NetworkManager netMgr { get { return Singleton<NetworkManager>.Inst; } }
 	private UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
-	public bool Initialize(IScene obj)
-	{
-		scene = obj as MailBoxScene;
-		if (null == scene)
-		{
-			Debug.LogError("[PROTOCOL] mailbox scene object failed!");
-			return false;
-		}
-
-		netMgr.CallBackRecv(OnRecvMessage);
-		return true;
-	}
-
-	public void Destroy()
-	{
-		scene = null;
-		netMgr.CallBackRecv(GlobalProtocol.OnRecvMessage);
-	}
-
-	public void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
+	public override void OnRecvMessage(PROTOCOL_TYPE pType, PacketRead reader)
 	{
 		switch (pType)
 		{
 			case PROTOCOL_TYPE.A_MAIL_LIST:				OnRecv_A_MAIL_LIST(reader); break;
 			case PROTOCOL_TYPE.A_MAIL_RECV:				OnRecv_A_MAIL_RECV(reader); break;
+			case PROTOCOL_TYPE.A_MAIL_DELETE:			OnRecv_A_MAIL_DELETE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_USE:				OnRecv_A_ITEM_USE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_DELETE:			OnRecv_A_ITEM_DELETE(reader); break;
 			case PROTOCOL_TYPE.A_ITEM_EXCHANGE_INFO:	OnRecv_A_ITEM_EXCHANGE_INFO(reader); break;
@@ -64,6 +43,20 @@ public class MailBoxSceneProtocol : IProtocol
 			mailScene.Apply(recvInfo);
 	}
 
+	public void OnSend_R_MAIL_DELETE(int mailUID)
+	{
+		Net.GProtocol.OnSend_R_MAIL_DELETE(mailUID);
+	}
+
+	void OnRecv_A_MAIL_DELETE(PacketRead reader)
+	{
+		int mailUID = 0;
+		Net.Result result = Net.GProtocol.OnRecv_A_MAIL_DELETE(reader, ref mailUID);
+		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
+		if (result.isOK && mailScene != null)
+			mailScene.OnDeleted(mailUID);
+	}
+
 	public void OnSend_R_MAIL_RECV(System.Collections.Generic.List<MailData> mails)
 	{
 		Net.GProtocol.OnSend_R_MAIL_RECV(mails);
@@ -83,9 +76,7 @@ public class MailBoxSceneProtocol : IProtocol
 		MailScene mailScene = Find<MailScene>(MailBoxSubScene.Type.Mail);
 		if (mailScene != null)
 			mailScene.OnReceived(openInfo);
-		InventoryGroupScene inventoryScene = Find<InventoryGroupScene>(MailBoxSubScene.Type.Inventory);
-		if (inventoryScene != null)
-			inventoryScene.RefreshInven();
+		RefreshInven();
 	}
 	#endregion
 

@@ -1,85 +1,32 @@
-using System.Collections.Generic;
-using UnityEngine;
+/// <summary>
+/// 재계약 비용 한 줄: 카드 종류, 강화 범위, 오버롤 범위와 남은 횟수당 비용.
+/// </summary>
+public class ManageContractData : CardRangeData
+{
+	public int	cost;
+}
 
 /// <summary>
 /// Contract renewal (recharter) cost per remaining renewal, by card kind, enchant range and overall
 /// range. GetData gives the first row whose ranges hold the card.
 /// </summary>
-/// <summary>
-/// 재계약 비용 한 줄: 카드 종류, 강화 범위, 오버롤 범위와 남은 횟수당 비용.
-/// </summary>
-public class ManageContractData
+public class ManageContractTBL : ListTBL<ManageContractTBL, ManageContractData>
 {
-	public int	uID;
-	public int	cardKind;
-	public int	enchantMin;
-	public int	enchantMax;
-	public int	overallMin;
-	public int	overallMax;
-	public int	cost;
-}
-
-public class ManageContractTBL : Singleton<ManageContractTBL>, ITable
-{
-	public int length
+	protected override void ReadRow(string[] cols)
 	{
-		get { return lstData != null ? lstData.Count : 0; }
-	}
+		ManageContractData data = new ManageContractData();
 
-	List<ManageContractData>	lstData;
+		int index = 0;
+		data.ReadRange(cols, ref index);
+		data.cost	= int.Parse(cols[index++]);
 
-	public ManageContractTBL()
-	{
-		lstData = new List<ManageContractData>();
-	}
-
-	public override string ToString()
-	{
-		return string.Format("{0}({1})", "ManageContractTBL", lstData.Count);
-	}
-
-	public bool Initialize()
-	{
-		return LoadData("TBL", "ManageContractTBL");
-	}
-
-	public void Destroy()
-	{
-		lstData.Clear();
-	}
-
-	bool LoadData(string _path, string file)
-	{
-		TableReader tr = new TableReader();
-		if(!tr.Open(_path, file)) return false;
-
-		string[] cols;
-		while(tr.ReadLine(out cols))
-		{
-			ManageContractData data = new ManageContractData();
-
-			int index = 0;
-			data.uID	= int.Parse(cols[index++]);
-			data.cardKind	= int.Parse(cols[index++]);
-			data.enchantMin	= int.Parse(cols[index++]);
-			data.enchantMax	= int.Parse(cols[index++]);
-			data.overallMin	= int.Parse(cols[index++]);
-			data.overallMax	= int.Parse(cols[index++]);
-			data.cost	= int.Parse(cols[index++]);
-
-			lstData.Add(data);
-		}
-
-		tr.Close();
-		return true;
+		lstData.Add(data);
 	}
 
 	//------------------------------------------------------------------
 
 	static public ManageContractData GetData(int cardKind, int enchant, int overall)
 	{
-		return Singleton<ManageContractTBL>.Inst.lstData.Find(x => x.cardKind == cardKind
-			&& x.enchantMin <= enchant && enchant <= x.enchantMax
-			&& x.overallMin <= overall && overall <= x.overallMax);
+		return Singleton<ManageContractTBL>.Inst.lstData.Find(x => x.IsIn(cardKind, enchant, overall));
 	}
 }

@@ -1,12 +1,8 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// 시즌 난이도별 투구 안내 : 보여 줄지, 몇 번까지
 /// </summary>
 public class SeasonPitchingGuideTBL : RowTBL<SeasonPitchingGuideTBL, SeasonPitchingGuideData>
 {
-	protected override string fileName { get { return "SeasonPitchingGuideTBL"; } }
-
 	static public SeasonPitchingGuideData GetData(int seasonLevel)
 	{
 		return GetDataList().Find(d => d.seasonLevel == seasonLevel);

@@ -5,33 +5,12 @@ using System.Collections.Generic;
 /// 시즌 씬의 루트. 프로토콜, 서브씬 상태 관리자와 씬 UI 를 갖고, 서버 응답에 따라 시즌을
 /// 다음 라운드/경기/홈런더비/올스타/시즌 결과로 옮긴다.
 /// </summary>
-public class SeasonScene : MonoBehaviour, IScene
+public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonSceneManager>
 {
-	public SeasonSceneProtocol sceneProtocol { get; private set; }
-	public SeasonSceneUI sceneUI { get; private set; }
-	public SeasonSceneManager sceneMgr { get; private set; }
-
 	public SeasonManager seasonMgr { get { return Singleton<SeasonManager>.Inst; } }
 	public UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
-	void Start()
-	{
-		AppScene.Push(this);
-		Initialize();
-	}
-
-	void OnDestroy()
-	{
-		Destroy();
-	}
-
-	void Update()
-	{
-		if (null != sceneMgr)
-			sceneMgr.Update();
-	}
-
-	public bool OnBack()
+	public override bool OnBack()
 	{
 		// 자동 진행 중에는 뒤로가기로 진행을 멈춘다.
 		if (Singleton<Season.AutoPlayer>.Inst.isPlaying)
@@ -42,12 +21,13 @@ public class SeasonScene : MonoBehaviour, IScene
 		return (null != sceneMgr) ? sceneMgr.OnBack() : false;
 	}
 
-	public bool OnMove(int subScene)
+	public override bool OnMove(int subScene)
 	{
+		Initialize("Season/SeasonSceneUI", UI.SeasonScene);
 		return true;
 	}
 
-	bool Initialize()
+	protected override void OnInitialize()
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
@@ -57,11 +37,6 @@ public class SeasonScene : MonoBehaviour, IScene
 			seasonMgr.Initialize();
 			seasonMgr.RegLoad();
 		}
-
-		sceneProtocol = new SeasonSceneProtocol();
-		sceneProtocol.Initialize(this);
-
-		sceneUI = MainUI.ActiveUI<SeasonSceneUI>(UI.SeasonScene, new UIResc("Season/SeasonSceneUI"));
 
 		sceneMgr = new SeasonSceneManager();
 		sceneMgr.Initialize(this);
@@ -80,28 +55,6 @@ public class SeasonScene : MonoBehaviour, IScene
 		else
 		{
 			sceneProtocol.OnSend_R_SEASON_INFO();
-		}
-		return true;
-	}
-
-	void Destroy()
-	{
-		if (null != sceneMgr)
-		{
-			sceneMgr.Destroy();
-			sceneMgr = null;
-		}
-
-		if (null != sceneProtocol)
-		{
-			sceneProtocol.Destroy();
-			sceneProtocol = null;
-		}
-
-		if (null != sceneUI)
-		{
-			sceneUI = null;
-			MainUI.CleanUIs();
 		}
 	}
 
@@ -128,29 +81,28 @@ public class SeasonScene : MonoBehaviour, IScene
 	}
 
 	/// <summary>
-	/// 라운드를 마친다. isRoundEnd 이면 이번 라운드의 모든 경기 결과를 순위에 넣고 AI 기록을 서버에
-	/// 알린 뒤, 서버가 정해 준 다음 시리즈/라운드로 넘어가 그 라운드 경기를 편성한다.
-	/// 다음 시리즈가 시즌 결과이거나 페넌트레이스가 끝났으면 시즌 보상(시상)을 받고, 홈런더비나
-	/// 올스타전이 잡혀 있으면 그쪽으로, 아니면 시즌 메인으로 간다.
+	/// 라운드를 마친다. isRoundEnd 이면 이번 라운드의 모든 경기 결과를 순위(포스트시즌은 시리즈 승수)에
+	/// 넣고 페넌트레이스면 AI 기록을 서버에 알린 뒤, 서버가 정해 준 다음 시리즈/라운드로 넘어가 그
+	/// 라운드 경기를 편성하고 시즌 메인으로 간다. 페넌트레이스가 끝났으면 시즌 보상(시상)을,
+	/// 포스트시즌이 끝났으면(다음이 시리즈 결과) 포스트시즌 보상을 받는다.
 	/// </summary>
 	public void OnNextRound(bool isRoundEnd)
 	{
 		SeasonInfo info = seasonMgr.seasonInfo;
+		Season.MatchPlaying playing = seasonMgr.GetMatchPlaying();
 
-		if (isRoundEnd && seasonMgr.isPennantRace)
+		if (isRoundEnd && null != playing)
 		{
-			Season.MatchPlaying playing = seasonMgr.GetMatchPlaying();
-			if (null != playing && !playing.IsRoundEnd())
+			if (!playing.IsRoundEnd())
 				seasonMgr.ApplyRoundFinish(false);
 
-			if (seasonMgr.ApplyRoundResult())
+			if (seasonMgr.ApplyRoundResult() && seasonMgr.isPennantRace && !playing.isAllStar)
 				sceneProtocol.OnSend_N_SEASON_MATCHEND(seasonMgr.userTeamLeague);
 		}
 
 		SeasonSeries nextSeries = info.nextSeriesType;
 		int nextRound = info.nextRoundIndex;
-		bool isSeasonEnd = info.isSeasonResult ||
-			(seasonMgr.isPennantRace && SeasonSeries.PennantRace < nextSeries && nextSeries <= SeasonSeries.SeasonEnd) ||
+		bool isSeasonEnd = (seasonMgr.isPennantRace && SeasonSeries.PennantRace < nextSeries && nextSeries <= SeasonSeries.SeasonEnd) ||
 			(seasonMgr.isPennantRace && seasonMgr.pennantRace.maxRoundNumber <= info.roundNumber && isRoundEnd);
 
 		if (isSeasonEnd)
@@ -160,22 +112,25 @@ public class SeasonScene : MonoBehaviour, IScene
 			return;
 		}
 
+		if (!seasonMgr.isPennantRace)
+		{
+			if (SeasonSeries.PostSeason_S < nextSeries)
+			{
+				// 포스트시즌 종료: 시리즈 순위 보상을 받는다.
+				sceneProtocol.OnSend_R_SEASON_POSTSEASON_REWARD();
+				return;
+			}
+
+			// 시리즈가 끝났다: 이긴 팀들로 다음 시리즈 대진을 채운다.
+			if (seasonMgr.seriesType < nextSeries)
+				seasonMgr.ApplyNextSeries(nextSeries);
+		}
+
 		seasonMgr.Reset(nextSeries, nextRound, SeasonMatchStatus.Waiting);
 		seasonMgr.ApplyNextRound();
 		seasonMgr.OnStatus(SeasonStatus.Playing);
 
-		if (seasonMgr.isPlayHRDerby)
-		{
-			sceneProtocol.OnSend_R_SEASON_HRDERBY_INFO();
-			return;
-		}
-
-		if (seasonMgr.isPlayAllStar)
-		{
-			OnAllStarBreak();
-			return;
-		}
-
+		// 홈런더비/올스타전 차례면 메인에서 경기 시작이 연다(자동 진행은 메인에서 멈춘다).
 		if (!sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true))
 			return;
 
@@ -235,6 +190,7 @@ public class SeasonScene : MonoBehaviour, IScene
 		{
 			sceneProtocol.OnSend_N_SEASON_ALLSTAR_SKIP();
 			seasonMgr.ClearAllStarTeams();
+			seasonMgr.ApplyNextRound();		// 올스타전 자리에 이번 라운드 경기를 다시 편성한다
 			sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true);
 			return;
 		}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Holds the team manage sub-scenes, one per Type, and runs the current one (currentObject).
 /// A Type with no sub-scene of its own moves on to the next one that has.
 /// </summary>
-public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
+public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>, ISubSceneManager
 {
     TeamManageScene scene;
     Dictionary<TeamManageSubScene.Type, TeamManageSubScene> dicScene = new Dictionary<TeamManageSubScene.Type, TeamManageSubScene>();
@@ -73,11 +73,7 @@ public class TeamManageSceneManager : TStateManager<TeamManageSubScene.Type>
         if (null != current && current.OnBack())
             return true;
 
-        // 이전 서브씬이나 이전 씬으로
-        if (AppScene.Back())
-            return true;
-
-        AppScene.Load(SceneType.MainMenuScene, true);
-        return true;
+        // 이전 서브씬이나 이전 씬으로 (없으면 메인 메뉴로)
+        return AppScene.BackOrMainMenu();
     }
 }

@@ -161,6 +161,28 @@ public class ClubVersusServerTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AClubBelowTheOccupationLevelIsTurnedDownAndPaysNothing()
+	{
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		clubMgr.Initialize();
+		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
+		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
+		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
+		int cp, exp;
+		Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp);
+		Assert.True(clubMgr.clubBase.clubPoint >= ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP));
+		long points = clubMgr.clubBase.clubPoint;
+
+		Net.OccupyRegistInfo info;
+		Net.GProtocol.OnSend_R_CLUB_OCCUPY_REGIST(GameServer.GameServer.OCCUPY_STADIUMS[2], (byte)ClubMemberLevel.Manager);
+		Assert.Equal(GameServer.GameServer.OCCUPY_LOW_LEVEL, Net.GProtocol.OnRecv_A_CLUB_OCCUPY_REGIST(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST), out info).server);
+		Assert.Equal(points, clubMgr.clubBase.clubPoint);
+		Net.GProtocol.OnSend_R_CLUB_OCCUPY_INFO();
+		Assert.True(Net.GProtocol.OnRecv_A_CLUB_OCCUPY_INFO(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO)).isOK);
+		Assert.False(clubMgr.occupyMgr.IsSubmit());
+	}
+
+	[Fact]
 	public void VersusInfoShowsTheRankAndWeeklyRecordsTheServerHoldsAndAMatchIsFound()
 	{
 		VersusManager vs = Singleton<VersusManager>.Inst;
@@ -179,7 +201,7 @@ public class ClubVersusServerTests : System.IDisposable
 		int eventType;
 		Net.GProtocol.OnRecv_E_VERSUS_MATCHING(Answer(PROTOCOL_TYPE.E_VERSUS_MATCHING), out eventType);
 		Assert.Equal("127.0.0.1", vs.matchNetIP);
-		Assert.Equal(server.Port, vs.matchNetPort);
+		Assert.Equal(server.MatchPort, vs.matchNetPort);
 	}
 
 	[Fact]
@@ -208,16 +230,12 @@ public class ClubVersusServerTests : System.IDisposable
 // back to the turn versus result; the next turn is played from the lobby until the server ends the game.
 public class TurnVersusGameTests : OnlineTest
 {
-	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene))
-	{
-		PlayerLoop.minFrameMilliseconds = 1;		// the server's answers keep up with the game-time waits
-	}
+	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene)) { }
 
 	public override void Dispose()
 	{
 		base.Dispose();
 		PlayerLoop.Reset();
-		PlayerLoop.minFrameMilliseconds = 0;
 		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
 	}
 
@@ -227,13 +245,12 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	// The match's play data has come: the match start counts down into the match scene (its
-	// countdown screen needs the prefab's labels, so its end is called here), the match starts, the
-	// user's half ends (the match's inning change) and the answer brings the turn versus result back.
+	// The match's play data has come: the match start counts down into the match scene, the match
+	// starts, the user's half ends (the match's inning change) and the answer brings the turn versus
+	// result back.
 	static TurnVersus.MatchReward PlayTurn(out uint matchIDx)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
-		((TurnVersusScene)AppScene.scene).OnMatchStart();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
 		matchIDx = (uint)Match.Instance.gameMgr.gameKeeper.gameNo;
 		Assert.True(Match.GameKeeper.OnSend_INGAME_INNING_CHANGE());
@@ -269,5 +286,94 @@ public class TurnVersusGameTests : OnlineTest
 		Assert.InRange(turns, GameServer.GameServer.TURNVERSUS_INNINGS, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.True(account.point > gold);
+	}
+}
+
+// A versus match from the versus scene: found by the game server, joined on the match server
+// stand-in with both teams, played there to its result; the versus screen shows the records after it.
+public class VersusMatchTests : OnlineTest
+{
+	public VersusMatchTests() : base(typeof(VersusScene)) { }
+
+	[Fact]
+	public void AVersusMatchIsFoundJoinedAndPlayedToItsResultWhichTheVersusScreenShows()
+	{
+		Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusSceneUI ui = null;
+		Assert.True(PlayerLoop.RunUntil(() => (ui = UnityEngine.Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
+		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
+
+		ui.OnClickStart();
+		Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == 1, 30f));
+
+		// the joined match: the user's team away against the rival found, the score the match server sent
+		Match.DataManager match = Singleton<VersusManager>.Inst.matchDataMgr;
+		Assert.True(match.teamMgr.awayTeam.userInfo != null && match.teamMgr.homeTeam.userInfo != null);
+		Assert.StartsWith("Rival", match.teamMgr.homeTeam.teamName);
+		int away = VersusMatchProtocol.awayScore, home = VersusMatchProtocol.homeScore;
+		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT;
+		if (away > home) { Assert.Equal(1, info.rateInfo.nWinCount); point += GameServer.GameServer.VERSUS_WIN_POINT; }
+		else if (away < home) { Assert.Equal(1, info.rateInfo.nLoseCount); point -= GameServer.GameServer.VERSUS_LOSE_POINT; }
+		else Assert.Equal(1, info.rateInfo.nDrawCount);
+		Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
+
+		// the match history asked again after it: the rival and the score, the user's runs first
+		Assert.True(PlayerLoop.RunUntil(() => info.vsHistory.matchResultPoints.Count == 1, 30f));
+		Versus.MatchPoint played = info.vsHistory.matchResultPoints[0];
+		Assert.Equal(match.teamMgr.homeTeam.teamName, played.vsTeamName);
+		Assert.Equal(away, played.homeScore);
+		Assert.Equal(home, played.awayScore);
+	}
+}
+
+// The club occupation from the club scene: a user who joins a club from the search and makes the
+// daily check opens the occupation from the club house, sees the week's stadiums and their
+// holders, and the club applies for the free one with the club points it costs.
+public class ClubOccupyTests : OnlineTest
+{
+	public ClubOccupyTests() : base(typeof(ClubScene)) { }
+
+	static T Top<T>() where T : ClubSubScene
+	{
+		ClubScene scene = AppScene.scene as ClubScene;
+		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
+	}
+
+	[Fact]
+	public void AClubAppliesForAStadiumOfTheOccupationPayingTheClubPointsOfTheTable()
+	{
+		Login();
+		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		AppScene.Load(SceneType.ClubScene);
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
+
+		// a club of the level the occupation asks for, which takes members at once
+		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
+		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null, 30f));
+		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
+
+		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickOccupy();
+		Club.OccupyManager occupy = clubMgr.occupyMgr;
+		int[] stadiums = GameServer.GameServer.OCCUPY_STADIUMS;
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubOccupyMainScene>() != null && occupy.lstOccupy.Count == 3, 30f));
+		Assert.Equal("Seoul Sluggers", occupy.At(stadiums[0]).occupiedClub.clubBase.clubName);
+		Assert.True(occupy.At(stadiums[2]).isEmptyClub);
+		Assert.False(occupy.IsSubmit());
+
+		ClubOccupyStadiumItemUI free = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ClubOccupyStadiumItemUI>(), i => i.occupy.stadiumID == stadiums[2]);
+		free.OnClickDetail();
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ClubInfoItemUI>().Length == GameServer.GameServer.CLUB_OCCUPY_FIELDS, 30f));
+		free.OnClickRegist();
+		Assert.True(PlayerLoop.RunUntil(() => occupy.IsSubmit(), 30f));
+		Assert.Equal(stadiums[2], occupy.myClub.stadiumID);
+		Assert.True(occupy.At(stadiums[2]).isUserOccupy);
+		Assert.Equal(1, occupy.At(stadiums[2]).joinCount);
+		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP), clubMgr.clubBase.clubPoint);
 	}
 }

@@ -90,8 +90,8 @@ public class FrameModesTests
 [Collection("PlayerLoop")]
 public class MainMenuTests
 {
-	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its
-	// collections; its tab moves on to the hall of fame and shows the hall of fame screen.
+	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its daily
+	// missions; its tab moves on to the hall of fame and shows the hall of fame screen.
 	[Fact]
 	public void MainMenuMissionButtonReachesCollectionsAndHallOfFame()
 	{
@@ -107,7 +107,7 @@ public class MainMenuTests
 		menu.sceneUI.OnClick_Mission();
 		PlayerLoop.RunFrames(3);
 		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
-		Assert.Equal(MissionSubScene.Type.Collection, mission.currentType);
+		Assert.Equal(MissionSubScene.Type.Mission, mission.currentType);
 
 		mission.sceneUI.OnClick_HallofFame();
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
@@ -120,6 +120,136 @@ public class MainMenuTests
 		Assert.Equal(0, AppScene.historyCount);
 		// The collection screen indexes its fixed label slots, which the engine stand-in leaves
 		// empty (arrays of placeholders are empty): that one throw is known and not this test's.
+		PlayerLoop.exceptionCount = 0;
+	}
+}
+
+// The modes through the game's code against the server stand-in, from a guest's login.
+public class OnlineModesTests : OnlineTest
+{
+	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene)) { }
+
+	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
+	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's;
+	// the spin completes the roulette's daily mission, whose event marks the missions.
+	[Fact]
+	public void FreeGoldSpinCreditsTheServersRewardToTheMoneyShown()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point;
+		Singleton<NoticeMarkManager>.Inst.SetNotiData(NoticeType.DailyMission, 0);
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Roulette();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is RouletteScene && GameObject.Find("MainUI/RouletteSceneUI/label_GoldBoard").GetComponent<UILabel>().text != "", 30f));
+		Assert.Equal(1, Singleton<RouletteManager>.Inst.freeRouletteCount);
+
+		((RouletteScene)AppScene.scene).sceneUI.OnClick_SpinGold();
+		Assert.True(PlayerLoop.RunUntil(() => Singleton<RouletteManager>.Inst.freeRouletteCount == 0, 30f));
+		PlayerLoop.RunFrames(1);
+		Assert.True(account.point > gold);
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Assert.Equal(Manage.Utility.GetItemName(GameServer.GameServer.ITEM_GOLD, (int)(account.point - gold), true), GameObject.Find("MainUI/RouletteSceneUI/label_Result").GetComponent<UILabel>().text);
+		Assert.Equal(1, Singleton<NoticeMarkManager>.Inst.GetNotiData(NoticeType.DailyMission));
+	}
+
+	// 명예의 전당: the mission scene's hall of fame tab lists the server's top records, and the week's
+	// reward event (the guest is first in both record kinds) opens the reward box; a record's row
+	// opens this week's ranking of its kind as the server holds it (the guest's team and gold).
+	[Fact]
+	public void HallOfFameRecordOpensTheServersRanking()
+	{
+		GameServer.Account account = Login();
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
+		((MissionScene)AppScene.scene).sceneUI.OnClick_HallofFame();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("HallofFameRecord_0") != null, 30f));
+		HallofFameRewardBox reward = MainUI.GetUI<HallofFameRewardBox>(UI.HallofFameRewardBox);
+		Assert.True(reward != null && reward.isActive);
+		Assert.Equal(2, reward.GetComponentsInChildren<HallofFameRankingBoxRewardItem>().Length);
+		reward.OnClick_Close();
+
+		GameObject.Find("HallofFameRecord_0").SendMessage("OnClick");
+		HallofFameRankingBox box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = MainUI.GetUI<HallofFameRankingBox>(UI.HallofFameRankingBox)) != null && box.isActive, 30f));
+		Assert.Equal(HallofFameManager.TYPE.WEEKLY, box.type);
+		Assert.Equal(GameServer.GameServer.HOF_RECORD_POINT, box.subType);
+		HallofFameRankingBoxItem row = box.GetComponentInChildren<HallofFameRankingBoxItem>();
+		System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+		foreach (UILabel label in row.GetComponentsInChildren<UILabel>())
+			shown.Add(label.text);
+		Assert.Contains(account.teamName, shown);
+		Assert.Contains(Manage.Utility.GetMoneyText(account.point), shown);
+		PlayerLoop.exceptionCount = 0;
+	}
+
+	// 일일 미션: the menu's Mission button opens today's missions as the server holds them; the login
+	// mission is complete, its row's reward button takes its reward, and the gold the client shows
+	// is the server's.
+	[Fact]
+	public void DailyMissionRewardIsTakenFromItsRow()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point;
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MissionDaily_2") != null, 30f));
+		MissionDailyData login = Singleton<MissionDailyManager>.Inst.GetMissionDailyData(1);
+		Assert.True(login.isComplete);
+
+		Transform row = GameObject.Find("MissionDaily_0").transform;
+		EventDelegate.Execute(row.Find("button_Reward").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => login.isReward, 30f));
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(gold + 1000, account.point);
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Assert.False(GameObject.Find("MissionDaily_2").transform.Find("button_Reward").gameObject.activeSelf);
+	}
+
+	// 상점: the menu's Shop button opens the charge shop, whose cash goods the server lists from
+	// ChargeTBL; the row's buy button starts the market purchase, which billing refuses as unpaid.
+	[Fact]
+	public void ShopListsTheServersCashGoodsAndItsPurchaseIsRefusedAsUnpaid()
+	{
+		GameServer.Account account = Login();
+		long cash = account.cash;
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Shop();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_0") != null, 30f));
+		Transform row = GameObject.Find("Goods_0").transform;
+		EventDelegate.Execute(row.Find("button_Buy").GetComponent<UIButton>().onClick);
+		Assert.Equal(1, PurchaseManager.purchasing.chargeID);
+
+		Assert.True(PlayerLoop.RunUntil(() => PurchaseManager.purchasing == null, 30f));
+		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
+		Assert.Equal(cash, account.cash);
+		ShopPopUp.main.OnClose();
+	}
+
+	// 컬렉션 보상: the collection tab's first theme (its five cards held) opens its detail box, whose
+	// reward button takes the reward once; the reward comes as a mail that the mail box lists.
+	[Fact]
+	public void CollectionRewardIsTakenFromItsDetailBoxAndComesAsAMail()
+	{
+		Login();
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
+		((MissionScene)AppScene.scene).sceneUI.OnClick_Collection();
+		PlayerLoop.RunFrames(1);
+
+		CollectionThemaItem thema = UnityEngine.Object.FindObjectsOfType<CollectionThemaItem>()[0];
+		thema.OnClickItem();
+		CollectionData data = Singleton<CollectionManager>.Inst.GetMyCollectionInfo(1001);
+		Assert.Equal(CollectionSeriesData.State.NeedReward, data.State);
+		MainUI.GetUI<CollectionDetailBoxUI>(UI.CollectionDetailBoxUI).OnReward();
+		Assert.True(PlayerLoop.RunUntil(() => data.State == CollectionSeriesData.State.Complete, 30f));
+
+		AppScene.Load(SceneType.MailBoxScene, 0);
+		MailScene mail = null;
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MailBoxScene && (mail = ((MailBoxScene)AppScene.scene).sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 3, 30f));
+		Assert.Equal(data.GetBasicInfo().RewardItemID, mail.mails[2].nItemUID);
+		Assert.Equal(data.GetBasicInfo().RewardItemCount, mail.mails[2].nItemCount);
+		// The detail box's fixed label slots are empty arrays in the engine stand-in: its Awake's throw is known.
 		PlayerLoop.exceptionCount = 0;
 	}
 }

@@ -12,15 +12,15 @@ public abstract class OnlineTest : IDisposable
 {
 	protected readonly GameServer.GameServer server;
 
-	// The match scene's objects, as the player's scene table gives them.
-	protected static readonly string[] matchSceneObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
-
 	protected OnlineTest(params Type[] scenes)
 	{
 		PlayerLoop.Reset();
 		Net.GServer.OnLogin(false);
 		Net.GServer.OnLoadDataCount(0);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 1;		// the server answers in real time: game-time waits keep up with it
+		// A fresh device: no guest of an earlier test signs itself in again beside the test's own login.
+		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = TextWriter.Null;
 		server.Start();
@@ -30,7 +30,7 @@ public abstract class OnlineTest : IDisposable
 		PlayerLoop.AddScene("MainMenuScene", typeof(MainMenuScene));
 		foreach (Type scene in scenes)
 		{
-			if (scene == typeof(GamePlayScene)) PlayerLoop.AddScene(scene.Name, new[] { scene }, matchSceneObjects);
+			if (scene == typeof(GamePlayScene)) PlayerLoop.AddScene(scene.Name, new[] { scene }, MatchSetup.sceneObjects);
 			else PlayerLoop.AddScene(scene.Name, scene);
 		}
 		UnityEngine.Object.DontDestroyOnLoad(PlayerLoop.CreateSceneObject(typeof(g_AppManager)));
@@ -48,6 +48,7 @@ public abstract class OnlineTest : IDisposable
 		server.Stop();
 		Net.GServer.OnLogin(false);
 		PacketChecker.UnlockAll();
+		PlayerLoop.minFrameMilliseconds = 0;
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null);
 	}
@@ -58,8 +59,13 @@ public abstract class OnlineTest : IDisposable
 		SceneManager.LoadNow("LoginScene");
 		PlayerLoop.RunFrames(3);
 		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
-		loginUI.OnClick_Guest();
-		MessageLogoBoxUI.main.OnOk();
+		// The device's guest of an earlier login signs in again by itself (the reconnect login);
+		// only a first login shows the channel buttons.
+		if (loginUI.uiSelectChannel.activeSelf)
+		{
+			loginUI.OnClick_Guest();
+			MessageLogoBoxUI.main.OnOk();
+		}
 		Assert.True(PlayerLoop.RunUntil(() => Net.GServer.isLogin, 30f));
 		return loginUI;
 	}

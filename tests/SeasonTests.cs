@@ -1,20 +1,26 @@
+using System;
 using System.Collections.Generic;
 using Xunit;
 
 [Collection("PlayerLoop")]
 public class SeasonTests
 {
+	// The tables a test reads, loaded from the shipped files.
+	static void LoadTables(params ITable[] list)
+	{
+		TableManager tables = new TableManager();
+		foreach (ITable table in list)
+			tables.Register(table);
+		Assert.True(tables.Initialize());
+	}
+
 	// The pennant race finds the user's game of each round (GetRoundUserMatch) and numbers the user's
 	// games 1..N (AdjustMatchNo): every difficulty's shipped schedule gives the season team one game a
 	// round, as many as the difficulty's game count, for each of the season's teams.
 	[Fact]
 	public void EveryDifficultyScheduleGivesTheSeasonTeamOneGameEachRound()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonSettingDifficultTBL>.Inst);
-		tables.Register(Singleton<SeasonSpecTBL>.Inst);
-		tables.Register(Singleton<SeasonScheduleTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonSettingDifficultTBL>.Inst, Singleton<SeasonSpecTBL>.Inst, Singleton<SeasonScheduleTBL>.Inst);
 
 		for (int level = 1; level <= Singleton<SeasonSettingDifficultTBL>.Inst.length; level++)
 		{
@@ -47,11 +53,7 @@ public class SeasonTests
 	[Fact]
 	public void EverySeasonTeamHasALineupOfItsOwnPlayers()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<PlayerTBL>.Inst);
-		tables.Register(Singleton<SeasonSpecTBL>.Inst);
-		tables.Register(Singleton<SeasonTeamLineupTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<PlayerTBL>.Inst, Singleton<SeasonSpecTBL>.Inst, Singleton<SeasonTeamLineupTBL>.Inst);
 
 		for (int level = 1; level <= Singleton<SeasonSpecTBL>.Inst.length; level++)
 		{
@@ -84,9 +86,7 @@ public class SeasonTests
 	[Fact]
 	public void ActionPointRewardStepsGiveOnlyTheReachedItems()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonActionPointRewardTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonActionPointRewardTBL>.Inst);
 
 		SeasonActionPointRewardData data = SeasonActionPointRewardTBL.GetData(1);
 		SeasonActionPointRewardData.Step first = data.GetRewardStep(0);
@@ -104,9 +104,7 @@ public class SeasonTests
 	[Fact]
 	public void GameRewardItemsAreDistinctAndSkipTheTakenItem()
 	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<SeasonGameRewardItemTBL>.Inst);
-		Assert.True(tables.Initialize());
+		LoadTables(Singleton<SeasonGameRewardItemTBL>.Inst);
 
 		for (int i = 0; i < 20; i++)
 		{
@@ -117,20 +115,29 @@ public class SeasonTests
 		}
 		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
+	// A season of the first level as the season manager starts one, its first round set up; the
+	// user's team number 0 leaves the user's team out of it (every game is the AI's).
+	static SeasonManager StartSeason(int teamNo)
+	{
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		Singleton<UserBase>.Inst.TeamNo = teamNo;
+
+		SeasonManager season = Singleton<SeasonManager>.Inst;
+		season.Initialize();
+		Assert.True(season.Start(2017, 1, 0 < teamNo ? teamNo : 99, true));
+		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		Assert.True(season.ApplyNextRound());
+		return season;
+	}
+
 	// A season of the first level: its teams and schedule are made, the first round's games are
 	// played (each home team wins), and the standings take the round in: winners 1-0 above the
 	// losers 0-1.
 	[Fact]
 	public void ARoundOfTheSeasonGoesIntoTheStandings()
 	{
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 1;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 1, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(1);
 		Assert.Equal(10, season.pennantRace.maxRoundNumber);
 		Assert.NotNull(season.GetUserMatchPlay());
 
@@ -238,13 +245,7 @@ public class SeasonTests
 	[Fact]
 	public void TheSeasonsHomeRunTitleGoesToTheBatterWithTheMostHomeRuns()
 	{
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 1;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 1, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+		SeasonManager season = StartSeason(1);
 
 		int[] teams = { 3, 4, 5 };
 		int[] players = { 30001, 30016, 30031 };
@@ -270,15 +271,7 @@ public class SeasonTests
 	[Fact]
 	public void ASimulatedRoundEndsEveryGameAndTheStandingsCountIt()
 	{
-		UnityEngine.PlayerLoop.Reset();
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 0;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 99, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(0);
 		Assert.Null(season.GetUserMatchPlay());
 
 		Assert.True(season.ApplyRoundFinish(false));
@@ -303,15 +296,7 @@ public class SeasonTests
 	[Fact]
 	public void TheSeasonSceneMovesTheSeasonOnRoundByRound()
 	{
-		UnityEngine.PlayerLoop.Reset();
-		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = 0;
-
-		SeasonManager season = Singleton<SeasonManager>.Inst;
-		season.Initialize();
-		Assert.True(season.Start(2017, 1, 99, true));
-		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
-		Assert.True(season.ApplyNextRound());
+		SeasonManager season = StartSeason(0);
 		SeasonScene scene = new UnityEngine.GameObject("SeasonScene").AddComponent<SeasonScene>();
 		UnityEngine.PlayerLoop.RunFrames(2);
 
@@ -339,5 +324,203 @@ public class SeasonTests
 		AppScene.Load(SceneType.BreakScene, true);
 		UnityEngine.PlayerLoop.RunFrames(1);
 		Singleton<UserBase>.Inst.TeamNo = 1;
+	}
+}
+
+// The season as a player walks it from the main menu: the game modes, the season's level list, a
+// season made, a match of it simulated (SeasonSub.MatchSimulScene through the match simulator), its
+// result pages, and the main screen with the standings that took the result in.
+public class SeasonPlayTests : OnlineTest
+{
+	public SeasonPlayTests() : base(typeof(GameModeScene), typeof(SeasonScene)) { }
+
+	static SeasonScene scene { get { return UnityEngine.Object.FindObjectOfType<SeasonScene>(); } }
+	static SeasonManager season { get { return Singleton<SeasonManager>.Inst; } }
+
+	static bool RunUntilState(SeasonSubScene.Type type)
+	{
+		return UnityEngine.PlayerLoop.RunUntil(() => null != scene && null != scene.sceneMgr && scene.sceneMgr.IsState(type), 30f);
+	}
+
+	// The main menu's play mode, the season card, the first level and the create box's OK.
+	void CreateSeason()
+	{
+		season.Initialize();		// as the app starts: no season of an earlier test
+		Login();
+		EnterSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonCreate));
+		MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonCreateSceneUI>().OnCreate();
+		MainUI.GetUI<SeasonCreateConfirmBoxUI>(UI.SeasonCreateConfirmBoxUI).OnClick1stBtn();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	// From the main menu: play mode, then the season card.
+	static void EnterSeason()
+	{
+		season.lobbyInfo.Clear();
+		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GameModeScene && season.lobbyInfo.isInitialzed, 30f));
+		UnityEngine.Object.FindObjectOfType<GameModeScene>().sceneUI.GetComponentInChildren<GameModeItemUI>().OnSeason();
+	}
+
+	// The result screen's pages through to the season's main screen.
+	static void NextPagesToMain()
+	{
+		Assert.True(RunUntilState(SeasonSubScene.Type.MatchResult));
+		for (int page = 0; page < 3 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
+			((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	[Fact]
+	public void ASimulatedMatchOfANewSeasonGoesIntoItsStandings()
+	{
+		CreateSeason();
+		Assert.Equal(1, season.roundNumber);
+		Season.MatchInfo mine = season.GetUserMatchPlay().matchInfo;
+
+		((SeasonMainScene)scene.sceneMgr.currentObject).OnClickSimul();
+		NextPagesToMain();
+
+		Assert.Equal(2, season.roundNumber);
+		Assert.True(mine.isMatchEnd);
+		Season.Team user = season.userTeam;
+		Assert.Equal(1, user.rankInfo.gameCount);
+		int my = mine.homeTeamID == user.teamID ? mine.homeTeamScore : mine.awayTeamScore;
+		int other = mine.homeTeamID == user.teamID ? mine.awayTeamScore : mine.homeTeamScore;
+		Assert.Equal(my > other ? 1 : 0, user.rankInfo.winCount);
+		Assert.Equal(my < other ? 1 : 0, user.rankInfo.loseCount);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(1, team.rankInfo.gameCount);
+	}
+
+	// Plays the season on as a player does until the condition holds: auto play in the pennant race,
+	// a simulated match where a derby or all-star break or the post-season waits, the result pages,
+	// the derby's bouts. Auto play's waits are cut short (they count real time).
+	static bool PlayOn(Func<bool> until)
+	{
+		Season.AutoPlayer auto = Singleton<Season.AutoPlayer>.Inst;
+		UnityEngine.PlayerLoop.minFrameMilliseconds = 1;
+		try
+		{
+			for (int step = 0; step < 3000; step++)
+			{
+				UnityEngine.PlayerLoop.RunFrames(5);
+				if (auto.isPlaying)
+				{
+					auto.autoCfg.delayTicks = 10;
+					auto.autoCfg.resultViewTime = 0.01f;
+					continue;
+				}
+				if ((null != WaitingUI.main && WaitingUI.main.isActive) || null == scene || null == scene.sceneMgr)
+					continue;
+				if (until())
+					return true;
+				switch (scene.sceneMgr.currentState)
+				{
+					case SeasonSubScene.Type.SeasonMain:
+						SeasonMainScene main = (SeasonMainScene)scene.sceneMgr.currentObject;
+						if (season.isPennantRace && !season.isPlayHRDerby && !season.isPlayAllStar) main.OnClickAuto();
+						else main.OnClickSimul();
+						break;
+					case SeasonSubScene.Type.MatchResult: ((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage(); break;
+					case SeasonSubScene.Type.HRDerby:
+					case SeasonSubScene.Type.HRDerbyResult: ((SeasonHRDerbyScene)scene.sceneMgr.currentObject).OnClickPlay(); break;
+					case SeasonSubScene.Type.SeasonResult: ((SeasonResultScene)scene.sceneMgr.currentObject).OnNextPage(); break;
+				}
+			}
+			return false;
+		}
+		finally
+		{
+			UnityEngine.PlayerLoop.minFrameMilliseconds = 1;
+		}
+	}
+
+	// Auto play (the main screen's auto button) simulates round after round, each into the
+	// standings, and stops at the round that holds the home run derby; the match start then opens
+	// the derby, whose bouts are played round by round to their counts of home runs, the batter
+	// with more going on, up to its champion.
+	[Fact]
+	public void AutoPlayTakesTheSeasonOnUntilTheHomeRunDerbyThatIsPlayedToItsChampion()
+	{
+		CreateSeason();
+		Assert.True(PlayOn(() => season.isPlayHRDerby));
+
+		Assert.Equal(6, season.roundNumber);
+		Assert.False(Singleton<Season.AutoPlayer>.Inst.isPlaying);
+		Assert.True(scene.sceneMgr.IsState(SeasonSubScene.Type.SeasonMain));
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(5, team.rankInfo.gameCount);
+		int wins = 0, losses = 0;
+		foreach (Season.Team team in season.teamMgr.teams)
+		{
+			wins += team.rankInfo.winCount;
+			losses += team.rankInfo.loseCount;
+		}
+		Assert.Equal(wins, losses);
+
+		Assert.True(PlayOn(() => scene.sceneMgr.IsState(SeasonSubScene.Type.HRDerbyResult)));
+		Match.HRDerbyRounds rounds = season.hrDerbyMgr.rounds;
+		for (int no = 1; no <= rounds.noMaxRound; no++)
+		{
+			List<Match.HRDerbyRound> bouts = rounds.GetRounds(no);
+			Assert.Equal(1 << (rounds.noMaxRound - no), bouts.Count);
+			foreach (Match.HRDerbyRound bout in bouts)
+			{
+				Match.HRDerbyPlayerEx winner = bout.GetWinner();
+				Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
+				Assert.True(winner.totalCount > loser.totalCount);
+			}
+		}
+		Assert.True(season.hrDerbyMgr.info.isEnding);
+		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
+	}
+
+	// The season's end as the client's code runs it: the derby and the all-star break of round 6,
+	// the rest of the pennant race, its awards, the post-season's series (C to S, each pairing to
+	// its winner), the post-season's reward by the rank reached, the season's end, and the question
+	// of a next season. The server stand-in pays what the reward answers say.
+	[Fact]
+	public void TheSeasonEndsThroughItsAllStarBreakAndPostSeasonWithItsAwards()
+	{
+		CreateSeason();
+		GameServer.Account account = server.GetAccount(Gong.Platform.GPSDK.getUser().platformUID);
+
+		Assert.True(PlayOn(() => SeasonSeries.PostSeason_C == season.seriesType));
+		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
+		Assert.Equal(1, season.seasonInfo.allStarIndex);
+		Assert.True(0 < season.rewardInfo.providedRewardInfo.seasonRank);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(10, team.rankInfo.gameCount);
+
+		// the app started again: the season comes back in its post-season, its bracket from the server
+		Season.PostSeasonSchedule first = season.postSeason.FindScheduleByMatchNo(SeasonSeries.PostSeason_C, 1);
+		int firstID = first.firstTeam.teamID, secondID = first.secondTeam.teamID;
+		AppScene.Load(SceneType.MainMenuScene, true);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		season.Initialize();
+		EnterSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+		Assert.Equal(SeasonSeries.PostSeason_C, season.seriesType);
+		first = season.postSeason.FindScheduleByMatchNo(SeasonSeries.PostSeason_C, 1);
+		Assert.Equal(firstID, first.firstTeam.teamID);
+		Assert.Equal(secondID, first.secondTeam.teamID);
+		Assert.Single(season.GetMatchPlaying().roundMatches);
+
+		long gold = account.point;
+		Assert.True(PlayOn(() => SeasonSeries.SeriesResult == season.seasonInfo.nextSeriesType && scene.sceneMgr.IsState(SeasonSubScene.Type.SeasonResult)));
+		Season.ProvidedRewardInfo provided = season.rewardInfo.providedRewardInfo;
+		int rank = season.seasonInfo.seriesRank;
+		Assert.Equal(rank, provided.seriesRank);
+		Assert.True(season.postSeason.IsSeriesEnding(SeasonSeries.PostSeason_S));
+		SeasonPostSeasonRewardData table = SeasonPostSeasonRewardTBL.GetData(rank, 1);
+		Assert.Equal(null == table ? 0 : table.GetRewardCount(), provided.rewardItems.Count);
+		Assert.True(gold < account.point || null == table);
+
+		Assert.True(PlayOn(() => null != MessageBoxUI.main && MessageBoxUI.main.isActive));
+		Assert.False(season.isValid);
+		scene.OnNextSeason(MsgID.Cancel);		// the box's cancel: its widgets are not in the placeholder
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the mail box's welcome mail and the receipt of mails' items into the account.
+// Stand-in for the game server: the mail box's welcome mail, the receipt of mails' items into the account and the deletion of a mail.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -6,7 +6,9 @@ namespace GameServer
 	public partial class GameServer
 	{
 		public const int WELCOME_MAIL_TYPE = 1;
-		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the welcome mail holds
+		public const int COLLECTION_MAIL_TYPE = 2;		// a collection's reward
+		public const int WELCOME_MAIL_GOLD = 10000;		// gold (ItemTBL 49900001) the first welcome mail holds
+		public const int WELCOME_MAIL_CASH = 100;		// cash (ItemTBL 49900002) the second holds
 		const short MAIL_KEEP_HOURS = 24 * 7;
 
 		int m_NextMailUID = 1;
@@ -14,13 +16,15 @@ namespace GameServer
 		partial void RegisterMailHandlers()
 		{
 			On(PROTOCOL_TYPE.R_MAIL_RECV, OnMailRecv);
+			On(PROTOCOL_TYPE.R_MAIL_DELETE, OnMailDelete);
 		}
 
-		/// <summary>A new account's mail box: one welcome mail with some gold.</summary>
+		/// <summary>A new account's mail box: two welcome mails, one with some gold, one with some cash.</summary>
 		List<Mail> WelcomeMails()
 		{
 			List<Mail> mails = new List<Mail>();
 			mails.Add(new Mail { mailUID = m_NextMailUID++, mailType = WELCOME_MAIL_TYPE, itemID = ITEM_GOLD, count = WELCOME_MAIL_GOLD, remainHour = MAIL_KEEP_HOURS });
+			mails.Add(new Mail { mailUID = m_NextMailUID++, mailType = WELCOME_MAIL_TYPE, itemID = ITEM_CASH, count = WELCOME_MAIL_CASH, remainHour = MAIL_KEEP_HOURS });
 			return mails;
 		}
 
@@ -51,6 +55,7 @@ namespace GameServer
 				return;
 			}
 
+			DailyMissionDone(session, DAILY_MAIL);
 			int gold = 0, cash = 0, mileage = 0;
 			List<Mail> itemMails = new List<Mail>();
 			foreach (Mail m in taken)
@@ -80,6 +85,23 @@ namespace GameServer
 			w.Byte(0);		// players
 			w.Byte(0);		// equipment
 			session.Send(PROTOCOL_TYPE.A_MAIL_RECV, w, enc);
+		}
+
+		/// <summary>
+		/// A mail the account holds is thrown away with its item; the answer names it.
+		/// </summary>
+		void OnMailDelete(Session session, BodyReader body, byte enc)
+		{
+			int mailUID = body.Int();
+			Account a = session.account;
+			Mail mail = a == null ? null : MailsOf(a).Find(m => m.mailUID == mailUID);
+			if (mail == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_MAIL_DELETE, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			MailsOf(a).Remove(mail);
+			session.Send(PROTOCOL_TYPE.A_MAIL_DELETE, new BodyWriter().Byte(0).Int(mailUID), enc);
 		}
 	}
 }

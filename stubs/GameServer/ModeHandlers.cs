@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list, the network test tool's connect), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,7 @@ namespace GameServer
 		public const int HOF_RECORD_CARDS = 2;		// player cards held
 		static readonly int[] HOF_RECORDS = { HOF_RECORD_POINT, HOF_RECORD_CARDS };
 		const int HOF_RANK_MAX = 50;
+		const int HOF_REWARD_RANK = 3;		// the ranks of a record kind that earn the weekly reward
 
 		// HallofFameManager.TYPE of the client
 		const byte HOF_DAILY = 0, HOF_TOTAL = 1, HOF_WEEKLY = 2;
@@ -22,13 +23,18 @@ namespace GameServer
 		const byte COLLECTION_NOT_ENOUGH = 3;
 
 		// Item IDs that are money (ItemTBL)
-		const int ITEM_GOLD = 49900001, ITEM_CASH = 49900002, ITEM_MILEAGE = 49900003;
+		public const int ITEM_GOLD = 49900001;
+		const int ITEM_CASH = 49900002, ITEM_MILEAGE = 49900003;
 
 		// What the modes keep per account.
 		class ModeState
 		{
 			public List<int> rewardedCollections = new List<int>();
 			public int freeRoulette = ROULETTE_FREE_PER_DAY;
+			public int hofRewardWeek;
+			public DateTime missionDay;
+			public int[] missionCurrent = new int[DAILY_MISSIONS.Length];
+			public bool[] missionRewarded = new bool[DAILY_MISSIONS.Length];
 		}
 
 		// The roulette boards (Roulette.eType of the client: 0 gold, 1 cash): 8 slots each, a money
@@ -46,13 +52,7 @@ namespace GameServer
 
 		ModeState StateOf(Account a)
 		{
-			ModeState s;
-			if (!m_ModeStates.TryGetValue(a, out s))
-			{
-				s = new ModeState();
-				m_ModeStates.Add(a, s);
-			}
-			return s;
+			return StateOf(m_ModeStates, a);
 		}
 
 		partial void RegisterModeHandlers()
@@ -60,8 +60,13 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_HOF_LIST, OnHofList);
 			On(PROTOCOL_TYPE.R_HOF_RANK, OnHofRank);
 			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
+			On(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_EX, OnCollectionCardPrices);
 			On(PROTOCOL_TYPE.R_ROULETTE_INFO, OnRouletteInfo);
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
+			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
+			On(PROTOCOL_TYPE.R_DAILY_MISSION_REWARD, OnDailyMissionReward);
+			On(PROTOCOL_TYPE.R_SHOP_LIST, OnShopList);
+			On(PROTOCOL_TYPE.R_USER_CONNECT, OnUserConnect);
 		}
 
 		#region Hall of fame
@@ -102,6 +107,7 @@ namespace GameServer
 		void OnHofList(Session session, BodyReader body, byte enc)
 		{
 			DateTime now = DateTime.Now;
+			HofReward(session, WeekOfYear(now));
 			int daysLeft = ((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7;
 			if (daysLeft == 0) daysLeft = 7;
 			int secondsLeft = (int)(now.Date.AddDays(daysLeft) - now).TotalSeconds;
@@ -122,6 +128,31 @@ namespace GameServer
 			}
 			w.Byte(0).Byte(0);		// daily and all-time nation records
 			session.Send(PROTOCOL_TYPE.A_HOF_LIST, w);
+		}
+
+		/// <summary>
+		/// The weekly reward, on the account's first hall of fame visit of a week: its rank in each
+		/// record kind where it is among the rewarded ranks (the stand-in keeps no past weeks, so the
+		/// ranking it holds stands for the week closed). Nothing is sent when it earned none.
+		/// </summary>
+		void HofReward(Session session, int week)
+		{
+			Account a = session.account;
+			if (a == null || StateOf(a).hofRewardWeek == week)
+				return;
+			StateOf(a).hofRewardWeek = week;
+
+			List<int> records = new List<int>(HOF_RECORDS);
+			records.RemoveAll(record => { int rank = HofRanking(record).IndexOf(a) + 1; return rank < 1 || HOF_REWARD_RANK < rank; });
+			if (records.Count == 0)
+				return;
+			BodyWriter w = new BodyWriter().Byte(records.Count);
+			foreach (int record in records)
+			{
+				int rank = HofRanking(record).IndexOf(a) + 1;
+				w.Int(record).Long(HofValue(a, record)).Int(rank).Int(rank);		// grade: the rank
+			}
+			session.Send(PROTOCOL_TYPE.E_HOF_REWARD, w);
 		}
 
 		/// <summary>
@@ -156,7 +187,8 @@ namespace GameServer
 
 		/// <summary>
 		/// A collection's reward, once: the cards sent must be the account's own and make up at
-		/// least the collection's complete rate of its cards. The reward item is paid in.
+		/// least the collection's complete rate of its cards. The reward item comes as a mail (the
+		/// answer carries no money: the client's money stays as it is until the mail is received).
 		/// </summary>
 		void OnCollectionReward(Session session, BodyReader body, byte enc)
 		{
@@ -201,8 +233,28 @@ namespace GameServer
 				return COLLECTION_NOT_ENOUGH;
 
 			state.rewardedCollections.Add(collectionUID);
-			PayItem(a, series.RewardItemID, series.RewardItemCount);
+			MailsOf(a).Add(new Mail { mailUID = m_NextMailUID++, mailType = COLLECTION_MAIL_TYPE, itemID = series.RewardItemID, count = series.RewardItemCount, remainHour = MAIL_KEEP_HOURS });
 			return COLLECTION_OK;
+		}
+
+		const int CARD_PRICE_KEEP_SECONDS = 600;
+
+		/// <summary>
+		/// The prices of a collection's cards (player and enchant) as the auction market holds them,
+		/// each kept by the client for a while.
+		/// </summary>
+		void OnCollectionCardPrices(Session session, BodyReader body, byte enc)
+		{
+			SeedMarket();
+			int count = body.Byte();
+			BodyWriter w = new BodyWriter().Byte(count);
+			for (int i = 0; i < count; ++i)
+			{
+				int playerID = body.Int();
+				byte enchant = body.Byte();
+				w.Int(playerID).Byte(enchant).Long(MarketPrice(playerID, enchant)).Int(CARD_PRICE_KEEP_SECONDS);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_BASEPRICE_EX, w, enc);
 		}
 
 		// Money items go into the account's money; any other item into its items.
@@ -214,16 +266,7 @@ namespace GameServer
 				case ITEM_CASH: a.cash += count; return;
 				case ITEM_MILEAGE: a.mileage += count; return;
 			}
-			Item item = a.items.Find(x => x.itemID == itemID);
-			if (item == null)
-			{
-				int uniqueID = 5001;
-				foreach (Item held in a.items)
-					uniqueID = Math.Max(uniqueID, held.uniqueID + 1);
-				item = new Item { uniqueID = uniqueID, itemID = itemID };
-				a.items.Add(item);
-			}
-			item.count += count;
+			AddItem(a, itemID, count);
 		}
 
 		#endregion
@@ -280,6 +323,7 @@ namespace GameServer
 			else if (--ticket.count == 0)
 				a.items.Remove(ticket);
 
+			DailyMissionDone(session, DAILY_ROULETTE);
 			int slot = m_Random.Next(ROULETTE_COUNTS[type].Length);
 			PayItem(a, ROULETTE_ITEMS[type], ROULETTE_COUNTS[type][slot]);
 
@@ -289,5 +333,153 @@ namespace GameServer
 		}
 
 		#endregion
+
+		#region Daily missions
+
+		// Today's missions (MissionDailyTBL uID): what counts toward each, how many make it, and its
+		// reward item and count. The login counts once the account asks for its missions.
+		const int DAILY_LOGIN = 1, DAILY_ROULETTE = 2, DAILY_MAIL = 3;
+		static readonly int[][] DAILY_MISSIONS =
+		{
+			//			uID,			condition,	reward item,	count
+			new[] {	DAILY_LOGIN,	1,			ITEM_GOLD,		1000 },
+			new[] {	DAILY_ROULETTE,	1,			ITEM_GOLD,		2000 },
+			new[] {	DAILY_MAIL,		1,			ITEM_CASH,		10 },
+		};
+
+		// MissionDailyData.State of the client
+		const byte MISSION_DOING = 0, MISSION_COMPLETE = 1, MISSION_REWARD = 2;
+
+		// The account's missions of today (a new day starts them over).
+		ModeState MissionsOf(Account a)
+		{
+			ModeState s = StateOf(a);
+			if (s.missionDay != DateTime.Today)
+			{
+				s.missionDay = DateTime.Today;
+				s.missionCurrent = new int[DAILY_MISSIONS.Length];
+				s.missionRewarded = new bool[DAILY_MISSIONS.Length];
+			}
+			return s;
+		}
+
+		// One more of what a mission counts, up to its condition; the account's session is told
+		// when the mission is done (E_DAILY_MISSION_CHECK).
+		void DailyMissionDone(Session session, int missionUID)
+		{
+			ModeState s = MissionsOf(session.account);
+			int i = Array.FindIndex(DAILY_MISSIONS, m => m[0] == missionUID);
+			if (s.missionCurrent[i] >= DAILY_MISSIONS[i][1])
+				return;
+			if (++s.missionCurrent[i] == DAILY_MISSIONS[i][1])
+				session.Send(PROTOCOL_TYPE.E_DAILY_MISSION_CHECK, new BodyWriter().Int(missionUID));
+		}
+
+		static byte MissionState(ModeState s, int i)
+		{
+			if (s.missionRewarded[i]) return MISSION_REWARD;
+			return s.missionCurrent[i] >= DAILY_MISSIONS[i][1] ? MISSION_COMPLETE : MISSION_DOING;
+		}
+
+		/// <summary>
+		/// Today's missions with their progress and state, then no mission event.
+		/// </summary>
+		void OnDailyMissionInfo(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, new BodyWriter().Byte(1).Byte(0).Byte(0).Byte(0).Byte(0).Int(0).Int(0));
+				return;
+			}
+			DailyMissionDone(session, DAILY_LOGIN);
+			ModeState s = MissionsOf(a);
+			BodyWriter w = new BodyWriter().Byte(0).Byte(DAILY_MISSIONS.Length);
+			for (int i = 0; i < DAILY_MISSIONS.Length; ++i)
+				w.Int(DAILY_MISSIONS[i][0]).Byte(s.missionCurrent[i]).Byte(MissionState(s, i));
+			w.Byte(0).Byte(0).Byte(0).Int(0).Int(0);		// event: not open
+			session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, w);
+		}
+
+		/// <summary>
+		/// The rewards of the asked missions that are complete and not yet rewarded are paid; the
+		/// answer names them, then no progress pairs, no event, and the money held.
+		/// </summary>
+		void OnDailyMissionReward(Session session, BodyReader body, byte enc)
+		{
+			int count = body.Byte();
+			List<int> asked = new List<int>();
+			for (int i = 0; i < count; ++i)
+				asked.Add(body.Int());
+
+			Account a = session.account;
+			List<int> paid = new List<int>();
+			if (a != null)
+			{
+				ModeState s = MissionsOf(a);
+				for (int i = 0; i < DAILY_MISSIONS.Length; ++i)
+				{
+					if (!asked.Contains(DAILY_MISSIONS[i][0]) || MissionState(s, i) != MISSION_COMPLETE) continue;
+					s.missionRewarded[i] = true;
+					PayItem(a, DAILY_MISSIONS[i][2], DAILY_MISSIONS[i][3]);
+					paid.Add(DAILY_MISSIONS[i][0]);
+				}
+			}
+			if (paid.Count == 0)
+			{
+				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_REWARD, new BodyWriter().Byte(1));
+				return;
+			}
+			BodyWriter w = new BodyWriter().Byte(0).Byte(paid.Count);
+			foreach (int uid in paid)
+				w.Int(uid);
+			w.Byte(0).Byte(0).Byte(0);		// progress pairs, event open and count
+			w.Long(a.point).Long(a.cash).Long(a.mileage);
+			session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_REWARD, w);
+		}
+
+		#endregion
+
+		#region Charge shop
+
+		// GoodsCategory and GoodsBuyMethod of the client
+		const byte GOODS_CASH = 2, BUY_DIRECTLY = 5;
+		const int CHARGE_MARKET = 1;		// ChargeMarketType.GPS_AOS
+		const int GOODS_SLOT_MAX = 4;		// GoodsData.slotMaxCount
+
+		/// <summary>
+		/// The goods of a category: cash is charged through the market, one goods a product of
+		/// ChargeTBL (paid by the platform's billing); the stand-in sells no other category here.
+		/// </summary>
+		void OnShopList(Session session, BodyReader body, byte enc)
+		{
+			byte category = body.Byte();
+			if (ChargeTBL.GetList(CHARGE_MARKET).Count == 0) Singleton<ChargeTBL>.Inst.Initialize();
+			List<NewChargeData> products = category == GOODS_CASH ? ChargeTBL.GetList(CHARGE_MARKET) : new List<NewChargeData>();
+
+			BodyWriter w = new BodyWriter().Int(0).Byte(products.Count);
+			foreach (NewChargeData product in products)
+			{
+				int price = int.Parse(product.realPrice);
+				w.Int(product.UID).Byte(category).Byte(0).Byte(BUY_DIRECTLY).Int(ITEM_CASH).Int(product.UID);
+				for (int slot = 0; slot < GOODS_SLOT_MAX; ++slot)
+					w.Int(slot == 0 ? 1 : 0).Int(slot == 0 ? price : 0).Int(slot == 0 ? price : 0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Str(string.Empty).Byte(0).Int(product.UID).Byte(0).Int(0).Int(0).Int(0);
+				w.Byte(0).Byte(0).Byte(0);		// group purchase, show date, club level
+			}
+			session.Send(PROTOCOL_TYPE.A_SHOP_LIST, w);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// The network test tool's connect (NetTest): accepted, the user it names, no bounce, and the
+		/// port it reached.
+		/// </summary>
+		void OnUserConnect(Session session, BodyReader body, byte enc)
+		{
+			uint userID = body.UInt();
+			session.Send(PROTOCOL_TYPE.A_USER_CONNECT, new BodyWriter().Byte(0).UInt(userID).UShort(0).UShort(m_Port));
+		}
 	}
 }

@@ -191,8 +191,6 @@ public class AnimTests
 		return sum;
 	}
 
-	static readonly string[] s_StadiumObjects = { "Directional Light", "InFieldCamera", "[Stadium]", "[_HOME]", "[_AWAY]", "[JUDGE]", "[COACH]" };
-
 	// A whole AI-vs-AI season match in the game scene, pitch by pitch through the players' animators,
 	// from the intro to the game's end: at least the regulation innings are played, the last half
 	// ends with three outs (or a walk-off), and the final score is the sum of the inning-by-inning board.
@@ -200,20 +198,8 @@ public class AnimTests
 	[Fact]
 	public void An_AI_match_runs_through_every_pitch_to_its_final_score()
 	{
-		PlayerLoop.Reset();
+		MatchSetup.SeasonAIMatch();
 		Random.InitState(11);
-		Assert.True(AppData.Initialize());
-		PlayerLoop.AddScene("GamePlayScene", new[] { typeof(GamePlayScene) }, s_StadiumObjects);
-		PlayerLoop.AddScene("MainMenuScene", new System.Type[0]);
-		Singleton<SeasonManager>.Inst.Initialize();
-		Match.DataManager data = Singleton<SeasonManager>.Inst.matchDataMgr;
-		Assert.True(data.Initialize());
-		data.setInfo.stadiumID = 200001;
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, 3));
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 4));
-		data.SetPlayType(Match.PlayType.Simul);
-		data.SetModuleType(Match.PlayModuleType.SingleAI);
-		GameData.OnMatchMode(Match.GameMode.Season);
 
 		AppScene.Load(SceneType.GamePlayScene);
 		int pitches = 0;

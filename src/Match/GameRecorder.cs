@@ -189,6 +189,8 @@ namespace Match
             PlayerRecorder b = batter.recorder;
             PlayerRecorder p = (pitcher != null) ? pitcher.recorder : null;
             PitcherRecord inning = (inst != null) ? inst.CurInningRecord(p) : null;
+            // 점수판의 팀 안타, 볼넷 (초는 원정, 말은 홈의 공격)
+            BaseRecord board = (inst == null) ? null : inst.gameMgr.gameInfo.gameScore.inningType == InningType.Top ? inst.gameMgr.gameInfo.gameScore.awayRecord : inst.gameMgr.gameInfo.gameScore.homeRecord;
 
             b.AddRecord(BatterRecord.Type.Bat);
             if (p != null) p.AddRecord(PitcherRecord.Type.OpponentBat);
@@ -205,6 +207,7 @@ namespace Match
                               : BatterRecord.Type.Homerun);
                     if (p != null) p.AddRecord(PitcherRecord.Type.PHit);
                     if (inning != null) inning.AddRecord(PitcherRecord.Type.PHit);
+                    if (board != null) board.hits++;
                     if (result == GameSituationType.HR)
                     {
                         if (p != null) p.AddRecord(PitcherRecord.Type.PHomerun);
@@ -214,6 +217,7 @@ namespace Match
 
                 case GameSituationType.BB:
                     b.AddRecord(BatterRecord.Type.Balls);
+                    if (board != null) board.balls++;
                     if (p != null) p.AddRecord(PitcherRecord.Type.Balls);
                     if (inning != null) inning.AddRecord(PitcherRecord.Type.Balls);
                     break;
@@ -242,6 +246,50 @@ namespace Match
 
             b.RefreshTotalReocrd();
             if (p != null) p.RefreshTotalReocrd();
+            Keep(batter);
+            Keep(pitcher);
+        }
+
+        /// <summary>
+        /// 경기 상황 하나 (타석의 결과, 도루) : 경기 상황 목록에 적는다 (이어하기, 상황 보기, 투수 회복이 읽는다)
+        /// </summary>
+        public static void OnSituation(Player player, GameSituationType situation)
+        {
+            if (inst == null || inst.gameMgr == null || inst.gameMgr.gameSituation == null || player == null)
+                return;
+
+            GameInfo gameInfo = inst.gameMgr.gameInfo;
+            GameSituationInfo info = new GameSituationInfo();
+            info.inning = gameInfo.inning;
+            info.inningType = gameInfo.inningType;
+            info.playerID = player.playerID;
+            info.situation = situation;
+            info.position = player.position;
+            info.overall = player.gameOverall;
+            inst.gameMgr.gameSituation.Happend(info);
+        }
+
+        /// <summary>
+        /// 이 선수의 지금까지의 기록을 경기 지킴이(GameKeeper)의 팀 기록에 (타석이 끝날 때 서버로 보낸다)
+        /// </summary>
+        static void Keep(Player player)
+        {
+            if (inst == null || inst.gameMgr == null || inst.gameMgr.gameKeeper == null || player == null || player.recorder == null)
+                return;
+
+            TeamKeepData data = player.isHomeTeam ? inst.gameMgr.gameKeeper.homeTeamData : inst.gameMgr.gameKeeper.awayTeamData;
+            if (data == null)
+                return;
+            for (int i = 0; i < (int)BatterRecord.Type.MAX; ++i)
+            {
+                int value = player.recorder.batterRecord.GetRecord((BatterRecord.Type)i);
+                if (value != 0) data.AddRecord(player.playerID, (BatterRecord.Type)i, value);
+            }
+            for (int i = 0; i < (int)PitcherRecord.Type.RecordMax; ++i)
+            {
+                int value = player.recorder.pitcherRecord.GetRecord((PitcherRecord.Type)i);
+                if (value != 0) data.AddRecord(player.playerID, (PitcherRecord.Type)i, value);
+            }
         }
 
         /// <summary>
@@ -252,6 +300,7 @@ namespace Match
             if (pitcher == null || pitcher.recorder == null)
                 return;
             pitcher.recorder.AddRecord(PitcherRecord.Type.Outs);
+            Keep(pitcher);
         }
 
         /// <summary>
@@ -263,6 +312,7 @@ namespace Match
                 return;
 
             runner.recorder.AddRecord(BatterRecord.Type.Runs);
+            Keep(runner);
             PlayerRecorder pitcher = runner.recorder.opponentPitcher;
             if (pitcher != null)
             {

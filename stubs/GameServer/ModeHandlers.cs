@@ -60,6 +60,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_HOF_LIST, OnHofList);
 			On(PROTOCOL_TYPE.R_HOF_RANK, OnHofRank);
 			On(PROTOCOL_TYPE.R_COLLECTION_REWARD, OnCollectionReward);
+			On(PROTOCOL_TYPE.R_AUCTION_BASEPRICE_EX, OnCollectionCardPrices);
 			On(PROTOCOL_TYPE.R_ROULETTE_INFO, OnRouletteInfo);
 			On(PROTOCOL_TYPE.R_ROULETTE_RECV, OnRouletteRecv);
 			On(PROTOCOL_TYPE.R_DAILY_MISSION_INFO, OnDailyMissionInfo);
@@ -186,7 +187,8 @@ namespace GameServer
 
 		/// <summary>
 		/// A collection's reward, once: the cards sent must be the account's own and make up at
-		/// least the collection's complete rate of its cards. The reward item is paid in.
+		/// least the collection's complete rate of its cards. The reward item comes as a mail (the
+		/// answer carries no money: the client's money stays as it is until the mail is received).
 		/// </summary>
 		void OnCollectionReward(Session session, BodyReader body, byte enc)
 		{
@@ -231,8 +233,28 @@ namespace GameServer
 				return COLLECTION_NOT_ENOUGH;
 
 			state.rewardedCollections.Add(collectionUID);
-			PayItem(a, series.RewardItemID, series.RewardItemCount);
+			MailsOf(a).Add(new Mail { mailUID = m_NextMailUID++, mailType = COLLECTION_MAIL_TYPE, itemID = series.RewardItemID, count = series.RewardItemCount, remainHour = MAIL_KEEP_HOURS });
 			return COLLECTION_OK;
+		}
+
+		const int CARD_PRICE_KEEP_SECONDS = 600;
+
+		/// <summary>
+		/// The prices of a collection's cards (player and enchant) as the auction market holds them,
+		/// each kept by the client for a while.
+		/// </summary>
+		void OnCollectionCardPrices(Session session, BodyReader body, byte enc)
+		{
+			SeedMarket();
+			int count = body.Byte();
+			BodyWriter w = new BodyWriter().Byte(count);
+			for (int i = 0; i < count; ++i)
+			{
+				int playerID = body.Int();
+				byte enchant = body.Byte();
+				w.Int(playerID).Byte(enchant).Long(MarketPrice(playerID, enchant)).Int(CARD_PRICE_KEEP_SECONDS);
+			}
+			session.Send(PROTOCOL_TYPE.A_AUCTION_BASEPRICE_EX, w, enc);
 		}
 
 		// Money items go into the account's money; any other item into its items.
@@ -244,16 +266,7 @@ namespace GameServer
 				case ITEM_CASH: a.cash += count; return;
 				case ITEM_MILEAGE: a.mileage += count; return;
 			}
-			Item item = a.items.Find(x => x.itemID == itemID);
-			if (item == null)
-			{
-				int uniqueID = 5001;
-				foreach (Item held in a.items)
-					uniqueID = Math.Max(uniqueID, held.uniqueID + 1);
-				item = new Item { uniqueID = uniqueID, itemID = itemID };
-				a.items.Add(item);
-			}
-			item.count += count;
+			AddItem(a, itemID, count);
 		}
 
 		#endregion
@@ -310,7 +323,7 @@ namespace GameServer
 			else if (--ticket.count == 0)
 				a.items.Remove(ticket);
 
-			DailyMissionDone(a, DAILY_ROULETTE);
+			DailyMissionDone(session, DAILY_ROULETTE);
 			int slot = m_Random.Next(ROULETTE_COUNTS[type].Length);
 			PayItem(a, ROULETTE_ITEMS[type], ROULETTE_COUNTS[type][slot]);
 
@@ -350,12 +363,16 @@ namespace GameServer
 			return s;
 		}
 
-		// One more of what a mission counts, up to its condition.
-		void DailyMissionDone(Account a, int missionUID)
+		// One more of what a mission counts, up to its condition; the account's session is told
+		// when the mission is done (E_DAILY_MISSION_CHECK).
+		void DailyMissionDone(Session session, int missionUID)
 		{
-			ModeState s = MissionsOf(a);
+			ModeState s = MissionsOf(session.account);
 			int i = Array.FindIndex(DAILY_MISSIONS, m => m[0] == missionUID);
-			s.missionCurrent[i] = Math.Min(s.missionCurrent[i] + 1, DAILY_MISSIONS[i][1]);
+			if (s.missionCurrent[i] >= DAILY_MISSIONS[i][1])
+				return;
+			if (++s.missionCurrent[i] == DAILY_MISSIONS[i][1])
+				session.Send(PROTOCOL_TYPE.E_DAILY_MISSION_CHECK, new BodyWriter().Int(missionUID));
 		}
 
 		static byte MissionState(ModeState s, int i)
@@ -375,7 +392,7 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.A_DAILY_MISSION_INFO, new BodyWriter().Byte(1).Byte(0).Byte(0).Byte(0).Byte(0).Int(0).Int(0));
 				return;
 			}
-			DailyMissionDone(a, DAILY_LOGIN);
+			DailyMissionDone(session, DAILY_LOGIN);
 			ModeState s = MissionsOf(a);
 			BodyWriter w = new BodyWriter().Byte(0).Byte(DAILY_MISSIONS.Length);
 			for (int i = 0; i < DAILY_MISSIONS.Length; ++i)

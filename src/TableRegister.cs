@@ -1,7 +1,7 @@
 /// <summary>
 /// The tables of each part of the game, registered with TableManager in groups (AppTables
 /// registers all groups at start; a tool scene registers only the group it needs). A group whose
-/// tables are not written yet registers nothing.
+/// tables another group registers (rule, homerun) registers nothing.
 /// </summary>
 public static class TableRegister
 {

@@ -51,7 +51,7 @@ public class TurnVersusSceneManager
     }
 
     /// <summary>
-    /// A type with no sub-scene (the match list, whose screen is not built) leaves none running.
+    /// A type with no sub-scene leaves none running.
     /// </summary>
     public bool Change(TurnVersusSubScene.Type type)
     {

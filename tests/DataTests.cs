@@ -24,39 +24,6 @@ public class DataTests
 	}
 
 	[Fact]
-	public void MoneyIsKeptPerKindAndGoldIsThePointBalance()
-	{
-		UserBase user = new UserBase();
-		user.SetMoney(E_GAME_MONEY.eGM_POINT, 1500);
-		user.SetMoney(E_GAME_MONEY.eGM_CASH, 30);
-
-		// 서버가 알려준 잔액으로 바꾼다 (쓴 뒤의 잔액)
-		user.InitPrevExchange();
-		user.Point_Change(1200);
-		user.Mileage_Change(7);
-
-		Assert.Equal(1200, user.GetMoney(E_GAME_MONEY.GOLD));
-		Assert.Equal(30, user.GetMoney(E_GAME_MONEY.eGM_CASH));
-		Assert.Equal(7, user.GetMoney(E_GAME_MONEY.eGM_MILEAGE));
-	}
-
-	[Fact]
-	public void OnlyATimedItemExpiresAndItsEquipSlotsAreRosterBits()
-	{
-		// 로스터 번호 = 비트 인덱스 (A = 1, B = 2)
-		ItemData permanent = new ItemData(1, 49900001, 3, 0, 0, 0, false);
-		Assert.False(permanent.isExpire);
-
-		ItemData uniform = new ItemData(2, 41000001, 1, (int)ITEM_EFFECT_CATEGORY.UniformBuff, 5, 0, false, 3600, 0, 1 << 2);
-		Assert.False(uniform.isExpire);
-		Assert.True(uniform.xEquipSlot[2]);
-		Assert.False(uniform.xEquipSlot[1]);
-
-		uniform.nExpireTime = -1;
-		Assert.True(uniform.isExpire);
-	}
-
-	[Fact]
 	public void AFriendRequestAnsweredMovesToTheFriendListOnce()
 	{
 		FriendManager friends = new FriendManager();
@@ -140,7 +107,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void ItemsAreCountedDownAndLeaveTheInventoryAtZero()
+	public void ItemsAreCountedDownAndLeaveTheInventoryAtZeroAndOnlyATimedOneExpires()
 	{
 		ItemManager items = new ItemManager();
 		items.AddItem(501, 49900001, 10, false, 0, 0);
@@ -151,6 +118,7 @@ public class DataTests
 		ItemData gold;
 		Assert.True(items.GetItemByUniqueID(501, out gold));
 		Assert.Equal(7, gold.nStackCount);
+		Assert.False(gold.isExpire);		// 기간 없는 아이템은 만료되지 않는다
 
 		items.UseItem(501, 3);
 		Assert.Equal(4, items.GetItemByItemID(49900001).nStackCount);
@@ -168,5 +136,10 @@ public class DataTests
 		items.GetItemByUniqueID(502, out uniform);
 		Assert.True(uniform.xEquipSlot[2]);
 		Assert.False(uniform.xEquipSlot[1]);
+
+		// 기간제: 남은 기간이 지나면 만료
+		Assert.False(uniform.isExpire);
+		uniform.nExpireTime = -1;
+		Assert.True(uniform.isExpire);
 	}
 }

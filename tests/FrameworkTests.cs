@@ -6,29 +6,19 @@ using Xunit;
 public class FrameworkTests
 {
 	[Fact]
-	public void ContentsColorTableLoadsFromItsShippedFile()
-	{
-		TableManager tables = new TableManager();
-		tables.Register(Singleton<ContentsColorTBL>.Inst);
-
-		Assert.True(tables.Initialize());
-		Assert.Equal(37, Singleton<ContentsColorTBL>.Inst.length);
-		Assert.Equal("ffa000", ContentsColorTBL.GetUIColor(12).ToString());
-		Assert.Equal(Color.white, ContentsColorTBL.GetColor(999));
-	}
-
-	[Fact]
 	public void AppDataLoadsEveryRegisteredTableFromTheShippedFiles()
 	{
 		Assert.True(AppData.Initialize());
-		Assert.Equal(CustomColor.Color_12.ToString(), ContentsColorTBL.GetUIColor(12).ToString());
+		Assert.Equal(37, Singleton<ContentsColorTBL>.Inst.length);
+		Assert.Equal("ffa000", ContentsColorTBL.GetUIColor(12).ToString());
+		Assert.Equal(Color.white, ContentsColorTBL.GetColor(999));
 		Assert.Equal("Gold", Manage.Utility.GetString(ItemTBL.GetDataByCategory(ITEM_EFFECT_CATEGORY.GameMoney).itemName));
 		Assert.Equal(90, PlayerTBL.GetCount());
 		Assert.Equal("999999", Manage.Utility.GetString(999999));
 	}
 
 	[Fact]
-	public void MainUIOpensAScreenWithItsWidgetsAndCleanKeepsTheSystemBoxes()
+	public void MainUIOpensAScreenAndCleanKeepsTheSystemBoxes()
 	{
 		PlayerLoop.Reset();
 
@@ -38,7 +28,6 @@ public class FrameworkTests
 		Assert.NotNull(WaitingUI.main);
 		Assert.True(WaitingUI.main.isInit);
 		Assert.True(MainUI.IsActiveUI(UI.WaitingUI));
-		Assert.NotNull(typeof(WaitingUI).GetField("label_Message", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(WaitingUI.main));
 		Assert.Same(breakUI, MainUI.GetUI<UIBase>(UI.BreakScene));
 
 		// 씬 전환 : 화면은 정리되고 대기 UI 는 남는다

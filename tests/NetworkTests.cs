@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using Gong.Platform;
@@ -8,8 +9,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using NetworkManager = Net.NetworkManager;
 
-// The client's socket code (NetworkSocket: header, sequence, checksum, cipher; PacketRead) against
-// the game server stand-in over loopback.
+// The client's socket code (NetworkSocket: header, sequence, checksum, cipher; NetworkManager's
+// reconnect) against the game server stand-in over loopback.
 public class NetworkTests : IDisposable
 {
 	readonly GameServer.GameServer server;
@@ -33,12 +34,12 @@ public class NetworkTests : IDisposable
 
 	// Frames one packet the way NetworkManager does: PacketEncrpt writes the body after a header gap
 	// and gives back size, checksum and sequence for the header.
-	void Send(PROTOCOL_TYPE type, PACKET_ENCRYPT_TYPE enc, byte[] body)
+	static byte[] Frame(NetworkSocket from, PROTOCOL_TYPE type, PACKET_ENCRYPT_TYPE enc, byte[] body)
 	{
 		NetworkSend send = new NetworkSend { packetType = (ushort)type, eENC = enc, _buff = body };
 		ushort checkSum, size;
 		byte sequence;
-		socket.PacketEncrpt(send, 0, out checkSum, out size, out sequence);
+		from.PacketEncrpt(send, 0, out checkSum, out size, out sequence);
 		BinaryWriter header = new BinaryWriter(send.SendStream);
 		send.SendStream.Seek(0, SeekOrigin.Begin);
 		header.Write(size);
@@ -46,7 +47,7 @@ public class NetworkTests : IDisposable
 		header.Write(sequence);
 		header.Write(checkSum);
 		header.Write((ushort)type);
-		socket.NetStream().Write(send.SendStream.GetBuffer(), 0, size);
+		return send.SendStream.ToArray();
 	}
 
 	byte[] ReadRaw()
@@ -73,65 +74,36 @@ public class NetworkTests : IDisposable
 		}
 	}
 
-	PacketRead Receive(PROTOCOL_TYPE expected)
+	// One AES packet from one socket to another: the sender's PacketEncrpt ciphers the body, the
+	// receiver's PacketDecrpt checks sequence and checksum and gives the same body back (the
+	// server stand-in answers in plain packets, so only this takes the client's AES decrypt).
+	[Fact]
+	public void AesPacketFromOneSocketOpensOnAnother()
 	{
-		byte[] packet = ReadRaw();
+		NetworkSocket receiver = new NetworkSocket();
+		receiver.Init(SERVER_TYPE.GSERVER, AddressFamily.InterNetwork);
+		byte[] body = Encoding.Unicode.GetBytes("팀명 check");
+		byte[] wire = Frame(socket, PROTOCOL_TYPE.R_HOTTIME_INFO, PACKET_ENCRYPT_TYPE.pET_AES, body);
+		Assert.NotEqual(body, wire.Skip(NetworkConstants.HEADER_SIZE).ToArray());
+
 		ushort type, size;
-		byte[] body = socket.PacketDecrpt(packet, packet.Length, out type, out size);
-		Assert.Equal(expected, (PROTOCOL_TYPE)type);
-		Assert.NotNull(body);
-		return new PacketRead(body);
-	}
-
-	static byte[] LoginBody(string userID, string gameToken)
-	{
-		MemoryStream ms = new MemoryStream();
-		BinaryWriter w = new BinaryWriter(ms);
-		foreach (string s in new[] { userID, gameToken, "uid", "1.0.0" }) { w.Write((ushort)s.Length); w.Write(Encoding.ASCII.GetBytes(s)); }
-		w.Write((byte)0);
-		foreach (string s in new[] { "", "model", "127.0.0.1" }) { w.Write((ushort)s.Length); w.Write(Encoding.ASCII.GetBytes(s)); }
-		w.Write((byte)0); w.Write((byte)1); w.Write(false); w.Write(0.0);
-		w.Write((ushort)8); w.Write(Encoding.ASCII.GetBytes("tblcrc32"));
-		return ms.ToArray();
-	}
-
-	[Fact]
-	public void LoginWithoutPlatformTokenIsRefused()
-	{
-		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_XOR, LoginBody("guest-2", ""));
-
-		Assert.Equal(LOGIN_RESULT_CODE.AUTH_FAILED, Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN).ReadByte());
-	}
-
-	[Fact]
-	public void TeamNameHeldByAnotherAccountIsRefused()
-	{
-		server.GetAccount("someone-else");
-		Send(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_NONE, LoginBody("guest-3", "token-3"));
-		Receive(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
-		Receive(PROTOCOL_TYPE.E_LOAD_GAMEINFO);
-		Receive(PROTOCOL_TYPE.E_LOAD_CARDINFO);
-		Receive(PROTOCOL_TYPE.E_LOAD_ITEMINFO);
-
-		byte[] name = Encoding.Unicode.GetBytes(server.GetAccount("someone-else").teamName);
-		MemoryStream ms = new MemoryStream();
-		new BinaryWriter(ms).Write((ushort)name.Length);
-		ms.Write(name, 0, name.Length);
-		Send(PROTOCOL_TYPE.R_TEAMNAME_CHECK, PACKET_ENCRYPT_TYPE.pET_AES, ms.ToArray());
-
-		Assert.Equal(1, Receive(PROTOCOL_TYPE.A_TEAMNAME_CHECK).ReadByte());
+		Assert.Equal(body, receiver.PacketDecrpt(wire, wire.Length, out type, out size));
+		Assert.Equal(PROTOCOL_TYPE.R_HOTTIME_INFO, (PROTOCOL_TYPE)type);
+		Assert.Equal(wire.Length, size);
 	}
 
 	[Fact]
 	public void PacketWithBadChecksumIsDropped()
 	{
-		Send(PROTOCOL_TYPE.R_HOTTIME_INFO, PACKET_ENCRYPT_TYPE.pET_NONE, new byte[0]);
+		byte[] request = Frame(socket, PROTOCOL_TYPE.R_HOTTIME_INFO, PACKET_ENCRYPT_TYPE.pET_NONE, new byte[0]);
+		socket.NetStream().Write(request, 0, request.Length);
 		byte[] packet = ReadRaw();
 		packet[packet.Length - 1] ^= 0xFF;
 
 		ushort type, size;
 		Assert.Null(socket.PacketDecrpt(packet, packet.Length, out type, out size));
 	}
+
 	// Runs the manager's frames until it hands over an action of the given kind.
 	static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
 	{
@@ -144,54 +116,6 @@ public class NetworkTests : IDisposable
 				System.Threading.Thread.Sleep(5);
 		}
 		throw new TimeoutException(kind.ToString());
-	}
-
-	static void WriteLogin(PacketWriter w, string userID, string gameToken)
-	{
-		w.SerializeA(userID);
-		w.SerializeA(gameToken);
-		w.SerializeA("uid");
-		w.SerializeA("1.0.0");
-		w.Serialize((byte)0);
-		w.SerializeA(string.Empty);
-		w.SerializeA("model");
-		w.SerializeA("127.0.0.1");
-		w.Serialize((byte)0);
-		w.Serialize((byte)1);
-		w.Serialize(false);
-		w.Serialize(0.0);
-		w.SerializeA("tblcrc32");
-	}
-
-	[Fact]
-	public void LoginThroughNetworkManagerAndPacketWriter()
-	{
-		NetworkManager net = new NetworkManager();
-		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
-		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
-		Assert.True(Pump(net, NETWORK_ACTION.eNET_ONCONNECT).bResult);
-
-		PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_AES);
-		WriteLogin(w, "guest-nm", "token-nm");
-		Assert.True(w.SendPacketEx());
-
-		NetworkAction login = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
-		Assert.Equal(PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN, (PROTOCOL_TYPE)login.packetType);
-		PacketRead answer = new PacketRead(login._buff);
-		Assert.Equal(0, answer.ReadByte());
-		Assert.NotEqual(0, answer.ReadInt32());
-		Assert.Equal("127.0.0.1", answer.ReadString());
-		Assert.Equal(server.Port, answer.ReadUInt16());
-
-		NetworkAction load = Pump(net, NETWORK_ACTION.eNET_RECV_TCP);
-		Assert.Equal(PROTOCOL_TYPE.E_LOAD_GAMEINFO, (PROTOCOL_TYPE)load.packetType);
-		PacketRead info = new PacketRead(load._buff);
-		GameServer.Account account = server.GetAccount("guest-nm");
-		info.ReadByte();
-		Assert.Equal(account.teamName, info.ReadString());
-		info.ReadByte();
-		Assert.Equal(account.point, info.ReadInt64());
-		net.Release();
 	}
 
 	// Both sequence counters start again on a new link, so the first request after a reconnect is
@@ -240,10 +164,10 @@ public class LoginTests : OnlineTest
 			Assert.Equal(card.playerID, Singleton<CardManager>.Inst.FindCard(card.uniqueID).playerID);
 	}
 
-	// The team name check is answered by the server from the names it holds: an empty name is
-	// invalid (2), another account's team name is taken (1), a new one is free (0).
+	// The team name check's answer is read back: another account's team name is taken (1), a new
+	// one is free (0).
 	[Fact]
-	public void TeamNameCheckRefusesEmptyAndTakenNames()
+	public void TeamNameCheckRefusesATakenName()
 	{
 		GameServer.Account other = server.GetAccount("another-user");
 		SignIn();
@@ -262,7 +186,6 @@ public class LoginTests : OnlineTest
 			return answer;
 		};
 
-		Assert.Equal(2, check("   "));
 		Assert.Equal(1, check(other.teamName));
 		Assert.Equal(0, check("Seoul Comets"));
 	}

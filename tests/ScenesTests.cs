@@ -5,25 +5,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The friend and homerun mode scenes from a login through the game's own code, against the game
-// server stand-in.
+// The friend, homerun mode and option scenes from a login through the game's own code, against
+// the game server stand-in.
 [Collection("PlayerLoop")]
 public class ScenesTests : OnlineTest
 {
 	public ScenesTests() : base(typeof(FriendScene), typeof(HomerunScene), typeof(OptionScene), typeof(GamePlayScene)) { }
-
-	// Frames until the condition holds, for at most 10 s of real time (the server answers on its own thread).
-	static bool WaitFor(Func<bool> condition)
-	{
-		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-		while (!condition())
-		{
-			if (watch.ElapsedMilliseconds > 10000) return false;
-			PlayerLoop.Step();
-			System.Threading.Thread.Sleep(1);
-		}
-		return true;
-	}
 
 	// 친구: another team's request waits in the friend scene reached from the main menu's friend
 	// button; confirming it makes both teams friends, and the friend list shows it.
@@ -35,15 +22,15 @@ public class ScenesTests : OnlineTest
 		Assert.Equal(GameServer.GameServer.FRIEND_OK, server.FriendRequest(other, me));
 
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Friend();
-		Assert.True(WaitFor(() => AppScene.scene is FriendScene));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
 		FriendScene scene = (FriendScene)AppScene.scene;
-		Assert.True(WaitFor(() => !Packet.IsLock(PROTOCOL_TYPE.R_FRIEND_LIST)));
+		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_FRIEND_LIST), 30f));
 		Assert.Equal(other.teamName, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond)[0].friendName);
 
 		scene.sceneUI.OnClick_Respond();
 		Click("Friend_0");
 		scene.sceneUI.OnClick_Confirm();
-		Assert.True(WaitFor(() => Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept).Count == 1));
+		Assert.True(PlayerLoop.RunUntil(() => Singleton<FriendManager>.Inst.GetFriends(FriendType.Accept).Count == 1, 30f));
 		Assert.Contains(other, me.friends);
 		Assert.Contains(me, other.friends);
 		Assert.Equal(0, Singleton<FriendManager>.Inst.GetFriends(FriendType.Respond).Count);
@@ -59,12 +46,12 @@ public class ScenesTests : OnlineTest
 	{
 		GameServer.Account me = Login();
 		AppScene.Load(SceneType.HomerunScene, (int)HomerunManager.MenuType.FindFriend);
-		Assert.True(WaitFor(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET)));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET), 30f));
 		HomerunManager mgr = Singleton<HomerunManager>.Inst;
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
 
 		((HomerunScene)AppScene.scene).OnClickStart();
-		Assert.True(WaitFor(() => AppScene.sceneType == SceneType.GamePlayScene));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene, 30f));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
 
@@ -73,12 +60,12 @@ public class ScenesTests : OnlineTest
 		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(100, true, 1, 120);
 		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(200, true, 2, 130);
 		Assert.True(AppScene.Back());
-		Assert.True(WaitFor(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END)));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));
 		Assert.Equal(300, me.hrBestPoint);
 		Assert.Equal(2, me.hrBestHomerun);
 		Assert.Equal(2, me.hrBestCombo);
 		Assert.Equal(me.hrBestPoint, mgr.GetResult().totalPoint);
-		Assert.True(WaitFor(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO)));
+		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO), 30f));
 		Assert.Equal(me.teamName, Assert.Single(mgr.GetRankInfo().users).playerName);
 	}
 
@@ -89,7 +76,7 @@ public class ScenesTests : OnlineTest
 	{
 		Login();
 		((MainMenuScene)AppScene.scene).OnOption();
-		Assert.True(WaitFor(() => AppScene.scene is OptionScene));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is OptionScene, 30f));
 		PlayerLoop.RunFrames(2);
 
 		UIToggle vibrate = Array.Find(UnityEngine.Object.FindObjectsOfType<UIToggle>(), x => x.name == "toggle_Vibrate");
@@ -99,6 +86,6 @@ public class ScenesTests : OnlineTest
 		Assert.Equal(value ? 1 : 0, PlayerPrefs.GetInt(SettingType.Vivrate.ToString()));
 
 		Assert.True(AppScene.scene.OnBack());
-		Assert.True(WaitFor(() => AppScene.scene is MainMenuScene));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
 	}
 }

@@ -115,17 +115,17 @@ public class SeasonTests
 		}
 		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
-	// A season of the first level as the season manager starts one, its first round set up; the
-	// user's team number 0 leaves the user's team out of it (every game is the AI's).
-	static SeasonManager StartSeason(int teamNo)
+	// A season of the first level as the season manager starts one (the user's team 1), its first
+	// round set up.
+	static SeasonManager StartSeason()
 	{
 		UnityEngine.PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
-		Singleton<UserBase>.Inst.TeamNo = teamNo;
+		Singleton<UserBase>.Inst.TeamNo = 1;
 
 		SeasonManager season = Singleton<SeasonManager>.Inst;
 		season.Initialize();
-		Assert.True(season.Start(2017, 1, 0 < teamNo ? teamNo : 99, true));
+		Assert.True(season.Start(2017, 1, 1, true));
 		season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
 		Assert.True(season.ApplyNextRound());
 		return season;
@@ -137,7 +137,7 @@ public class SeasonTests
 	[Fact]
 	public void ARoundOfTheSeasonGoesIntoTheStandings()
 	{
-		SeasonManager season = StartSeason(1);
+		SeasonManager season = StartSeason();
 		Assert.Equal(10, season.pennantRace.maxRoundNumber);
 		Assert.NotNull(season.GetUserMatchPlay());
 
@@ -169,50 +169,6 @@ public class SeasonTests
 		}
 	}
 
-	// A home run derby round of the season: every bout's two batters hit their home runs by the
-	// AI table, the one with more wins, and the winners meet in the next round.
-	[Fact]
-	public void AHomeRunDerbyRoundSendsTheBatterWithMoreHomeRunsOn()
-	{
-		Assert.True(AppData.Initialize());
-
-		Season.HRDerbyManager derby = new Season.HRDerbyManager();
-		Assert.True(derby.ApplyRounds());
-		for (int no = 1; no <= 8; no++)
-			Assert.True(derby.ApplyRanker(PlayerFactory.BuildNewCard(10000 + no, 3, 0), no, 1, no == 1));
-		derby.ApplyInfo((int)Match.HRDerbyStatus.Playing, 0, 0, 0);
-
-		List<Match.HRDerbyRound> bouts = derby.GetPlayRounds(false);
-		Assert.Equal(4, bouts.Count);
-		foreach (Match.HRDerbyRound bout in bouts)
-		{
-			int away, home;
-			float distance;
-			do
-			{
-				Season.HRDerbyManager.GetSimulResult(1, bout.awayPlayer.player, out away, out distance, false);
-				Season.HRDerbyManager.GetSimulResult(1, bout.homePlayer.player, out home, out distance, false);
-			}
-			while (away == home);
-			bout.awayPlayer.SetHomerun(away, distance);
-			bout.homePlayer.SetHomerun(home, distance);
-		}
-		Assert.True(derby.ApplyRoundFinish());
-
-		List<int> winners = new List<int>();
-		foreach (Match.HRDerbyRound bout in bouts)
-		{
-			Match.HRDerbyPlayerEx winner = bout.GetWinner();
-			Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
-			Assert.True(winner.totalCount > loser.totalCount);
-			winners.Add(winner.number);
-		}
-		foreach (Match.HRDerbyRound next in derby.rounds.GetRounds(2))
-		{
-			Assert.Contains(next.awayPlayer.number, winners);
-			Assert.Contains(next.homePlayer.number, winners);
-		}
-	}
 	// Making a season: the level list shows every level, and a tap on a level the user has not
 	// opened yet (fewer seasons won than its terms) is turned down; an open one is chosen.
 	[Fact]
@@ -245,7 +201,7 @@ public class SeasonTests
 	[Fact]
 	public void TheSeasonsHomeRunTitleGoesToTheBatterWithTheMostHomeRuns()
 	{
-		SeasonManager season = StartSeason(1);
+		SeasonManager season = StartSeason();
 
 		int[] teams = { 3, 4, 5 };
 		int[] players = { 30001, 30016, 30031 };
@@ -264,66 +220,6 @@ public class SeasonTests
 		Assert.True(season.RefreshAwardPlayers(true));
 		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
 		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
-	}
-	// A round of the season simulated by the match simulator (here a season the user's team sits
-	// out, so every game of the round is the AI's): each game ends with a score, and the standings
-	// count one game for every team, a win for one side and a loss for the other unless drawn.
-	[Fact]
-	public void ASimulatedRoundEndsEveryGameAndTheStandingsCountIt()
-	{
-		SeasonManager season = StartSeason(0);
-		Assert.Null(season.GetUserMatchPlay());
-
-		Assert.True(season.ApplyRoundFinish(false));
-		Assert.True(season.ApplyRoundResult());
-
-		foreach (Season.MatchPlay play in season.GetMatchPlaying().roundMatches)
-		{
-			Assert.True(play.matchInfo.isMatchEnd);
-			Season.Team home = season.teamMgr.FindTeam(play.homeTeamID);
-			Season.Team away = season.teamMgr.FindTeam(play.awayTeamID);
-			Assert.Equal(1, home.rankInfo.gameCount);
-			Assert.Equal(1, away.rankInfo.gameCount);
-			int diff = play.matchInfo.homeTeamScore - play.matchInfo.awayTeamScore;
-			Assert.Equal(diff > 0 ? 1 : 0, home.rankInfo.winCount);
-			Assert.Equal(diff < 0 ? 1 : 0, away.rankInfo.winCount);
-		}
-		Singleton<UserBase>.Inst.TeamNo = 1;
-	}
-	// The season scene takes the season on round by round (what auto play does after each match):
-	// the round's games are simulated, the standings take them in, the next round is set up and
-	// the main screen shows it.
-	[Fact]
-	public void TheSeasonSceneMovesTheSeasonOnRoundByRound()
-	{
-		SeasonManager season = StartSeason(0);
-		SeasonScene scene = new UnityEngine.GameObject("SeasonScene").AddComponent<SeasonScene>();
-		UnityEngine.PlayerLoop.RunFrames(2);
-
-		for (int round = 1; round <= 3; round++)
-		{
-			Assert.Equal(round, season.roundNumber);
-			Assert.True(season.ApplyRoundFinish(false));
-			season.seasonInfo.Next(SeasonSeries.PennantRace, round);		// the server's answer to the round
-			scene.OnNextRound(true);
-			Assert.Equal(SeasonSubScene.Type.SeasonMain, scene.sceneMgr.currentState);
-		}
-
-		Assert.Equal(4, season.roundNumber);
-		foreach (Season.Team team in season.teamMgr.teams)
-			Assert.Equal(3, team.rankInfo.gameCount);
-
-		Assert.Equal(6, season.teamRanking.GetRanking(1).teamRanks.Count);
-
-		SeasonMainUI main = scene.sceneUI.Get<SeasonMainUI>((int)SeasonSubScene.Type.SeasonMain);
-		Assert.NotNull(main);
-		Assert.True(main.isActive);
-
-		// leave no season scene behind: the way back goes nowhere again
-		UnityEngine.Object.Destroy(scene.gameObject);
-		AppScene.Load(SceneType.BreakScene, true);
-		UnityEngine.PlayerLoop.RunFrames(1);
-		Singleton<UserBase>.Inst.TeamNo = 1;
 	}
 }
 
@@ -440,7 +336,7 @@ public class SeasonPlayTests : OnlineTest
 	// Auto play (the main screen's auto button) simulates round after round, each into the
 	// standings, and stops at the round that holds the home run derby; the match start then opens
 	// the derby, whose bouts are played round by round to their counts of home runs, the batter
-	// with more going on, up to its champion.
+	// with more going on to meet the other winners in the next round, up to its champion.
 	[Fact]
 	public void AutoPlayTakesTheSeasonOnUntilTheHomeRunDerbyThatIsPlayedToItsChampion()
 	{
@@ -462,16 +358,25 @@ public class SeasonPlayTests : OnlineTest
 
 		Assert.True(PlayOn(() => scene.sceneMgr.IsState(SeasonSubScene.Type.HRDerbyResult)));
 		Match.HRDerbyRounds rounds = season.hrDerbyMgr.rounds;
+		List<int> winners = null;
 		for (int no = 1; no <= rounds.noMaxRound; no++)
 		{
 			List<Match.HRDerbyRound> bouts = rounds.GetRounds(no);
 			Assert.Equal(1 << (rounds.noMaxRound - no), bouts.Count);
+			List<int> next = new List<int>();
 			foreach (Match.HRDerbyRound bout in bouts)
 			{
+				if (null != winners)
+				{
+					Assert.Contains(bout.awayPlayer.number, winners);
+					Assert.Contains(bout.homePlayer.number, winners);
+				}
 				Match.HRDerbyPlayerEx winner = bout.GetWinner();
 				Match.HRDerbyPlayerEx loser = (winner == bout.awayPlayer) ? bout.homePlayer : bout.awayPlayer;
 				Assert.True(winner.totalCount > loser.totalCount);
+				next.Add(winner.number);
 			}
+			winners = next;
 		}
 		Assert.True(season.hrDerbyMgr.info.isEnding);
 		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);

@@ -14,42 +14,43 @@ public class SeasonTests
 		Assert.True(tables.Initialize());
 	}
 
-	// The pennant race finds the user's game of each round (GetRoundUserMatch) and numbers the user's
-	// games 1..N (AdjustMatchNo): every difficulty's shipped schedule gives the season team one game a
-	// round, as many as the difficulty's game count, for each of the season's teams.
+	// The pennant race of every difficulty, started for each of its teams as the season manager
+	// starts one: its shipped schedule gives the user's team one game a round (GetRoundUserMatch,
+	// numbered 1..N by AdjustMatchNo), as many as the difficulty's game count.
 	[Fact]
 	public void EveryDifficultyScheduleGivesTheSeasonTeamOneGameEachRound()
 	{
-		LoadTables(Singleton<SeasonSettingDifficultTBL>.Inst, Singleton<SeasonSpecTBL>.Inst, Singleton<SeasonScheduleTBL>.Inst);
+		UnityEngine.PlayerLoop.Reset();
+		Assert.True(AppData.Initialize());
+		SeasonManager season = Singleton<SeasonManager>.Inst;
 
 		for (int level = 1; level <= Singleton<SeasonSettingDifficultTBL>.Inst.length; level++)
 		{
-			SeasonSettingDifficult difficult = SeasonSettingDifficultTBL.GetData(level);
-			SeasonSpecData spec = SeasonSpecTBL.GetData(level);
-			List<SeasonScheduleData> rows = SeasonScheduleTBL.GetSchedule(level);
-
-			foreach (int teamID in spec.teams)
+			int gameCount = SeasonSettingDifficultTBL.GetData(level).gameCount;
+			foreach (int teamID in SeasonSpecTBL.GetData(level).teams)
 			{
-				Season.MatchSchedule schedule = new Season.MatchSchedule(rows.Count);
-				foreach (SeasonScheduleData row in rows)
-					schedule.Add(new Season.MatchInfo(row.round, 1, row.awayTeamID, row.homeTeamID,
-						row.awayTeamID == teamID || row.homeTeamID == teamID, row.hrDerby, row.allStar, row.stadiumID));
-				Assert.True(schedule.AdjustMatchNo());
+				season.Initialize();
+				Assert.True(season.Start(2017, level, teamID, false));
+				season.Reset(SeasonSeries.PennantRace, 0, SeasonMatchStatus.Waiting);
+				Season.MatchSchedule schedule = season.pennantRace.matchSchedule;
 
-				for (int round = 1; round <= difficult.gameCount; round++)
+				for (int round = 1; round <= gameCount; round++)
 				{
 					Season.MatchInfo match;
 					Assert.True(schedule.GetRoundUserMatch(round, out match));
 					Assert.Equal(round, match.userMatchNo);
 				}
 				Season.MatchInfo none;
-				Assert.False(schedule.GetRoundUserMatch(difficult.gameCount + 1, out none));
+				Assert.False(schedule.GetRoundUserMatch(gameCount + 1, out none));
 			}
 		}
+		season.Initialize();
 	}
-	// Season.Utility finds an AI player's season team from the lineups of the level's teams and
-	// keeps one team a player: every team of every level needs a lineup of shipped players, nine
-	// starters and a starting pitcher, and no player may stand in two teams' lineups.
+
+	// Season.Utility finds an AI player's season team from the lineups of the level's teams
+	// (GetSeasonTeamIDFromPlayerID, which fails on a player in two lineups): every team of every
+	// level has a lineup of shipped players, nine starters and a starting pitcher, and each of its
+	// players is found in that team.
 	[Fact]
 	public void EverySeasonTeamHasALineupOfItsOwnPlayers()
 	{
@@ -57,7 +58,6 @@ public class SeasonTests
 
 		for (int level = 1; level <= Singleton<SeasonSpecTBL>.Inst.length; level++)
 		{
-			Dictionary<int, int> playerTeam = new Dictionary<int, int>();
 			foreach (int teamID in SeasonSpecTBL.GetData(level).teams)
 			{
 				SeasonTeamLineupData lineup = SeasonTeamLineupTBL.GetData(teamID, true);
@@ -74,8 +74,7 @@ public class SeasonTests
 				{
 					if (id <= 0) continue;
 					Assert.NotNull(PlayerTBL.GetData(id));
-					Assert.False(playerTeam.ContainsKey(id), string.Format("player {0} in teams {1} and {2}", id, playerTeam.ContainsKey(id) ? playerTeam[id] : 0, teamID));
-					playerTeam.Add(id, teamID);
+					Assert.Equal(teamID, Season.Utility.GetSeasonTeamIDFromPlayerID(level, id));
 				}
 			}
 		}

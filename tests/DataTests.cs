@@ -23,19 +23,15 @@ public class DataTests
 		Assert.Equal(0d, timer.totalSeconds);
 	}
 
+	// 친구 목록의 교체: 같은 팀이 다시 오면 새로 넣지 않고 그 정보(접속 여부)로 바꾼다
+	// (요청 수락으로 친구가 되는 길은 ScenesTests 의 친구 씬 테스트가 간다)
 	[Fact]
-	public void AFriendRequestAnsweredMovesToTheFriendListOnce()
+	public void AFriendAddedAgainReplacesTheOneInTheList()
 	{
 		FriendManager friends = new FriendManager();
-		FriendData asked = new FriendData { friendIndex = 77, friendName = "Tigers" };
-		friends.AddFriend(FriendType.Respond, asked, false);
-
-		// 수락: 응답 대기에서 빼고 친구 목록으로 (같은 친구가 다시 와도 한 번만)
-		friends.AddFriend(FriendType.Accept, asked, true);
+		friends.AddFriend(FriendType.Accept, new FriendData { friendIndex = 77, friendName = "Tigers" }, true);
 		friends.AddFriend(FriendType.Accept, new FriendData { friendIndex = 77, friendName = "Tigers", btOnline = 1 }, true);
-		Assert.Same(asked, friends.RemoveFriend(FriendType.Respond, 77));
 
-		Assert.Null(friends.GetFriend(FriendType.Respond, 77));
 		Assert.Equal(1, friends.GetFriends(FriendType.Accept).Count);
 		Assert.True(friends.GetFriend(FriendType.Accept, 77).isOnline);
 	}

@@ -136,9 +136,10 @@ namespace GameServer
 
 		void Serve(TcpClient client, Dictionary<ushort, Handler> handlers)
 		{
-			Session session = new Session(client.GetStream());
 			try
 			{
+				// Inside the try: a Stop that closes the link before this thread starts ends it quietly.
+				Session session = new Session(client.GetStream());
 				ushort type;
 				byte enc;
 				byte[] body;

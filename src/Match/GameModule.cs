@@ -166,6 +166,9 @@ namespace Match
         // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
         bool aiSwung, hitSent;
         float swingTime;
+        // 공을 든 야수가 송구를 다시 정하는 간격 (초)과 다음 때
+        const float RETHROW_TIME = 2.0f;
+        float rethrowTime;
 
         protected bool isAI { get { return moduleType == PlayModuleType.SingleAI || moduleType == PlayModuleType.ClubOccupyAI; } }
 
@@ -210,6 +213,7 @@ namespace Match
 
                 case StateType.ThrowStart:
                     aiSwung = hitSent = false;
+                    rethrowTime = RETHROW_TIME;
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;
@@ -345,6 +349,14 @@ namespace Match
                     // 인정 2루타는 공이 죽었으므로 주자가 안전 진루를 마치면 끝.
                     if (gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.hitResult == HitResult.GroundDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
+                    // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 (직접 베이스로 뛰어 태그하러 간 외야수처럼)
+                    // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다
+                    else if (gameMgr.defenseAIMgr.BallCatchDone && gameMgr.defenseAIMgr.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE
+                        && gameMgr.ballMgr.ballType == BallType.CatchBall && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd() && stateTime >= rethrowTime)
+                    {
+                        rethrowTime = stateTime + RETHROW_TIME;
+                        gameMgr.defenseAIMgr.MakeDefenseSenario_ThrowBall();
+                    }
                     break;
 
                 case StateType.ThrowEnd:

@@ -199,7 +199,7 @@ public class AnimTests
 	public void An_AI_match_runs_through_every_pitch_to_its_final_score()
 	{
 		MatchSetup.SeasonAIMatch();
-		Random.InitState(11);
+		Random.InitState(22);   // a game where an outfielder runs in to tag and must throw the ball back
 
 		AppScene.Load(SceneType.GamePlayScene);
 		int pitches = 0;

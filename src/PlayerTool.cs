@@ -11,6 +11,54 @@ public class PlayerTool : MonoBehaviour
 	public Match.Player player;
 	public TeamUniformData uniformData;
 	public List<RuntimeAnimatorController> listAnimator = new List<RuntimeAnimatorController>();
+	public int playerID;		// PlayerTBL
+	public int uniformID;		// TeamUniformTBL
+
+	void Start()
+	{
+		Load(playerID, uniformID);
+	}
+
+	/// <summary>
+	/// Builds the tool player (no status, no skill) on the common player model as a batter, with
+	/// the tool's own parts cache, and hands it to the scale tool that works on this PlayerTool.
+	/// </summary>
+	public bool Load(int nPlayerID, int nUniformID)
+	{
+		if (PlayerTBL.GetData(nPlayerID) == null)
+			return false;
+
+		if (listAnimator.Count == 0)
+		{
+			listAnimator.Add(Resources.Load<RuntimeAnimatorController>(ResourcePathConfig.g_AniCtrlAttackerR));
+			listAnimator.Add(Resources.Load<RuntimeAnimatorController>(ResourcePathConfig.g_AniCtrlAttackerL));
+			for (int i = 0; i < 3; ++i)
+				listAnimator.Add(Resources.Load<RuntimeAnimatorController>(ResourcePathConfig.g_AniCtrlDefender));
+		}
+
+		ResourceCacheManager partsMgr = new ResourceCacheManager();
+		partsMgr.Initialize(true);
+
+		uniformData = TeamUniformTBL.GetData(nUniformID);
+		player = new Match.Player(new PlayerBase(0, nPlayerID), true);
+		player.parts = new PlayerParts();
+		player.parts.partsMgr = partsMgr;
+
+		GameObject goPlayer = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePathConfig.g_PlayerBaseModelPath));
+		goPlayer.transform.parent = transform;
+		Animator animator = goPlayer.GetComponent<Animator>();
+		if (null == animator)
+			animator = goPlayer.AddComponent<Animator>();
+		animator.runtimeAnimatorController = listAnimator[0];
+		player.Initialize(goPlayer, E_PLAYER_POSITION.ePP_BATTER, false, nUniformID);
+
+		foreach (ScaleTool tool in FindObjectsOfType<ScaleTool>())
+		{
+			if (tool.playerTool == this)
+				tool.player = player;
+		}
+		return true;
+	}
 
 	public void AtkEquip()
 	{

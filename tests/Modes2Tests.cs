@@ -202,4 +202,53 @@ public class Modes2ToolTests : IDisposable
 		Assert.Contains("210019", stadium.GetChild(0).name);
 		Assert.True(stadium.GetChild(0).gameObject.activeSelf);
 	}
+
+	// The scale tool's scene with its player tool set to a player of PlayerTBL: the tool player is built
+	// on the common model, whose bones the scale tool edits.
+	static ScaleTool LoadScaleToolScene()
+	{
+		Assert.True(AppData.Initialize());
+		PlayerLoop.AddScene("ScaleTool", new[] { typeof(ScaleTool) }, new[] { "Directional Light", "[Stadium]" });
+		SceneManager.LoadNow("ScaleTool");
+		ScaleTool tool = UnityEngine.Object.FindObjectOfType<ScaleTool>();
+		tool.playerTool.playerID = 10001;
+		PlayerLoop.RunFrames(1);
+		Assert.NotNull(tool.player);
+		return tool;
+	}
+
+	// 디버그 도구 ScaleTool: preset 1 of ScaleDataTBL scales the head bone of the tool player; the tool
+	// lists it as changed, and ResetScale returns it to the first recorded pose.
+	[Fact]
+	public void ScaleToolScalesABoneFromItsTableAndResetsIt()
+	{
+		ScaleTool tool = LoadScaleToolScene();
+		tool.SetScaleData(0, true);
+		tool.SetScaleData(1);
+		Transform head = tool.player.parts.hashBone["Bip001 Head"].transform;
+		Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), head.localScale);
+		Assert.Contains("Bip001 Head", tool.GetChangeBipedList());
+
+		tool.ResetScale();
+		Assert.Equal(Vector3.one, head.localScale);
+		Assert.Empty(tool.GetChangeBipedList());
+	}
+
+	// 디버그 도구 PlayerTool: the scale tool's batter motion puts the player tool's batter controller
+	// (under an override) on the model and plays the wait motion; stopping takes the controller off.
+	[Fact]
+	public void PlayerToolBatterMotionPlaysOnTheModelAndStops()
+	{
+		ScaleTool tool = LoadScaleToolScene();
+		tool.SetScaleData(0, true);
+		tool.SetAnimation(0);
+		Animator animator = tool.player.playerObject.GetComponent<Animator>();
+		AnimatorOverrideController over = Assert.IsType<AnimatorOverrideController>(animator.runtimeAnimatorController);
+		Assert.Same(tool.playerTool.listAnimator[0], over.runtimeAnimatorController);
+		PlayerLoop.RunFrames(1);
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("B_wait"));
+
+		tool.Play(false);
+		Assert.Null(animator.runtimeAnimatorController);
+	}
 }

@@ -44,7 +44,7 @@ public class PlayerTool : MonoBehaviour
 		player.parts = new PlayerParts();
 		player.parts.partsMgr = partsMgr;
 
-		GameObject goPlayer = (GameObject)Instantiate(Resources.Load<GameObject>(ResourcePathConfig.g_PlayerBaseModelPath));
+		GameObject goPlayer = Instantiate(Resources.Load<GameObject>(ResourcePathConfig.g_PlayerBaseModelPath));
 		goPlayer.transform.parent = transform;
 		Animator animator = goPlayer.GetComponent<Animator>();
 		if (null == animator)

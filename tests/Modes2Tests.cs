@@ -240,7 +240,6 @@ public class Modes2ToolTests : IDisposable
 	public void PlayerToolBatterMotionPlaysOnTheModelAndStops()
 	{
 		ScaleTool tool = LoadScaleToolScene();
-		tool.SetScaleData(0, true);
 		tool.SetAnimation(0);
 		Animator animator = tool.player.playerObject.GetComponent<Animator>();
 		AnimatorOverrideController over = Assert.IsType<AnimatorOverrideController>(animator.runtimeAnimatorController);

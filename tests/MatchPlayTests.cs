@@ -12,6 +12,7 @@ public class MatchPlayTests : OnlineTest
 	public override void Dispose()
 	{
 		SetPlayOptions(false);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, false);
 		base.Dispose();
 	}
 
@@ -24,10 +25,10 @@ public class MatchPlayTests : OnlineTest
 		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, on);
 	}
 
-	[Fact]
-	public void ASeasonMatchIsPlayedToItsEndAndTheResultBoardShowsWhatTheMatchRecorded()
+	// The login, the game modes, the season card, its first level and the season's Play: the match
+	// has started (the season's match of the user's team of this round is returned).
+	Season.MatchPlay StartSeasonMatch()
 	{
-		int exceptions = PlayerLoop.exceptionCount;
 		Login();
 		MainUI.GetUI<MainMenuSceneUI>(UI.MainMenuScene).OnClick_PlayMode();
 		GameModeItemUI card = null;
@@ -45,28 +46,39 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<SeasonMainUI>() != null, 30f));
 		SeasonManager seasonMgr = Singleton<SeasonManager>.Inst;
 		Season.MatchPlay userMatch = seasonMgr.GetUserMatchPlay();
-
-		// The user's pitcher by the pitch button that the catcher's lead shows: pressed, the gauge
-		// rises, released near its top.
 		SetPlayOptions(true);
 		Click("button_Play");
 		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null, 30f));
 		// The match waits for the server's answers where it needs them: its frames run as fast as they can.
 		PlayerLoop.minFrameMilliseconds = 0;
+		return userMatch;
+	}
+
+	// The user's pitcher by the pitch button that the catcher's lead shows: pressed, the gauge
+	// rises, released near its top. False when it is not the user's pitch.
+	static bool Pitch(Match.GameManager m)
+	{
+		if (m.GetGameState() != Match.StateType.PitchAndSteal || !m.defenseTeam.isControl)
+			return false;
+		MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
+		Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
+		pitcherUI.OnPressPitching();
+		PlayerLoop.RunFor(0.85f);
+		pitcherUI.OnReleasePitching();
+		return true;
+	}
+
+	[Fact]
+	public void ASeasonMatchIsPlayedToItsEndAndTheResultBoardShowsWhatTheMatchRecorded()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		Season.MatchPlay userMatch = StartSeasonMatch();
 		int pitches = 0;
 		float limit = Time.time + 3600f;
 		while (Match.Instance.gameMgr.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
 		{
-			Match.GameManager m = Match.Instance.gameMgr;
-			if (m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl)
-			{
-				MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
-				Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
-				pitcherUI.OnPressPitching();
-				PlayerLoop.RunFor(0.85f);
-				pitcherUI.OnReleasePitching();
+			if (Pitch(Match.Instance.gameMgr))
 				++pitches;
-			}
 			PlayerLoop.RunFrames(1);
 		}
 		Assert.True(Match.Instance.gameMgr.GetGameState() == Match.StateType.GameEnd, State());
@@ -126,6 +138,40 @@ public class MatchPlayTests : OnlineTest
 			PlayerLoop.RunFrames(3);
 		}
 		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<SeasonMainUI>() != null, 30f));
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The user's batter swings by the batter screen's swing button (zone batting on: the bat meets the
+	// ball where the strike zone's middle is), pressed as the pitch comes in so that the bat meets it in
+	// the middle of the contact zone. A swing that meets the ball sends it into the field.
+	[Fact]
+	public void TheUsersBatterSwingsByTheBatterScreenAndPutsTheBallInPlay()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, true);
+		int swings = 0;
+		float limit = Time.time + 3600f;
+		Match.GameManager m = Match.Instance.gameMgr;
+		while (!(m.gameInfo.isHit && m.ballMgr.ballType == BallType.HitBall) && m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
+		{
+			Pitch(m);
+			if (m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
+				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			{
+				MatchBatterUI batterUI = Object.FindObjectOfType<MatchBatterUI>();
+				Assert.True(batterUI.button_Swing.gameObject.activeInHierarchy);
+				batterUI.button_Swing.SendMessage("OnPress", true);
+				batterUI.button_Swing.SendMessage("OnPress", false);
+				Assert.True(m.gameInfo.isSwing);
+				++swings;
+			}
+			PlayerLoop.RunFrames(1);
+		}
+		// The bat met the ball: the contact moment sent the ball off the bat and the play went on in the field.
+		Assert.True(m.gameInfo.isHit && m.ballMgr.ballType == BallType.HitBall, State());
+		Assert.True(0 < swings);
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Control, 5f), State());
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 

@@ -163,7 +163,7 @@ namespace Match
 
         public LocalModule(PlayModuleType type) : base(type) { }
 
-        // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
+        // 이번 투구에서 스윙을 했는지 (AI, 사람), 타격(Hit) 이벤트를 보냈는지
         bool aiSwung, hitSent;
         float swingTime;
         // 공을 든 야수가 송구를 다시 정하는 간격 (초)과 다음 때
@@ -317,6 +317,12 @@ namespace Match
                             gameMgr.gameInterface.OnBunt(true);
                         else
                             gameMgr.gameInterface.OnSwing(true);
+                    }
+                    // 사람 타자의 스윙 (타격 버튼) 도 그 때부터 잰다.
+                    if (!aiSwung && gameInfo.isSwing && !gameMgr.attackTeam.isAI)
+                    {
+                        aiSwung = true;
+                        swingTime = Time.time;
                     }
                     // 스윙 클립의 타격 순간(스윙 시작 뒤 hitMotionTime 초) : Unity 에서는 클립 이벤트가 보내는 Hit
                     if (aiSwung && gameInfo.isHit && !hitSent && Time.time - swingTime >= Singleton<GameGlobal>.Inst.hitMotionTime)

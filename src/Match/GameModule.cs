@@ -163,7 +163,7 @@ namespace Match
 
         public LocalModule(PlayModuleType type) : base(type) { }
 
-        // 이번 투구에서 AI 스윙을 했는지, 타격(Hit) 이벤트를 보냈는지
+        // 이번 투구에서 스윙을 했는지 (AI, 사람), 타격(Hit) 이벤트를 보냈는지
         bool aiSwung, hitSent;
         float swingTime;
         // 공을 든 야수가 송구를 다시 정하는 간격 (초)과 다음 때
@@ -318,6 +318,12 @@ namespace Match
                         else
                             gameMgr.gameInterface.OnSwing(true);
                     }
+                    // 사람 타자의 스윙 (타격 버튼) 도 그 때부터 잰다.
+                    if (!aiSwung && gameInfo.isSwing && !gameMgr.attackTeam.isAI)
+                    {
+                        aiSwung = true;
+                        swingTime = Time.time;
+                    }
                     // 스윙 클립의 타격 순간(스윙 시작 뒤 hitMotionTime 초) : Unity 에서는 클립 이벤트가 보내는 Hit
                     if (aiSwung && gameInfo.isHit && !hitSent && Time.time - swingTime >= Singleton<GameGlobal>.Inst.hitMotionTime)
                     {
@@ -349,7 +355,8 @@ namespace Match
                     // 인정 2루타는 공이 죽었으므로 주자가 안전 진루를 마치면 끝.
                     if (gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.hitResult == HitResult.GroundDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
-                    // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 송구를 다시 정한다 (외야수는 투수에게 돌려준다)
+                    // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 (직접 베이스로 뛰어 태그하러 간 외야수처럼)
+                    // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다
                     else if (gameMgr.defenseAIMgr.BallCatchDone && gameMgr.defenseAIMgr.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE
                         && gameMgr.ballMgr.ballType == BallType.CatchBall && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd() && stateTime >= rethrowTime)
                     {

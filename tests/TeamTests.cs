@@ -240,9 +240,9 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.Equal(2, equips.equips.Count);
 	}
 
-	// The team uniform is put on roster 1.
+	// The team uniform is put on roster 1, then thrown away: the client's inventory holds none of it.
 	[Fact]
-	public void UniformIsPutOnTheRoster()
+	public void UniformIsPutOnTheRosterAndThrownAway()
 	{
 		Login();
 		ItemData uniform = Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.UNIFORM_ITEM);
@@ -252,5 +252,11 @@ public class TeamManageScreenTests : OnlineTest
 		List<Net.EquipInfo> result;
 		Assert.True(Net.GProtocol.OnRecv_A_EQUIP_UNIFORM(Answer(PROTOCOL_TYPE.A_EQUIP_UNIFORM), out result).isOK);
 		Assert.True(uniform.xEquipSlot[1]);
+
+		Assert.True(Net.GProtocol.OnSend_R_ITEM_DELETE(uniform.nUniqueID, uniform.nStackCount).isOK);
+		Net.ItemUseInfo deleted = null;
+		Assert.True(Net.GProtocol.OnRecv_A_ITEM_DELETE(Answer(PROTOCOL_TYPE.A_ITEM_DELETE), ref deleted).isOK);
+		Assert.Equal(0, deleted.remainCount);
+		Assert.Null(Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.UNIFORM_ITEM));
 	}
 }

@@ -135,6 +135,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_EQUIPEVENT_INFO, (s, b, e) => s.Send(PROTOCOL_TYPE.A_EQUIPEVENT_INFO, new BodyWriter().Byte(0)));
 			On(PROTOCOL_TYPE.R_EQUIP_UNIFORM, OnEquipUniform);
 			On(PROTOCOL_TYPE.R_UNEQUIP_UNIFORM, OnUnequipUniform);
+			On(PROTOCOL_TYPE.R_ITEM_DELETE, OnItemDelete);
 		}
 
 		/// <summary>
@@ -679,6 +680,30 @@ namespace GameServer
 		#endregion
 
 		#region Uniform
+
+		/// <summary>
+		/// An item thrown away (a uniform from the uniform screen): the count asked of the one held, none left takes it out.
+		/// </summary>
+		void OnItemDelete(Session session, BodyReader body, byte enc)
+		{
+			int uniqueID = body.Int();
+			int count = body.Int();
+
+			Account a = session.account;
+			Item item = a != null ? a.items.Find(i => i.uniqueID == uniqueID) : null;
+			if (item == null || count <= 0 || item.count < count)
+			{
+				session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, new BodyWriter().Byte(1));
+				return;
+			}
+			item.count -= count;
+			if (item.count == 0)
+			{
+				a.items.Remove(item);
+				a.uniformRosters.Remove(uniqueID);
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_DELETE, new BodyWriter().Byte(TEAM_OK).Int(uniqueID).Int(count).Int(item.count));
+		}
 
 		// The uniforms (inventory id) and the roster each goes on or off.
 		static List<KeyValuePair<int, byte>> ReadUniformAsks(BodyReader body)

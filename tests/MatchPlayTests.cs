@@ -172,6 +172,15 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(m.gameInfo.isHit && m.ballMgr.ballType == BallType.HitBall, State());
 		Assert.True(0 < swings);
 		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Control, 5f), State());
+		// The fielders field the ball (caught, thrown) and the at-bat ends: the recorder has its result.
+		Match.Player batter = m.attackTeam.curBatter;
+		int inning = m.gameInfo.inning;
+		Match.InningType half = m.gameInfo.inningType;
+		Match.GameSituationInfo result = null;
+		Assert.True(PlayerLoop.RunUntil(() => (result = m.gameSituation.FindFromDesc(batter.playerID, half)) != null && result.inning == inning
+			&& result.situation != Match.GameSituationType.SB && result.situation != Match.GameSituationType.CS, 60f), State());
+		Assert.Contains(result.situation, new[] { Match.GameSituationType.HIT, Match.GameSituationType.HIT_2B, Match.GameSituationType.HIT_3B,
+			Match.GameSituationType.HR, Match.GameSituationType.GO, Match.GameSituationType.AO, Match.GameSituationType.GDP, Match.GameSituationType.SF, Match.GameSituationType.E });
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 

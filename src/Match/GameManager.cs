@@ -1842,57 +1842,7 @@ namespace Match
                 }
                 else
                 {
-                    // Scans the ball spline from ratio 0.8 in steps of 0.005 for the first point
-                    // whose distance from the contact plane is at least aiHitTiming. It then backs
-                    // up one step and refines in fifths of a step.
-                    float maxRatio = 0.8f;
-                    float splineOffset = 0.005f;
-                    Vector3 position = new Vector3();
-                    float distance = 0.0f;
-
-                    for (int i = 0; i < 40; ++i)
-                    {
-                        // The scan falls back to 0.7 when it runs past the end of the spline or
-                        // matches on the very first sample. The i == 40 test can never be true
-                        // inside the loop.
-                        if (maxRatio >= 1.0f)
-                        {
-                            maxRatio = 0.7f;
-                            break;
-                        }
-
-                        position = ballMgr.splineBall.FindPosition(maxRatio);
-                        distance = Mathf.Abs(position.z - (GameConfigTBL.GetData(GameConfigType.ThrowDistance) - 1.0f));
-
-                        if (distance >= gameInfo.aiHitTiming)
-                        {
-                            if (i == 0 || i == 40)
-                            {
-                                maxRatio = 0.7f;
-                                break;
-                            }
-
-                            maxRatio -= splineOffset;
-                            for (int j = 0; j < 5; ++j)
-                            {
-                                position = ballMgr.splineBall.FindPosition(maxRatio);
-                                distance = Mathf.Abs(position.z - (GameConfigTBL.GetData(GameConfigType.ThrowDistance) - 1.0f));
-
-                                if (distance >= gameInfo.aiHitTiming)
-                                    break;
-
-                                maxRatio += (splineOffset / 5.0f);
-                            }
-                        }
-
-                        // This step also runs after refinement, so the ratio found ends about one
-                        // step past the crossing point.
-                        maxRatio += (splineOffset);
-                    }
-
-                    // Swing start ratio is the contact ratio minus the swing motion time scaled by
-                    // ball speed.
-                    gameInfo.hitRatio = maxRatio - Singleton<GameGlobal>.Inst.hitMotionTime / gameInfo.ballSpeed;
+                    CalcAIHitRatio();
                     playerMgr.OnSwing(gameInfo.hitIndicatorPos);
 
                     if (gameInfo.isFoul == true)
@@ -1927,6 +1877,64 @@ namespace Match
                     continue;
                 }
             }
+        }
+
+        /// <summary>
+        /// AI 타자의 스윙 시작 지점 (hitRatio) : 모든 AI 의 투구 계산과, 사람이 던진 공에 AI 가 스윙할 때.
+        /// </summary>
+        public void CalcAIHitRatio()
+        {
+            // Scans the ball spline from ratio 0.8 in steps of 0.005 for the first point
+            // whose distance from the contact plane is at least aiHitTiming. It then backs
+            // up one step and refines in fifths of a step.
+            float maxRatio = 0.8f;
+            float splineOffset = 0.005f;
+            Vector3 position = new Vector3();
+            float distance = 0.0f;
+
+            for (int i = 0; i < 40; ++i)
+            {
+                // The scan falls back to 0.7 when it runs past the end of the spline or
+                // matches on the very first sample. The i == 40 test can never be true
+                // inside the loop.
+                if (maxRatio >= 1.0f)
+                {
+                    maxRatio = 0.7f;
+                    break;
+                }
+
+                position = ballMgr.splineBall.FindPosition(maxRatio);
+                distance = Mathf.Abs(position.z - (GameConfigTBL.GetData(GameConfigType.ThrowDistance) - 1.0f));
+
+                if (distance >= gameInfo.aiHitTiming)
+                {
+                    if (i == 0 || i == 40)
+                    {
+                        maxRatio = 0.7f;
+                        break;
+                    }
+
+                    maxRatio -= splineOffset;
+                    for (int j = 0; j < 5; ++j)
+                    {
+                        position = ballMgr.splineBall.FindPosition(maxRatio);
+                        distance = Mathf.Abs(position.z - (GameConfigTBL.GetData(GameConfigType.ThrowDistance) - 1.0f));
+
+                        if (distance >= gameInfo.aiHitTiming)
+                            break;
+
+                        maxRatio += (splineOffset / 5.0f);
+                    }
+                }
+
+                // This step also runs after refinement, so the ratio found ends about one
+                // step past the crossing point.
+                maxRatio += (splineOffset);
+            }
+
+            // Swing start ratio is the contact ratio minus the swing motion time scaled by
+            // ball speed.
+            gameInfo.hitRatio = maxRatio - Singleton<GameGlobal>.Inst.hitMotionTime / gameInfo.ballSpeed;
         }
 
         public void PlayCheer()

@@ -308,8 +308,8 @@ namespace Match
                     break;
 
                 case StateType.Throw:
-                    // AI 타자는 공이 스윙 시작 지점(hitRatio)에 오면 PitchAndSteal 에서 정해 둔 스윙(번트)을 한다.
-                    if (isAI && (gameInfo.aiSwing || gameInfo.aiBunt) && !aiSwung && gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio)
+                    // AI 타자는 공이 스윙 시작 지점(hitRatio)에 오면 PitchAndSteal (사람이 던지면 ThrowWait) 에서 정해 둔 스윙(번트)을 한다.
+                    if (gameMgr.attackTeam.isAI && (gameInfo.aiSwing || gameInfo.aiBunt) && !aiSwung && gameMgr.ballMgr.pitchRatio >= gameInfo.hitRatio)
                     {
                         aiSwung = true;
                         swingTime = Time.time;
@@ -342,6 +342,13 @@ namespace Match
                 case StateType.ThrowWait:
                     // 정해진 투구 (사람이 고른 투구, 사람 타자에게 던지는 AI 투구) : 공의 길을 만들고 투구 모션으로
                     gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
+                    // 사람이 던진 공 : AI 타자는 칠지와 스윙 시작 지점을 정한다.
+                    if (gameMgr.attackTeam.isAI)
+                    {
+                        gameInfo.aiSwing = gameMgr.aiPlayerFunc.CalcAISwing(gameInfo.pitchRelease, gameMgr.ballMgr.splineZeroPos, gameMgr.attackTeam.curBatter.playerStatus.GetStatus(PlayerStatusType.B_BattingEye), gameInfo.ballCount, gameInfo.strikeCount, gameMgr.attackTeam.curBatter.isLeftHand);
+                        gameInfo.aiHitTiming = gameMgr.aiPlayerFunc.CalcAIHitTimming(gameInfo.pitchRelease);
+                        gameMgr.CalcAIHitRatio();
+                    }
                     gameMgr.SetGameState(StateType.ThrowStart);
                     break;
 

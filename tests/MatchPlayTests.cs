@@ -49,6 +49,7 @@ public class MatchPlayTests : OnlineTest
 		SetPlayOptions(true);
 		Click("button_Play");
 		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null, 30f));
+		Random.InitState(3);		// the same match each run
 		// The match waits for the server's answers where it needs them: its frames run as fast as they can.
 		PlayerLoop.minFrameMilliseconds = 0;
 		return userMatch;

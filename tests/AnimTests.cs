@@ -24,7 +24,7 @@ public class AnimTests
 		}
 	}
 
-	static GameManager StartAIGame(out GameObject light)
+	internal static GameManager StartAIGame(out GameObject light)
 	{
 		// the AI's pitches and swings draw on the engine's random numbers: the same game each run
 		Random.InitState(7);
@@ -48,7 +48,7 @@ public class AnimTests
 		return gm;
 	}
 
-	static void Frame()
+	internal static void Frame()
 	{
 		Match.Instance.Update();
 		Match.Instance.FixedUpdate();

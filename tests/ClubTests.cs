@@ -69,15 +69,7 @@ public class ClubVersusServerTests : System.IDisposable
 
 	NetworkAction Pump(NETWORK_ACTION kind)
 	{
-		for (int i = 0; i < 500; i++)
-		{
-			NetworkAction action = net.frameUpdate(i * 0.01f);
-			if (action != null && action.eAction == kind)
-				return action;
-			if (action == null)
-				System.Threading.Thread.Sleep(5);
-		}
-		throw new System.TimeoutException(kind.ToString());
+		return NetworkTests.Pump(net, kind);
 	}
 
 	PacketRead Answer(PROTOCOL_TYPE type)

@@ -64,28 +64,12 @@ public class MatchCoreTests
 	[Fact]
 	public void An_AI_game_of_two_season_teams_comes_to_its_first_pitch()
 	{
-		Assert.True(AppTables.Initialize());
-		Match.DataManager data = new Match.DataManager(Match.GameMode.Season);
-		Assert.True(data.Initialize());
-		data.SetModuleType(PlayModuleType.SingleAI);
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, 1));
-		Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Home, 2));
-		GameObject light = new GameObject("Directional Light");
-		light.AddComponent<Light>();
+		GameObject light = null;
 		try
 		{
-			Assert.True(Match.Instance.Initialize(data));
-			GameManager gm = Match.Instance.gameMgr;
-			for (int i = 0; i < 1000 && Match.Instance.isLoading; ++i) { Match.Instance.Loading(); PlayerLoop.Step(); }
-			gm.ChangeModule(data.moduleType, true);
-			gm.SetGameState(StateType.NormalGame);
-
-			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f)
-			{
-				Match.Instance.Update();
-				Match.Instance.FixedUpdate();
-				PlayerLoop.Step();
-			}
+			GameManager gm = AnimTests.StartAIGame(out light);
+			Match.DataManager data = Match.Instance.dataMgr;
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) AnimTests.Frame();
 
 			Assert.Equal(StateType.ThrowStart, gm.GetGameState());
 			Assert.Equal(1, gm.gameInfo.inning);
@@ -100,7 +84,7 @@ public class MatchCoreTests
 		finally
 		{
 			Match.Instance.Destroy();
-			Object.Destroy(light);
+			if (light != null) Object.Destroy(light);
 		}
 	}
 }

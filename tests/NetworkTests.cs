@@ -105,7 +105,7 @@ public class NetworkTests : IDisposable
 	}
 
 	// Runs the manager's frames until it hands over an action of the given kind.
-	static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
+	internal static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
 	{
 		for (int i = 0; i < 500; i++)
 		{

@@ -489,13 +489,7 @@ namespace Net
         /// </summary>
         bool IsRequest(Server server, ushort packetType)
         {
-            string name;
-            if (server == Get(SERVER_TYPE.CSERVER))
-                name = Enum.GetName(typeof(PROTOCOL_TYPE_CX), packetType);
-            else if (server == Get(SERVER_TYPE.ASERVER))
-                name = Enum.GetName(typeof(PROTOCOL_TYPE_AX), packetType);
-            else
-                name = Enum.GetName(typeof(PROTOCOL_TYPE), packetType);
+            string name = PacketName(server, packetType);
             return name != null && name.StartsWith("R_");
         }
 
@@ -504,14 +498,20 @@ namespace Net
         /// </summary>
         bool IsAnswer(Server server, ushort packetType)
         {
-            string name;
-            if (server == Get(SERVER_TYPE.CSERVER))
-                name = Enum.GetName(typeof(PROTOCOL_TYPE_CX), packetType);
-            else if (server == Get(SERVER_TYPE.ASERVER))
-                name = Enum.GetName(typeof(PROTOCOL_TYPE_AX), packetType);
-            else
-                name = Enum.GetName(typeof(PROTOCOL_TYPE), packetType);
+            string name = PacketName(server, packetType);
             return name == null || name.StartsWith("A_");
+        }
+
+        /// <summary>
+        /// 그 서버의 packet 이름 (서버마다 packet 번호가 겹친다).
+        /// </summary>
+        string PacketName(Server server, ushort packetType)
+        {
+            if (server == Get(SERVER_TYPE.CSERVER))
+                return Enum.GetName(typeof(PROTOCOL_TYPE_CX), packetType);
+            if (server == Get(SERVER_TYPE.ASERVER))
+                return Enum.GetName(typeof(PROTOCOL_TYPE_AX), packetType);
+            return Enum.GetName(typeof(PROTOCOL_TYPE), packetType);
         }
 
         void Receive(Server server, SERVER_TYPE type, float fNow)

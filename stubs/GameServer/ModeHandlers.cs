@@ -193,10 +193,7 @@ namespace GameServer
 		void OnCollectionReward(Session session, BodyReader body, byte enc)
 		{
 			int collectionUID = body.Int();
-			int count = body.Byte();
-			List<int> cardUIDs = new List<int>();
-			for (int i = 0; i < count; ++i)
-				cardUIDs.Add(body.Int());
+			List<int> cardUIDs = ReadInts(body);
 
 			byte result = CollectionReward(session.account, collectionUID, cardUIDs);
 			BodyWriter w = new BodyWriter().Byte(result);
@@ -407,10 +404,7 @@ namespace GameServer
 		/// </summary>
 		void OnDailyMissionReward(Session session, BodyReader body, byte enc)
 		{
-			int count = body.Byte();
-			List<int> asked = new List<int>();
-			for (int i = 0; i < count; ++i)
-				asked.Add(body.Int());
+			List<int> asked = ReadInts(body);
 
 			Account a = session.account;
 			List<int> paid = new List<int>();

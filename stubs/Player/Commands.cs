@@ -17,8 +17,8 @@ class Commands
 	public bool Run(string line)
 	{
 		try { return RunCommand(line); }
-		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-		catch (Exception e) { Debug.LogException(e); }
+		catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException ?? e); }
+		catch (Exception e) { UnityEngine.Debug.LogException(e); }
 		return true;
 	}
 

@@ -82,6 +82,16 @@ public class ClubCreateBoxUI : UIBase
 			uiBox.onOK = OnOK;
 			uiBox.onCancel = OnCancel;
 		}
+		// Each page readies itself once and shows only while it is the box's state.
+		for (State s = State.CreateMain; s < State.Max; s++)
+		{
+			UIBase page = GetStateUI(s);
+			if (page != null)
+			{
+				page.Init();
+				page.SetActive(false);
+			}
+		}
 		base.Init();
 	}
 

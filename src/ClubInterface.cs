@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// What the club boxes ask of the club (news feed pages, notices, another club's members) and the
-/// refresh of the club screen after the club's data changed; requests go to the server for the
-/// user's club, the answers come back through the club scene's protocol.
+/// What the club boxes ask of the club (news feed pages, notices, another club's members, a
+/// member's menu) and the refresh of the club screen after the club's data changed; requests go
+/// to the server for the user's club, the answers come back through the club scene's protocol.
 /// </summary>
 public static class ClubInterface
 {
@@ -28,6 +28,33 @@ public static class ClubInterface
 	public static void OnMemberView(int clubKey)
 	{
 		Net.GProtocol.OnSend_R_CLUB_MEMBER_LIST(clubKey);
+	}
+
+	/// <summary>
+	/// What a member list row's menu asks of any club's member: the member's info, the lineup
+	/// view and a friend request (withdrawing and appointing are the club house's own).
+	/// </summary>
+	public static void OnMemberControll(ClubMemberControllMenuType type, Club.User user)
+	{
+		switch (type)
+		{
+			case ClubMemberControllMenuType.Detail:			Net.GProtocol.OnSend_R_CLUB_MEMBER_INFO(user.userKey); break;
+			case ClubMemberControllMenuType.LineupView:		Singleton<DataGlobalProtocol>.Inst.OnSend_R_USER_LINEUP(user.userKey, (byte)user.divisionNo); break;
+			case ClubMemberControllMenuType.FriendRequest:	Net.GProtocol.OnSend_R_FRIEND_REQUEST(user.userName); break;
+		}
+	}
+
+	/// <summary>
+	/// The info box of the user's club, on its tab (0 the level-up rewards, 1 the occupation's
+	/// rank rewards).
+	/// </summary>
+	public static void OpenInfo(int startTab)
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		ClubInfomationBoxUI.SetInfo info = new ClubInfomationBoxUI.SetInfo();
+		info.myClubBase = clubMgr.clubBase;
+		info.startTab = startTab;
+		ClubInfomationBoxUI.Open(info);
 	}
 
 	public static void RefreshMainScene()

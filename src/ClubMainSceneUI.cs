@@ -2,8 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The club house of a member: the club's card and money, its member list, the daily check and
-/// the donation buttons, a button to the club occupation and one back to the club search.
+/// The club house of a member: the club's card and money, its member list (each row with its
+/// member menu), the requests to join it, the daily check and the donation buttons, the club's
+/// setup, level up, info and quit buttons, a button to the club occupation and one back to the
+/// club search.
 /// </summary>
 public class ClubMainSceneUI : UIBase
 {
@@ -14,11 +16,20 @@ public class ClubMainSceneUI : UIBase
 	[SerializeField] UILabel			label_DailyCheck;
 	[SerializeField] UIButton			button_DailyCheck;
 	[SerializeField] UIButton			button_Donate;
+	[SerializeField] Unit.ScrollViewUI	unit_JoinList;
+	[SerializeField] UILabel			label_JoinRecvCount;
 
 	public Action	onDailyCheck	{ get; set; }
 	public Action	onDonate		{ get; set; }
 	public Action	onSearch		{ get; set; }
 	public Action	onOccupy		{ get; set; }
+	public Action	onSetup			{ get; set; }
+	public Action	onLevelUp		{ get; set; }
+	public Action	onQuit			{ get; set; }
+	public Action	onJoinRecv		{ get; set; }
+	public Action<ClubMemberControllMenuType, int>	onMemberControll	{ get; set; }
+	public Action<Club.User>	onJoinConfirm	{ get; set; }
+	public Action<Club.User>	onJoinDeny		{ get; set; }
 
 	ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
@@ -26,6 +37,7 @@ public class ClubMainSceneUI : UIBase
 	{
 		base.Init();
 		if (unit_MemberList != null) unit_MemberList.Init();
+		if (unit_JoinList != null) unit_JoinList.Init();
 	}
 
 	public void Apply()
@@ -41,6 +53,7 @@ public class ClubMainSceneUI : UIBase
 		UIUtil.SetButtonEnable(button_DailyCheck, !isCheck);
 
 		ApplyMembers();
+		ApplyJoinRequests();
 	}
 
 	void ApplyMembers()
@@ -56,10 +69,49 @@ public class ClubMainSceneUI : UIBase
 			ClubMemberControllItemUI item = unit_MemberList.AddItem<ClubMemberControllItemUI>();
 			if (item == null) break;
 			item.Init();
-			item.Apply(members[i]);
+			item.Apply(clubMgr.myMemberInfo, members[i]);
+			item.onControll = onMemberControll;
 		}
 		unit_MemberList.Reposition();
 		unit_MemberList.ResetPosition();
+	}
+
+	/// <summary>
+	/// The requests to join that a member who may confirm them asked for, one row each.
+	/// </summary>
+	void ApplyJoinRequests()
+	{
+		UIUtil.SetLabel(label_JoinRecvCount, clubMgr.joinRecvCount.ToString());
+		if (unit_JoinList == null) return;
+		unit_JoinList.RemoveAll();
+		for (int i = 0; i < clubMgr.waitingUsers.length; i++)
+		{
+			ClubJoinRecvItemUI item = unit_JoinList.AddItem<ClubJoinRecvItemUI>();
+			if (item == null) break;
+			item.Apply(clubMgr.waitingUsers[i]);
+			item.onConfirm = onJoinConfirm;
+			item.onDeny = onJoinDeny;
+		}
+		unit_JoinList.Reposition();
+	}
+
+	/// <summary>
+	/// The club's info box on its level-up rewards.
+	/// </summary>
+	public void OnClickInfo()
+	{
+		ClubInterface.OpenInfo(0);
+	}
+
+	public void OnClickSetup()		{ OnClick(onSetup); }
+	public void OnClickLevelUp()	{ OnClick(onLevelUp); }
+	public void OnClickQuit()		{ OnClick(onQuit); }
+	public void OnClickJoinRecv()	{ OnClick(onJoinRecv); }
+
+	void OnClick(Action action)
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		if (action != null) action();
 	}
 
 	public void OnClickDailyCheck()

@@ -32,11 +32,12 @@ public class ClubMenuListItemUI : UIBase
 	public bool						isSelect	{ get; private set; }
 	public Action<IMenuItemData>	onAction	{ get; set; }
 
-	public override void Init()
+	// The menu makes its items from the prefab and hands them their data only: each wires its
+	// own button.
+	void Awake()
 	{
 		if (btn_Item != null)
 			EventDelegate.Set(btn_Item.onClick, OnClick);
-		base.Init();
 	}
 
 	public void Apply(IMenuItemData _data)

@@ -49,6 +49,14 @@ public class ClubOccupyMainSceneUI : UIBase
 	}
 
 	/// <summary>
+	/// The club's info box on its occupation rank rewards.
+	/// </summary>
+	public void OnClickInfo()
+	{
+		ClubInterface.OpenInfo(1);
+	}
+
+	/// <summary>
 	/// The fields of one stadium : each field's name and how many clubs play on it.
 	/// </summary>
 	public void ApplyFields(Club.Occupy occupy)

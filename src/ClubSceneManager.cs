@@ -45,6 +45,17 @@ public class ClubSceneManager : ISubSceneManager
 		return true;
 	}
 
+	/// <summary>
+	/// Leaves every sub-scene for the one given (the user's club is gone: back to the search).
+	/// </summary>
+	public bool Change(ClubSubScene.Type type)
+	{
+		if (null != top)
+			top.Exit();
+		stack.Clear();
+		return Push(type);
+	}
+
 	public bool Pop()
 	{
 		if (0 == stack.Count)

@@ -3,9 +3,10 @@ using Net;
 
 /// <summary>
 /// While the club scene is alive it owns the network receive callback: the answers to the club
-/// search, creation, member list, daily check, donation and occupation update the club manager and refresh
-/// the sub-scene on top; a finished join moves the user into the club house. Anything else goes
-/// to GlobalProtocol.
+/// search, creation, member list, member menus, join requests, setup, level up, daily check,
+/// donation and occupation update the club manager and refresh the sub-scene on top; a finished
+/// join moves the user into the club house, a quit back to the search. Anything else goes to
+/// GlobalProtocol.
 /// </summary>
 public class ClubSceneProtocol : SceneProtocol<ClubScene>
 {
@@ -25,6 +26,18 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO:		OnRecv_A_CLUB_OCCUPY_INFO(reader);		break;
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_DETAIL:	OnRecv_A_CLUB_OCCUPY_DETAIL(reader);	break;
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST:	OnRecv_A_CLUB_OCCUPY_REGIST(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_MEMBER_INFO:		OnRecv_A_CLUB_MEMBER_INFO(reader);		break;
+			case PROTOCOL_TYPE.A_CLUB_MEMBER_EXPEL:		OnRecv_A_CLUB_MEMBER_EXPEL(reader);		break;
+			case PROTOCOL_TYPE.A_CLUB_MEMBER_LEVEL_CHANGE:	RefreshMain(GProtocol.OnRecv_A_CLUB_MEMBER_LEVEL_CHANGE(reader));	break;
+			case PROTOCOL_TYPE.A_CLUB_JOIN_RECV_INFO:	OnRecv_A_CLUB_JOIN_RECV_INFO(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM:	OnRecv_A_CLUB_JOIN_RECV_CONFIRM(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_JOIN_RECV_DENY:	RefreshMain(GProtocol.OnRecv_A_CLUB_JOIN_RECV_DENY(reader));	break;
+			case PROTOCOL_TYPE.A_CLUB_INFO_CHANGE:		OnRecv_A_CLUB_INFO_CHANGE(reader);		break;
+			case PROTOCOL_TYPE.A_CLUB_LEVEL_UP:			RefreshMain(GProtocol.OnRecv_A_CLUB_LEVELUP(reader));	break;
+			case PROTOCOL_TYPE.A_CLUB_MONEY_DONATION_INFO:	OnRecv_A_CLUB_MONEY_DONATION_INFO(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_QUIT:				OnRecv_A_CLUB_QUIT(reader);				break;
+			case PROTOCOL_TYPE.A_CLUB_JOIN_SEND_INFO:	OnRecv_A_CLUB_JOIN_SEND_INFO(reader);	break;
+			case PROTOCOL_TYPE.A_CLUB_JOIN_SEND_CANCEL:	OnRecv_A_CLUB_JOIN_SEND_CANCEL(reader);	break;
 			default:									GlobalProtocol.OnRecvMessage(pType, reader);	break;
 		}
 	}
@@ -39,6 +52,22 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 		ClubMainScene main = Top<ClubMainScene>();
 		if (main != null) main.Refresh();
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);
+	}
+
+	/// <summary>
+	/// A refused club request is told with the server's code; the club house shows what it holds.
+	/// </summary>
+	void RefreshMain(Result result)
+	{
+		if (result.server != 0)
+			MessageUI.Active(string.Format("{0} ({1})", Manage.Utility.GetString(970093), result.server), 1.5f);
+		RefreshMain();
+	}
+
+	ClubSearchClubListUI SearchList()
+	{
+		ClubSearchScene top = Top<ClubSearchScene>();
+		return (top != null && top.subSceneUI != null) ? top.subSceneUI.uiClubList : null;
 	}
 
 	/// <summary>
@@ -127,11 +156,124 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 		RefreshMain();
 	}
 
+	/// <summary>
+	/// The user's own club refreshes the club house; another club's members (a search row's
+	/// Members) are shown on the search.
+	/// </summary>
 	void OnRecv_A_CLUB_MEMBER_LIST(PacketRead reader)
 	{
 		MemberListInfo info;
 		GProtocol.OnRecv_A_CLUB_MEMBER_LIST(reader, out info);
+		ClubSearchClubListUI list = SearchList();
+		if (info != null && list != null && !(clubMgr.isJoin && clubMgr.clubBase.clubKey == info.clubKey))
+			list.ApplyMembers(info);
 		RefreshMain();
+	}
+
+	void OnRecv_A_CLUB_MEMBER_INFO(PacketRead reader)
+	{
+		MemberWeeklyInfos infos = null;
+		RefreshMain(GProtocol.OnRecv_A_CLUB_MEMBER_INFO(reader, ref infos));
+	}
+
+	void OnRecv_A_CLUB_MEMBER_EXPEL(PacketRead reader)
+	{
+		string userName;
+		int userKey;
+		Result result = GProtocol.OnRecv_A_CLUB_MEMBER_EXPEL(reader, out userName, out userKey);
+		if (result.server == 0)
+			clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
+		RefreshMain(result);
+	}
+
+	void OnRecv_A_CLUB_JOIN_RECV_INFO(PacketRead reader)
+	{
+		byte pageNO;
+		RefreshMain(GProtocol.OnRecv_A_CLUB_JOIN_RECV_INFO(reader, out pageNO));
+	}
+
+	void OnRecv_A_CLUB_JOIN_RECV_CONFIRM(PacketRead reader)
+	{
+		int userKey;
+		Result result = GProtocol.OnRecv_A_CLUB_JOIN_RECV_CONFIRM(reader, out userKey);
+		if (result.server == 0)
+			clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
+		RefreshMain(result);
+	}
+
+	void OnRecv_A_CLUB_INFO_CHANGE(PacketRead reader)
+	{
+		int useCash = 0, useMoney = 0;
+		RefreshMain(GProtocol.OnRecv_A_CLUB_INFO_CHANGE(reader, ref useCash, ref useMoney));
+	}
+
+	/// <summary>
+	/// Each member's row shows what the member has donated.
+	/// </summary>
+	void OnRecv_A_CLUB_MONEY_DONATION_INFO(PacketRead reader)
+	{
+		ClubDonateInfo info;
+		System.Collections.Generic.List<Club.User> donors;
+		GProtocol.OnRecv_A_CLUB_MONEY_DONATE_INFO(reader, out info, out donors);
+		foreach (Club.User donor in donors)
+		{
+			Club.User member = clubMgr.members.Find(donor.userKey);
+			if (member != null) member.donateMoney = donor.donateMoney;
+		}
+		RefreshMain();
+	}
+
+	/// <summary>
+	/// The user has left the club: back to the search (a refusal is told in the club house).
+	/// </summary>
+	void OnRecv_A_CLUB_QUIT(PacketRead reader)
+	{
+		int clubKey;
+		Result result = GProtocol.OnRecv_A_CLUB_QUIT(reader, out clubKey);
+		if (result.server != 0 || scene == null)
+		{
+			RefreshMain(result);
+			return;
+		}
+		MainTopUI.RefreshClubInfo();
+		scene.sceneMgr.Change(ClubSubScene.Type.Search);
+	}
+
+	/// <summary>
+	/// The clubs the user asked to join (the search's JoinSend state) take the list's place.
+	/// </summary>
+	void OnRecv_A_CLUB_JOIN_SEND_INFO(PacketRead reader)
+	{
+		SearchResultInfo info;
+		GProtocol.OnRecv_A_CLUB_JOIN_SEND_INFO(reader, out info);
+		if (info != null)
+		{
+			clubMgr.searchInfo.lstResult = info.lstSearch;
+			clubMgr.searchInfo.joinSendCount = info.joinSendCount;
+			clubMgr.searchInfo.isLastPage = true;
+		}
+		ClubSearchScene top = Top<ClubSearchScene>();
+		if (top != null) top.Refresh();
+	}
+
+	/// <summary>
+	/// A request taken back: its club's row offers the join again (in the JoinSend state it
+	/// leaves the list).
+	/// </summary>
+	void OnRecv_A_CLUB_JOIN_SEND_CANCEL(PacketRead reader)
+	{
+		int clubKey;
+		Result result = GProtocol.OnSend_A_CLUB_JOIN_SEND_CANCEL(reader, out clubKey);
+		Club.SearchInfo search = clubMgr.searchInfo;
+		if (result.server == 0 && search.lstResult != null)
+		{
+			search.lstResult.ForEach(c => { if (c.clubKey == clubKey) c.isWait = false; });
+			if (search.searchState == Club.SearchInfo.SearchState.JoinSend)
+				search.lstResult.RemoveAll(c => c.clubKey == clubKey);
+			search.joinSendCount = Mathf.Max(0, search.joinSendCount - 1);
+		}
+		ClubSearchScene top = Top<ClubSearchScene>();
+		if (top != null) top.Refresh();
 	}
 
 	void OnRecv_A_CLUB_ATTENDANCE_RECV(PacketRead reader)
@@ -151,7 +293,10 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 		ClubDonateRewardInfo info;
 		Result result = GProtocol.OnRecv_A_CLUB_MONEY_DONATE(reader, out info);
 		if (result.server == 0)
+		{
 			MessageUI.Active(Manage.Utility.GetStringFormat(970082, info.rewardClubPoint, info.rewardClubExp), 1.5f);
+			GProtocol.OnSend_R_CLUB_MONEY_DONATE_INFO();
+		}
 		else
 			MessageUI.Active(970084, 1.5f);
 		RefreshMain();

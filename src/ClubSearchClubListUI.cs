@@ -3,15 +3,19 @@ using System.Collections.Generic;
 using Club;
 
 /// <summary>
-/// The clubs found by the club search, one row each, with the button for the next page.
+/// The clubs found by the club search (or, in the JoinSend state, the clubs the user asked to
+/// join), one row each, with the button for the next page; a row's Members shows that club's
+/// members below, each row with its member menu.
 /// </summary>
 public class ClubSearchClubListUI : UIBase
 {
 	[SerializeField] UIGrid		grid_List;
 	[SerializeField] UIButton	button_NextPage;
 	[SerializeField] GameObject	go_Empty;
+	[SerializeField] Unit.ScrollViewUI	unit_MemberList;
 
 	List<ClubSearchListItemUI>	lstItems = new List<ClubSearchListItemUI>();
+	MemberListInfo				members;
 
 	public SearchInfo searchInfo { get { return Singleton<ClubManager>.Inst.searchInfo; } }
 
@@ -20,6 +24,7 @@ public class ClubSearchClubListUI : UIBase
 		if (button_NextPage != null)
 			EventDelegate.Set(button_NextPage.onClick, OnClickNextPage);
 		base.Init();
+		if (unit_MemberList != null) unit_MemberList.Init();
 	}
 
 	public override void Clear()
@@ -49,6 +54,7 @@ public class ClubSearchClubListUI : UIBase
 			ClubSearchListItemUI item = UIBase.MakeUI<ClubSearchListItemUI>(goRoot, new UIResc("Club/ClubSearchListItemUI"));
 			if (item == null)
 				break;
+			item.onEnterCancel = OnEnterCancel;
 			lstItems.Add(item);
 		}
 
@@ -70,5 +76,53 @@ public class ClubSearchClubListUI : UIBase
 	{
 		if (searchInfo != null)
 			searchInfo.OnNextPage();
+	}
+
+	/// <summary>
+	/// The list's states (SearchInfo.SearchState): the clubs searched, or those the user asked.
+	/// </summary>
+	public void OnClickSearch()
+	{
+		AppSound.PlayUISound(UIEffectSound.MenuSelect);
+		searchInfo.OnDefault();
+	}
+
+	public void OnClickJoinSend()
+	{
+		AppSound.PlayUISound(UIEffectSound.MenuSelect);
+		searchInfo.searchState = SearchInfo.SearchState.JoinSend;
+		Net.GProtocol.OnSend_R_CLUB_JOIN_SEND_INFO();
+	}
+
+	void OnEnterCancel(ClubBase club)
+	{
+		Net.GProtocol.OnSend_R_CLUB_JOIN_SEND_CANCEL(club.clubKey);
+	}
+
+	/// <summary>
+	/// Another club's members, as its member list shows them to a user outside it.
+	/// </summary>
+	public void ApplyMembers(MemberListInfo info)
+	{
+		members = info;
+		if (unit_MemberList == null) return;
+		unit_MemberList.RemoveAll();
+		foreach (User user in info.users)
+		{
+			ClubMemberControllItemUI item = unit_MemberList.AddItem<ClubMemberControllItemUI>();
+			if (item == null) break;
+			item.Init();
+			item.Apply(null, user);
+			item.onControll = OnMemberControll;
+		}
+		unit_MemberList.Reposition();
+		unit_MemberList.ResetPosition();
+	}
+
+	void OnMemberControll(ClubMemberControllMenuType type, int userKey)
+	{
+		User user = (members != null) ? members.users.Find(u => u.userKey == userKey) : null;
+		if (user != null)
+			ClubInterface.OnMemberControll(type, user);
 	}
 }

@@ -328,7 +328,7 @@ public class ClubOccupyTests : OnlineTest
 {
 	public ClubOccupyTests() : base(typeof(ClubScene)) { }
 
-	static T Top<T>() where T : ClubSubScene
+	internal static T Top<T>() where T : ClubSubScene
 	{
 		ClubScene scene = AppScene.scene as ClubScene;
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
@@ -346,7 +346,7 @@ public class ClubOccupyTests : OnlineTest
 		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
 		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
 		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_MYCLUB_INFO), 30f));
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
 
@@ -367,5 +367,148 @@ public class ClubOccupyTests : OnlineTest
 		Assert.True(occupy.At(stadiums[2]).isUserOccupy);
 		Assert.Equal(1, occupy.At(stadiums[2]).joinCount);
 		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP), clubMgr.clubBase.clubPoint);
+	}
+}
+
+// The club's management from the club scene: a leader's club takes join requests, its members are
+// appointed and withdrawn through their rows' menus; a member of another club quits it, sees a club's
+// members from the search and takes a join request back.
+public class ClubManagementTests : OnlineTest
+{
+	public ClubManagementTests() : base(typeof(ClubScene)) { }
+
+	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
+
+	static T Find<T>(System.Predicate<T> match) where T : UnityEngine.Object
+	{
+		return System.Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match);
+	}
+
+	// A member row's menu entry, chosen as a user opens the menu and taps it.
+	static void Menu(string userName, ClubMemberControllMenuType type)
+	{
+		ClubMemberControllItemUI row = Find<ClubMemberControllItemUI>(r => r.currUser.userName == userName);
+		row.OnOpenControllMenu();
+		System.Array.Find(row.GetComponentsInChildren<ClubMemberControllMenuItemUI>(), i => i.controllType == type).OnControll();
+	}
+
+	static Club.User Member(System.Predicate<Club.User> match)
+	{
+		for (int i = 0; i < clubMgr.members.length; i++)
+			if (match(clubMgr.members[i])) return clubMgr.members[i];
+		return null;
+	}
+
+	static bool Answered(PROTOCOL_TYPE request)
+	{
+		return PlayerLoop.RunUntil(() => !Packet.IsLock(request), 30f);
+	}
+
+	void EnterSearch()
+	{
+		Login();
+		AppScene.Load(SceneType.ClubScene);
+		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
+	}
+
+	[Fact]
+	public void ALeaderTakesJoinRequestsAppointsAndWithdrawsMembersAsTheAuthorityTableAllows()
+	{
+		EnterSearch();
+		long gold = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD);
+		UnityEngine.Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
+		GameObject.Find("input_Name").GetComponent<UIInput>().value = "Rookies";
+		ClubCreateBoxUI.current.OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
+		ClubCreateBoxUI.current.OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null, 30f));
+
+		// the setup box: a description and joins by approval, for the gold of the change table
+		ClubMainSceneUI house = UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>();
+		house.OnClickSetup();
+		GameObject.Find("input_Desc").GetComponent<UIInput>().value = "We play hard";
+		Find<ClubMenuListItemUI>(i => i.data.name == Club.Utility.GetJoinTypeName(Club.JoinType.Approval)).OnClick();
+		ClubCreateBoxUI.current.OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.joinType == Club.JoinType.Approval, 30f));
+		Assert.Equal("We play hard", clubMgr.clubBase.description);
+		Assert.Equal(gold - GameServer.GameServer.CLUB_FOUND_GOLD - GameServer.GameServer.CLUB_CHANGE_GOLD, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
+
+		// the players asking to join the club: one taken in, one turned down
+		house.OnClickJoinRecv();
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ClubJoinRecvItemUI>().Length == 3, 30f));
+		Find<ClubJoinRecvItemUI>(r => r.user.userName == "Free Agent 1").OnClickConfirm();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.members.length == 2, 30f));
+		Find<ClubJoinRecvItemUI>(r => r.user.userName == "Free Agent 2").OnClickDeny();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.waitingUsers.length == 1 && clubMgr.joinRecvCount == 1, 30f));
+		Find<ClubJoinRecvItemUI>(r => r.user.userName == "Free Agent 3").OnClickConfirm();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.members.length == 3, 30f));
+
+		// appointing: a level up each time, while the level has room (one head coach)
+		Club.User first = Member(u => u.userName == "Free Agent 1");
+		Menu(first.userName, ClubMemberControllMenuType.ModifyAuth);
+		Assert.True(PlayerLoop.RunUntil(() => first.authLevel == ClubMemberLevel.Coach, 30f));
+		Menu(first.userName, ClubMemberControllMenuType.ModifyAuth);
+		Assert.True(PlayerLoop.RunUntil(() => first.authLevel == ClubMemberLevel.HeadCoach, 30f));
+		Club.User third = Member(u => u.userName == "Free Agent 3");
+		Menu(third.userName, ClubMemberControllMenuType.ModifyAuth);
+		Assert.True(PlayerLoop.RunUntil(() => third.authLevel == ClubMemberLevel.Coach, 30f));
+		Menu(third.userName, ClubMemberControllMenuType.ModifyAuth);
+		Assert.True(Answered(PROTOCOL_TYPE.R_CLUB_MEMBER_LEVEL_CHANGE));
+		Assert.Equal(ClubMemberLevel.Coach, third.authLevel);
+
+		// a manager with members does not leave; withdrawing costs club points the club must have
+		house.OnClickQuit();
+		Assert.True(Answered(PROTOCOL_TYPE.R_CLUB_QUIT));
+		Assert.True(clubMgr.isJoin);
+		Menu(third.userName, ClubMemberControllMenuType.Withdraw);
+		Assert.True(Answered(PROTOCOL_TYPE.R_CLUB_MEMBER_EXPEL));
+		Assert.Equal(3, clubMgr.members.length);
+		house.OnClickDailyCheck();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
+		Menu(third.userName, ClubMemberControllMenuType.Withdraw);
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.members.length == 2, 30f));
+		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - GameServer.GameServer.CLUB_KICK_CP, clubMgr.clubBase.clubPoint);
+		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
+	}
+
+	[Fact]
+	public void AMemberWithoutTheAuthorityIsRefusedQuitsSeesAClubsMembersAndTakesARequestBack()
+	{
+		EnterSearch();
+		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
+		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && clubMgr.members.length == 6, 30f));
+
+		// an athlete's menu of its manager offers no withdrawing or appointing; asked anyway, the server refuses
+		Club.User manager = Member(u => u.authLevel == ClubMemberLevel.Manager);
+		ClubMemberControllItemUI row = Find<ClubMemberControllItemUI>(r => r.currUser == manager);
+		row.OnOpenControllMenu();
+		Assert.DoesNotContain(row.GetComponentsInChildren<ClubMemberControllMenuItemUI>(), i => i.controllType == ClubMemberControllMenuType.Withdraw || i.controllType == ClubMemberControllMenuType.ModifyAuth);
+		Club.User other = Member(u => u.authLevel == ClubMemberLevel.Athlete && u.userKey != Singleton<UserBase>.Inst.nUserKey);
+		Net.GProtocol.OnSend_R_CLUB_MEMBER_LEVEL_CHANGE((byte)ClubMemberLevel.Athlete, other.userKey, (byte)ClubMemberLevel.Coach);
+		Assert.True(Answered(PROTOCOL_TYPE.R_CLUB_MEMBER_LEVEL_CHANGE));
+		Assert.Equal(ClubMemberLevel.Athlete, other.authLevel);
+
+		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickQuit();
+		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null, 30f));
+		Assert.False(clubMgr.isJoin);
+
+		// a search row's members: that club's, each row with its menu
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 4, 30f));
+		Find<ClubSearchListItemUI>(r => r.isActive && r.GetComponentInChildren<UILabel>().text == "Seoul Sluggers").OnClickMembers();
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ClubMemberControllItemUI>().Length == 3, 30f));
+		Assert.NotNull(Find<ClubMemberControllItemUI>(r => r.currUser.userName == "Seoul 1"));
+
+		// a request to the club that approves joins, listed with the user's requests and taken back
+		int busan = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Busan Breakers");
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[busan].OnClickEnter();
+		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		ClubSearchClubListUI list = UnityEngine.Object.FindObjectOfType<ClubSearchClubListUI>();
+		list.OnClickJoinSend();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 1 && clubMgr.searchInfo.lstResult[0].isWait, 30f));
+		UnityEngine.Object.FindObjectOfType<ClubSearchListItemUI>().OnClickEnter();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 0, 30f));
+		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
 	}
 }

@@ -25,11 +25,13 @@ namespace Unit
 		}
 
 		/// <summary>
-		/// A new item at the end of the list; null when the list has no pool or prefab.
+		/// A new item at the end of the list (its pool made at the first, as Init makes it); null
+		/// when the list has no grid or prefab.
 		/// </summary>
 		public T AddItem<T>() where T : Component
 		{
-			if (pool == null || grid == null) return null;
+			if (grid == null) return null;
+			MakeGameObjectPool(1, 1);
 
 			GameObject go = pool.AddChild(grid.gameObject);
 			if (go == null) return null;

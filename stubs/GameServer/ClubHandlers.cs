@@ -1,5 +1,5 @@
-// Stand-in for the game server: the club answers (search, create, join, members, daily check,
-// donation, occupy) and the versus answers (mode info, rankings, match history), from the clubs and
+// Stand-in for the game server: the club answers (search, create, join and its requests, members
+// and their menus, setup, level up, quit, daily check, donation, occupy) and the versus answers (mode info, rankings, match history), from the clubs and
 // rankers it holds and the accounts' own club and versus state.
 using System;
 using System.Collections.Generic;
@@ -10,8 +10,11 @@ namespace GameServer
 	public partial class GameServer
 	{
 		// Values of the client's tables (ClubDefineTBL, ClubDonateTBL, ClubDailyGiftTBL,
-		// ClubLevelUpTBL, VersusDefineTBL) that the answers must agree with.
+		// ClubLevelUpTBL, ClubChangeTBL, ClubAuthorityTBL, VersusDefineTBL) that the answers must agree with.
 		public const long CLUB_FOUND_GOLD = 10000;
+		public const long CLUB_CHANGE_GOLD = 1000;			// ClubChangeTBL 1: the club's setup changed
+		public const int CLUB_KICK_CP = 100;				// ClubDefineTBL DailyKick_CP: a member withdrawn
+		static readonly long[] CLUB_LEVEL_EXP = { 0, 1000, 3000, 6000, 10000 };	// ClubLevelUpTBL accLevelupExp of levels 1..5
 		public const int CLUB_MIN_MEMBERS = 10;
 		public const int CLUB_DONATE_GOLD_MAX = 100000;
 		public const int CLUB_DONATE_GOLD_UNIT = 1000;		// 1000 gold gives 100 club points and 10 exp
@@ -33,10 +36,27 @@ namespace GameServer
 		public const byte CLUB_NOT_MEMBER = 5;
 		public const byte CLUB_ATTENDED = 2;
 		public const byte CLUB_JOIN_REFUSED = 1;
+		public const byte CLUB_REFUSED = 1;				// quit, level up, level change, join request answers
+		public const byte CLUB_LEVEL_FULL = 3;			// as many members hold that level as ClubAuthorityTBL allows
+		public const byte CLUB_NO_AUTHORITY = 6;
+		public const byte CLUB_JOINED_ELSEWHERE = 2;
+		public const byte CLUB_FULL = 5;
 
 		// ClubMemberLevel and JoinType of the client.
-		const byte LEVEL_MANAGER = 1, LEVEL_ATHLETE = 30;
+		const byte LEVEL_MANAGER = 1, LEVEL_HEADCOACH = 10, LEVEL_COACH = 20, LEVEL_ATHLETE = 30;
 		const byte JOIN_FREE = 0, JOIN_APPROVAL = 1, JOIN_REJECT = 2;
+
+		// ClubAuthorityTBL: how many members a level takes (0: any) and what it may do, a column
+		// each in ClubAuthority order.
+		static readonly Dictionary<byte, int> AUTH_LIMIT = new Dictionary<byte, int> { { LEVEL_MANAGER, 1 }, { LEVEL_HEADCOACH, 1 }, { LEVEL_COACH, 3 }, { LEVEL_ATHLETE, 0 } };
+		static readonly Dictionary<byte, string> AUTHORITY = new Dictionary<byte, string> {
+			{ LEVEL_MANAGER, "1111111111" }, { LEVEL_HEADCOACH, "1101110001" }, { LEVEL_COACH, "1101100000" }, { LEVEL_ATHLETE, "0010100000" } };
+
+		static bool May(ClubMember m, ClubAuthority what)
+		{
+			string row;
+			return m != null && AUTHORITY.TryGetValue(m.auth, out row) && row[(int)what] == '1';
+		}
 
 		public class ClubMember
 		{
@@ -49,8 +69,12 @@ namespace GameServer
 			public long weekExp;
 			public int joinTime;
 			public byte overall;
-			public Account account;			// null for the members the server made up
+			public Account account;			// of its own for the players the server made up (in no list of accounts)
 			public DateTime lastAttend;		// the day of the last daily check
+			public string intro = string.Empty;	// its request to join
+			public long donatedGold, donatedCash;
+			public DateTime donateDay;		// the day of todayGold and todayCash
+			public int todayGold, todayCash;
 		}
 
 		public class Club
@@ -68,7 +92,7 @@ namespace GameServer
 			public byte accessType;
 			public int createTime;
 			public List<ClubMember> members = new List<ClubMember>();
-			public List<int> waiting = new List<int>();		// userKeys asking to join
+			public List<ClubMember> waiting = new List<ClubMember>();		// the players asking to join
 			public int occupyApplied;						// the stadium the club applied for this week
 
 			public byte maxMembers { get { return (byte)(CLUB_MIN_MEMBERS + 5 * (level - 1)); } }
@@ -97,6 +121,9 @@ namespace GameServer
 
 		readonly List<Club> m_Clubs = new List<Club>();
 		int m_NextClubKey = 101;
+		// The players the server holds in no club: each asks to join every club that takes members
+		// by approval (when it is founded or set so).
+		readonly List<ClubMember> m_FreeAgents = new List<ClubMember>();
 		readonly Dictionary<Account, VersusRecord[]> m_Versus = new Dictionary<Account, VersusRecord[]>();
 		readonly List<Ranker>[] m_Rankers = { new List<Ranker>(), new List<Ranker>() };
 		int m_VersusSeason = 1;
@@ -116,6 +143,19 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_INTO, OnClubOccupyInfo);
 			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_DETAIL, OnClubOccupyDetail);
 			On(PROTOCOL_TYPE.R_CLUB_OCCUPY_REGIST, OnClubOccupyRegist);
+			On(PROTOCOL_TYPE.R_CLUB_MEMBER_INFO, OnClubMemberInfo);
+			On(PROTOCOL_TYPE.R_CLUB_MEMBER_EXPEL, OnClubMemberExpel);
+			On(PROTOCOL_TYPE.R_CLUB_MEMBER_LEVEL_CHANGE, OnClubMemberLevelChange);
+			On(PROTOCOL_TYPE.R_CLUB_QUIT, OnClubQuit);
+			On(PROTOCOL_TYPE.R_CLUB_JOIN_RECV_INFO, OnClubJoinRecvInfo);
+			On(PROTOCOL_TYPE.R_CLUB_JOIN_RECV_CONFIRM, OnClubJoinRecvConfirm);
+			On(PROTOCOL_TYPE.R_CLUB_JOIN_RECV_DENY, OnClubJoinRecvDeny);
+			On(PROTOCOL_TYPE.R_CLUB_JOIN_SEND_INFO, OnClubJoinSendInfo);
+			On(PROTOCOL_TYPE.R_CLUB_JOIN_SEND_CANCEL, OnClubJoinSendCancel);
+			On(PROTOCOL_TYPE.R_CLUB_INFO_CHANGE, OnClubInfoChange);
+			On(PROTOCOL_TYPE.R_CLUB_LEVEL_UP, OnClubLevelUp);
+			On(PROTOCOL_TYPE.R_CLUB_MONEY_DONATION_INFO, OnClubDonationInfo);
+			On(PROTOCOL_TYPE.R_USER_LINEUP, OnUserLineup);
 			On(PROTOCOL_TYPE.R_VERSUS_INFO, OnVersusInfo);
 			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
 			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
@@ -133,10 +173,17 @@ namespace GameServer
 		#region Club
 
 		/// <summary>
-		/// The clubs the server starts with, each with a few members of its own.
+		/// The clubs the server starts with, each with a few members of its own, and the players in
+		/// no club who ask to join those that approve joins.
 		/// </summary>
 		void SeedClubs()
 		{
+			for (int i = 0; i < 3; i++)
+			{
+				ClubMember f = MadeUp(950000 + i, "Free Agent " + (i + 1), (byte)(4 + i), LEVEL_ATHLETE, (byte)(64 + i), UnixNow());
+				f.intro = "Looking for a club " + (i + 1);
+				m_FreeAgents.Add(f);
+			}
 			string[] names = { "Seoul Sluggers", "Busan Breakers", "Incheon Aces", "Daegu Lions Club" };
 			byte[] joins = { JOIN_FREE, JOIN_APPROVAL, JOIN_FREE, JOIN_REJECT };
 			for (int i = 0; i < names.Length; i++)
@@ -144,11 +191,34 @@ namespace GameServer
 				Club c = new Club { key = m_NextClubKey++, name = names[i], joinType = joins[i], level = (byte)(1 + i % 3),
 					exp = 500 * (i + 1), actionPoint = 300 * (names.Length - i), createTime = UnixNow() - 86400 * (30 + i) };
 				for (int m = 0; m < 3 + i; m++)
-					c.members.Add(new ClubMember { userKey = 900000 + c.key * 100 + m, name = names[i].Split(' ')[0] + " " + (m + 1),
-						teamNo = (byte)(1 + m % 10), auth = m == 0 ? LEVEL_MANAGER : LEVEL_ATHLETE, accExp = 1000 - 100 * m, weekExp = 100 - 10 * m,
-						joinTime = c.createTime, overall = (byte)(60 + m) });
+				{
+					ClubMember member = MadeUp(900000 + c.key * 100 + m, names[i].Split(' ')[0] + " " + (m + 1), (byte)(1 + m % 10),
+						m == 0 ? LEVEL_MANAGER : LEVEL_ATHLETE, (byte)(60 + m), c.createTime);
+					member.accExp = 1000 - 100 * m;
+					member.weekExp = 100 - 10 * m;
+					c.members.Add(member);
+				}
 				m_Clubs.Add(c);
+				AskToJoin(c);
 			}
+		}
+
+		// A player the server made up: its own team (the default one) under its name.
+		static ClubMember MadeUp(int userKey, string name, byte teamNo, byte auth, byte overall, int joinTime)
+		{
+			Account a = Account.CreateDefault("made-up " + userKey, userKey);
+			a.teamName = name;
+			a.teamNo = teamNo;
+			return new ClubMember { userKey = userKey, name = name, teamNo = teamNo, auth = auth, overall = overall, joinTime = joinTime, account = a };
+		}
+
+		void AskToJoin(Club c)
+		{
+			if (c.joinType != JOIN_APPROVAL)
+				return;
+			foreach (ClubMember f in m_FreeAgents)
+				if (!c.waiting.Exists(w => w.userKey == f.userKey))
+					c.waiting.Add(f);
 		}
 
 		Club FindClub(int key) { return m_Clubs.Find(c => c.key == key); }
@@ -231,7 +301,7 @@ namespace GameServer
 				for (int i = 0; i < 5; i++)		// equipped buffs
 					w.Int(0);
 			}
-			List<Club> waiting = a == null ? new List<Club>() : m_Clubs.FindAll(c => c.waiting.Contains(a.userKey));
+			List<Club> waiting = Asked(a);
 			w.Byte(waiting.Count);
 			foreach (Club c in waiting)
 				w.Int(c.key);
@@ -255,22 +325,11 @@ namespace GameServer
 		void OnClubCreate(Session session, BodyReader body, byte enc)
 		{
 			byte overall = body.Byte();
-			string name = body.Str();
-			string intro = body.Str();
-			int emblemKey = body.Int();
-			byte joinType = body.Byte();
-			byte accessType = body.Byte();
-			byte nation = body.Byte();
+			Club club = ReadSetup(body);
 
 			Account a = session.account;
-			byte ret = CLUB_OK;
-			if (a == null || a.clubKey != 0)
-				ret = CLUB_ALREADY_JOINED;
-			else if (!IsValidClubName(name))
-				ret = CLUB_NAME_INVALID;
-			else if (m_Clubs.Exists(c => string.Equals(c.name, name.Trim(), StringComparison.OrdinalIgnoreCase)))
-				ret = CLUB_NAME_USED;
-			else if (a.point < CLUB_FOUND_GOLD)
+			byte ret = (a == null || a.clubKey != 0) ? CLUB_ALREADY_JOINED : CheckClubName(club.name, null);
+			if (ret == CLUB_OK && a.point < CLUB_FOUND_GOLD)
 				ret = CLUB_NOT_ENOUGH_MONEY;
 			if (ret != CLUB_OK)
 			{
@@ -278,15 +337,30 @@ namespace GameServer
 				return;
 			}
 
-			Club club = new Club { key = m_NextClubKey++, name = name.Trim(), intro = intro, emblemKey = emblemKey, joinType = joinType,
-				accessType = accessType, nation = nation, createTime = UnixNow() };
+			club.key = m_NextClubKey++;
+			club.createTime = UnixNow();
 			club.members.Add(NewMember(a, LEVEL_MANAGER, overall));
 			m_Clubs.Add(club);
 			a.clubKey = club.key;
 			a.point -= CLUB_FOUND_GOLD;
+			DropRequests(a.userKey);
+			AskToJoin(club);
 
 			// The money left after the cost; -1: that money was not charged.
 			session.Send(PROTOCOL_TYPE.A_CLUB_CREATE, new BodyWriter().Byte(CLUB_OK).Int(club.key).Long(a.point).Long(-1), enc);
+		}
+
+		// The setup a create or a change sends: name, introduction, emblem, join and access rules, nation.
+		static Club ReadSetup(BodyReader body)
+		{
+			return new Club { name = body.Str().Trim(), intro = body.Str(), emblemKey = body.Int(), joinType = body.Byte(), accessType = body.Byte(), nation = body.Byte() };
+		}
+
+		byte CheckClubName(string name, Club self)
+		{
+			if (!IsValidClubName(name))
+				return CLUB_NAME_INVALID;
+			return m_Clubs.Exists(c => c != self && string.Equals(c.name, name, StringComparison.OrdinalIgnoreCase)) ? CLUB_NAME_USED : CLUB_OK;
 		}
 
 		static ClubMember NewMember(Account a, byte auth, byte overall)
@@ -303,7 +377,7 @@ namespace GameServer
 		{
 			int clubKey = body.Int();
 			byte overall = body.Byte();
-			body.Str();							// introduction
+			string intro = body.Str();
 
 			Account a = session.account;
 			Club c = FindClub(clubKey);
@@ -314,14 +388,17 @@ namespace GameServer
 			}
 			if (c.joinType == JOIN_APPROVAL)
 			{
-				if (!c.waiting.Contains(a.userKey))
-					c.waiting.Add(a.userKey);
+				if (!c.waiting.Exists(w => w.userKey == a.userKey))
+				{
+					ClubMember asking = NewMember(a, LEVEL_ATHLETE, overall);
+					asking.intro = intro;
+					c.waiting.Add(asking);
+				}
 				return;
 			}
 
 			c.members.Add(NewMember(a, LEVEL_ATHLETE, overall));
-			foreach (Club o in m_Clubs)
-				o.waiting.Remove(a.userKey);
+			DropRequests(a.userKey);
 			a.clubKey = c.key;
 			session.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_OK).Int(c.key), enc);
 		}
@@ -339,7 +416,7 @@ namespace GameServer
 			BodyWriter w = ClubDetail(new BodyWriter().Byte(CLUB_OK), c, ClubRanking(c));
 			w.Long(c.clubPoint);
 			w.Byte(me.lastAttend == DateTime.Today ? 1 : 0);
-			w.Byte(me.auth == LEVEL_MANAGER ? c.waiting.Count : 0);
+			w.Byte(May(me, ClubAuthority.isJoinConfirm) ? c.waiting.Count : 0);
 			for (int i = 0; i < 5; i++)			// buff id and time of each slot
 				w.Int(0).Int(0);
 			session.Send(PROTOCOL_TYPE.A_CLUB_MYCLUB_INFO, w, enc);
@@ -431,10 +508,367 @@ namespace GameServer
 			c.exp += exp;
 			me.accExp += exp;
 			me.weekExp += exp;
+			if (me.donateDay != DateTime.Today)
+			{
+				me.donateDay = DateTime.Today;
+				me.todayGold = me.todayCash = 0;
+			}
+			me.donatedGold += usePoint;
+			me.donatedCash += useCash;
+			me.todayGold += usePoint;
+			me.todayCash += useCash;
 
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(usePoint).Int(useCash).Int(cp).Int(exp);
 			w.Long(a.point).Long(a.cash).Long(c.clubPoint).Long(c.exp).Long(c.actionPoint);
 			session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION, w, enc);
+		}
+
+		/// <summary>
+		/// The club's money and exp, what the member gave (in all and today) and each member's
+		/// donated gold.
+		/// </summary>
+		void OnClubDonationInfo(Session session, BodyReader body, byte enc)
+		{
+			Club c = MemberClub(session.account);
+			ClubMember me = FindMember(c, session.account);
+			if (me == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION_INFO, new BodyWriter().Byte(CLUB_NOT_MEMBER), enc);
+				return;
+			}
+			bool today = me.donateDay == DateTime.Today;
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Long(c.clubPoint).Long(c.exp).Long(me.donatedGold).Long(me.donatedCash);
+			w.Int(today ? me.todayGold : 0).Int(today ? me.todayCash : 0).Byte(c.members.Count);
+			foreach (ClubMember m in c.members)
+				w.Int(m.userKey).Long(m.donatedGold);
+			session.Send(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION_INFO, w, enc);
+		}
+
+		// A player who joined a club asks no other any more.
+		void DropRequests(int userKey)
+		{
+			foreach (Club o in m_Clubs)
+				o.waiting.RemoveAll(w => w.userKey == userKey);
+			m_FreeAgents.RemoveAll(f => f.userKey == userKey);
+		}
+
+		List<Club> Asked(Account a)
+		{
+			return a == null ? new List<Club>() : m_Clubs.FindAll(c => c.waiting.Exists(w => w.userKey == a.userKey));
+		}
+
+		/// <summary>
+		/// A member's week (its exp and donations this week), its rank in the club by exp, whether
+		/// it is the asker's friend and online; 2 for a user who is no member of the asker's club.
+		/// </summary>
+		void OnClubMemberInfo(Session session, BodyReader body, byte enc)
+		{
+			int userKey = body.Int();
+			Club c = MemberClub(session.account);
+			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			if (m == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_INFO, new BodyWriter().Byte(2).Int(userKey), enc);
+				return;
+			}
+			int week = WeekOfYear(DateTime.Now);
+			bool friend = session.account.friends.Contains(m.account);
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(week).Byte(friend ? 1 : 0).Int(m.userKey);
+			w.Byte(0).Str(m.name).Byte(m.teamNo).Byte(m.nation).Byte(m.overall).Long(m.accExp);
+			w.Byte(m.account == session.account ? 0 : 1).Int(1 + c.members.Count(o => o.accExp > m.accExp));
+			w.Byte(1).Int(m.joinTime).Int(week).Long(m.weekExp).Long(m.donatedGold);
+			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A member of a lower level withdrawn by one whose level may (ClubAuthorityTBL), at the
+		/// club points it costs.
+		/// </summary>
+		void OnClubMemberExpel(Session session, BodyReader body, byte enc)
+		{
+			int userKey = body.Int();
+			body.Byte();						// the asker's level (the server's own is used)
+			Club c = MemberClub(session.account);
+			ClubMember me = FindMember(c, session.account);
+			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			byte ret = CLUB_OK;
+			if (me == null || m == null)
+				ret = CLUB_NOT_MEMBER;
+			else if (!May(me, ClubAuthority.isWithdraw) || me.auth >= m.auth)
+				ret = CLUB_NO_AUTHORITY;
+			else if (c.clubPoint < CLUB_KICK_CP)
+				ret = CLUB_NOT_ENOUGH_MONEY;
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_EXPEL, new BodyWriter().Byte(ret), enc);
+				return;
+			}
+			c.members.Remove(m);
+			m.account.clubKey = 0;
+			c.clubPoint -= CLUB_KICK_CP;
+			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_EXPEL, new BodyWriter().Byte(CLUB_OK).Int(userKey).Long(c.clubPoint), enc);
+		}
+
+		/// <summary>
+		/// Only a level that may (ClubAuthorityTBL isModifyAuth) appoints a member below it to a
+		/// level below it, while that level has room; appointing the manager hands the club over
+		/// (the manager takes the member's level).
+		/// </summary>
+		void OnClubMemberLevelChange(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// the asker's level (the server's own is used)
+			int userKey = body.Int();
+			byte auth = body.Byte();
+			Club c = MemberClub(session.account);
+			ClubMember me = FindMember(c, session.account);
+			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			byte ret = CLUB_OK;
+			if (me == null || m == null || !AUTH_LIMIT.ContainsKey(auth) || !May(me, ClubAuthority.isModifyAuth) || me.auth >= m.auth
+				|| (me.auth >= auth && auth != LEVEL_MANAGER))
+				ret = CLUB_REFUSED;
+			else if (auth != LEVEL_MANAGER && AUTH_LIMIT[auth] > 0 && c.members.Count(o => o.auth == auth) >= AUTH_LIMIT[auth])
+				ret = CLUB_LEVEL_FULL;
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LEVEL_CHANGE, new BodyWriter().Byte(ret), enc);
+				return;
+			}
+			if (auth == LEVEL_MANAGER)
+				me.auth = m.auth;
+			m.auth = auth;
+			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LEVEL_CHANGE, new BodyWriter().Byte(CLUB_OK).Int(userKey).Byte(me.auth).Byte(m.auth), enc);
+		}
+
+		/// <summary>
+		/// A member leaves the club; its manager only as its last member (the club closes), else
+		/// the club is to be handed over first.
+		/// </summary>
+		void OnClubQuit(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			Club c = MemberClub(a);
+			ClubMember me = FindMember(c, a);
+			byte ret = me == null ? CLUB_NOT_MEMBER : (me.auth == LEVEL_MANAGER && c.members.Count > 1) ? CLUB_REFUSED : CLUB_OK;
+			if (ret == CLUB_OK)
+			{
+				c.members.Remove(me);
+				a.clubKey = 0;
+				if (c.members.Count == 0)
+				{
+					m_Clubs.Remove(c);
+					foreach (OccupyStadium o in m_Occupy)
+					{
+						o.applied.Remove(c);
+						if (o.holder == c) o.holder = null;
+					}
+				}
+			}
+			session.Send(PROTOCOL_TYPE.A_CLUB_QUIT, new BodyWriter().Byte(ret), enc);
+		}
+
+		/// <summary>
+		/// A page of the requests to join, for a member whose level may confirm them.
+		/// </summary>
+		void OnClubJoinRecvInfo(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// the asker's level (the server's own is used)
+			byte page = body.Byte();
+			Club c = MemberClub(session.account);
+			if (!May(FindMember(c, session.account), ClubAuthority.isJoinConfirm))
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_INFO, new BodyWriter().Byte(CLUB_NO_AUTHORITY), enc);
+				return;
+			}
+			List<ClubMember> shown = c.waiting.Skip(page * CLUB_PAGE_SIZE).Take(CLUB_PAGE_SIZE).ToList();
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(page).Byte(shown.Count);
+			foreach (ClubMember m in shown)
+				w.Int(m.userKey).Byte(0).Str(m.name).Byte(m.teamNo).Byte(m.nation).Str(m.intro).Byte(m.overall);
+			w.Byte(c.waiting.Count);
+			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A request taken in: the player joins as an athlete while the club has room (refused: 1
+		/// no such request, 2 the player joined another club meanwhile, 5 the club is full, 6 the
+		/// confirming member's level may not).
+		/// </summary>
+		void OnClubJoinRecvConfirm(Session session, BodyReader body, byte enc)
+		{
+			int userKey = body.Int();
+			body.Byte();						// the asker's level (the server's own is used)
+			Club c = MemberClub(session.account);
+			ClubMember asking = c == null ? null : c.waiting.Find(w => w.userKey == userKey);
+			byte ret = CLUB_OK;
+			if (!May(FindMember(c, session.account), ClubAuthority.isJoinConfirm))
+				ret = CLUB_NO_AUTHORITY;
+			else if (asking == null)
+				ret = CLUB_REFUSED;
+			else if (asking.account.clubKey != 0)
+				ret = CLUB_JOINED_ELSEWHERE;
+			else if (c.members.Count >= c.maxMembers)
+				ret = CLUB_FULL;
+			if (ret == CLUB_JOINED_ELSEWHERE)
+				c.waiting.Remove(asking);
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, new BodyWriter().Byte(ret).Int(userKey), enc);
+				return;
+			}
+			DropRequests(userKey);
+			asking.joinTime = UnixNow();
+			c.members.Add(asking);
+			asking.account.clubKey = c.key;
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(userKey).Str(asking.name).Byte(asking.teamNo).Byte(asking.nation).Byte(asking.auth);
+			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, w, enc);
+		}
+
+		/// <summary>
+		/// Requests turned down (the players stay where they are); 6: the member's level may not.
+		/// </summary>
+		void OnClubJoinRecvDeny(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// the asker's level (the server's own is used)
+			int count = body.Byte();
+			List<int> keys = new List<int>();
+			for (int i = 0; i < count; i++)
+				keys.Add(body.Int());
+			Club c = MemberClub(session.account);
+			if (!May(FindMember(c, session.account), ClubAuthority.isJoinConfirm))
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_DENY, new BodyWriter().Byte(CLUB_NO_AUTHORITY).Byte(0), enc);
+				return;
+			}
+			keys.RemoveAll(k => c.waiting.RemoveAll(w => w.userKey == k) == 0);
+			BodyWriter answer = new BodyWriter().Byte(CLUB_OK).Byte(keys.Count);
+			foreach (int k in keys)
+				answer.Int(k);
+			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_DENY, answer, enc);
+		}
+
+		/// <summary>
+		/// The clubs the account has asked to join.
+		/// </summary>
+		void OnClubJoinSendInfo(Session session, BodyReader body, byte enc)
+		{
+			List<Club> asked = Asked(session.account);
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(asked.Count).Byte(0).Byte(asked.Count);
+			foreach (Club c in asked)
+			{
+				ClubDetail(w, c, ClubRanking(c));
+				for (int i = 0; i < 5; i++)		// equipped buffs
+					w.Int(0);
+			}
+			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_SEND_INFO, w, enc);
+		}
+
+		void OnClubJoinSendCancel(Session session, BodyReader body, byte enc)
+		{
+			int clubKey = body.Int();
+			Club c = FindClub(clubKey);
+			bool removed = c != null && session.account != null && c.waiting.RemoveAll(w => w.userKey == session.account.userKey) > 0;
+			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_SEND_CANCEL, new BodyWriter().Byte(removed ? CLUB_OK : CLUB_REFUSED).Int(clubKey), enc);
+		}
+
+		/// <summary>
+		/// The club's setup, each change by a level that may make it (ClubAuthorityTBL: name,
+		/// description, emblem, join and access rules), for the gold of ClubChangeTBL; refused:
+		/// 1 a name another club holds, 2 a blank name, 4 too little gold, 6 a change the level may
+		/// not make. A club that now approves joins gets the free players' requests.
+		/// </summary>
+		void OnClubInfoChange(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// the asker's level (the server's own is used)
+			Club setup = ReadSetup(body);
+
+			Account a = session.account;
+			Club c = MemberClub(a);
+			ClubMember me = FindMember(c, a);
+			byte ret = CLUB_OK;
+			if (me == null)
+				ret = CLUB_NOT_MEMBER;
+			else if ((setup.name != c.name && !May(me, ClubAuthority.isModifyName)) || (setup.intro != c.intro && !May(me, ClubAuthority.isDescription))
+				|| (setup.emblemKey != c.emblemKey && !May(me, ClubAuthority.isModifyEmblem))
+				|| ((setup.joinType != c.joinType || setup.accessType != c.accessType) && !May(me, ClubAuthority.IsJoinCondition)))
+				ret = CLUB_NO_AUTHORITY;
+			else
+				ret = CheckClubName(setup.name, c);
+			if (ret == CLUB_OK && a.point < CLUB_CHANGE_GOLD)
+				ret = CLUB_NOT_ENOUGH_MONEY;
+			if (ret != CLUB_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_INFO_CHANGE, new BodyWriter().Byte(ret), enc);
+				return;
+			}
+			c.name = setup.name;
+			c.intro = setup.intro;
+			c.emblemKey = setup.emblemKey;
+			c.joinType = setup.joinType;
+			c.accessType = setup.accessType;
+			c.nation = setup.nation;
+			a.point -= CLUB_CHANGE_GOLD;
+			AskToJoin(c);
+
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(0).Int((int)CLUB_CHANGE_GOLD).Int(c.emblemKey);
+			w.Long(a.point).Long(-1).Long(c.clubPoint);		// -1: the cash was not charged
+			w.Str(c.name).Str(c.intro).Int(c.emblemKey).Byte(c.joinType).Byte(c.accessType).Byte(c.nation);
+			session.Send(PROTOCOL_TYPE.A_CLUB_INFO_CHANGE, w, enc);
+		}
+
+		/// <summary>
+		/// The club goes up one level once its exp has reached that level's (ClubLevelUpTBL); the
+		/// exp is kept, nothing is paid.
+		/// </summary>
+		void OnClubLevelUp(Session session, BodyReader body, byte enc)
+		{
+			byte level = body.Byte();
+			Club c = MemberClub(session.account);
+			if (c == null || level != c.level + 1 || level > CLUB_LEVEL_EXP.Length || c.exp < CLUB_LEVEL_EXP[level - 1])
+			{
+				session.Send(PROTOCOL_TYPE.A_CLUB_LEVEL_UP, new BodyWriter().Byte(CLUB_REFUSED), enc);
+				return;
+			}
+			c.level = level;
+			session.Send(PROTOCOL_TYPE.A_CLUB_LEVEL_UP, new BodyWriter().Byte(CLUB_OK).Byte(c.level).UInt(c.maxMembers).Int(0), enc);
+		}
+
+		/// <summary>
+		/// A user's team as others see it (a friend's or a club member's lineup): its roster, its
+		/// players and their lineup, and its versus records; a user the server does not know
+		/// answers a blank team.
+		/// </summary>
+		void OnUserLineup(Session session, BodyReader body, byte enc)
+		{
+			body.Byte();						// division
+			int userKey = body.Int();
+			Account a = FindByKey(userKey) ?? m_Clubs.SelectMany(c => c.members).Concat(m_FreeAgents).Where(m => m.userKey == userKey).Select(m => m.account).FirstOrDefault();
+			if (a == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_USER_LINEUP, new BodyWriter().Int(0).Byte(0).Str(string.Empty).Byte(0).Byte(0), enc);
+				return;
+			}
+			BodyWriter w = new BodyWriter().Int(a.userKey).Byte(0).Str(a.teamName).Byte(a.teamNo).Byte(a.nation);
+			w.Byte(1).Byte(1).Int(0).Int(0).Int(0).Int(0).Int(0);	// roster 1: its uniform and team deck ids
+			w.Byte(a.cards.Count);
+			foreach (Card card in a.cards)
+			{
+				w.Int(card.uniqueID).Int(card.playerID).Byte(card.enchant).Int(0).Byte(0);
+				for (int i = 0; i < 6; i++)		// equipment
+					w.Int(0);
+				for (int i = 0; i < 14; i++)	// added stats
+					w.Byte(0);
+			}
+			List<Card> lineup = a.cards.FindAll(card => card.position != 0 || card.batNum != 0);
+			w.Byte(lineup.Count);
+			foreach (Card card in lineup)
+				w.Byte(1).Byte(card.position).Byte(card.batNum).Int(card.uniqueID).Byte(0);
+			VersusRecord[] records;
+			m_Versus.TryGetValue(a, out records);
+			for (int mode = 0; mode < 2; mode++)
+			{
+				VersusRecord v = records != null ? records[mode] : new VersusRecord();
+				w.Int(v.point).Int(v.prevRank).Int(v.win).Int(v.draw).Int(v.lose).Int(v.maxSuccessive);
+			}
+			session.Send(PROTOCOL_TYPE.A_USER_LINEUP, w, enc);
 		}
 
 		#endregion

@@ -115,7 +115,24 @@ namespace UnityEngine.Runtime
 			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
 			Array a = Array.CreateInstance(et, n);
 			FillEntries(a, f.Name, owner, depth, chain);
+			SetPrefabValues(a, TypeKey(f.DeclaringType) + "." + f.Name);
 			return a;
+		}
+
+		// The values a prefab gave its array's entries that the code reads per entry (an item's type):
+		// src/Resources/Prefabs/FieldValues.txt, Type.field[i].member<TAB>value.
+		static void SetPrefabValues(Array a, string key)
+		{
+			for (int i = 0; i < a.Length; i++)
+			{
+				object e = a.GetValue(i);
+				string prefix = key + "[" + i + "].";
+				foreach (KeyValuePair<string, string> v in PrefabFile("Prefabs/FieldValues", ref s_FieldValues))
+				{
+					FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+					if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				}
+			}
 		}
 
 		// Each null entry of a one-dimensional array filled as a single field would be.
@@ -141,13 +158,24 @@ namespace UnityEngine.Runtime
 		{
 			if (s_ArraySizes != null) return s_ArraySizes;
 			var sizes = new Dictionary<string, int>();
-			if (Resources.Load("Prefabs/ArraySizes", typeof(TextAsset)) is TextAsset file)
+			foreach (KeyValuePair<string, string> v in PrefabFile("Prefabs/ArraySizes", ref s_Sizes))
+				if (int.TryParse(v.Value, out int n)) sizes[v.Key] = n;
+			return s_ArraySizes = sizes;
+		}
+
+		static Dictionary<string, string> s_Sizes, s_FieldValues;
+		// A prefab data file's lines, key<TAB>value (# starts a comment line).
+		static Dictionary<string, string> PrefabFile(string path, ref Dictionary<string, string> cache)
+		{
+			if (cache != null) return cache;
+			cache = new Dictionary<string, string>();
+			if (Resources.Load(path, typeof(TextAsset)) is TextAsset file)
 				foreach (string raw in file.text.Split('\n'))
 				{
 					string[] parts = raw.Trim().Split('\t');
-					if (parts.Length == 2 && !parts[0].StartsWith("#") && int.TryParse(parts[1], out int n)) sizes[parts[0].Trim()] = n;
+					if (parts.Length == 2 && !parts[0].StartsWith("#")) cache[parts[0].Trim()] = parts[1].Trim();
 				}
-			return s_ArraySizes = sizes;
+			return cache;
 		}
 
 		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)

@@ -157,15 +157,15 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 	}
 
 	/// <summary>
-	/// The user's own club refreshes the club house; another club's members (a search row's
-	/// Members) are shown on the search.
+	/// The user's own club refreshes the club house; the members of the club a search row asked
+	/// about (its Members) are shown on the search.
 	/// </summary>
 	void OnRecv_A_CLUB_MEMBER_LIST(PacketRead reader)
 	{
 		MemberListInfo info;
 		GProtocol.OnRecv_A_CLUB_MEMBER_LIST(reader, out info);
 		ClubSearchClubListUI list = SearchList();
-		if (info != null && list != null && !(clubMgr.isJoin && clubMgr.clubBase.clubKey == info.clubKey))
+		if (info != null && list != null)
 			list.ApplyMembers(info);
 		RefreshMain();
 	}

@@ -24,6 +24,13 @@ public class TurnVersusHistoryBoxUI : UIBase
 		return ui;
 	}
 
+	public override void Init()
+	{
+		base.Init();
+		if (uiBatterInfo != null)
+			uiBatterInfo.Init();
+	}
+
 	public override bool Shuts()
 	{
 		OnClose();

@@ -56,6 +56,7 @@ public partial class TurnVersusManager : Singleton<TurnVersusManager>
 
 		matchDataMgr = new DataManager(GameMode.TurnVersus);
 		matchDataMgr.SetPlayType(PlayType.Play);
+		matchDataMgr.SetModuleType(PlayModuleType.TurnVersus);
 		matchDataMgr.SetPlayRoster(playRoster);
 	}
 

@@ -45,6 +45,13 @@ public class VersusHistoryRecordGroupUI : UIBase
 	// 정렬 컬럼 (태그 순서)
 	readonly List<UnitEnum.PlayerRecord> columns = new List<UnitEnum.PlayerRecord>();
 
+	public override void Init()
+	{
+		base.Init();
+		if (unit_ScrollView != null)
+			unit_ScrollView.Init();
+	}
+
 	protected void SetTitle(int stringID)
 	{
 		UIUtil.SetLabel(label_Title, Manage.Utility.GetString(stringID));

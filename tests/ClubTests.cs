@@ -217,19 +217,14 @@ public class ClubVersusServerTests : System.IDisposable
 }
 
 // A turn versus game from the turn versus scene through the match scene and back, against the game
-// server stand-in: each turn the user's half is ended the way the match ends it (its inning change
-// sends the half's records and the inning end), the answer comes to the match scene, which goes
-// back to the turn versus result; the next turn is played from the lobby until the server ends the game.
+// server stand-in: each turn the user's half is played in the match scene (the batter does not swing:
+// three strikeouts, or walks between them) and ends the match scene, which sends the half's records and
+// the inning end; the answer's reward is shown there, the turn's result back in the turn versus scene,
+// and the next turn is played from the lobby until the server ends the game. The week counts what the
+// halves' batters did, and the lobby's records of the finished game open its history.
 public class TurnVersusGameTests : OnlineTest
 {
 	public TurnVersusGameTests() : base(typeof(TurnVersusScene), typeof(GamePlayScene)) { }
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		PlayerLoop.Reset();
-		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
-	}
 
 	static TurnVersusSubScene.Type SubScene()
 	{
@@ -237,47 +232,78 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	// The match's play data has come: the match start counts down into the match scene, the match
-	// starts, the user's half ends (the match's inning change) and the answer brings the turn versus
-	// result back.
-	static TurnVersus.MatchReward PlayTurn(out uint matchIDx)
+	static string Label(Component ui, string name)
+	{
+		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
+			if (label.name == name) return label.text;
+		return null;
+	}
+
+	// One turn: the match start counts down into the match scene, the user's half is played to its
+	// end, the turn's reward shows in the match scene and the turn's result in the turn versus scene.
+	// True when the server ended the game.
+	static bool PlayTurn(TurnVersusManager tv)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
-		matchIDx = (uint)Match.Instance.gameMgr.gameKeeper.gameNo;
-		Assert.True(Match.GameKeeper.OnSend_INGAME_INNING_CHANGE());
+		GameTurnVersusResultUI rewardUI = null;
+		Assert.True(PlayerLoop.RunUntil(() => (rewardUI = UnityEngine.Object.FindObjectOfType<GameTurnVersusResultUI>()) != null, 600f));
+		Assert.Equal(Match.StateType.GameEnd, Match.Instance.gameMgr.GetGameState());
+		Assert.Equal("+" + tv.curInningPoint, Label(rewardUI, "label_Value"));
+		bool isEnd = Label(rewardUI, "label_Desc") == Manage.Utility.GetString(910334);
+		Match.GameScore score = Match.Instance.gameMgr.gameInfo.gameScore;
+		string away = score.awayScore.ToString(), home = score.homeScore.ToString();
+
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchResult, 60f));
-		return TurnVersusMatchProtocol.lastReward;
+		TurnVersusMatchResultViewUI resultUI = UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>();
+		Assert.Equal(away, Label(resultUI, "label_awayScore"));
+		Assert.Equal(home, Label(resultUI, "label_homeScore"));
+		return isEnd;
 	}
 
 	[Fact]
-	public void ATurnVersusGameIsPlayedTurnByTurnToItsResult()
+	public void ATurnVersusGameIsPlayedTurnByTurnEachTurnShowingItsResultAndReward()
 	{
+		int exceptions = PlayerLoop.exceptionCount;
 		GameServer.Account account = Login();
 		long gold = account.point;
+		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
 
 		// The stadium reads the season's series: only the season scene makes the season manager yet.
 		Singleton<SeasonManager>.Inst.Initialize();
 		AppScene.Load(SceneType.TurnVersusScene);
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
 		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
-		uint matchIDx, played;
-		TurnVersus.MatchReward reward = PlayTurn(out matchIDx);
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
+		uint matchIDx = (uint)tv.matchDataMgr.gameNo;
 
 		int turns = 1;
-		while (!reward.isMatchEnd)
+		while (!PlayTurn(tv))
 		{
 			Assert.InRange(++turns, 2, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
 			UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
-			Assert.True(PlayerLoop.RunUntil(() => Singleton<TurnVersusManager>.Inst.GetMatchInfo(matchIDx) != null, 30f));
-			UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onPlay(Singleton<TurnVersusManager>.Inst.GetMatchInfo(matchIDx));
-			reward = PlayTurn(out played);
-			Assert.Equal(matchIDx, played);
+			Assert.True(PlayerLoop.RunUntil(() => tv.GetMatchInfo(matchIDx) != null, 30f));
+			UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onPlay(tv.GetMatchInfo(matchIDx));
 		}
-
 		Assert.InRange(turns, GameServer.GameServer.TURNVERSUS_INNINGS, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.True(account.point > gold);
+
+		// The week: no swing, so every out was a strikeout, every other plate appearance a time on base.
+		TurnVersus.WeeklyRecord week = tv.weeklyInfo.weeklyRecord;
+		Assert.Equal(3 * turns, week[1]);
+		Assert.Equal(week[0], week[1] + week[5]);
+
+		// The lobby lists the finished game; its records open its history with the final score.
+		UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
+		Assert.True(PlayerLoop.RunUntil(() => tv.GetHistoryMatchInfo(matchIDx) != null, 30f));
+		TurnVersus.MatchInfo history = tv.GetHistoryMatchInfo(matchIDx);
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onInfo(history);
+		TurnVersusHistoryBoxUI box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusHistoryBoxUI>()) != null, 30f));
+		Assert.Equal(string.Format("{0} : {1}", history.awayTeamScore, history.homeTeamScore), Label(box, "label_Score"));
+		Assert.Equal(account.teamName, Label(box, "label_AwayTeam"));
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }
 

@@ -448,7 +448,8 @@ namespace Match
 
             if (gameInfo.outCount >= GameInfo.OUT_MAX)
             {
-                gameMgr.SetGameState(StateType.ChangeInning);
+                // 턴 대전의 경기는 내 공격 반 이닝 하나 : 세 번째 아웃이면 끝난다 (상대의 반 이닝은 서버가 맡는다).
+                gameMgr.SetGameState(gameMgr.isTurnVersus ? StateType.GameEnd : StateType.ChangeInning);
                 return;
             }
 

@@ -123,6 +123,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_VERSUS_CANCEL, (s, b, e) => s.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(0), e));
 			On(PROTOCOL_TYPE.R_TURNVERSUS_USER_INFO, OnTurnVersusUserInfo);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAY, OnTurnVersusMatchPlay);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO, OnTurnVersusMatchInfo);
 			On(PROTOCOL_TYPE.N_TURNVERSUS_MATCH_TURN_END, OnTurnVersusTurnEnd);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END, OnTurnVersusInningEnd);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH, OnTurnVersusPush);
@@ -755,6 +756,13 @@ namespace GameServer
 			public int awayPitchCount, homePitchCount;
 			public int lastRuns;
 			public int[] turnRecord = new int[8];				// the last half's batting (RecordMax order of the inning end)
+			// the players' records of the game (running totals: away pitchers, away batters, home
+			// pitchers, home batters; player id and record type to value), its situations in order
+			// (player id, inning, half, situation, enchant, position, index, overall, extra) and the
+			// win, lose and save pitchers
+			public Dictionary<long, int>[] records = { new Dictionary<long, int>(), new Dictionary<long, int>(), new Dictionary<long, int>(), new Dictionary<long, int>() };
+			public List<int[]> situations = new List<int[]>();
+			public int[] decision = new int[3];
 
 			public int awayScore { get { return halves.Where(h => h[1] == INNING_TOP).Sum(h => h[2]); } }
 			public int homeScore { get { return halves.Where(h => h[1] == INNING_BOTTOM).Sum(h => h[2]); } }
@@ -885,17 +893,70 @@ namespace GameServer
 			w.Byte(0).Byte(0);					// starters
 			w.Byte(0).Byte(0);					// hold conditions
 			w.Int(m.awayPitchCount).Int(m.homePitchCount);
-			w.Short(m.halves.Count);
-			foreach (int[] h in m.halves)
-				w.Byte(h[0]).Byte(h[1]).Short(h[2]);
+			WriteTurnHalves(w, m);
 			WriteTurnPlayers(w, a.cards);
 			WriteTurnPlayers(w, OpponentCards());
 			w.Byte(0).Byte(0);					// synergies
+			WriteTurnRecords(w, m);
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY, w, enc);
+		}
+
+		/// <summary>
+		/// The game's part after its players: stat bonuses and player changes (none), the players'
+		/// records and the situations, as the play data and the match info read them.
+		/// </summary>
+		static void WriteTurnRecords(BodyWriter w, TurnMatch m)
+		{
 			w.Byte(0).Byte(0);					// stat bonuses
 			w.Byte(0).Byte(0);					// player changes
-			w.Byte(0).Byte(0).Byte(0).Byte(0);	// records
-			w.Byte(0);							// situations
-			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY, w, enc);
+			foreach (Dictionary<long, int> list in m.records)
+			{
+				w.Byte(list.Count);
+				foreach (KeyValuePair<long, int> r in list)
+					w.Int((int)(r.Key >> 8)).Byte((int)(r.Key & 0xff)).Byte(r.Value);
+			}
+			w.Byte(m.situations.Count);
+			for (int i = 0; i < m.situations.Count; i++)
+			{
+				w.Int(i + 1).Int(m.situations[i][0]);
+				for (int j = 1; j < 9; j++)
+					w.Byte(m.situations[i][j]);
+			}
+		}
+
+		/// <summary>
+		/// A game's records for the lobby's match info, from what its turns sent: the score by
+		/// halves, both teams, the players' records and the situations.
+		/// </summary>
+		void OnTurnVersusMatchInfo(Session session, BodyReader body, byte enc)
+		{
+			uint idx = body.UInt();
+			Account a = session.account;
+			TurnMatch m = a == null ? null : m_TurnMatches.Find(o => o.idx == idx && o.user == a);
+			if (m == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INFO, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			// victory type: 0 a game going on, 1 the away side won, 2 the home side, 3 a draw
+			int victory = !m.ended ? 0 : m.awayScore > m.homeScore ? 1 : m.awayScore < m.homeScore ? 2 : 3;
+			BodyWriter w = new BodyWriter().Byte(0).UInt(m.idx).Byte(victory).Byte(m.inning).Byte(m.half);
+			w.Str(a.teamName).Str(m.oppName).Int(a.userKey).Int(m.oppKey);
+			w.Byte(a.teamNo).Byte(m.oppTeamNo).Byte(a.nation).Byte(0);
+			w.Byte(0).Byte(0);					// starters
+			w.Int(m.decision[0]).Int(m.decision[1]).Int(m.decision[2]);
+			WriteTurnHalves(w, m);
+			WriteTurnPlayers(w, a.cards);
+			WriteTurnPlayers(w, OpponentCards());
+			WriteTurnRecords(w, m);
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INFO, w, enc);
+		}
+
+		static void WriteTurnHalves(BodyWriter w, TurnMatch m)
+		{
+			w.Short(m.halves.Count);
+			foreach (int[] h in m.halves)
+				w.Byte(h[0]).Byte(h[1]).Short(h[2]);
 		}
 
 		TurnMatch PlayingTurn(Account a)
@@ -904,8 +965,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The user's half is over: its runs, the batting order and the pitch count are kept, and
-		/// the batting records of the half are counted for the week.
+		/// The user's half is over: its runs, the batting order and the pitch count are kept, the
+		/// players' records (running totals) and the half's situations are added to the game's, and
+		/// the half's batting is counted for the week from them: plate appearances, strikeouts,
+		/// ground outs, fly outs, hits, times on base, runs and runs batted in.
 		/// </summary>
 		void OnTurnVersusTurnEnd(Session session, BodyReader body, byte enc)
 		{
@@ -920,8 +983,48 @@ namespace GameServer
 			m.halves.RemoveAll(h => h[0] == m.inning && h[1] == INNING_TOP);
 			m.halves.Add(new[] { m.inning, (int)INNING_TOP, runs });
 			Array.Clear(m.turnRecord, 0, m.turnRecord.Length);
+
+			for (int list = 0; list < m.records.Length; list++)
+			{
+				int count = body.Byte();
+				for (int i = 0; i < count; i++)
+				{
+					int playerID = body.Int(), type = body.Byte(), value = body.Byte();
+					long key = ((long)playerID << 8) | (uint)type;
+					int before;
+					m.records[list].TryGetValue(key, out before);
+					if (list == 1 && type == BATTER_RBI)
+						m.turnRecord[7] += Math.Max(0, value - before);
+					m.records[list][key] = value;
+				}
+			}
+			int situations = body.Byte();
+			for (int i = 0; i < situations; i++)
+			{
+				int[] info = new int[9];
+				info[0] = body.Int();
+				for (int j = 1; j < 9; j++)
+					info[j] = body.Byte();
+				m.situations.Add(info);
+				if (info[2] != INNING_TOP)
+					continue;
+				int kind = info[3];
+				bool hit = kind >= SIT_HIT && kind <= SIT_HR;
+				if (hit || kind == SIT_BB || kind == SIT_HBP || kind == SIT_E || kind == SIT_SF || kind == SIT_SAC || kind >= SIT_SO && kind <= SIT_TP)
+					m.turnRecord[0]++;
+				if (kind == SIT_SO) m.turnRecord[1]++;
+				if (kind == SIT_GO || kind == SIT_GDP) m.turnRecord[2]++;
+				if (kind == SIT_AO || kind == SIT_SF) m.turnRecord[3]++;
+				if (hit) m.turnRecord[4]++;
+				if (hit || kind == SIT_BB || kind == SIT_HBP || kind == SIT_E) m.turnRecord[5]++;
+			}
 			m.turnRecord[6] = runs;
 		}
+
+		// GameSituationType and BatterRecord.Type of the client
+		const int SIT_HIT = 1, SIT_HR = 4, SIT_BB = 5, SIT_HBP = 6, SIT_E = 7, SIT_SF = 8, SIT_SAC = 9;
+		const int SIT_SO = 13, SIT_GO = 14, SIT_AO = 15, SIT_GDP = 16, SIT_TP = 17;
+		const int BATTER_RBI = 7;
 
 		/// <summary>
 		/// After the user's half the server's opponent bats its half at once (0 to 2 runs, none
@@ -932,7 +1035,7 @@ namespace GameServer
 		{
 			uint gameNo = body.UInt();
 			bool clientEnd = body.Byte() != 0;
-			body.Int(); body.Int(); body.Int();	// win, lose, save pitchers
+			int[] decision = { body.Int(), body.Int(), body.Int() };	// win, lose, save pitchers
 
 			Account a = session.account;
 			TurnMatch m = a == null ? null : m_TurnMatches.Find(o => o.idx == gameNo && o.user == a && !o.ended);
@@ -941,6 +1044,7 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INNING_END, new BodyWriter().Byte(1), enc);
 				return;
 			}
+			m.decision = decision;
 			if (!m.halves.Exists(h => h[0] == m.inning && h[1] == INNING_TOP))
 				m.halves.Add(new[] { m.inning, (int)INNING_TOP, 0 });
 

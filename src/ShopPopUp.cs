@@ -2,14 +2,16 @@ using UnityEngine;
 
 /// <summary>
 /// The shop box: Open shows the shop of a type at a tab and asks the server for that tab's goods
-/// (a GoodsItemUI row each, named Goods_N); a row's buy button buys it: a goods charged through
-/// the market goes to the platform's billing, the others to the server. The refresh calls update
-/// an open shop after a purchase.
+/// (a GoodsItemUI row each, named Goods_N); a tab button shows the shop's other tab (the charge
+/// shop's cash and gold). A row's buy button buys its picked option: a goods charged through the
+/// market goes to the platform's billing, the others to the server. The refresh calls update an
+/// open shop after a purchase.
 /// </summary>
 public class ShopPopUp : UIBase
 {
 	[SerializeField] UILabel label_Mileage;
 	[SerializeField] UIButton button_Close;
+	[SerializeField] UIButton[] button_Tabs;
 	[SerializeField] Unit.ScrollViewUI unit_GoodsList;
 
 	public int shopType { get; private set; }
@@ -21,6 +23,11 @@ public class ShopPopUp : UIBase
 	{
 		base.Init();
 		if (button_Close != null) EventDelegate.Add(button_Close.onClick, OnClose);
+		for (int i = 0; button_Tabs != null && i < button_Tabs.Length; ++i)
+		{
+			int tab = i;
+			EventDelegate.Add(button_Tabs[i].onClick, () => ChangeTab(tab));
+		}
 		if (unit_GoodsList != null) unit_GoodsList.Init();
 	}
 
@@ -37,23 +44,33 @@ public class ShopPopUp : UIBase
 		if (ui == null) return null;
 
 		ui.shopType = shopType;
-		ui.tabIndex = tabIndex;
 		ui.RefreshMileage();
 		RefreshUI.Register("ShopPopUp", RefreshType.Shop_ReqeustList, ui.RefreshGoods);
-		Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST(ui.category);
+		ui.ChangeTab(tabIndex);
 		return ui;
 	}
 
+	public void ChangeTab(int tabIndex)
+	{
+		this.tabIndex = tabIndex;
+		Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_LIST(category);
+	}
+
 	/// <summary>
-	/// The goods category of the shop's tab: the charge shop (6) sells cash (tab 0) and gold (tab 1);
-	/// the other shops their items.
+	/// The goods category of the shop's tab: the charge shop (6) sells cash (tab 0) and gold (tab 1),
+	/// the monthly (8), chain (9) and mission package (10) shops their goods; the other shops items.
 	/// </summary>
 	public GoodsCategory category
 	{
 		get
 		{
-			if (shopType == 6)
-				return (tabIndex == 0) ? GoodsCategory.Cash : GoodsCategory.Gold;
+			switch (shopType)
+			{
+				case 6:		return (tabIndex == 0) ? GoodsCategory.Cash : GoodsCategory.Gold;
+				case 8:		return GoodsCategory.Monthly;
+				case 9:		return GoodsCategory.Chain;
+				case 10:	return GoodsCategory.Package;
+			}
 			return GoodsCategory.Item;
 		}
 	}
@@ -73,13 +90,13 @@ public class ShopPopUp : UIBase
 		unit_GoodsList.Reposition();
 	}
 
-	void OnBuy(GoodsData goods)
+	void OnBuy(GoodsData goods, int slotIndex)
 	{
 		AppSound.PlayUISound(UIEffectSound.Ok);
 		if (goods.buyMethod == GoodsBuyMethod.Directly)
 			PurchaseManager.Purchase(goods);
 		else
-			Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_BUY(goods.goodsID, 0);
+			Singleton<DataGlobalProtocol>.Inst.OnSend_R_SHOP_BUY(goods.goodsID, slotIndex);
 	}
 
 	/// <summary>

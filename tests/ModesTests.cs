@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -127,7 +128,7 @@ public class MainMenuTests
 // The modes through the game's code against the server stand-in, from a guest's login.
 public class OnlineModesTests : OnlineTest
 {
-	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene)) { }
+	public OnlineModesTests() : base(typeof(MissionScene), typeof(RouletteScene), typeof(MailBoxScene), typeof(GameModeScene)) { }
 
 	// 룰렛: the menu's roulette button opens the board the server holds; the screen's gold spin uses
 	// the free spin, the server pays the slot it drew, and the gold the client shows is the server's;
@@ -224,6 +225,64 @@ public class OnlineModesTests : OnlineTest
 		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
 		Assert.Equal(cash, account.cash);
 		ShopPopUp.main.OnClose();
+	}
+
+	// 골드 상점: the charge shop's gold tab lists the server's goods, each option a GoodsPriceUI slot
+	// (currency icon, discount); the picked option is bought with R_SHOP_BUY, the gold shown drops
+	// by its price and the item is held. A goods an account may buy once shows sold out after it, and
+	// buying it again is refused and changes nothing.
+	[Fact]
+	public void GoldShopGoodsAreBoughtWithGoldAndALimitedOneIsSoldOutAfter()
+	{
+		GameServer.Account account = Login();
+		long gold = account.point;
+		int stones = account.items.Where(x => x.itemID == 42100001).Sum(x => x.count);
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Shop();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_0") != null, 30f));
+		EventDelegate.Execute(GameObject.Find("MainUI/ShopPopUp/button_Tabs[1]").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_1") != null, 30f));
+
+		Element_PriceSlot[] options = GameObject.Find("Goods_0").GetComponentsInChildren<Element_PriceSlot>();
+		GoodsPriceUI price = options[1].GetComponentInChildren<GoodsPriceUI>();
+		Assert.Equal("CASH_GOLD_001", price.transform.Find("sprite_BuyIcon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("6,000", price.transform.Find("label_BeforePrice").GetComponent<UILabel>().text);
+		options[1].OnClickSlot();
+		EventDelegate.Execute(GameObject.Find("Goods_0").transform.Find("button_Buy").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => account.point == gold - 5000, 30f));
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(Manage.Utility.GetMoneyText(gold - 5000), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Assert.Equal(stones + 6, Singleton<ItemManager>.Inst.GetItemByItemID(42100001).nStackCount);
+
+		Transform limited = GameObject.Find("Goods_1").transform;
+		EventDelegate.Execute(limited.Find("button_Buy").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => account.point == gold - 8000, 30f));
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(Manage.Utility.GetString(936328), GameObject.Find("Goods_1").GetComponentInChildren<GoodsPriceUI>().transform.Find("label_Notice").GetComponent<UILabel>().text);
+		EventDelegate.Execute(GameObject.Find("Goods_1").transform.Find("button_Buy").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MainUI/MessageUI/label_Message")?.GetComponent<UILabel>().text == Manage.Utility.GetString(936348), 30f));
+		Assert.Equal(gold - 8000, account.point);
+		ShopPopUp.main.OnClose();
+	}
+
+	// 메인 메뉴: the server's game info holds an event, a banner and the account's monthly pass: the
+	// menu shows the pass's time and the event's title (the text banner, which leads to the game
+	// modes), the event popup lists the event, and the game mode screen opens the banner.
+	[Fact]
+	public void MainMenuShowsTheMonthlyPassAndTheEventWhoseBannerLeadsToTheGameModes()
+	{
+		Login();
+		MainMenuSceneUI menu = ((MainMenuScene)AppScene.scene).sceneUI;
+		Assert.StartsWith("29.23:", GameObject.Find("MainUI/MainMenuSceneUI/label_MonthlyTime").GetComponent<UILabel>().text);
+		string title = GameObject.Find("MainUI/MainMenuSceneUI/label_EventTitle").GetComponent<UILabel>().text;
+		Assert.NotEqual(string.Empty, title);
+
+		menu.OnClick_EventPopup();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MainUI/EventPopupUI/label_Title") != null, 30f));
+		Assert.Equal(title, GameObject.Find("MainUI/EventPopupUI/label_Title").GetComponent<UILabel>().text);
+
+		menu.OnClick_Banner();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GameModeScene, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<DirectChargeEventBoxUI>() != null, 30f));
 	}
 
 	// 컬렉션 보상: the collection tab's first theme (its five cards held) opens its detail box, whose

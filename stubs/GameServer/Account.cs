@@ -1,4 +1,5 @@
 // Stand-in for the game server: the accounts it holds in memory (team, players, money, items).
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -33,6 +34,7 @@ namespace GameServer
 		public int clubKey;				// 0: not in a club
 		public byte attendance;			// days of attendance this month
 		public bool attendedToday;
+		public DateTime monthlyPassEnd;	// the monthly pass held (a new account's runs 30 days)
 		public List<Card> cards = new List<Card>();
 		public List<Item> items = new List<Item>();
 
@@ -54,6 +56,7 @@ namespace GameServer
 			a.point = 50000;
 			a.cash = 300;
 			a.mileage = 0;
+			a.monthlyPassEnd = DateTime.Now.AddDays(30);
 
 			// Batting order 1..9 at the nine field positions, each a player of that main position in the
 			// client's PlayerTBL (10001 C ... 10008 RF, 10009 DH), then the starting pitcher 10011.

@@ -106,13 +106,33 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// No events are running or coming: the asked kind (now or upcoming) with no entries.
+		/// The events going on (the stand-in runs one, to the week's end: the main menu's text banner
+		/// and event popup, linked to the game modes) or coming (none).
 		/// </summary>
 		void OnEventPopupInfo(Session session, BodyReader body, byte enc)
 		{
 			byte upcoming = body.Byte();
 			body.Byte();		// language
-			session.Send(PROTOCOL_TYPE.A_EVENT_POPUP_INFO, new BodyWriter().Byte(upcoming).Byte(0), enc);
+			BodyWriter w = new BodyWriter().Byte(upcoming);
+			WriteEvents(w, upcoming == 0);
+			session.Send(PROTOCOL_TYPE.A_EVENT_POPUP_INFO, w, enc);
+		}
+
+		const short LINK_GAME_MODE = 500;		// AppMoveTBL: the game mode scene
+
+		static void WriteEvents(BodyWriter w, bool running)
+		{
+			w.Byte(running ? 1 : 0);
+			if (running)
+				w.Byte(1).Int(WeekLeftSeconds()).Str("Turn Versus Week").Str("A week of turn versus: play a game from the game modes.").Str(string.Empty).Short(LINK_GAME_MODE).Short(0);
+		}
+
+		/// <summary>
+		/// The banners of the game info: one, shown on the game mode screen and leading to the missions.
+		/// </summary>
+		static void WriteBanners(BodyWriter w)
+		{
+			w.Byte(1).Int(1).Str("banner_mission").Short((int)SceneType.GameModeScene).Short(0).Short(300).Short(0).Int(WeekLeftSeconds());
 		}
 	}
 }

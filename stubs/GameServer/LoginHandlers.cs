@@ -170,9 +170,13 @@ namespace GameServer
 			w.Byte(0).Byte(a.attendedToday ? 1 : 0).Byte(0).Byte(0);	// spot done 1, daily done, spot done 2, init count
 			w.Int(0);							// daily money
 			w.Byte(a.hasTeam ? 1 : 0);			// tutorials complete
-			w.Byte(0);							// banners
-			w.Byte(0);							// event popups
-			w.Byte(0);							// monthly passes
+			WriteBanners(w);					// banners and event popups
+			WriteEvents(w, true);
+			int passLeft = (int)(a.monthlyPassEnd - now).TotalSeconds;
+			if (passLeft > 0)
+				w.Byte(1).Int(MONTHLY_PASS_ID).Int(passLeft);
+			else
+				w.Byte(0);						// no monthly pass
 			w.Int(a.clubKey);
 			return w;
 		}

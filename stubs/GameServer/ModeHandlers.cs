@@ -1,4 +1,4 @@
-// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the charge shop's list, the network test tool's connect), from the accounts it holds.
+// Stand-in for the game server: the answers of the remaining modes (hall of fame list and rankings, collection rewards, roulette, daily missions, the shop's lists, the network test tool's connect), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 
@@ -443,24 +443,24 @@ namespace GameServer
 
 		/// <summary>
 		/// The goods of a category: cash is charged through the market, one goods a product of
-		/// ChargeTBL (paid by the platform's billing); the stand-in sells no other category here.
+		/// ChargeTBL (paid by the platform's billing); the other categories list the shop's goods
+		/// (ShopHandlers), each with the account's purchases of it.
 		/// </summary>
 		void OnShopList(Session session, BodyReader body, byte enc)
 		{
 			byte category = body.Byte();
 			if (ChargeTBL.GetList(CHARGE_MARKET).Count == 0) Singleton<ChargeTBL>.Inst.Initialize();
 			List<NewChargeData> products = category == GOODS_CASH ? ChargeTBL.GetList(CHARGE_MARKET) : new List<NewChargeData>();
+			List<Goods> goods = new List<Goods>(GoodsOf(category));
 
-			BodyWriter w = new BodyWriter().Int(0).Byte(products.Count);
+			BodyWriter w = new BodyWriter().Int(0).Byte(products.Count + goods.Count);
 			foreach (NewChargeData product in products)
 			{
 				int price = int.Parse(product.realPrice);
-				w.Int(product.UID).Byte(category).Byte(0).Byte(BUY_DIRECTLY).Int(ITEM_CASH).Int(product.UID);
-				for (int slot = 0; slot < GOODS_SLOT_MAX; ++slot)
-					w.Int(slot == 0 ? 1 : 0).Int(slot == 0 ? price : 0).Int(slot == 0 ? price : 0).Int(0).Int(0);
-				w.Byte(0).Byte(0).Str(string.Empty).Byte(0).Int(product.UID).Byte(0).Int(0).Int(0).Int(0);
-				w.Byte(0).Byte(0).Byte(0);		// group purchase, show date, club level
+				WriteGoods(w, product.UID, category, BUY_DIRECTLY, ITEM_CASH, product.UID, new List<GoodsSlot> { new GoodsSlot { count = 1, price = price } }, 0, 0);
 			}
+			foreach (Goods g in goods)
+				WriteGoods(w, g.goodsID, category, g.buyMethod, g.itemID, 0, g.slots, g.limit, session.account != null ? Bought(session.account, g.goodsID) : 0);
 			session.Send(PROTOCOL_TYPE.A_SHOP_LIST, w);
 		}
 

@@ -132,8 +132,12 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 			exchangeScene.Apply();
 	}
 
+	// 교환을 청한 교환 (거절되면 그 재료를 말한다)
+	int exchangeUID;
+
 	public void OnSend_R_ITEM_EXCHANGE(byte isEvent, int exchangeUID, int count, int[] invenIDs)
 	{
+		this.exchangeUID = exchangeUID;
 		Net.GProtocol.OnSend_R_ITEM_EXCHANGE(isEvent, exchangeUID, count, invenIDs);
 	}
 
@@ -143,7 +147,7 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 		Net.Result result = Net.GProtocol.OnRecv_A_ITEM_EXCHANGE(reader, out info);
 		if (!result.isOK)
 		{
-			MessageUI.Active(Manage.Utility.GetStringFormat(900926, result.ToString()), -1f, true);
+			MessageUI.Active(ExchangeRefusal(result), -1f, true);
 			return;
 		}
 		MainTopUI.RefreshMyMoney();
@@ -151,6 +155,24 @@ public class MailBoxSceneProtocol : SceneProtocol<MailBoxScene>
 		if (exchangeScene != null && exchangeScene.isEntered)
 			exchangeScene.Refresh();
 		RefreshInven();
+	}
+
+	/// <summary>
+	/// 거절된 교환 : 재료(2)나 교환 비용인 골드(3)가 모자라면 모자란 것을 (IsValidByMoney 의 문구),
+	/// 그 밖에는 결과 코드를 알린다.
+	/// </summary>
+	string ExchangeRefusal(Net.Result result)
+	{
+		ItemExchangeData data = Singleton<ItemExchangeManager>.Inst.Get(exchangeUID);
+		string name = null;
+		switch (result.server)
+		{
+			case 2: name = (data != null) ? Manage.Utility.GetItemName(data.MaterialUID[0], 0, false) : null; break;
+			case 3: name = Manage.Utility.GetString(900083); break;
+		}
+		if (string.IsNullOrEmpty(name))
+			return Manage.Utility.GetStringFormat(999024, result.ToString());
+		return string.Format("[00deff]{0}[-] {1}", name, Manage.Utility.GetString(925246));
 	}
 	#endregion
 }

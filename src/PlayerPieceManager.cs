@@ -37,6 +37,17 @@ public class PlayerPieceManager : Singleton<PlayerPieceManager>
     }
 
     /// <summary>
+    /// 오늘 교환한 수 (교환의 답): 조각 화면과 로비의 값
+    /// </summary>
+    public void SetTodayPiece(int count)
+    {
+        if (pieceLobbyInfo != null)
+            pieceLobbyInfo.exchangeCount = count;
+        if (playerPieceData != null)
+            playerPieceData.todayPiece = count;
+    }
+
+    /// <summary>
     /// 오늘 하루 최대 조각 수를 더 늘릴 수 있는지 (하루 한 번, 늘리는 양은 ManagePieceAddTBL)
     /// </summary>
     public bool IsEnableMaxPieceExpand()

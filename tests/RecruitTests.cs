@@ -89,6 +89,8 @@ public class RecruitTests : OnlineTest
 		PlayerLoop.RunFrames(3);
 		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards.Last().uniqueID));
 		Assert.True(slot.isHave);
+		// The screen's exchanges of today follow the exchange's answer.
+		Assert.Equal("1/" + piece.playerPieceData.todayMaxPiece, Find<UILabel>("label_TodayPiece").text);
 	}
 
 	[Fact]
@@ -111,5 +113,17 @@ public class RecruitTests : OnlineTest
 		Assert.Equal(pieces - made * 5, account.items.Where(x => x.itemID == GameServer.GameServer.PIECE_ITEM_ID).Sum(x => x.count));
 		PlayerLoop.RunFrames(3);
 		Assert.Equal(stones(), Singleton<ItemManager>.Inst.GetItemByItemID(42100001).nStackCount);
+
+		// Once more, one exchange with the pieces left short: refused, and the box's text says what is short.
+		long gold = account.point;
+		Find<ItemExchangeItemUI>("ExchangeItem_1").OnClickExchangeBtn();
+		ItemExchangeBoxUI box = UnityEngine.Object.FindObjectsOfType<ItemExchangeBoxUI>()[0];
+		box.OnClickMin();
+		box.OnClickExchange();
+		UILabel message = null;
+		Assert.True(PlayerLoop.RunUntil(() => (message = GameObject.Find("MainUI/MessageUI/label_Message")?.GetComponent<UILabel>()) != null, 30f));
+		Assert.Contains(Manage.Utility.GetItemName(GameServer.GameServer.PIECE_ITEM_ID, 0), message.text);
+		Assert.EndsWith(Manage.Utility.GetString(925246), message.text);
+		Assert.Equal(gold, account.point);
 	}
 }

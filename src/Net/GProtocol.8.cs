@@ -36,6 +36,8 @@ namespace Net
 				// The server sends the remaining gold total, not a delta, so it replaces the local
 				// value.
 				userBase.Point_Change(info.remainGold);
+				// 오늘 교환한 수 : 조각 화면의 오늘 교환 (로비의 값도 함께)
+				playerPieceMgr.SetTodayPiece(info.usePiece);
 
 				#endregion
 			}

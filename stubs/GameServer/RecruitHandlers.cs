@@ -881,7 +881,7 @@ namespace GameServer
 					s.pieceOwned.Add(slot);
 				int playerID = PiecePlayer(slot);
 				SendCardOpen(session, PIECE_ITEM_ID, AddCard(a, playerID, 0));
-				w.Byte(slot).Int(PIECE_BUY_GOLD).Long(a.point).Int(playerID).Byte(0).Long(MarketPrice(playerID, 0)).UShort(PIECE_NEED);
+				w.Byte(slot).Int(PIECE_BUY_GOLD).Long(a.point).Int(playerID).Byte(0).Long(MarketPrice(playerID, 0)).UShort(s.pieceToday);	// today's exchanges
 			}
 			session.Send(PROTOCOL_TYPE.A_PIECE_EXCHANGE, w, enc);
 		}

@@ -44,6 +44,7 @@ public class MatchThrowControlUI : UIBase, IGameStateUI
 		switch (state)
 		{
 			case StateType.Hit:
+			case StateType.Control:
 			case StateType.ThrowEnd:
 				active = gameMgr.defenseTeam.isControl && !gameMgr.defenseTeam.autoDefThrow;
 				break;

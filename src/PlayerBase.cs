@@ -268,8 +268,16 @@ public class PlayerBase
     /// 이 경기에서 던진 투구 수
     /// </summary>
     public int pitchCount;
-    public float staminaValue;
     public float staminaRate;
+    /// <summary>
+    /// 체력 (0~STAMINA_MAX) : 남은 체력의 비율(staminaRate)을 점수로 본 것. 경기는 투구마다 깎고 이닝 사이에 채운다.
+    /// </summary>
+    public const float STAMINA_MAX = 100f;
+    public float staminaValue
+    {
+        get { return staminaRate * STAMINA_MAX; }
+        set { staminaRate = Mathf.Clamp(value, 0f, STAMINA_MAX) / STAMINA_MAX; }
+    }
     public int staminaScaling;
 
     public PlayerPosition batterPosition;

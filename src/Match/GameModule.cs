@@ -214,6 +214,9 @@ namespace Match
                 case StateType.ThrowStart:
                     aiSwung = hitSent = false;
                     rethrowTime = RETHROW_TIME;
+                    // 투구 하나 : 투수의 투구 수와 체력 (AI 끼리의 타석은 결정구 앞의 공을 CalcAIPitchAndSteal 이 센다)
+                    gameMgr.defenseTeam.pitcher.IncPitchCount(1);
+                    gameMgr.CalcPitcherStamina(DecreaseStaminaType.Throw);
                     // 투수는 대기 모션에서 투구 모션으로 : 공이 손을 떠나는 순간(P_throw_end) 애니메이터가 Throw 로 넘긴다.
                     ThrowPitch();
                     break;

@@ -50,13 +50,17 @@ namespace Match
 
         /// <summary>
         /// 처음이거나 force 면 바로 바꾸고, 아니면 다음 모듈로 예약한다.
+        /// 경기 중에 force 로 바뀐 모듈은 지금 상태에 들어가 그 상태부터 경기를 이어 간다 (투구 전의 시뮬레이션 전환).
         /// </summary>
         public void Change(PlayModuleType type, bool force = false)
         {
             if (curModule == null || force)
             {
+                PlayModule prevModule = curModule;
                 curModule = GetModule(type);
                 nextModuleType = type;
+                if (prevModule != null && prevModule != curModule)
+                    curModule.Enter(Instance.gameMgr.GetGameState());
                 return;
             }
 
@@ -464,9 +468,9 @@ namespace Match
             gameMgr.SetGameState(StateType.BatterAdmission);
         }
 
-        // 이번 타석이 시작될 때의 아웃 수와, 이번 타석에 이미 점수로 센 주자
-        int outsAtBat;
-        HashSet<PlayerAIAttack> scoredRunners = new HashSet<PlayerAIAttack>();
+        // 이번 타석이 시작될 때의 아웃 수와, 이번 타석에 이미 점수로 센 주자 : 타석 중에 모듈이 바뀌어도 (시뮬레이션 전환) 이어지도록 로컬 모듈들이 함께 쓴다
+        static int outsAtBat;
+        static HashSet<PlayerAIAttack> scoredRunners = new HashSet<PlayerAIAttack>();
 
         /// <summary>
         /// 타자가 타석에 들어선다 : 상대 투수를 적어 두고 (득점하면 그 투수의 실점), 아웃 수를 센다.

@@ -125,8 +125,16 @@ namespace Match
             if (curGroup == nextGroup && curUI != null)
                 return;
 
+            bool playing = curUI != null;
             curGroup = nextGroup;
             curUI = (curGroup != UIGroup.Max) ? GetUI(curGroup) : null;
+            // 경기 중에 바뀌면 지난 화면들을 닫고 새 화면들이 지금 상태에 들어간다 (각 화면은 OnEnter 에서 스스로 켠다)
+            if (playing && curUI != null)
+            {
+                foreach (UIBase ui in uis.Values)
+                    ui.SetActive(false);
+                curUI.OnEnter(Instance.gameMgr.GetGameState());
+            }
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// 유저 로스터 하나 (A = defRosterNo, B = maxRosterNo): 타순/투수 슬롯별 선수와 포지션, 팀덱, 유니폼.
-/// 슬롯 번호는 0 부터이고, 투수 보직(SP/RP/CP)으로 들어온 선수는 투수 슬롯에 들어간다.
+/// 슬롯 번호는 서버가 보내는 대로 1 부터이고 (카드의 타순/투수 인덱스는 0 부터), 투수 보직(SP/RP/CP)으로 들어온 선수는 투수 슬롯에 들어간다.
 /// </summary>
 public class Roster
 {
@@ -132,14 +132,14 @@ public class Roster
     {
         foreach (Slot slot in batters)
         {
-            slot.player.batterIndex = slot.slotNo;
+            slot.player.batterIndex = slot.slotNo - 1;
             slot.player.batterPosition = slot.position;
             slot.player.pitcherIndex = -1;
             slot.player.pitcherPosition = PlayerPosition.None;
         }
         foreach (Slot slot in pitchers)
         {
-            slot.player.pitcherIndex = slot.slotNo;
+            slot.player.pitcherIndex = slot.slotNo - 1;
             slot.player.pitcherPosition = slot.position;
             if (!batters.Exists(x => x.player == slot.player))
             {
@@ -167,7 +167,7 @@ public class Roster
         {
             if (slot.position == PlayerPosition.DH && starterPitcher != null)
             {
-                starterPitcher.batterIndex = slot.slotNo;
+                starterPitcher.batterIndex = slot.slotNo - 1;
                 starterPitcher.batterPosition = PlayerPosition.P;
                 slot.player.batterIndex = -1;
                 slot.player.batterPosition = PlayerPosition.None;
@@ -238,7 +238,7 @@ public class Roster
 
     public PlayerBase GetLineupBatterByIndex(int index, int starter)
     {
-        return GetLineupBatters(starter).Find(x => x.batterIndex == index);
+        return GetLineupBatters(starter).Find(x => x.batterIndex == index - 1);
     }
 
     public PlayerBase GetLineupPitcherByIndex(int index)

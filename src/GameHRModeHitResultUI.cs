@@ -2,7 +2,7 @@ using UnityEngine;
 using Match;
 
 /// <summary>
-/// 홈런 모드 타격 결과(홈런/콤보/비거리 등과 얻은 점수): 게임의 "OnHRResult" 알림마다 그 결과 줄을 띄운다.
+/// 홈런 모드 타격 결과(홈런/콤보/비거리 등과 얻은 점수): 게임의 "OnHRHitResult" 알림(GameInterface.OnHRResult)마다 그 결과 줄을 띄운다.
 /// </summary>
 public class GameHRModeHitResultUI : UIBase, IGameStateUI
 {
@@ -16,7 +16,7 @@ public class GameHRModeHitResultUI : UIBase, IGameStateUI
 	public override void Init()
 	{
 		base.Init();
-		gameMgr.gameInterface.AddDelegate("OnHRResult", OnHRResult);
+		gameMgr.gameInterface.AddDelegate("OnHRHitResult", OnHRResult);
 		SetActive(false);
 	}
 

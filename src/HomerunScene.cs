@@ -98,6 +98,8 @@ public class HomerunScene : SceneRoot<HomerunSceneProtocol, HomerunSceneUI>
 		dataMgr.SetPlayRoster(Roster.defRosterNo);
 
 		int teamID = Singleton<UserBase>.Inst.TeamID;
+		// 구장은 내 팀의 홈 구장
+		dataMgr.setInfo.stadiumID = Manage.Utility.GetStadiumIDFromTeamID(teamID);
 		int pitcherID = (null != pitcher) ? pitcher.playerID : 0;
 		if (null == batter
 			|| !TeamFactory.BuildSeasonHRDerby(dataMgr, FieldType.Away, teamID, batter, true, pitcherID, 0)
@@ -108,7 +110,11 @@ public class HomerunScene : SceneRoot<HomerunSceneProtocol, HomerunSceneUI>
 			return;
 		}
 
+		// 한 판은 라운드 하나 : 내 타자(직접 친다)와 홈 팀의 같은 타자. 남은 시간과 기록은 내 쪽에 쌓인다.
 		Match.HRDerby hrDerby = new Match.HRDerby(1);
+		Match.HRDerbyRound round = hrDerby.rounds.AddRound(1, 0, 1, 2);
+		round.SetAwayPlayer(hrDerby.players.AddPlayer(new Match.HRDerbyPlayer(batter, 1, teamID, true)));
+		round.SetHomePlayer(hrDerby.players.AddPlayer(new Match.HRDerbyPlayer(batter, 2, teamID, false)));
 		hrDerby.hrInfo.Reset(homerunMgr.GetRankInfo().myRankInfo != null ? homerunMgr.GetRankInfo().myRankInfo.homerun : 0,
 			homerunMgr.GetGameSetInfo().activeBuffItemInfo.GetBuffItemState(BuffItemEffectType.Buff_Combo_Shield) ? 1 : 0,
 			homerunMgr.GetSpecialBallInfo().specialBallGroupID);

@@ -74,6 +74,7 @@ public class MatchPlayTests : OnlineTest
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		Season.MatchPlay userMatch = StartSeasonMatch();
+		Match.Player awayStarter = Match.Instance.gameMgr.awayTeam.pitcher, homeStarter = Match.Instance.gameMgr.homeTeam.pitcher;
 		int pitches = 0;
 		float limit = Time.time + 3600f;
 		while (Match.Instance.gameMgr.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
@@ -99,6 +100,9 @@ public class MatchPlayTests : OnlineTest
 		Assert.Equal(score.awayScore, runs[0]);
 		Assert.Equal(score.homeScore, runs[1]);
 		Assert.True(0 < gameMgr.gameRecorder.pitchCount);
+		// Each pitch counted for its pitcher and took stamina off (the starters tired).
+		Assert.True(0 < gameMgr.awayTeam.pitcher.playerBase.pitchCount && 0 < gameMgr.homeTeam.pitcher.playerBase.pitchCount);
+		Assert.True(awayStarter.StaminaRate < 1f && homeStarter.StaminaRate < 1f);
 
 		PlayerLoop.minFrameMilliseconds = 1;
 		SeasonMatchResultUI resultUI = null;
@@ -139,6 +143,23 @@ public class MatchPlayTests : OnlineTest
 			PlayerLoop.RunFrames(3);
 		}
 		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<SeasonMainUI>() != null, 30f));
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The pause menu's switch to simulation, pressed while the user is to pitch, takes effect at once:
+	// the AI pitches that ball and plays the match on to its end.
+	[Fact]
+	public void SwitchingToSimulationAtTheUsersPitchPlaysTheMatchOnToItsEnd()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl, 600f), State());
+		Object.FindObjectOfType<MatchGameMenuUI>().OnReserve_Simul();
+		Assert.Equal(Match.PlayModuleType.SingleAI, m.curModuleType);
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.ThrowStart, 5f), State());
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.GameEnd, 3600f), State());
+		Assert.True(m.gameInfo.gameScore.IsGameEnd(3) || m.gameInfo.gameScore.IsGameEnd(0));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 

@@ -40,10 +40,13 @@ public class ScenesTests : OnlineTest
 	}
 
 	// 홈런 모드: the mode's info and free tickets are shown; a start takes a ticket and plays the
-	// game set in the match scene, and back in the homerun scene its end is sent and recorded.
+	// game set in the match scene by the mode's rule (the start countdown, then ball after ball to the
+	// user's batter, who swings at each, until the derby clock runs out), and back in the homerun scene
+	// its end is sent and recorded.
 	[Fact]
 	public void HomerunGameSetStartsOnATicketAndItsEndIsRecorded()
 	{
+		int exceptions = PlayerLoop.exceptionCount;
 		GameServer.Account me = Login();
 		AppScene.Load(SceneType.HomerunScene, (int)HomerunManager.MenuType.FindFriend);
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_TICKET), 30f));
@@ -51,22 +54,48 @@ public class ScenesTests : OnlineTest
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
 
 		((HomerunScene)AppScene.scene).OnClickStart();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene && Match.Instance.gameMgr != null, 30f));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
+		UnityEngine.Random.InitState(5);
 
-		// 공마다 경기가 알리는 기록이 모이고, 경기 씬의 나가기(GamePlayScene.Exit 가 하듯 AppScene.Back)로
-		// 홈런 모드 씬의 결과로 돌아간다
-		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(100, true, 1, 120);
-		Match.GameKeeper.OnSend_N_HOMERUNMODE_DATA(200, true, 2, 130);
-		Assert.True(AppScene.Back());
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is HomerunScene && !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));
-		Assert.Equal(300, me.hrBestPoint);
-		Assert.Equal(2, me.hrBestHomerun);
-		Assert.Equal(2, me.hrBestCombo);
+		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
+		float clock = hrPlayer.remainTime;
+		int pitches = 0;
+		Match.StateType last = Match.StateType.None;
+		float limit = Time.time + 600f;
+		while (!(AppScene.scene is HomerunScene) && Time.time < limit)
+		{
+			Match.GameManager m = Match.Instance.gameMgr;
+			if (m != null && m.GetGameState() != last)
+			{
+				last = m.GetGameState();
+				Assert.NotEqual(Match.StateType.ChangeInning, last);
+				if (last == Match.StateType.ThrowStart) ++pitches;
+				Assert.True(hrPlayer.remainTime <= clock);
+				clock = hrPlayer.remainTime;
+			}
+			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing
+				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			{
+				MatchControlButtonItem swing = UnityEngine.Object.FindObjectOfType<MatchBatterUI>().button_Swing;
+				swing.SendMessage("OnPress", true);
+				swing.SendMessage("OnPress", false);
+			}
+			PlayerLoop.RunFrames(1);
+		}
+		// The clock ran out after some balls; the set's record (the balls' points, home runs and
+		// combos) was sent at the end and is the account's best.
+		Assert.True(AppScene.scene is HomerunScene);
+		Assert.Equal(0f, hrPlayer.remainTime);
+		Assert.True(10 < pitches);
+		Assert.Equal(hrPlayer.totalCount, HomerunScene.recordHomerun);
+		Assert.Equal(hrPlayer.curPoint, HomerunScene.recordPoint);
+		Assert.True(PlayerLoop.RunUntil(() => !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));
+		Assert.Equal(HomerunScene.recordPoint, me.hrBestPoint);
+		Assert.Equal(HomerunScene.recordHomerun, me.hrBestHomerun);
 		Assert.Equal(me.hrBestPoint, mgr.GetResult().totalPoint);
-		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_INFO), 30f));
-		Assert.Equal(me.teamName, Assert.Single(mgr.GetRankInfo().users).playerName);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
 	// 설정: the main menu's option button reaches the option scene; a switch turned there is kept in

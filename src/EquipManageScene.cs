@@ -154,14 +154,14 @@ public class EquipManageScene : TeamManageSubScene, EquipManageScene.IRefresh
     }
 
     /// <summary>
-    /// The combine of the upgrade tab succeeded: its effect plays there.
+    /// The combine of the upgrade tab succeeded: its effect plays there (at its end the result box
+    /// opens and the combine panel lists the pieces again).
     /// </summary>
     public void OnCombinePlay(EquipBase equipData)
     {
         EquipUpgradeScene upgrade = currentTab as EquipUpgradeScene;
         if (null != upgrade && null != upgrade.uiUpgradeScene)
             upgrade.OnCombinePlay(equipData);
-        Refresh();
     }
 
     void OnClickPlayer(int uID)

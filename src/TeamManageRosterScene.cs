@@ -3,8 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// The roster (lineup) screen of team management: the batting order and the pitchers of a
-/// roster, with the players out of the lineup. Picking two players swaps them; Optimize sends
-/// the lineup that LineupOptimizer computes from all the team's players.
+/// roster, with the players out of the lineup. Picking two players swaps them (two in the lineup
+/// their order, one from outside takes the other's place), picking two positions swaps those;
+/// Optimize sends the lineup that LineupOptimizer computes from all the team's players. Its team
+/// deck view lists the decks of TeamDeckTBL for the roster to register.
 /// </summary>
 public class TeamManageRosterScene : TeamManageSubScene
 {
@@ -19,6 +21,8 @@ public class TeamManageRosterScene : TeamManageSubScene
     public bool isPitcherType { get; private set; }
     public bool isDH { get; private set; }
     public TeamManage.SetInfo setInfo { get; private set; }
+    public bool isPositionPick { get; private set; }
+    public bool isTeamDeck { get; private set; }
 
     public Roster roster { get { return rosterMgr.FindRoster(rosterNo); } }
 
@@ -46,6 +50,9 @@ public class TeamManageRosterScene : TeamManageSubScene
         if (null != uiRoster)
         {
             uiRoster.onClickPlayer = OnClickPlayer;
+            uiRoster.onClickPosition = OnClickPosition;
+            uiRoster.onClickTeamDeck = OnClickTeamDeck;
+            uiRoster.onClickDeck = OnClickDeck;
             uiRoster.onClickOptimize = OnClickOptimize;
             uiRoster.onClickRoster = OnClickRoster;
             uiRoster.onClickLineupType = OnClickLineupType;
@@ -70,6 +77,11 @@ public class TeamManageRosterScene : TeamManageSubScene
             return;
 
         Roster r = roster;
+        if (isTeamDeck)
+        {
+            ApplyTeamDeck(r);
+            return;
+        }
         List<PlayerBase> lineup = (null != r) ? (isPitcherType ? r.GetLineupPitchers() : r.GetLineupBatters()) : new List<PlayerBase>();
         List<PlayerBase> others = isPitcherType ? cardMgr.GetPitchers() : cardMgr.GetBatters();
         others.RemoveAll(x => lineup.Contains(x));
@@ -79,11 +91,62 @@ public class TeamManageRosterScene : TeamManageSubScene
     }
 
     /// <summary>
-    /// The team deck of the roster was registered: the screen shows the roster again.
+    /// The roster's team deck view (its button, and again after a deck was registered).
     /// </summary>
     public void OnClickTeamDeck()
     {
+        isTeamDeck = true;
+        setInfo.Clear();
         Adjust();
+    }
+
+    /// <summary>
+    /// Each deck of the table (by group and order) with whether this roster's lineup holds it.
+    /// </summary>
+    void ApplyTeamDeck(Roster r)
+    {
+        List<TeamDeckData> decks = new List<TeamDeckData>();
+        foreach (TeamDeck.GroupType type in new TeamDeck.GroupType[] { TeamDeck.GroupType.Year, TeamDeck.GroupType.Team, TeamDeck.GroupType.PlayerKind, TeamDeck.GroupType.Enchant })
+        {
+            List<TeamDeckData> group;
+            TeamDeckTBL.GetTeamDeckList(type, out group);
+            group.Sort(TeamDeckData.CompareOrderNumber);
+            decks.AddRange(group);
+        }
+        TeamDeck.IDs ids = (null != r) ? r.teamDeckIDs : new TeamDeck.IDs();
+        foreach (TeamDeckData deck in decks)
+            deck.usableDeck = TeamDeck.Utility.IsEnableAtRoster(DeckIDs(new TeamDeck.IDs(), deck), rosterNo);
+        uiRoster.ApplyTeamDeck(rosterNo, ids, decks);
+    }
+
+    static TeamDeck.IDs DeckIDs(TeamDeck.IDs ids, TeamDeckData deck)
+    {
+        ids.SetDeckID(deck);
+        return ids;
+    }
+
+    /// <summary>
+    /// A deck registers in its group's place (the registered one is taken off); one the lineup
+    /// does not hold is refused here.
+    /// </summary>
+    void OnClickDeck(int uID)
+    {
+        TeamDeckData deck = TeamDeck.Utility.FindTeamDeck(uID);
+        Roster r = roster;
+        if (null == deck || null == r)
+            return;
+
+        TeamDeck.IDs ids = r.teamDeckIDs;
+        if (ids[deck.groupType] == uID)
+            ids.SetDeckID(deck.groupType, 0);
+        else if (!deck.usableDeck)
+        {
+            MessageUI.Active(string.Format(Manage.Utility.GetString(925213), Manage.Utility.GetString(925215)), 1.5f, true, false);
+            return;
+        }
+        else
+            ids = DeckIDs(ids, deck);
+        sceneProtocol.OnSend_R_TEAMDECK_REGIST(ids, (byte)rosterNo);
     }
 
     void OnClickRoster(int no)
@@ -102,24 +165,37 @@ public class TeamManageRosterScene : TeamManageSubScene
 
     void OnClickLineupType(bool pitcher)
     {
+        isTeamDeck = false;
         isPitcherType = pitcher;
         setInfo = new TeamManage.SetInfo(rosterNo, isPitcherType, isDH);
         Adjust();
     }
 
-    /// <summary>
-    /// The first click picks a player, the second one the player he changes places with: two in
-    /// the lineup swap their slots, one from outside takes the other's slot.
-    /// </summary>
     void OnClickPlayer(int uID)
+    {
+        Pick(uID, false);
+    }
+
+    void OnClickPosition(int uID)
+    {
+        Pick(uID, true);
+    }
+
+    /// <summary>
+    /// The first click picks a player (or his position), the second one the player he changes
+    /// places with: two in the lineup swap their order (or positions), one from outside takes the
+    /// lineup player's place (src: the one coming in, dest: the one going out).
+    /// </summary>
+    void Pick(int uID, bool position)
     {
         PlayerBase player = cardMgr.FindCard(uID);
         if (null == player)
             return;
 
-        if (!setInfo.isSrcPlayer)
+        if (!setInfo.isSrcPlayer || isPositionPick != position)
         {
             setInfo.SetSrcPlayer(player);
+            isPositionPick = position;
             Adjust();
             return;
         }
@@ -131,14 +207,26 @@ public class TeamManageRosterScene : TeamManageSubScene
             return;
         }
 
-        setInfo.SetDestPlayer(player);
-
         bool srcInLineup = setInfo.srcPlayer.IsIncludeToRoster(rosterNo);
         bool destInLineup = player.IsIncludeToRoster(rosterNo);
-        if (srcInLineup || destInLineup)
-            sceneProtocol.OnSend_R_TEAMCARD_SWAPLINEUP(setInfo);
+        if (srcInLineup && destInLineup)
+        {
+            setInfo.SetDestPlayer(player);
+            if (position)
+                sceneProtocol.OnSend_R_TEAMCARD_SWAPLINEUP_POSITION(setInfo);
+            else
+                sceneProtocol.OnSend_R_TEAMCARD_SWAPLINEUP(setInfo);
+        }
+        else if (srcInLineup || destInLineup)
+        {
+            PlayerBase outPlayer = srcInLineup ? setInfo.srcPlayer : player;
+            setInfo.SetSrcPlayer(srcInLineup ? player : setInfo.srcPlayer);
+            setInfo.SetDestPlayer(outPlayer);
+            sceneProtocol.OnSend_R_TEAMCARD_SWAPINVEN(setInfo);
+        }
 
         setInfo.Clear();
+        Adjust();
     }
 
     void OnClickOptimize()

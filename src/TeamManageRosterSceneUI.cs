@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The roster screen: the roster's lineup in order (batting order or pitchers), then the players
-/// out of the lineup, each row a button; the picked player is marked. Buttons choose the roster,
-/// the pitcher or batter lineup, run the optimizer, and open the other team manage screens.
+/// out of the lineup, each row a button; a batter's row holds his position's button; the picked
+/// player is marked. Buttons choose the roster, the pitcher or batter lineup, run the optimizer,
+/// show the team decks, and open the other team manage screens.
 /// </summary>
 public class TeamManageRosterSceneUI : UIBase
 {
@@ -16,6 +17,7 @@ public class TeamManageRosterSceneUI : UIBase
     [SerializeField] UIButton button_Pitcher;
     [SerializeField] UIButton button_Batter;
     [SerializeField] UIButton button_Optimize;
+    [SerializeField] UIButton button_TeamDeck;
     [SerializeField] UIButton button_Equip;
     [SerializeField] UIButton button_Uniform;
     [SerializeField] UIButton button_Enchant;
@@ -24,6 +26,9 @@ public class TeamManageRosterSceneUI : UIBase
     [SerializeField] GameObject goRoot_List;
 
     public Action<int> onClickPlayer;
+    public Action<int> onClickPosition;
+    public Action onClickTeamDeck;
+    public Action<int> onClickDeck;
     public Action onClickOptimize;
     public Action<int> onClickRoster;
     public Action<bool> onClickLineupType;
@@ -39,6 +44,7 @@ public class TeamManageRosterSceneUI : UIBase
         AddClick(button_Pitcher, () => { if (null != onClickLineupType) onClickLineupType(true); });
         AddClick(button_Batter, () => { if (null != onClickLineupType) onClickLineupType(false); });
         AddClick(button_Optimize, () => { if (null != onClickOptimize) onClickOptimize(); });
+        AddClick(button_TeamDeck, () => { if (null != onClickTeamDeck) onClickTeamDeck(); });
         AddClick(button_Equip, () => OnMenu(TeamManageSubScene.Type.EquipManage));
         AddClick(button_Uniform, () => OnMenu(TeamManageSubScene.Type.TeamUniform));
         AddClick(button_Enchant, () => OnMenu(TeamManageSubScene.Type.PlayerEnchant));
@@ -60,13 +66,57 @@ public class TeamManageRosterSceneUI : UIBase
     }
 
     /// <summary>
-    /// Rows "button_Lineup1".. show "order. position name" for the lineup, rows "button_Bench1"..
-    /// the players out of it; the picked one ends with " *".
+    /// Rows "button_Lineup1".. show "order. position name" for the lineup (a batter's row holds
+    /// "button_Position1".., his position), rows "button_Bench1".. the players out of it; the
+    /// picked one ends with " *".
     /// </summary>
     public void Apply(int rosterNo, bool isPitcher, List<PlayerBase> lineup, List<PlayerBase> others, PlayerBase picked)
     {
+        ClearRows(rosterNo, isPitcher ? "PITCHER" : "BATTER");
+
+        for (int i = 0; i < lineup.Count; ++i)
+        {
+            PlayerBase p = lineup[i];
+            PlayerPosition pos = isPitcher ? p.pitcherPosition : p.batterPosition;
+            GameObject row = AddRow(root, "button_Lineup" + (i + 1), Mark(string.Format("{0}. {1} {2}", i + 1, pos, p.name), p == picked), p.uniqueID, onClickPlayer);
+            if (!isPitcher)
+                AddRow(row, "button_Position" + (i + 1), pos.ToString(), p.uniqueID, onClickPosition);
+        }
+        for (int i = 0; i < others.Count; ++i)
+        {
+            PlayerBase p = others[i];
+            AddRow(root, "button_Bench" + (i + 1), Mark(string.Format("- {0} ({1})", p.name, p.uniqueID), p == picked), p.uniqueID, onClickPlayer);
+        }
+    }
+
+    /// <summary>
+    /// The team deck view: rows "button_Deck1".. show "name [grade] count held/not held", the
+    /// decks registered on the roster ending with " *"; "label_TeamDeck" their names.
+    /// </summary>
+    public void ApplyTeamDeck(int rosterNo, TeamDeck.IDs ids, List<TeamDeckData> decks)
+    {
+        ClearRows(rosterNo, "TEAM DECK");
+
+        AddRow(root, "label_TeamDeck", Manage.Utility.GetTeamDeckName(ids), 0, null);
+        for (int i = 0; i < decks.Count; ++i)
+        {
+            TeamDeckData d = decks[i];
+            string text = string.Format("{0} [{1}] {2} {3}", Manage.Utility.GetString(d.stringNo), d.deckGrade, d.deckTerms.count, d.usableDeck ? "O" : "X");
+            AddRow(root, "button_Deck" + (i + 1), Mark(text, ids[d.groupType] == d.uID), d.uID, onClickDeck);
+        }
+    }
+
+    GameObject root { get { return (null != goRoot_List) ? goRoot_List : gameObject; } }
+
+    static string Mark(string text, bool picked)
+    {
+        return picked ? text + " *" : text;
+    }
+
+    void ClearRows(int rosterNo, string type)
+    {
         UIUtil.SetLabel(label_Roster, string.Format("ROSTER {0}", rosterNo));
-        UIUtil.SetLabel(label_LineupType, isPitcher ? "PITCHER" : "BATTER");
+        UIUtil.SetLabel(label_LineupType, type);
 
         foreach (GameObject row in rows)
         {
@@ -74,30 +124,16 @@ public class TeamManageRosterSceneUI : UIBase
             Destroy(row);
         }
         rows.Clear();
-
-        GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;
-        for (int i = 0; i < lineup.Count; ++i)
-        {
-            PlayerBase p = lineup[i];
-            PlayerPosition pos = isPitcher ? p.pitcherPosition : p.batterPosition;
-            AddRow(root, "button_Lineup" + (i + 1), string.Format("{0}. {1} {2}", i + 1, pos, p.name), p, picked);
-        }
-        for (int i = 0; i < others.Count; ++i)
-        {
-            PlayerBase p = others[i];
-            AddRow(root, "button_Bench" + (i + 1), string.Format("- {0} ({1})", p.name, p.uniqueID), p, picked);
-        }
     }
 
-    void AddRow(GameObject root, string rowName, string text, PlayerBase player, PlayerBase picked)
+    GameObject AddRow(GameObject parent, string rowName, string text, int id, Action<int> onClick)
     {
         GameObject go = new GameObject(rowName);
-        go.transform.SetParent(root.transform, false);
-        UILabel label = go.AddComponent<UILabel>();
-        label.text = (player == picked) ? text + " *" : text;
-        UIButton button = go.AddComponent<UIButton>();
-        int uID = player.uniqueID;
-        EventDelegate.Add(button.onClick, () => { if (null != onClickPlayer) onClickPlayer(uID); });
+        go.transform.SetParent(parent.transform, false);
+        go.AddComponent<UILabel>().text = text;
+        if (null != onClick)
+            EventDelegate.Add(go.AddComponent<UIButton>().onClick, () => onClick(id));
         rows.Add(go);
+        return go;
     }
 }

@@ -53,7 +53,8 @@ public class TeamManageScene : SceneRoot<TeamManageSceneProtocol, TeamManageScen
 
     /// <summary>
     /// After a reply changed the data: the current sub-scene redraws (the equipment screen its
-    /// current tab).
+    /// current tab); the enchant and trade screens start again from their lists (Apply empties
+    /// the picked cards, which the reply may have used up).
     /// </summary>
     public void Refresh()
     {
@@ -64,6 +65,10 @@ public class TeamManageScene : SceneRoot<TeamManageSceneProtocol, TeamManageScen
         EquipManageScene.IRefresh refresh = current as EquipManageScene.IRefresh;
         if (null != refresh)
             refresh.Refresh();
+        else if (current is PlayerEnchantScene)
+            ((PlayerEnchantScene)current).Apply();
+        else if (current is PlayerTradeScene)
+            ((PlayerTradeScene)current).Apply();
         else
             current.Adjust();
     }

@@ -99,12 +99,16 @@ public class TeamManageScreenTests : OnlineTest
 		Click("button_Back");
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is TeamManageRosterScene, 30f));
 		Click("button_Trade");
-		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene == trade && trade.lstSuggestData != null, 30f));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene == trade && Active<PlayerTradeSuggestUI>() != null, 30f));
 		Active<PlayerTradeSuggestUI>().OnClick_OK();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => account.cards.Count == 23, 30f));
 		UnityEngine.PlayerLoop.RunFrames(3);
 		Assert.Null(Singleton<CardManager>.Inst.FindCard(1031));
 		Assert.NotNull(Singleton<CardManager>.Inst.FindCard(account.cards[22].uniqueID));
+
+		// The screen starts again from its list: nothing picked, the new player to trade.
+		Assert.Empty(trade.m_nTradeSelectInven);
+		Assert.Equal(new[] { account.cards[22].uniqueID }, Array.FindAll(Array.ConvertAll(Active<PlayerTradeSceneUI>().GetComponentsInChildren<CardUI>(), c => c.uniqueID), u => u != 0));
 	}
 
 	// From the roster screen's enchant button, cards tapped in the list: an enchant with no material
@@ -132,6 +136,13 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.True(Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT));
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1012) == null, 30f));
 		Assert.True(2 == target.playerEnchant || (1 == target.playerEnchant && 0 < target.playerEnchantPoint));
+
+		// The screen starts again from its list (the used-up card gone): a second enchant is sent.
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => card(1012) == null, 30f));
+		card(1011).OnClick();
+		card(1013).OnClick();
+		Active<PlayerEnchantInfoUI>().OnClick_Enchant();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1013) == null, 30f));
 	}
 
 	// The roster screen's Optimize sends the optimizer's lineup, the server checks and stores it,

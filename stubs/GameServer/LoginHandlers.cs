@@ -181,7 +181,7 @@ namespace GameServer
 		{
 			BodyWriter w = new BodyWriter();
 			w.Byte(1);							// rosters
-			w.Byte(1).Int(0).Int(0).Int(0).Int(0);	// roster 1 and its team deck ids
+			w.Byte(1).Int(a.teamDeck[0]).Int(a.teamDeck[1]).Int(a.teamDeck[2]).Int(a.teamDeck[3]);	// roster 1 and its team deck ids
 			w.Byte(a.cards.Count);
 			foreach (Card c in a.cards)
 			{

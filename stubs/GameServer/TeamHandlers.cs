@@ -1,4 +1,4 @@
-// Stand-in for the game server: the team manage answers (lineup swap and optimize, player enchant and its price, training, equipment on/off, enhance, transcend, combine, uniforms), from the account's state.
+// Stand-in for the game server: the team manage answers (lineup, position and bench swaps, optimize, team deck, player enchant and its price, training, equipment on/off, enhance, transcend, combine, uniforms), from the account's state.
 using System;
 using System.Collections.Generic;
 
@@ -32,6 +32,7 @@ namespace GameServer
 		public List<Equip> equips = new List<Equip>();
 		public List<TrainingSlot> training = new List<TrainingSlot>();
 		public Dictionary<int, int> uniformRosters = new Dictionary<int, int>();	// uniform item uid -> roster bits it is worn on
+		public int[] teamDeck = new int[4];		// roster 1's team decks (TeamDeckTBL uID): year, team, player kind, enchant
 		public int nextUID = 7001;
 
 		/// <summary>
@@ -119,7 +120,11 @@ namespace GameServer
 		{
 			On(PROTOCOL_TYPE.N_MANAGEMENT_ENTER, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_MANAGE_LOBBY_INFO, OnManageLobbyInfo);
-			On(PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP, OnSwapLineup);
+			On(PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP, (s, b, e) => OnSwapLineup(s, b, PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP));
+			On(PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP_POSITION, (s, b, e) => OnSwapLineup(s, b, PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP_POSITION));
+			On(PROTOCOL_TYPE.R_TEAMCARD_SWAPINVEN, OnSwapInven);
+			On(PROTOCOL_TYPE.R_TEAMDECK_REGIST, OnTeamDeckRegist);
+			On(PROTOCOL_TYPE.N_TEAMDECK_REGIST, (s, b, e) => { int[] ids = { b.Int(), b.Int(), b.Int(), b.Int() }; if (s.account != null && b.Byte() == 1) s.account.teamDeck = ids; });
 			On(PROTOCOL_TYPE.R_LINEUP_OPTIMIZE, OnLineupOptimize);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT, OnPlayerEnchant);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE, OnEnchantCardPrice);
@@ -170,37 +175,123 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_MANAGE_LOBBY_INFO, new BodyWriter().Byte(a == null ? 1 : 0).Byte(a != null ? a.training.Count : 0).Int(ENCHANT_EVENT_RATE));
 		}
 
-		/// <summary>
-		/// The two cards change places: each takes the other's position and slot. A card of
-		/// another account (or none) is refused.
-		/// </summary>
-		void OnSwapLineup(Session session, BodyReader body, byte enc)
+		// A batter of the starting nine: a field position (or DH) and a batting order 1..9.
+		static bool IsStarter(Card c)
+		{
+			return c.position < (byte)PlayerPosition.SP && 1 <= c.batNum && c.batNum <= 9;
+		}
+
+		static bool InLineup(Card c)
+		{
+			return c.position != 0 || c.batNum != 0;
+		}
+
+		// A swap's roster and its two cards of the account (unique id, then player id, each).
+		static byte ReadSwap(Session session, BodyReader body, out Card dest, out Card src)
 		{
 			byte rosterNo = body.Byte();
 			int destUID = body.Int();
-			body.Int();			// dest player id
+			body.Int();
 			int srcUID = body.Int();
-			body.Int();			// src player id
+			body.Int();
+			Account a = session.account;
+			dest = a != null ? FindCard(a, destUID) : null;
+			src = a != null ? FindCard(a, srcUID) : null;
+			return rosterNo;
+		}
+
+		/// <summary>
+		/// Two cards of the lineup swap (A_TEAMCARD_SWAPLINEUP) their order: two starters keep
+		/// their positions, else (a substitute, the pitchers) each takes the other's slot with its
+		/// position; or swap (A_TEAMCARD_SWAPLINEUP_POSITION) the positions of two starters, who
+		/// keep their order. A card of another account (or none, or out of the lineup) is refused.
+		/// </summary>
+		void OnSwapLineup(Session session, BodyReader body, PROTOCOL_TYPE answer)
+		{
+			Card dest, src;
+			byte rosterNo = ReadSwap(session, body, out dest, out src);
 			byte dh = body.Byte();
 
-			Account a = session.account;
-			Card dest = a != null ? FindCard(a, destUID) : null;
-			Card src = a != null ? FindCard(a, srcUID) : null;
-			if (rosterNo != 1 || dest == null || src == null || dest == src)
+			bool position = answer == PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP_POSITION;
+			byte ret = TEAM_OK;
+			if (rosterNo != 1) ret = TEAM_ROSTER_ERROR;
+			else if (dest == null || src == null || dest == src || !InLineup(dest) || !InLineup(src)) ret = TEAM_NO_CARD;
+			else if (position && (!IsStarter(dest) || !IsStarter(src))) ret = TEAM_POSITION_ERROR;
+			if (ret != TEAM_OK)
 			{
-				session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP, new BodyWriter().Byte(rosterNo != 1 ? TEAM_ROSTER_ERROR : TEAM_NO_CARD));
+				session.Send(answer, new BodyWriter().Byte(ret));
 				return;
 			}
 
+			bool starters = IsStarter(dest) && IsStarter(src);
 			byte pos = dest.position, num = dest.batNum;
-			dest.position = src.position; dest.batNum = src.batNum;
-			src.position = pos; src.batNum = num;
+			if (position || !starters)
+			{
+				dest.position = src.position;
+				src.position = pos;
+			}
+			if (!position)
+			{
+				dest.batNum = src.batNum;
+				src.batNum = num;
+			}
 
 			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo);
 			w.Int(dest.uniqueID).Byte(dest.position).Byte(dest.batNum);
 			w.Int(src.uniqueID).Byte(src.position).Byte(src.batNum);
 			w.Byte(dh);
-			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP, w);
+			session.Send(answer, w);
+		}
+
+		/// <summary>
+		/// A card out of the lineup (src) takes the place (position and slot) of one in it (dest),
+		/// who leaves the lineup.
+		/// </summary>
+		void OnSwapInven(Session session, BodyReader body, byte enc)
+		{
+			Card dest, src;
+			byte rosterNo = ReadSwap(session, body, out dest, out src);
+			if (rosterNo != 1 || dest == null || src == null || !InLineup(dest) || InLineup(src))
+			{
+				session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPINVEN, new BodyWriter().Byte(rosterNo != 1 ? TEAM_ROSTER_ERROR : TEAM_NO_CARD));
+				return;
+			}
+
+			src.position = dest.position; src.batNum = dest.batNum;
+			dest.position = 0; dest.batNum = 0;
+
+			// The slot the card coming in now holds, for both (the client keeps a DH there).
+			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Int(dest.uniqueID).Int(src.uniqueID);
+			w.Byte(src.position).Byte(src.batNum).Byte(src.position).Byte(src.batNum);
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPINVEN, w);
+		}
+
+		/// <summary>
+		/// The roster's team decks: each one given (0: none) must be a deck of TeamDeckTBL of that
+		/// place's group (year, team, player kind, enchant); the client checks its lineup holds it.
+		/// </summary>
+		void OnTeamDeckRegist(Session session, BodyReader body, byte enc)
+		{
+			byte rosterNo = body.Byte();
+			int[] ids = { body.Int(), body.Int(), body.Int(), body.Int() };
+			TeamDeck.GroupType[] groups = { TeamDeck.GroupType.Year, TeamDeck.GroupType.Team, TeamDeck.GroupType.PlayerKind, TeamDeck.GroupType.Enchant };
+
+			Account a = session.account;
+			byte ret = (a == null || rosterNo != 1) ? TEAM_ROSTER_ERROR : TEAM_OK;
+			for (int i = 0; i < ids.Length && ret == TEAM_OK; i++)
+			{
+				string[] row = ids[i] != 0 ? FindRow("TeamDeckTBL", ids[i]) : null;
+				if (ids[i] != 0 && (row == null || int.Parse(row[2]) != (int)groups[i]))
+					ret = TEAM_NO_CARD;
+			}
+			if (ret != TEAM_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_TEAMDECK_REGIST, new BodyWriter().Byte(ret));
+				return;
+			}
+
+			a.teamDeck = ids;
+			session.Send(PROTOCOL_TYPE.A_TEAMDECK_REGIST, new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Int(ids[0]).Int(ids[1]).Int(ids[2]).Int(ids[3]));
 		}
 
 		/// <summary>

@@ -79,7 +79,12 @@ namespace UnityEngine
 		// What plays: the named state, or the default clip. It stays playing until stopped.
 		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) => Find(name)?.enabled ?? false;
-		public bool Play() => clip != null ? Play(clip.name) : false;
+		// A placeholder's animation (its prefab's clip is not shipped) plays a blank clip, over its length.
+		public bool Play()
+		{
+			if (clip == null && gameObject != null && gameObject.m_Placeholder) clip = new AnimationClip();
+			return clip != null ? Play(clip.name) : false;
+		}
 		public bool Play(PlayMode mode) => Play();
 		public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
 		public bool Play(string animation, PlayMode mode)

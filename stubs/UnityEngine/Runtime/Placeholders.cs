@@ -100,7 +100,8 @@ namespace UnityEngine.Runtime
 						}
 						continue;
 					}
-					object v = f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
+					object v = Held().TryGetValue(TypeKey(t) + "." + f.Name, out string held) ? BlankHeld(target, t, f, held, owner, depth, chain)
+						: f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
 					if (v != null) f.SetValue(target, v);
 				}
 			}
@@ -141,13 +142,47 @@ namespace UnityEngine.Runtime
 		{
 			if (s_ArraySizes != null) return s_ArraySizes;
 			var sizes = new Dictionary<string, int>();
-			if (Resources.Load("Prefabs/ArraySizes", typeof(TextAsset)) is TextAsset file)
+			foreach (var pair in ReadPairs("Prefabs/ArraySizes"))
+				if (int.TryParse(pair.Value, out int n)) sizes[pair.Key] = n;
+			return s_ArraySizes = sizes;
+		}
+
+		// What a prefab holds at a field (src/Resources/Prefabs/Held.txt): Type.field<TAB>what.
+		static Dictionary<string, string> s_Held;
+		static Dictionary<string, string> Held() => s_Held ??= ReadPairs("Prefabs/Held");
+
+		static Dictionary<string, string> ReadPairs(string path)
+		{
+			var pairs = new Dictionary<string, string>();
+			if (Resources.Load(path, typeof(TextAsset)) is TextAsset file)
 				foreach (string raw in file.text.Split('\n'))
 				{
 					string[] parts = raw.Trim().Split('\t');
-					if (parts.Length == 2 && !parts[0].StartsWith("#") && int.TryParse(parts[1], out int n)) sizes[parts[0].Trim()] = n;
+					if (parts.Length == 2 && !parts[0].StartsWith("#")) pairs[parts[0].Trim()] = parts[1].Trim();
 				}
-			return s_ArraySizes = sizes;
+			return pairs;
+		}
+
+		// what is another field of the same type: the field's component sits on that field's object (an
+		// animation and the check of its end); else a class: a GameObject field's prefab carries it (a card's class).
+		static object BlankHeld(object target, Type t, FieldInfo f, string held, GameObject owner, int depth, List<Type> chain)
+		{
+			FieldInfo other = Array.Find(Cloner.FieldsOf(t), x => x.Name == held);
+			GameObject go = other != null ? (other.GetValue(target) as Component)?.gameObject : Blank(typeof(GameObject), f.Name, owner, depth, chain) as GameObject;
+			Type ct = other != null ? f.FieldType : FindType(held);
+			if (go == null || ct == null) return null;
+			var before = new List<Component>(go.GetComponents<Component>());
+			Component c = go.AddComponent(ct);
+			foreach (Component added in go.GetComponents<Component>())		// with those it requires, wired as a prefab of its own
+				if (!before.Contains(added)) Fill(added, 0, new List<Type> { added.GetType() });
+			return f.FieldType == typeof(GameObject) ? go : c;
+		}
+
+		static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				if (a.GetType(name, false) is Type t && typeof(Component).IsAssignableFrom(t)) return t;
+			return null;
 		}
 
 		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)

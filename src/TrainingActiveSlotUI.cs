@@ -27,7 +27,7 @@ public class TrainingActiveSlotUI : UIBase
 
         UIUtil.SetLabel(label_Step, string.Format("{0}/{1}", data.trainingStep, data.trainingStepMax));
         ExpireTimer timer = data.expireTimer;
-        UIUtil.SetLabel(label_RemainTime, timer.isExpire ? Manage.Utility.GetString(925612) : string.Format("{0:00}:{1:00}:{2:00}", timer.hours, timer.minutes, timer.seconds % 60));
+        UIUtil.SetLabel(label_RemainTime, timer.isExpire ? Manage.Utility.GetString(925612) : string.Format("{0:00}:{1:00}:{2:00}", (int)timer.totalHours, timer.minutes, timer.remainTime.Seconds));
         if (null != slider_Time)
             slider_Time.value = (float)data.trainingStep / Mathf.Max(1, data.trainingStepMax);
     }

@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The training screen of team management: the training slots the user holds, and the players
-/// to send. A player is put into the first free slot and his training starts; a finished slot is
-/// closed with a click (the server raises the player), a running one cancelled.
+/// The training screen of team management: the training slots (TrainingListItemUI), and the
+/// players to send. A player is put into the slot picked (else the first free one) and his
+/// training starts (its cost and time from TrainingCostTBL); help items shorten a running one
+/// (TrainingHelpItemListUI); a finished slot is closed (the server raises the player), a running
+/// one cancelled; a locked slot is unlocked for TrainingOpenCostTBL's cash.
 /// </summary>
 public class TrainingScene : TeamManageSubScene
 {
@@ -16,6 +18,8 @@ public class TrainingScene : TeamManageSubScene
     public TrainingSceneUI uiTraining { get; private set; }
     public TrainingManager trainingMgr { get { return Singleton<TrainingManager>.Inst; } }
 
+    byte selSlotIndex;      // the slot whose player pick was clicked (0: none)
+
     public override void Enter()
     {
         base.Enter();
@@ -26,10 +30,10 @@ public class TrainingScene : TeamManageSubScene
         uiTraining = sceneUI.ActiveTrainingUI();
         if (null != uiTraining)
         {
-            uiTraining.onClickSlot = OnClickSlot;
-            uiTraining.onClickCancel = OnClickCancel;
             uiTraining.onClickPlayer = OnClickPlayer;
+            uiTraining.onMakeSlot = WireSlot;
         }
+        selSlotIndex = 0;
 
         Adjust();
         sceneProtocol.OnSend_R_TRAINING_INFO();
@@ -55,17 +59,42 @@ public class TrainingScene : TeamManageSubScene
         players.RemoveAll(x => null != trainingMgr.GetDataByCardUID(x.uniqueID));
         players.Sort(Manage.Utility.CompareByUniqueID);
 
-        uiTraining.Apply(trainingMgr.lstData, players);
+        List<ItemData> helpItems;
+        Singleton<ItemManager>.Inst.GatherItemByEffCategory((int)ITEM_EFFECT_CATEGORY.TraiingHelpItem, out helpItems);
+        uiTraining.Apply(trainingMgr, helpItems, players);
     }
 
     TrainingSlotData FindEmptySlot()
     {
+        TrainingSlotData picked = trainingMgr.GetDataBySlotIDx(selSlotIndex);
+        if (null != picked && picked.isEmpty)
+            return picked;
         foreach (TrainingSlotData slot in trainingMgr.lstData)
         {
             if (slot.isEmpty)
                 return slot;
         }
         return null;
+    }
+
+    /// <summary>
+    /// A slot's buttons: unlock, player pick, help items (opened on the slot, used through the
+    /// server), finish and cancel.
+    /// </summary>
+    void WireSlot(TrainingListItemUI slotUI)
+    {
+        slotUI.onClickUnLock = OnClickUnLock;
+        slotUI.onClickSelectPlayer = x => selSlotIndex = x;
+        slotUI.onClickOpenItemList = x => slotUI.OpenItemList();
+        slotUI.onClickUseItem = (x, items) => sceneProtocol.OnSend_R_TRAINING_USE_ITEM(x, items);
+        slotUI.onClickTrainingComplete = OnClickSlot;
+        slotUI.onClickTrainingCancel = OnClickCancel;
+    }
+
+    void OnClickUnLock(byte slotIndex)
+    {
+        if (Manage.App.Utility.IsValidByMoney(E_GAME_MONEY.eGM_CASH, Singleton<TrainingOpenCostTBL>.Inst.GetStartCost()))
+            sceneProtocol.OnSend_R_TRAINING_SLOT_ADD(slotIndex);
     }
 
     void OnClickPlayer(int uID)
@@ -83,6 +112,7 @@ public class TrainingScene : TeamManageSubScene
         }
 
         // 슬롯에 선수를 먼저 앉히고 훈련 시작을 보낸다 (응답이 그 슬롯의 훈련을 켠다)
+        selSlotIndex = 0;
         slot.Apply(player);
         sceneProtocol.OnSend_R_TRAINING_START(slot.slotIndex, uID, 0, 0);
     }

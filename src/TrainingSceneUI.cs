@@ -3,37 +3,48 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The training screen: a row per slot ("button_Slot1".., its player and state; a click closes
-/// a finished training) with its cancel button ("button_Cancel1"..), then the players that can be
-/// sent ("button_Player1"..).
+/// The training screen: a TrainingListItemUI a slot ("Slot1".. to slotMax: a locked one offers its
+/// unlock, an empty one its player pick, one that trains its player, time, help items, finish and
+/// cancel), then the players that can be sent ("button_Player1"..).
 /// </summary>
 public class TrainingSceneUI : UIBase
 {
+    public const byte slotMax = 3;      // 훈련 슬롯은 1 ~ 3 (TrainingLobbyData)
+
     [SerializeField] UILabel label_SlotCount;
     [SerializeField] GameObject goRoot_List;
 
-    public Action<byte> onClickSlot;
-    public Action<byte> onClickCancel;
     public Action<int> onClickPlayer;
+    public Action<TrainingListItemUI> onMakeSlot;       // wires a slot's buttons
 
     List<GameObject> rows = new List<GameObject>();
-    List<KeyValuePair<UILabel, TrainingSlotData>> slotLabels = new List<KeyValuePair<UILabel, TrainingSlotData>>();
+    List<TrainingListItemUI> slots = new List<TrainingListItemUI>();
+
+    GameObject root { get { return (null != goRoot_List) ? goRoot_List : gameObject; } }
 
     /// <summary>
-    /// The slots' time left counts down on screen.
+    /// The list item of a slot (1 ~ slotMax), made and wired on first use.
     /// </summary>
-    void Update()
+    public TrainingListItemUI FindSlot(byte slotIndex)
     {
-        foreach (KeyValuePair<UILabel, TrainingSlotData> pair in slotLabels)
+        while (slots.Count < slotIndex)
         {
-            if (null != pair.Key)
-                pair.Key.text = SlotText(pair.Value);
+            TrainingListItemUI item = MakeUI<TrainingListItemUI>(root, new UIResc("TeamManage/TrainingListItemUI"));
+            item.name = "Slot" + (slots.Count + 1);
+            item.Setup((byte)(slots.Count + 1));
+            if (null != onMakeSlot)
+                onMakeSlot(item);
+            slots.Add(item);
         }
+        return (0 < slotIndex) ? slots[slotIndex - 1] : null;
     }
 
-    public void Apply(List<TrainingSlotData> slots, List<PlayerBase> players)
+    public void Apply(TrainingManager trainingMgr, List<ItemData> helpItems, List<PlayerBase> players)
     {
-        UIUtil.SetLabel(label_SlotCount, slots.Count.ToString());
+        UIUtil.SetLabel(label_SlotCount, trainingMgr.lstData.Count.ToString());
+
+        for (byte i = 1; i <= slotMax; ++i)
+            FindSlot(i).Apply(trainingMgr.GetDataBySlotIDx(i), helpItems);
 
         foreach (GameObject row in rows)
         {
@@ -41,41 +52,14 @@ public class TrainingSceneUI : UIBase
             Destroy(row);
         }
         rows.Clear();
-        slotLabels.Clear();
-
-        for (int i = 0; i < slots.Count; ++i)
-        {
-            TrainingSlotData slot = slots[i];
-            byte index = slot.slotIndex;
-            GameObject slotRow = AddRow("button_Slot" + (i + 1), SlotText(slot), () => { if (null != onClickSlot) onClickSlot(index); });
-            slotLabels.Add(new KeyValuePair<UILabel, TrainingSlotData>(slotRow.GetComponent<UILabel>(), slot));
-            if (!slot.isEmpty)
-                AddRow("button_Cancel" + (i + 1), "CANCEL", () => { if (null != onClickCancel) onClickCancel(index); });
-        }
         for (int i = 0; i < players.Count; ++i)
         {
             int uID = players[i].uniqueID;
-            AddRow("button_Player" + (i + 1), string.Format("{0} +{1}", players[i].name, players[i].playerEnchant), () => { if (null != onClickPlayer) onClickPlayer(uID); });
+            GameObject go = new GameObject("button_Player" + (i + 1));
+            go.transform.SetParent(root.transform, false);
+            go.AddComponent<UILabel>().text = string.Format("{0} +{1}", players[i].name, players[i].playerEnchant);
+            EventDelegate.Add(go.AddComponent<UIButton>().onClick, () => { if (null != onClickPlayer) onClickPlayer(uID); });
+            rows.Add(go);
         }
-    }
-
-    static string SlotText(TrainingSlotData slot)
-    {
-        if (slot.isEmpty || null == slot.player)
-            return "EMPTY";
-        if (slot.isTraining)
-            return string.Format("{0} TRAINING {1}s", slot.player.name, slot.expireTimer.seconds);
-        return string.Format("{0} COMPLETE", slot.player.name);
-    }
-
-    GameObject AddRow(string rowName, string text, EventDelegate.Callback onClick)
-    {
-        GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;
-        GameObject go = new GameObject(rowName);
-        go.transform.SetParent(root.transform, false);
-        go.AddComponent<UILabel>().text = text;
-        EventDelegate.Add(go.AddComponent<UIButton>().onClick, onClick);
-        rows.Add(go);
-        return go;
     }
 }

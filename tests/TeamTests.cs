@@ -196,36 +196,45 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.Equal(players[0].uniqueID, bat.playerUniqueID);
 	}
 
-	// A player put into a training slot trains; when the time is over the training is closed and the
-	// player is one enchant step up. Closing it early is refused.
+	// A player sent to training slot 2 pays and trains for what TrainingCostTBL says; closed early he
+	// is not raised (nothing is sent); a help item takes the time off, then he is one step up. A
+	// locked slot opens for TrainingOpenCostTBL's cash.
 	[Fact]
-	public void TrainingRaisesThePlayerOneStepOnlyAfterItsTime()
+	public void TrainingSlotTrainsForItsCostAndHelpItemsShortenIt()
 	{
-		Login();
-		TrainingManager training = Singleton<TrainingManager>.Inst;
-		Assert.True(Net.GProtocol.OnSend_R_TRAINING_INFO().isOK);
-		Net.GProtocol.OnRecv_A_TRAINING_INFO(Answer(PROTOCOL_TYPE.A_TRAINING_INFO));
-		TrainingSlotData slot = training.GetDataByCardUID(0);
-		Assert.NotNull(slot);
-
+		GameServer.Account account = Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Training");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is TrainingScene && Singleton<TrainingManager>.Inst.isValid, 30f));
+		TrainingListItemUI slotUI = ((TrainingScene)scene.sceneMgr.currentScene).uiTraining.FindSlot(2);
 		PlayerBase player = Singleton<CardManager>.Inst.FindCard(1001);
 		int enchant = player.playerEnchant;
-		slot.Apply(player);
-		Assert.True(Net.GProtocol.OnSend_R_TRAINING_START(slot.slotIndex, player.uniqueID, 0, 0).isOK);
-		TraningData started;
-		Assert.True(Net.GProtocol.OnRecv_A_TRAINING_START(Answer(PROTOCOL_TYPE.A_TRAINING_START), out started).isOK);
-		Assert.True(slot.isTraining);
+		long gold = account.point;
 
-		PlayerBase[] players; bool finished = false; int step = 0; TraningData data;
-		Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
-		Assert.False(Net.GProtocol.OnRecv_A_TRAINING_END(Answer(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
+		slotUI.OnClick_SelectPlayer();
+		Click("button_Player1");
+		TrainingSlotData slot = Singleton<TrainingManager>.Inst.GetDataBySlotIDx(2);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slot.isTraining, 30f));
+		TrainingCostData.Cost cost = TrainingCostTBL.GetData(player.cardKind, enchant).GetCost(1);
+		Assert.Equal(gold - cost.trainingCostMoney, account.point);
+		Assert.InRange(slot.expireTimer.totalSeconds, cost.trainingClearTime - 10, cost.trainingClearTime);
 
-		System.Threading.Thread.Sleep(GameServer.GameServer.TRAINING_SECONDS * 1000 + 200);
-		Assert.True(Net.GProtocol.OnSend_R_TRAINING_END(slot.slotIndex).isOK);
-		Assert.True(Net.GProtocol.OnRecv_A_TRAINING_END(Answer(PROTOCOL_TYPE.A_TRAINING_END), out players, ref finished, ref step, out data).isOK);
-		Assert.True(finished);
+		slotUI.OnClick_TrainingComplete();
+		Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TRAINING_END));
+
+		slotUI.OnClick_OpenItemList();
+		slotUI.itemList.OnTutorial_UsedItem(GameServer.GameServer.TRAINING_HELP_ITEM);
+		slotUI.itemList.OnClick_OKBtn();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => !slot.isTraining, 30f));
+		Assert.Equal(2, account.items.Find(i => i.itemID == GameServer.GameServer.TRAINING_HELP_ITEM).count);
+		slotUI.OnClick_TrainingComplete();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slot.isEmpty, 30f));
 		Assert.Equal(enchant + 1, player.playerEnchant);
-		Assert.True(slot.isEmpty);
+
+		long cash = account.cash;
+		((TrainingScene)scene.sceneMgr.currentScene).uiTraining.FindSlot(3).OnClick_Unlock();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Singleton<TrainingManager>.Inst.GetDataBySlotIDx(3), 30f));
+		Assert.Equal(cash - Singleton<TrainingOpenCostTBL>.Inst.GetStartCost(), account.cash);
 	}
 
 	// A piece absorbs another as experience; two pieces combine into a new one and are used up.

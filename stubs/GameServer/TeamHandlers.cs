@@ -37,8 +37,8 @@ namespace GameServer
 
 		/// <summary>
 		/// What a new account holds for team management: a bench and a bullpen, three spare
-		/// cards out of the roster (to trade), four grade 1 bats, transcend stones, a team uniform
-		/// and two empty training slots.
+		/// cards out of the roster (to trade), four grade 1 bats, transcend stones, a team uniform,
+		/// training help items and two empty training slots (1 and 2).
 		/// </summary>
 		public void AddTeamDefaults()
 		{
@@ -54,7 +54,9 @@ namespace GameServer
 				equips.Add(new Equip { uniqueID = nextUID++, itemID = GameServer.EQUIP_GRADE1_ITEM });
 			items.Add(new Item { uniqueID = 5101, itemID = GameServer.TRANSCEND_STONE_ITEM, count = 4 });
 			items.Add(new Item { uniqueID = 5102, itemID = GameServer.UNIFORM_ITEM, count = 1 });
-			for (byte i = 0; i < 2; i++)
+			items.Add(new Item { uniqueID = 5103, itemID = GameServer.TRAINING_HELP_ITEM, count = 3 });
+			items.Add(new Item { uniqueID = 5104, itemID = GameServer.TRAINING_HELP_ITEM + 1, count = 2 });
+			for (byte i = 1; i <= 2; i++)
 				training.Add(new TrainingSlot { slotIndex = i });
 		}
 	}
@@ -65,6 +67,7 @@ namespace GameServer
 		public const int EQUIP_GRADE1_ITEM = 41000101;
 		public const int TRANSCEND_STONE_ITEM = 42100001;
 		public const int UNIFORM_ITEM = 31000001;
+		public const int TRAINING_HELP_ITEM = 44000001;	// 30 minutes off a training (44000002: 60)
 
 		// Result codes the client's team manage handlers tell apart.
 		const byte TEAM_OK = 0;
@@ -80,9 +83,11 @@ namespace GameServer
 		const byte TRAINING_NO_SLOT = 1;
 		const byte TRAINING_NO_CARD = 2;
 		const byte TRAINING_BUSY = 3;
+		const byte TRAINING_NO_MONEY = 4;
+		const byte TRAINING_NO_CASH = 3;		// slot add: NotEnough Money
+		const byte TRAINING_SLOT_MAX = 3;		// TrainingLobbyData: 1 ~ 3 slots
 		const byte MIX_NOT_ENOUGH_POINT = 3;
 
-		public const int TRAINING_SECONDS = 1;		// how long a training runs
 		public const int ENCHANT_EVENT_RATE = 100;	// enchant event: 100 is none
 
 		/// <summary>
@@ -132,6 +137,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_TRAINING_START, OnTrainingStart);
 			On(PROTOCOL_TYPE.R_TRAINING_END, OnTrainingEnd);
 			On(PROTOCOL_TYPE.R_TRAINING_CANCEL, OnTrainingCancel);
+			On(PROTOCOL_TYPE.R_TRAINING_USE_ITEM, OnTrainingUseItem);
+			On(PROTOCOL_TYPE.R_TRAINING_SLOT_ADD, OnTrainingSlotAdd);
 			On(PROTOCOL_TYPE.R_TEAMCARD_EQUIP_ITEM, OnEquipItem);
 			On(PROTOCOL_TYPE.R_TEAMCARD_UNEQUIP_ITEM, OnUnequipItem);
 			On(PROTOCOL_TYPE.R_EQUIP_EXPUP, OnEquipExpUp);
@@ -480,15 +487,40 @@ namespace GameServer
 			w.Byte(a.training.Count);
 			foreach (TrainingSlot t in a.training)
 			{
+				// The client takes the last field as the time left (TrainingManager.Add's remainTime).
 				Card c = t.cardUID != 0 ? FindCard(a, t.cardUID) : null;
-				int remain = t.cardUID != 0 ? Math.Max(0, (int)Math.Ceiling((t.end - DateTime.Now).TotalSeconds)) : 0;
-				w.Byte(t.slotIndex).Int(t.cardUID).Byte(Math.Min(255, remain)).Byte(t.step).Int(c != null ? c.enchant : 0);
+				w.Byte(t.slotIndex).Int(t.cardUID).Byte(c != null ? c.enchant : 0).Byte(t.step).Int(Remain(t));
 			}
 			session.Send(PROTOCOL_TYPE.A_TRAINING_INFO, w);
 		}
 
+		static int Remain(TrainingSlot t)
+		{
+			return t.cardUID != 0 ? Math.Max(0, (int)Math.Ceiling((t.end - DateTime.Now).TotalSeconds)) : 0;
+		}
+
 		/// <summary>
-		/// A card goes into an empty slot and trains for TRAINING_SECONDS.
+		/// A training step's time (seconds) and gold, as the client's TrainingCostTBL gives them for
+		/// the card's kind (PlayerTBL) and enchant; false for none.
+		/// </summary>
+		static bool TrainingCost(Card card, int step, out int seconds, out int gold)
+		{
+			seconds = gold = 0;
+			string[] player = FindRow("PlayerTBL", card.playerID);
+			foreach (string[] row in ReadTable("TrainingCostTBL"))
+			{
+				if (player == null || row[0] != player[7] || int.Parse(row[1]) != card.enchant || step < 1 || TrainingCostData.Max < step)
+					continue;
+				seconds = int.Parse(row[3 + 4 * (step - 1)]);
+				gold = int.Parse(row[4 + 4 * (step - 1)]);
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A card goes into an empty slot and trains its first step, for the time and gold of
+		/// TrainingCostTBL.
 		/// </summary>
 		void OnTrainingStart(Session session, BodyReader body, byte enc)
 		{
@@ -500,23 +532,26 @@ namespace GameServer
 			Account a = session.account;
 			TrainingSlot slot = a != null ? a.training.Find(t => t.slotIndex == slotIndex) : null;
 			Card card = a != null ? FindCard(a, cardUID) : null;
+			int seconds = 0, gold = 0;
 			byte ret = TEAM_OK;
 			if (slot == null) ret = TRAINING_NO_SLOT;
-			else if (card == null) ret = TRAINING_NO_CARD;
+			else if (card == null || !TrainingCost(card, 1, out seconds, out gold)) ret = TRAINING_NO_CARD;
 			else if (slot.cardUID != 0 || a.training.Exists(t => t.cardUID == cardUID)) ret = TRAINING_BUSY;
+			else if (a.point < gold) ret = TRAINING_NO_MONEY;
 			if (ret != TEAM_OK)
 			{
 				session.Send(PROTOCOL_TYPE.A_TRAINING_START, new BodyWriter().Byte(ret));
 				return;
 			}
 
+			a.point -= gold;
 			slot.cardUID = cardUID;
 			slot.step = 1;
-			slot.end = DateTime.Now.AddSeconds(TRAINING_SECONDS);
+			slot.end = DateTime.Now.AddSeconds(seconds);
 
 			BodyWriter w = new BodyWriter().Byte(TEAM_OK);
 			w.Int(trainerUID).Int(trainerCount).Long(a.point);
-			w.Byte(slotIndex).Int(cardUID).Byte(card.enchant).Byte(slot.step).Int(TRAINING_SECONDS);
+			w.Byte(slotIndex).Int(cardUID).Byte(card.enchant).Byte(slot.step).Int(seconds);
 			session.Send(PROTOCOL_TYPE.A_TRAINING_START, w);
 		}
 
@@ -559,6 +594,77 @@ namespace GameServer
 			slot.cardUID = 0;
 			slot.step = 0;
 			session.Send(PROTOCOL_TYPE.A_TRAINING_CANCEL, new BodyWriter().Byte(TEAM_OK).Byte(slotIndex));
+		}
+
+		/// <summary>
+		/// Help items (ItemTBL's TraiingHelpItem, their value in minutes) shorten a running
+		/// training; each is used up by the count given. The answer holds what is left of each and
+		/// the training's time left.
+		/// </summary>
+		void OnTrainingUseItem(Session session, BodyReader body, byte enc)
+		{
+			byte slotIndex = body.Byte();
+			int count = body.Byte();
+			List<KeyValuePair<int, int>> uses = new List<KeyValuePair<int, int>>();
+			for (int i = 0; i < count; i++)
+			{
+				int uniqueID = body.Int();
+				uses.Add(new KeyValuePair<int, int>(uniqueID, body.Int()));
+			}
+
+			Account a = session.account;
+			TrainingSlot slot = a != null ? a.training.Find(t => t.slotIndex == slotIndex) : null;
+			byte ret = (slot == null || Remain(slot) <= 0 || uses.Count == 0) ? TRAINING_NO_SLOT : TEAM_OK;
+			int minutes = 0;
+			foreach (KeyValuePair<int, int> use in uses)
+			{
+				Item item = ret == TEAM_OK ? a.items.Find(i => i.uniqueID == use.Key) : null;
+				string[] row = item != null ? FindRow("ItemTBL", item.itemID) : null;
+				if (row == null || int.Parse(row[5]) != (int)ITEM_EFFECT_CATEGORY.TraiingHelpItem || use.Value <= 0 || item.count < use.Value)
+					ret = TRAINING_NO_SLOT;
+				else
+					minutes += int.Parse(row[6]) * use.Value;
+			}
+			if (ret != TEAM_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_TRAINING_USE_ITEM, new BodyWriter().Byte(ret));
+				return;
+			}
+
+			slot.end = slot.end.AddMinutes(-minutes);
+			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(slotIndex).Byte(uses.Count);
+			foreach (KeyValuePair<int, int> use in uses)
+			{
+				Item item = a.items.Find(i => i.uniqueID == use.Key);
+				item.count -= use.Value;
+				w.Int(item.uniqueID).Int(item.count);
+				if (item.count == 0)
+					a.items.Remove(item);
+			}
+			session.Send(PROTOCOL_TYPE.A_TRAINING_USE_ITEM, w.Int(Remain(slot)));
+		}
+
+		/// <summary>
+		/// The next locked slot (up to TRAINING_SLOT_MAX) opens for TrainingOpenCostTBL's cash.
+		/// </summary>
+		void OnTrainingSlotAdd(Session session, BodyReader body, byte enc)
+		{
+			int slotIndex = body.Int();
+			Account a = session.account;
+			List<string[]> cost = ReadTable("TrainingOpenCostTBL");
+			long cash = cost.Count > 0 ? long.Parse(cost[0][1]) : 0;
+			byte ret = TEAM_OK;
+			if (a == null || slotIndex != a.training.Count + 1 || TRAINING_SLOT_MAX < slotIndex) ret = TRAINING_NO_SLOT;
+			else if (a.cash < cash) ret = TRAINING_NO_CASH;
+			if (ret != TEAM_OK)
+			{
+				session.Send(PROTOCOL_TYPE.A_TRAINING_SLOT_ADD, new BodyWriter().Byte(ret));
+				return;
+			}
+
+			a.cash -= cash;
+			a.training.Add(new TrainingSlot { slotIndex = (byte)slotIndex });
+			session.Send(PROTOCOL_TYPE.A_TRAINING_SLOT_ADD, new BodyWriter().Byte(TEAM_OK).Byte(a.training.Count).Long(a.cash));
 		}
 
 		#endregion

@@ -164,11 +164,15 @@ namespace UnityEngine.Runtime
 		}
 
 		// what is another field of the same type: the field's component sits on that field's object (an
-		// animation and the check of its end); else a class: a GameObject field's prefab carries it (a card's class).
+		// animation and the check of its end), or with a '/' under it (a group's widgets under its root);
+		// else a class: a GameObject field's prefab carries it (a card's class).
 		static object BlankHeld(object target, Type t, FieldInfo f, string held, GameObject owner, int depth, List<Type> chain)
 		{
-			FieldInfo other = Array.Find(Cloner.FieldsOf(t), x => x.Name == held);
-			GameObject go = other != null ? (other.GetValue(target) as Component)?.gameObject : Blank(typeof(GameObject), f.Name, owner, depth, chain) as GameObject;
+			FieldInfo other = Array.Find(Cloner.FieldsOf(t), x => x.Name == held.TrimEnd('/'));
+			object at = other?.GetValue(target);
+			GameObject atObject = at as GameObject ?? (at as Component)?.gameObject;
+			if (held.EndsWith("/")) return atObject != null ? Blank(f.FieldType, f.Name, atObject, depth, chain) : null;
+			GameObject go = other != null ? atObject : Blank(typeof(GameObject), f.Name, owner, depth, chain) as GameObject;
 			Type ct = other != null ? f.FieldType : FindType(held);
 			if (go == null || ct == null) return null;
 			var before = new List<Component>(go.GetComponents<Component>());

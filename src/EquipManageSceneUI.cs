@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The equipment screen's own tab: the chosen player and what he wears ("button_Wear1".., a click
 /// takes it off), the pieces no one wears ("button_Free1".., a click puts it on), the players to
-/// choose from ("button_Player1"..), and the upgrade and uniform tabs.
+/// choose from ("button_Player1"..), the sets he has on (EquipSetActiveDetailViewUI: each set's
+/// name, pieces worn and effects), and the upgrade and uniform tabs.
 /// </summary>
 public class EquipManageSceneUI : UIBase
 {
@@ -13,6 +14,7 @@ public class EquipManageSceneUI : UIBase
     [SerializeField] UIButton button_TabUpgrade;
     [SerializeField] UIButton button_TabUniform;
     [SerializeField] GameObject goRoot_List;
+    [SerializeField] EquipSetActiveDetailViewUI uiSetActiveDetail;
 
     public Action<int> onClickPlayer;
     public Action<int> onClickEquip;
@@ -24,6 +26,8 @@ public class EquipManageSceneUI : UIBase
     public override void Init()
     {
         base.Init();
+        if (null != uiSetActiveDetail)
+            uiSetActiveDetail.Init();
         if (null != button_TabUpgrade)
             EventDelegate.Add(button_TabUpgrade.onClick, () => { if (null != onClickTab) onClickTab(TeamManageSubScene.Type.EquipUpgrade); });
         if (null != button_TabUniform)
@@ -33,6 +37,9 @@ public class EquipManageSceneUI : UIBase
     public void Apply(PlayerBase player, List<PlayerBase> players, List<EquipBase> wearing, List<EquipBase> free)
     {
         UIUtil.SetLabel(label_PlayerName, (null != player) ? player.name : "-");
+        if (null != uiSetActiveDetail && null != player)
+            uiSetActiveDetail.Apply(player);
+        UIUtil.SetActive(uiSetActiveDetail, null != player && 0 < player.equipment.GetSetCount());
 
         foreach (GameObject row in rows)
         {

@@ -163,19 +163,85 @@ public class TeamManageScreenTests : OnlineTest
 			Assert.Equal(string.Format("{0}. {1} {2}", x.lineupIndex + 1, x.position, x.playerBase.name), row(x));
 	}
 
-	// Two batters picked on the roster screen, one row and then another, change places: the first
-	// row shows the one who batted second.
+	// Two batters picked on the roster screen, one row and then another, change places in the
+	// order, each keeping his position: the first row shows the one who batted second.
 	[Fact]
 	public void RosterScreenSwapsTwoBattersInTheOrder()
 	{
 		Login();
 		Roster roster = ((TeamManageRosterScene)TeamManage().sceneMgr.currentScene).roster;
 		PlayerBase second = roster.GetLineupBatters()[1];
+		PlayerPosition position = second.batterPosition;
 
 		Click("button_Lineup1");
 		Click("button_Lineup2");
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.GetLineupBatters()[0] == second, 30f));
-		Assert.EndsWith(second.name, UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text);
+		Assert.Equal("1. " + position + " " + second.name, UnityEngine.GameObject.Find("button_Lineup1").GetComponent<UILabel>().text);
+	}
+
+	// Two starters' positions picked change hands, each keeping his order; a substitute's position
+	// is refused and nothing changes.
+	[Fact]
+	public void RosterScreenSwapsTwoStartersPositions()
+	{
+		Login();
+		Roster roster = ((TeamManageRosterScene)TeamManage().sceneMgr.currentScene).roster;
+		List<PlayerBase> batters = roster.GetLineupBatters();
+		PlayerPosition first = batters[0].batterPosition, second = batters[1].batterPosition;
+
+		Click("button_Position1");
+		Click("button_Position2");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.GetLineupBatters()[0].batterPosition == second, 30f));
+		Assert.Equal(first, roster.GetLineupBatters()[1].batterPosition);
+		Assert.Equal(batters[0], roster.GetLineupBatters()[0]);
+
+		Click("button_Position1");
+		Click("button_Position12");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP_POSITION), 30f));
+		Assert.Equal(second, roster.GetLineupBatters()[0].batterPosition);
+		Assert.Equal(PlayerPosition.SUB, roster.GetLineupBatters()[11].batterPosition);
+	}
+
+	// A player off the bench takes a lineup player's place (order and position); the one he
+	// replaces goes to the bench. A team deck his team no longer fills is taken off the roster.
+	[Fact]
+	public void BenchPlayerTakesALineupPlaceAndATeamDeckItBreaksIsDropped()
+	{
+		GameServer.Account account = Login();
+		Roster roster = ((TeamManageRosterScene)TeamManage().sceneMgr.currentScene).roster;
+		Click("button_TeamDeck");
+		Click("button_Deck2");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.teamDeckIDs.isTeamValid, 30f));
+		Assert.Equal(roster.teamDeckIDs.teamID, account.teamDeck[1]);
+
+		Click("button_Batter");
+		PlayerBase bench = Singleton<CardManager>.Inst.FindCard(1031);
+		PlayerBase third = roster.GetLineupBatters()[2];
+		PlayerPosition position = third.batterPosition;
+		Click("button_Bench1");
+		Click("button_Lineup3");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.GetLineupBatters()[2] == bench, 30f));
+		Assert.Equal(position, bench.batterPosition);
+		Assert.Equal(15, roster.GetLineupBatters().Count);
+		Assert.False(third.IsIncludeToRoster(roster.rosterNo));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => !roster.teamDeckIDs.isValid, 30f));
+		Assert.Equal(new int[4], account.teamDeck);
+	}
+
+	// The team deck view: a deck the lineup holds registers on the roster; one it does not hold is
+	// refused on the screen (nothing sent).
+	[Fact]
+	public void TeamDeckViewRegistersADeckTheLineupHolds()
+	{
+		Login();
+		Roster roster = ((TeamManageRosterScene)TeamManage().sceneMgr.currentScene).roster;
+		Click("button_TeamDeck");
+		Click("button_Deck3");
+		Assert.False(Packet.IsLock(PROTOCOL_TYPE.R_TEAMDECK_REGIST));
+		Click("button_Deck1");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => roster.teamDeckIDs.isYearValid, 30f));
+		Assert.False(roster.teamDeckIDs.isTeamValid);
+		Assert.EndsWith(" *", UnityEngine.GameObject.Find("button_Deck1").GetComponent<UILabel>().text);
 	}
 
 	// A piece no one wears goes on a player; the same piece cannot go on a second one.
@@ -235,6 +301,46 @@ public class TeamManageScreenTests : OnlineTest
 		((TrainingScene)scene.sceneMgr.currentScene).uiTraining.FindSlot(3).OnClick_Unlock();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Singleton<TrainingManager>.Inst.GetDataBySlotIDx(3), 30f));
 		Assert.Equal(cash - Singleton<TrainingOpenCostTBL>.Inst.GetStartCost(), account.cash);
+	}
+
+	// A set piece put on from the equipment screen: the screen shows the set he has on, one piece
+	// worn, its one-piece effect first.
+	[Fact]
+	public void EquipmentScreenShowsTheSetOfThePiecePutOn()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Equip");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is EquipManageScene, 30f));
+		Assert.Null(Active<EquipSetDetailInfoItemUI>());
+
+		Click("button_Free1");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Active<EquipSetDetailInfoItemUI>(), 30f));
+		EquipSetDetailInfoItemUI set = Active<EquipSetDetailInfoItemUI>();
+		Assert.Equal("1", set.label_CurrCount.text);
+		Assert.Equal(Manage.Utility.GetStringFormat(932132, Manage.Utility.GetString(932117), 2), set.uiSetStatIcons[0].label_Stat.text);
+	}
+
+	// Two pieces combined on the upgrade tab: once the effect has played, the result box shows the
+	// piece made and the combine panel lists the pieces left.
+	[Fact]
+	public void CombineShowsItsResultAfterTheEffect()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Equip");
+		Click("button_TabUpgrade");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Active<EquipUpgradeTabUI>(), 30f));
+		Active<EquipUpgradeTabUI>().OnClickCombineTab();
+		EquipSelectEquipInfoItemUI[] pieces = Active<EquipCombineUI>().GetComponentsInChildren<EquipSelectEquipInfoItemUI>();
+		pieces[0].OnClickEquipSelect();
+		pieces[1].OnClickEquipSelect();
+		Active<EquipCombineUI>().OnCombine();
+		MessageBoxUI.main.OnOk();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<EquipManager>.Inst.equips.Count == 3, 30f));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Active<MessageItemBoxExUI>(), 30f));
+		Assert.NotNull(Active<EquipCombineUI>());
+		Assert.Equal(3, Array.FindAll(Active<EquipCombineUI>().GetComponentsInChildren<EquipSelectEquipInfoItemUI>(), p => p.equipBase != null).Length);
 	}
 
 	// A piece absorbs another as experience; two pieces combine into a new one and are used up.

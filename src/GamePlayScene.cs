@@ -186,6 +186,12 @@ public class GamePlayScene : MonoBehaviour, IScene
 		isExit = true;
 
 		Time.timeScale = 1.0f;
+		// 튜토리얼 경기의 끝은 튜토리얼의 끝 (팀 생성 중이면 이름 단계로)
+		if (Match.GameMode.Tutorial == GameData.matchMode)
+		{
+			Singleton<TutorialManager>.Inst.End(TutorialInfoTBL.TYPE.InGame, true);
+			return;
+		}
 		// 경기가 돌아갈 서브씬을 정했으면 (턴 대전 : 이닝 끝의 결과) 그리로
 		int subScene = Singleton<AppScene>.Inst.subSceneType;
 		AppScene.BackOrMainMenu(subScene > 0 ? subScene : -1);

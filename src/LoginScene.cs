@@ -82,7 +82,11 @@ public class LoginScene : MonoBehaviour, IScene
 
     void OnEnterGame()
     {
-        sceneProtocol.OnSend_R_CLUB_CONNECT();
+        // 팀이 없는 새 계정은 팀 선택으로 (튜토리얼 경기, 팀 이름, 생성을 거쳐 메인 메뉴로)
+        if (Singleton<UserBase>.Inst.isNewbie)
+            AppScene.Load(SceneType.TeamCreateScene, (int)TeamCreateScene.Step.SelectTeam);
+        else
+            sceneProtocol.OnSend_R_CLUB_CONNECT();
     }
 
     public bool OnBack()

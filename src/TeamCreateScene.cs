@@ -2,10 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Team creation for a new user: sub scene 0 chooses the team (its default players come with it),
-/// sub scene 1 names it. A name the code refuses (empty, longer than maxNameLength) is turned
-/// down before it is sent; the server's check must pass before the team is created. After the
-/// creation the user's data loads again and the main menu opens.
+/// Team creation for a new user: sub scene 0 chooses the team (its default players come with it)
+/// and plays the in-game tutorial with it, whose end brings the user to sub scene 1, the name. A
+/// name the code refuses (empty, longer than maxNameLength) is turned down before it is sent; the
+/// server's check must pass before the team is created. After the creation the user's data loads
+/// again and the main menu opens.
 /// </summary>
 public class TeamCreateScene : SceneRoot<TeamCreateSceneProtocol, TeamCreateSceneUI>
 {
@@ -69,7 +70,10 @@ public class TeamCreateScene : SceneRoot<TeamCreateSceneProtocol, TeamCreateScen
     {
         createMgr.teamNo = teamNo;
         createMgr.CreateCard();
-        OnMove((int)Step.TeamName);
+        // 고른 팀으로 튜토리얼 경기 : 그 끝(TutorialManager.End)이 이름 단계로 데려온다
+        Singleton<TutorialManager>.Inst.bCreate = true;
+        Singleton<TutorialManager>.Inst.Start(TutorialInfoTBL.TYPE.InGame);
+        TutorialLoader.Start(null, teamNo, Manage.Utility.IsWithDHFromTeamID(Manage.Utility.GetTeamIDFromTeamNO(teamNo)));
     }
 
     /// <summary>
@@ -132,6 +136,8 @@ public class TeamCreateScene : SceneRoot<TeamCreateSceneProtocol, TeamCreateScen
         if (0 == result)
         {
             isCreating = true;
+            // 메인 메뉴가 튜토리얼 권유를 한 번 띄운다 (OnTutorialTry)
+            Singleton<TutorialManager>.Inst.bForceTutorialTry = true;
             return;
         }
         MessageUI.Active(3 == result ? 916015 : 916013, 1.5f, true, false);

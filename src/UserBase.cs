@@ -12,6 +12,8 @@ public class UserBase : Singleton<UserBase>
     public int TeamNo;
     public string TeamName = string.Empty;
     public int nNation;
+    // 팀을 아직 만들지 않은 새 계정 (E_LOAD_GAMEINFO)
+    public bool isNewbie;
 
     /// <summary>
     /// 유저 팀의 테이블 ID (TeamListTBL) - 팀 번호와 같다.

@@ -18,7 +18,7 @@ public class MatchPlayTests : OnlineTest
 
 	// The game's own play options: the catcher picks the pitch and its course, fielders throw and
 	// runners run by themselves.
-	static void SetPlayOptions(bool on)
+	internal static void SetPlayOptions(bool on)
 	{
 		GameSetting.UpdateSetting(SettingType.PlayOptionCatcherLead, on);
 		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, on);
@@ -57,7 +57,7 @@ public class MatchPlayTests : OnlineTest
 
 	// The user's pitcher by the pitch button that the catcher's lead shows: pressed, the gauge
 	// rises, released near its top. False when it is not the user's pitch.
-	static bool Pitch(Match.GameManager m)
+	internal static bool Pitch(Match.GameManager m)
 	{
 		if (m.GetGameState() != Match.StateType.PitchAndSteal || !m.defenseTeam.isControl)
 			return false;
@@ -202,7 +202,7 @@ public class MatchPlayTests : OnlineTest
 		return sum;
 	}
 
-	static string Label(Component ui, string name)
+	internal static string Label(Component ui, string name)
 	{
 		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
 			if (label.name == name) return label.text;

@@ -23,6 +23,7 @@ public abstract class OnlineTest : IDisposable
 		GameServer.PlatformService.Reset();
 		server = new GameServer.GameServer(0, 0);
 		server.Log = TextWriter.Null;
+		server.NewUsers = false;		// the tests' guests hold a made team, as accounts from before
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.Port.ToString());

@@ -133,6 +133,7 @@ namespace Net
             userBase.SetMoney(E_GAME_MONEY.eGM_MILEAGE, reader.ReadInt64());
 
             byte isNewbie = reader.ReadByte();
+            userBase.isNewbie = (0 != isNewbie);
             byte myRosterCnt = reader.ReadByte();
             userBase.nUserKey = reader.ReadInt32();
 

@@ -35,6 +35,7 @@ namespace GameServer
 		public bool attendedToday;
 		public List<Card> cards = new List<Card>();
 		public List<Item> items = new List<Item>();
+		public HashSet<int> tutorials = new HashSet<int>();	// tutorials complete (TutorialInfoTBL types)
 
 		public bool hasTeam { get { return teamName.Length > 0; } }
 
@@ -65,6 +66,7 @@ namespace GameServer
 			}
 			a.cards.Add(new Card { uniqueID = 1010, playerID = 10011, position = 10, batNum = 0 });
 
+			a.tutorials.Add(GameServer.TUTORIAL_INGAME);	// played with the team's creation
 			a.AddTeamDefaults();
 			a.AddRecruitDefaults();
 			return a;

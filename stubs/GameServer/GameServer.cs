@@ -58,6 +58,13 @@ namespace GameServer
 		/// <summary>The CDN root the client's CDN check is pointed at.</summary>
 		public string CdnRoot { get { return string.Format("http://127.0.0.1:{0}", m_CdnPort); } }
 
+		/// <summary>
+		/// True (the setting NEW_USERS, 1 unless set): the account made for a user the server has not
+		/// seen is a new user's, with no team (and no players) until its R_TEAM_CREATE. False: it has
+		/// the default made team, as an account the server held from before (the tests' guests).
+		/// </summary>
+		public bool NewUsers = Setting("NEW_USERS", 1) != 0;
+
 		/// <summary>The account of a platform user, made from the default on first use.</summary>
 		public Account GetAccount(string userID)
 		{
@@ -67,6 +74,13 @@ namespace GameServer
 				if (!m_Accounts.TryGetValue(userID, out a))
 				{
 					a = Account.CreateDefault(userID, m_NextUserKey++);
+					if (NewUsers)
+					{
+						a.teamNo = 0;
+						a.teamName = string.Empty;
+						a.cards.Clear();
+						a.tutorials.Clear();
+					}
 					m_Accounts.Add(userID, a);
 				}
 				return a;
@@ -129,6 +143,7 @@ namespace GameServer
 				try { client = await listener.AcceptTcpClientAsync(stop); }
 				catch (Exception) { return; }
 				lock (m_Clients) m_Clients.Add(client);
+				client.NoDelay = true;		// an answer's packets go out at once, not held for the client's acknowledgement
 				Thread t = new Thread(() => Serve(client, handlers)) { IsBackground = true, Name = "GameServer client" };
 				t.Start();
 			}

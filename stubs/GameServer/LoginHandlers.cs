@@ -17,6 +17,8 @@ namespace GameServer
 		const byte TEAMNAME_INVALID = 2;
 		const byte TEAM_ALREADY_MADE = 3;
 		public const int TEAMNAME_MAX_LENGTH = 12;
+		// The in-game tutorial (TutorialInfoTBL.TYPE.InGame): the client counts it complete when the team is made.
+		public const int TUTORIAL_INGAME = 1;
 
 		void RegisterHandlers()
 		{
@@ -25,6 +27,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, OnGameAccountLogin);
 			On(PROTOCOL_TYPE.R_TEAMNAME_CHECK, OnTeamNameCheck);
 			On(PROTOCOL_TYPE.R_TEAM_CREATE, OnTeamCreate);
+			On(PROTOCOL_TYPE.R_TUTORIAL_COMPLETE, OnTutorialComplete);
 			On(PROTOCOL_TYPE.R_CLUB_CONNECT, OnClubConnect);
 			On(PROTOCOL_TYPE.R_HOTTIME_INFO, OnHotTimeInfo);
 			On(PROTOCOL_TYPE.N_DAILY_UPDATE, (s, b, e) => { });
@@ -169,7 +172,7 @@ namespace GameServer
 			w.Byte(0);							// emergency type
 			w.Byte(0).Byte(a.attendedToday ? 1 : 0).Byte(0).Byte(0);	// spot done 1, daily done, spot done 2, init count
 			w.Int(0);							// daily money
-			w.Byte(a.hasTeam ? 1 : 0);			// tutorials complete
+			w.Byte(a.tutorials.Count);			// tutorials complete
 			w.Byte(0);							// banners
 			w.Byte(0);							// event popups
 			w.Byte(0);							// monthly passes
@@ -276,9 +279,26 @@ namespace GameServer
 				cards[i].uniqueID = 1001 + i;
 				a.cards.Add(cards[i]);
 			}
+			a.tutorials.Add(TUTORIAL_INGAME);
 			a.ticket = NewTicket();
 			session.Send(PROTOCOL_TYPE.A_TEAM_CREATE, new BodyWriter().Byte(0).Int(a.ticket), enc);
 			SendLoad(session, a);
+		}
+
+		/// <summary>
+		/// A tutorial of the client's TutorialInfoTBL is kept complete (again: still 0) and its ID
+		/// answered; an ID the table has not, 1.
+		/// </summary>
+		void OnTutorialComplete(Session session, BodyReader body, byte enc)
+		{
+			byte id = body.Byte();
+			if (session.account == null || FindRow("TutorialInfoTBL", id) == null)
+			{
+				session.Send(PROTOCOL_TYPE.A_TUTORIAL_COMPLETE, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			session.account.tutorials.Add(id);
+			session.Send(PROTOCOL_TYPE.A_TUTORIAL_COMPLETE, new BodyWriter().Byte(0).Byte(id), enc);
 		}
 
 		#endregion

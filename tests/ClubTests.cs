@@ -41,6 +41,7 @@ public class ClubVersusServerTests : System.IDisposable
 	{
 		server = new GameServer.GameServer(0, 0);
 		server.Log = System.IO.TextWriter.Null;
+		server.NewUsers = false;
 		server.Start();
 		AppData.Initialize();
 		net = Singleton<Net.NetworkManager>.Inst;

@@ -65,7 +65,7 @@ namespace GameServer
 		/// </summary>
 		public bool NewUsers = Setting("NEW_USERS", 1) != 0;
 
-		/// <summary>The account of a platform user, made from the default on first use.</summary>
+		/// <summary>The account of a platform user, made from the default on first use (a new user's: NewUsers).</summary>
 		public Account GetAccount(string userID)
 		{
 			lock (m_Lock)

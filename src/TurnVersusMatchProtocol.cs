@@ -58,6 +58,7 @@ public static class TurnVersusMatchProtocol
 					lastReward = reward;
 					if (result.isOK && null != gameMgr)
 					{
+						turnVsMgr.matchDataMgr.gameResult.GatherBy(gameMgr);		// 결과 화면이 읽는 이 차례까지의 점수와 기록
 						Singleton<AppScene>.Inst.ChangeSubSceneType((int)TurnVersusSubScene.Type.MatchResult);
 						gameMgr.SetGameState(Match.StateType.GameExit);
 					}

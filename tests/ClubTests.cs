@@ -228,7 +228,6 @@ public class TurnVersusGameTests : OnlineTest
 	{
 		base.Dispose();
 		PlayerLoop.Reset();
-		PlayerLoop.exceptionCount = 0;		// the result board's exceptions (no score of a whole match) stay with this test
 	}
 
 	static TurnVersusSubScene.Type SubScene()
@@ -255,6 +254,7 @@ public class TurnVersusGameTests : OnlineTest
 	{
 		GameServer.Account account = Login();
 		long gold = account.point;
+		int exceptions = PlayerLoop.exceptionCount;
 
 		// The stadium reads the season's series: only the season scene makes the season manager yet.
 		Singleton<SeasonManager>.Inst.Initialize();
@@ -278,6 +278,7 @@ public class TurnVersusGameTests : OnlineTest
 		Assert.InRange(turns, GameServer.GameServer.TURNVERSUS_INNINGS, GameServer.GameServer.TURNVERSUS_INNINGS + GameServer.GameServer.TURNVERSUS_EXTRA_INNINGS);
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.True(account.point > gold);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());		// each turn's result board shows its score
 	}
 }
 

@@ -118,9 +118,6 @@ public class MainMenuTests
 		AppScene.Load(SceneType.MainMenuScene, true);
 		PlayerLoop.RunFrames(2);
 		Assert.Equal(0, AppScene.historyCount);
-		// The collection screen indexes its fixed label slots, which the engine stand-in leaves
-		// empty (arrays of placeholders are empty): that one throw is known and not this test's.
-		PlayerLoop.exceptionCount = 0;
 	}
 }
 
@@ -180,7 +177,6 @@ public class OnlineModesTests : OnlineTest
 			shown.Add(label.text);
 		Assert.Contains(account.teamName, shown);
 		Assert.Contains(Manage.Utility.GetMoneyText(account.point), shown);
-		PlayerLoop.exceptionCount = 0;
 	}
 
 	// 일일 미션: the menu's Mission button opens today's missions as the server holds them; the login
@@ -232,6 +228,7 @@ public class OnlineModesTests : OnlineTest
 	public void CollectionRewardIsTakenFromItsDetailBoxAndComesAsAMail()
 	{
 		Login();
+		int exceptions = PlayerLoop.exceptionCount;
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Mission();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MissionScene, 30f));
 		((MissionScene)AppScene.scene).sceneUI.OnClick_Collection();
@@ -249,7 +246,6 @@ public class OnlineModesTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MailBoxScene && (mail = ((MailBoxScene)AppScene.scene).sceneMgr.Find(MailBoxSubScene.Type.Mail) as MailScene) != null && mail.mails.Count == 3, 30f));
 		Assert.Equal(data.GetBasicInfo().RewardItemID, mail.mails[2].nItemUID);
 		Assert.Equal(data.GetBasicInfo().RewardItemCount, mail.mails[2].nItemCount);
-		// The detail box's fixed label slots are empty arrays in the engine stand-in: its Awake's throw is known.
-		PlayerLoop.exceptionCount = 0;
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());		// the detail box's labels are there
 	}
 }

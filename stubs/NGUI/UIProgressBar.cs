@@ -10,7 +10,7 @@ public class UIProgressBar : UIWidgetContainer
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected float mValue = 1f;
-	[NonSerialized] UIWidget mBG;
+	[SerializeField] protected UIWidget mBG;
 	[NonSerialized] Transform mThumb;
 	[NonSerialized] protected bool mStarted = false;
 

@@ -71,20 +71,17 @@ namespace UnityEngine.Runtime
 			return c;
 		}
 
-		internal static void Fill(Component c, int depth, List<Type> chain)
-		{
-			if (IsStubType(c.GetType())) return;
-			FillObject(c, c.GetType(), c.gameObject, depth, chain);
-		}
+		internal static void Fill(Component c, int depth, List<Type> chain) => FillObject(c, c.GetType(), c.gameObject, depth, chain);
 
+		// The fields a scene or prefab gives; of a stand-in's own class (a widget kit's bar) only its widget and object fields.
 		static void FillObject(object target, Type type, GameObject owner, int depth, List<Type> chain)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
-				if (IsStubType(t)) break;
+				bool stub = IsStubType(t);
 				foreach (FieldInfo f in Cloner.FieldsOf(t))
 				{
-					if (!IsSerialized(f)) continue;
+					if (!IsSerialized(f) || (stub && f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 					object cur = f.GetValue(target);
 					// A field the class initialises itself (new T[3], new StringUIs(9)) or a struct is wired inside, as its prefab would be.
 					if (cur is Array given) { FillEntries(given, f.Name, owner, depth, chain); continue; }
@@ -118,13 +115,22 @@ namespace UnityEngine.Runtime
 			return a;
 		}
 
-		// Each null entry of a one-dimensional array filled as a single field would be.
+		// Each null entry of a one-dimensional array filled as a single field would be; each struct entry wired inside.
 		static void FillEntries(Array a, string name, GameObject owner, int depth, List<Type> chain)
 		{
 			Type et = a.GetType().GetElementType();
-			if (a.Rank != 1 || et.IsArray || et.IsValueType) return;
+			if (a.Rank != 1 || et.IsArray || (et.IsValueType && (!IsSerializableType(et) || depth >= MaxDepth || chain.Contains(et)))) return;
 			for (int i = 0; i < a.Length; i++)
 			{
+				if (et.IsValueType)
+				{
+					object entry = a.GetValue(i);
+					chain.Add(et);
+					FillObject(entry, et, owner, depth + 1, chain);
+					chain.RemoveAt(chain.Count - 1);
+					a.SetValue(entry, i);
+					continue;
+				}
 				if (a.GetValue(i) != null) continue;
 				object v = Blank(et, name + "[" + i + "]", owner, depth, chain);
 				if (v != null) a.SetValue(v, i);

@@ -7,7 +7,8 @@ using UnityEngine;
 public static class AppMaster
 {
 	/// <summary>
-	/// The topmost box that closes itself takes the back key; otherwise the current scene does.
+	/// The topmost box that closes itself takes the back key; otherwise the current scene does, and
+	/// a scene that leaves it (false) goes back to the previous screen (or the main menu).
 	/// </summary>
 	public static void OnBack()
 	{
@@ -15,8 +16,8 @@ public static class AppMaster
 			return;
 
 		IScene scene = AppScene.scene;
-		if (scene != null)
-			scene.OnBack();
+		if (scene != null && !scene.OnBack())
+			AppScene.BackOrMainMenu();
 	}
 
 	public static void ShowGameExit()

@@ -83,13 +83,20 @@ public class AppScene : Singleton<AppScene>
 
 	/// <summary>
 	/// A sub scene of the current scene has been entered. The first one a scene enters is where it
-	/// starts; each later one can be left again with Back.
+	/// starts; each later one can be left again with Back. Entering the sub scene that the last step
+	/// came from is that step's way back (a sub screen's own back to its lobby), not a new step.
 	/// </summary>
 	public static void Change(int subScene)
 	{
 		AppScene app = Inst;
 		if (app.isSubSceneEntered && !app.isMoving && app.subSceneType != subScene)
-			app.AddHistory(app.currSceneType, app.subSceneType);
+		{
+			int last = app.lstHistory.Count - 1;
+			if (0 <= last && app.lstHistory[last].sceneType == app.currSceneType && app.lstHistory[last].subSceneType == subScene)
+				app.lstHistory.RemoveAt(last);
+			else
+				app.AddHistory(app.currSceneType, app.subSceneType);
+		}
 
 		app.isSubSceneEntered = true;
 		app.subSceneType = subScene;

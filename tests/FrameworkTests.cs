@@ -84,6 +84,11 @@ public class FrameworkTests
 		Assert.True(AppScene.Back());
 		Assert.Equal(new[] { 5, 2 }, SceneA.last.moves);
 		Assert.False(AppScene.Back());
+
+		// A sub screen's own back to the sub scene it came from is that step's way back, not a new step.
+		AppScene.Change(7);
+		AppScene.Change(2);
+		Assert.False(AppScene.Back());
 	}
 
 	enum Step { None, First, Skipped, Last }

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // The game mode screen from the main menu: its lobby info, asked of the game server stand-in,
-// arrives through GameModeSceneProtocol and fills every mode card.
+// arrives through GameModeSceneProtocol and fills every mode card; back returns to the main menu.
 public class GameModeTests : OnlineTest
 {
 	public GameModeTests() : base(typeof(GameModeScene)) { }
@@ -26,5 +26,9 @@ public class GameModeTests : OnlineTest
 		Assert.Equal((int)GameModeSelectUI.BTN.MAX, cards.Length);
 		foreach (GameModeItemUI card in cards)
 			Assert.NotNull(card.onClickAction);
+
+		// the back key: the game mode screen leaves it to the way back, to the main menu
+		AppMaster.OnBack();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
 	}
 }

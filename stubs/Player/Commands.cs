@@ -182,6 +182,9 @@ class Commands
 				}
 			}
 		}
+		// What the debug GUI (OnGUI) drew in the last frame: its labels, and its buttons (`click` presses one by its text).
+		foreach ((string kind, string text) in GUI.drawn)
+			m_Out.WriteLine(kind == "label" ? "  label  GUI = " + OneLine(text) : "  button GUI/" + OneLine(text));
 		m_Out.Flush();
 	}
 

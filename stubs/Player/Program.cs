@@ -20,7 +20,7 @@ static class Program
 
 		SceneTable.Register();
 		SceneTable.CreatePersistent();
-		SceneManager.LoadNow(Settings.Get("FIRST_SCENE", SceneTable.FirstScene));
+		SceneManager.LoadNow(SceneTable.StartScene(Settings.Get("FIRST_SCENE", SceneTable.FirstScene)));
 		PlayerLoop.Step();
 
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;

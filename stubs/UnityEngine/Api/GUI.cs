@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine: the immediate-mode GUI, Gizmos and fonts; nothing is drawn, and a GUI button is pressed only by GUI.Press (the player's click naming its text).
+// Stand-in for the Unity engine: the immediate-mode GUI, Gizmos and fonts; nothing is drawn (the last frame's labels and buttons are kept
+// as text), and a GUI button is pressed only by GUI.Press (the player's click naming its text).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
@@ -59,18 +62,34 @@ namespace UnityEngine
 		public static Color backgroundColor { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static void Label(Rect position, string text) => Draw("label", text);
+		public static void Label(Rect position, string text, GUIStyle style) => Draw("label", text);
 		public static void Box(Rect position, string text) { }
 		public static bool Button(Rect position, string text) => Button(position, text, null);
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
+			Draw("button", text);
 			if (s_Pressed == null || text != s_Pressed || !enabled) return false;
 			s_Pressed = null;
 			return true;
 		}
 
 		static string s_Pressed;
+
+		// The labels and buttons the last frame's OnGUI drew (kind, text; a text drawn again, as an outline's copies, once),
+		// for the player's `screen`. Only the frame's repaint pass draws them; a press's pass does not.
+		public static List<(string kind, string text)> drawn { get; private set; } = new List<(string, string)>();
+		static List<(string, string)> s_Frame;
+		static void Draw(string kind, string text)
+		{
+			if (s_Frame != null && !string.IsNullOrEmpty(text) && !s_Frame.Contains((kind, text))) s_Frame.Add((kind, text));
+		}
+		internal static void Repaint(System.Action onGUI)
+		{
+			s_Frame = new List<(string, string)>();
+			try { onGUI(); }
+			finally { drawn = s_Frame; s_Frame = null; }
+		}
 
 		// A press of the GUI button of that text: each active behaviour's OnGUI is run once, as the
 		// engine runs them for a mouse event, and the first Button drawn with that text returns true.

@@ -8,7 +8,7 @@ namespace UnityEngine.Runtime
 	// The message methods one MonoBehaviour type declares (any access, most derived wins).
 	internal sealed class Messages
 	{
-		public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy;
+		public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy, OnGUI;
 		static readonly Dictionary<Type, Messages> s_Cache = new Dictionary<Type, Messages>();
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -19,7 +19,7 @@ namespace UnityEngine.Runtime
 			{
 				Awake = Find(t, "Awake"), OnEnable = Find(t, "OnEnable"), Start = Find(t, "Start"),
 				Update = Find(t, "Update"), LateUpdate = Find(t, "LateUpdate"), FixedUpdate = Find(t, "FixedUpdate"),
-				OnDisable = Find(t, "OnDisable"), OnDestroy = Find(t, "OnDestroy"),
+				OnDisable = Find(t, "OnDisable"), OnDestroy = Find(t, "OnDestroy"), OnGUI = Find(t, "OnGUI"),
 			};
 			s_Cache[t] = m;
 			return m;

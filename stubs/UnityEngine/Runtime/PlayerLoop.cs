@@ -29,7 +29,7 @@ namespace UnityEngine
 			exceptionThrown?.Invoke(e);
 		}
 
-		// Runs one frame: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, Destroy, scene loads.
+		// Runs one frame: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, OnGUI (repaint), end of frame, Destroy, scene loads.
 		public static void Step()
 		{
 			long started = s_Clock.ElapsedMilliseconds;
@@ -72,7 +72,9 @@ namespace UnityEngine
 			Send(live, m => m.Update);
 			Coroutines.Run(false);
 			Invokes.Run();
-			Send(Lifecycle.s_Live.ToArray(), m => m.LateUpdate);
+			MonoBehaviour[] late = Lifecycle.s_Live.ToArray();
+			Send(late, m => m.LateUpdate);
+			GUI.Repaint(() => Send(late, m => m.OnGUI));
 			Coroutines.Run(true);
 			Lifecycle.ProcessPendingDestroy();
 			UnityEngine.SceneManagement.SceneManager.ProcessPendingLoad();

@@ -23,7 +23,7 @@ public class LoginStatePatchComplete : LoginState
             ChangeState(LoginSceneSeq.Error, true);
             return;
         }
-        sceneUI.UpdateLoad(1f);
+        sceneUI.UpdateLoad(100f);
 
         ChangeState(LoginSceneSeq.ServerConnect);
     }

@@ -61,10 +61,12 @@ public class LoginStatePatchResources : LoginState
         Directory.CreateDirectory(PatchDir.assetBundleDir);
         Downloader downloader = Downloader.Instance;
         downloader.onError = (msg) => { GPSDK.PushLog("[PATCH] Error : " + msg); failed = true; };
+        // 받은 번들 수의 퍼센트 (받을 것이 없으면 100, downloadComplete 는 이 번들을 센 뒤에 늘어난다)
+        sceneUI.UpdatePatch(0 < total ? 0f : 100f);
         downloader.onComplete = (key, bytes) =>
         {
             File.WriteAllBytes(Path.Combine(PatchDir.assetBundleDir, key), bytes);
-            sceneUI.UpdateLoad((float)downloader.downloadComplete / Mathf.Max(1, total));
+            sceneUI.UpdatePatch(100f * (downloader.downloadComplete + 1) / Mathf.Max(1, total));
         };
         yield return downloader.Download(patchURL);
 

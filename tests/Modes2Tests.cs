@@ -48,7 +48,8 @@ public class Modes2Tests : IDisposable
 	}
 
 	// 패치: in patch mode the login's own steps fetch the CDN's resources.json, download the bundle
-	// that is not held into the asset bundle folder and keep the list, then go on to the server login.
+	// that is not held into the asset bundle folder (the patch bar's percent) and keep the list, load
+	// the tables (the load bar's percent), then go on to the server login.
 	[Fact]
 	public void PatchModeLoginDownloadsTheMissingBundleAndKeepsTheList()
 	{
@@ -67,6 +68,8 @@ public class Modes2Tests : IDisposable
 			MessageLogoBoxUI.main.OnOk();
 		}
 		Assert.True(RunUntil(() => Net.GServer.isLogin));
+		Assert.Equal("100%", loginUI.label_Percent.text);		// the download's progress, then the tables' load
+		Assert.Equal("100%", loginUI.label_PercentLoad.text);
 
 		Assert.Equal("tbl 1\n", File.ReadAllText(bundle));
 		Assert.True(new Garlania.Service.Patch.ResourcesData(File.ReadAllText(Garlania.Service.Patch.PatchDir.resourcesJsonPath)).HasBundleName("tbl"));

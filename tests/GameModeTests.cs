@@ -27,7 +27,9 @@ public class GameModeTests : OnlineTest
 		foreach (GameModeItemUI card in cards)
 			Assert.NotNull(card.onClickAction);
 
-		// the back key: the game mode screen leaves it to the way back, to the main menu
+		// the back key: it closes the event box the game modes open, then the game mode screen leaves it
+		// to the way back, to the main menu
+		AppMaster.OnBack();
 		AppMaster.OnBack();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.MainMenuScene, 30f));
 	}

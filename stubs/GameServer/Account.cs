@@ -37,6 +37,7 @@ namespace GameServer
 		public DateTime monthlyPassEnd;	// the monthly pass held (a new account's runs 30 days)
 		public List<Card> cards = new List<Card>();
 		public List<Item> items = new List<Item>();
+		public HashSet<int> tutorials = new HashSet<int>();	// tutorials complete (TutorialInfoTBL types)
 
 		public bool hasTeam { get { return teamName.Length > 0; } }
 
@@ -68,6 +69,7 @@ namespace GameServer
 			}
 			a.cards.Add(new Card { uniqueID = 1010, playerID = 10011, position = 10, batNum = 0 });
 
+			a.tutorials.Add(GameServer.TUTORIAL_INGAME);	// played with the team's creation
 			a.AddTeamDefaults();
 			a.AddRecruitDefaults();
 			return a;

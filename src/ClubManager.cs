@@ -46,8 +46,8 @@ public class ClubManager : Singleton<ClubManager>
 	//	Member Methods.
 	public void Initialize()
 	{
-		// Every sub-object is created here, and Destroy and OnLeaveClub call into them without
-		// null checks, so Initialize has to run before either of them.
+		// Every sub-object is created here; Destroy and OnLeaveClub call into them without null
+		// checks.
 		connectState	= Club.ConnectState.None;
 		userClub		= new Club.ClubUnit( null );
 		myMemberInfo	= new Club.User();

@@ -8,8 +8,7 @@ using TurnVersus;
 public partial class TurnVersusManager : Singleton<TurnVersusManager>
 {
 	/// <summary>
-	/// Singleton state for the weekly turn-based versus mode. Initialize must run before any list
-	/// or weeklyInfo member is used.
+	/// Singleton state for the weekly turn-based versus mode.
 	/// </summary>
 	public int curInningPoint;
 

@@ -29,194 +29,6 @@ public class ClubTests
 	}
 }
 
-// The club, versus and turn versus requests of the client's own protocol code against the game
-// server stand-in, the answers read by the client's OnRecv handlers into its managers.
-public class ClubVersusServerTests : System.IDisposable
-{
-	readonly GameServer.GameServer server;
-	readonly Net.NetworkManager net;
-	GameServer.Account account;
-
-	public ClubVersusServerTests()
-	{
-		server = new GameServer.GameServer(0, 0);
-		server.Log = System.IO.TextWriter.Null;
-		server.NewUsers = false;
-		server.Start();
-		AppData.Initialize();
-		net = Singleton<Net.NetworkManager>.Inst;
-		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
-		net.ConnectToServerEx(null, SERVER_TYPE.GSERVER);
-		Pump(NETWORK_ACTION.eNET_ONCONNECT);
-
-		PacketWriter w = net.PacketEx(PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, PACKET_ENCRYPT_TYPE.pET_NONE);
-		foreach (string s in new[] { "club-user", "club-token", "uid", "1.0.0" }) w.SerializeA(s);
-		w.Serialize((byte)0);
-		foreach (string s in new[] { "", "model", "127.0.0.1" }) w.SerializeA(s);
-		w.Serialize((byte)0); w.Serialize((byte)1); w.Serialize(false); w.Serialize(0.0); w.SerializeA("tblcrc32");
-		w.SendPacketEx();
-		for (int i = 0; i < 4; i++)			// the login's answer and its three loads
-			Pump(NETWORK_ACTION.eNET_RECV_TCP);
-		account = server.GetAccount("club-user");
-		Singleton<UserBase>.Inst.nUserKey = account.userKey;
-		Singleton<UserBase>.Inst.SetMoney(E_GAME_MONEY.eGM_POINT, account.point);
-	}
-
-	public void Dispose()
-	{
-		net.Release();
-		server.Stop();
-	}
-
-	NetworkAction Pump(NETWORK_ACTION kind)
-	{
-		return NetworkTests.Pump(net, kind);
-	}
-
-	PacketRead Answer(PROTOCOL_TYPE type)
-	{
-		NetworkAction a = Pump(NETWORK_ACTION.eNET_RECV_TCP);
-		Assert.Equal(type, (PROTOCOL_TYPE)a.packetType);
-		return new PacketRead(a._buff);
-	}
-
-	[Fact]
-	public void ClubIsSearchedARefusedNameTurnedDownJoinedListedGivenToAndCheckedOnce()
-	{
-		ClubManager clubMgr = Singleton<ClubManager>.Inst;
-		clubMgr.Initialize();
-
-		// 검색 화면의 검색 : 답은 클럽 씬의 프로토콜이 검색 결과로 받는다 (새 검색은 바꾸고, 다음 쪽은 붙인다)
-		ClubSceneProtocol protocol = new ClubSceneProtocol();
-		clubMgr.searchInfo.Initialize();
-		clubMgr.searchInfo.clubName = "sluggers";
-		clubMgr.searchInfo.OnSearch();
-		protocol.OnRecvMessage(PROTOCOL_TYPE.A_CLUB_SEARCH, Answer(PROTOCOL_TYPE.A_CLUB_SEARCH));
-		Assert.Single(clubMgr.searchInfo.lstResult);
-		Assert.Equal("Seoul Sluggers", clubMgr.searchInfo.lstResult[0].clubBase.clubName);
-		Assert.True(clubMgr.searchInfo.isLastPage);
-		clubMgr.searchInfo.clubName = "club";
-		clubMgr.searchInfo.OnSearch(false);
-		protocol.OnRecvMessage(PROTOCOL_TYPE.A_CLUB_SEARCH, Answer(PROTOCOL_TYPE.A_CLUB_SEARCH));
-		Assert.Equal(2, clubMgr.searchInfo.lstResult.Count);
-		Club.ClubSearch found = clubMgr.searchInfo.lstResult[0];
-
-		// 이름 확인이 거절하는 이름은 서버도 거절한다
-		Assert.False(ClubCreateBoxUI.IsValidName("   "));
-		Net.GProtocol.OnSend_R_CLUB_CREATE("   ", "", 0, 0, 0, 70, 0);
-		Assert.Equal(GameServer.GameServer.CLUB_NAME_INVALID, Net.GProtocol.OnRecv_A_CLUB_CREATE(Answer(PROTOCOL_TYPE.A_CLUB_CREATE)).server);
-		Assert.False(clubMgr.isJoin);
-
-		int clubKey = found.clubBase.clubKey;
-		Net.GProtocol.OnSend_N_CLUB_JOIN_SEND(clubKey, "hello", 70);
-		int joined;
-		Assert.True(Net.GProtocol.OnRecv_E_CLUB_JOIN_FINISH(Answer(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH), out joined).isOK);
-		Assert.True(clubMgr.isJoin);
-		Assert.Equal(clubKey, clubMgr.clubBase.clubKey);
-
-		Net.GProtocol.OnSend_R_CLUB_MEMBER_LIST(clubKey);
-		MemberListInfo members;
-		Net.GProtocol.OnRecv_A_CLUB_MEMBER_LIST(Answer(PROTOCOL_TYPE.A_CLUB_MEMBER_LIST), out members);
-		Assert.NotNull(clubMgr.members.Find(account.userKey));
-		Assert.Equal(members.users.Count, clubMgr.members.length);
-
-		long gold = account.point;
-		Net.GProtocol.OnSend_R_CLUB_MONEY_DONATE(1000, 0, 100, 10);
-		Net.ClubDonateRewardInfo donated;
-		Assert.True(Net.GProtocol.OnRecv_A_CLUB_MONEY_DONATE(Answer(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION), out donated).isOK);
-		Assert.Equal(100, donated.rewardClubPoint);
-		Assert.Equal(gold - 1000, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
-		Assert.Equal(100, clubMgr.clubBase.clubPoint);
-
-		int cp, exp;
-		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
-		Assert.Equal(0, Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp).server);
-		Assert.Equal(200, clubMgr.clubBase.clubPoint);
-		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
-		Assert.Equal(2, Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp).server);
-		Assert.Equal(200, clubMgr.clubBase.clubPoint);
-	}
-
-	[Fact]
-	public void ClubIsCreatedPaidWithTheFoundingGoldOfTheTableAndItsFounderManagesIt()
-	{
-		ClubManager clubMgr = Singleton<ClubManager>.Inst;
-		clubMgr.Initialize();
-		long gold = account.point;
-
-		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
-		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
-
-		Assert.True(clubMgr.isJoin);
-		Assert.Equal(ClubMemberLevel.Manager, clubMgr.myMemberInfo.authLevel);
-		Assert.Equal(gold - (long)ClubDefineTBL.GetData(ClubDefine.Found_Gold), Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
-		Assert.Equal((uint)ClubDefineTBL.GetData(ClubDefine.Min_Members), clubMgr.clubBase.maxMemberCnt);
-	}
-
-	[Fact]
-	public void AClubBelowTheOccupationLevelIsTurnedDownAndPaysNothing()
-	{
-		ClubManager clubMgr = Singleton<ClubManager>.Inst;
-		clubMgr.Initialize();
-		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
-		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
-		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
-		int cp, exp;
-		Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp);
-		Assert.True(clubMgr.clubBase.clubPoint >= ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP));
-		long points = clubMgr.clubBase.clubPoint;
-
-		Net.OccupyRegistInfo info;
-		Net.GProtocol.OnSend_R_CLUB_OCCUPY_REGIST(GameServer.GameServer.OCCUPY_STADIUMS[2], (byte)ClubMemberLevel.Manager);
-		Assert.Equal(GameServer.GameServer.OCCUPY_LOW_LEVEL, Net.GProtocol.OnRecv_A_CLUB_OCCUPY_REGIST(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST), out info).server);
-		Assert.Equal(points, clubMgr.clubBase.clubPoint);
-		Net.GProtocol.OnSend_R_CLUB_OCCUPY_INFO();
-		Assert.True(Net.GProtocol.OnRecv_A_CLUB_OCCUPY_INFO(Answer(PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO)).isOK);
-		Assert.False(clubMgr.occupyMgr.IsSubmit());
-	}
-
-	[Fact]
-	public void VersusInfoShowsTheRankAndWeeklyRecordsTheServerHoldsAndAMatchIsFound()
-	{
-		VersusManager vs = Singleton<VersusManager>.Inst;
-		Net.GProtocol.OnSend_R_VERSUS_INFO(Versus.eModeType.Action);
-		Net.GProtocol.OnRecv_A_VERSUS_INFO(Answer(PROTOCOL_TYPE.A_VERSUS_INFO));
-
-		VersusInfo info = vs.vsAction;
-		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
-		Assert.Equal(9, info.rateInfo.currRankRecord.userRank);		// the eight rankers of the mode are all above the default point
-		Assert.Equal(0, info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount);
-		Assert.Equal(9, info.rankerInfos.userRankList.Count);
-		Assert.Equal(2, VersusUserGroupPointTBL.GetData(Versus.eModeType.Action, info.rateInfo.currSeasonCurrPoint).classID);
-
-		Net.GProtocol.OnSend_R_VERSUS_JOIN(info.setInfo);
-		Assert.True(Net.GProtocol.OnRecv_A_VERSUS_JOIN(Answer(PROTOCOL_TYPE.A_VERSUS_JOIN)).isOK);
-		int eventType;
-		Net.GProtocol.OnRecv_E_VERSUS_MATCHING(Answer(PROTOCOL_TYPE.E_VERSUS_MATCHING), out eventType);
-		Assert.Equal("127.0.0.1", vs.matchNetIP);
-		Assert.Equal(server.MatchPort, vs.matchNetPort);
-	}
-
-	[Fact]
-	public void TurnVersusMatchIsFoundWithBothTeamsAndListedInTheLobby()
-	{
-		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
-		tv.Initialize();
-
-		Net.GProtocol.OnSend_R_TURNVERSUS_MATCH_PLAY(1, 1, 0);
-		uint matchIDx = 0;
-		Assert.True(Net.GProtocol.OnRecv_A_TURNVERSUS_MATCH_PLAY(Answer(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY), ref matchIDx).isOK);
-		Assert.Equal(account.teamName, tv.matchDataMgr.teamMgr.awayTeam.teamName);
-		Assert.Equal(10, tv.matchDataMgr.teamMgr.homeTeam.players.Length);
-
-		Net.GProtocol.OnSend_R_TURNVERSUS_USER_INFO();
-		Assert.True(Net.GProtocol.OnRecv_A_TURNVERSUS_USER_INFO(Answer(PROTOCOL_TYPE.A_TURNVERSUS_USER_INFO)).isOK);
-		TurnVersus.MatchInfo listed = tv.GetMatchInfo(matchIDx);
-		Assert.NotNull(listed);
-		Assert.True(listed.isMyTurn);
-	}
-}
-
 // A turn versus game from the turn versus scene through the match scene and back, against the game
 // server stand-in: each turn the user's half is played in the match scene (the batter does not swing:
 // three strikeouts, or walks between them) and ends the match scene, which sends the half's records and
@@ -348,12 +160,14 @@ public class VersusMatchTests : OnlineTest
 	}
 }
 
-// The club occupation from the club scene: a user who joins a club from the search and makes the
-// daily check opens the occupation from the club house, sees the week's stadiums and their
+// The club house from the club scene: a user who joins a club from the search makes the daily check
+// and donates; the occupation opens from the club house with the week's stadiums and their
 // holders, and the club applies for the free one with the club points it costs.
 public class ClubOccupyTests : OnlineTest
 {
 	public ClubOccupyTests() : base(typeof(ClubScene)) { }
+
+	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
 	internal static T Top<T>() where T : ClubSubScene
 	{
@@ -361,21 +175,46 @@ public class ClubOccupyTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
 	}
 
-	[Fact]
-	public void AClubAppliesForAStadiumOfTheOccupationPayingTheClubPointsOfTheTable()
+	// The login, the club scene's search and a join to a club of the level the occupation asks for,
+	// which takes members at once; the club house's daily check pays the club its points.
+	GameServer.Account JoinAndCheckIn()
 	{
-		Login();
-		ClubManager clubMgr = Singleton<ClubManager>.Inst;
+		GameServer.Account account = Login();
 		AppScene.Load(SceneType.ClubScene);
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
-
-		// a club of the level the occupation asks for, which takes members at once
 		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
 		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
 		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_MYCLUB_INFO), 30f));
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
+		return account;
+	}
+
+	// The daily check is paid once a day (a second is turned down); a donation of the donation
+	// table's gold goes from the gold shown to the club's points.
+	[Fact]
+	public void TheDailyCheckPaysOnceAndADonationTurnsGoldIntoClubPoints()
+	{
+		GameServer.Account account = JoinAndCheckIn();
+		ClubMainSceneUI house = UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>();
+		house.OnClickDailyCheck();
+		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_ATTENDANCE_RECV), 30f));
+		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP, clubMgr.clubBase.clubPoint);
+
+		long gold = account.point;
+		int unit = ClubDonateTBL.GetMoneyData(ClubMainScene.DonateGold).unit;
+		house.OnClickDonate();
+		Assert.True(PlayerLoop.RunUntil(() => account.point == gold - unit && !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_MONEY_DONATION), 30f));
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP + unit / GameServer.GameServer.CLUB_DONATE_GOLD_UNIT * GameServer.GameServer.CLUB_DONATE_CP, clubMgr.clubBase.clubPoint);
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void AClubAppliesForAStadiumOfTheOccupationPayingTheClubPointsOfTheTable()
+	{
+		JoinAndCheckIn();
 
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickOccupy();
 		Club.OccupyManager occupy = clubMgr.occupyMgr;

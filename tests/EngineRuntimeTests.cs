@@ -90,7 +90,7 @@ public class EngineRuntimeTests
 	}
 
 	// The game mode screen as its prefab loads has a card per mode (GameModeSelectUI.BTN) and each
-	// card its description rows: opening the screen indexes them all (it threw on the empty arrays).
+	// card its description rows: opening the screen indexes them all.
 	[Fact]
 	public void GameModeScreenOpensWithACardPerMode()
 	{
@@ -103,7 +103,7 @@ public class EngineRuntimeTests
 	}
 
 	// The equipment combine screen as its prefab loads: a piece picked in its list goes into the first
-	// of the three material slots, the other two stay empty (the slots the class sized itself were null).
+	// of the three material slots, the other two stay empty.
 	[Fact]
 	public void CombineScreenPutsAPickedPieceInTheFirstMaterialSlot()
 	{

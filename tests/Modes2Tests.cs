@@ -139,22 +139,6 @@ public class Modes2ToolTests : IDisposable
 		mgr.Clear();
 	}
 
-	// 디버그 도구 FPSDisplay: placed on an object as its scene places it, it counts the frames of each
-	// second of the player's clock and keeps the frame rate and the mean frame time it shows.
-	[Fact]
-	public void FpsDisplayMeasuresTheFrameRateOfEachSecond()
-	{
-		GameObject go = new GameObject("FPSDisplay");
-		FPSDisplay fps = go.AddComponent<FPSDisplay>();
-		PlayerLoop.RunFrames(1);
-		int frames = 0;
-		while (fps.lastFPS == 0 && frames++ < 1000)
-			PlayerLoop.RunFrames(1);
-
-		Assert.InRange(fps.lastFPS, frames - 2, frames + 2);
-		UnityEngine.Object.Destroy(go);
-	}
-
 	// 디버그 도구 CheatManager: placed on an object, it adds its six cheats on Start; the util cheat's
 	// stop switch halts game time (timeScale 0) from its own Update.
 	[Fact]

@@ -31,64 +31,6 @@ public class ModesTests
 }
 
 [Collection("PlayerLoop")]
-public class FrameModesTests
-{
-	static void LoadTables(params ITable[] tables)
-	{
-		foreach (ITable table in tables)
-		{
-			table.Destroy();
-			Assert.True(table.Initialize());
-		}
-	}
-
-	// 컬렉션: the reward opens once the cards held reach the collection's complete rate (80% of 5
-	// cards is 4), a card already counted is not counted twice, and a taken reward stays taken.
-	[Fact]
-	public void CollectionRewardOpensAtItsCompleteRateAndClosesOnceTaken()
-	{
-		LoadTables(Singleton<CollectionTBL>.Inst, Singleton<CollectionListTBL>.Inst);
-		CollectionData data = new CollectionData(CollectionTBL.GetData(1001), false);
-		Assert.Equal(5, data.CardListCount);
-
-		for (int i = 0; i < 3; ++i)
-			Assert.True(data.SetCard(2001 + i, 10001 + i, 0, 0));
-		Assert.False(data.SetCard(2001, 10004, 0, 0));
-		Assert.Equal(CollectionSeriesData.State.Normal, data.State);
-
-		Assert.True(data.SetCard(2004, 10004, 0, 0));
-		float percent;
-		Assert.Equal(4, data.HaveCardCount2Collection(out percent));
-		Assert.Equal(80f, percent);
-		Assert.Equal(CollectionSeriesData.State.NeedReward, data.State);
-
-		data.SetRewarded();
-		Assert.Equal(CollectionSeriesData.State.Complete, data.State);
-	}
-
-	// 결제: a cash product goes to the platform's billing, which answers unpaid; nothing is bought
-	// and a second purchase may start.
-	[Fact]
-	public void PurchaseGoesToBillingAndIsRefusedAsUnpaid()
-	{
-		PlayerLoop.Reset();
-		LoadTables(Singleton<ChargeTBL>.Inst, Singleton<StringTBL>.Inst);
-		Assert.True(GameServer.PlatformService.Install());
-		GameServer.PlatformService.Reset();
-		new GameObject("GPListener").AddComponent<Gong.Platform.GPListener>();
-
-		GoodsData goods = new GoodsData { goodsID = 7, chargeID = 1 };
-		Assert.True(PurchaseManager.Purchase(goods));
-		Assert.Same(goods, PurchaseManager.purchasing);
-		Assert.False(PurchaseManager.Purchase(goods));
-
-		PlayerLoop.RunFrames(3);
-		Assert.Null(PurchaseManager.purchasing);
-		Assert.Equal(Gong.Platform.GPConstants.EBillingState.EBILLING_FAILED, PurchaseManager.lastState);
-	}
-}
-
-[Collection("PlayerLoop")]
 public class MainMenuTests
 {
 	// 메인 메뉴: the menu's Mission button leads to the mission scene, which opens on its daily

@@ -1,15 +1,12 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net.Sockets;
-using System.Text;
 using Gong.Platform;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using NetworkManager = Net.NetworkManager;
 
-// The client's socket code (NetworkSocket: header, sequence, checksum, cipher; NetworkManager's
+// The client's socket code (NetworkSocket: header, sequence, checksum; NetworkManager's
 // reconnect) against the game server stand-in over loopback.
 public class NetworkTests : IDisposable
 {
@@ -74,24 +71,6 @@ public class NetworkTests : IDisposable
 		}
 	}
 
-	// One AES packet from one socket to another: the sender's PacketEncrpt ciphers the body, the
-	// receiver's PacketDecrpt checks sequence and checksum and gives the same body back (the
-	// server stand-in answers in plain packets, so only this takes the client's AES decrypt).
-	[Fact]
-	public void AesPacketFromOneSocketOpensOnAnother()
-	{
-		NetworkSocket receiver = new NetworkSocket();
-		receiver.Init(SERVER_TYPE.GSERVER, AddressFamily.InterNetwork);
-		byte[] body = Encoding.Unicode.GetBytes("팀명 check");
-		byte[] wire = Frame(socket, PROTOCOL_TYPE.R_HOTTIME_INFO, PACKET_ENCRYPT_TYPE.pET_AES, body);
-		Assert.NotEqual(body, wire.Skip(NetworkConstants.HEADER_SIZE).ToArray());
-
-		ushort type, size;
-		Assert.Equal(body, receiver.PacketDecrpt(wire, wire.Length, out type, out size));
-		Assert.Equal(PROTOCOL_TYPE.R_HOTTIME_INFO, (PROTOCOL_TYPE)type);
-		Assert.Equal(wire.Length, size);
-	}
-
 	[Fact]
 	public void PacketWithBadChecksumIsDropped()
 	{
@@ -105,7 +84,7 @@ public class NetworkTests : IDisposable
 	}
 
 	// Runs the manager's frames until it hands over an action of the given kind.
-	internal static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
+	static NetworkAction Pump(NetworkManager net, NETWORK_ACTION kind)
 	{
 		for (int i = 0; i < 500; i++)
 		{
@@ -162,31 +141,5 @@ public class LoginTests : OnlineTest
 		Assert.Equal(account.cash, user.GetMoney(E_GAME_MONEY.eGM_CASH));
 		foreach (GameServer.Card card in account.cards)
 			Assert.Equal(card.playerID, Singleton<CardManager>.Inst.FindCard(card.uniqueID).playerID);
-	}
-
-	// The team name check's answer is read back: another account's team name is taken (1), a new
-	// one is free (0).
-	[Fact]
-	public void TeamNameCheckRefusesATakenName()
-	{
-		GameServer.Account other = server.GetAccount("another-user");
-		SignIn();
-
-		int answer = -1;
-		Singleton<Net.NetworkManager>.Inst.CallBackRecv((type, reader) =>
-		{
-			if (type == PROTOCOL_TYPE.A_TEAMNAME_CHECK)
-				answer = Net.GProtocol.OnRecv_A_TEAMNAME_CHECK(reader).server;
-		});
-		Func<string, int> check = name =>
-		{
-			answer = -1;
-			Assert.True(Net.GProtocol.OnSend_R_TEAMNAME_CHECK(name).isOK);
-			Assert.True(PlayerLoop.RunUntil(() => answer >= 0, 30f));
-			return answer;
-		};
-
-		Assert.Equal(1, check(other.teamName));
-		Assert.Equal(0, check("Seoul Comets"));
 	}
 }

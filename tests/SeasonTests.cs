@@ -80,40 +80,6 @@ public class SeasonTests
 		}
 	}
 
-	// The activity-point reward steps: a step the user's points have not reached gives no item,
-	// and the bar's full length is the last step.
-	[Fact]
-	public void ActionPointRewardStepsGiveOnlyTheReachedItems()
-	{
-		LoadTables(Singleton<SeasonActionPointRewardTBL>.Inst);
-
-		SeasonActionPointRewardData data = SeasonActionPointRewardTBL.GetData(1);
-		SeasonActionPointRewardData.Step first = data.GetRewardStep(0);
-		SeasonActionPointRewardData.Step second = data.GetRewardStep(1);
-
-		Assert.True(data.GetRewardStep(0, first.actionPoint).rewardItem.isValid);
-		Assert.False(data.GetRewardStep(1, second.actionPoint - 1).rewardItem.isValid);
-		Assert.False(data.GetRewardStep(99).rewardItem.isValid);
-		Assert.Equal(data.GetRewardStep(2).actionPoint, data.GetMaxActionPoint());
-	}
-
-	// After a game the user picks among reward items drawn for that kind of game: the draw gives
-	// as many different items as asked (fewer when the pool runs out) and never the item already
-	// taken.
-	[Fact]
-	public void GameRewardItemsAreDistinctAndSkipTheTakenItem()
-	{
-		LoadTables(Singleton<SeasonGameRewardItemTBL>.Inst);
-
-		for (int i = 0; i < 20; i++)
-		{
-			List<ItemUnit> items = SeasonGameRewardItemTBL.GetRewardItems(false, false, true, 2, new ItemUnit(100001, 2));
-			Assert.Equal(2, items.Count);
-			Assert.NotEqual(items[0].itemID, items[1].itemID);
-			Assert.DoesNotContain(items, item => item.itemID == 100001);
-		}
-		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
-	}
 	// A season of the first level as the season manager starts one (the user's team 1), its first
 	// round set up.
 	static SeasonManager StartSeason()

@@ -160,7 +160,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_VERSUS_RANKING_USER, OnVersusRankingUser);
 			On(PROTOCOL_TYPE.R_VERSUS_HISTORY, OnVersusHistory);
 			On(PROTOCOL_TYPE.R_VERSUS_JOIN, OnVersusJoin);
-			On(PROTOCOL_TYPE.R_VERSUS_CANCEL, (s, b, e) => s.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(0), e));
+			On(PROTOCOL_TYPE.R_VERSUS_CANCEL, OnVersusCancel);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_USER_INFO, OnTurnVersusUserInfo);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAY, OnTurnVersusMatchPlay);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO, OnTurnVersusMatchInfo);
@@ -1156,6 +1156,17 @@ namespace GameServer
 			uint matchID = m_NextVersusMatch++;
 			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, inningType = inningType, user = a, rival = rival };
 			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(MatchPort), enc);
+		}
+
+		/// <summary>
+		/// The account's search taken back: its matches found and not played are dropped (0); with
+		/// none, 1. (The client's cancel, GProtocol.OnSend_R_VERSUS_CANCEL, has no caller yet.)
+		/// </summary>
+		void OnVersusCancel(Session session, BodyReader body, byte enc)
+		{
+			List<uint> found = m_VersusMatches.Values.Where(m => m.user != null && m.user == session.account && !m.played).Select(m => m.id).ToList();
+			found.ForEach(id => m_VersusMatches.Remove(id));
+			session.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(found.Count > 0 ? 0 : 1), enc);
 		}
 
 		#endregion

@@ -86,6 +86,11 @@ namespace GameServer
 			session.Send(PROTOCOL_SYSTEM.NET_USER_RECONNECT, new BodyWriter().Byte(1), enc);
 		}
 
+		/// <summary>
+		/// The app back in the foreground on the same link: no state applies, the link and its
+		/// account stay as they were; the client reads nothing of the answer but its arrival
+		/// (g_NetManager ends its wait for it, else it drops the link).
+		/// </summary>
 		void OnResume(Session session, BodyReader body, byte enc)
 		{
 			session.Send(PROTOCOL_SYSTEM.NET_CHANGE_RESUME_CONNECTION_STATE, new BodyWriter().Byte(0));
@@ -318,9 +323,13 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, new BodyWriter().Byte(1));
 		}
 
+		/// <summary>
+		/// The hot times and reward events running: none (the stand-in's one event is the event popup's,
+		/// WriteEvents, which is neither), so none is told; the main menu reads the lists and keeps
+		/// nothing of them.
+		/// </summary>
 		void OnHotTimeInfo(Session session, BodyReader body, byte enc)
 		{
-			// No hot-time events and no reward events running.
 			session.Send(PROTOCOL_TYPE.A_HOTTIME_INFO, new BodyWriter().Byte(0).Byte(0).Byte(0));
 		}
 

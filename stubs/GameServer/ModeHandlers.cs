@@ -467,13 +467,13 @@ namespace GameServer
 		#endregion
 
 		/// <summary>
-		/// The network test tool's connect (NetTest): accepted, the user it names, no bounce, and the
-		/// port it reached.
+		/// The network test tool's connect (NetTest): accepted, the user of the link (its account's
+		/// key; 0 before a login, as the tool's own link), no bounce, and the port it reached.
 		/// </summary>
 		void OnUserConnect(Session session, BodyReader body, byte enc)
 		{
-			uint userID = body.UInt();
-			session.Send(PROTOCOL_TYPE.A_USER_CONNECT, new BodyWriter().Byte(0).UInt(userID).UShort(0).UShort(m_Port));
+			uint user = session.account != null ? (uint)session.account.userKey : 0;
+			session.Send(PROTOCOL_TYPE.A_USER_CONNECT, new BodyWriter().Byte(0).UInt(user).UShort(0).UShort(m_Port), enc);
 		}
 	}
 }

@@ -661,17 +661,23 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_AUCTION_FAILED_RECV, new BodyWriter().Int(0).Long(l.tradeNo).Int(l.playerID).Byte(l.enchant), enc);
 		}
 
-		// The stand-in runs no time sale: both requests answer 3 (not in the event time).
+		// The time sale, where the market buys a listing that did not sell: the stand-in runs none (the
+		// lobby and the listings tell none), so a listing of the account is answered 3 (not in the
+		// event time), and a trade that is not one, 2 (no such player).
 		void OnAuctionEventSellInfo(Session session, BodyReader body, byte enc)
 		{
-			body.Long();
-			session.Send(PROTOCOL_TYPE.A_AUCTION_EVENT_SELL_INFO, new BodyWriter().Byte(3), enc);
+			session.Send(PROTOCOL_TYPE.A_AUCTION_EVENT_SELL_INFO, new BodyWriter().Byte(EventSellRefusal(session, body)), enc);
 		}
 
 		void OnAuctionEventSell(Session session, BodyReader body, byte enc)
 		{
-			body.Long();
-			session.Send(PROTOCOL_TYPE.A_AUCTION_EVENT_SELL, new BodyWriter().Byte(3), enc);
+			session.Send(PROTOCOL_TYPE.A_AUCTION_EVENT_SELL, new BodyWriter().Byte(EventSellRefusal(session, body)), enc);
+		}
+
+		byte EventSellRefusal(Session session, BodyReader body)
+		{
+			long tradeNo = body.Long();
+			return (byte)(MyListings(session.account).Exists(l => l.tradeNo == tradeNo) ? 3 : 2);
 		}
 
 		void OnFavoriteAdd(Session session, BodyReader body, byte enc)

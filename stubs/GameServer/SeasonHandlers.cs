@@ -127,7 +127,9 @@ namespace GameServer
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_INNING_CHANGE, OnSeasonInningChange);
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_PLAYER_CHANGE, OnSeasonPlayerChange);
-			// A match is never kept half-played (see OnSeasonInfo): there is nothing to resume.
+			// Nothing to load: the stand-in keeps no snapshot of a match in play (counts, runners, lineups
+			// and records, as the resume reads it); a match left playing is played again from its start
+			// (see OnSeasonInfo).
 			On(PROTOCOL_TYPE.R_SEASON_ONGAME_LOAD, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_ONGAME_LOAD, new BodyWriter().Byte(1), e));
 			On(PROTOCOL_TYPE.N_SEASON_PLAYTYPE, (s, b, e) => { });
 			On(PROTOCOL_TYPE.N_SEASON_UPDATE_HOLD_CONDITION, (s, b, e) => { });
@@ -1132,17 +1134,27 @@ namespace GameServer
 		#endregion
 
 		/// <summary>
-		/// The match's inning change is taken as the client played it (type and inning echoed back).
+		/// The inning change of the account's season match in play is taken as the client played it
+		/// (the stand-in follows no play, so the type and inning asked are the match's); with no match
+		/// in play, 1.
 		/// </summary>
 		void OnSeasonInningChange(Session session, BodyReader body, byte enc)
 		{
 			byte type = body.Byte();
 			byte inning = body.Byte();
-			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_INNING_CHANGE, new BodyWriter().Byte(0).Byte(type).Byte(inning), enc);
+			BodyWriter w = IsMatchPlaying(session) ? new BodyWriter().Byte(0).Byte(type).Byte(inning) : new BodyWriter().Byte(1);
+			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_INNING_CHANGE, w, enc);
+		}
+
+		bool IsMatchPlaying(Session session)
+		{
+			SeasonState s = CurrentSeason(session);
+			return s != null && s.matchState == 1;
 		}
 
 		/// <summary>
-		/// The player changes of one side (0 away, 1 home) are taken as asked: out and in players in pairs.
+		/// The player changes of one side (0 away, 1 home) of the account's season match in play are
+		/// taken as asked: out and in players in pairs; with no match in play, 1.
 		/// </summary>
 		void OnSeasonPlayerChange(Session session, BodyReader body, byte enc)
 		{
@@ -1151,7 +1163,7 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(0).Byte(side).Byte(count);
 			for (int i = 0; i < count; i++)
 				w.Int(body.Int()).Int(body.Int());
-			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_PLAYER_CHANGE, w, enc);
+			session.Send(PROTOCOL_TYPE.A_SEASON_INGAME_PLAYER_CHANGE, IsMatchPlaying(session) ? w : new BodyWriter().Byte(1), enc);
 		}
 	}
 }

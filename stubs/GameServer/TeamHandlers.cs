@@ -144,7 +144,9 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_EQUIP_EXPUP, OnEquipExpUp);
 			On(PROTOCOL_TYPE.R_EQUIP_ENCHANT, OnEquipTranscend);
 			On(PROTOCOL_TYPE.R_EQUIP_ITEM_MIX, OnEquipMix);
-			On(PROTOCOL_TYPE.R_EQUIPEVENT_INFO, (s, b, e) => s.Send(PROTOCOL_TYPE.A_EQUIPEVENT_INFO, new BodyWriter().Byte(0)));
+			// The equipment events running: none (the exp up, OnEquipExpUp, adds no event's share), so
+			// none is told. Nothing of the client asks yet (the team scene's OnSend_R_EQUIPEVENT_INFO has no caller).
+			On(PROTOCOL_TYPE.R_EQUIPEVENT_INFO, (s, b, e) => s.Send(PROTOCOL_TYPE.A_EQUIPEVENT_INFO, new BodyWriter().Byte(0), e));
 			On(PROTOCOL_TYPE.R_EQUIP_UNIFORM, OnEquipUniform);
 			On(PROTOCOL_TYPE.R_UNEQUIP_UNIFORM, OnUnequipUniform);
 			On(PROTOCOL_TYPE.R_ITEM_DELETE, OnItemDelete);

@@ -105,8 +105,9 @@ public class GamePlayScene : MonoBehaviour, IScene
 		gameMgr.gameInterface.AttachDelegate("OnGameEnd", OnGameEnd);
 		gameMgr.gameInterface.AttachDelegate("OnGameExit", OnGameExit);
 
-		// 경기 중 받는 답은 경기를 시작한 모드의 경기 프로토콜로 (다루지 않는 답은 GlobalProtocol)
+		// 경기 중 받는 답은 경기를 시작한 모드의 경기 프로토콜로, 경기 서버의 메시지는 경기의 프로토콜로 (다루지 않는 답은 GlobalProtocol)
 		Singleton<NetworkManager>.Inst.CallBackRecv(OnRecvMessage);
+		Singleton<NetworkManager>.Inst.CallBackRecvAx(OnRecvMessageAx);
 
 		return true;
 	}
@@ -123,8 +124,14 @@ public class GamePlayScene : MonoBehaviour, IScene
 			GlobalProtocol.OnRecvMessage(pType, reader);
 	}
 
+	void OnRecvMessageAx(PROTOCOL_TYPE_AX pType, PacketRead reader)
+	{
+		if (!Match.Instance.matchProtocol.OnRecvMessageAx(pType, reader))
+			GlobalProtocol.OnRecvMessageAX(pType, reader);
+	}
+
 	/// <summary>
-	/// 리소스를 다 읽은 뒤 : 진행 방식(모듈)을 정하고 이어하기 데이터를 입힌다 (처음 경기면 NormalGame 부터).
+	/// 리소스를 다 읽은 뒤 : 진행 방식(모듈)을 정하고 이어하기 데이터를 입힌다 (처음 경기와 경기 서버가 이끄는 경기는 NormalGame 부터).
 	/// </summary>
 	IEnumerator StartMatch()
 	{
@@ -138,7 +145,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 
 		if (dataMgr.gameLoader != null)
 			dataMgr.gameLoader.ApplyMatchGame(gameMgr);
-		else
+		if (dataMgr.gameLoader == null || dataMgr.gameLoader.isNetMode)
 			gameMgr.SetGameState(Match.StateType.NormalGame);
 
 		isStarted = true;
@@ -156,8 +163,12 @@ public class GamePlayScene : MonoBehaviour, IScene
 		dataMgr.gameResult.GatherBy(gameMgr);
 		Debug.LogFormat("[GAME PLAY] game end : away {0} - home {1}", gameMgr.gameInfo.awayScore, gameMgr.gameInfo.homeScore);
 
-		if (!gameMgr.isAIGame)
-			Invoke("OnEndView", END_VIEW_TIME);
+		if (gameMgr.isAIGame)
+			return;
+		// 대전 경기는 가운데 점수판에 두 팀의 최종 점수와 사용자 쪽의 승패를 보여 준다
+		if (gameMgr.isNetworkGame)
+			UIUtil.GetPrefab<MatchEndMiddleScoreboardUI>(gameObject, new UIResc("Match/MatchEndMiddleScoreboardUI")).Apply(gameMgr.awayTeam.teamInfo, gameMgr.homeTeam.teamInfo, dataMgr.gameResult);
+		Invoke("OnEndView", END_VIEW_TIME);
 	}
 
 	void OnEndView()
@@ -195,6 +206,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 	{
 		CancelInvoke();
 		Singleton<NetworkManager>.Inst.CallBackRecv(GlobalProtocol.OnRecvMessage);
+		Singleton<NetworkManager>.Inst.CallBackRecvAx(GlobalProtocol.OnRecvMessageAX);
 		if (Match.Instance.gameMgr != null)
 		{
 			Match.Instance.gameMgr.gameModuleUI.Destroy();

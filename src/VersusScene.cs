@@ -53,7 +53,7 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 
 	/// <summary>
 	/// A match was found: the match server it is played on is joined with the match's number; its
-	/// answers go to VersusMatchProtocol.
+	/// answers go to VersusMatchProtocol until the match scene takes them.
 	/// </summary>
 	public void OnMatched()
 	{
@@ -95,6 +95,9 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);
 
 		Net.GProtocol.OnSend_R_VERSUS_INFO(modeType);
+		// 경기를 마치고 돌아왔으면 경기 서버를 떠난다
+		if (Singleton<NetworkManager>.Inst.Connected(SERVER_TYPE.ASERVER))
+			VersusMatchProtocol.OnMatchEnd();
 		return true;
 	}
 }

@@ -23,6 +23,11 @@ public class VersusSceneUI : UIBase
 			uiDetailInfo.Init();
 			uiDetailInfo.onHistory = OnHistory;
 			uiDetailInfo.onInningRule = OnInningRule;
+			uiDetailInfo.onRosterChange = OnRosterChange;
+			// 경기 수 칸은 차례로 승, 무, 패
+			if (uiDetailInfo.uiMathCount != null)
+				for (int i = 0; i < (int)VersusModeDetailInfoUI.MatchCountRecordUI.CountType.Total; i++)
+					uiDetailInfo.uiMathCount.SetType(i, (VersusModeDetailInfoUI.MatchCountRecordUI.CountType)i);
 		}
 		if (uiRankList != null)
 		{
@@ -47,6 +52,14 @@ public class VersusSceneUI : UIBase
 		setInfo.vsInfo.setInfo.btActionType = (byte)rule;
 		setInfo.vsInfo.setInfo.btMatchInning = (byte)inning;
 		if (uiDetailInfo != null) uiDetailInfo.SetInningToggle(setInfo.vsInfo);
+	}
+
+	// 다른 로스터를 골랐다 (로스터는 둘) : 모드의 설정에 남기고 (대전 신청에 실린다) 로스터 버튼을 다시 맞춘다
+	void OnRosterChange(IVersusMode mode)
+	{
+		if (setInfo == null || setInfo.vsInfo == null) return;
+		setInfo.vsInfo.setInfo.SetPlayRoster(setInfo.vsInfo.playRoster == 1 ? 2 : 1);
+		mode.SetRoster(setInfo.vsInfo.playRoster);
 	}
 
 	void OnHistory()

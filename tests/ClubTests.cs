@@ -1,3 +1,4 @@
+using System.Linq;
 using Gong.Platform;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -281,43 +282,88 @@ public class TurnVersusGameTests : OnlineTest
 	}
 }
 
-// A versus match from the versus scene: found by the game server, joined on the match server
-// stand-in with both teams, played there to its result; the versus screen shows the records after it.
+// A versus match from the versus scene: found by the game server and joined on the match server
+// stand-in, where the rival is absent; the match is played in the match scene by the user's team
+// (its pitcher by the pitch button) against the rival's team played by this client's AI, and the
+// score it ended with is shown at its end and goes into the versus records the versus screen shows.
 public class VersusMatchTests : OnlineTest
 {
-	public VersusMatchTests() : base(typeof(VersusScene)) { }
+	public VersusMatchTests() : base(typeof(VersusScene), typeof(GamePlayScene)) { }
+
+	public override void Dispose()
+	{
+		SetPlayOptions(false);
+		base.Dispose();
+	}
+
+	// The game's own play options: the catcher picks the pitch and its course, fielders throw and
+	// runners run by themselves.
+	static void SetPlayOptions(bool on)
+	{
+		GameSetting.UpdateSetting(SettingType.PlayOptionCatcherLead, on);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, on);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, on);
+	}
 
 	[Fact]
-	public void AVersusMatchIsFoundJoinedAndPlayedToItsResultWhichTheVersusScreenShows()
+	public void AVersusMatchIsPlayedInTheMatchSceneAndItsScoreGoesIntoTheRecordsTheVersusScreenShows()
 	{
+		int exceptions = PlayerLoop.exceptionCount;
 		Login();
 		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
 		VersusSceneUI ui = null;
-		Assert.True(PlayerLoop.RunUntil(() => (ui = UnityEngine.Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
 		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
 		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
-
+		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
+		SetPlayOptions(true);
 		ui.OnClickStart();
-		Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == 1, 30f));
 
-		// the joined match: the user's team away against the rival found, the score the match server sent
-		Match.DataManager match = Singleton<VersusManager>.Inst.matchDataMgr;
-		Assert.True(match.teamMgr.awayTeam.userInfo != null && match.teamMgr.homeTeam.userInfo != null);
-		Assert.StartsWith("Rival", match.teamMgr.homeTeam.teamName);
-		int away = VersusMatchProtocol.awayScore, home = VersusMatchProtocol.homeScore;
-		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT;
-		if (away > home) { Assert.Equal(1, info.rateInfo.nWinCount); point += GameServer.GameServer.VERSUS_WIN_POINT; }
-		else if (away < home) { Assert.Equal(1, info.rateInfo.nLoseCount); point -= GameServer.GameServer.VERSUS_LOSE_POINT; }
-		else Assert.Equal(1, info.rateInfo.nDrawCount);
+		// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
+		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
+		Match.GameManager m = Match.Instance.gameMgr;
+		Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
+		Assert.True(m.gameInfo.mainClient);
+		Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
+		Assert.StartsWith("Rival", m.awayTeam.teamName);
+		Random.InitState(5);
+		float limit = Time.time + 3600f;
+		while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
+		{
+			if (m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl)
+			{
+				MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
+				Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
+				pitcherUI.OnPressPitching();
+				PlayerLoop.RunFor(0.85f);
+				pitcherUI.OnReleasePitching();
+			}
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.Equal(Match.StateType.GameEnd, m.GetGameState());
+		int away = m.gameInfo.awayScore, home = m.gameInfo.homeScore;
+
+		// Its end: the middle score board shows both scores and the user's result.
+		MatchEndMiddleScoreboardUI board = null;
+		Assert.True(PlayerLoop.RunUntil(() => (board = Object.FindObjectOfType<MatchEndMiddleScoreboardUI>()) != null, 5f));
+		Assert.Equal(new[] { away.ToString(), home.ToString() }, System.Array.FindAll(board.GetComponentsInChildren<UILabel>(), l => l.name.StartsWith("label_teamScore")).Select(l => l.text));
+		Assert.Equal(home > away ? "ICON_WIN" : home < away ? "ICON_LOSE" : "ICON_DRAW", board.GetComponentsInChildren<UISprite>().First(s => s.name == "sprite_result").spriteName);
+
+		// Back on the versus screen: the result in the records (the win, draw and lose counts) and the point.
+		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT + (home > away ? GameServer.GameServer.VERSUS_WIN_POINT : home < away ? -GameServer.GameServer.VERSUS_LOSE_POINT : 0);
+		Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == 1 && Object.FindObjectOfType<VersusSceneUI>() != null, 60f));
 		Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
+		Assert.Equal(new[] { home > away ? "1" : "0", home == away ? "1" : "0", home < away ? "1" : "0" },
+			System.Array.FindAll(Object.FindObjectOfType<VersusModeDetailInfoUI>().GetComponentsInChildren<UILabel>(), l => l.name == "label_Count").Select(l => l.text));
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
 
-		// the match history asked again after it: the rival and the score, the user's runs first
+		// The match history asked again after it: the rival and the score, the user's runs first.
 		Assert.True(PlayerLoop.RunUntil(() => info.vsHistory.matchResultPoints.Count == 1, 30f));
 		Versus.MatchPoint played = info.vsHistory.matchResultPoints[0];
-		Assert.Equal(match.teamMgr.homeTeam.teamName, played.vsTeamName);
-		Assert.Equal(away, played.homeScore);
-		Assert.Equal(home, played.awayScore);
+		Assert.Equal(m.awayTeam.teamName, played.vsTeamName);
+		Assert.Equal(home, played.homeScore);
+		Assert.Equal(away, played.awayScore);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }
 

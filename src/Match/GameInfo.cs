@@ -239,6 +239,7 @@ namespace Match
             throwForce = 0.0f;
             hitResult = HitResult.None;
             turnResult = TurnResult.None;
+            holdBase = BaseType.Max;
             isAttackThrowEnd = false;
             nextDirectionType = IngameDirectionType.Max;
         }

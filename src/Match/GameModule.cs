@@ -144,11 +144,88 @@ namespace Match
     }
 
     /// <summary>
-    /// 네트워크 경기 : 상태는 서버 메시지(MatchProtocol)가 정하므로 모듈은 진행하지 않는다.
+    /// 네트워크 경기 (대전) : 경기의 시작(Start, Intro)과 투구(E_MATCH_THROW)는 경기 서버의 메시지(MatchProtocol)가 정하고,
+    /// 이 기기의 행동(사용자와 AI 의 투구, 스윙, 수비, 주루)은 N_MATCH_* 로 서버에 보낸다.
+    /// 주 클라이언트(상대가 없어 그 팀을 AI 가 맡은 경기)는 나머지 진행(타석, 판정, 득점, 이닝, 경기 끝)을 로컬 경기처럼 하고
+    /// 타석 끝, 점수, 경기 끝을 서버에 알린다.
     /// </summary>
-    public class NetworkModule : PlayModule
+    public class NetworkModule : LocalModule
     {
         public NetworkModule(PlayModuleType type) : base(type) { }
+
+        MatchProtocol matchProtocol { get { return Instance.matchProtocol; } }
+
+        // 서버에 알린 점수
+        int sentAwayScore, sentHomeScore;
+
+        protected override void OnEnter(StateType state)
+        {
+            switch (state)
+            {
+                case StateType.NormalGame:
+                    // 경기 씬을 다 읽었다 : 이 사용자가 뛴다 (관전이면 본다). 서버가 모두를 기다려 경기를 시작한다.
+                    matchProtocol.OnSend_N_PLAYER_STATUS(moduleType == PlayModuleType.NetworkView ? MatchPlayerStatus.View : MatchPlayerStatus.Play);
+                    gameMgr.SetGameState(StateType.StartWait);
+                    return;
+
+                case StateType.ThrowWait:
+                    // 고른 투구(수비 쪽)와 주자의 도루(공격 쪽) : 서버가 둘을 합친 투구로 던지기를 시작한다.
+                    matchProtocol.OnSend_N_MATCH_PREPARE2THROW_PITCHER_COMPLETE();
+                    matchProtocol.OnSend_N_MATCH_PREPARE2THROW_BATTER_COMPLETE();
+                    return;
+            }
+
+            if (!gameInfo.mainClient)
+                return;
+
+            base.OnEnter(state);
+
+            switch (state)
+            {
+                case StateType.ThrowEnd:
+                    // 치지 않은 투구의 판정
+                    matchProtocol.OnSend_N_MATCH_THROWEND();
+                    break;
+                case StateType.Score:
+                    SendScore();
+                    break;
+                case StateType.TurnEnd:
+                case StateType.GameEnd:
+                    SendScore();
+                    matchProtocol.OnSend_N_MATCH_STATUS(state == StateType.TurnEnd ? MatchStatus.TurnEnd : MatchStatus.End);
+                    break;
+            }
+        }
+
+        protected override void OnUpdate(StateType state)
+        {
+            switch (state)
+            {
+                case StateType.StartWait:
+                    // 서버의 Intro 를 기다린다.
+                    return;
+                case StateType.ThrowWait:
+                    // 서버의 투구가 왔다 : 공의 길을 만든다.
+                    if (gameMgr.GetNextGameState() == StateType.ThrowStart)
+                        PrepareThrow();
+                    return;
+            }
+
+            if (gameInfo.mainClient)
+                base.OnUpdate(state);
+        }
+
+        /// <summary>
+        /// 이 기기가 센 점수가 서버에 알린 것과 다르면 알린다.
+        /// </summary>
+        void SendScore()
+        {
+            if (gameInfo.awayScore == sentAwayScore && gameInfo.homeScore == sentHomeScore)
+                return;
+            sentAwayScore = gameInfo.awayScore;
+            sentHomeScore = gameInfo.homeScore;
+            matchProtocol.OnSend_N_MATCH_GAME_SCORE();
+        }
     }
 
     /// <summary>
@@ -341,14 +418,7 @@ namespace Match
 
                 case StateType.ThrowWait:
                     // 정해진 투구 (사람이 고른 투구, 사람 타자에게 던지는 AI 투구) : 공의 길을 만들고 투구 모션으로
-                    gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
-                    // 사람이 던진 공 : AI 타자는 칠지와 스윙 시작 지점을 정한다.
-                    if (gameMgr.attackTeam.isAI)
-                    {
-                        gameInfo.aiSwing = gameMgr.aiPlayerFunc.CalcAISwing(gameInfo.pitchRelease, gameMgr.ballMgr.splineZeroPos, gameMgr.attackTeam.curBatter.playerStatus.GetStatus(PlayerStatusType.B_BattingEye), gameInfo.ballCount, gameInfo.strikeCount, gameMgr.attackTeam.curBatter.isLeftHand);
-                        gameInfo.aiHitTiming = gameMgr.aiPlayerFunc.CalcAIHitTimming(gameInfo.pitchRelease);
-                        gameMgr.CalcAIHitRatio();
-                    }
+                    PrepareThrow();
                     gameMgr.SetGameState(StateType.ThrowStart);
                     break;
 
@@ -388,6 +458,20 @@ namespace Match
                     if (stateTime > INFO_TIME && isAI)
                         gameMgr.SetGameState(StateType.GameExit);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// 정해진 투구의 공의 길을 만든다. 사람이 던진 공이면 AI 타자는 칠지와 스윙 시작 지점을 정한다.
+        /// </summary>
+        protected void PrepareThrow()
+        {
+            gameMgr.ballMgr.BuildSplinePoint(BallDataTBL.GetBallData(gameInfo.pitchID), gameInfo.ballMovement, GameUtil.aiSimulPitchStart, gameInfo.pitchPos);
+            if (gameMgr.attackTeam.isAI)
+            {
+                gameInfo.aiSwing = gameMgr.aiPlayerFunc.CalcAISwing(gameInfo.pitchRelease, gameMgr.ballMgr.splineZeroPos, gameMgr.attackTeam.curBatter.playerStatus.GetStatus(PlayerStatusType.B_BattingEye), gameInfo.ballCount, gameInfo.strikeCount, gameMgr.attackTeam.curBatter.isLeftHand);
+                gameInfo.aiHitTiming = gameMgr.aiPlayerFunc.CalcAIHitTimming(gameInfo.pitchRelease);
+                gameMgr.CalcAIHitRatio();
             }
         }
 

@@ -2077,6 +2077,25 @@ namespace Match
         }
 
         /// <summary>
+        /// The score as the main client counted it: that client plays the rules of both teams, and
+        /// the server takes the match's score from it and passes it to the room.
+        /// </summary>
+        public void OnSend_N_MATCH_GAME_SCORE()
+        {
+            if (!gameInfo.mainClient)
+            {
+                return;
+            }
+            Debug.Log("Send - " + PROTOCOL_TYPE_AX.N_MATCH_GAME_SCORE);
+
+            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_GAME_SCORE);
+            writer.Serialize((byte)gameInfo.awayScore);
+            writer.Serialize((byte)gameInfo.homeScore);
+
+            writer.SendPacketAx();
+        }
+
+        /// <summary>
         /// The runs added equal the server's total minus the local total, for the attacking side
         /// only. Example: local away 2 and server away 4 add 2 runs, which also count as RBIs for
         /// the current batter.

@@ -80,7 +80,7 @@ namespace GameServer
 			public int point = VERSUS_DEFAULT_POINT;
 			public int win, draw, lose, successive, maxSuccessive, homerun, strikeOut;
 			public int prevRank, prevSuccessive, prevHomerun, prevStrikeOut;
-			public List<int[]> matches = new List<int[]>();		// vs team id, the user's runs, the rival's, result, point, type
+			public List<int[]> matches = new List<int[]>();		// the rival (its ranker index), the user's runs, the rival's, result, point, type
 		}
 
 		public class Ranker
@@ -572,7 +572,7 @@ namespace GameServer
 		{
 			for (int mode = 0; mode < 2; mode++)
 				for (int i = 0; i < 8; i++)
-					m_Rankers[mode].Add(new Ranker { userIndex = 800000 + mode * 100 + i, teamName = "Rival " + (i + 1), teamNo = (byte)(1 + i),
+					m_Rankers[mode].Add(new Ranker { userIndex = 800000 + mode * 100 + i, teamName = "Rival " + (i + 1), teamNo = (byte)(1 + i % 6),
 						point = 3200 - 300 * i + 50 * mode, prevRanking = i + 2, maxSuccessive = 8 - i, homerun = 20 - 2 * i, strikeOut = 30 - 3 * i });
 		}
 
@@ -683,7 +683,10 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(mode).Int(RankOf(a, mode, 0)).Int(v.matches.Count);
 			w.Byte(v.matches.Count);
 			foreach (int[] m in v.matches)
-				w.Int(m[0]).Str("Rival " + m[0]).Byte(0).Short(m[1]).Short(m[2]).Byte(m[3]).Int(m[4]).Byte(m[5]);
+			{
+				Ranker rival = m_Rankers[mode].First(r => r.userIndex == m[0]);
+				w.Int(rival.teamNo).Str(rival.teamName).Byte(rival.nation).Short(m[1]).Short(m[2]).Byte(m[3]).Int(m[4]).Byte(m[5]);
+			}
 			w.Byte(v.matches.Count);
 			for (int i = 0; i < v.matches.Count; i++)
 				w.Int(i + 1).Int(v.matches[i][4]);
@@ -704,7 +707,7 @@ namespace GameServer
 			body.Byte();						// roster
 			int mode = body.Byte() == 0 ? 0 : 1;
 			body.Byte();						// rule
-			int inningType = Math.Min(2, (int)body.Byte());
+			body.Byte();						// innings
 			body.Byte();						// overall
 
 			Account a = session.account;
@@ -719,7 +722,7 @@ namespace GameServer
 
 			StartMatchServer();
 			uint matchID = m_NextVersusMatch++;
-			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, inningType = inningType, user = a, rival = rival };
+			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, user = a, rival = rival };
 			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(MatchPort), enc);
 		}
 

@@ -29,6 +29,7 @@ namespace GameServer
 		public double Double() { return m_Reader.ReadDouble(); }
 		public string Str() { int n = m_Reader.ReadUInt16(); return Encoding.Unicode.GetString(m_Reader.ReadBytes(n)); }
 		public string StrA() { int n = m_Reader.ReadUInt16(); return Encoding.ASCII.GetString(m_Reader.ReadBytes(n)); }
+		public byte[] Rest() { return m_Reader.ReadBytes((int)(m_Reader.BaseStream.Length - m_Reader.BaseStream.Position)); }
 	}
 
 	/// <summary>

@@ -167,7 +167,7 @@ public class GamePlayScene : MonoBehaviour, IScene
 			return;
 		// 대전 경기는 가운데 점수판에 두 팀의 최종 점수와 사용자 쪽의 승패를 보여 준다
 		if (gameMgr.isNetworkGame)
-			UIUtil.GetPrefab<MatchEndMiddleScoreboardUI>(gameObject, new UIResc("Match/MatchEndMiddleScoreboardUI")).Apply(gameMgr.awayTeam.teamInfo, gameMgr.homeTeam.teamInfo, dataMgr.gameResult);
+			UIUtil.GetPrefab<MatchEndMiddleScoreboardUI>(gameObject, new UIResc("Match/MatchEndMiddleScoreboardUI"), true).Apply(gameMgr.awayTeam.teamInfo, gameMgr.homeTeam.teamInfo, dataMgr.gameResult);
 		Invoke("OnEndView", END_VIEW_TIME);
 	}
 

@@ -27,12 +27,20 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 	}
 
 	/// <summary>
-	/// The mode's info (rank, point, this week's records, rankers) as the server last sent it.
+	/// The mode's info (rank, point, this week's records, rankers) as the server last sent it; the
+	/// last season's result and reward, when one came, in the weekly reward box.
 	/// </summary>
 	public void Refresh()
 	{
 		if (null != sceneUI && modeType != Versus.eModeType.Friendly)
 			sceneUI.Apply(new VersusMode.SetInfo(modeType));
+
+		VersusInfo info = versusMgr.GetVersusInfo(modeType);
+		if (versusMgr.tempVsReward && info != null && info.resultInfo != null)
+		{
+			versusMgr.tempVsReward = false;
+			VersusWeeklyRewardBoxUI.Open(info);
+		}
 	}
 
 	void OnHistory()

@@ -3,7 +3,8 @@ using Net;
 
 /// <summary>
 /// While the versus scene is alive it owns the network receive callback: the mode's info and
-/// match history refresh the versus screen; anything else goes to GlobalProtocol.
+/// match history refresh the versus screen, the last season's result and reward is kept for it;
+/// anything else goes to GlobalProtocol.
 /// </summary>
 public class VersusSceneProtocol : SceneProtocol<VersusScene>
 {
@@ -16,6 +17,7 @@ public class VersusSceneProtocol : SceneProtocol<VersusScene>
 			case PROTOCOL_TYPE.A_VERSUS_JOIN:		OnRecv_A_VERSUS_JOIN(reader);		break;
 			case PROTOCOL_TYPE.A_VERSUS_CANCEL:		GProtocol.OnRecv_A_VERSUS_CANCEL(reader);	break;
 			case PROTOCOL_TYPE.E_VERSUS_MATCHING:	OnRecv_E_VERSUS_MATCHING(reader);	break;
+			case PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT:	OnRecv_E_VERSUS_REWARD_RESULT(reader);	break;
 			default:								GlobalProtocol.OnRecvMessage(pType, reader);	break;
 		}
 	}
@@ -40,6 +42,13 @@ public class VersusSceneProtocol : SceneProtocol<VersusScene>
 		GProtocol.OnRecv_E_VERSUS_MATCHING(reader, out eventType);
 		if (scene != null && eventType == 0)
 			scene.OnMatched();
+	}
+
+	// 지난 시즌(주)의 결과와 보상 : 모드의 정보가 오면 대전 화면이 보상 창을 연다
+	void OnRecv_E_VERSUS_REWARD_RESULT(PacketRead reader)
+	{
+		GProtocol.OnRecv_E_VERSUS_REWARD_RESULT(reader);
+		Singleton<VersusManager>.Inst.tempVsReward = true;
 	}
 
 	void OnRecv_A_VERSUS_HISTORY(PacketRead reader)

@@ -367,6 +367,64 @@ public class VersusMatchTests : OnlineTest
 	}
 }
 
+// The versus screen's own jobs: the weekly reward box at a new season, the roster a match is
+// asked with.
+public class VersusScreenTests : OnlineTest
+{
+	public VersusScreenTests() : base(typeof(VersusScene)) { }
+
+	// The other roster picked on the versus screen: locked at first, it is bought for its cash, then
+	// picked it is the mode's roster (the roster button shows it).
+	[Fact]
+	public void TheOtherRosterIsBoughtThenPickedForTheMode()
+	{
+		GameServer.Account account = Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusModeDetailInfoUI detail = null;
+		Assert.True(PlayerLoop.RunUntil(() => (detail = Object.FindObjectOfType<VersusModeDetailInfoUI>()) != null && detail.isValidInfo, 30f));
+		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
+		Assert.Equal(1, info.playRoster);
+		long cash = account.cash;
+
+		detail.OnClickRosterBoxOpen();
+		Object.FindObjectOfType<RosterSelectBoxUI>().OnClick_SelectRoster(2);
+		Object.FindObjectOfType<MessageBoxUI>().OnOk();
+		Assert.True(PlayerLoop.RunUntil(() => Singleton<RosterManager>.Inst.IsValidRoster(2), 30f));
+		Assert.Equal(cash - GameServer.GameServer.ROSTER_ADD_CASH, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH));
+		Assert.Equal(1, info.playRoster);
+
+		detail.OnClickRosterBoxOpen();
+		Object.FindObjectOfType<RosterSelectBoxUI>().OnClick_SelectRoster(2);
+		Assert.Equal(2, info.playRoster);
+		Assert.Equal("Roster B", GameObject.Find("button_Roster").GetComponentInChildren<UILabel>().text);
+	}
+
+	[Fact]
+	public void ANewWeekOpensTheWeeklyRewardBoxWithTheLastSeasonsResult()
+	{
+		Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusManager vs = Singleton<VersusManager>.Inst;
+		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<VersusSceneUI>() != null && vs.vsAction.rateInfo.currRankUser > 0, 30f));
+		int season = vs.seasonNo, rank = vs.vsAction.rateInfo.currRankUser;
+		Assert.Null(Object.FindObjectOfType<VersusWeeklyRewardBoxUI>());
+
+		server.versusWeeksAhead = 1;
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusWeeklyRewardBoxUI box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = Object.FindObjectOfType<VersusWeeklyRewardBoxUI>()) != null, 30f));
+		Assert.Same(vs.vsAction, box.curInfo);
+		Assert.Equal(season, box.curInfo.resultInfo.seasonNo);
+		Assert.Equal(rank, box.curInfo.resultInfo.rank_Point);
+		Assert.Equal(0, box.curInfo.resultInfo.playCount);
+		Assert.Empty(box.curInfo.rewardInfo.GetTotalRewardItem());		// no games: no weekly gold
+		Assert.Equal(season + 1, vs.seasonNo);
+
+		box.OnClose();
+		Assert.Equal(EffectVersusGrade.Type.NewWeek, Object.FindObjectOfType<EffectVersusGrade>().type);
+	}
+}
+
 // The club occupation from the club scene: a user who joins a club from the search and makes the
 // daily check opens the occupation from the club house, sees the week's stadiums and their
 // holders, and the club applies for the free one with the club points it costs.

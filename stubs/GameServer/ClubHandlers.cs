@@ -22,6 +22,8 @@ namespace GameServer
 		public const int CLUB_DAILY_CP = 100;
 		public const int CLUB_PAGE_SIZE = 10;
 		public const int VERSUS_DEFAULT_POINT = 1000;
+		public const int VERSUS_WEEKLY_GAMES = 5;			// playCountForDefaultReward
+		public const int VERSUS_WEEKLY_GOLD = 5000;			// rewardGoldWeekly
 
 		// Club answer codes.
 		public const byte CLUB_OK = 0;
@@ -81,6 +83,7 @@ namespace GameServer
 			public int win, draw, lose, successive, maxSuccessive, homerun, strikeOut;
 			public int prevRank, prevSuccessive, prevHomerun, prevStrikeOut;
 			public List<int[]> matches = new List<int[]>();		// the rival (its ranker index), the user's runs, the rival's, result, point, type
+			public int season;									// the season these records count
 		}
 
 		public class Ranker
@@ -99,7 +102,9 @@ namespace GameServer
 		int m_NextClubKey = 101;
 		readonly Dictionary<Account, VersusRecord[]> m_Versus = new Dictionary<Account, VersusRecord[]>();
 		readonly List<Ranker>[] m_Rankers = { new List<Ranker>(), new List<Ranker>() };
-		int m_VersusSeason = 1;
+		// The versus season is the week (from Sunday); a test may move the server's calendar on by whole weeks.
+		public int versusWeeksAhead;
+		int VersusSeason { get { return (int)((DateTime.Now.Date - new DateTime(2000, 12, 31)).TotalDays / 7) + versusWeeksAhead; } }
 
 		partial void RegisterClubHandlers()
 		{
@@ -581,7 +586,7 @@ namespace GameServer
 			VersusRecord[] records;
 			if (!m_Versus.TryGetValue(a, out records))
 			{
-				records = new[] { new VersusRecord(), new VersusRecord() };
+				records = new[] { new VersusRecord { season = VersusSeason }, new VersusRecord { season = VersusSeason } };
 				m_Versus.Add(a, records);
 				for (int i = 0; i < 2; i++)
 					m_Rankers[i].Add(new Ranker { userIndex = a.userKey, account = a });
@@ -640,12 +645,13 @@ namespace GameServer
 			Account a = session.account;
 			if (a == null)
 				return;
+			SettleVersusSeason(session, a, enc);
 			VersusRecord v = GetVersus(a, mode);
 
 			DateTime now = DateTime.Now;
 			int weekLeft = (int)(now.Date.AddDays(7 - (int)now.DayOfWeek) - now).TotalSeconds;
 			BodyWriter w = new BodyWriter().Byte(mode);
-			w.Int(m_VersusSeason).Int(weekLeft).Int(5).Int(0);		// season, its time left, tickets, refill time
+			w.Int(VersusSeason).Int(weekLeft).Int(5).Int(0);		// season, its time left, tickets, refill time
 			w.Int(v.point).Int(RankOf(a, mode, 0)).Int(RankOf(a, mode, 1)).Int(RankOf(a, mode, 2)).Int(RankOf(a, mode, 3));
 			w.Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
 			w.Int(v.win).Int(v.draw).Int(v.lose).Int(v.successive).Int(v.maxSuccessive).Int(v.homerun).Int(v.strikeOut);
@@ -655,6 +661,45 @@ namespace GameServer
 			for (int i = 0; i < top.Count; i++)
 				WriteRanker(w, top[i], i + 1);
 			session.Send(PROTOCOL_TYPE.A_VERSUS_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A new versus season (week): the account's last season in each mode (games, point and
+		/// ranks) and its reward (the weekly gold of VersusDefineTBL for a mode played
+		/// VERSUS_WEEKLY_GAMES games or more) go to it (E_VERSUS_REWARD_RESULT); the new season's
+		/// records start over.
+		/// </summary>
+		void SettleVersusSeason(Session session, Account a, byte enc)
+		{
+			VersusRecord[] records = { GetVersus(a, 0), GetVersus(a, 1) };
+			int season = records[0].season;
+			if (season == VersusSeason)
+				return;
+			BodyWriter w = new BodyWriter().Int(season);
+			List<int> rewarded = new List<int>();
+			for (int mode = 0; mode < 2; mode++)
+			{
+				VersusRecord v = records[mode];
+				int games = v.win + v.draw + v.lose;
+				v.prevRank = RankOf(a, mode, 0);
+				v.prevSuccessive = RankOf(a, mode, 1);
+				v.prevHomerun = RankOf(a, mode, 2);
+				v.prevStrikeOut = RankOf(a, mode, 3);
+				w.Byte(mode).Int(games).Int(v.point).Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
+				if (games >= VERSUS_WEEKLY_GAMES)
+					rewarded.Add(mode);
+				v.win = v.draw = v.lose = v.successive = v.maxSuccessive = v.homerun = v.strikeOut = 0;
+				v.matches.Clear();
+				v.season = VersusSeason;
+			}
+			w.Byte(rewarded.Count);
+			foreach (int mode in rewarded)
+			{
+				w.Byte(mode).Byte(0).Int(ITEM_GOLD).Int(VERSUS_WEEKLY_GOLD);		// RewardInfo.Type.PlayCount
+				a.point += VERSUS_WEEKLY_GOLD;
+			}
+			w.Long(a.point);
+			session.Send(PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT, w, enc);
 		}
 
 		void OnVersusRankingUser(Session session, BodyReader body, byte enc)

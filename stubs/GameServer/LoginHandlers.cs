@@ -156,7 +156,7 @@ namespace GameServer
 			w.Byte(a.teamNo).Str(a.teamName).Byte(a.nation);
 			w.Long(a.point).Long(a.cash).Long(a.mileage);
 			w.Byte(a.hasTeam ? 0 : 1);			// newbie
-			w.Byte(1);							// rosters held
+			w.Byte(a.rosters);					// rosters held
 			w.Int(a.userKey);
 			for (int i = 0; i < 27; i++)		// notice marks
 				w.Short(0);
@@ -180,8 +180,9 @@ namespace GameServer
 		static BodyWriter CardInfo(Account a)
 		{
 			BodyWriter w = new BodyWriter();
-			w.Byte(1);							// rosters
-			w.Byte(1).Int(0).Int(0).Int(0).Int(0);	// roster 1 and its team deck ids
+			w.Byte(a.rosters);					// rosters
+			for (int r = 1; r <= a.rosters; r++)
+				w.Byte(r).Int(0).Int(0).Int(0).Int(0);	// the roster and its team deck ids
 			w.Byte(a.cards.Count);
 			foreach (Card c in a.cards)
 			{
@@ -195,10 +196,11 @@ namespace GameServer
 				w.Int(0);						// enchant point
 			}
 			w.UShort(0);						// training stats
-			List<Card> lineup = a.cards.FindAll(c => c.position != 0 || c.batNum != 0);	// (0, 0): out of the lineup
-			w.Byte(lineup.Count);				// lineup of roster 1
-			foreach (Card c in lineup)
-				w.Byte(1).Byte(c.position).Byte(c.batNum).Int(c.uniqueID).Byte(0);
+			List<Card> lineup = Lineup(a);
+			w.Byte(lineup.Count * a.rosters);	// each roster's lineup
+			for (int r = 1; r <= a.rosters; r++)
+				foreach (Card c in lineup)
+					w.Byte(r).Byte(c.position).Byte(c.batNum).Int(c.uniqueID).Byte(0);
 			w.Byte(0);							// cards in training
 			w.Byte(0);							// favourite players
 			return w;

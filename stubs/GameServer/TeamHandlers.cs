@@ -32,6 +32,7 @@ namespace GameServer
 		public List<Equip> equips = new List<Equip>();
 		public List<TrainingSlot> training = new List<TrainingSlot>();
 		public Dictionary<int, int> uniformRosters = new Dictionary<int, int>();	// uniform item uid -> roster bits it is worn on
+		public int rosters = 1;					// rosters held (each with the one lineup the cards' slots keep)
 		public int nextUID = 7001;
 
 		/// <summary>
@@ -64,6 +65,7 @@ namespace GameServer
 		public const int EQUIP_GRADE1_ITEM = 41000101;
 		public const int TRANSCEND_STONE_ITEM = 42100001;
 		public const int UNIFORM_ITEM = 31000001;
+		public const int ROSTER_ADD_CASH = 100;		// ManageRosterAddTBL: the second roster
 
 		// Result codes the client's team manage handlers tell apart.
 		const byte TEAM_OK = 0;
@@ -121,6 +123,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_MANAGE_LOBBY_INFO, OnManageLobbyInfo);
 			On(PROTOCOL_TYPE.R_TEAMCARD_SWAPLINEUP, OnSwapLineup);
 			On(PROTOCOL_TYPE.R_LINEUP_OPTIMIZE, OnLineupOptimize);
+			On(PROTOCOL_TYPE.R_ROSTER_PURCHASE, OnRosterPurchase);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT, OnPlayerEnchant);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE, OnEnchantCardPrice);
 			On(PROTOCOL_TYPE.R_TRAINING_INFO, OnTrainingInfo);
@@ -201,6 +204,33 @@ namespace GameServer
 			w.Int(src.uniqueID).Byte(src.position).Byte(src.batNum);
 			w.Byte(dh);
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SWAPLINEUP, w);
+		}
+
+		/// <summary>
+		/// The second roster bought for its cash (ManageRosterAddTBL); it holds the same lineup.
+		/// </summary>
+		void OnRosterPurchase(Session session, BodyReader body, byte enc)
+		{
+			byte rosterNo = body.Byte();
+			Account a = session.account;
+			if (a == null || rosterNo != 2 || a.rosters >= rosterNo || a.cash < ROSTER_ADD_CASH)
+			{
+				session.Send(PROTOCOL_TYPE.A_ROSTER_PURCHASE, new BodyWriter().Byte(TEAM_ROSTER_ERROR), enc);
+				return;
+			}
+			a.cash -= ROSTER_ADD_CASH;
+			a.rosters = rosterNo;
+			List<Card> lineup = Lineup(a);
+			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Long(a.cash).Byte(lineup.Count);
+			foreach (Card c in lineup)
+				w.Byte(rosterNo).Byte(c.position).Byte(c.batNum).Int(c.uniqueID).Byte(0);
+			session.Send(PROTOCOL_TYPE.A_ROSTER_PURCHASE, w, enc);
+		}
+
+		// The cards in the lineup ((0, 0): out of it)
+		static List<Card> Lineup(Account a)
+		{
+			return a.cards.FindAll(c => c.position != 0 || c.batNum != 0);
 		}
 
 		/// <summary>

@@ -71,20 +71,17 @@ namespace UnityEngine.Runtime
 			return c;
 		}
 
-		internal static void Fill(Component c, int depth, List<Type> chain)
-		{
-			if (IsStubType(c.GetType())) return;
-			FillObject(c, c.GetType(), c.gameObject, depth, chain);
-		}
+		internal static void Fill(Component c, int depth, List<Type> chain) => FillObject(c, c.GetType(), c.gameObject, depth, chain);
 
+		// The fields a scene or prefab gives; of a stand-in's own class (a widget kit's bar) only its widget and object fields.
 		static void FillObject(object target, Type type, GameObject owner, int depth, List<Type> chain)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
-				if (IsStubType(t)) break;
+				bool stub = IsStubType(t);
 				foreach (FieldInfo f in Cloner.FieldsOf(t))
 				{
-					if (!IsSerialized(f)) continue;
+					if (!IsSerialized(f) || (stub && f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 					object cur = f.GetValue(target);
 					// A field the class initialises itself (new T[3], new StringUIs(9)) or a struct is wired inside, as its prefab would be.
 					if (cur is Array given) { FillEntries(given, f.Name, owner, depth, chain); continue; }
@@ -116,16 +113,42 @@ namespace UnityEngine.Runtime
 			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
 			Array a = Array.CreateInstance(et, n);
 			FillEntries(a, f.Name, owner, depth, chain);
+			SetPrefabValues(a, TypeKey(f.DeclaringType) + "." + f.Name);
 			return a;
 		}
 
-		// Each null entry of a one-dimensional array filled as a single field would be.
+		// The values a prefab gave its array's entries that the code reads per entry (an item's type):
+		// src/Resources/Prefabs/FieldValues.txt, Type.field[i].member<TAB>value.
+		static void SetPrefabValues(Array a, string key)
+		{
+			for (int i = 0; i < a.Length; i++)
+			{
+				object e = a.GetValue(i);
+				string prefix = key + "[" + i + "].";
+				foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
+				{
+					FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+					if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				}
+			}
+		}
+
+		// Each null entry of a one-dimensional array filled as a single field would be; each struct entry wired inside.
 		static void FillEntries(Array a, string name, GameObject owner, int depth, List<Type> chain)
 		{
 			Type et = a.GetType().GetElementType();
-			if (a.Rank != 1 || et.IsArray || et.IsValueType) return;
+			if (a.Rank != 1 || et.IsArray || (et.IsValueType && (!IsSerializableType(et) || depth >= MaxDepth || chain.Contains(et)))) return;
 			for (int i = 0; i < a.Length; i++)
 			{
+				if (et.IsValueType)
+				{
+					object entry = a.GetValue(i);
+					chain.Add(et);
+					FillObject(entry, et, owner, depth + 1, chain);
+					chain.RemoveAt(chain.Count - 1);
+					a.SetValue(entry, i);
+					continue;
+				}
 				if (a.GetValue(i) != null) continue;
 				object v = Blank(et, name + "[" + i + "]", owner, depth, chain);
 				if (v != null) a.SetValue(v, i);
@@ -148,7 +171,7 @@ namespace UnityEngine.Runtime
 		}
 
 		// What a prefab holds at a field (src/Resources/Prefabs/Held.txt): Type.field<TAB>what.
-		static Dictionary<string, string> s_Held;
+		static Dictionary<string, string> s_Held, s_FieldValues;
 		static Dictionary<string, string> Held() => s_Held ??= ReadPairs("Prefabs/Held");
 
 		static Dictionary<string, string> ReadPairs(string path)

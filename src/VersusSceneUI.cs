@@ -24,10 +24,6 @@ public class VersusSceneUI : UIBase
 			uiDetailInfo.onHistory = OnHistory;
 			uiDetailInfo.onInningRule = OnInningRule;
 			uiDetailInfo.onRosterChange = OnRosterChange;
-			// 경기 수 칸은 차례로 승, 무, 패
-			if (uiDetailInfo.uiMathCount != null)
-				for (int i = 0; i < (int)VersusModeDetailInfoUI.MatchCountRecordUI.CountType.Total; i++)
-					uiDetailInfo.uiMathCount.SetType(i, (VersusModeDetailInfoUI.MatchCountRecordUI.CountType)i);
 		}
 		if (uiRankList != null)
 		{

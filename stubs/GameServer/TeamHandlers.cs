@@ -32,6 +32,7 @@ namespace GameServer
 		public List<Equip> equips = new List<Equip>();
 		public List<TrainingSlot> training = new List<TrainingSlot>();
 		public Dictionary<int, int> uniformRosters = new Dictionary<int, int>();	// uniform item uid -> roster bits it is worn on
+		public int rosters = 1;					// rosters held (each with the one lineup the cards' slots keep)
 		public int[] teamDeck = new int[4];		// roster 1's team decks (TeamDeckTBL uID): year, team, player kind, enchant
 		public int nextUID = 7001;
 
@@ -67,6 +68,7 @@ namespace GameServer
 		public const int EQUIP_GRADE1_ITEM = 41000101;
 		public const int TRANSCEND_STONE_ITEM = 42100001;
 		public const int UNIFORM_ITEM = 31000001;
+		public const int ROSTER_ADD_CASH = 100;		// ManageRosterAddTBL: the second roster
 		public const int TRAINING_HELP_ITEM = 44000001;	// 30 minutes off a training (44000002: 60)
 
 		// Result codes the client's team manage handlers tell apart.
@@ -131,6 +133,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_TEAMDECK_REGIST, OnTeamDeckRegist);
 			On(PROTOCOL_TYPE.N_TEAMDECK_REGIST, (s, b, e) => { int[] ids = { b.Int(), b.Int(), b.Int(), b.Int() }; if (s.account != null && b.Byte() == 1) s.account.teamDeck = ids; });
 			On(PROTOCOL_TYPE.R_LINEUP_OPTIMIZE, OnLineupOptimize);
+			On(PROTOCOL_TYPE.R_ROSTER_PURCHASE, OnRosterPurchase);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT, OnPlayerEnchant);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE, OnEnchantCardPrice);
 			On(PROTOCOL_TYPE.R_TRAINING_INFO, OnTrainingInfo);
@@ -301,6 +304,32 @@ namespace GameServer
 
 			a.teamDeck = ids;
 			session.Send(PROTOCOL_TYPE.A_TEAMDECK_REGIST, new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Int(ids[0]).Int(ids[1]).Int(ids[2]).Int(ids[3]));
+		}
+
+		/// <summary>
+		/// The second roster bought for its cash (ManageRosterAddTBL); it holds the same lineup.
+		/// </summary>
+		void OnRosterPurchase(Session session, BodyReader body, byte enc)
+		{
+			byte rosterNo = body.Byte();
+			Account a = session.account;
+			if (a == null || rosterNo != 2 || a.rosters >= rosterNo || a.cash < ROSTER_ADD_CASH)
+			{
+				session.Send(PROTOCOL_TYPE.A_ROSTER_PURCHASE, new BodyWriter().Byte(TEAM_ROSTER_ERROR), enc);
+				return;
+			}
+			a.cash -= ROSTER_ADD_CASH;
+			a.rosters = rosterNo;
+			List<Card> lineup = Lineup(a);
+			BodyWriter w = new BodyWriter().Byte(TEAM_OK).Byte(rosterNo).Long(a.cash).Byte(lineup.Count);
+			foreach (Card c in lineup)
+				w.Byte(rosterNo).Byte(c.position).Byte(c.batNum).Int(c.uniqueID).Byte(0);
+			session.Send(PROTOCOL_TYPE.A_ROSTER_PURCHASE, w, enc);
+		}
+
+		static List<Card> Lineup(Account a)
+		{
+			return a.cards.FindAll(InLineup);
 		}
 
 		/// <summary>

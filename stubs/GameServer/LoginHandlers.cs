@@ -325,13 +325,10 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, new BodyWriter().Byte(1));
 		}
 
-		/// <summary>
-		/// The hot times and reward events running: none (the stand-in's one event is the event popup's,
-		/// WriteEvents, which is neither), so none is told; the main menu reads the lists and keeps
-		/// nothing of them.
-		/// </summary>
 		void OnHotTimeInfo(Session session, BodyReader body, byte enc)
 		{
+			// The hot times and reward events running: none (the stand-in's one event is the event
+			// popup's, WriteEvents, which is neither); the main menu reads the lists and keeps nothing.
 			session.Send(PROTOCOL_TYPE.A_HOTTIME_INFO, new BodyWriter().Byte(0).Byte(0).Byte(0));
 		}
 

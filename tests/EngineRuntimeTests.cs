@@ -14,6 +14,9 @@ public class EngineRuntimeTests
 {
 	class Host : MonoBehaviour { }
 
+	// Each test starts on an empty player (no objects of an earlier test's match still playing).
+	public EngineRuntimeTests() { PlayerLoop.Reset(); }
+
 	static int FreePort()
 	{
 		var l = new TcpListener(IPAddress.Loopback, 0);
@@ -94,7 +97,6 @@ public class EngineRuntimeTests
 	[Fact]
 	public void GameModeScreenOpensWithACardPerMode()
 	{
-		PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
 		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GameMode/GameModeSelectUI"));
 		GameModeSelectUI ui = go.GetComponent<GameModeSelectUI>();
@@ -107,7 +109,6 @@ public class EngineRuntimeTests
 	[Fact]
 	public void CombineScreenPutsAPickedPieceInTheFirstMaterialSlot()
 	{
-		PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
 		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("EquipCombineUI"));
 		EquipCombineUI ui = go.GetComponent<EquipCombineUI>();

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// What the club boxes ask of the club (news feed pages, notices, another club's members, a
-/// member's menu) and the refresh of the club screen after the club's data changed; requests go
-/// to the server for the user's club, the answers come back through the club scene's protocol.
+/// What the club boxes ask of the club (the community, news feed pages, notices, another club's
+/// members, a member's menu) and the refresh of the club screen after the club's data changed;
+/// requests go to the server for the user's club, the answers come back through the club scene's
+/// protocol (the community's, from the club server, through the global one).
 /// </summary>
 public static class ClubInterface
 {
@@ -57,10 +58,29 @@ public static class ClubInterface
 		ClubInfomationBoxUI.Open(info);
 	}
 
+	/// <summary>
+	/// The club's community box on its notices; the club server's answer (R_CLUB_COMMUNITY_INFO)
+	/// fills the notices and redraws the box.
+	/// </summary>
+	public static void OpenCommunity()
+	{
+		AppSound.PlayUISound(UIEffectSound.Ok);
+		ClubCommunityBoxUI.SetInfo info = new ClubCommunityBoxUI.SetInfo();
+		info.community = clubMgr.community;
+		info.online = clubMgr.online;
+		info.openTab = ClubCommunityBoxUI.TabType.Notice;
+		ClubCommunityBoxUI.Open(info);
+		Net.GProtocol.OnSend_R_CLUB_COMMUNITY_INFO(clubMgr.clubBase.clubKey);
+	}
+
 	public static void RefreshMainScene()
 	{
 		ClubScene scene = clubScene;
-		if (scene != null)
-			scene.AdjustScene();
+		if (scene == null)
+			return;
+		scene.AdjustScene();
+		ClubMainScene main = (scene.sceneMgr != null) ? scene.sceneMgr.top as ClubMainScene : null;
+		if (main != null)
+			main.Refresh();
 	}
 }

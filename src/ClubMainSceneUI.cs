@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The club house of a member: the club's card and money, its member list (each row with its
 /// member menu), the requests to join it, the daily check and the donation buttons, the club's
-/// setup, level up, info and quit buttons, a button to the club occupation and one back to the
-/// club search.
+/// setup, level up, info, community and quit buttons, a button to the club occupation and one
+/// back to the club search.
 /// </summary>
 public class ClubMainSceneUI : UIBase
 {
@@ -101,6 +101,14 @@ public class ClubMainSceneUI : UIBase
 	public void OnClickInfo()
 	{
 		ClubInterface.OpenInfo(0);
+	}
+
+	/// <summary>
+	/// The club's community box (notices and news feed).
+	/// </summary>
+	public void OnClickCommunity()
+	{
+		ClubInterface.OpenCommunity();
 	}
 
 	public void OnClickSetup()		{ OnClick(onSetup); }

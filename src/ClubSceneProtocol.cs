@@ -125,6 +125,8 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 			box.onClose			= OnCreateBoxClosed;
 			box.OnCreateResult(true);
 		}
+		// 만든 사람도 가입한 사람처럼 클럽 서버에 들어간다 (E_CLUB_JOIN_FINISH 뒤와 같이)
+		GProtocol.OnSend_R_CLUB_CONNECT();
 		MainTopUI.RefreshClubInfo();
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);
 	}

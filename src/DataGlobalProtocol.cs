@@ -837,6 +837,10 @@ Debug.LogWarning("##Network : " + type.ToString());
         case PROTOCOL_TYPE_CX.E_CLUB_LEVEL_UP:        OnRecv_E_CLUB_LEVEL_UP(reader);       break;
         case PROTOCOL_TYPE_CX.E_CLUB_REDBEAN_UPDATE:  OnRecv_E_CLUB_REDBEAN_UPDATE(reader); break;
         case PROTOCOL_TYPE_CX.E_CLUB_BUFF_CHANGE:     OnRecv_E_CLUB_BUFF_CHANGE(reader);    break;
+        case PROTOCOL_TYPE_CX.A_CLUB_COMMUNITY_INFO:  OnRecv_A_CLUB_COMMUNITY_INFO(reader); break;
+        case PROTOCOL_TYPE_CX.A_CLUB_NEWSFEED_INFO:   OnRecv_A_CLUB_NEWSFEED_INFO(reader);  break;
+        case PROTOCOL_TYPE_CX.A_CLUB_REGIST_NOTICE:   OnRecv_A_CLUB_REGIST_NOTICE(reader);  break;
+        case PROTOCOL_TYPE_CX.E_CLUB_NOTICE:          OnRecv_E_CLUB_NOTICE(reader);         break;
         default:                                                        OnRecv_UnknownProtocolCx(type);       break;
         }
     }
@@ -855,11 +859,43 @@ Debug.LogWarning("##Network : " + type.ToString());
         Club.NewsFeeds.Feed news = null;
         Net.GProtocol.OnRecv_E_CLUB_NEWSFEED(reader, out news);
         Singleton<ClubNoticeManager>.Inst.Add(news.GetColorString());
+        RefreshUI.Action(RefreshType.Club_NewsFeed);
     }
     
     void OnRecv_E_CLUB_LEVEL_UP(PacketRead reader)
     {
         Net.GProtocol.OnRecv_E_CLUB_LEVEL_UP(reader);
+        ClubInterface.RefreshMainScene();
+    }
+
+    // 클럽 커뮤니티 : 공지와 뉴스피드의 답은 열린 커뮤니티 창을 새로 그린다.
+    void OnRecv_A_CLUB_COMMUNITY_INFO(PacketRead reader)
+    {
+        Net.GProtocol.OnRecv_A_CLUB_COMMUNITY_INFO(reader);
+        RefreshUI.Action(RefreshType.Club_Notice);
+    }
+
+    // 1 : 마지막 쪽
+    void OnRecv_A_CLUB_NEWSFEED_INFO(PacketRead reader)
+    {
+        Net.Result result = Net.GProtocol.OnRecv_A_CLUB_NEWSFEED_INFO(reader);
+        ClubCommunityBoxUI.SetInfo info = ClubCommunityBoxUI.GetSetInfo();
+        if (info != null) info.isLastPage = (result.server == 1);
+        RefreshUI.Action(RefreshType.Club_NewsFeed);
+    }
+
+    // 쓴 공지는 E_CLUB_NOTICE 로 온다; 거절 (권한, 길이) 은 코드와 함께 알린다.
+    void OnRecv_A_CLUB_REGIST_NOTICE(PacketRead reader)
+    {
+        Net.Result result = Net.GProtocol.OnRecv_A_CLUB_REGIST_NOTICE(reader);
+        if (!result.isOK)
+            MessageUI.Active(String.Format("{0} ({1})", Utility.GetString(970093), result.server), -1f, true);
+    }
+
+    void OnRecv_E_CLUB_NOTICE(PacketRead reader)
+    {
+        Net.GProtocol.OnRecv_E_CLUB_NOTICE(reader);
+        RefreshUI.Action(RefreshType.Club_Notice);
     }
     
     void OnRecv_E_CLUB_REDBEAN_UPDATE(PacketRead reader)

@@ -43,6 +43,7 @@ public class ClubVersusServerTests : System.IDisposable
 		server.Log = System.IO.TextWriter.Null;
 		server.NewUsers = false;
 		server.Start();
+		PacketChecker.UnlockAll();
 		AppData.Initialize();
 		net = Singleton<Net.NetworkManager>.Inst;
 		net.UpdateAddress(SERVER_TYPE.GSERVER, "127.0.0.1", (ushort)server.Port);
@@ -121,11 +122,11 @@ public class ClubVersusServerTests : System.IDisposable
 		Assert.Equal(members.users.Count, clubMgr.members.length);
 
 		long gold = account.point;
-		Net.GProtocol.OnSend_R_CLUB_MONEY_DONATE(1000, 0, 100, 10);
+		Net.GProtocol.OnSend_R_CLUB_MONEY_DONATE(10000, 0, 100, 10);
 		Net.ClubDonateRewardInfo donated;
 		Assert.True(Net.GProtocol.OnRecv_A_CLUB_MONEY_DONATE(Answer(PROTOCOL_TYPE.A_CLUB_MONEY_DONATION), out donated).isOK);
 		Assert.Equal(100, donated.rewardClubPoint);
-		Assert.Equal(gold - 1000, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
+		Assert.Equal(gold - 10000, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD));
 		Assert.Equal(100, clubMgr.clubBase.clubPoint);
 
 		int cp, exp;
@@ -146,6 +147,7 @@ public class ClubVersusServerTests : System.IDisposable
 
 		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
 		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
+		Assert.True(Net.GProtocol.OnRecv_A_CLUB_CONNECT(Answer(PROTOCOL_TYPE.A_CLUB_CONNECT)).isOK);	// its founder is given the club server
 
 		Assert.True(clubMgr.isJoin);
 		Assert.Equal(ClubMemberLevel.Manager, clubMgr.myMemberInfo.authLevel);
@@ -160,6 +162,7 @@ public class ClubVersusServerTests : System.IDisposable
 		clubMgr.Initialize();
 		Net.GProtocol.OnSend_R_CLUB_CREATE("Rookies", "new club", 0, 0, 0, 70, 0);
 		new ClubSceneProtocol().OnRecvMessage(PROTOCOL_TYPE.A_CLUB_CREATE, Answer(PROTOCOL_TYPE.A_CLUB_CREATE));
+		Net.GProtocol.OnRecv_A_CLUB_CONNECT(Answer(PROTOCOL_TYPE.A_CLUB_CONNECT));
 		Net.GProtocol.OnSend_R_CLUB_ATTENDANCE_RECV();
 		int cp, exp;
 		Net.GProtocol.OnRecv_A_CLUB_ATTENDANCE_RECV(Answer(PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV), out cp, out exp);

@@ -46,6 +46,7 @@ public abstract class OnlineTest : IDisposable
 			PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 10f);
 		}
 		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.GSERVER);
+		Singleton<Net.NetworkManager>.Inst.Disconnect(SERVER_TYPE.CSERVER);
 		server.Stop();
 		Net.GServer.OnLogin(false);
 		PacketChecker.UnlockAll();

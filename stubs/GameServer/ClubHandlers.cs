@@ -1,5 +1,5 @@
 // Stand-in for the game server: the club answers (search, create, join and its requests, members
-// and their menus, setup, level up, quit, daily check, donation, occupy) and the versus answers (mode info, rankings, match history), from the clubs and
+// and their menus, setup, level up, quit, daily check, donation, occupy; their news to the club server) and the versus answers (mode info, rankings, match history), from the clubs and
 // rankers it holds and the accounts' own club and versus state.
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace GameServer
 		static readonly long[] CLUB_LEVEL_EXP = { 0, 1000, 3000, 6000, 10000 };	// ClubLevelUpTBL accLevelupExp of levels 1..5
 		public const int CLUB_MIN_MEMBERS = 10;
 		public const int CLUB_DONATE_GOLD_MAX = 100000;
-		public const int CLUB_DONATE_GOLD_UNIT = 1000;		// 1000 gold gives 100 club points and 10 exp
+		public const int CLUB_DONATE_GOLD_UNIT = 10000;		// 10000 gold gives 100 club points and 10 exp
 		public const int CLUB_DONATE_CASH_UNIT = 10;		// 10 cash gives the same
 		public const int CLUB_DONATE_CP = 100;
 		public const int CLUB_DONATE_EXP = 10;
@@ -77,7 +77,7 @@ namespace GameServer
 			public int todayGold, todayCash;
 		}
 
-		public class Club
+		public partial class Club
 		{
 			public int key;
 			public string name;
@@ -198,6 +198,7 @@ namespace GameServer
 					member.accExp = 1000 - 100 * m;
 					member.weekExp = 100 - 10 * m;
 					c.members.Add(member);
+					AddFeed(c, FEED_MEMBER, member.name, 0, 0, c.createTime);
 				}
 				m_Clubs.Add(c);
 				AskToJoin(c);
@@ -401,6 +402,7 @@ namespace GameServer
 			c.members.Add(NewMember(a, LEVEL_ATHLETE, overall));
 			DropRequests(a.userKey);
 			a.clubKey = c.key;
+			AddFeed(c, FEED_MEMBER, a.teamName, 0, 0);
 			session.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_OK).Int(c.key), enc);
 		}
 
@@ -468,6 +470,7 @@ namespace GameServer
 				me.weekExp += CLUB_DAILY_EXP;
 				c.exp += CLUB_DAILY_EXP;
 				c.clubPoint += CLUB_DAILY_CP;
+				ClubChecked(c);
 				w.Long(c.exp).Long(c.actionPoint).Long(c.clubPoint);
 				w.Long(a.point).Long(a.cash).Long(a.mileage);
 			}
@@ -518,6 +521,7 @@ namespace GameServer
 			me.donatedCash += useCash;
 			me.todayGold += usePoint;
 			me.todayCash += useCash;
+			AddFeed(c, FEED_DONATE, me.name, usePoint, useCash);
 
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(usePoint).Int(useCash).Int(cp).Int(exp);
 			w.Long(a.point).Long(a.cash).Long(c.clubPoint).Long(c.exp).Long(c.actionPoint);
@@ -719,6 +723,7 @@ namespace GameServer
 			asking.joinTime = UnixNow();
 			c.members.Add(asking);
 			asking.account.clubKey = c.key;
+			AddFeed(c, FEED_MEMBER, asking.name, 0, 0);
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(userKey).Str(asking.name).Byte(asking.teamNo).Byte(asking.nation).Byte(asking.auth);
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, w, enc);
 		}
@@ -829,6 +834,7 @@ namespace GameServer
 				return;
 			}
 			c.level = level;
+			ClubLeveledUp(c);
 			session.Send(PROTOCOL_TYPE.A_CLUB_LEVEL_UP, new BodyWriter().Byte(CLUB_OK).Byte(c.level).UInt(c.maxMembers).Int(0), enc);
 		}
 

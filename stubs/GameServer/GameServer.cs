@@ -149,6 +149,20 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// The listener of a server beside the game server (the match server, the club server) for
+		/// its own handlers, on the port of the setting, else a free one; at the game server's stop
+		/// it stops and calls stopped.
+		/// </summary>
+		TcpListener Listen(string portSetting, Dictionary<ushort, Handler> handlers, Action stopped)
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, Setting(portSetting, 0));
+			listener.Start();
+			m_Stop.Token.Register(() => { listener.Stop(); lock (m_Lock) stopped(); });
+			Task.Run(() => AcceptLoop(listener, handlers, m_Stop.Token));
+			return listener;
+		}
+
 		void Serve(TcpClient client, Dictionary<ushort, Handler> handlers)
 		{
 			try
@@ -175,7 +189,7 @@ namespace GameServer
 
 		void Dispatch(Session session, Dictionary<ushort, Handler> handlers, ushort type, byte enc, byte[] body)
 		{
-			string name = handlers == m_Handlers ? Name(type) : ((PROTOCOL_TYPE_AX)type).ToString();
+			string name = handlers == m_Handlers ? Name(type) : handlers == m_ClubHandlers ? ((PROTOCOL_TYPE_CX)type).ToString() : ((PROTOCOL_TYPE_AX)type).ToString();
 			Handler handler;
 			if (!handlers.TryGetValue(type, out handler))
 			{

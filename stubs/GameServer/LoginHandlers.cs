@@ -125,6 +125,7 @@ namespace GameServer
 
 			Account a = GetAccount(userID);
 			session.account = a;
+			a.pid = platformUID;
 			a.ticket = NewTicket();
 
 			BodyWriter w = new BodyWriter();
@@ -308,15 +309,6 @@ namespace GameServer
 		#endregion
 
 		#region Main menu
-
-		/// <summary>
-		/// There is no club server here: every one is told there is none (1, the client's failure
-		/// branch, that reads no address), and goes on (the login to the main menu, a join to its club).
-		/// </summary>
-		void OnClubConnect(Session session, BodyReader body, byte enc)
-		{
-			session.Send(PROTOCOL_TYPE.A_CLUB_CONNECT, new BodyWriter().Byte(1));
-		}
 
 		void OnHotTimeInfo(Session session, BodyReader body, byte enc)
 		{

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
 
 namespace GameServer
 {
@@ -50,11 +49,7 @@ namespace GameServer
 				return;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.R_USER_JOIN] = OnMatchUserJoin;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.N_MATCH_STATUS] = OnMatchStatus;
-			m_MatchListener = new TcpListener(IPAddress.Loopback, Setting("VERSUS_MATCH_PORT", 0));
-			m_MatchListener.Start();
-			TcpListener listener = m_MatchListener;
-			m_Stop.Token.Register(() => { listener.Stop(); m_MatchListener = null; });
-			Task.Run(() => AcceptLoop(listener, m_MatchHandlers, m_Stop.Token));
+			m_MatchListener = Listen("VERSUS_MATCH_PORT", m_MatchHandlers, () => m_MatchListener = null);
 			Log.WriteLine("[GameServer] match 127.0.0.1:{0}", MatchPort);
 		}
 

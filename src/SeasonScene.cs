@@ -31,8 +31,13 @@ public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonS
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-		// 시즌 매니저는 시즌 씬에 처음 들어올 때 만든다(경기에서 돌아올 때는 그대로 쓴다).
-		if (null == seasonMgr.seasonInfo)
+		// 경기를 마치고 돌아온 경우 저장된 서브씬(MatchFinish)부터, 아니면 시즌 정보부터 받는다.
+		SeasonSubScene.Type subScene = (SeasonSubScene.Type)Singleton<AppScene>.Inst.subSceneType;
+		bool isMatchBack = SeasonSubScene.Type.None < subScene && subScene < SeasonSubScene.Type.Max && seasonMgr.isValid;
+
+		// 시즌 매니저는 시즌 씬에 들어올 때마다 새로 만들고 서버에서 시즌을 다시 받는다(경기에서
+		// 돌아올 때는 그대로 쓴다): 남은 팀에 팀을 다시 더하지 않도록.
+		if (!isMatchBack)
 		{
 			seasonMgr.Initialize();
 			seasonMgr.RegLoad();
@@ -45,9 +50,7 @@ public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonS
 
 		MainTopUI.Active(true);
 
-		// 경기를 마치고 돌아온 경우 저장된 서브씬(MatchFinish)부터, 아니면 시즌 정보부터 받는다.
-		SeasonSubScene.Type subScene = (SeasonSubScene.Type)Singleton<AppScene>.Inst.subSceneType;
-		if (SeasonSubScene.Type.None < subScene && subScene < SeasonSubScene.Type.Max && seasonMgr.isValid)
+		if (isMatchBack)
 		{
 			Singleton<AppScene>.Inst.ChangeSubSceneType(0);
 			sceneMgr.ChangeState(subScene, true);

@@ -460,6 +460,8 @@ public class SeasonSceneProtocol : IProtocol
                 }
             }
 
+            // 화폐 갱신(경기 보상)
+            MainTopUI.RefreshMyMoney();
             sceneMgr.ChangeState(SeasonSubScene.Type.MatchResult, true);
         }
     }
@@ -580,6 +582,7 @@ public class SeasonSceneProtocol : IProtocol
         {
             // Unlike the regular match-end handler, the result screen is opened before the reward
             // data is checked.
+            MainTopUI.RefreshMyMoney();
             sceneMgr.ChangeState(SeasonSubScene.Type.MatchResult, true);
 
             // 보상 확인 후 사용된 아이템 데이터 갱신
@@ -808,6 +811,7 @@ public class SeasonSceneProtocol : IProtocol
 
         if (result.isOK)
         {
+            MainTopUI.RefreshMyMoney();
             sceneMgr.ChangeState(SeasonSubScene.Type.HRDerbyResult, true);
         }
         else
@@ -881,6 +885,7 @@ public class SeasonSceneProtocol : IProtocol
                 }
             }
 
+            MainTopUI.RefreshMyMoney();
             sceneMgr.ChangeState(SeasonSubScene.Type.MatchResult, true);
         }
     }

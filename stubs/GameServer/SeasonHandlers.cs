@@ -311,15 +311,10 @@ namespace GameServer
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
 			w.Int(s.actionPoint);
 			w.Byte(s.teams.Count);
-			int topWin = 0, topLose = 0;
-			List<SeasonTeam> sorted = SortedTeams(s);
-			if (sorted.Count > 0) { topWin = sorted[0].win; topLose = sorted[0].lose; }
-			foreach (SeasonTeam t in sorted)
-			{
-				// games behind the leader, in half games
-				int gb = (topWin - t.win) + (t.lose - topLose);
-				w.Int(t.teamID).Byte(t.game).Byte(t.win).Byte(t.draw).Short(gb).Byte(0).Byte(0).Byte(Math.Max(0, t.streak));
-			}
+			// as the client reads a team (TeamRankInfo.ApplyTeamRecord): wins, losses, draws, the streak
+			// (+wins, -losses in a row), then the other record that it keeps and never shows (none here)
+			foreach (SeasonTeam t in s.teams.Values)
+				w.Int(t.teamID).Byte(t.win).Byte(t.lose).Byte(t.draw).Short(t.streak).Byte(0).Byte(0).Byte(0);
 			w.Byte(0);										// player conditions
 			session.Send(PROTOCOL_TYPE.A_SEASON_INFO, w, enc);
 		}
@@ -448,7 +443,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Results of the finished rounds (away team first, then home, scores home first).
+		/// Results of the finished rounds, away team first as the client reads them (MatchInfo.Result).
 		/// </summary>
 		void OnSeasonRound(Session session, BodyReader body, byte enc)
 		{
@@ -456,7 +451,7 @@ namespace GameServer
 			List<SeasonMatch> ended = (s != null) ? s.matches.FindAll(m => m.isEnd) : new List<SeasonMatch>();
 			BodyWriter w = new BodyWriter().Byte(1).UShort(ended.Count);
 			foreach (SeasonMatch m in ended)
-				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.homeScore).Short(m.awayScore).Int(0).Int(0);
+				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.awayScore).Short(m.homeScore).Int(0).Int(0);
 			session.Send(PROTOCOL_TYPE.A_SEASON_ROUND, w, enc);
 		}
 

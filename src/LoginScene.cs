@@ -67,6 +67,10 @@ public class LoginScene : MonoBehaviour, IScene
         // Patch mode (setting PATCH_MODE=1) takes the configs and the resource bundles from the CDN
         // (setting CDN_ROOT); otherwise the resources ship with the app and PatchResources is skipped.
         Config.OnPatchMode(System.Environment.GetEnvironmentVariable("PATCH_MODE") == "1");
+        // The league's edition (setting PROJECT_TYPE: CYVERA, SYVIZO, NPB, CPBL) picks the season's
+        // all-star squads, post-season names and bracket, the default stadium; unset it is NON.
+        Config.ProjectType project;
+        Config.OnProjectType(System.Enum.TryParse(System.Environment.GetEnvironmentVariable("PROJECT_TYPE"), out project) ? project : Config.ProjectType.NON);
         stateMgr = new TStateManager<LoginSceneSeq>();
         stateMgr.Add(LoginSceneSeq.CDNCheck,        new LoginStateCDNCheck(stateMgr, this));
         stateMgr.Add(LoginSceneSeq.Authentication,  new Authentication(stateMgr, this));

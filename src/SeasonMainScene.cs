@@ -31,8 +31,9 @@ public class SeasonMainScene : SeasonSubScene
 		}
 
 		// 이번 라운드의 유저 경기를 미리 편성해 둔다(자동 진행도 이 편성으로 경기를 요청한다).
+		// 올스타전은 올스타 팀을 꾸리며 편성한다(SeasonScene.OnAllStarBreak).
 		Season.MatchPlay userMatch = seasonMgr.GetUserMatchPlay();
-		if (null != userMatch && !userMatch.IsExitsResult())
+		if (null != userMatch && !userMatch.IsExitsResult() && !userMatch.isAllStar)
 			matchStart.Apply(scene);
 
 		RefreshMatchSchduleUI();

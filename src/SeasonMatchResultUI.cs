@@ -50,9 +50,9 @@ public class SeasonMatchResultUI : UIBase
 		if (null != uiScoreBoard)
 			uiScoreBoard.Apply(sMgr.teamMgr.FindTeam(match.awayTeamID), sMgr.teamMgr.FindTeam(match.homeTeamID), match.matchResult.gameScore);
 
-		// 유저 쪽에서 본 승/패/무
+		// 유저 쪽(올스타전이면 유저의 올스타 팀)에서 본 승/패/무
 		int my = match.matchResult.homeScore, other = match.matchResult.awayScore;
-		if (match.awayTeamID == sMgr.userTeamID)
+		if (sMgr.IsUserTeam(match.awayTeamID))
 		{
 			my = match.matchResult.awayScore;
 			other = match.matchResult.homeScore;

@@ -11,7 +11,7 @@ public class SeasonTeamLineupData
 	public const int MaxStartingBatter = 10;
 	public const int MaxSubBatter = 10;
 	public const int MaxStartingPitcher = 6;
-	public const int MaxSubPitcher = 10;
+	public const int MaxSubPitcher = 6;		// 구원 RP_1..RP_5 와 마지막 칸의 마무리(CP): TeamFactory 가 E_TeamPitcher 순서로 읽는다
 
 	public int teamID;
 	public bool isWithDH;

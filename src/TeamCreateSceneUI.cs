@@ -56,6 +56,9 @@ public class TeamCreateSceneUI : UIBase
         GameObject root = (null != goRoot_List) ? goRoot_List : gameObject;
         for (int i = 0; i < teams.Count; ++i)
         {
+            // 고를 수 없는 팀(올스타)은 빼고
+            if (!teams[i].teamChageable)
+                continue;
             int no = teams[i].teamGroupNo;
             GameObject go = new GameObject("button_Team" + (i + 1));
             go.transform.SetParent(root.transform, false);

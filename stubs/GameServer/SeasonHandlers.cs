@@ -80,6 +80,7 @@ namespace GameServer
 			public byte matchState;	// 0 waiting, 1 playing
 			public int hrDerbyIndex;
 			public int allStarIndex;	// all-star breaks played or skipped
+			public int allStarSquad;	// the user's all-star squad while its game is playing
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -122,6 +123,8 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHEND, OnPostSeasonMatchEnd);
 			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD, OnPostSeasonReward);
 			On(PROTOCOL_TYPE.N_SEASON_ALLSTAR_SKIP, (s, b, e) => { SeasonState st = CurrentSeason(s); if (st != null) st.allStarIndex++; });
+			On(PROTOCOL_TYPE.R_SEASON_ALLSTAR_START, OnAllStarStart);
+			On(PROTOCOL_TYPE.R_SEASON_ALLSTAR_END, OnAllStarEnd);
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
 			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
@@ -553,8 +556,9 @@ namespace GameServer
 					if (bat[i].Length > 0) players.Add(new[] { int.Parse(bat[i]), POS_NONE, POS_NONE, int.Parse(pos[i]), i });
 				for (int i = 0; i < sp.Length; i++)
 					if (sp[i].Length > 0) players.Add(new[] { int.Parse(sp[i]), POS_SP, i, POS_NONE, POS_NONE });
+				// relievers RP_1..RP_5 (0: an empty slot), the closer in the last slot
 				for (int i = 0; i < rp.Length; i++)
-					if (rp[i].Length > 0) players.Add(new[] { int.Parse(rp[i]), i == rp.Length - 1 ? POS_CP : POS_RP, 5 + i, POS_NONE, POS_NONE });
+					if (rp[i].Length > 0 && rp[i] != "0") players.Add(new[] { int.Parse(rp[i]), i == rp.Length - 1 ? POS_CP : POS_RP, 5 + i, POS_NONE, POS_NONE });
 			}
 			w.Byte(players.Count);
 			foreach (int[] p in players)
@@ -725,6 +729,100 @@ namespace GameServer
 			}
 			GetSeasonAccount(session.account).season = null;
 			session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, new BodyWriter().Byte(0), enc);
+		}
+
+		#endregion
+
+		#region All-star break
+
+		/// <summary>
+		/// The all-star game of the break, between the two squads the client picked (each player with
+		/// its squad, position and lineup slot; the user's cards by unique ID): the first squad plays
+		/// away. Both come back as the match's teams as the client reads them (the home squad's ID
+		/// first, then the away squad's players first). Refused (1) outside the pennant race, while a
+		/// match is playing, or without the user's squad among two.
+		/// </summary>
+		void OnAllStarStart(Session session, BodyReader body, byte enc)
+		{
+			body.Byte(); body.Byte(); body.Byte();		// play type, play style, pass inning
+			body.Int();									// quick ticket
+			int userSquad = body.Int();
+			List<int> squadIDs = new List<int>();
+			Dictionary<int, List<int[]>> squads = new Dictionary<int, List<int[]>>();
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int[] player = { body.Int(), body.Int(), body.Byte(), body.Byte() };	// unique ID, player, position, lineup
+				int squad = body.Int();
+				body.Int();								// the player's own team
+				if (!squads.ContainsKey(squad))
+				{
+					squadIDs.Add(squad);
+					squads[squad] = new List<int[]>();
+				}
+				squads[squad].Add(player);
+			}
+
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.series != SERIES_PENNANTRACE || s.matchState != 0 || squadIDs.Count != 2 || !squads.ContainsKey(userSquad))
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_START, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			s.matchState = 1;
+			s.allStarSquad = userSquad;
+
+			BodyWriter w = new BodyWriter().Byte(0).Int(0).Int(squadIDs[1]).Int(squadIDs[0]).Int(userSquad);
+			foreach (int squad in squadIDs)
+			{
+				w.Byte(squads[squad].Count);
+				foreach (int[] p in squads[squad])
+				{
+					Card card = a.cards.Find(c => 0 < p[0] && c.uniqueID == p[0]);
+					int enchant = (card != null) ? card.enchant : s.level;
+					if (POS_SP <= p[2] && p[2] <= POS_CP)
+						WritePlayer(w, p[0], p[1], enchant, 2, p[2], p[3], POS_NONE, POS_NONE);
+					else
+						WritePlayer(w, p[0], p[1], enchant, 2, POS_NONE, POS_NONE, p[2], p[3]);
+				}
+			}
+			w.Byte(0).Byte(0);		// added stats
+			session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_START, w, enc);
+		}
+
+		/// <summary>
+		/// The all-star game's score (home squad first): the user is paid for it as for a game of the
+		/// season and the break is over (its index goes on); the round's own games come after it.
+		/// </summary>
+		void OnAllStarEnd(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.matchState != 1 || s.allStarSquad == 0 || body.AtEnd)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_END, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			int homeID = body.Int();
+			body.Int();				// away squad
+			int homeScore = body.UShort(), awayScore = body.UShort();
+			body.Int();				// MVP
+
+			int teamResult = (homeScore == awayScore) ? 2 : ((homeID == s.allStarSquad) == (homeScore > awayScore) ? 0 : 1);
+			int reward = PayMatch(a, s, teamResult);
+			s.allStarIndex++;
+			s.allStarSquad = 0;
+			s.matchState = 0;
+
+			BodyWriter w = new BodyWriter().Byte(0).Byte(s.allStarIndex).Byte(teamResult);
+			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
+			w.Long(a.point).Int(s.actionPoint);
+			WriteCardExp(w, a, s, teamResult);
+			w.Byte(0);								// items
+			w.Double(180.0).Double(180.0);
+			w.Byte(0);								// deco items
+			session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_END, w, enc);
 		}
 
 		#endregion

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// 시즌 결과(시상) 서브씬: 페넌트레이스 순위, 타자/투수 개인 기록상, 시즌 MVP, 골든글러브,
-/// 최종 결과를 한 페이지씩 보여 주고, 마지막 페이지 다음에 시즌 종료를 요청한다.
+/// 시즌 결과(시상) 서브씬: 페넌트레이스가 끝나면 순위, 타자/투수 개인 기록상, 시즌 MVP, 골든글러브를
+/// 한 페이지씩 보여 주고 포스트시즌으로 간다(포스트시즌이 없으면 최종 결과까지). 포스트시즌이 끝나면
+/// 최종 결과(포스트시즌 성적과 보상) 페이지를 보여 준다. 최종 결과 다음에 시즌 종료를 요청한다.
 /// </summary>
 public class SeasonResultScene : SeasonSubScene
 {
@@ -38,7 +39,7 @@ public class SeasonResultScene : SeasonSubScene
 			resultUI.ApplyAwards(seasonMgr);
 		}
 
-		resultPage = ResultPage.PennantRace;
+		resultPage = seasonMgr.isPennantRace ? ResultPage.PennantRace : ResultPage.Final;
 		ShowPage();
 	}
 
@@ -63,17 +64,18 @@ public class SeasonResultScene : SeasonSubScene
 
 	public void OnNextPage()
 	{
-		if (resultPage < ResultPage.Final)
+		// 시상 다음: 포스트시즌이 남았으면 그 대진을 받고(응답이 첫 라운드를 연다), 아니면 최종 결과
+		// 다음에 시즌을 끝낸다(응답에서 다음 시즌 여부를 묻는다).
+		SeasonSeries nextSeries = seasonMgr.seasonInfo.nextSeriesType;
+		bool isPostSeasonNext = SeasonSeries.PostSeason_C <= nextSeries && nextSeries <= SeasonSeries.PostSeason_S;
+		if (resultPage < (isPostSeasonNext ? ResultPage.GoldenGlove : ResultPage.Final))
 		{
 			resultPage++;
 			ShowPage();
 			return;
 		}
 
-		// 마지막 페이지: 포스트시즌이 남았으면 그 대진을 받고(응답이 첫 라운드를 연다), 아니면 시즌을
-		// 끝낸다(응답에서 다음 시즌 여부를 묻는다).
-		SeasonSeries nextSeries = seasonMgr.seasonInfo.nextSeriesType;
-		if (SeasonSeries.PostSeason_C <= nextSeries && nextSeries <= SeasonSeries.PostSeason_S)
+		if (isPostSeasonNext)
 		{
 			seasonMgr.Reset(nextSeries, 0, SeasonMatchStatus.Waiting);
 			sceneProtocol.OnSend_R_SEASON_POSTSEASON_INFO();

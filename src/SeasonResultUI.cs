@@ -40,7 +40,8 @@ public class SeasonResultUI : UIBase
 	}
 
 	/// <summary>
-	/// 1위 시상자들을 부문마다 한 줄로(우리 팀 선수는 *), 그리고 받은 보상.
+	/// 1위 시상자들을 부문마다 한 줄로(우리 팀 선수는 *), 그리고 받은 보상. 포스트시즌 뒤에는 그
+	/// 성적과 보상 아이템.
 	/// </summary>
 	public void ApplyAwards(SeasonManager sMgr)
 	{
@@ -57,6 +58,13 @@ public class SeasonResultUI : UIBase
 		}
 
 		Season.ProvidedRewardInfo reward = sMgr.rewardInfo.providedRewardInfo;
+		if (!sMgr.isPennantRace && 0 < reward.seriesRank)
+		{
+			sb.AppendFormat("{0}:", Season.App.Utility.GetPostSeasonSeriseResultName(reward.seriesRank, sMgr.userTeamLeague));
+			foreach (ItemUnit item in reward.rewardItems)
+				sb.AppendFormat(" {0}", Manage.Utility.GetItemName(item, true));
+			sb.Append('\n');
+		}
 		sb.AppendFormat("{0} {1}", Manage.Utility.GetString(911163), Manage.Utility.GetMoneyText(reward.seasonRank + reward.seasonMVP + reward.goldenGlove + reward.playerRecord));
 		UIUtil.SetLabel(label_Awards, sb.ToString());
 	}

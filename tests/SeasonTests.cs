@@ -418,7 +418,9 @@ public class SeasonPlayTests : OnlineTest
 		int rank = season.seasonInfo.seriesRank;
 		Assert.Equal(rank, provided.seriesRank);
 		Assert.True(season.postSeason.IsSeriesEnding(SeasonSeries.PostSeason_S));
-		SeasonPostSeasonRewardData table = SeasonPostSeasonRewardTBL.GetData(rank, 1);
+		int type;
+		Season.Utility.CheckPostSeasonResultTBLIndex(out type);
+		SeasonPostSeasonRewardData table = SeasonPostSeasonRewardTBL.GetData(type, 1);
 		Assert.Equal(null == table ? 0 : table.GetRewardCount(), provided.rewardItems.Count);
 		Assert.True(gold < account.point || null == table);
 

@@ -90,7 +90,7 @@ namespace GameServer
 			public Dictionary<int, int> cardExp = new Dictionary<int, int>();
 			public DerbyState derby;
 			public List<PostBracket> brackets;	// the post-season, once the pennant race is over
-			public int seriesRank;				// 1 champion .. 5 out in the first series, 0 not in it
+			public int seriesRank;				// as the client reads it (a SeasonSeries): the series lost in, SeriesResult for the champion, 0 not in it
 			public bool isPostSeasonPaid;
 			public int derbyUserHome, derbyUserAway, derbyUserHomeHR, derbyUserAwayHR;
 		}
@@ -310,7 +310,7 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Int(s.teamID).UShort(s.year).Byte(s.series == SERIES_SERIESRESULT ? SERIES_POSTSEASON_S : s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
 			w.Byte(s.hrDerbyIndex).Byte(s.allStarIndex);
-			w.Byte(s.prevRank).Byte(0).Byte(0);				// last result: rank, series rank, post season
+			w.Byte(s.prevRank).Byte(s.seriesRank).Byte(IsSeeded(s) ? 1 : 0);	// last result: rank, series rank, post season
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
 			w.Int(s.actionPoint);
 			w.Byte(s.teams.Count);
@@ -939,13 +939,11 @@ namespace GameServer
 			if (series.Exists(b => b.winnerID == 0))
 				return;
 
-			// S lost: 2, A lost: 3, B lost: 4, C lost: 5 (SeasonPostSeasonRewardTBL's types)
-			int lostRank = SERIES_POSTSEASON_S - s.series + 2;
 			foreach (PostBracket b in series)
 			{
 				bool isIn = b.firstID == s.teamID || b.secondID == s.teamID;
 				if (isIn)
-					s.seriesRank = (b.winnerID == s.teamID) ? (s.series == SERIES_POSTSEASON_S ? 1 : 0) : lostRank;
+					s.seriesRank = (b.winnerID != s.teamID) ? s.series : (s.series == SERIES_POSTSEASON_S ? SERIES_SERIESRESULT : 0);
 			}
 
 			s.roundIndex = 0;
@@ -1056,10 +1054,12 @@ namespace GameServer
 			}
 			s.isPostSeasonPaid = true;
 
+			// the table's type of the rank (as Season.Utility.CheckPostSeasonResultTBLIndex): champion 1, S lost 2 .. C lost 5
+			int type = (0 < s.seriesRank) ? SERIES_SERIESRESULT - s.seriesRank + 1 : 0;
 			List<int[]> items = new List<int[]>();
 			foreach (string[] row in ReadTable("SeasonPostSeasonRewardTBL"))
 			{
-				if (int.Parse(row[0]) != s.seriesRank || int.Parse(row[1]) != s.level)
+				if (int.Parse(row[0]) != type || int.Parse(row[1]) != s.level)
 					continue;
 				for (int i = 2; i + 1 < row.Length; i += 2)
 					if (0 < int.Parse(row[i])) items.Add(new[] { int.Parse(row[i]), int.Parse(row[i + 1]) });

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 이닝별 점수판, 선수 성장 페이지, 다음 버튼.
+/// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 이닝별 점수판, 보상 고르기 칸들, 선수 성장 페이지,
+/// 다음 버튼.
 /// </summary>
 public class SeasonMatchResultUI : UIBase
 {
@@ -12,6 +13,7 @@ public class SeasonMatchResultUI : UIBase
 	[SerializeField] private UILabel label_Score;
 	[SerializeField] private UILabel label_Result;
 	[SerializeField] private MatchScoreBoardUI uiScoreBoard;
+	[SerializeField] private MatchRewardPickSlotUI[] uiPickSlots;	// 보상 고르기: 뒤집힌 칸들
 	[SerializeField] private UIButton button_Next;
 
 	public dgOnUIEvent onNext;
@@ -29,6 +31,47 @@ public class SeasonMatchResultUI : UIBase
 		}
 		if (null != button_Next) EventDelegate.Add(button_Next.onClick, OnClickNext);
 		UIUtil.SetButton(button_Next, true, 910901);
+		SetActivePickSlots(false);
+	}
+
+	public int pickSlotCount { get { return (null != uiPickSlots) ? uiPickSlots.Length : 0; } }
+
+	void SetActivePickSlots(bool isActive)
+	{
+		for (int i = 0; i < pickSlotCount; ++i)
+			UIUtil.SetActive(uiPickSlots[i], isActive);
+	}
+
+	/// <summary>
+	/// 받은 보상이 있으면 보상 칸들을 뒤집어 놓고 고르기를 기다린다.
+	/// </summary>
+	public bool ApplyRewardPick(ItemUnit pickItem, System.Action<int> onPick)
+	{
+		if (!pickItem.isValid || 0 == pickSlotCount)
+			return false;
+
+		SetActivePickSlots(true);
+		for (int i = 0; i < pickSlotCount; ++i)
+		{
+			uiPickSlots[i].Init(i, onPick);
+			uiPickSlots[i].Hide();
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// 고른 칸에 받은 보상, 나머지 칸에 다른 후보를 차례로 연다(후보가 모자라면 빈 칸).
+	/// </summary>
+	public void OpenRewardPick(int slot, ItemUnit pickItem, System.Collections.Generic.List<ItemUnit> others)
+	{
+		int other = 0;
+		for (int i = 0; i < pickSlotCount; ++i)
+		{
+			if (i == slot)
+				uiPickSlots[i].Open(pickItem, true);
+			else
+				uiPickSlots[i].Open((other < others.Count) ? others[other++] : new ItemUnit(), false);
+		}
 	}
 
 	public override void Clear()
@@ -76,6 +119,8 @@ public class SeasonMatchResultUI : UIBase
 
 		bool isGrow = uiGrow.Apply(reward);
 		uiGrow.SetActive(isGrow);
+		if (isGrow)
+			SetActivePickSlots(false);
 		if (isGrow)
 			uiGrow.onClickNext = OnClickNext;
 		return isGrow;

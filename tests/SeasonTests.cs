@@ -107,12 +107,12 @@ public class SeasonTests
 
 		for (int i = 0; i < 20; i++)
 		{
-			List<ItemUnit> items = SeasonGameRewardItemTBL.GetRewardItems(false, false, true, 2, new ItemUnit(100001, 2));
+			List<ItemUnit> items = SeasonGameRewardItemTBL.GetRewardItems(false, false, true, 2, new ItemUnit(49900001, 300));
 			Assert.Equal(2, items.Count);
 			Assert.NotEqual(items[0].itemID, items[1].itemID);
-			Assert.DoesNotContain(items, item => item.itemID == 100001);
+			Assert.DoesNotContain(items, item => item.itemID == 49900001);
 		}
-		Assert.Equal(2, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
+		Assert.Equal(3, SeasonGameRewardItemTBL.GetRewardItems(false, false, false, 5, new ItemUnit()).Count);
 	}
 	// A season of the first level as the season manager starts one (the user's team 1), its first
 	// round set up.
@@ -262,7 +262,7 @@ public class SeasonPlayTests : OnlineTest
 	static void NextPagesToMain()
 	{
 		Assert.True(RunUntilState(SeasonSubScene.Type.MatchResult));
-		for (int page = 0; page < 3 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
+		for (int page = 0; page < 5 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
 			((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage();
 		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
 	}

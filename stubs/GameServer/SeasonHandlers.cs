@@ -81,6 +81,7 @@ namespace GameServer
 			public int hrDerbyIndex;
 			public int allStarIndex;	// all-star breaks played or skipped
 			public int allStarSquad;	// the user's all-star squad while its game is playing
+			public bool usedTicket;		// the game playing took a quick ticket
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -509,6 +510,7 @@ namespace GameServer
 				usedUID = itemUID;
 			}
 			s.matchState = 1;
+			s.usedTicket = 0 < usedUID;
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(usedUID).Byte(0);
 			w.Byte(0).Byte(0);		// starters (away, home)
@@ -586,13 +588,15 @@ namespace GameServer
 			SeasonMatch mine = s.matches.Find(m => m.round == round && (m.homeID == s.teamID || m.awayID == s.teamID));
 			int teamResult = TeamResult(s, mine);
 			int reward = PayMatch(a, s, teamResult);
+			int[] pick = DrawPickItem(a, s, teamResult);
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(IsSeeded(s) ? 1 : 0);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
 			w.Long(a.point).Int(s.actionPoint).Byte(0);
 			WriteCardExp(w, a, s, teamResult);
-			w.Byte(0).Byte(0);						// missions cleared, bonus rewards
+			w.Byte(0);								// missions cleared
+			WritePickItem(w, pick);
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
 			w.Double(180.0).Double(180.0 * s.roundIndex);
 			w.Byte(0);								// used items
@@ -636,6 +640,34 @@ namespace GameServer
 				s.cardExp[c.uniqueID] = exp;
 				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
 			}
+		}
+
+		/// <summary>
+		/// The item the user picks after a game: drawn by weight from the client's candidates of that
+		/// kind of game (SeasonGameRewardItemTBL: quick ticket used, quick, won) and paid (item, count);
+		/// null when no row fits.
+		/// </summary>
+		int[] DrawPickItem(Account a, SeasonState s, int teamResult)
+		{
+			List<string[]> pool = ReadTable("SeasonGameRewardItemTBL").FindAll(r => (r[0] != "0") == s.usedTicket && (r[1] != "0") == s.usedTicket && (r[2] != "0") == (teamResult == 0));
+			int total = 0;
+			foreach (string[] r in pool) total += int.Parse(r[5]);
+			int pick = m_Random.Next(Math.Max(1, total));
+			foreach (string[] r in pool)
+			{
+				if (0 <= (pick -= int.Parse(r[5]))) continue;
+				int[] item = { int.Parse(r[3]), int.Parse(r[4]) };
+				PayItem(a, item[0], item[1]);
+				return item;
+			}
+			return null;
+		}
+
+		// A game end's item list: the picked item (type 0), if any.
+		static void WritePickItem(BodyWriter w, int[] pick)
+		{
+			if (pick == null) w.Byte(0);
+			else w.Byte(1).Byte(0).Int(pick[0]).Int(pick[1]);
 		}
 
 		/// <summary>
@@ -772,6 +804,7 @@ namespace GameServer
 			}
 			s.matchState = 1;
 			s.allStarSquad = userSquad;
+			s.usedTicket = false;
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(0).Int(squadIDs[1]).Int(squadIDs[0]).Int(userSquad);
 			foreach (int squad in squadIDs)
@@ -811,6 +844,7 @@ namespace GameServer
 
 			int teamResult = (homeScore == awayScore) ? 2 : ((homeID == s.allStarSquad) == (homeScore > awayScore) ? 0 : 1);
 			int reward = PayMatch(a, s, teamResult);
+			int[] pick = DrawPickItem(a, s, teamResult);
 			s.allStarIndex++;
 			s.allStarSquad = 0;
 			s.matchState = 0;
@@ -819,7 +853,7 @@ namespace GameServer
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
 			w.Long(a.point).Int(s.actionPoint);
 			WriteCardExp(w, a, s, teamResult);
-			w.Byte(0);								// items
+			WritePickItem(w, pick);
 			w.Double(180.0).Double(180.0);
 			w.Byte(0);								// deco items
 			session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_END, w, enc);
@@ -1027,6 +1061,7 @@ namespace GameServer
 
 			int teamResult = TeamResult(s, mine);
 			int reward = (mine != null) ? PayMatch(a, s, teamResult) : 0;
+			int[] pick = (mine != null) ? DrawPickItem(a, s, teamResult) : null;
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.series).Byte(s.seriesRank).Byte(s.roundIndex);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(mine != null ? (teamResult == 0 ? 20 : 10) : 0).Int(s.actionPoint);
@@ -1035,7 +1070,8 @@ namespace GameServer
 			else w.Byte(0);
 			w.Int(0).Byte(0).Int(0).Int(0);		// mission
 			w.Double(180.0).Double(20.0);
-			w.Byte(0).Byte(0);					// items, deco items
+			WritePickItem(w, pick);
+			w.Byte(0);							// deco items
 			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, w, enc);
 		}
 

@@ -44,8 +44,11 @@ public class SeasonMainScene : SeasonSubScene
 			sceneProtocol.OnSend_R_SEASON_ROUND();
 		}
 
+		// 시즌 미션: 처음에 목록을 받고, 그 뒤로는 경기 결과가 알려 준 달성을 반영한다.
 		if (!seasonMgr.missionMgr.isValid)
 			sceneProtocol.OnSend_R_SEASON_MISSION_LIST();
+		else
+			RefreshSeasonMissionUI();
 
 		// 경기 중에 나갔던 시즌은 그 경기를 이어서 불러온다.
 		if (seasonMgr.seasonInfo.isMatchPlaying)

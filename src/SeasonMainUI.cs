@@ -122,11 +122,24 @@ public class SeasonMainUI : UIBase
 		return sb.ToString();
 	}
 
+	/// <summary>
+	/// 시즌 미션마다 목표와 달성한 선수들(없으면 -).
+	/// </summary>
 	public void ApplyMission(SeasonManager sMgr)
 	{
 		if (null == sMgr.missionMgr || !sMgr.missionMgr.isValid)
 			return;
-		UIUtil.SetLabel(label_Mission, Manage.Utility.GetString(911640));
+
+		System.Text.StringBuilder sb = new System.Text.StringBuilder(Manage.Utility.GetString(911640));
+		foreach (Season.MissionInfo info in sMgr.missionMgr.lstInfo)
+		{
+			sb.AppendFormat("\n{0}:", Manage.Utility.GetStringFormat(info.data.stringID, info.data.goal));
+			foreach (PlayerBase player in info.players)
+				sb.AppendFormat(" {0}", player.name);
+			if (0 == info.players.Count)
+				sb.Append(" -");
+		}
+		UIUtil.SetLabel(label_Mission, sb.ToString());
 	}
 
 	void OnClickPlay()

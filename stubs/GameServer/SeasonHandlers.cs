@@ -82,6 +82,9 @@ namespace GameServer
 			public int allStarIndex;	// all-star breaks played or skipped
 			public int allStarSquad;	// the user's all-star squad while its game is playing
 			public bool usedTicket;		// the game playing took a quick ticket
+			public Dictionary<long, int> gameRecords = new Dictionary<long, int>();		// the playing game's records (RecordKey) as its turns tell them
+			public Dictionary<long, int> seasonRecords = new Dictionary<long, int>();	// the pennant race's records of the players
+			public List<int[]> missionClears = new List<int[]>();	// season missions cleared: mission, card
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -113,7 +116,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_RECORD_I, OnSeasonRecordI);
 			On(PROTOCOL_TYPE.R_SEASON_RECORD_AI, OnSeasonRecordAI);
 			On(PROTOCOL_TYPE.R_SEASON_ROUND, OnSeasonRound);
-			On(PROTOCOL_TYPE.R_SEASON_MISSION_LIST, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, new BodyWriter().UShort(0), e));
+			On(PROTOCOL_TYPE.R_SEASON_MISSION_LIST, OnSeasonMissionList);
 			On(PROTOCOL_TYPE.R_SEASON_MATCHSTART, OnSeasonMatchStart);
 			On(PROTOCOL_TYPE.R_SEASON_MATCHEND, OnSeasonMatchEnd);
 			On(PROTOCOL_TYPE.N_SEASON_MATCHEND, OnSeasonAIRecords);
@@ -128,7 +131,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_ALLSTAR_END, OnAllStarEnd);
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
-			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, OnSeasonTurnEnd);
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_INNING_CHANGE, OnSeasonInningChange);
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_PLAYER_CHANGE, OnSeasonPlayerChange);
 			// A match is never kept half-played (see OnSeasonInfo): there is nothing to resume.
@@ -511,6 +514,7 @@ namespace GameServer
 			}
 			s.matchState = 1;
 			s.usedTicket = 0 < usedUID;
+			s.gameRecords.Clear();
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(usedUID).Byte(0);
 			w.Byte(0).Byte(0);		// starters (away, home)
@@ -595,7 +599,10 @@ namespace GameServer
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
 			w.Long(a.point).Int(s.actionPoint).Byte(0);
 			WriteCardExp(w, a, s, teamResult);
-			w.Byte(0);								// missions cleared
+			List<int[]> cleared = ClearSeasonMissions(a, s);
+			w.Byte(cleared.Count);
+			foreach (int[] c in cleared)
+				w.Int(c[0]).Int(c[1]).Int(c[2]).Byte(c[3]).Byte(0);
 			WritePickItem(w, pick);
 			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
 			w.Double(180.0).Double(180.0 * s.roundIndex);
@@ -641,6 +648,85 @@ namespace GameServer
 				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
 			}
 		}
+
+		#region Season missions
+
+		// A player's record in the records of a game or of the season: batter (0) or pitcher (1), player, record type.
+		static long RecordKey(int kind, int playerID, int type)
+		{
+			return ((long)kind << 40) | ((long)playerID << 8) | (long)type;
+		}
+
+		/// <summary>
+		/// A turn of the user's game: the records of both teams' pitchers and batters so far in the
+		/// game (home pitchers, home batters, away pitchers, away batters; each player's running total
+		/// of a record type), kept as the game's latest.
+		/// </summary>
+		void OnSeasonTurnEnd(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			body.Byte(); body.Byte(); body.Byte();		// play type, inning score, pitcher stamina
+			body.Int();									// pitch count
+			body.Byte(); body.Byte(); body.Byte(); body.Byte();	// batter, outs, strikes, balls
+			for (int list = 0; list < 4; list++)
+			{
+				int count = body.Byte();
+				for (int i = 0; i < count; i++)
+				{
+					int playerID = body.Int(), type = body.Byte(), value = body.Byte();
+					if (s != null) s.gameRecords[RecordKey((list + 1) % 2, playerID, type)] = value;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The user's game of the pennant race is over: its records go into the season's, and the
+		/// user's cards newly reaching the goal of a season mission (SeasonMissionTBL: target 1 batters,
+		/// 2 pitchers; the record type; the goal) clear it: mission, card, player, enchant. The records
+		/// tell players, not cards: a player the user holds twice clears it once.
+		/// </summary>
+		static List<int[]> ClearSeasonMissions(Account a, SeasonState s)
+		{
+			foreach (KeyValuePair<long, int> r in s.gameRecords)
+			{
+				int value;
+				s.seasonRecords.TryGetValue(r.Key, out value);
+				s.seasonRecords[r.Key] = value + r.Value;
+			}
+			s.gameRecords.Clear();
+
+			List<int[]> cleared = new List<int[]>();
+			foreach (string[] row in ReadTable("SeasonMissionTBL"))
+			{
+				int mission = int.Parse(row[0]), kind = int.Parse(row[2]) - 1, type = int.Parse(row[3]), goal = int.Parse(row[4]);
+				foreach (Card c in a.cards)
+				{
+					int value;
+					if (!s.seasonRecords.TryGetValue(RecordKey(kind, c.playerID, type), out value) || value < goal
+						|| s.missionClears.Exists(m => m[0] == mission && m[2] == c.playerID))
+						continue;
+					int[] clear = { mission, c.uniqueID, c.playerID, c.enchant };
+					s.missionClears.Add(clear);
+					cleared.Add(clear);
+				}
+			}
+			return cleared;
+		}
+
+		/// <summary>
+		/// The season missions the user's cards have cleared so far (mission, card, player, enchant, team).
+		/// </summary>
+		void OnSeasonMissionList(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			List<int[]> clears = (s != null) ? s.missionClears : new List<int[]>();
+			BodyWriter w = new BodyWriter().UShort(clears.Count);
+			foreach (int[] c in clears)
+				w.Int(c[0]).Int(c[1]).Int(c[2]).Byte(c[3]).Byte(s.teamID);
+			session.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, w, enc);
+		}
+
+		#endregion
 
 		/// <summary>
 		/// The item the user picks after a game: drawn by weight from the client's candidates of that
@@ -805,6 +891,7 @@ namespace GameServer
 			s.matchState = 1;
 			s.allStarSquad = userSquad;
 			s.usedTicket = false;
+			s.gameRecords.Clear();
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(0).Int(squadIDs[1]).Int(squadIDs[0]).Int(userSquad);
 			foreach (int squad in squadIDs)

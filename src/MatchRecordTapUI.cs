@@ -22,9 +22,9 @@ public class MatchRecordTapUI : UIBase
 	public dgOnClickTap onClickTap;
 	public Tap currTap { get; private set; }
 
-	public override void Init()
+	// 상자가 탭을 따로 초기화하지 않으므로 만들어질 때 토글을 잇는다.
+	void Awake()
 	{
-		base.Init();
 		if (null != toggle_Match) EventDelegate.Add(toggle_Match.onChange, OnClickMatch);
 		if (null != toggle_Pitcher) EventDelegate.Add(toggle_Pitcher.onChange, OnClickPitcher);
 		if (null != toggle_Batter) EventDelegate.Add(toggle_Batter.onChange, OnClickBatter);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 시즌 경기 결과 화면: 제목, 원정/홈 점수와 승패, 이닝별 점수판, 보상 고르기 칸들, 선수 성장 페이지,
-/// 다음 버튼.
+/// 경기 기록과 이번 라운드 다른 경기 버튼, 다음 버튼.
 /// </summary>
 public class SeasonMatchResultUI : UIBase
 {
@@ -14,9 +14,13 @@ public class SeasonMatchResultUI : UIBase
 	[SerializeField] private UILabel label_Result;
 	[SerializeField] private MatchScoreBoardUI uiScoreBoard;
 	[SerializeField] private MatchRewardPickSlotUI[] uiPickSlots;	// 보상 고르기: 뒤집힌 칸들
+	[SerializeField] private UIButton button_Record;
+	[SerializeField] private UIButton button_OtherRecord;
 	[SerializeField] private UIButton button_Next;
 
 	public dgOnUIEvent onNext;
+	public dgOnUIEvent onRecord;
+	public dgOnUIEvent onOtherRecord;
 
 	public override void Init()
 	{
@@ -30,6 +34,8 @@ public class SeasonMatchResultUI : UIBase
 			uiGrow.SetActive(false);
 		}
 		if (null != button_Next) EventDelegate.Add(button_Next.onClick, OnClickNext);
+		if (null != button_Record) EventDelegate.Add(button_Record.onClick, () => { if (null != onRecord) onRecord(); });
+		if (null != button_OtherRecord) EventDelegate.Add(button_OtherRecord.onClick, () => { if (null != onOtherRecord) onOtherRecord(); });
 		UIUtil.SetButton(button_Next, true, 910901);
 		SetActivePickSlots(false);
 	}
@@ -77,6 +83,8 @@ public class SeasonMatchResultUI : UIBase
 	public override void Clear()
 	{
 		onNext = null;
+		onRecord = null;
+		onOtherRecord = null;
 		base.Clear();
 	}
 

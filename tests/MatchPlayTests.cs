@@ -133,7 +133,7 @@ public class MatchPlayTests : OnlineTest
 		// through the result pages back to the season's main screen.
 		Assert.Equal(runs[0], userMatch.matchResult.awayScore);
 		Assert.Equal(runs[1], userMatch.matchResult.homeScore);
-		for (int i = 0; i < 5 && Object.FindObjectOfType<SeasonMainUI>() == null; ++i)
+		for (int i = 0; i < 8 && Object.FindObjectOfType<SeasonMainUI>() == null; ++i)
 		{
 			Click("button_Next");
 			PlayerLoop.RunFrames(3);

@@ -262,7 +262,7 @@ public class SeasonPlayTests : OnlineTest
 	static void NextPagesToMain()
 	{
 		Assert.True(RunUntilState(SeasonSubScene.Type.MatchResult));
-		for (int page = 0; page < 5 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
+		for (int page = 0; page < 8 && scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult); page++)
 			((SeasonMatchResultScene)scene.sceneMgr.currentObject).OnNextPage();
 		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
 	}

@@ -85,6 +85,7 @@ namespace GameServer
 			public Dictionary<long, int> gameRecords = new Dictionary<long, int>();		// the playing game's records (RecordKey) as its turns tell them
 			public Dictionary<long, int> seasonRecords = new Dictionary<long, int>();	// the pennant race's records of the players
 			public List<int[]> missionClears = new List<int[]>();	// season missions cleared: mission, card
+			public int missionID, missionLevel, missionGoal, missionCombo;	// the match mission of the user's next game
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -315,7 +316,7 @@ namespace GameServer
 			w.Int(s.teamID).UShort(s.year).Byte(s.series == SERIES_SERIESRESULT ? SERIES_POSTSEASON_S : s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
 			w.Byte(s.hrDerbyIndex).Byte(s.allStarIndex);
 			w.Byte(s.prevRank).Byte(s.seriesRank).Byte(IsSeeded(s) ? 1 : 0);	// last result: rank, series rank, post season
-			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
+			w.Int(s.missionID).Byte(s.missionLevel).Int(0).Int(s.missionGoal).Int(0).Byte(s.missionCombo);	// match mission
 			w.Int(s.actionPoint);
 			w.Byte(s.teams.Count);
 			// as the client reads a team (TeamRankInfo.ApplyTeamRecord): wins, losses, draws, the streak
@@ -380,11 +381,12 @@ namespace GameServer
 				s.matches.Add(new SeasonMatch { round = round, awayID = int.Parse(row[2]), homeID = int.Parse(row[3]) });
 				s.maxRound = Math.Max(s.maxRound, round);
 			}
+			NextMatchMission(s);
 			sa.season = s;
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Int(s.teamID).UShort(s.year).Byte(s.level);
-			w.Int(0).Byte(0).Int(0).Int(0);					// season mission
+			w.Int(s.missionID).Byte(s.missionLevel).Int(s.missionGoal).Int(0);	// match mission (the team's)
 			for (int i = 0; i < 18; i++) w.Int(0);			// team batting totals
 			for (int i = 0; i < 18; i++) w.Int(0);			// team pitching totals
 			w.Int(0).Int(0).Int(0);							// win, lose, draw
@@ -593,18 +595,19 @@ namespace GameServer
 			int teamResult = TeamResult(s, mine);
 			int reward = PayMatch(a, s, teamResult);
 			int[] pick = DrawPickItem(a, s, teamResult);
+			PlayMatchMission(a, s, mine);
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(IsSeeded(s) ? 1 : 0);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
-			w.Long(a.point).Int(s.actionPoint).Byte(0);
+			w.Long(a.point).Int(s.actionPoint).Byte(s.missionCombo);
 			WriteCardExp(w, a, s, teamResult);
 			List<int[]> cleared = ClearSeasonMissions(a, s);
 			w.Byte(cleared.Count);
 			foreach (int[] c in cleared)
 				w.Int(c[0]).Int(c[1]).Int(c[2]).Byte(c[3]).Byte(0);
 			WritePickItem(w, pick);
-			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
+			w.Int(s.missionID).Byte(s.missionLevel).Int(0).Int(s.missionGoal).Int(0);	// the next match mission
 			w.Double(180.0).Double(180.0 * s.roundIndex);
 			w.Byte(0);								// used items
 			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, w, enc);
@@ -648,6 +651,56 @@ namespace GameServer
 				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
 			}
 		}
+
+		#region Match missions
+
+		/// <summary>
+		/// The match mission of the user's next game: the next of SeasonGameMissionTBL's missions in
+		/// turn, at the season's mission level (the first level's 1, the others 2: the levels the table
+		/// holds) and that level's goal; the user's team plays it (no player of its own).
+		/// </summary>
+		static void NextMatchMission(SeasonState s)
+		{
+			List<string[]> rows = ReadTable("SeasonGameMissionTBL");
+			if (rows.Count == 0)
+				return;
+			string[] row = rows[(rows.FindIndex(r => int.Parse(r[0]) == s.missionID) + 1) % rows.Count];
+			s.missionID = int.Parse(row[0]);
+			s.missionLevel = Math.Min(s.level, 2);
+			for (int i = 2; i + 3 < row.Length; i += 4)
+				if (int.Parse(row[i]) == s.missionLevel) s.missionGoal = int.Parse(row[i + 1]);
+		}
+
+		/// <summary>
+		/// The user's game played its match mission (the stand-in's missions: 1 win by the goal's runs
+		/// or more, 2 score the goal's runs, 3 allow the goal's runs or fewer). Met, the combo goes on
+		/// and the mission's reward of its level is paid, with SeasonGameMissionComboRewardTBL's reward
+		/// at that combo; missed, the combo starts again. Then the next mission.
+		/// </summary>
+		void PlayMatchMission(Account a, SeasonState s, SeasonMatch mine)
+		{
+			if (mine == null || s.missionID == 0)
+				return;
+			int my = (mine.homeID == s.teamID) ? mine.homeScore : mine.awayScore;
+			int other = (mine.homeID == s.teamID) ? mine.awayScore : mine.homeScore;
+			bool isMet = (s.missionID == 1) ? s.missionGoal <= my - other : (s.missionID == 2) ? s.missionGoal <= my : other <= s.missionGoal;
+			if (!isMet)
+				s.missionCombo = 0;
+			else
+			{
+				s.missionCombo++;
+				string[] row = FindRow("SeasonGameMissionTBL", s.missionID);
+				for (int i = 2; i + 3 < row.Length; i += 4)
+					if (int.Parse(row[i]) == s.missionLevel) PayItem(a, int.Parse(row[i + 2]), int.Parse(row[i + 3]));
+				foreach (string[] r in ReadTable("SeasonGameMissionComboRewardTBL"))
+					if (int.Parse(r[0]) == s.missionLevel && int.Parse(r[1]) == s.missionCombo)
+						for (int i = 2; i + 1 < r.Length; i += 2)
+							if (0 < int.Parse(r[i])) PayItem(a, int.Parse(r[i]), int.Parse(r[i + 1]));
+			}
+			NextMatchMission(s);
+		}
+
+		#endregion
 
 		#region Season missions
 
@@ -1149,13 +1202,14 @@ namespace GameServer
 			int teamResult = TeamResult(s, mine);
 			int reward = (mine != null) ? PayMatch(a, s, teamResult) : 0;
 			int[] pick = (mine != null) ? DrawPickItem(a, s, teamResult) : null;
+			PlayMatchMission(a, s, mine);
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.series).Byte(s.seriesRank).Byte(s.roundIndex);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(mine != null ? (teamResult == 0 ? 20 : 10) : 0).Int(s.actionPoint);
-			w.Byte(0).Long(a.point);
+			w.Byte(s.missionCombo).Long(a.point);
 			if (mine != null) WriteCardExp(w, a, s, teamResult);
 			else w.Byte(0);
-			w.Int(0).Byte(0).Int(0).Int(0);		// mission
+			w.Int(s.missionID).Byte(s.missionLevel).Int(s.missionGoal).Int(0);	// the next match mission
 			w.Double(180.0).Double(20.0);
 			WritePickItem(w, pick);
 			w.Byte(0);							// deco items

@@ -13,7 +13,7 @@ public class FrameworkTests
 		Assert.Equal("ffa000", ContentsColorTBL.GetUIColor(12).ToString());
 		Assert.Equal(Color.white, ContentsColorTBL.GetColor(999));
 		Assert.Equal("Gold", Manage.Utility.GetString(ItemTBL.GetDataByCategory(ITEM_EFFECT_CATEGORY.GameMoney).itemName));
-		Assert.Equal(90, PlayerTBL.GetCount());
+		Assert.Equal(102, PlayerTBL.GetCount());
 		Assert.Equal("999999", Manage.Utility.GetString(999999));
 	}
 

@@ -289,6 +289,106 @@ public class SeasonPlayTests : OnlineTest
 			Assert.Equal(1, team.rankInfo.gameCount);
 	}
 
+	static string TeamRecord(Season.Team team)
+	{
+		return string.Format("{0}-{1}-{2} {3}", team.rankInfo.winCount, team.rankInfo.loseCount, team.rankInfo.drawCount, team.rankInfo.winContinue);
+	}
+
+	// Leaving the season and entering it again (the season loaded from the server anew) shows what was
+	// played: the same six teams with their records, the user's game's score the same way round; the
+	// top bar's gold is the server's after the game's reward.
+	[Fact]
+	public void ASeasonEnteredAgainShowsTheSameScoresRecordsAndTeams()
+	{
+		CreateSeason();
+		GameServer.Account account = server.GetAccount(Gong.Platform.GPSDK.getUser().platformUID);
+		Season.MatchInfo mine = season.GetUserMatchPlay().matchInfo;
+		((SeasonMainScene)scene.sceneMgr.currentObject).OnClickSimul();
+		NextPagesToMain();
+		Assert.Equal(Manage.Utility.GetMoneyText(account.point), UnityEngine.GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
+		Dictionary<int, string> records = new Dictionary<int, string>();
+		foreach (Season.Team team in season.teamMgr.teams)
+			records[team.teamID] = TeamRecord(team);
+
+		AppScene.Load(SceneType.MainMenuScene, true);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		EnterSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+		Season.MatchInfo again = null;
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != (again = season.pennantRace.matchSchedule.Find(1, mine.awayTeamID, mine.homeTeamID)) && again.isMatchEnd, 30f));
+		Assert.Equal(mine.awayTeamScore, again.awayTeamScore);
+		Assert.Equal(mine.homeTeamScore, again.homeTeamScore);
+		Assert.Equal(6, season.teamMgr.teamCount);
+		foreach (Season.Team team in season.teamMgr.teams)
+			Assert.Equal(records[team.teamID], TeamRecord(team));
+	}
+
+	// A simulated game's result as the code sets it out: the box of the match mission just played,
+	// the game's MVP box (its OK leads on), the game's records and the round's other games from the
+	// result screen, then the reward slots: the one picked opens with the reward the server paid, the
+	// others with other candidates of that kind of game.
+	[Fact]
+	public void ASimulatedGamesResultShowsItsMissionMVPRecordsAndTheRewardPicked()
+	{
+		CreateSeason();
+		Season.MatchMission.Info played = season.matchMission.playMission;
+		Assert.True(played.isValid);
+		((SeasonMainScene)scene.sceneMgr.currentObject).OnClickSimul();
+		Assert.True(RunUntilState(SeasonSubScene.Type.MatchResult));
+		SeasonMatchResultScene result = (SeasonMatchResultScene)scene.sceneMgr.currentObject;
+
+		Assert.Equal(played.uID, season.matchMission.prevMission.uID);
+		SeasonGameMissionData data = SeasonGameMissionTBL.GetData(played.uID);
+		Assert.Equal(Manage.Utility.GetStringFormat(data.stringID, played.goals, played.currCount, played.goals),
+			MatchPlayTests.Label(MainUI.GetUI<SeasonMatchMissionBoxUI>(UI.SeasonMatchMissionBoxUI), "label_MissionDesc"));
+
+		result.OnClickOtherRecord();
+		SeasonMatchOtherRecordBoxUI others = MainUI.GetUI<SeasonMatchOtherRecordBoxUI>(UI.SeasonMatchOtherRecordBoxUI);
+		Assert.Equal(season.GetMatchPlaying().roundMatches.Count - 1, System.Array.FindAll(others.GetComponentsInChildren<SeasonMatchOtherRecordListItemUI>(), i => i.name != "goPrefab").Length);
+		result.OnClickRecord();
+		Assert.True(MainUI.IsActiveUI(UI.SeasonMatchResultRecordBoxUI));
+
+		result.OnNextPage();
+		SeasonMatchResultMVPBoxUI mvpBox = MainUI.GetUI<SeasonMatchResultMVPBoxUI>(UI.SeasonMatchResultMVPBoxUI);
+		Assert.Equal(Season.Utility.GetPlayerBase(season.GetMatchPlaying().mvpRecord).name, MatchPlayTests.Label(mvpBox, "label_Name"));
+		mvpBox.OnClickOk();
+		Assert.Equal(SeasonMatchResultScene.Page.RewardPick, result.page);
+
+		ItemUnit reward = season.GetUserMatchPlay().matchReward.pickItem;
+		result.OnPickReward(1);
+		MatchRewardPickSlotUI[] slots = System.Array.FindAll(result.resultUI.GetComponentsInChildren<MatchRewardPickSlotUI>(), slot => slot.pickAction != null);
+		Assert.Equal(3, slots.Length);
+		Assert.Equal(Manage.Utility.GetItemName(reward, true), MatchPlayTests.Label(slots[1], "label_ItemName"));
+		Assert.NotEqual(MatchPlayTests.Label(slots[0], "label_ItemName"), MatchPlayTests.Label(slots[1], "label_ItemName"));
+		Assert.NotEqual(MatchPlayTests.Label(slots[2], "label_ItemName"), MatchPlayTests.Label(slots[1], "label_ItemName"));
+	}
+
+	// The season missions follow the games: a user's player whose records of the pennant race reach a
+	// mission's goal is named on the main screen's mission label after that game, and the season
+	// entered again (its missions asked anew) names the same.
+	[Fact]
+	public void ASeasonMissionClearedInAGameIsShownAndKept()
+	{
+		CreateSeason();
+		Season.MissionInfo cleared = null;
+		for (int round = 0; round < 8 && null == cleared; round++)
+		{
+			((SeasonMainScene)scene.sceneMgr.currentObject).OnClickSimul();
+			NextPagesToMain();
+			cleared = season.missionMgr.lstInfo.Find(info => 0 < info.players.Count);
+		}
+		Assert.NotNull(cleared);
+		string label = MatchPlayTests.Label(MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonMainUI>(), "label_Mission");
+		Assert.Contains(Manage.Utility.GetStringFormat(cleared.data.stringID, cleared.data.goal) + ": " + cleared.players[0].name, label);
+
+		AppScene.Load(SceneType.MainMenuScene, true);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		EnterSeason();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => season.missionMgr.isValid && null != MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonMainUI>(), 30f));
+		Assert.Equal(label, MatchPlayTests.Label(MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonMainUI>(), "label_Mission"));
+	}
+
 	// Plays the season on as a player does until the condition holds: auto play in the pennant race,
 	// a simulated match where a derby or all-star break or the post-season waits, the result pages,
 	// the derby's bouts. Auto play's waits are cut short (they count real time).
@@ -381,17 +481,36 @@ public class SeasonPlayTests : OnlineTest
 		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
 	}
 
-	// The season's end as the client's code runs it: the derby and the all-star break of round 6,
-	// the rest of the pennant race, its awards, the post-season's series (C to S, each pairing to
-	// its winner), the post-season's reward by the rank reached, the season's end, and the question
-	// of a next season. The server stand-in pays what the reward answers say.
+	// The season's end as the client's code runs it with the league setting (SYVIZO): the derby and
+	// the all-star game of round 6 between the division squads, the rest of the pennant race, its
+	// awards, the post-season's series (C to S, each pairing to its winner), the final page with the
+	// series result and the post-season's reward by the rank reached, the season's end, and the
+	// question of a next season. The server stand-in pays what the reward answers say.
 	[Fact]
 	public void TheSeasonEndsThroughItsAllStarBreakAndPostSeasonWithItsAwards()
+	{
+		Environment.SetEnvironmentVariable("PROJECT_TYPE", "SYVIZO");
+		try { PlaySeasonToItsEnd(); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("PROJECT_TYPE", null);
+			Config.OnProjectType(Config.ProjectType.NON);
+		}
+	}
+
+	void PlaySeasonToItsEnd()
 	{
 		CreateSeason();
 		GameServer.Account account = server.GetAccount(Gong.Platform.GPSDK.getUser().platformUID);
 
-		Assert.True(PlayOn(() => SeasonSeries.PostSeason_C == season.seriesType));
+		bool isAllStarPlayed = false;
+		Assert.True(PlayOn(() =>
+		{
+			Season.MatchPlay match = season.GetUserMatchPlay();
+			isAllStarPlayed |= scene.sceneMgr.IsState(SeasonSubScene.Type.MatchResult) && null != match && match.isAllStar;
+			return SeasonSeries.PostSeason_C == season.seriesType;
+		}));
+		Assert.True(isAllStarPlayed);
 		Assert.Equal(1, season.seasonInfo.hrDerbyIndex);
 		Assert.Equal(1, season.seasonInfo.allStarIndex);
 		Assert.True(0 < season.rewardInfo.providedRewardInfo.seasonRank);
@@ -423,6 +542,9 @@ public class SeasonPlayTests : OnlineTest
 		SeasonPostSeasonRewardData table = SeasonPostSeasonRewardTBL.GetData(type, 1);
 		Assert.Equal(null == table ? 0 : table.GetRewardCount(), provided.rewardItems.Count);
 		Assert.True(gold < account.point || null == table);
+		// the final page: the series result of a team that played (the edition's names), else "-"
+		string seriesResult = MatchPlayTests.Label(((SeasonResultScene)scene.sceneMgr.currentObject).resultUI, "label_PostSeasonMainValue");
+		Assert.True((0 < rank) ? (seriesResult.Length > 0 && seriesResult != "-") : seriesResult == "-", seriesResult);
 
 		Assert.True(PlayOn(() => null != MessageBoxUI.main && MessageBoxUI.main.isActive));
 		Assert.False(season.isValid);

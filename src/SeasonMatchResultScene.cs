@@ -68,6 +68,8 @@ public class SeasonMatchResultScene : SeasonSubScene
 
 	public override void Exit()
 	{
+		if (MainUI.IsActiveUI(UI.SeasonMatchMissionBoxUI))
+			SeasonMatchMissionBoxUI.Close();
 		resultUI = null;
 		sceneUI.InActiveUI(Type.MatchResult);
 		base.Exit();

@@ -27,12 +27,20 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 	}
 
 	/// <summary>
-	/// The mode's info (rank, point, this week's records, rankers) as the server last sent it.
+	/// The mode's info (rank, point, this week's records, rankers) as the server last sent it; the
+	/// last season's result and reward, when one came, in the weekly reward box.
 	/// </summary>
 	public void Refresh()
 	{
 		if (null != sceneUI && modeType != Versus.eModeType.Friendly)
 			sceneUI.Apply(new VersusMode.SetInfo(modeType));
+
+		VersusInfo info = versusMgr.GetVersusInfo(modeType);
+		if (versusMgr.tempVsReward && info != null && info.resultInfo != null)
+		{
+			versusMgr.tempVsReward = false;
+			VersusWeeklyRewardBoxUI.Open(info);
+		}
 	}
 
 	void OnHistory()
@@ -53,7 +61,7 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 
 	/// <summary>
 	/// A match was found: the match server it is played on is joined with the match's number; its
-	/// answers go to VersusMatchProtocol.
+	/// answers go to VersusMatchProtocol until the match scene takes them.
 	/// </summary>
 	public void OnMatched()
 	{
@@ -95,6 +103,9 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 		MainTopUI.ApplyMyTeamInfo(Singleton<UserBase>.Inst);
 
 		Net.GProtocol.OnSend_R_VERSUS_INFO(modeType);
+		// 경기를 마치고 돌아왔으면 경기 서버를 떠난다
+		if (Singleton<NetworkManager>.Inst.Connected(SERVER_TYPE.ASERVER))
+			VersusMatchProtocol.OnMatchEnd();
 		return true;
 	}
 }

@@ -25,6 +25,8 @@ namespace GameServer
 		public const int CLUB_DAILY_CP = 100;
 		public const int CLUB_PAGE_SIZE = 10;
 		public const int VERSUS_DEFAULT_POINT = 1000;
+		public const int VERSUS_WEEKLY_GAMES = 5;			// playCountForDefaultReward
+		public const int VERSUS_WEEKLY_GOLD = 5000;			// rewardGoldWeekly
 
 		// Club answer codes.
 		public const byte CLUB_OK = 0;
@@ -104,7 +106,8 @@ namespace GameServer
 			public int point = VERSUS_DEFAULT_POINT;
 			public int win, draw, lose, successive, maxSuccessive, homerun, strikeOut;
 			public int prevRank, prevSuccessive, prevHomerun, prevStrikeOut;
-			public List<int[]> matches = new List<int[]>();		// vs team id, the user's runs, the rival's, result, point, type
+			public List<int[]> matches = new List<int[]>();		// the rival (its ranker index), the user's runs, the rival's, result, point, type
+			public int season;									// the season these records count
 		}
 
 		public class Ranker
@@ -126,7 +129,9 @@ namespace GameServer
 		readonly List<ClubMember> m_FreeAgents = new List<ClubMember>();
 		readonly Dictionary<Account, VersusRecord[]> m_Versus = new Dictionary<Account, VersusRecord[]>();
 		readonly List<Ranker>[] m_Rankers = { new List<Ranker>(), new List<Ranker>() };
-		int m_VersusSeason = 1;
+		// The versus season is the week (from Sunday); a test may move the server's calendar on by whole weeks.
+		public int versusWeeksAhead;
+		int VersusSeason { get { return (int)((DateTime.Now.Date - new DateTime(2000, 12, 31)).TotalDays / 7) + versusWeeksAhead; } }
 
 		partial void RegisterClubHandlers()
 		{
@@ -1007,7 +1012,7 @@ namespace GameServer
 		{
 			for (int mode = 0; mode < 2; mode++)
 				for (int i = 0; i < 8; i++)
-					m_Rankers[mode].Add(new Ranker { userIndex = 800000 + mode * 100 + i, teamName = "Rival " + (i + 1), teamNo = (byte)(1 + i),
+					m_Rankers[mode].Add(new Ranker { userIndex = 800000 + mode * 100 + i, teamName = "Rival " + (i + 1), teamNo = (byte)(1 + i % 6),
 						point = 3200 - 300 * i + 50 * mode, prevRanking = i + 2, maxSuccessive = 8 - i, homerun = 20 - 2 * i, strikeOut = 30 - 3 * i });
 		}
 
@@ -1016,7 +1021,7 @@ namespace GameServer
 			VersusRecord[] records;
 			if (!m_Versus.TryGetValue(a, out records))
 			{
-				records = new[] { new VersusRecord(), new VersusRecord() };
+				records = new[] { new VersusRecord { season = VersusSeason }, new VersusRecord { season = VersusSeason } };
 				m_Versus.Add(a, records);
 				for (int i = 0; i < 2; i++)
 					m_Rankers[i].Add(new Ranker { userIndex = a.userKey, account = a });
@@ -1075,12 +1080,13 @@ namespace GameServer
 			Account a = session.account;
 			if (a == null)
 				return;
+			SettleVersusSeason(session, a, enc);
 			VersusRecord v = GetVersus(a, mode);
 
 			DateTime now = DateTime.Now;
 			int weekLeft = (int)(now.Date.AddDays(7 - (int)now.DayOfWeek) - now).TotalSeconds;
 			BodyWriter w = new BodyWriter().Byte(mode);
-			w.Int(m_VersusSeason).Int(weekLeft).Int(5).Int(0);		// season, its time left, tickets, refill time
+			w.Int(VersusSeason).Int(weekLeft).Int(5).Int(0);		// season, its time left, tickets, refill time
 			w.Int(v.point).Int(RankOf(a, mode, 0)).Int(RankOf(a, mode, 1)).Int(RankOf(a, mode, 2)).Int(RankOf(a, mode, 3));
 			w.Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
 			w.Int(v.win).Int(v.draw).Int(v.lose).Int(v.successive).Int(v.maxSuccessive).Int(v.homerun).Int(v.strikeOut);
@@ -1090,6 +1096,45 @@ namespace GameServer
 			for (int i = 0; i < top.Count; i++)
 				WriteRanker(w, top[i], i + 1);
 			session.Send(PROTOCOL_TYPE.A_VERSUS_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A new versus season (week): the account's last season in each mode (games, point and
+		/// ranks) and its reward (the weekly gold of VersusDefineTBL for a mode played
+		/// VERSUS_WEEKLY_GAMES games or more) go to it (E_VERSUS_REWARD_RESULT); the new season's
+		/// records start over.
+		/// </summary>
+		void SettleVersusSeason(Session session, Account a, byte enc)
+		{
+			VersusRecord[] records = { GetVersus(a, 0), GetVersus(a, 1) };
+			int season = records[0].season;
+			if (season == VersusSeason)
+				return;
+			BodyWriter w = new BodyWriter().Int(season);
+			List<int> rewarded = new List<int>();
+			for (int mode = 0; mode < 2; mode++)
+			{
+				VersusRecord v = records[mode];
+				int games = v.win + v.draw + v.lose;
+				v.prevRank = RankOf(a, mode, 0);
+				v.prevSuccessive = RankOf(a, mode, 1);
+				v.prevHomerun = RankOf(a, mode, 2);
+				v.prevStrikeOut = RankOf(a, mode, 3);
+				w.Byte(mode).Int(games).Int(v.point).Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
+				if (games >= VERSUS_WEEKLY_GAMES)
+					rewarded.Add(mode);
+				v.win = v.draw = v.lose = v.successive = v.maxSuccessive = v.homerun = v.strikeOut = 0;
+				v.matches.Clear();
+				v.season = VersusSeason;
+			}
+			w.Byte(rewarded.Count);
+			foreach (int mode in rewarded)
+			{
+				w.Byte(mode).Byte(0).Int(ITEM_GOLD).Int(VERSUS_WEEKLY_GOLD);		// RewardInfo.Type.PlayCount
+				a.point += VERSUS_WEEKLY_GOLD;
+			}
+			w.Long(a.point);
+			session.Send(PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT, w, enc);
 		}
 
 		void OnVersusRankingUser(Session session, BodyReader body, byte enc)
@@ -1118,7 +1163,10 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(mode).Int(RankOf(a, mode, 0)).Int(v.matches.Count);
 			w.Byte(v.matches.Count);
 			foreach (int[] m in v.matches)
-				w.Int(m[0]).Str("Rival " + m[0]).Byte(0).Short(m[1]).Short(m[2]).Byte(m[3]).Int(m[4]).Byte(m[5]);
+			{
+				Ranker rival = m_Rankers[mode].First(r => r.userIndex == m[0]);
+				w.Int(rival.teamNo).Str(rival.teamName).Byte(rival.nation).Short(m[1]).Short(m[2]).Byte(m[3]).Int(m[4]).Byte(m[5]);
+			}
 			w.Byte(v.matches.Count);
 			for (int i = 0; i < v.matches.Count; i++)
 				w.Int(i + 1).Int(v.matches[i][4]);
@@ -1139,7 +1187,7 @@ namespace GameServer
 			body.Byte();						// roster
 			int mode = body.Byte() == 0 ? 0 : 1;
 			body.Byte();						// rule
-			int inningType = Math.Min(2, (int)body.Byte());
+			body.Byte();						// innings
 			body.Byte();						// overall
 
 			Account a = session.account;
@@ -1154,7 +1202,7 @@ namespace GameServer
 
 			StartMatchServer();
 			uint matchID = m_NextVersusMatch++;
-			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, inningType = inningType, user = a, rival = rival };
+			m_VersusMatches[matchID] = new VersusMatch { id = matchID, mode = mode, user = a, rival = rival };
 			session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(matchID).StrA("127.0.0.1").UShort(MatchPort), enc);
 		}
 

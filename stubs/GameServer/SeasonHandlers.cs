@@ -80,6 +80,12 @@ namespace GameServer
 			public byte matchState;	// 0 waiting, 1 playing
 			public int hrDerbyIndex;
 			public int allStarIndex;	// all-star breaks played or skipped
+			public int allStarSquad;	// the user's all-star squad while its game is playing
+			public bool usedTicket;		// the game playing took a quick ticket
+			public Dictionary<long, int> gameRecords = new Dictionary<long, int>();		// the playing game's records (RecordKey) as its turns tell them
+			public Dictionary<long, int> seasonRecords = new Dictionary<long, int>();	// the pennant race's records of the players
+			public List<int[]> missionClears = new List<int[]>();	// season missions cleared: mission, card
+			public int missionID, missionLevel, missionGoal, missionCombo;	// the match mission of the user's next game
 			public int actionPoint;
 			public int prevRank;
 			public Dictionary<int, SeasonTeam> teams = new Dictionary<int, SeasonTeam>();
@@ -89,7 +95,7 @@ namespace GameServer
 			public Dictionary<int, int> cardExp = new Dictionary<int, int>();
 			public DerbyState derby;
 			public List<PostBracket> brackets;	// the post-season, once the pennant race is over
-			public int seriesRank;				// 1 champion .. 5 out in the first series, 0 not in it
+			public int seriesRank;				// as the client reads it (a SeasonSeries): the series lost in, SeriesResult for the champion, 0 not in it
 			public bool isPostSeasonPaid;
 			public int derbyUserHome, derbyUserAway, derbyUserHomeHR, derbyUserAwayHR;
 		}
@@ -111,7 +117,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_RECORD_I, OnSeasonRecordI);
 			On(PROTOCOL_TYPE.R_SEASON_RECORD_AI, OnSeasonRecordAI);
 			On(PROTOCOL_TYPE.R_SEASON_ROUND, OnSeasonRound);
-			On(PROTOCOL_TYPE.R_SEASON_MISSION_LIST, (s, b, e) => s.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, new BodyWriter().UShort(0), e));
+			On(PROTOCOL_TYPE.R_SEASON_MISSION_LIST, OnSeasonMissionList);
 			On(PROTOCOL_TYPE.R_SEASON_MATCHSTART, OnSeasonMatchStart);
 			On(PROTOCOL_TYPE.R_SEASON_MATCHEND, OnSeasonMatchEnd);
 			On(PROTOCOL_TYPE.N_SEASON_MATCHEND, OnSeasonAIRecords);
@@ -122,9 +128,11 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_MATCHEND, OnPostSeasonMatchEnd);
 			On(PROTOCOL_TYPE.R_SEASON_POSTSEASON_REWARD, OnPostSeasonReward);
 			On(PROTOCOL_TYPE.N_SEASON_ALLSTAR_SKIP, (s, b, e) => { SeasonState st = CurrentSeason(s); if (st != null) st.allStarIndex++; });
+			On(PROTOCOL_TYPE.R_SEASON_ALLSTAR_START, OnAllStarStart);
+			On(PROTOCOL_TYPE.R_SEASON_ALLSTAR_END, OnAllStarEnd);
 			On(PROTOCOL_TYPE.R_SEASON_END, OnSeasonEnd);
 			On(PROTOCOL_TYPE.R_SEASON_EXIT, OnSeasonExit);
-			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, (s, b, e) => { });
+			On(PROTOCOL_TYPE.N_SEASON_INGAME_TURNEND, OnSeasonTurnEnd);
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_INNING_CHANGE, OnSeasonInningChange);
 			On(PROTOCOL_TYPE.R_SEASON_INGAME_PLAYER_CHANGE, OnSeasonPlayerChange);
 			// Nothing to load: the stand-in keeps no snapshot of a match in play (counts, runners, lineups
@@ -309,19 +317,14 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Int(s.teamID).UShort(s.year).Byte(s.series == SERIES_SERIESRESULT ? SERIES_POSTSEASON_S : s.series).Byte(s.level).Byte(s.roundIndex).Byte(s.matchState);
 			w.Byte(s.hrDerbyIndex).Byte(s.allStarIndex);
-			w.Byte(s.prevRank).Byte(0).Byte(0);				// last result: rank, series rank, post season
-			w.Int(0).Byte(0).Int(0).Int(0).Int(0).Byte(0);	// season mission
+			w.Byte(s.prevRank).Byte(s.seriesRank).Byte(IsSeeded(s) ? 1 : 0);	// last result: rank, series rank, post season
+			w.Int(s.missionID).Byte(s.missionLevel).Int(0).Int(s.missionGoal).Int(0).Byte(s.missionCombo);	// match mission
 			w.Int(s.actionPoint);
 			w.Byte(s.teams.Count);
-			int topWin = 0, topLose = 0;
-			List<SeasonTeam> sorted = SortedTeams(s);
-			if (sorted.Count > 0) { topWin = sorted[0].win; topLose = sorted[0].lose; }
-			foreach (SeasonTeam t in sorted)
-			{
-				// games behind the leader, in half games
-				int gb = (topWin - t.win) + (t.lose - topLose);
-				w.Int(t.teamID).Byte(t.game).Byte(t.win).Byte(t.draw).Short(gb).Byte(0).Byte(0).Byte(Math.Max(0, t.streak));
-			}
+			// as the client reads a team (TeamRankInfo.ApplyTeamRecord): wins, losses, draws, the streak
+			// (+wins, -losses in a row), then the other record that it keeps and never shows (none here)
+			foreach (SeasonTeam t in s.teams.Values)
+				w.Int(t.teamID).Byte(t.win).Byte(t.lose).Byte(t.draw).Short(t.streak).Byte(0).Byte(0).Byte(0);
 			w.Byte(0);										// player conditions
 			session.Send(PROTOCOL_TYPE.A_SEASON_INFO, w, enc);
 		}
@@ -380,11 +383,12 @@ namespace GameServer
 				s.matches.Add(new SeasonMatch { round = round, awayID = int.Parse(row[2]), homeID = int.Parse(row[3]) });
 				s.maxRound = Math.Max(s.maxRound, round);
 			}
+			NextMatchMission(s);
 			sa.season = s;
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Int(s.teamID).UShort(s.year).Byte(s.level);
-			w.Int(0).Byte(0).Int(0).Int(0);					// season mission
+			w.Int(s.missionID).Byte(s.missionLevel).Int(s.missionGoal).Int(0);	// match mission (the team's)
 			for (int i = 0; i < 18; i++) w.Int(0);			// team batting totals
 			for (int i = 0; i < 18; i++) w.Int(0);			// team pitching totals
 			w.Int(0).Int(0).Int(0);							// win, lose, draw
@@ -450,7 +454,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Results of the finished rounds (away team first, then home, scores home first).
+		/// Results of the finished rounds, away team first as the client reads them (MatchInfo.Result).
 		/// </summary>
 		void OnSeasonRound(Session session, BodyReader body, byte enc)
 		{
@@ -458,7 +462,7 @@ namespace GameServer
 			List<SeasonMatch> ended = (s != null) ? s.matches.FindAll(m => m.isEnd) : new List<SeasonMatch>();
 			BodyWriter w = new BodyWriter().Byte(1).UShort(ended.Count);
 			foreach (SeasonMatch m in ended)
-				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.homeScore).Short(m.awayScore).Int(0).Int(0);
+				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.awayScore).Short(m.homeScore).Int(0).Int(0);
 			session.Send(PROTOCOL_TYPE.A_SEASON_ROUND, w, enc);
 		}
 
@@ -513,6 +517,8 @@ namespace GameServer
 				usedUID = itemUID;
 			}
 			s.matchState = 1;
+			s.usedTicket = 0 < usedUID;
+			s.gameRecords.Clear();
 
 			BodyWriter w = new BodyWriter().Byte(0).Int(usedUID).Byte(0);
 			w.Byte(0).Byte(0);		// starters (away, home)
@@ -560,8 +566,9 @@ namespace GameServer
 					if (bat[i].Length > 0) players.Add(new[] { int.Parse(bat[i]), POS_NONE, POS_NONE, int.Parse(pos[i]), i });
 				for (int i = 0; i < sp.Length; i++)
 					if (sp[i].Length > 0) players.Add(new[] { int.Parse(sp[i]), POS_SP, i, POS_NONE, POS_NONE });
+				// relievers RP_1..RP_5 (0: an empty slot), the closer in the last slot
 				for (int i = 0; i < rp.Length; i++)
-					if (rp[i].Length > 0) players.Add(new[] { int.Parse(rp[i]), i == rp.Length - 1 ? POS_CP : POS_RP, 5 + i, POS_NONE, POS_NONE });
+					if (rp[i].Length > 0 && rp[i] != "0") players.Add(new[] { int.Parse(rp[i]), i == rp.Length - 1 ? POS_CP : POS_RP, 5 + i, POS_NONE, POS_NONE });
 			}
 			w.Byte(players.Count);
 			foreach (int[] p in players)
@@ -589,14 +596,20 @@ namespace GameServer
 			SeasonMatch mine = s.matches.Find(m => m.round == round && (m.homeID == s.teamID || m.awayID == s.teamID));
 			int teamResult = TeamResult(s, mine);
 			int reward = PayMatch(a, s, teamResult);
+			int[] pick = DrawPickItem(a, s, teamResult);
+			PlayMatchMission(a, s, mine);
 
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.roundIndex).Byte(s.series).Byte(Ranking(s, s.teamID)).Byte(0).Byte(IsSeeded(s) ? 1 : 0);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
-			w.Long(a.point).Int(s.actionPoint).Byte(0);
+			w.Long(a.point).Int(s.actionPoint).Byte(s.missionCombo);
 			WriteCardExp(w, a, s, teamResult);
-			w.Byte(0).Byte(0);						// missions cleared, bonus rewards
-			w.Int(0).Byte(0).Int(0).Int(0).Int(0);	// episode
+			List<int[]> cleared = ClearSeasonMissions(a, s);
+			w.Byte(cleared.Count);
+			foreach (int[] c in cleared)
+				w.Int(c[0]).Int(c[1]).Int(c[2]).Byte(c[3]).Byte(0);
+			WritePickItem(w, pick);
+			w.Int(s.missionID).Byte(s.missionLevel).Int(0).Int(s.missionGoal).Int(0);	// the next match mission
 			w.Double(180.0).Double(180.0 * s.roundIndex);
 			w.Byte(0);								// used items
 			session.Send(PROTOCOL_TYPE.A_SEASON_MATCHEND, w, enc);
@@ -639,6 +652,163 @@ namespace GameServer
 				s.cardExp[c.uniqueID] = exp;
 				w.Int(c.uniqueID).Byte(0).Byte(2).UShort(100).Int(0).Int(exp);
 			}
+		}
+
+		#region Match missions
+
+		/// <summary>
+		/// The match mission of the user's next game: the next of SeasonGameMissionTBL's missions in
+		/// turn, at the season's mission level (the first level's 1, the others 2: the levels the table
+		/// holds) and that level's goal; the user's team plays it (no player of its own).
+		/// </summary>
+		static void NextMatchMission(SeasonState s)
+		{
+			List<string[]> rows = ReadTable("SeasonGameMissionTBL");
+			if (rows.Count == 0)
+				return;
+			string[] row = rows[(rows.FindIndex(r => int.Parse(r[0]) == s.missionID) + 1) % rows.Count];
+			s.missionID = int.Parse(row[0]);
+			s.missionLevel = Math.Min(s.level, 2);
+			for (int i = 2; i + 3 < row.Length; i += 4)
+				if (int.Parse(row[i]) == s.missionLevel) s.missionGoal = int.Parse(row[i + 1]);
+		}
+
+		/// <summary>
+		/// The user's game played its match mission (the stand-in's missions: 1 win by the goal's runs
+		/// or more, 2 score the goal's runs, 3 allow the goal's runs or fewer). Met, the combo goes on
+		/// and the mission's reward of its level is paid, with SeasonGameMissionComboRewardTBL's reward
+		/// at that combo; missed, the combo starts again. Then the next mission.
+		/// </summary>
+		void PlayMatchMission(Account a, SeasonState s, SeasonMatch mine)
+		{
+			if (mine == null || s.missionID == 0)
+				return;
+			int my = (mine.homeID == s.teamID) ? mine.homeScore : mine.awayScore;
+			int other = (mine.homeID == s.teamID) ? mine.awayScore : mine.homeScore;
+			bool isMet = (s.missionID == 1) ? s.missionGoal <= my - other : (s.missionID == 2) ? s.missionGoal <= my : other <= s.missionGoal;
+			if (!isMet)
+				s.missionCombo = 0;
+			else
+			{
+				s.missionCombo++;
+				string[] row = FindRow("SeasonGameMissionTBL", s.missionID);
+				for (int i = 2; i + 3 < row.Length; i += 4)
+					if (int.Parse(row[i]) == s.missionLevel) PayItem(a, int.Parse(row[i + 2]), int.Parse(row[i + 3]));
+				foreach (string[] r in ReadTable("SeasonGameMissionComboRewardTBL"))
+					if (int.Parse(r[0]) == s.missionLevel && int.Parse(r[1]) == s.missionCombo)
+						for (int i = 2; i + 1 < r.Length; i += 2)
+							if (0 < int.Parse(r[i])) PayItem(a, int.Parse(r[i]), int.Parse(r[i + 1]));
+			}
+			NextMatchMission(s);
+		}
+
+		#endregion
+
+		#region Season missions
+
+		// A player's record in the records of a game or of the season: batter (0) or pitcher (1), player, record type.
+		static long RecordKey(int kind, int playerID, int type)
+		{
+			return ((long)kind << 40) | ((long)playerID << 8) | (long)type;
+		}
+
+		/// <summary>
+		/// A turn of the user's game: the records of both teams' pitchers and batters so far in the
+		/// game (home pitchers, home batters, away pitchers, away batters; each player's running total
+		/// of a record type), kept as the game's latest.
+		/// </summary>
+		void OnSeasonTurnEnd(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			body.Byte(); body.Byte(); body.Byte();		// play type, inning score, pitcher stamina
+			body.Int();									// pitch count
+			body.Byte(); body.Byte(); body.Byte(); body.Byte();	// batter, outs, strikes, balls
+			for (int list = 0; list < 4; list++)
+			{
+				int count = body.Byte();
+				for (int i = 0; i < count; i++)
+				{
+					int playerID = body.Int(), type = body.Byte(), value = body.Byte();
+					if (s != null) s.gameRecords[RecordKey((list + 1) % 2, playerID, type)] = value;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The user's game of the pennant race is over: its records go into the season's, and the
+		/// user's cards newly reaching the goal of a season mission (SeasonMissionTBL: target 1 batters,
+		/// 2 pitchers; the record type; the goal) clear it: mission, card, player, enchant. The records
+		/// tell players, not cards: a player the user holds twice clears it once.
+		/// </summary>
+		static List<int[]> ClearSeasonMissions(Account a, SeasonState s)
+		{
+			foreach (KeyValuePair<long, int> r in s.gameRecords)
+			{
+				int value;
+				s.seasonRecords.TryGetValue(r.Key, out value);
+				s.seasonRecords[r.Key] = value + r.Value;
+			}
+			s.gameRecords.Clear();
+
+			List<int[]> cleared = new List<int[]>();
+			foreach (string[] row in ReadTable("SeasonMissionTBL"))
+			{
+				int mission = int.Parse(row[0]), kind = int.Parse(row[2]) - 1, type = int.Parse(row[3]), goal = int.Parse(row[4]);
+				foreach (Card c in a.cards)
+				{
+					int value;
+					if (!s.seasonRecords.TryGetValue(RecordKey(kind, c.playerID, type), out value) || value < goal
+						|| s.missionClears.Exists(m => m[0] == mission && m[2] == c.playerID))
+						continue;
+					int[] clear = { mission, c.uniqueID, c.playerID, c.enchant };
+					s.missionClears.Add(clear);
+					cleared.Add(clear);
+				}
+			}
+			return cleared;
+		}
+
+		/// <summary>
+		/// The season missions the user's cards have cleared so far (mission, card, player, enchant, team).
+		/// </summary>
+		void OnSeasonMissionList(Session session, BodyReader body, byte enc)
+		{
+			SeasonState s = CurrentSeason(session);
+			List<int[]> clears = (s != null) ? s.missionClears : new List<int[]>();
+			BodyWriter w = new BodyWriter().UShort(clears.Count);
+			foreach (int[] c in clears)
+				w.Int(c[0]).Int(c[1]).Int(c[2]).Byte(c[3]).Byte(s.teamID);
+			session.Send(PROTOCOL_TYPE.A_SEASON_MISSION_LIST, w, enc);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// The item the user picks after a game: drawn by weight from the client's candidates of that
+		/// kind of game (SeasonGameRewardItemTBL: quick ticket used, quick, won) and paid (item, count);
+		/// null when no row fits.
+		/// </summary>
+		int[] DrawPickItem(Account a, SeasonState s, int teamResult)
+		{
+			List<string[]> pool = ReadTable("SeasonGameRewardItemTBL").FindAll(r => (r[0] != "0") == s.usedTicket && (r[1] != "0") == s.usedTicket && (r[2] != "0") == (teamResult == 0));
+			int total = 0;
+			foreach (string[] r in pool) total += int.Parse(r[5]);
+			int pick = m_Random.Next(Math.Max(1, total));
+			foreach (string[] r in pool)
+			{
+				if (0 <= (pick -= int.Parse(r[5]))) continue;
+				int[] item = { int.Parse(r[3]), int.Parse(r[4]) };
+				PayItem(a, item[0], item[1]);
+				return item;
+			}
+			return null;
+		}
+
+		// A game end's item list: the picked item (type 0), if any.
+		static void WritePickItem(BodyWriter w, int[] pick)
+		{
+			if (pick == null) w.Byte(0);
+			else w.Byte(1).Byte(0).Int(pick[0]).Int(pick[1]);
 		}
 
 		/// <summary>
@@ -732,6 +902,103 @@ namespace GameServer
 			}
 			GetSeasonAccount(session.account).season = null;
 			session.Send(PROTOCOL_TYPE.A_SEASON_EXIT, new BodyWriter().Byte(0), enc);
+		}
+
+		#endregion
+
+		#region All-star break
+
+		/// <summary>
+		/// The all-star game of the break, between the two squads the client picked (each player with
+		/// its squad, position and lineup slot; the user's cards by unique ID): the first squad plays
+		/// away. Both come back as the match's teams as the client reads them (the home squad's ID
+		/// first, then the away squad's players first). Refused (1) outside the pennant race, while a
+		/// match is playing, or without the user's squad among two.
+		/// </summary>
+		void OnAllStarStart(Session session, BodyReader body, byte enc)
+		{
+			body.Byte(); body.Byte(); body.Byte();		// play type, play style, pass inning
+			body.Int();									// quick ticket
+			int userSquad = body.Int();
+			List<int> squadIDs = new List<int>();
+			Dictionary<int, List<int[]>> squads = new Dictionary<int, List<int[]>>();
+			int count = body.Byte();
+			for (int i = 0; i < count; i++)
+			{
+				int[] player = { body.Int(), body.Int(), body.Byte(), body.Byte() };	// unique ID, player, position, lineup
+				int squad = body.Int();
+				body.Int();								// the player's own team
+				if (!squads.ContainsKey(squad))
+				{
+					squadIDs.Add(squad);
+					squads[squad] = new List<int[]>();
+				}
+				squads[squad].Add(player);
+			}
+
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.series != SERIES_PENNANTRACE || s.matchState != 0 || squadIDs.Count != 2 || !squads.ContainsKey(userSquad))
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_START, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			s.matchState = 1;
+			s.allStarSquad = userSquad;
+			s.usedTicket = false;
+			s.gameRecords.Clear();
+
+			BodyWriter w = new BodyWriter().Byte(0).Int(0).Int(squadIDs[1]).Int(squadIDs[0]).Int(userSquad);
+			foreach (int squad in squadIDs)
+			{
+				w.Byte(squads[squad].Count);
+				foreach (int[] p in squads[squad])
+				{
+					Card card = a.cards.Find(c => 0 < p[0] && c.uniqueID == p[0]);
+					int enchant = (card != null) ? card.enchant : s.level;
+					if (POS_SP <= p[2] && p[2] <= POS_CP)
+						WritePlayer(w, p[0], p[1], enchant, 2, p[2], p[3], POS_NONE, POS_NONE);
+					else
+						WritePlayer(w, p[0], p[1], enchant, 2, POS_NONE, POS_NONE, p[2], p[3]);
+				}
+			}
+			w.Byte(0).Byte(0);		// added stats
+			session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_START, w, enc);
+		}
+
+		/// <summary>
+		/// The all-star game's score (home squad first): the user is paid for it as for a game of the
+		/// season and the break is over (its index goes on); the round's own games come after it.
+		/// </summary>
+		void OnAllStarEnd(Session session, BodyReader body, byte enc)
+		{
+			Account a = session.account;
+			SeasonState s = CurrentSeason(session);
+			if (s == null || s.matchState != 1 || s.allStarSquad == 0 || body.AtEnd)
+			{
+				session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_END, new BodyWriter().Byte(1), enc);
+				return;
+			}
+			int homeID = body.Int();
+			body.Int();				// away squad
+			int homeScore = body.UShort(), awayScore = body.UShort();
+			body.Int();				// MVP
+
+			int teamResult = (homeScore == awayScore) ? 2 : ((homeID == s.allStarSquad) == (homeScore > awayScore) ? 0 : 1);
+			int reward = PayMatch(a, s, teamResult);
+			int[] pick = DrawPickItem(a, s, teamResult);
+			s.allStarIndex++;
+			s.allStarSquad = 0;
+			s.matchState = 0;
+
+			BodyWriter w = new BodyWriter().Byte(0).Byte(s.allStarIndex).Byte(teamResult);
+			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(0).Int(teamResult == 0 ? 20 : 10);
+			w.Long(a.point).Int(s.actionPoint);
+			WriteCardExp(w, a, s, teamResult);
+			WritePickItem(w, pick);
+			w.Double(180.0).Double(180.0);
+			w.Byte(0);								// deco items
+			session.Send(PROTOCOL_TYPE.A_SEASON_ALLSTAR_END, w, enc);
 		}
 
 		#endregion
@@ -848,13 +1115,11 @@ namespace GameServer
 			if (series.Exists(b => b.winnerID == 0))
 				return;
 
-			// S lost: 2, A lost: 3, B lost: 4, C lost: 5 (SeasonPostSeasonRewardTBL's types)
-			int lostRank = SERIES_POSTSEASON_S - s.series + 2;
 			foreach (PostBracket b in series)
 			{
 				bool isIn = b.firstID == s.teamID || b.secondID == s.teamID;
 				if (isIn)
-					s.seriesRank = (b.winnerID == s.teamID) ? (s.series == SERIES_POSTSEASON_S ? 1 : 0) : lostRank;
+					s.seriesRank = (b.winnerID != s.teamID) ? s.series : (s.series == SERIES_POSTSEASON_S ? SERIES_SERIESRESULT : 0);
 			}
 
 			s.roundIndex = 0;
@@ -938,15 +1203,18 @@ namespace GameServer
 
 			int teamResult = TeamResult(s, mine);
 			int reward = (mine != null) ? PayMatch(a, s, teamResult) : 0;
+			int[] pick = (mine != null) ? DrawPickItem(a, s, teamResult) : null;
+			PlayMatchMission(a, s, mine);
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(teamResult).Byte(s.series).Byte(s.seriesRank).Byte(s.roundIndex);
 			w.Int(0).Int(0).Int(reward).Int(0).Int(0).Int(mine != null ? (teamResult == 0 ? 20 : 10) : 0).Int(s.actionPoint);
-			w.Byte(0).Long(a.point);
+			w.Byte(s.missionCombo).Long(a.point);
 			if (mine != null) WriteCardExp(w, a, s, teamResult);
 			else w.Byte(0);
-			w.Int(0).Byte(0).Int(0).Int(0);		// mission
+			w.Int(s.missionID).Byte(s.missionLevel).Int(s.missionGoal).Int(0);	// the next match mission
 			w.Double(180.0).Double(20.0);
-			w.Byte(0).Byte(0);					// items, deco items
+			WritePickItem(w, pick);
+			w.Byte(0);							// deco items
 			session.Send(PROTOCOL_TYPE.A_SEASON_POSTSEASON_MATCHEND, w, enc);
 		}
 
@@ -965,10 +1233,12 @@ namespace GameServer
 			}
 			s.isPostSeasonPaid = true;
 
+			// the table's type of the rank (as Season.Utility.CheckPostSeasonResultTBLIndex): champion 1, S lost 2 .. C lost 5
+			int type = (0 < s.seriesRank) ? SERIES_SERIESRESULT - s.seriesRank + 1 : 0;
 			List<int[]> items = new List<int[]>();
 			foreach (string[] row in ReadTable("SeasonPostSeasonRewardTBL"))
 			{
-				if (int.Parse(row[0]) != s.seriesRank || int.Parse(row[1]) != s.level)
+				if (int.Parse(row[0]) != type || int.Parse(row[1]) != s.level)
 					continue;
 				for (int i = 2; i + 1 < row.Length; i += 2)
 					if (0 < int.Parse(row[i])) items.Add(new[] { int.Parse(row[i]), int.Parse(row[i + 1]) });

@@ -225,7 +225,8 @@ public partial class DefenseAIManager
             return;
         }
 
-        if (gameMgr.gameInfo.isFoul)
+        // 잡힌 파울 플라이(FlyOut)는 살아 있는 공 : 잡은 야수가 송구한다 (외야수는 투수에게 돌려준다)
+        if (gameMgr.gameInfo.isFoul && gameMgr.gameInfo.hitResult != HitResult.FlyOut)
         {
             return;
         }

@@ -206,6 +206,37 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// A fly caught in foul ground down the right field line (the play module's forced hit) is the
+	// batter's out: the right fielder who caught it returns the ball and the play ends.
+	[Fact]
+	public void AFoulFlyCaughtInTheOutfieldIsAnOutAndThePlayEnds()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		m.gameForce.Start();
+		m.gameForce.hitForce.isForceHit = true;
+		m.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
+		m.gameForce.hitForce.LRValue = 46f;
+		m.gameForce.hitForce.LHValue = 38f;
+		m.gameForce.hitForce.hitForce = 130f;
+		float limit = Time.time + 600f;
+		while (m.GetGameState() != Match.StateType.Control && Time.time < limit)
+		{
+			Pitch(m);
+			if (m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
+				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+				m.gameInterface.OnSwing(false);
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() != Match.StateType.Control, 40f), State());
+		Assert.True(m.gameInfo.isFoul && m.gameInfo.hitResult == Match.HitResult.FlyOut);
+		Assert.Equal(E_PLAYER_POSITION.ePP_RF, m.defenseAIMgr.CatchPlayerPosition);
+		Assert.Equal(1, m.gameInfo.outCount);
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.TurnEnd, 10f), State());
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	static string State()
 	{
 		Match.GameManager m = Match.Instance.gameMgr;

@@ -412,11 +412,11 @@ namespace Net
 					// SetSimul and SetPlaying.
 					round.awayPlayer.Reset();
 					round.awayPlayer.SetSimul(awaySimul);
-					round.awayPlayer.SetPlaying(intensive, remainTime);
+					round.awayPlayer.SetPlaying(remainTime, intensive);
 
 					round.homePlayer.Reset();
 					round.homePlayer.SetSimul(homeSimul);
-					round.homePlayer.SetPlaying(intensive, remainTime);
+					round.homePlayer.SetPlaying(remainTime, intensive);
 
 					round.OnPlaying();
 
@@ -474,11 +474,11 @@ namespace Net
 					// simulCount comes in thousandths and is scaled back to a float, so 1500
 					// becomes 1.5. This matches the ×1000 encoding used for distance in HITRESULT.
 					playRound.awayPlayer.SetHomerun(awayHomerunCount, simulCount * 0.001f);
-					playRound.awayPlayer.SetPlaying(intensive, remainTime);
+					playRound.awayPlayer.SetPlaying(remainTime, intensive);
 
 					playRound.homePlayer.SetSimul(homeSimulCount);
 					playRound.homePlayer.SetHomerun(homeHomerunCount, simulCount * 0.001f);
-					playRound.homePlayer.SetPlaying(intensive, remainTime);
+					playRound.homePlayer.SetPlaying(remainTime, intensive);
 
 					playRound.OnPlaying();
 				}

@@ -79,7 +79,7 @@ public class AnimTests
 			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.Throw; ++f) Frame();
 			Assert.Equal(StateType.ThrowEnd, gm.GetGameState());
 			Assert.True(gm.ballMgr.isPitchEnd);
-			Assert.InRange(gm.gameInfo.ballSpeed, 0.3f, 1.0f);
+			Assert.InRange(gm.gameInfo.ballSpeed, 0.6f, 1.5f);   // the flight in view, past the catcher's 0.6 s catch cue
 			Assert.True(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_C).animator.GetCurrentAnimatorStateInfo(0).IsName("DEFENDER.CATCHER.C_CATCH.C_catch"));
 			Assert.Equal(1, gm.gameRecorder.pitchCount);
 			Assert.Equal(HitResult.StrikeOut, gm.gameInfo.hitResult);

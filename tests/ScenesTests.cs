@@ -53,6 +53,7 @@ public class ScenesTests : OnlineTest
 		HomerunManager mgr = Singleton<HomerunManager>.Inst;
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
 
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, true);	// zone batting, a new user's setting
 		((HomerunScene)AppScene.scene).OnClickStart();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene && Match.Instance.gameMgr != null, 30f));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
@@ -61,7 +62,8 @@ public class ScenesTests : OnlineTest
 
 		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
 		float clock = hrPlayer.remainTime;
-		int pitches = 0;
+		int pitches = 0, hits = 0;
+		float shown = 0f;
 		Match.StateType last = Match.StateType.None;
 		float limit = Time.time + 600f;
 		while (!(AppScene.scene is HomerunScene) && Time.time < limit)
@@ -71,12 +73,13 @@ public class ScenesTests : OnlineTest
 			{
 				last = m.GetGameState();
 				Assert.NotEqual(Match.StateType.ChangeInning, last);
-				if (last == Match.StateType.ThrowStart) ++pitches;
+				if (last == Match.StateType.ThrowStart) { ++pitches; shown = Time.time; }
+				if (last == Match.StateType.TurnEnd && m.gameInfo.isHit) ++hits;
 				Assert.True(hrPlayer.remainTime <= clock);
 				clock = hrPlayer.remainTime;
 			}
-			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing
-				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			// The swing as the README times it: 2 s after the swing button shows (it meets the fastball).
+			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing && Time.time - shown >= 2f - 0.01f)
 			{
 				MatchControlButtonItem swing = UnityEngine.Object.FindObjectOfType<MatchBatterUI>().button_Swing;
 				swing.SendMessage("OnPress", true);
@@ -89,6 +92,7 @@ public class ScenesTests : OnlineTest
 		Assert.True(AppScene.scene is HomerunScene);
 		Assert.Equal(0f, hrPlayer.remainTime);
 		Assert.True(10 < pitches);
+		Assert.True(0 < hits);
 		Assert.Equal(hrPlayer.totalCount, HomerunScene.recordHomerun);
 		Assert.Equal(hrPlayer.curPoint, HomerunScene.recordPoint);
 		Assert.True(PlayerLoop.RunUntil(() => !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));

@@ -254,7 +254,7 @@ public class MatchPlayTests : OnlineTest
 		return sum;
 	}
 
-	static string Label(Component ui, string name)
+	internal static string Label(Component ui, string name)
 	{
 		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
 			if (label.name == name) return label.text;

@@ -41,7 +41,8 @@ public class ScenesTests : OnlineTest
 
 	// 홈런 모드: the mode's info and free tickets are shown; a start takes a ticket and plays the
 	// game set in the match scene by the mode's rule (the start countdown, then ball after ball to the
-	// user's batter, who swings at each, until the derby clock runs out), and back in the homerun scene
+	// user's batter, who swings at each as the README times it, until the derby clock runs out; the
+	// record screen counts the home runs, consecutive ones make a combo), and back in the homerun scene
 	// its end is sent and recorded.
 	[Fact]
 	public void HomerunGameSetStartsOnATicketAndItsEndIsRecorded()
@@ -58,7 +59,14 @@ public class ScenesTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene && Match.Instance.gameMgr != null, 30f));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
-		UnityEngine.Random.InitState(5);
+		UnityEngine.Random.InitState(6);
+		// every ball the bat meets goes out (the play module's forced hit): the record screen counts them
+		Match.GameManager gm = Match.Instance.gameMgr;
+		gm.gameForce.Start();
+		gm.gameForce.hitForce.isForceHit = true;
+		gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
+		gm.gameForce.hitForce.LHValue = 28.0f;
+		gm.gameForce.hitForce.hitForce = 170.0f;
 
 		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
 		float clock = hrPlayer.remainTime;
@@ -73,7 +81,13 @@ public class ScenesTests : OnlineTest
 			{
 				last = m.GetGameState();
 				Assert.NotEqual(Match.StateType.ChangeInning, last);
-				if (last == Match.StateType.ThrowStart) { ++pitches; shown = Time.time; }
+				if (last == Match.StateType.ThrowStart)
+				{
+					++pitches;
+					shown = Time.time;
+					// the record screen took the set's home runs in before this ball (at its PitchAndSteal)
+					Assert.Equal(hrPlayer.totalCount.ToString(), MatchPlayTests.Label(UnityEngine.Object.FindObjectOfType<GameHRModeRecordUI>(), "label_HRCount"));
+				}
 				if (last == Match.StateType.TurnEnd && m.gameInfo.isHit) ++hits;
 				Assert.True(hrPlayer.remainTime <= clock);
 				clock = hrPlayer.remainTime;
@@ -93,6 +107,8 @@ public class ScenesTests : OnlineTest
 		Assert.Equal(0f, hrPlayer.remainTime);
 		Assert.True(10 < pitches);
 		Assert.True(0 < hits);
+		Assert.Equal(hits, hrPlayer.totalCount);
+		Assert.True(1 < hrPlayer.maxCombo);
 		Assert.Equal(hrPlayer.totalCount, HomerunScene.recordHomerun);
 		Assert.Equal(hrPlayer.curPoint, HomerunScene.recordPoint);
 		Assert.True(PlayerLoop.RunUntil(() => !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));

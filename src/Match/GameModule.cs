@@ -199,8 +199,6 @@ namespace Match
                         gameMgr.CalcAIPitchAndSteal();
                         gameMgr.SetGameState(StateType.ThrowStart);
                     }
-                    else if (gameMgr.defenseTeam.isAI)
-                        gameMgr.gameInterface.OnBatterReady();  // 사람 타자에게 AI 투수가 던진다 (치는 것은 사람)
                     break;
 
                 case StateType.MatchInfo:
@@ -287,6 +285,12 @@ namespace Match
                 case StateType.StartWait:
                     if (!Instance.isLoading)
                         gameMgr.SetGameState(StateType.MatchInfo);
+                    break;
+
+                case StateType.PitchAndSteal:
+                    // 사람 타자에게 AI 투수가 던진다 (치는 것은 사람) : 화면들이 투구 전 단계에 들어간 다음 프레임에
+                    if (!isAI && gameMgr.defenseTeam.isAI && !gameMgr.attackTeam.isAI)
+                        gameMgr.gameInterface.OnBatterReady();
                     break;
 
                 case StateType.MatchInfo:

@@ -48,6 +48,17 @@ public class AnimTests
 		return gm;
 	}
 
+	// The play module's forced hit: each ball the bat meets leaves at these angles and speed (km/h)
+	internal static void ForceHit(GameManager gm, float lh, float lr, float force)
+	{
+		gm.gameForce.Start();
+		gm.gameForce.hitForce.isForceHit = true;
+		gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
+		gm.gameForce.hitForce.LHValue = lh;
+		gm.gameForce.hitForce.LRValue = lr;
+		gm.gameForce.hitForce.hitForce = force;
+	}
+
 	internal static void Frame()
 	{
 		Match.Instance.Update();

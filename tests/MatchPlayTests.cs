@@ -214,12 +214,7 @@ public class MatchPlayTests : OnlineTest
 		int exceptions = PlayerLoop.exceptionCount;
 		StartSeasonMatch();
 		Match.GameManager m = Match.Instance.gameMgr;
-		m.gameForce.Start();
-		m.gameForce.hitForce.isForceHit = true;
-		m.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
-		m.gameForce.hitForce.LRValue = 46f;
-		m.gameForce.hitForce.LHValue = 38f;
-		m.gameForce.hitForce.hitForce = 130f;
+		AnimTests.ForceHit(m, 38f, 46f, 130f);
 		float limit = Time.time + 600f;
 		while (m.GetGameState() != Match.StateType.Control && Time.time < limit)
 		{

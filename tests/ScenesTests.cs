@@ -61,12 +61,7 @@ public class ScenesTests : OnlineTest
 		Assert.True(me.hrPlaying);
 		UnityEngine.Random.InitState(6);
 		// every ball the bat meets goes out (the play module's forced hit): the record screen counts them
-		Match.GameManager gm = Match.Instance.gameMgr;
-		gm.gameForce.Start();
-		gm.gameForce.hitForce.isForceHit = true;
-		gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
-		gm.gameForce.hitForce.LHValue = 28.0f;
-		gm.gameForce.hitForce.hitForce = 170.0f;
+		AnimTests.ForceHit(Match.Instance.gameMgr, 28f, 0f, 170f);
 
 		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
 		float clock = hrPlayer.remainTime;

@@ -206,6 +206,32 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// A fly caught in foul ground down the right field line (the play module's forced hit) is the
+	// batter's out: the right fielder who caught it returns the ball and the play ends.
+	[Fact]
+	public void AFoulFlyCaughtInTheOutfieldIsAnOutAndThePlayEnds()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		AnimTests.ForceHit(m, 38f, 46f, 130f);
+		float limit = Time.time + 600f;
+		while (m.GetGameState() != Match.StateType.Control && Time.time < limit)
+		{
+			Pitch(m);
+			if (m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
+				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+				m.gameInterface.OnSwing(false);
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() != Match.StateType.Control, 40f), State());
+		Assert.True(m.gameInfo.isFoul && m.gameInfo.hitResult == Match.HitResult.FlyOut);
+		Assert.Equal(E_PLAYER_POSITION.ePP_RF, m.defenseAIMgr.CatchPlayerPosition);
+		Assert.Equal(1, m.gameInfo.outCount);
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.TurnEnd, 10f), State());
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	static string State()
 	{
 		Match.GameManager m = Match.Instance.gameMgr;

@@ -41,7 +41,8 @@ public class ScenesTests : OnlineTest
 
 	// 홈런 모드: the mode's info and free tickets are shown; a start takes a ticket and plays the
 	// game set in the match scene by the mode's rule (the start countdown, then ball after ball to the
-	// user's batter, who swings at each, until the derby clock runs out), and back in the homerun scene
+	// user's batter, who swings at each as the README times it, until the derby clock runs out; the
+	// record screen counts the home runs, consecutive ones make a combo), and back in the homerun scene
 	// its end is sent and recorded.
 	[Fact]
 	public void HomerunGameSetStartsOnATicketAndItsEndIsRecorded()
@@ -53,15 +54,19 @@ public class ScenesTests : OnlineTest
 		HomerunManager mgr = Singleton<HomerunManager>.Inst;
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS, mgr.GetBaseInfo().freeTicketCount);
 
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, true);	// zone batting, a new user's setting
 		((HomerunScene)AppScene.scene).OnClickStart();
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.sceneType == SceneType.GamePlayScene && Match.Instance.gameMgr != null, 30f));
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
-		UnityEngine.Random.InitState(5);
+		UnityEngine.Random.InitState(6);
+		// every ball the bat meets goes out (the play module's forced hit): the record screen counts them
+		AnimTests.ForceHit(Match.Instance.gameMgr, 28f, 0f, 170f);
 
 		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
 		float clock = hrPlayer.remainTime;
-		int pitches = 0;
+		int pitches = 0, hits = 0;
+		float shown = 0f;
 		Match.StateType last = Match.StateType.None;
 		float limit = Time.time + 600f;
 		while (!(AppScene.scene is HomerunScene) && Time.time < limit)
@@ -71,12 +76,19 @@ public class ScenesTests : OnlineTest
 			{
 				last = m.GetGameState();
 				Assert.NotEqual(Match.StateType.ChangeInning, last);
-				if (last == Match.StateType.ThrowStart) ++pitches;
+				if (last == Match.StateType.ThrowStart)
+				{
+					++pitches;
+					shown = Time.time;
+					// the record screen took the set's home runs in before this ball (at its PitchAndSteal)
+					Assert.Equal(hrPlayer.totalCount.ToString(), MatchPlayTests.Label(UnityEngine.Object.FindObjectOfType<GameHRModeRecordUI>(), "label_HRCount"));
+				}
+				if (last == Match.StateType.TurnEnd && m.gameInfo.isHit) ++hits;
 				Assert.True(hrPlayer.remainTime <= clock);
 				clock = hrPlayer.remainTime;
 			}
-			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing
-				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			// The swing as the README times it: 2 s after the swing button shows (it meets the fastball).
+			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing && Time.time - shown >= 2f - 0.01f)
 			{
 				MatchControlButtonItem swing = UnityEngine.Object.FindObjectOfType<MatchBatterUI>().button_Swing;
 				swing.SendMessage("OnPress", true);
@@ -89,6 +101,9 @@ public class ScenesTests : OnlineTest
 		Assert.True(AppScene.scene is HomerunScene);
 		Assert.Equal(0f, hrPlayer.remainTime);
 		Assert.True(10 < pitches);
+		Assert.True(0 < hits);
+		Assert.Equal(hits, hrPlayer.totalCount);
+		Assert.True(1 < hrPlayer.maxCombo);
 		Assert.Equal(hrPlayer.totalCount, HomerunScene.recordHomerun);
 		Assert.Equal(hrPlayer.curPoint, HomerunScene.recordPoint);
 		Assert.True(PlayerLoop.RunUntil(() => !me.hrPlaying && !Packet.IsLock(PROTOCOL_TYPE.R_HOMERUNMODE_END), 30f));

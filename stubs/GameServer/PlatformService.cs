@@ -8,7 +8,8 @@ namespace GameServer
 {
 	/// <summary>
 	/// Answers GPSDK's native calls by method name. Sign-in is a guest account made on this device
-	/// (kept for the process, so a later "reconnect" login signs the same guest in again); the other
+	/// (kept in the device's PlayerPrefs, so a later "reconnect" login, or the next run with the same
+	/// PlayerPrefs file, signs the same guest in again, and two devices are two guests); the other
 	/// channels are not offered here and fail. Results reach the game the way the native SDK sends
 	/// them: a message to the GPListener object, delivered on the next frame.
 	/// </summary>
@@ -38,7 +39,7 @@ namespace GameServer
 
 		static User s_Device;		// the guest made on this device
 		static User s_SignedIn;
-		static int s_NextGuest = 1;
+		const string DEVICE_GUEST = "gpsdk.guest";	// the device's guest number, in its PlayerPrefs
 		static readonly System.Random s_Random = new System.Random();
 		static string s_ServiceMode = "real";
 		static bool s_Installed;
@@ -65,7 +66,7 @@ namespace GameServer
 		/// <summary>Forgets the device's guest and any sign-in.</summary>
 		public static void Reset()
 		{
-			s_Device = null;
+			Forget();
 			s_SignedIn = null;
 			BillingAnswer = BILLING_FAILED;
 		}
@@ -91,7 +92,7 @@ namespace GameServer
 				return Login(Convert.ToInt32(args[0]));
 			case "javaLogout":
 				s_SignedIn = null;
-				s_Device = null;
+				Forget();
 				Callback("didFinishedLogout", string.Empty);
 				return null;
 			case "javaGetUser":
@@ -120,6 +121,10 @@ namespace GameServer
 
 		static int Login(int type)
 		{
+			int n = PlayerPrefs.GetInt(DEVICE_GUEST, 0);
+			if (s_Device == null && n > 0)
+				s_Device = new User { uid = "guest-" + n, platformUID = "G" + n };
+
 			if (type == PLATFORM_RECONNECT)
 			{
 				if (s_Device == null)
@@ -132,8 +137,10 @@ namespace GameServer
 			{
 				if (s_Device == null)
 				{
-					int n = s_NextGuest++;
-					s_Device = new User { uid = "guest-" + n, platformUID = "G" + (100000 + n) };
+					n = s_Random.Next(100000, int.MaxValue);
+					s_Device = new User { uid = "guest-" + n, platformUID = "G" + n };
+					PlayerPrefs.SetInt(DEVICE_GUEST, n);
+					PlayerPrefs.Save();
 				}
 				SignIn(s_Device);
 				return PLATFORM_GUEST;
@@ -142,6 +149,13 @@ namespace GameServer
 			// Facebook, Google and the others are not offered by this sign-in service.
 			Callback("didFailedLogin", "100");
 			return PLATFORM_NONE;
+		}
+
+		static void Forget()
+		{
+			s_Device = null;
+			PlayerPrefs.DeleteKey(DEVICE_GUEST);
+			PlayerPrefs.Save();
 		}
 
 		static void SignIn(User user)

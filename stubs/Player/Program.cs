@@ -17,6 +17,7 @@ static class Program
 		PlayerLoop.frameStep = Settings.Float("FRAME_STEP", 1f / 30f);
 		PlayerLoop.minFrameMilliseconds = Settings.Int("FRAME_MIN_MS", 0);
 		if (Settings.Get("START_GAME_SERVER", "1") == "1") StartGameServer();
+		InstallPlatform();
 
 		SceneTable.Register();
 		SceneTable.CreatePersistent();
@@ -54,6 +55,16 @@ static class Program
 		Environment.SetEnvironmentVariable("CDN_ROOT", (string)type.GetProperty("CdnRoot").GetValue(s_Server));
 	}
 	static object s_Server;
+
+	// The platform SDK's native side (GameServer.PlatformService) is the device's, whatever server it signs in to.
+	static void InstallPlatform()
+	{
+		Type service;
+		try { service = Assembly.Load("GameServer").GetType("GameServer.PlatformService"); }
+		catch (FileNotFoundException) { return; }
+		if (service == null || !(bool)service.GetMethod("Install").Invoke(null, null))
+			Console.Error.WriteLine("player: no platform sign-in service installed");
+	}
 }
 
 // The player's settings: player.settings (KEY=VALUE) beside the program, an environment variable of

@@ -32,7 +32,7 @@ public static class ClubInterface
 
 	/// <summary>
 	/// What a member list row's menu asks of any club's member: the member's info, the lineup
-	/// view and a friend request (withdrawing and appointing are the club house's own).
+	/// view, a friend request and a friendly match (withdrawing and appointing are the club house's own).
 	/// </summary>
 	public static void OnMemberControll(ClubMemberControllMenuType type, Club.User user)
 	{
@@ -41,6 +41,7 @@ public static class ClubInterface
 			case ClubMemberControllMenuType.Detail:			Net.GProtocol.OnSend_R_CLUB_MEMBER_INFO(user.userKey); break;
 			case ClubMemberControllMenuType.LineupView:		Singleton<DataGlobalProtocol>.Inst.OnSend_R_USER_LINEUP(user.userKey, (byte)user.divisionNo); break;
 			case ClubMemberControllMenuType.FriendRequest:	Net.GProtocol.OnSend_R_FRIEND_REQUEST(user.userName); break;
+			case ClubMemberControllMenuType.FriendVersus:	Singleton<DataGlobalProtocol>.Inst.OnSend_R_EXERCISE_INVITE_SEND(user.userKey, user.userName); break;
 		}
 	}
 

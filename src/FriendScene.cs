@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 친구 씬 : 메인 메뉴(친구)와 게임 모드(친선 대결)가 부른다. 들어오면 서버에 친구 목록을 받아
 /// 종류별(친구, 보낸 요청, 받은 요청, 추천)로 보여 주고, 이름 검색과 친구 요청, 받은 요청의 수락/거절,
-/// 보낸 요청 취소, 친구 삭제와 라인업 보기, 마일리지 보내기/받기를 한다.
+/// 보낸 요청 취소, 친구 삭제와 라인업 보기(거기서 지명 대전 신청), 마일리지 보내기/받기를 한다. 받은 지명 대전 초대는 수락 창으로 보여 준다.
 /// </summary>
 public class FriendScene : SceneRoot<FriendSceneProtocol, FriendSceneUI>
 {
@@ -27,7 +27,32 @@ public class FriendScene : SceneRoot<FriendSceneProtocol, FriendSceneUI>
 
 		listType = (subScene < 0 || (int)FriendType.Max <= subScene) ? FriendType.Accept : (FriendType)subScene;
 		Net.GProtocol.OnSend_R_FRIEND_LIST();
+		OpenInvitation();
 		return true;
+	}
+
+	/// <summary>
+	/// 받은 지명 대전 초대(친구 버튼의 표시)가 있으면 수락 창을 연다 : 수락하면 친선전의 로스터로 응하고, 거절하면 초대한 친구에게 알린다.
+	/// </summary>
+	public void OpenInvitation()
+	{
+		VersusInvitation invitation = Singleton<VersusManager>.Inst.vsInvitation;
+		if (!invitation.isActive)
+			return;
+		FriendMatchAcceptBoxUI box = FriendMatchAcceptBoxUI.Open(invitation.userName, invitation.TeamNo);
+		if (null != box)
+			box.onConfirm = OnInvitation;
+	}
+
+	void OnInvitation(bool accept)
+	{
+		VersusManager versusMgr = Singleton<VersusManager>.Inst;
+		if (accept)
+			Singleton<DataGlobalProtocol>.Inst.OnSend_R_EXERCISE_INVITE_JOIN(versusMgr.vsFriendly.playRoster);
+		else
+			Singleton<DataGlobalProtocol>.Inst.OnSend_N_EXERCISE_INVITE_DENY();
+		versusMgr.vsInvitation.Break();
+		MainBottomUI.OnActiveFriendButton(false);
 	}
 
 	/// <summary>

@@ -52,6 +52,11 @@ public class FriendSceneProtocol : SceneProtocol<FriendScene>
 			case PROTOCOL_TYPE.A_FRIEND_RECV_MILEAGE:
 				scene.OnMileage(Net.GProtocol.OnRecv_A_FRIEND_RECV_MILEAGE(reader, out giftInfo), giftInfo);
 				break;
+			case PROTOCOL_TYPE.E_EXERCISE_INVITE:
+				// 친구 씬에서 받은 지명 대전 초대는 바로 수락 창으로
+				GlobalProtocol.OnRecvMessage(pType, reader);
+				scene.OpenInvitation();
+				break;
 			default:
 				GlobalProtocol.OnRecvMessage(pType, reader);
 				break;

@@ -148,10 +148,13 @@ namespace Match
     }
 
     /// <summary>
-    /// 네트워크 경기 (대전) : 경기의 시작(Start, Intro)과 투구(E_MATCH_THROW)는 경기 서버의 메시지(MatchProtocol)가 정하고,
-    /// 이 기기의 행동(사용자와 AI 의 투구, 스윙, 수비, 주루)은 N_MATCH_* 로 서버에 보낸다.
-    /// 주 클라이언트(상대가 없어 그 팀을 AI 가 맡은 경기)는 나머지 진행(타석, 판정, 득점, 이닝, 경기 끝)을 로컬 경기처럼 하고
-    /// 타석 끝, 점수, 경기 끝을 서버에 알린다.
+    /// 네트워크 경기 (대전, 친선전) : 경기의 규칙(판정, 카운트, 주자, 이닝, 경기 끝)은 기기마다 로컬 경기처럼 돌리고,
+    /// 경기의 시작(Start, Intro)과 투구(E_MATCH_THROW)는 경기 서버의 메시지(MatchProtocol)가 정한다.
+    /// 이 기기가 맡은 팀(사용자의 팀, 상대가 없으면 AI 가 맡은 그 팀)의 행동(투구, 스윙, 판정, 주루)은 N_MATCH_* 로 서버에 보내고,
+    /// 상대 기기의 행동은 서버가 넘겨준다 (상대가 친 투구의 판정도 상대 기기가 알린다).
+    /// 플레이가 끝나면 타석이 끝났는지(끝났으면 수비 쪽은 타자의 결과도)를 서버에 알리고 기다린다 : 모두의 플레이가 끝나면 서버가
+    /// 다음 투구(E_MATCH_PREPARE2THROW)나 타석의 끝(점수가 났으면 E_MATCH_GAME_SCORE, 아니면 E_MATCH_STATUS TurnEnd)을 보낸다.
+    /// 점수는 서버가 센 것이다.
     /// </summary>
     public class NetworkModule : LocalModule
     {
@@ -159,8 +162,8 @@ namespace Match
 
         MatchProtocol matchProtocol { get { return Instance.matchProtocol; } }
 
-        // 서버에 알린 점수
-        int sentAwayScore, sentHomeScore;
+        // 이번 플레이의 끝을 서버에 알렸다
+        bool playEndSent;
 
         protected override void OnEnter(StateType state)
         {
@@ -173,14 +176,19 @@ namespace Match
                     return;
 
                 case StateType.ThrowWait:
-                    // 고른 투구(수비 쪽)와 주자의 도루(공격 쪽) : 서버가 둘을 합친 투구로 던지기를 시작한다.
-                    matchProtocol.OnSend_N_MATCH_PREPARE2THROW_PITCHER_COMPLETE();
-                    matchProtocol.OnSend_N_MATCH_PREPARE2THROW_BATTER_COMPLETE();
+                    // 고른 투구(수비 쪽) : 서버가 상대 기기의 도루(E_MATCH_PREPARE2THROW_PITCHER_COMPLETE 의 답)와 합친 투구로 던지기를 시작한다.
+                    // 공격 쪽도 이 기기가 맡으면 도루도 보낸다.
+                    if (gameMgr.defenseTeam.isControl || gameMgr.defenseTeam.isAI)
+                    {
+                        matchProtocol.OnSend_N_MATCH_PREPARE2THROW_PITCHER_COMPLETE();
+                        matchProtocol.OnSend_N_MATCH_PREPARE2THROW_BATTER_COMPLETE();
+                    }
                     return;
-            }
 
-            if (!gameInfo.mainClient)
-                return;
+                case StateType.ThrowStart:
+                    playEndSent = false;
+                    break;
+            }
 
             base.OnEnter(state);
 
@@ -190,13 +198,8 @@ namespace Match
                     // 치지 않은 투구의 판정
                     matchProtocol.OnSend_N_MATCH_THROWEND();
                     break;
-                case StateType.Score:
-                    SendScore();
-                    break;
-                case StateType.TurnEnd:
                 case StateType.GameEnd:
-                    SendScore();
-                    matchProtocol.OnSend_N_MATCH_STATUS(state == StateType.TurnEnd ? MatchStatus.TurnEnd : MatchStatus.End);
+                    matchProtocol.OnSend_N_MATCH_STATUS(MatchStatus.End);
                     break;
             }
         }
@@ -213,22 +216,35 @@ namespace Match
                     if (gameMgr.GetNextGameState() == StateType.ThrowStart)
                         PrepareThrow();
                     return;
+                case StateType.Throw:
+                    // 상대 기기의 타자가 치지 않은 투구의 판정은 그 기기가 알린다 (E_MATCH_THROWEND).
+                    if (!gameMgr.attackTeam.isControl && !gameMgr.attackTeam.isAI && gameMgr.ballMgr.isPitchEnd && !gameInfo.isHit)
+                        return;
+                    break;
+                case StateType.HomeRun:
+                    if (stateTime > STAGE_TIME)
+                        OnPlayEnd(true);
+                    return;
             }
 
-            if (gameInfo.mainClient)
-                base.OnUpdate(state);
+            base.OnUpdate(state);
         }
 
         /// <summary>
-        /// 이 기기가 센 점수가 서버에 알린 것과 다르면 알린다.
+        /// 플레이가 끝났다 : 타석이 끝났으면 수비 쪽이 타자의 결과를 보내고, 서버에 알린 뒤 서버의 답을 기다린다.
         /// </summary>
-        void SendScore()
+        protected override void OnPlayEnd(bool turnOver)
         {
-            if (gameInfo.awayScore == sentAwayScore && gameInfo.homeScore == sentHomeScore)
+            if (playEndSent)
                 return;
-            sentAwayScore = gameInfo.awayScore;
-            sentHomeScore = gameInfo.homeScore;
-            matchProtocol.OnSend_N_MATCH_GAME_SCORE();
+            playEndSent = true;
+            if (turnOver)
+            {
+                gameMgr.sendSituation.Initialize();
+                GameRecorder.OnSituation(gameMgr.attackTeam.curBatter, GetAtBatResult(), gameMgr.sendSituation);
+                matchProtocol.OnSend_N_MATCH_SITUATION();
+            }
+            matchProtocol.OnSend_N_MATCH_STATUS(turnOver ? MatchStatus.TurnEnd : MatchStatus.InPlayEnd);
         }
     }
 
@@ -453,7 +469,7 @@ namespace Match
                 case StateType.ControlEnd:
                     // 볼넷, 사구로 밀려 가는 주자(밀어내기 득점)와 도루하는 주자가 멈출 때까지
                     if (stateTime > STAGE_TIME && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd())
-                        gameMgr.SetGameState(IsTurnOver() ? StateType.TurnEnd : StateType.Wait);
+                        OnPlayEnd(IsTurnOver());
                     break;
 
                 case StateType.TurnEnd:
@@ -466,6 +482,14 @@ namespace Match
                         gameMgr.SetGameState(StateType.GameExit);
                     break;
             }
+        }
+
+        /// <summary>
+        /// 플레이가 끝났다 : 타석이 끝났으면 TurnEnd, 아니면 다음 투구.
+        /// </summary>
+        protected virtual void OnPlayEnd(bool turnOver)
+        {
+            gameMgr.SetGameState(turnOver ? StateType.TurnEnd : StateType.Wait);
         }
 
         /// <summary>
@@ -585,6 +609,12 @@ namespace Match
         /// </summary>
         protected void CountRuns()
         {
+            // 네트워크 경기의 점수는 경기 서버가 센다 (E_MATCH_GAME_SCORE)
+            if (gameMgr.isNetworkGame)
+            {
+                gameMgr.gameInterface.OnRefreshScoreBoard();
+                return;
+            }
             AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
             // 홈런은 타자와 누상의 주자가 모두 들어온다. 볼넷, 사구는 밀려서 홈이 주어진 주자가 들어온다.
             bool homerun = gameInfo.hitResult == HitResult.Homerun;

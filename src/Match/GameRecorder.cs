@@ -251,9 +251,9 @@ namespace Match
         }
 
         /// <summary>
-        /// 경기 상황 하나 (타석의 결과, 도루) : 경기 상황 목록에 적는다 (이어하기, 상황 보기, 투수 회복이 읽는다)
+        /// 경기 상황 하나 (타석의 결과, 도루) : 경기 상황 목록에 적는다 (이어하기, 상황 보기, 투수 회복이 읽는다). 목록을 주면 그 목록에 (경기 서버에 보낼 것)
         /// </summary>
-        public static void OnSituation(Player player, GameSituationType situation)
+        public static void OnSituation(Player player, GameSituationType situation, GameSituation situations = null)
         {
             if (inst == null || inst.gameMgr == null || inst.gameMgr.gameSituation == null || player == null)
                 return;
@@ -266,7 +266,7 @@ namespace Match
             info.situation = situation;
             info.position = player.position;
             info.overall = player.gameOverall;
-            inst.gameMgr.gameSituation.Happend(info);
+            (situations ?? inst.gameMgr.gameSituation).Happend(info);
         }
 
         /// <summary>

@@ -1057,9 +1057,9 @@ namespace Match
                 writer.Serialize((byte)0);
 
                 // Nine actions, then nine reach times, are written for positions ePP_P through
-                // ePP_CF in order. The receiver stores them by index 0 to 8. Fielders covering a
+                // ePP_RF in order. The receiver stores them by index 0 to 8. Fielders covering a
                 // base, and empty positions, are sent as 0.
-                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_CF; ePos++)
+                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_RF; ePos++)
                 {
                     DefenseAI defenseCheck = gameMgr.defenseAIMgr.GetDefensePlayer(ePos);
                     if (defenseCheck == null || defenseCheck.IsBaseCoveringAction() == true)
@@ -1071,7 +1071,7 @@ namespace Match
                         writer.Serialize((byte)defenseCheck.CurAction);
                     }
                 }
-                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_CF; ePos++)
+                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_RF; ePos++)
                 {
                     DefenseAI defenseCheck = gameMgr.defenseAIMgr.GetDefensePlayer(ePos);
                     if (defenseCheck == null || defenseCheck.IsBaseCoveringAction() == true)
@@ -1116,7 +1116,7 @@ namespace Match
                     writer.Serialize((byte)gameMgr.defenseAIMgr.FumblePlayer);
                 }
 
-                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_CF; ePos++)
+                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_RF; ePos++)
                 {
                     DefenseAI defesneCheck = gameMgr.defenseAIMgr.GetDefensePlayer(ePos);
                     if (defesneCheck == null || defesneCheck.IsBaseCoveringAction() == true)
@@ -1128,7 +1128,7 @@ namespace Match
                         writer.Serialize((byte)defesneCheck.CurAction);
                     }
                 }
-                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_CF; ePos++)
+                for (E_PLAYER_POSITION ePos = E_PLAYER_POSITION.ePP_P; ePos <= E_PLAYER_POSITION.ePP_RF; ePos++)
                 {
                     DefenseAI defesneCheck = gameMgr.defenseAIMgr.GetDefensePlayer(ePos);
                     if (defesneCheck == null || defesneCheck.IsBaseCoveringAction() == true)
@@ -2074,25 +2074,6 @@ namespace Match
             gameInfo.gameScore.homeRecord.SetBalls(homeWalks);
             gameInfo.gameScore.homeRecord.SetErrors(homeErrors);
 
-        }
-
-        /// <summary>
-        /// The score as the main client counted it: that client plays the rules of both teams, and
-        /// the server takes the match's score from it and passes it to the room.
-        /// </summary>
-        public void OnSend_N_MATCH_GAME_SCORE()
-        {
-            if (!gameInfo.mainClient)
-            {
-                return;
-            }
-            Debug.Log("Send - " + PROTOCOL_TYPE_AX.N_MATCH_GAME_SCORE);
-
-            PacketWriter writer = netMgr.PacketEx(PROTOCOL_TYPE_AX.N_MATCH_GAME_SCORE);
-            writer.Serialize((byte)gameInfo.awayScore);
-            writer.Serialize((byte)gameInfo.homeScore);
-
-            writer.SendPacketAx();
         }
 
         /// <summary>

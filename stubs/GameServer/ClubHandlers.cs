@@ -439,7 +439,7 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(c.key).Byte(c.members.Count);
 			foreach (ClubMember m in c.members)
 			{
-				bool online = m.account != null && m.account == session.account;
+				bool online = m.account != null && SessionOf(m.account) != null;
 				w.Int(m.userKey).Byte(0).Str(m.name).Byte(m.teamNo).Byte(m.auth).Byte(m.nation);
 				w.Long(m.accExp).Long(m.weekExp).Int(m.joinTime).Bool(online).Int(online ? 0 : 3600).Byte(m.overall);
 			}
@@ -1096,6 +1096,7 @@ namespace GameServer
 			for (int i = 0; i < top.Count; i++)
 				WriteRanker(w, top[i], i + 1);
 			session.Send(PROTOCOL_TYPE.A_VERSUS_INFO, w, enc);
+			SendFriendlyMatching(session, enc);
 		}
 
 		/// <summary>

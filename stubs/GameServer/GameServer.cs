@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -34,6 +35,7 @@ namespace GameServer
 		HttpListener m_Http;
 		CancellationTokenSource m_Stop;
 		readonly List<TcpClient> m_Clients = new List<TcpClient>();
+		readonly List<Session> m_Sessions = new List<Session>();	// the game server's links (not the match server's)
 		int m_NextUserKey = 7001;
 
 		/// <summary>Written to for every packet and error; standard error unless set.</summary>
@@ -85,6 +87,12 @@ namespace GameServer
 				}
 				return a;
 			}
+		}
+
+		/// <summary>The game server's link the account is signed in on (null: not connected).</summary>
+		Session SessionOf(Account a)
+		{
+			lock (m_Sessions) return a == null ? null : m_Sessions.LastOrDefault(s => s.account == a);
 		}
 
 		#region Start / Stop
@@ -151,10 +159,13 @@ namespace GameServer
 
 		void Serve(TcpClient client, Dictionary<ushort, Handler> handlers)
 		{
+			Session session = null;
 			try
 			{
 				// Inside the try: a Stop that closes the link before this thread starts ends it quietly.
-				Session session = new Session(client.GetStream());
+				session = new Session(client.GetStream());
+				if (handlers == m_Handlers)
+					lock (m_Sessions) m_Sessions.Add(session);
 				ushort type;
 				byte enc;
 				byte[] body;
@@ -170,6 +181,7 @@ namespace GameServer
 			{
 				client.Close();
 				lock (m_Clients) m_Clients.Remove(client);
+				lock (m_Sessions) m_Sessions.Remove(session);
 			}
 		}
 

@@ -126,6 +126,7 @@ namespace GameServer
 			Account a = GetAccount(userID);
 			session.account = a;
 			a.ticket = NewTicket();
+			a.platformUID = platformUID;
 
 			BodyWriter w = new BodyWriter();
 			w.Byte(LOGIN_OK);

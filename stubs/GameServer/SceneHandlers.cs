@@ -96,7 +96,7 @@ namespace GameServer
 				w.Int(i + 1);
 				WriteShort(w, f);
 				w.Byte(me.mileageSentToday.Contains(f) ? 0 : 1).Byte(me.mileageFrom.Contains(f) ? 1 : 0);
-				w.Int(0).Byte(0).Int(f.clubKey).Str(string.Empty).Int(0);
+				w.Int(0).Byte(SessionOf(f) != null ? 1 : 0).Int(f.clubKey).Str(string.Empty).Int(0);	// online
 			}
 			w.Byte(me.friendRequests.Count);
 			foreach (Account a in me.friendRequests) WriteShort(w, a);
@@ -163,7 +163,7 @@ namespace GameServer
 				f.friends.Add(me);
 				w.Byte(FRIEND_OK).Int(me.friends.Count);
 				WriteShort(w, f);
-				w.Int(0).Byte(0).Int(f.clubKey).Str(string.Empty).Int(0);
+				w.Int(0).Byte(SessionOf(f) != null ? 1 : 0).Int(f.clubKey).Str(string.Empty).Int(0);	// online
 			}
 			session.Send(PROTOCOL_TYPE.A_FRIEND_CONFIRM, w);
 		}

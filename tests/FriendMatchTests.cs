@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The friendly match (지명 대전) between the test's own client and a friend's device beside it: the
+// invitation from the friend list, its refusals, the accepted match joined by both on the match server.
+public class FriendMatchTests : OnlineTest
+{
+	public FriendMatchTests() : base(typeof(FriendScene), typeof(VersusScene), typeof(GamePlayScene)) { }
+
+	// A friend's device: a link of its own to the game server (or its match server) on which the
+	// test signs the friend in and sends and reads the packets the friend's client would.
+	sealed class FriendDevice : IDisposable
+	{
+		readonly TcpClient link;
+		readonly GameServer.Session session;
+		readonly ConcurrentQueue<Tuple<ushort, byte[]>> received = new ConcurrentQueue<Tuple<ushort, byte[]>>();
+
+		public FriendDevice(int port)
+		{
+			link = new TcpClient("127.0.0.1", port);
+			session = new GameServer.Session(link.GetStream());
+			new Thread(() =>
+			{
+				ushort type; byte enc; byte[] body;
+				try { while (session.Read(out type, out enc, out body)) received.Enqueue(Tuple.Create(type, body)); }
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+		}
+
+		public void SignIn(string userID, string platformUID)
+		{
+			GameServer.BodyWriter w = new GameServer.BodyWriter().StrA(userID).StrA("token").StrA(platformUID).StrA("1.0.0").Byte(0);
+			w.StrA("").StrA("model").StrA("127.0.0.1").Byte(0).Byte(1).Bool(false).Double(0).StrA("tblcrc32");
+			Send((ushort)PROTOCOL_TYPE.R_GAMEACCOUNT_LOGIN, w);
+			Expect((ushort)PROTOCOL_TYPE.A_GAMEACCOUNT_LOGIN);
+		}
+
+		public void Send(ushort type, GameServer.BodyWriter body) { session.Send(type, body.ToArray()); }
+
+		// The next packet of that type (those before it are passed over), the game's frames running meanwhile.
+		public GameServer.BodyReader Expect(ushort type)
+		{
+			Tuple<ushort, byte[]> packet = null;
+			Assert.True(PlayerLoop.RunUntil(() => received.TryDequeue(out packet) && packet.Item1 == type, 30f), "no " + type);
+			return new GameServer.BodyReader(packet.Item2);
+		}
+
+		public void Dispose() { link.Close(); }
+	}
+
+	static bool isInviteBoxOpen { get { FriendMatchInviteBoxUI box = MainUI.GetUI<FriendMatchInviteBoxUI>(UI.FriendMatchInviteBoxUI); return box != null && box.isActive; } }
+
+	// The user signed in and the account of the other device's user its friend.
+	GameServer.Account Befriend(string friendID, out GameServer.Account friend)
+	{
+		GameServer.Account me = Login();
+		friend = server.GetAccount(friendID);
+		me.friends.Add(friend);
+		friend.friends.Add(me);
+		return me;
+	}
+
+	static void OpenFriendList()
+	{
+		AppScene.Load(SceneType.FriendScene, 0);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Friend_0") != null, 30f));
+	}
+
+	// The friend list's row of the friend, its lineup view and there the friendly match button.
+	static void InviteFromFriendList()
+	{
+		Click("Friend_0");
+		UnityEngine.Object.FindObjectOfType<FriendSceneUI>().OnClick_Confirm();
+		Assert.True(PlayerLoop.RunUntil(() => UserLineupViewBoxUI.Refresh() != null, 30f));
+		UserLineupViewBoxUI.Refresh().OnClickFriendSendVersus();
+	}
+
+	[Fact]
+	public void AFriendIsAskedFromTheFriendListARefusalAndAFriendGoneAreToldTheInviter()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		GameServer.Account friend;
+		GameServer.Account me = Befriend("friend-device", out friend);
+
+		using (FriendDevice device = new FriendDevice(server.Port))
+		{
+			device.SignIn("friend-device", "friend-uid");
+			OpenFriendList();
+			InviteFromFriendList();
+			GameServer.BodyReader invite = device.Expect((ushort)PROTOCOL_TYPE.E_EXERCISE_INVITE);
+			uint exerciseID = invite.UInt();
+			Assert.Equal(me.teamName, invite.Str());
+			Assert.True(PlayerLoop.RunUntil(() => isInviteBoxOpen, 10f));
+
+			// The friend refuses: the inviter's box closes and it is told.
+			device.Send((ushort)PROTOCOL_TYPE.N_EXERCISE_INVITE_DENY, new GameServer.BodyWriter().UInt(exerciseID));
+			Assert.True(PlayerLoop.RunUntil(() => !isInviteBoxOpen && MessageUI.main != null && MessageUI.main.message == Manage.Utility.GetString(912230), 10f));
+
+			// The friend list saw the friend connected, then the friend leaves before the button is pressed.
+			UserLineupViewBoxUI.Refresh().Shuts();
+			OpenFriendList();
+			Assert.Contains(" on", GameObject.Find("Friend_0").GetComponent<UILabel>().text);
+		}
+		PlayerLoop.RunFor(1f);
+		InviteFromFriendList();
+		Assert.True(PlayerLoop.RunUntil(() => MessageUI.main.message == Manage.Utility.GetString(912208), 10f));
+		Assert.False(isInviteBoxOpen);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The friend who asked is at home and pitches first: its pitch, this client's batter judges it,
+	// and the next pitch comes once both devices' play is over.
+	[Fact]
+	public void AnInvitationIsAcceptedInTheFriendSceneAndTheMatchIsPlayedByBothUsers()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		GameServer.Account host;
+		GameServer.Account me = Befriend("host-device", out host);
+		AppScene.Load(SceneType.FriendScene, 0);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
+
+		using (FriendDevice device = new FriendDevice(server.Port))
+		{
+			device.SignIn("host-device", "host-uid");
+			device.Send((ushort)PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND, new GameServer.BodyWriter().Int(me.userKey));
+			Assert.Equal(GameServer.GameServer.EXERCISE_OK, device.Expect((ushort)PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND).Byte());
+			FriendMatchAcceptBoxUI box = null;
+			Assert.True(PlayerLoop.RunUntil(() => (box = MainUI.GetUI<FriendMatchAcceptBoxUI>(UI.FriendMatchAcceptBoxUI)) != null && box.isActive, 10f));
+			Assert.Contains(Manage.Utility.GetStringFormat(912216, new object[] { host.teamName }), box.GetComponentsInChildren<UILabel>().Select(l => l.text));
+			box.OnAccept();
+
+			// Both are told their side; this client waits in the versus scene for the friendly match and joins it.
+			Assert.Equal(1, device.Expect((ushort)PROTOCOL_TYPE.E_EXERCISE_INFO).Byte());
+			VersusManager versus = Singleton<VersusManager>.Inst;
+			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.status == Versus.eStatus.FriendlyWait && versus.matchID != 0, 30f));
+			Assert.Equal(Versus.eModeType.Friendly, versus.curModeType);
+
+			using (FriendDevice match = new FriendDevice(server.MatchPort))
+			{
+				ushort ax(PROTOCOL_TYPE_AX t) { return (ushort)t; }
+				match.Send(ax(PROTOCOL_TYPE_AX.R_USER_JOIN), new GameServer.BodyWriter().UInt(versus.matchID).StrA("host-uid").StrA("1.0.0").Byte(0));
+				Assert.Equal(0, match.Expect(ax(PROTOCOL_TYPE_AX.A_USER_JOIN)).Byte());
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.Ready));
+				match.Send(ax(PROTOCOL_TYPE_AX.N_PLAYER_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchPlayerStatus.Play));
+				match.Expect(ax(PROTOCOL_TYPE_AX.E_PLAYER_STATUS));
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.Start));
+
+				Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.PitchAndSteal, 60f));
+				Match.GameManager m = Match.Instance.gameMgr;
+				Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
+				Assert.False(m.gameInfo.mainClient);
+				Assert.True(m.awayTeam.isControl && m.attackTeam == m.awayTeam);
+				Assert.False(m.homeTeam.isControl || m.homeTeam.isAI);
+				Assert.Equal(host.teamName, m.homeTeam.teamName);
+
+				// The host's pitch, as its client works it out (the pitcher's first pitch type), at the zone's middle.
+				Match.GameInfo g = m.gameInfo;
+				g.pitchID = 0;
+				m.OnSelectPitchType();
+				GameServer.BodyWriter pitch = new GameServer.BodyWriter().Int(g.pitchID);
+				foreach (float f in new[] { g.ballSpeed, g.ballMovement, g.releaseRate, g.throwForce, 0f, 0f })
+					pitch.Int(System.BitConverter.SingleToInt32Bits(f));
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_PREPARE2THROW_PITCHER_COMPLETE), pitch.Byte((int)Match.PitchRelease.Normal).Byte((int)Match.BaseType.Max).Bool(false));
+				match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROW));
+
+				// This client's batter takes it and judges it; it waits for the host's play to be over too.
+				Match.HitResult called = (Match.HitResult)match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND)).Byte();
+				Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.InPlayEnd, 30f));
+				Assert.Equal(called == Match.HitResult.Strike ? 1 : 0, g.strikeCount);
+				Assert.Equal(1, g.strikeCount + g.ballCount);
+				Assert.False(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 2f));
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.InPlayEnd));
+				Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 10f));
+
+				// The pause popup's exit leaves the match for the versus scene.
+				m.gameInterface.OnGameExit(Match.GameMode.Versus, m.curModuleType);
+				Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene, 30f));
+			}
+		}
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+}

@@ -140,7 +140,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The invitation accepted: a friendly match of one inning, the inviter at home and the friend
+		/// The invitation accepted: a friendly match (set to the friendly mode's one inning), the inviter at home and the friend
 		/// away, each told its side and both teams (E_EXERCISE_INFO); it is played on the match server.
 		/// </summary>
 		void OnExerciseJoin(Session session, BodyReader body, byte enc)

@@ -31,8 +31,9 @@ public class SeasonMainScene : SeasonSubScene
 		}
 
 		// 이번 라운드의 유저 경기를 미리 편성해 둔다(자동 진행도 이 편성으로 경기를 요청한다).
+		// 올스타전은 올스타 팀을 꾸리며 편성한다(SeasonScene.OnAllStarBreak).
 		Season.MatchPlay userMatch = seasonMgr.GetUserMatchPlay();
-		if (null != userMatch && !userMatch.IsExitsResult())
+		if (null != userMatch && !userMatch.IsExitsResult() && !userMatch.isAllStar)
 			matchStart.Apply(scene);
 
 		RefreshMatchSchduleUI();
@@ -43,8 +44,11 @@ public class SeasonMainScene : SeasonSubScene
 			sceneProtocol.OnSend_R_SEASON_ROUND();
 		}
 
+		// 시즌 미션: 처음에 목록을 받고, 그 뒤로는 경기 결과가 알려 준 달성을 반영한다.
 		if (!seasonMgr.missionMgr.isValid)
 			sceneProtocol.OnSend_R_SEASON_MISSION_LIST();
+		else
+			RefreshSeasonMissionUI();
 
 		// 경기 중에 나갔던 시즌은 그 경기를 이어서 불러온다.
 		if (seasonMgr.seasonInfo.isMatchPlaying)

@@ -14,6 +14,9 @@ public class EngineRuntimeTests
 {
 	class Host : MonoBehaviour { }
 
+	// Each test starts on an empty player (no objects of an earlier test's match still playing).
+	public EngineRuntimeTests() { PlayerLoop.Reset(); }
+
 	static int FreePort()
 	{
 		var l = new TcpListener(IPAddress.Loopback, 0);
@@ -90,11 +93,10 @@ public class EngineRuntimeTests
 	}
 
 	// The game mode screen as its prefab loads has a card per mode (GameModeSelectUI.BTN) and each
-	// card its description rows: opening the screen indexes them all (it threw on the empty arrays).
+	// card its description rows: opening the screen indexes them all.
 	[Fact]
 	public void GameModeScreenOpensWithACardPerMode()
 	{
-		PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
 		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("GameMode/GameModeSelectUI"));
 		GameModeSelectUI ui = go.GetComponent<GameModeSelectUI>();
@@ -103,11 +105,10 @@ public class EngineRuntimeTests
 	}
 
 	// The equipment combine screen as its prefab loads: a piece picked in its list goes into the first
-	// of the three material slots, the other two stay empty (the slots the class sized itself were null).
+	// of the three material slots, the other two stay empty.
 	[Fact]
 	public void CombineScreenPutsAPickedPieceInTheFirstMaterialSlot()
 	{
-		PlayerLoop.Reset();
 		Assert.True(AppData.Initialize());
 		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("EquipCombineUI"));
 		EquipCombineUI ui = go.GetComponent<EquipCombineUI>();

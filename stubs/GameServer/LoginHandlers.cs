@@ -132,6 +132,7 @@ namespace GameServer
 			session.account = a;
 			a.pid = platformUID;
 			a.ticket = NewTicket();
+			a.platformUID = platformUID;
 
 			BodyWriter w = new BodyWriter();
 			w.Byte(LOGIN_OK);

@@ -56,7 +56,6 @@ namespace GameServer
 		}
 
 		public int Port { get { return m_Port; } }
-		public int CdnPort { get { return m_CdnPort; } }
 		/// <summary>The CDN root the client's CDN check is pointed at.</summary>
 		public string CdnRoot { get { return string.Format("http://127.0.0.1:{0}", m_CdnPort); } }
 

@@ -14,7 +14,7 @@ namespace GameServer
 		const int HOF_REWARD_RANK = 3;		// the ranks of a record kind that earn the weekly reward
 
 		// HallofFameManager.TYPE of the client
-		const byte HOF_DAILY = 0, HOF_TOTAL = 1, HOF_WEEKLY = 2;
+		const byte HOF_TOTAL = 1;
 
 		// A_COLLECTION_REWARD result codes
 		const byte COLLECTION_OK = 0;
@@ -41,7 +41,7 @@ namespace GameServer
 		// item and its count. A free spin is a gold one.
 		const int ROULETTE_INDEX = 1;
 		const int ROULETTE_FREE_PER_DAY = 1;
-		const byte ROULETTE_GOLD = 0, ROULETTE_CASH = 1;
+		const byte ROULETTE_GOLD = 0;
 		static readonly int[][] ROULETTE_COUNTS =
 		{
 			new[] { 100, 200, 300, 500, 1000, 2000, 3000, 5000 },

@@ -23,9 +23,7 @@ namespace GameServer
 		const int PLATFORM_RECONNECT = 10000;
 
 		// GPConstants.EBillingState of the client.
-		public const int BILLING_CANCELED = -2;
 		public const int BILLING_FAILED = -1;
-		public const int BILLING_SUCCESSED = 0;
 
 		/// <summary>What a purchase answers: unpaid unless a test sets otherwise.</summary>
 		public static int BillingAnswer = BILLING_FAILED;

@@ -57,7 +57,6 @@ namespace GameServer
 			public int playerID;
 			public int enchant;
 			public bool isUser;
-			public int totalHR;
 		}
 
 		class DerbyState

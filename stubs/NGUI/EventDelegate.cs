@@ -18,8 +18,6 @@ public class EventDelegate
 		public Type expectedType = typeof(void);
 
 		public Parameter() { }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object val) { mValue = val; }
 
 		public object value
 		{
@@ -38,7 +36,6 @@ public class EventDelegate
 			}
 			set { mValue = value; }
 		}
-		public Type type => mValue != null ? mValue.GetType() : (obj != null ? obj.GetType() : typeof(void));
 	}
 
 	[SerializeField] MonoBehaviour mTarget;
@@ -52,8 +49,6 @@ public class EventDelegate
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get => mTarget; set { mTarget = value; mCachedCallback = null; } }
-	public string methodName { get => mMethodName; set { mMethodName = value; mCachedCallback = null; } }
 	public Parameter[] parameters
 	{
 		get
@@ -181,12 +176,6 @@ public class EventDelegate
 		list.Add(del);
 		return del;
 	}
-	public static void Set(List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
-	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback) => Add(list, callback, false);
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -217,13 +206,6 @@ public class EventDelegate
 		if (list == null) return false;
 		for (int i = 0; i < list.Count; i++)
 			if (list[i] != null && list[i].Matches(callback)) { list.RemoveAt(i); return true; }
-		return false;
-	}
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
 		return false;
 	}
 }

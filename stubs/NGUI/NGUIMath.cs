@@ -14,7 +14,6 @@ public static class NGUIMath
 		return v;
 	}
 
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans) => CalculateRelativeWidgetBounds(trans, trans, false);
 	public static Bounds CalculateRelativeWidgetBounds(Transform trans, bool considerInactive) => CalculateRelativeWidgetBounds(trans, trans, considerInactive);
 
 	// The bounds of the widgets under content, in relativeTo's space.

@@ -48,12 +48,6 @@ public class UIButtonColor : UIWidgetContainer
 		if (mInitDone && mWidget != null) SetState(State.Normal, true);
 	}
 
-	protected virtual void OnHover(bool isOver)
-	{
-		if (!isEnabled) return;
-		SetState(isOver ? State.Hover : State.Normal, false);
-	}
-
 	protected virtual void OnPress(bool isPressed)
 	{
 		if (!isEnabled) return;

@@ -33,7 +33,4 @@ public class UIEventTrigger : MonoBehaviour
 
 	void OnPress(bool pressed) => Fire(pressed ? onPress : onRelease);
 	void OnClick() => Fire(onClick);
-	void OnDragStart() => Fire(onDragStart);
-	void OnDragEnd() => Fire(onDragEnd);
-	void OnDrag(Vector2 delta) => Fire(onDrag);
 }

@@ -8,7 +8,7 @@ public class UIGrid : UIWidgetContainer
 	public delegate void OnReposition();
 
 	public enum Arrangement { Horizontal, Vertical, CellSnap }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public Sorting sorting = Sorting.None;

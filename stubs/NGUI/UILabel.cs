@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None }
 
 	[SerializeField] string mText = "";
 	[SerializeField] int mFontSize = 16;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIDrawCall : MonoBehaviour
 {
-	public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
+	public enum Clipping { None = 0, SoftClip = 3 }
 }
 
 public class UIPanel : UIRect

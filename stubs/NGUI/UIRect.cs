@@ -7,7 +7,6 @@ public abstract class UIRect : MonoBehaviour
 	[Serializable]
 	public class AnchorPoint
 	{
-		public Transform target;
 		public float relative = 0f;
 		public int absolute = 0;
 

@@ -212,7 +212,4 @@ public class UIDragScrollView : MonoBehaviour
 	}
 
 	void OnPress(bool pressed) { if (scrollView != null && enabled && NGUITools.GetActive(gameObject)) scrollView.Press(pressed); }
-	void OnDrag(Vector2 delta) { if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag(); }
-	void OnScroll(float delta) { if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta); }
-	public void OnPan(Vector2 delta) { if (scrollView != null && NGUITools.GetActive(this)) scrollView.OnPan(delta); }
 }

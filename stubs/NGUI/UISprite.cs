@@ -4,14 +4,13 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Flip { Nothing, Horizontally, Vertically }
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
 	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
-	public Type type { get => mType; set { if (mType != value) { mType = value; MarkAsChanged(); } } }
 	public Flip flip { get => mFlip; set { if (mFlip != value) { mFlip = value; MarkAsChanged(); } } }
 	public float fillAmount
 	{
@@ -24,7 +23,7 @@ public abstract class UIBasicSprite : UIWidget
 public class UISpriteData
 {
 	public string name = "Sprite";
-	public int x, y, width, height;
+	public int width, height;
 	public int borderLeft, borderRight, borderTop, borderBottom;
 	public int paddingLeft, paddingRight, paddingTop, paddingBottom;
 

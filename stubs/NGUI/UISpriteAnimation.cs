@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UISpriteAnimation: steps a sprite through the atlas sprites named with a prefix, framesPerSecond a second.
+// Stand-in for NGUI's UISpriteAnimation: steps a sprite through the atlas sprites named with a prefix, mFPS frames a second.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,11 +16,6 @@ public class UISpriteAnimation : MonoBehaviour
 	[NonSerialized] protected int frameIndex = 0;
 	[NonSerialized] protected bool mActive = true;
 	[NonSerialized] protected List<string> mSpriteNames = new List<string>();
-
-	public int frames => mSpriteNames.Count;
-	public int framesPerSecond { get => mFPS; set => mFPS = value; }
-	public bool loop { get => mLoop; set => mLoop = value; }
-	public bool isPlaying => mActive;
 
 	protected virtual void Start() => RebuildSpriteList();
 
@@ -55,7 +50,4 @@ public class UISpriteAnimation : MonoBehaviour
 			if (sd != null && (string.IsNullOrEmpty(mPrefix) || sd.name.StartsWith(mPrefix))) mSpriteNames.Add(sd.name);
 		mSpriteNames.Sort(string.CompareOrdinal);
 	}
-
-	public void Play() => mActive = true;
-	public void Pause() => mActive = false;
 }

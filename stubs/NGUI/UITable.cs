@@ -7,13 +7,12 @@ public class UITable : UIWidgetContainer
 {
 	public delegate void OnReposition();
 
-	public enum Direction { Down, Up }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+	public enum Direction { Down }
+	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
 
 	public int columns = 0;
 	public Direction direction = Direction.Down;
 	public Sorting sorting = Sorting.None;
-	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 	public UIWidget.Pivot cellAlignment = UIWidget.Pivot.TopLeft;
 	public bool hideInactive = true;
 	public Vector2 padding = Vector2.zero;

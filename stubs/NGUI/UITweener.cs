@@ -38,8 +38,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public int direction => amountPerDelta < 0f ? -1 : 1;
-
 	protected virtual void Start() { DoUpdate(); }
 	protected virtual void Update() { DoUpdate(); }
 
@@ -96,9 +94,6 @@ public abstract class UITweener : MonoBehaviour
 		else Sample(mFactor, false);
 	}
 
-	public void SetOnFinished(EventDelegate.Callback del) => EventDelegate.Set(onFinished, del);
-	public void SetOnFinished(EventDelegate del) => EventDelegate.Set(onFinished, del);
-	public void AddOnFinished(EventDelegate.Callback del) => EventDelegate.Add(onFinished, del);
 	public void AddOnFinished(EventDelegate del) => EventDelegate.Add(onFinished, del);
 
 	// Applies the eased factor to the tweened value.
@@ -191,15 +186,6 @@ public class TweenAlpha : UITweener
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished) => value = Mathf.Lerp(from, to, factor);
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha, float delay = 0f)
-	{
-		TweenAlpha comp = Begin<TweenAlpha>(go, duration, delay);
-		comp.from = comp.value;
-		comp.to = alpha;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
 }
 
 public class TweenColor : UITweener
@@ -243,15 +229,6 @@ public class TweenScale : UITweener
 	public Vector3 value { get => transform.localScale; set => transform.localScale = value; }
 
 	protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
-
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
 }
 
 public class TweenPosition : UITweener
@@ -261,13 +238,4 @@ public class TweenPosition : UITweener
 	public Vector3 value { get => transform.localPosition; set => transform.localPosition = value; }
 
 	protected override void OnUpdate(float factor, bool isFinished) => value = from * (1f - factor) + to * factor;
-
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
-		comp.to = pos;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
 }

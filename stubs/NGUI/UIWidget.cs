@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIWidget: a rectangle with colour, alpha, size, pivot and depth that the UI shows.
+// Stand-in for NGUI's UIWidget: a rectangle with colour, alpha, size and pivot that the UI shows.
 using System;
 using UnityEngine;
 
@@ -11,7 +11,6 @@ public class UIWidget : UIRect
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 	public float aspectRatio = 1f;
@@ -65,12 +64,6 @@ public class UIWidget : UIRect
 			if (keepAspectRatio == AspectRatioSource.BasedOnHeight) mWidth = Mathf.RoundToInt(mHeight * aspectRatio);
 			DimensionsChanged();
 		}
-	}
-
-	public int depth
-	{
-		get => mDepth;
-		set { if (mDepth != value) { mDepth = value; mChanged = true; } }
 	}
 
 	public Vector2 localSize

@@ -8,24 +8,12 @@ namespace UnityEngine
 		public static bool isDebugBuild => true;
 		static void Write(string kind, object message) => Console.Error.WriteLine(kind + message);
 		public static void Log(object message) => Write("", message);
-		public static void Log(object message, Object context) => Write("", message);
 		public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
 		public static void LogWarning(object message) => Write("warning: ", message);
-		public static void LogWarning(object message, Object context) => Write("warning: ", message);
 		public static void LogWarningFormat(string format, params object[] args) => Write("warning: ", string.Format(format, args));
 		public static void LogError(object message) => Write("error: ", message);
-		public static void LogError(object message, Object context) => Write("error: ", message);
 		public static void LogErrorFormat(string format, params object[] args) => Write("error: ", string.Format(format, args));
 		public static void LogException(Exception exception) => Write("exception: ", exception);
-		public static void Assert(bool condition) { if (!condition) Write("assert: ", "Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) Write("assert: ", message); }
 		public static void Break() { }
-		public static void DebugBreak() { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 }

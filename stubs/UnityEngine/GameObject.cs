@@ -30,10 +30,8 @@ namespace UnityEngine
 		public Transform transform => (Transform)m_Components[0];
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf => m_ActiveSelf;
 		public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
 		public void SetActive(bool value)
 		{
@@ -84,17 +82,6 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (c is T t) list.Add(t);
 			return list.ToArray();
 		}
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponents<T>());
-		}
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Component>();
-			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
@@ -109,11 +96,6 @@ namespace UnityEngine
 			Collect(transform, includeInactive, list);
 			return list.ToArray();
 		}
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
 		static void Collect<T>(Transform t, bool includeInactive, List<T> list)
 		{
 			if (!includeInactive && !t.gameObject.activeInHierarchy) return;
@@ -127,17 +109,6 @@ namespace UnityEngine
 				foreach (Component c in t.gameObject.m_Components) if (c is T x) return x;
 			}
 			return default(T);
-		}
-		public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			var list = new List<T>();
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-				foreach (Component c in t.gameObject.m_Components) if (c is T x) list.Add(x);
-			}
-			return list.ToArray();
 		}
 	}
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Transform, the hierarchy and the local/world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -36,16 +35,7 @@ namespace UnityEngine
 			bool now = gameObject.activeInHierarchy;
 			if (was != now) UnityEngine.Runtime.Lifecycle.HierarchyActiveChanged(gameObject, now);
 		}
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			m_Parent.m_Children.Remove(this);
-			m_Parent.m_Children.Insert(Math.Max(0, Math.Min(index, m_Parent.m_Children.Count)), this);
-		}
 		public Transform GetChild(int index) => m_Children[index];
-		public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(0, this); } }
-		public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null); }
 
@@ -67,7 +57,6 @@ namespace UnityEngine
 			}
 			return cur;
 		}
-		public Transform FindChild(string n) => Find(n);
 
 		public Vector3 lossyScale => m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale);
 		public Quaternion rotation
@@ -80,11 +69,8 @@ namespace UnityEngine
 			get => m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition);
 			set => localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -98,17 +84,9 @@ namespace UnityEngine
 			return new Vector3(localScale.x != 0f ? v.x / localScale.x : 0f, localScale.y != 0f ? v.y / localScale.y : 0f, localScale.z != 0f ? v.z / localScale.z : 0f);
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public void Translate(Vector3 translation) => localPosition += localRotation * translation;
-		public void Translate(Vector3 translation, Space relativeTo) { if (relativeTo == Space.World) position += translation; else Translate(translation); }
-		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
-		public void LookAt(Transform target) => LookAt(target.position);
 
 		public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 	}
-
-	public enum Space { World, Self }
 }

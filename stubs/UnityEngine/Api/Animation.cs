@@ -5,18 +5,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+	public enum AnimationCullingType { AlwaysAnimate = 0 }
+	public enum PlayMode { StopSameLayer = 0 }
 
 	public partial class AnimationClip : Object
 	{
 		public AnimationClip() { name = ""; }
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 30f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; }
-		public bool empty => true;
 		public void SampleAnimation(GameObject go, float time) { }
 	}
 
@@ -31,7 +28,6 @@ namespace UnityEngine
 		public float weight { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length => clip != null ? clip.length : 0f;
-		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 	}
 
 	public partial class Animation : Behaviour, IEnumerable
@@ -62,11 +58,9 @@ namespace UnityEngine
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public AnimationCullingType cullingType { get; set; }
-		public bool animatePhysics { get; set; }
 
 		AnimationState Find(string name) { foreach (AnimationState s in m_States) if (s.name == name) return s; return null; }
 		public AnimationState this[string name] => Find(name);
-		public int GetClipCount() => m_States.Count;
 		public AnimationClip GetClip(string name) => Find(name)?.clip;
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -74,7 +68,6 @@ namespace UnityEngine
 			m_States.Add(new AnimationState(clip, newName) { wrapMode = clip != null ? clip.wrapMode : WrapMode.Default });
 		}
 		public void RemoveClip(string clipName) => m_States.RemoveAll(s => s.name == clipName);
-		public void RemoveClip(AnimationClip clip) => m_States.RemoveAll(s => s.clip == clip);
 
 		// What plays: the named state, or the default clip. It stays playing until stopped.
 		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.enabled) return true; return false; } }
@@ -85,7 +78,6 @@ namespace UnityEngine
 			if (clip == null && gameObject != null && gameObject.m_Placeholder) clip = new AnimationClip();
 			return clip != null ? Play(clip.name) : false;
 		}
-		public bool Play(PlayMode mode) => Play();
 		public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
 		public bool Play(string animation, PlayMode mode)
 		{
@@ -98,11 +90,7 @@ namespace UnityEngine
 			st.time = st.speed < 0f ? st.length : 0f;
 			return true;
 		}
-		public void CrossFade(string animation) => Play(animation);
-		public void CrossFade(string animation, float fadeLength) => Play(animation);
-		public AnimationState PlayQueued(string animation) { if (!isPlaying) Play(animation); return Find(animation); }
 		public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0f; } }
 		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
 		public void Rewind(string name) { AnimationState s = Find(name); if (s != null) s.time = 0f; }
 		public void Sample() { }

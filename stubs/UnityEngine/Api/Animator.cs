@@ -5,25 +5,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
-	public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-
 	public partial struct AnimatorStateInfo
 	{
-		internal int m_FullPath, m_Name, m_Tag;
+		internal int m_FullPath, m_Name;
 		internal float m_Time, m_Length, m_Speed;
 		internal bool m_Loop;
 		public int fullPathHash => m_FullPath;
-		public int shortNameHash => m_Name;
-		[Obsolete] public int nameHash => m_FullPath;
-		public int tagHash => m_Tag;
 		public float normalizedTime => m_Length > 0f ? m_Time / m_Length : 0f;
 		public float length => m_Length;
-		public float speed => m_Speed;
-		public float speedMultiplier => 1f;
-		public bool loop => m_Loop;
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_Name; }
-		public bool IsTag(string tag) => Animator.StringToHash(tag) == m_Tag;
 	}
 
 	public partial struct AnimatorClipInfo
@@ -31,19 +21,6 @@ namespace UnityEngine
 		internal AnimationClip m_Clip;
 		internal float m_Weight;
 		public AnimationClip clip => m_Clip;
-		public float weight => m_Weight;
-	}
-
-	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
-
-	public partial class AnimatorControllerParameter
-	{
-		public string name { get; set; }
-		public int nameHash => Animator.StringToHash(name);
-		public AnimatorControllerParameterType type { get; set; }
-		public float defaultFloat { get; set; }
-		public int defaultInt { get; set; }
-		public bool defaultBool { get; set; }
 	}
 
 	// Receives the state callbacks of an Animator: those of the states under the state machine it sits on
@@ -72,7 +49,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
 		public AnimatorOverrideController() { name = ""; }
-		public AnimatorOverrideController(RuntimeAnimatorController controller) : this() { runtimeAnimatorController = controller; }
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
 		// By the name of the controller's original clip.
@@ -86,11 +62,6 @@ namespace UnityEngine
 			}
 			set => m_Overrides[name] = value;
 		}
-		public AnimationClip this[AnimationClip clip]
-		{
-			get => clip == null ? null : this[clip.name];
-			set { if (clip != null) this[clip.name] = value; }
-		}
 		AnimationClip[] Originals() => runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
 		public override AnimationClip[] animationClips
 		{
@@ -103,7 +74,6 @@ namespace UnityEngine
 			}
 		}
 		internal override IEnumerable<Type> behaviourTypes => runtimeAnimatorController != null ? runtimeAnimatorController.behaviourTypes : m_BehaviourTypes;
-		public int overridesCount => Originals().Length;
 	}
 
 	public partial class Animator : Behaviour
@@ -131,20 +101,10 @@ namespace UnityEngine
 		public Animator() { Ticker.Add(this); }
 
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
-		public AnimatorCullingMode cullingMode { get; set; }
-		public AnimatorUpdateMode updateMode { get; set; }
-		public bool isInitialized => m_Controller != null;
-		public bool hasBoundPlayables => m_Controller != null;
-		public int layerCount => 1;
-		public Avatar avatar { get; set; }
-		public bool isHuman => avatar != null;
 
 		// No root motion is computed: the root stays where the object is.
 		public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
 		public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }
-		public Vector3 deltaPosition => Vector3.zero;
-		public Quaternion deltaRotation => Quaternion.identity;
 
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
@@ -177,11 +137,6 @@ namespace UnityEngine
 			return new List<Type>(a.behaviourTypes).SequenceEqual(b.behaviourTypes);
 		}
 
-		public T GetBehaviour<T>() where T : StateMachineBehaviour
-		{
-			T[] all = GetBehaviours<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
 		// A placeholder controller (no asset here) names no behaviours: it is taken to carry one of each
 		// concrete T that the game declares, as the game's controllers carry its state-machine classes.
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
@@ -217,7 +172,6 @@ namespace UnityEngine
 		// Parameters
 		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
 		public void SetFloat(int id, float value) => m_Floats[id] = value;
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(name, value);
 		public float GetFloat(string name) => GetFloat(StringToHash(name));
 		public float GetFloat(int id) => m_Floats.TryGetValue(id, out float v) ? v : 0f;
 		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
@@ -232,20 +186,11 @@ namespace UnityEngine
 		public void SetTrigger(int id) => m_Triggers.Add(id);
 		public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
 		public void ResetTrigger(int id) => m_Triggers.Remove(id);
-		public bool IsParameterControlledByCurve(string name) => false;
 
 		// States
 		public void Play(string stateName) => Play(stateName, -1, 0f);
 		public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
 		public void Play(string stateName, int layer, float normalizedTime) => Enter(stateName, StringToHash(stateName), layer, normalizedTime);
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f) => Enter(null, stateNameHash, layer, normalizedTime);
-		public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f) { Play(stateName, layer); m_StateTime = fixedTime; }
-		public void CrossFade(string stateName, float normalizedTransitionDuration) => Play(stateName, -1, 0f);
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) => Play(stateName, layer, 0f);
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset) => Play(stateName, layer, normalizedTimeOffset);
-		public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f) => Play(stateHashName, layer, normalizedTimeOffset);
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f) => PlayInFixedTime(stateName, layer, fixedTimeOffset);
-		public bool IsInTransition(int layerIndex) => false;
 		public void Rebind() { m_State = null; m_StateHash = 0; m_StateTime = 0f; m_Triggers.Clear(); m_Set.changed = false; m_Set.enteredPath = null; m_Set.entered = default(AnimatorStateInfo); }
 
 		// One frame: a state played since the last frame is entered (the behaviours hear OnStateExit of the
@@ -412,22 +357,10 @@ namespace UnityEngine
 				m_Loop = c != null && c.wrapMode == WrapMode.Loop,
 			};
 		}
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default(AnimatorStateInfo);
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
 		{
 			AnimationClip c = CurrentClip();
 			return c == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { m_Clip = c, m_Weight = 1f } };
 		}
-		public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
-		public int GetLayerIndex(string layerName) => layerName == "Base Layer" ? 0 : -1;
-		public string GetLayerName(int layerIndex) => layerIndex == 0 ? "Base Layer" : null;
-		public float GetLayerWeight(int layerIndex) => layerIndex == 0 ? 1f : 0f;
-		public void SetLayerWeight(int layerIndex, float weight) { }
-		public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
-		public void SetLookAtPosition(Vector3 lookAtPosition) { }
-		public void SetLookAtWeight(float weight) { }
 	}
-
-	public partial class Avatar : Object { }
-	public enum HumanBodyBones { Hips = 0, Spine = 7, Chest = 8, Neck = 9, Head = 10, LeftHand = 17, RightHand = 18 }
 }

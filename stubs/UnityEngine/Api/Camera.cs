@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public partial class Camera : Behaviour
 	{
 		static readonly List<WeakReference<Camera>> s_All = new List<WeakReference<Camera>>();
@@ -24,24 +22,17 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-		public static int allCamerasCount => allCameras.Length;
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main
 		{
 			get { foreach (Camera c in allCameras) if (c.gameObject.CompareTag("MainCamera")) return c; return null; }
 		}
-		public static Camera current => main;
 
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public RenderTexture targetTexture { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public Rect pixelRect
 		{
@@ -52,8 +43,6 @@ namespace UnityEngine
 		public int pixelHeight => (int)pixelRect.height;
 		float m_Aspect = -1f;
 		public float aspect { get => m_Aspect > 0f ? m_Aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); set => m_Aspect = value; }
-		public void ResetAspect() => m_Aspect = -1f;
-		public void Render() { }
 
 		// Camera space: the camera looks down its +z, left-handed, scale ignored.
 		Vector3 ToCamera(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);
@@ -77,20 +66,9 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 position) { Rect p = pixelRect; return new Vector3(p.width != 0f ? (position.x - p.x) / p.width : 0f, p.height != 0f ? (position.y - p.y) / p.height : 0f, position.z); }
 		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
 		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			if (orthographic)
-			{
-				Vector3 o = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-				return new Ray(o, transform.rotation * Vector3.forward);
-			}
-			Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			return new Ray(near, near - transform.position);
-		}
-		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+	public enum ScreenOrientation { LandscapeLeft = 3, AutoRotation = 5 }
 
 	public static partial class SleepTimeout
 	{
@@ -98,28 +76,16 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
-
-	// The player's window: a fixed landscape size that a host may change with SetResolution.
+	// The player's window: a fixed landscape size.
 	public static partial class Screen
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
-		public static float dpi => 320f;
-		public static bool fullScreen { get; set; } = true;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static bool autorotateToPortrait { get; set; }
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-		public static Rect safeArea => new Rect(0f, 0f, width, height);
-		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
 	}
 }

@@ -21,19 +21,11 @@ namespace UnityEngine
 				return s_Id;
 			}
 		}
-		public static string operatingSystem => Environment.OSVersion.ToString();
-		public static int systemMemorySize => 4096;
-		public static int graphicsMemorySize => 1024;
-		public static int processorCount => Environment.ProcessorCount;
-		public static bool supportsVibration => false;
-		public static int maxTextureSize => 4096;
 	}
 
 	public static partial class Handheld
 	{
 		public static void Vibrate() { }
-		public static void StartActivityIndicator() { }
-		public static void StopActivityIndicator() { }
 	}
 
 	// There is no Java here. A host may answer for the native classes through nativeHandler
@@ -53,13 +45,9 @@ namespace UnityEngine
 			return (T)Convert.ChangeType(v, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 		}
 		public void Call(string methodName, params object[] args) => Send(methodName, args);
-		public T Call<T>(string methodName, params object[] args) => As<T>(Send(methodName, args));
 		public void CallStatic(string methodName, params object[] args) => Send(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => As<T>(Send(methodName, args));
-		public T Get<T>(string fieldName) => As<T>(Send(fieldName, null));
-		public void Set<T>(string fieldName, T val) => Send(fieldName, new object[] { val });
 		public T GetStatic<T>(string fieldName) => As<T>(Send(fieldName, null));
-		public void SetStatic<T>(string fieldName, T val) => Send(fieldName, new object[] { val });
 		public void Dispose() { }
 	}
 

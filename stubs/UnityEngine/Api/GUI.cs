@@ -4,16 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+	public enum FontStyle { Normal = 0 }
+	public enum TextAnchor { UpperRight = 2, MiddleCenter = 4 }
 
 	public partial class Font : Object
 	{
 		public Font() { name = ""; }
-		public Font(string name) { this.name = name; }
-		public Material material { get; set; }
-		public int fontSize { get; set; }
-		public bool dynamic => true;
 	}
 
 	public partial class GUIStyleState
@@ -37,35 +33,19 @@ namespace UnityEngine
 		public bool wordWrap { get; set; }
 		public Font font { get; set; }
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
-		public static GUIStyle none => new GUIStyle();
 	}
 
 	public partial class GUISkin : Object
 	{
 		public GUIStyle label { get; set; } = new GUIStyle { name = "label" };
 		public GUIStyle button { get; set; } = new GUIStyle { name = "button", alignment = TextAnchor.MiddleCenter };
-		public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
-		public GUIStyle textField { get; set; } = new GUIStyle { name = "textfield" };
-	}
-
-	public partial class GUIContent
-	{
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
-		public string text { get; set; } = "";
 	}
 
 	public static partial class GUI
 	{
 		public static GUISkin skin { get; set; } = new GUISkin();
-		public static Color color { get; set; } = Color.white;
-		public static Color backgroundColor { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
-		public static int depth { get; set; }
-		public static void Label(Rect position, string text) => Draw("label", text);
 		public static void Label(Rect position, string text, GUIStyle style) => Draw("label", text);
-		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) => Button(position, text, null);
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Draw("button", text);
@@ -105,18 +85,11 @@ namespace UnityEngine
 			s_Pressed = null;
 			return false;
 		}
-		public static string TextField(Rect position, string text) => text;
-		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
 	public static partial class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Rect, Bounds, Ray, Plane, LayerMask, real maths.
+// Stand-in for the Unity engine: Rect, Bounds, Ray, LayerMask, real maths.
 using System;
 using System.Collections.Generic;
 
@@ -8,28 +8,18 @@ namespace UnityEngine
 	{
 		float m_X, m_Y, m_Width, m_Height;
 		public Rect(float x, float y, float width, float height) { m_X = x; m_Y = y; m_Width = width; m_Height = height; }
-		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
-		public static Rect zero => new Rect(0f, 0f, 0f, 0f);
 		public float x { get => m_X; set => m_X = value; }
 		public float y { get => m_Y; set => m_Y = value; }
 		public float width { get => m_Width; set => m_Width = value; }
 		public float height { get => m_Height; set => m_Height = value; }
-		public Vector2 position { get => new Vector2(m_X, m_Y); set { m_X = value.x; m_Y = value.y; } }
-		public Vector2 size { get => new Vector2(m_Width, m_Height); set { m_Width = value.x; m_Height = value.y; } }
-		public Vector2 center { get => new Vector2(m_X + m_Width / 2f, m_Y + m_Height / 2f); set { m_X = value.x - m_Width / 2f; m_Y = value.y - m_Height / 2f; } }
-		public Vector2 min => new Vector2(xMin, yMin);
-		public Vector2 max => new Vector2(xMax, yMax);
 		public float xMin { get => m_X; set { float old = xMax; m_X = value; m_Width = old - m_X; } }
 		public float yMin { get => m_Y; set { float old = yMax; m_Y = value; m_Height = old - m_Y; } }
 		public float xMax { get => m_Width + m_X; set => m_Width = value - m_X; }
 		public float yMax { get => m_Height + m_Y; set => m_Height = value - m_Y; }
 
-		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-		public void Set(float x, float y, float width, float height) { m_X = x; m_Y = y; m_Width = width; m_Height = height; }
 		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		public bool Contains(Vector3 point) => Contains(new Vector2(point.x, point.y));
-		public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 
 		public static bool operator ==(Rect a, Rect b) => a.m_X == b.m_X && a.m_Y == b.m_Y && a.m_Width == b.m_Width && a.m_Height == b.m_Height;
 		public static bool operator !=(Rect a, Rect b) => !(a == b);
@@ -49,11 +39,6 @@ namespace UnityEngine
 		public Vector3 min { get => m_Center - m_Extents; set => SetMinMax(value, max); }
 		public Vector3 max { get => m_Center + m_Extents; set => SetMinMax(min, value); }
 		public void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
-		public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-		public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
-		public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
 
 		// Slab test; distance along the ray to the entry point (0 when the origin is inside).
 		public bool IntersectRay(Ray ray, out float distance)
@@ -71,7 +56,6 @@ namespace UnityEngine
 			distance = tmin;
 			return true;
 		}
-		public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 		public override string ToString() => string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents);
 	}
 
@@ -85,24 +69,6 @@ namespace UnityEngine
 		public override string ToString() => string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction);
 	}
 
-	public partial struct Plane
-	{
-		Vector3 m_Normal; float m_Distance;
-		public Plane(Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot(m_Normal, inPoint); }
-		public Plane(Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
-		public Vector3 normal { get => m_Normal; set => m_Normal = value; }
-		public float distance { get => m_Distance; set => m_Distance = value; }
-		public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_Normal, point) + m_Distance;
-		public bool GetSide(Vector3 point) => GetDistanceToPoint(point) > 0f;
-		public bool Raycast(Ray ray, out float enter)
-		{
-			float vdot = Vector3.Dot(ray.direction, m_Normal), ndot = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
-			if (Mathf.Approximately(vdot, 0f)) { enter = 0f; return false; }
-			enter = ndot / vdot;
-			return enter > 0f;
-		}
-	}
-
 	public partial struct LayerMask
 	{
 		int m_Mask;
@@ -111,8 +77,6 @@ namespace UnityEngine
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
 		};
 		public int value { get => m_Mask; set => m_Mask = value; }
-		public static implicit operator int(LayerMask mask) => mask.m_Mask;
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
 		// Layers not in the table above get the next free user slot (8..31), the same one on every ask.
 		public static int NameToLayer(string layerName)
 		{
@@ -125,17 +89,6 @@ namespace UnityEngine
 				s_Layers[layerName] = next;
 				return next;
 			}
-		}
-		public static string LayerToName(int layer)
-		{
-			lock (s_Layers) foreach (var kv in s_Layers) if (kv.Value == layer) return kv.Key;
-			return "";
-		}
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l != -1) mask |= 1 << l; }
-			return mask;
 		}
 	}
 }

@@ -10,29 +10,18 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
-		public Collider collider => m_Collider;
 		public Transform transform => m_Collider != null ? m_Collider.transform : null;
 	}
 
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+	public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
 	public static partial class Physics
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, float.PositiveInfinity, DefaultRaycastLayers);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Raycast(origin, direction, out _, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 			=> SphereCast(origin, 0f, direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask);
 
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
@@ -51,17 +40,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-			=> SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask);
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			var hits = new List<RaycastHit>();
-			Ray ray = new Ray(origin, direction);
-			foreach (Collider c in Collider.Active())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Cast(ray, 0f, out RaycastHit h) && h.distance <= maxDistance) hits.Add(h);
-			return hits.ToArray();
 		}
 	}
 
@@ -85,10 +63,6 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Cast(ray, 0f, out hitInfo) && hitInfo.distance <= maxDistance;
-		public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
 
 		// Ray (radius 0) or swept sphere against this shape; the hit point lies on the shape's surface.
 		internal virtual bool Cast(Ray ray, float radius, out RaycastHit hit) { hit = default(RaycastHit); return false; }
@@ -98,18 +72,6 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-				Vector3 e = size * 0.5f;
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				return b;
-			}
-		}
 
 		internal override bool Cast(Ray ray, float radius, out RaycastHit hit)
 		{
@@ -148,7 +110,6 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		float worldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * worldRadius * 2f);
 
 		internal override bool Cast(Ray ray, float radius, out RaycastHit hit)
 		{

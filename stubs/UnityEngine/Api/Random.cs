@@ -27,8 +27,6 @@ namespace UnityEngine
 		}
 
 		public static void InitState(int seed) { s_State = Seeded(seed); }
-		[Obsolete] public static int seed { get => (int)s_State.s0; set => InitState(value); }
-		public static State state { get => s_State; set => s_State = value; }
 
 		// [0, 1] inclusive, as Unity's.
 		public static float value => (Next() & 0x7FFFFFu) / 8388607f;
@@ -44,11 +42,5 @@ namespace UnityEngine
 		{
 			get { float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
 		}
-		public static Vector3 onUnitSphere
-		{
-			get { float z = Range(-1f, 1f), a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(1f - z * z); return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z); }
-		}
-		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
 	}
 
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
 	public enum SystemLanguage
 	{
 		Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7,
@@ -36,29 +34,16 @@ namespace UnityEngine
 		// The editor on Windows by default (the back key is read there; no store market); UNITY_PLATFORM names another.
 		public static RuntimePlatform platform { get; set; } =
 			Enum.TryParse(Setting("UNITY_PLATFORM", ""), out RuntimePlatform p) ? p : RuntimePlatform.WindowsEditor;
-		public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-		public static bool isPlaying => true;
-		public static bool isFocused => true;
-		public static bool runInBackground { get; set; }
 		public static string version { get; set; } = Setting("UNITY_APP_VERSION", "1.0.0");
-		public static string unityVersion => "2017.4.0f1";
-		public static string identifier => "com.example.baseball";
-		public static string bundleIdentifier => identifier;
-		public static string productName => "Baseball";
-		public static string companyName => "Example";
 		public static int targetFrameRate { get; set; } = -1;
 		public static SystemLanguage systemLanguage { get; set; } =
 			Enum.TryParse(Setting("UNITY_LANGUAGE", ""), out SystemLanguage l) ? l : SystemLanguage.Korean;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static string dataPath => Resources.root;
-		public static string streamingAssetsPath => Path.Combine(Resources.root, "StreamingAssets");
 		// The device's own folders: one set for each checkout (named after its resources folder), so that
 		// runs from other checkouts on the machine don't see each other's files.
 		static string DeviceDir => Path.Combine(Path.GetTempPath(), "unity-player",
 			string.Concat(Path.GetFullPath(Resources.root).Select(c => char.IsLetterOrDigit(c) ? c : '_')).Trim('_'));
-		public static string temporaryCachePath => Path.Combine(DeviceDir, "cache");
 		// A folder under the temp dir (UNITY_PERSISTENT_PATH names another).
 		public static string persistentDataPath
 		{
@@ -83,8 +68,6 @@ namespace UnityEngine
 			UnityEngine.Runtime.Lifecycle.SendToAll("OnApplicationQuit");
 			PlayerPrefs.Save();
 		}
-		public static void Quit(int exitCode) => Quit();
 		public static void OpenURL(string url) { }
-		public static void ExternalCall(string functionName, params object[] args) { }
 	}
 }

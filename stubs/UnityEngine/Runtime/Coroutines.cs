@@ -97,8 +97,6 @@ namespace UnityEngine.Runtime
 			}
 		}
 
-		internal static void WhenDone(AsyncOperation op, Action<AsyncOperation> cb) => s_Completions.Add((op, cb));
-
 		internal static void Clear() { s_All.Clear(); s_Completions.Clear(); }
 	}
 
@@ -118,7 +116,6 @@ namespace UnityEngine.Runtime
 		}
 
 		internal static void Cancel(MonoBehaviour owner, string name) => s_All.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
-		internal static bool IsInvoking(MonoBehaviour owner, string name) => s_All.Exists(e => e.owner == (object)owner && (name == null || e.name == name));
 
 		internal static void Run()
 		{

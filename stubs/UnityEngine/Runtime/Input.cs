@@ -1,23 +1,15 @@
 // Stand-in for the Unity engine: Input, fed by the player's commands (no device here).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-	public enum TouchType { Direct = 0, Indirect = 1, Stylus = 2 }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 rawPosition { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public TouchType type { get; set; }
-		public float pressure { get; set; }
 	}
 
 	public enum KeyCode
@@ -38,37 +30,18 @@ namespace UnityEngine
 		static readonly List<Touch> s_Touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get; set; }
-		public static Vector2 mouseScrollDelta { get; set; }
-		public static bool mousePresent => true;
-		public static bool touchSupported => false;
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static int touchCount => s_Touches.Count;
-		public static Touch[] touches => s_Touches.ToArray();
 		public static Touch GetTouch(int index) => s_Touches[index];
-		public static bool anyKey => s_Held.Count > 0;
-		public static bool anyKeyDown => s_Down.Count > 0;
-		public static string inputString { get; set; } = "";
-		public static Vector3 acceleration => new Vector3(0f, 0f, -1f);
 		public static bool GetKey(KeyCode key) => s_Held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
-		public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKey(k);
-		public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k);
-		public static bool GetKeyUp(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k);
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static bool GetButton(string name) => false;
-		public static bool GetButtonDown(string name) => false;
-		public static bool GetButtonUp(string name) => false;
-		public static float GetAxis(string name) => 0f;
-		public static float GetAxisRaw(string name) => 0f;
 		public static void ResetInputAxes() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); }
 
 		// The player's commands: a key (or mouse button) goes down now and up at the end of the next frame.
 		public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); s_Release.Add(key); }
-		public static void SetTouches(params Touch[] touches) { s_Touches.Clear(); s_Touches.AddRange(touches); }
 
 		static readonly HashSet<KeyCode> s_Release = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_ReleaseNext = new HashSet<KeyCode>();

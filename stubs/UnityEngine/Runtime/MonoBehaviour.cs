@@ -10,8 +10,6 @@ namespace UnityEngine
 	{
 		internal bool m_Awoken, m_Started, m_OnEnabled;
 
-		public bool useGUILayout { get; set; } = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -22,16 +20,12 @@ namespace UnityEngine
 			return r is IEnumerator e ? Coroutines.Start(this, e, methodName) : null;
 		}
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.m_Routine == routine);
-		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_MethodName == methodName);
 		public void StopAllCoroutines() => Coroutines.StopAll(this);
 
 		public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Invokes.Cancel(this, null);
 		public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-		public bool IsInvoking() => Invokes.IsInvoking(this, null);
-		public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
 
 		public static void print(object message) => Debug.Log(message);
 	}
@@ -57,7 +51,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -71,7 +64,6 @@ namespace UnityEngine
 	{
 		float m_Until = -1f;
 		public float waitTime { get; set; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
 		public override bool keepWaiting
 		{
 			get
@@ -88,14 +80,12 @@ namespace UnityEngine
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		readonly Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
 		public override bool keepWaiting => !m_Predicate();
 	}
 
 	public sealed class WaitWhile : CustomYieldInstruction
 	{
 		readonly Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
 		public override bool keepWaiting => m_Predicate();
 	}
 
@@ -106,21 +96,8 @@ namespace UnityEngine
 		internal bool m_Done;
 		internal Action m_OnActivate;
 		public bool isDone => m_Done || (m_IsDone != null && m_IsDone() && (allowSceneActivation || m_OnActivate == null));
-		public float progress => isDone ? 1f : (m_Progress != null ? m_Progress() : 0f);
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed
-		{
-			add { if (isDone) value(this); else Coroutines.WhenDone(this, value); }
-			remove { }
-		}
 		public AsyncOperation() { m_Done = true; }
 		internal AsyncOperation(Func<bool> isDone) { m_IsDone = isDone; }
-	}
-
-	public class ResourceRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-		public Object asset => m_Asset;
 	}
 }

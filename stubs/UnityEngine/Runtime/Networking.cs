@@ -27,7 +27,6 @@ namespace UnityEngine.Networking
 		readonly string m_Url;
 		AssetBundle m_Bundle;
 		public DownloadHandlerAssetBundle(string url, uint crc) { m_Url = url; }
-		public DownloadHandlerAssetBundle(string url, uint version, uint crc) { m_Url = url; }
 		public AssetBundle assetBundle
 		{
 			get
@@ -47,7 +46,6 @@ namespace UnityEngine.Networking
 		public string contentType { get; set; }
 		public virtual void Dispose() { }
 	}
-	public sealed class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] data) { m_Data = data; } }
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
 	{
@@ -57,7 +55,7 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequest : IDisposable
 	{
-		public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbHEAD = "HEAD", kHttpVerbDELETE = "DELETE";
+		public const string kHttpVerbGET = "GET";
 		static readonly HttpClient s_Client = new HttpClient();
 
 		readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
@@ -72,23 +70,16 @@ namespace UnityEngine.Networking
 		public string url { get; set; }
 		public string method { get; set; } = kHttpVerbGET;
 		public int timeout { get; set; }
-		public bool chunkedTransfer { get; set; }
-		public bool useHttpContinue { get; set; }
-		public int redirectLimit { get; set; } = 32;
 		public bool disposeDownloadHandlerOnDispose { get; set; } = true;
 		public bool disposeUploadHandlerOnDispose { get; set; } = true;
 		public DownloadHandler downloadHandler { get; set; }
 		public UploadHandler uploadHandler { get; set; }
 		public long responseCode { get; private set; }
 		public bool isDone => m_Done;
-		public bool isModifiable => !m_Started;
 		public bool isNetworkError => m_Done && m_NetworkError;
-		public bool isHttpError => m_Done && !m_NetworkError && responseCode >= 400;
 		public bool isError => isNetworkError;
 		public string error => m_Done ? m_Error : null;
 		public ulong downloadedBytes => (ulong)Interlocked.Read(ref m_Received);
-		public ulong uploadedBytes => m_Done && uploadHandler?.data != null ? (ulong)uploadHandler.data.Length : 0UL;
-		public float uploadProgress => m_Done ? 1f : 0f;
 		public float downloadProgress
 		{
 			get
@@ -101,8 +92,6 @@ namespace UnityEngine.Networking
 		}
 
 		public UnityWebRequest() { }
-		public UnityWebRequest(string url) { this.url = url; }
-		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 		public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
 		{
 			this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
@@ -111,24 +100,6 @@ namespace UnityEngine.Networking
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
 		public static UnityWebRequest GetAssetBundle(string uri) => GetAssetBundle(uri, 0u);
 		public static UnityWebRequest GetAssetBundle(string uri, uint crc) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerAssetBundle(uri, crc), null);
-		public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerAssetBundle(uri, version, crc), null);
-		public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
-		public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
-		public static UnityWebRequest Put(string uri, byte[] bodyData) => new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-		public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData));
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(WWW.EscapeURL(postData ?? ""))));
-			r.uploadHandler.contentType = "application/x-www-form-urlencoded";
-			return r;
-		}
-		public static string EscapeURL(string s) => WWW.EscapeURL(s);
-		public static string UnEscapeURL(string s) => WWW.UnEscapeURL(s);
-
-		public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
-		public string GetRequestHeader(string name) => m_Headers.TryGetValue(name, out string v) ? v : null;
-		public string GetResponseHeader(string name) => m_ResponseHeaders.TryGetValue(name, out string v) ? v : null;
-		public Dictionary<string, string> GetResponseHeaders() => new Dictionary<string, string>(m_ResponseHeaders);
 
 		public AsyncOperation Send() => SendWebRequest();
 		public UnityWebRequestAsyncOperation SendWebRequest()
@@ -207,7 +178,6 @@ namespace UnityEngine.Networking
 		}
 
 		bool m_Aborted;
-		public void Abort() { m_Aborted = true; m_Cancel?.Cancel(); }
 
 		public void Dispose()
 		{
@@ -222,23 +192,6 @@ namespace UnityEngine
 {
 	using UnityEngine.Networking;
 
-	public class WWWForm
-	{
-		readonly List<(string key, string value)> m_Fields = new List<(string, string)>();
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
-		public void AddField(string fieldName, string value) => m_Fields.Add((fieldName, value));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public byte[] data
-		{
-			get
-			{
-				var parts = new List<string>();
-				foreach (var f in m_Fields) parts.Add(WWW.EscapeURL(f.key) + "=" + WWW.EscapeURL(f.value));
-				return Encoding.UTF8.GetBytes(string.Join("&", parts));
-			}
-		}
-	}
-
 	// WWW: a request started at construction; a coroutine yielding it waits until it is done.
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
@@ -249,28 +202,13 @@ namespace UnityEngine
 			m_Request = UnityWebRequest.Get(url);
 			m_Request.SendWebRequest();
 		}
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-		{
-			m_Request = new UnityWebRequest(url, postData == null ? "GET" : "POST", new DownloadHandlerBuffer(), postData == null ? null : new UploadHandlerRaw(postData));
-			if (headers != null) foreach (var h in headers) m_Request.SetRequestHeader(h.Key, h.Value);
-			m_Request.SendWebRequest();
-		}
 
 		public string url => m_Request.url;
 		public bool isDone => m_Request.isDone;
-		public float progress => m_Request.isDone ? 1f : Math.Max(0f, m_Request.downloadProgress);
-		public float uploadProgress => m_Request.uploadProgress;
-		public int bytesDownloaded => (int)m_Request.downloadedBytes;
 		public string error => !m_Request.isDone ? null : m_Request.error;
 		public byte[] bytes => m_Request.isDone ? (m_Request.downloadHandler.data ?? new byte[0]) : new byte[0];
 		public string text => m_Request.isDone ? (m_Request.downloadHandler.text ?? "") : "";
-		public Dictionary<string, string> responseHeaders => m_Request.GetResponseHeaders();
 		public override bool keepWaiting => !m_Request.isDone;
 		public void Dispose() => m_Request.Dispose();
-
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
 	}
 }

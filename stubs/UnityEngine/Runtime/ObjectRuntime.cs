@@ -12,21 +12,12 @@ namespace UnityEngine
 	{
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
 		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
 		public static void Destroy(Object obj) => Lifecycle.Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) => Lifecycle.Destroy(obj, t);
 		public static void DestroyImmediate(Object obj) => Lifecycle.DestroyImmediate(obj);
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Lifecycle.DestroyImmediate(obj);
-		public static void DestroyObject(Object obj) => Lifecycle.Destroy(obj, 0f);
-		public static void DestroyObject(Object obj, float t) => Lifecycle.Destroy(obj, t);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -46,7 +37,6 @@ namespace UnityEngine
 			foreach (Object o in Find(typeof(T), false)) list.Add((T)o);
 			return list.ToArray();
 		}
-		public static Object[] FindObjectsOfType(Type type) => new List<Object>(Find(type, false)).ToArray();
 
 		static IEnumerable<Object> Find(Type type, bool first)
 		{
@@ -83,18 +73,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Lifecycle.s_Objects) if (!go.m_Destroyed && go.activeInHierarchy && go.tag == tag) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject go in Lifecycle.s_Objects) if (!go.m_Destroyed && go.activeInHierarchy && go.tag == tag) list.Add(go);
-			return list.ToArray();
-		}
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -104,27 +82,11 @@ namespace UnityEngine
 			if (!Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool any = false;
 			for (Transform t = transform; t != null; t = t.parent) any |= Deliver(t.gameObject, methodName, value);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast(GameObject go, string methodName, object value)
-		{
-			bool any = Deliver(go, methodName, value);
-			foreach (Transform child in go.transform.m_Children.ToArray()) any |= Broadcast(child.gameObject, methodName, value);
-			return any;
 		}
 
 		// Calls the method of that name on every behaviour of an active object; tells whether one had it.

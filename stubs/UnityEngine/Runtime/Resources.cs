@@ -148,18 +148,5 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-
-		public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			var r = new ResourceRequest();
-			r.m_Asset = Load(path, type);
-			return r;
-		}
-
-		public static T GetBuiltinResource<T>(string path) where T : Object => Load<T>(path);
-		public static void UnloadAsset(Object assetToUnload) { }
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
 }

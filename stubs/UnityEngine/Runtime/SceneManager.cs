@@ -6,32 +6,16 @@ using UnityEngine.Runtime;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene : IEquatable<Scene>
 	{
 		internal int m_Handle;
 		internal Scene(int handle) { m_Handle = handle; }
-		public int handle => m_Handle;
 		public string name => SceneManager.NameOf(m_Handle);
-		public string path => name == null ? null : "Assets/Scenes/" + name + ".unity";
-		public int buildIndex => SceneManager.IndexOf(name);
-		public bool isLoaded => m_Handle != 0 && SceneManager.IsLoaded(m_Handle);
-		public bool isDirty => false;
-		public int rootCount => GetRootGameObjects().Length;
-		public bool IsValid() => m_Handle != 0;
-		public GameObject[] GetRootGameObjects()
-		{
-			var list = new List<GameObject>();
-			if (m_Handle != 0 && m_Handle == SceneManager.GetActiveScene().m_Handle)
-				foreach (GameObject go in Lifecycle.Roots()) if (!go.m_DontDestroy) list.Add(go);
-			return list.ToArray();
-		}
 		public bool Equals(Scene other) => m_Handle == other.m_Handle;
 		public override bool Equals(object o) => o is Scene s && Equals(s);
 		public override int GetHashCode() => m_Handle;
-		public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-		public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
 	}
 
 	public static class SceneManager
@@ -52,43 +36,13 @@ namespace UnityEngine.SceneManagement
 			else s_Table.Add((name, types, objects));
 		}
 		internal static string NameOf(int handle) => s_Loaded.TryGetValue(handle, out string n) ? n : null;
-		internal static bool IsLoaded(int handle) => s_Loaded.ContainsKey(handle);
 		internal static int IndexOf(string name) => s_Table.FindIndex(e => e.name == name);
 
-		public static int sceneCount => s_Loaded.Count;
-		public static int sceneCountInBuildSettings => s_Table.Count;
 		public static Scene GetActiveScene() => new Scene(s_Active);
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.isLoaded) return false;
-			Scene old = GetActiveScene();
-			s_Active = scene.m_Handle;
-			activeSceneChanged?.Invoke(old, scene);
-			return true;
-		}
-		public static Scene GetSceneByName(string name)
-		{
-			foreach (KeyValuePair<int, string> kv in s_Loaded) if (kv.Value == name) return new Scene(kv.Key);
-			return new Scene(0);
-		}
-		public static Scene GetSceneAt(int index)
-		{
-			int i = 0;
-			foreach (int h in s_Loaded.Keys) if (i++ == index) return new Scene(h);
-			return new Scene(0);
-		}
-
-		static string NameAt(int index) => index >= 0 && index < s_Table.Count ? s_Table[index].name : null;
 
 		// Like Unity, the load happens at the end of the frame (or at once from outside the loop: LoadNow).
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-		public static void LoadScene(int sceneBuildIndex) => LoadScene(NameAt(sceneBuildIndex), LoadSceneMode.Single);
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameAt(sceneBuildIndex), mode);
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameAt(sceneBuildIndex), LoadSceneMode.Single);
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(NameAt(sceneBuildIndex), mode);
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
 
 		static AsyncOperation Queue(string name, LoadSceneMode mode)
 		{
@@ -101,13 +55,6 @@ namespace UnityEngine.SceneManagement
 			op.m_OnActivate = () => { };
 			s_Pending.Add((name, mode, op));
 			return op;
-		}
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			if (s_Loaded.Remove(scene.m_Handle)) sceneUnloaded?.Invoke(scene);
-			return new AsyncOperation();
 		}
 
 		internal static void ClearPending() => s_Pending.Clear();

@@ -7,17 +7,12 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float smoothDeltaTime => deltaTime;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime { get; internal set; }
-		public static float fixedUnscaledTime { get; internal set; }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static int renderedFrameCount => frameCount;
-		public static float captureFramerate { get; set; }
 		public static bool inFixedTimeStep { get; internal set; }
 	}
 }

@@ -181,6 +181,10 @@ public class VersusMatchTests : OnlineTest
 		}
 		Assert.Equal(Match.StateType.GameEnd, m.GetGameState());
 		int away = m.gameInfo.awayScore, home = m.gameInfo.homeScore;
+		// The rule's one inning: the match goes on past an inning only if it is tied after it.
+		Match.GameScore score = m.gameInfo.gameScore;
+		for (int i = 1, a = 0, h = 0; i < score.inning; i++)
+			Assert.Equal(a += score.awayInningScore.GetScore(i), h += score.homeInningScore.GetScore(i));
 
 		// Its end: the middle score board shows both scores and the user's result.
 		MatchEndMiddleScoreboardUI board = null;

@@ -129,11 +129,11 @@ namespace Match
         }
 
         /// <summary>
-        /// 9회 이후 끝내기/리드 상황이나 마지막 이닝의 세 번째 아웃 (GameScore 규칙)
+        /// 정규 이닝(finishInning) 이후 끝내기/리드 상황이나 마지막 이닝의 세 번째 아웃 (GameScore 규칙)
         /// </summary>
         public bool IsGameEnd()
         {
-            return gameScore.IsGameEnd(outCount);
+            return gameScore.IsGameEnd(outCount, finishInning);
         }
         #endregion
 

@@ -148,15 +148,15 @@ namespace Match
         }
 
         /// <summary>
-        /// From the 9th inning on: in the top half, the game ends at the third out if home leads;
-        /// in the bottom half, it ends as soon as home leads, or at the third out if the score is
-        /// uneven or the inning limit has been reached.
+        /// From the last regular inning (finishInning, the 9th unless the game's rule says) on: in the
+        /// top half, the game ends at the third out if home leads; in the bottom half, it ends as soon
+        /// as home leads, or at the third out if the score is uneven or the inning limit has been reached.
         /// </summary>
-        public bool IsGameEnd(int outCount)
+        public bool IsGameEnd(int outCount, int finishInning = 9)
         {
-            // 9회말 홈팀이 이기고 있을 때, 종료.
+            // 마지막 이닝 말 홈팀이 이기고 있을 때, 종료.
 
-            if (inning >= 9)
+            if (inning >= finishInning)
             {
                 if (inningType == InningType.Top)
                 {

@@ -481,4 +481,44 @@ public class ClubManagementTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 0, 30f));
 		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
 	}
+
+	static bool Shown(string userName)
+	{
+		return Find<ClubMemberControllItemUI>(r => r.currUser.userName == userName) != null;
+	}
+
+	// Two other devices: one founds a club the user joins from the search, then another joins it
+	// and the founder withdraws that one; the user's open club house follows both over the club server.
+	[Fact]
+	public void TheClubHouseShowsAMemberAnotherDeviceJoinsAndDropsTheOneItsManagerWithdraws()
+	{
+		using (FriendMatchTests.FriendDevice founder = new FriendMatchTests.FriendDevice(server.Port))
+		using (FriendMatchTests.FriendDevice joiner = new FriendMatchTests.FriendDevice(server.Port))
+		{
+			founder.SignIn("founder-device", "founder-uid");
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_CREATE, new GameServer.BodyWriter().Byte(70).Str("Rookies").Str("").Int(0).Byte(0).Byte(0).Byte(0));
+			GameServer.BodyReader created = founder.Expect((ushort)PROTOCOL_TYPE.A_CLUB_CREATE);
+			Assert.Equal(GameServer.GameServer.CLUB_OK, created.Byte());
+			int clubKey = created.Int();
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_ATTENDANCE_RECV, new GameServer.BodyWriter());	// the club points a withdrawal costs
+			founder.Expect((ushort)PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV);
+
+			EnterSearch();
+			Find<ClubSearchListItemUI>(r => r.isActive && r.GetComponentInChildren<UILabel>().text == "Rookies").OnClickEnter();
+			UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+			Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.CSERVER), 30f));
+			PlayerLoop.RunFor(1f);		// its user join on the club server (asked and answered within a frame)
+
+			joiner.SignIn("joiner-device", "joiner-uid");
+			GameServer.Account other = server.GetAccount("joiner-device");
+			joiner.Send((ushort)PROTOCOL_TYPE.N_CLUB_JOIN_SEND, new GameServer.BodyWriter().Int(clubKey).Byte(60).Str("Hi"));
+			Assert.True(PlayerLoop.RunUntil(() => Shown(other.teamName), 30f));
+			Assert.Equal(3u, clubMgr.clubBase.curMemberCnt);
+
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_MEMBER_EXPEL, new GameServer.BodyWriter().Int(other.userKey).Byte((byte)ClubMemberLevel.Manager));
+			Assert.True(PlayerLoop.RunUntil(() => !Shown(other.teamName), 30f));
+			Assert.Equal(2, clubMgr.members.length);
+		}
+		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
+	}
 }

@@ -14,7 +14,7 @@ public class FriendMatchTests : OnlineTest
 
 	// A friend's device: a link of its own to the game server (or its match server) on which the
 	// test signs the friend in and sends and reads the packets the friend's client would.
-	sealed class FriendDevice : IDisposable
+	internal sealed class FriendDevice : IDisposable
 	{
 		readonly TcpClient link;
 		readonly GameServer.Session session;

@@ -404,10 +404,7 @@ namespace GameServer
 				return;
 			}
 
-			c.members.Add(NewMember(a, LEVEL_ATHLETE, overall));
-			DropRequests(a.userKey);
-			a.clubKey = c.key;
-			AddFeed(c, FEED_MEMBER, a.teamName, 0, 0);
+			ClubJoined(c, NewMember(a, LEVEL_ATHLETE, overall), a);
 			session.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_OK).Int(c.key), enc);
 		}
 
@@ -616,6 +613,7 @@ namespace GameServer
 			c.members.Remove(m);
 			m.account.clubKey = 0;
 			c.clubPoint -= CLUB_KICK_CP;
+			PushToClub(c, PROTOCOL_TYPE_CX.E_CLUB_OTHER_MEMBER_EXPEL, new BodyWriter().Int(userKey), session.account);
 			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_EXPEL, new BodyWriter().Byte(CLUB_OK).Int(userKey).Long(c.clubPoint), enc);
 		}
 
@@ -724,11 +722,8 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, new BodyWriter().Byte(ret).Int(userKey), enc);
 				return;
 			}
-			DropRequests(userKey);
 			asking.joinTime = UnixNow();
-			c.members.Add(asking);
-			asking.account.clubKey = c.key;
-			AddFeed(c, FEED_MEMBER, asking.name, 0, 0);
+			ClubJoined(c, asking, session.account);
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(userKey).Str(asking.name).Byte(asking.teamNo).Byte(asking.nation).Byte(asking.auth);
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, w, enc);
 		}

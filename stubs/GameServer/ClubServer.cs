@@ -19,7 +19,8 @@ namespace GameServer
 	/// numbers are the client's PROTOCOL_TYPE_CX. A member joins it (R_CLUB_USERJOIN) with its player
 	/// id and club; from then on its link gets the club's pushes: a news feed line for each of the
 	/// club's events (a join, a donation, a daily check that reaches a gift of ClubAddDailyGiftTBL, a
-	/// notice, a level up), a notice written and the club's level up.
+	/// notice, a level up), a notice written, the club's level up, and another member taken in or
+	/// withdrawn.
 	/// </summary>
 	public partial class GameServer
 	{
@@ -190,17 +191,30 @@ namespace GameServer
 			PushToClub(c, PROTOCOL_TYPE_CX.E_CLUB_NEWSFEED, WriteFeed(new BodyWriter(), f));
 		}
 
-		void PushToClub(Club c, PROTOCOL_TYPE_CX type, BodyWriter w)
+		void PushToClub(Club c, PROTOCOL_TYPE_CX type, BodyWriter w, Account except = null)
 		{
 			byte[] body = w.ToArray();
 			foreach (ClubMember m in c.members)
 			{
 				Session link;
-				if (m.account == null || !m_ClubLinks.TryGetValue(m.account, out link))
+				if (m.account == null || m.account == except || !m_ClubLinks.TryGetValue(m.account, out link))
 					continue;
 				try { link.Send((ushort)type, body); }
 				catch (Exception) { m_ClubLinks.Remove(m.account); }		// a link the client closed
 			}
+		}
+
+		/// <summary>
+		/// A member taken in (by a member who may, or joining by itself): the members but that one
+		/// are told (E_CLUB_NEW_MEMBERJOIN), all get a feed line.
+		/// </summary>
+		void ClubJoined(Club c, ClubMember m, Account by)
+		{
+			PushToClub(c, PROTOCOL_TYPE_CX.E_CLUB_NEW_MEMBERJOIN, new BodyWriter().Int(c.key).Int(m.userKey).Str(m.name).Byte(m.teamNo).Byte(m.auth).Byte(m.nation), by);
+			c.members.Add(m);
+			m.account.clubKey = c.key;
+			DropRequests(m.userKey);
+			AddFeed(c, FEED_MEMBER, m.name, 0, 0);
 		}
 
 		/// <summary>

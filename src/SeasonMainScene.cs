@@ -127,9 +127,13 @@ public class SeasonMainScene : SeasonSubScene
 			return;
 		}
 
+		// 올스타 휴식기: 먼저 올스타 팀을 보여 주고, 그 다음에 올스타전을 요청한다
 		if (seasonMgr.isPlayAllStar)
 		{
-			scene.OnAllStarBreak();
+			if (null == seasonMgr.asFactory)
+				scene.OnAllStarBreak();
+			else
+				sceneProtocol.OnSend_R_SEASON_ALLSTAR_START(seasonMgr.playType, seasonMgr.playStyle, seasonMgr.passInning, 0);
 			return;
 		}
 

@@ -16,6 +16,11 @@ public class SeasonMainUI : UIBase
 	[SerializeField] private UIButton button_Auto;
 	[SerializeField] private UIButton button_Progress;
 	[SerializeField] private UIButton button_Award;
+	[SerializeField] private SeasonAllStarTeamSelectUI uiAllStarSelect;	// 올스타 휴식기: 두 올스타 팀
+	[SerializeField] private SeasonAllStarTeamRosterUI uiAllStarRoster;	// 보고 있는 올스타 팀의 선발 명단
+	[SerializeField] private UIButton button_AllStarTeam;				// 보고 있는 올스타 팀의 투수와 타자 모두
+
+	int allStarTeamID;	// 보고 있는 올스타 팀
 
 	public dgOnUIEvent onPlay;
 	public dgOnUIEvent onSimul;
@@ -32,6 +37,9 @@ public class SeasonMainUI : UIBase
 		if (null != button_Auto) EventDelegate.Add(button_Auto.onClick, OnClickAuto);
 		if (null != button_Progress) EventDelegate.Add(button_Progress.onClick, OnClickProgress);
 		if (null != button_Award) EventDelegate.Add(button_Award.onClick, OnClickAward);
+		if (null != button_AllStarTeam) EventDelegate.Add(button_AllStarTeam.onClick, OnClickAllStarTeam);
+		if (null != uiAllStarSelect) uiAllStarSelect.onChangeTeam = OnChangeAllStarTeam;
+		if (null != uiAllStarRoster) uiAllStarRoster.Init();
 
 		UIUtil.SetButton(button_Play, true, 911620);
 		UIUtil.SetButton(button_Simul, true, 900423);
@@ -71,6 +79,37 @@ public class SeasonMainUI : UIBase
 		Season.TeamRanking ranking = sMgr.teamRanking.GetRanking(sMgr.userTeamLeague);
 		if (null != ranking)
 			UIUtil.SetLabel(label_Standings, GetStandingsText(ranking));
+
+		// 올스타 휴식기(SeasonScene.OnAllStarBreak): 꾸린 두 올스타 팀을 유저의 팀부터 보여 준다
+		bool isAllStarBreak = sMgr.isPlayAllStar && null != sMgr.asFactory;
+		UIUtil.SetActive(uiAllStarSelect, isAllStarBreak);
+		UIUtil.SetActive(uiAllStarRoster, isAllStarBreak);
+		UIUtil.SetActive(button_AllStarTeam, isAllStarBreak);
+		if (isAllStarBreak)
+		{
+			uiAllStarSelect.Apply();
+			ApplyAllStarTeam(sMgr.asFactory.userTeamID);
+		}
+	}
+
+	void ApplyAllStarTeam(int teamID)
+	{
+		SeasonManager sMgr = Singleton<SeasonManager>.Inst;
+		allStarTeamID = teamID;
+		uiAllStarRoster.Apply((teamID == sMgr.asFactory.aTeamID) ? sMgr.asFactory.aTeam : sMgr.asFactory.bTeam, sMgr.matchDataMgr.teamMgr);
+	}
+
+	// 올스타 팀은 둘이라, 바뀌면 다른 팀이다.
+	void OnChangeAllStarTeam()
+	{
+		SeasonManager sMgr = Singleton<SeasonManager>.Inst;
+		ApplyAllStarTeam((allStarTeamID == sMgr.asFactory.aTeamID) ? sMgr.asFactory.bTeamID : sMgr.asFactory.aTeamID);
+	}
+
+	void OnClickAllStarTeam()
+	{
+		AppSound.PlayUISound(UIEffectSound.MenuSelect);
+		SeasonAllStarTeamPreviewBoxUI.Open(Singleton<SeasonManager>.Inst.matchDataMgr.teamMgr.GetTeam(allStarTeamID), true);
 	}
 
 	static string GetTeamName(int teamID)

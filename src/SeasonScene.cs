@@ -185,7 +185,8 @@ public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonS
 	}
 
 	/// <summary>
-	/// 올스타 휴식기: 올스타 팀을 꾸리고, 올스타전 경기를 요청한다(실패하면 건너뛴다).
+	/// 올스타 휴식기: 올스타 팀을 꾸려 메인 화면에 보여 준다(실패하면 건너뛴다). 올스타전은 그
+	/// 다음 경기 시작이 요청한다(SeasonMainScene.OnMatchStart).
 	/// </summary>
 	public void OnAllStarBreak()
 	{
@@ -194,12 +195,9 @@ public class SeasonScene : SceneRoot<SeasonSceneProtocol, SeasonSceneUI, SeasonS
 			sceneProtocol.OnSend_N_SEASON_ALLSTAR_SKIP();
 			seasonMgr.ClearAllStarTeams();
 			seasonMgr.ApplyNextRound();		// 올스타전 자리에 이번 라운드 경기를 다시 편성한다
-			sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true);
-			return;
 		}
 
 		sceneMgr.ChangeState(SeasonSubScene.Type.SeasonMain, true);
-		sceneProtocol.OnSend_R_SEASON_ALLSTAR_START(seasonMgr.playType, seasonMgr.playStyle, seasonMgr.passInning, 0);
 	}
 
 	/// <summary>

@@ -455,13 +455,44 @@ public class SeasonPlayTests : OnlineTest
 	[Fact]
 	public void TheSeasonEndsThroughItsAllStarBreakAndPostSeasonWithItsAwards()
 	{
+		InTheLeague(PlaySeasonToItsEnd);
+	}
+
+	static void InTheLeague(Action play)
+	{
 		Environment.SetEnvironmentVariable("PROJECT_TYPE", "SYVIZO");
-		try { PlaySeasonToItsEnd(); }
+		try { play(); }
 		finally
 		{
 			Environment.SetEnvironmentVariable("PROJECT_TYPE", null);
 			Config.OnProjectType(Config.ProjectType.NON);
 		}
+	}
+
+	// The all-star break: the match start builds the two division squads, and the main screen shows
+	// the user's squad's lineup first; the carousel's next team shows the other squad's, and the
+	// squad's button opens its whole team, its starters first.
+	[Fact]
+	public void TheAllStarBreakShowsEachSquadsLineupAndWholeTeam()
+	{
+		InTheLeague(() =>
+		{
+			CreateSeason();
+			Assert.True(PlayOn(() => season.isPlayAllStar && null != season.asFactory));
+			Season.AllStarFactory factory = season.asFactory;
+			Match.TeamManager teamMgr = season.matchDataMgr.teamMgr;
+			Func<Season.AllStarTeam, string> dh = team => teamMgr.GetTeam(team.teamID).FindPlayer(team.players.Find(p => p.position == PlayerPosition.DH).playerID).name;
+			SeasonMainUI mainUI = MainUI.GetUI<SeasonSceneUI>(UI.SeasonScene).GetComponentInChildren<SeasonMainUI>();
+			Assert.Equal(dh(factory.userTeam), MatchPlayTests.Label(mainUI, "label_Name"));
+
+			Season.AllStarTeam other = (factory.userTeam == factory.aTeam) ? factory.bTeam : factory.aTeam;
+			mainUI.GetComponentInChildren<SeasonAllStarTeamSelectUI>().OnChangeNextTeam();
+			Assert.True(UnityEngine.PlayerLoop.RunUntil(() => dh(other) == MatchPlayTests.Label(mainUI, "label_Name"), 10f));
+
+			Click("button_AllStarTeam");
+			SeasonAllStarTeamPreviewBoxUI box = MainUI.GetUI<SeasonAllStarTeamPreviewBoxUI>(UI.SeasonAllStarTeamPreviewBoxUI);
+			Assert.Equal(teamMgr.GetTeam(other.teamID).GetLineupPitcher(0).name, MatchPlayTests.Label(box, "label_Name"));
+		});
 	}
 
 	void PlaySeasonToItsEnd()

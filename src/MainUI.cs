@@ -16,8 +16,9 @@ public class MainUI : UIManager
 			{
 				GameObject go = new GameObject("MainUI");
 				Object.DontDestroyOnLoad(go);
-				// UI 를 그리는 카메라 (uiCamera)
+				// UI 를 그리는 카메라 (uiCamera) : NGUI 의 UI 카메라처럼 직교 투영 (화면 점과 UI 좌표가 깊이 없이 오간다)
 				new GameObject("Camera", typeof(Camera)).transform.parent = go.transform;
+				go.GetComponentInChildren<Camera>().orthographic = true;
 				s_main = go.AddComponent<MainUI>();
 				s_main.Init();
 			}

@@ -164,14 +164,17 @@ public class MatchPlayTests : OnlineTest
 	}
 
 	// The user's batter swings by the batter screen's swing button (zone batting on: the bat meets the
-	// ball where the strike zone's middle is), pressed as the pitch comes in so that the bat meets it in
-	// the middle of the contact zone. A swing that meets the ball sends it into the field.
-	[Fact]
-	public void TheUsersBatterSwingsByTheBatterScreenAndPutsTheBallInPlay()
+	// ball where the strike zone's middle is; off: where the batter point stands, laid on the zone's middle
+	// by the batter's view), pressed as the pitch comes in so that the bat meets it in the middle of the
+	// contact zone. A swing that meets the ball sends it into the field.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TheUsersBatterSwingsByTheBatterScreenAndPutsTheBallInPlay(bool autoTracking)
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		StartSeasonMatch();
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, true);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, autoTracking);
 		int swings = 0;
 		float limit = Time.time + 3600f;
 		Match.GameManager m = Match.Instance.gameMgr;
@@ -186,6 +189,8 @@ public class MatchPlayTests : OnlineTest
 				batterUI.button_Swing.SendMessage("OnPress", true);
 				batterUI.button_Swing.SendMessage("OnPress", false);
 				Assert.True(m.gameInfo.isSwing);
+				// Off: the swing aims where the batter point stands, in the strike zone.
+				Assert.True(autoTracking || Match.Utility.strikeZoneSize.Contains(m.gameInfo.hitIndicatorPos), m.gameInfo.hitIndicatorPos.ToString());
 				++swings;
 			}
 			PlayerLoop.RunFrames(1);

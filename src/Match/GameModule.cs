@@ -286,6 +286,9 @@ namespace Match
                     gameInfo.ResetResult();
                     // 투구마다 공, 주자, 수비 AI 와 선수들을 처음 자리로 (지난 플레이의 동작과 송구를 지운다)
                     gameMgr.gameInterface.OnReset();
+                    // 사람이 치는 타석은 타자 시점 (왼손 타자는 좌우 반전) : 배트 포인트가 이 시점으로 스트라이크 존 위에 놓인다.
+                    if (gameMgr.attackTeam.isControl)
+                        gameMgr.gameCamera.ActiveBatterCamera(gameMgr.attackTeam.curBatter.isLeftHand);
                     // AI 가 던지고 치는 쪽은 투구 결과까지 한 번에 계산해 둔다.
                     if (isAI || gameMgr.defenseTeam.isAI && gameMgr.attackTeam.isAI)
                     {

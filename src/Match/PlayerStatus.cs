@@ -98,9 +98,9 @@ namespace Match
                 case PlayerStatusType.B_Cont_RHP: return Stat(PlayerAddStat.B_RContact);
                 case PlayerStatusType.B_Power: return Stat(PlayerAddStat.B_Power);
                 case PlayerStatusType.B_BattingEye: return Stat(PlayerAddStat.B_Eye);
-                // 공 추적 : 상대 투수 손(우투 OK, 좌투 NG)에 대한 타격 능력치의 비율
-                case PlayerStatusType.B_TrackingOK: return StatusRatio(Stat(PlayerAddStat.B_RContact));
-                case PlayerStatusType.B_TrackingNG: return StatusRatio(Stat(PlayerAddStat.B_LContact));
+                // 공 추적 : 상대 투수 손(우투 OK, 좌투 NG)에 대한 타격 능력치
+                case PlayerStatusType.B_TrackingOK: return Stat(PlayerAddStat.B_RContact);
+                case PlayerStatusType.B_TrackingNG: return Stat(PlayerAddStat.B_LContact);
                 case PlayerStatusType.C_Speed: return Stat(PlayerAddStat.B_Speed);
                 case PlayerStatusType.C_Defense: return Stat(PlayerAddStat.B_Defense);
                 case PlayerStatusType.C_Throw: return Stat(PlayerAddStat.B_Throw);

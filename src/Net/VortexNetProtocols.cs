@@ -608,8 +608,7 @@ namespace Net
                             // other mode derives the stadium from the home team's ID, and the
                             // stadiumID read from the packet is then ignored.
                             matchData.stadiumID = (_modeType == Versus.eModeType.Friendly) ? stadiumID : Manage.Utility.GetStadiumIDFromTeamID(gameData.homeTeamInfo.teamID);
-                            // 정규 이닝 수 : 1회, 4회, 9회 경기
-                            matchData.gameInning = info.inningType == Versus.eInningType.Inning1 ? 1 : info.inningType == Versus.eInningType.Inning4 ? 4 : 9;
+                            matchData.gameInning = (int)info.inningType;
 
                             // A joined game always starts from the top of the first inning. The
                             // isContinue flag set earlier is what tells the loader this is an

@@ -5,9 +5,9 @@ namespace Versus
 	/// </summary>
 	public enum eInningType
 	{
-		Inning1 = 0,
-		Inning4,
-		Inning9,
+		Inning1 = 1,
+		Inning4 = 4,
+		Inning9 = 9,
 		Max
 	}
 }

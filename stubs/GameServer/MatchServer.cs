@@ -179,7 +179,7 @@ namespace GameServer
 		/// </summary>
 		void SendExerciseInfo(Session s, VersusMatch m, int side, byte enc)
 		{
-			BodyWriter w = new BodyWriter().Byte(side).Byte(0).Byte(0).Byte(0).Byte(0).Int(FRIENDLY_STADIUM);
+			BodyWriter w = new BodyWriter().Byte(side).Byte(0).Byte(0).Byte(0).Byte(1).Int(FRIENDLY_STADIUM);
 			for (int i = 0; i < 2; i++)
 			{
 				Account a = m.users[i];

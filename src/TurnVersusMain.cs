@@ -5,7 +5,7 @@ using TurnVersus;
 /// The turn versus lobby sub-scene: it shows the week and the matches that the user info answer
 /// brought, finds a new match or plays the user's turn of one (both answered by the match's
 /// play data, after which the match start counts down), opens a match's records, and pushes the
-/// other side whose turn it is.
+/// other side whose turn it is; a last week's result that came opens its grade result box.
 /// </summary>
 public class TurnVersusMain : TurnVersusSubScene
 {
@@ -28,8 +28,8 @@ public class TurnVersusMain : TurnVersusSubScene
 			ui.onPlay		= OnPlay;
 			ui.onInfo		= OnInfo;
 			ui.onPush		= OnPush;
-			ui.Apply(turnVsMgr);
 		}
+		Refresh();
 
 		MainBottomUI.Active(MainBottomUI.Type.Default, Manage.Utility.GetString(915050));
 	}
@@ -45,6 +45,14 @@ public class TurnVersusMain : TurnVersusSubScene
 	{
 		if (ui != null)
 			ui.Apply(turnVsMgr);
+
+		// 지난 주차의 결과가 왔으면 등급 결과 창을 한 번 연다
+		if (turnVsMgr.weeklyResult != null)
+		{
+			TurnVersusGradeResultBoxUI.Open();
+			turnVsMgr.SetWeeklyResult(null);
+			MainTopUI.RefreshMyMoney();
+		}
 	}
 
 	void OnFindMatch()

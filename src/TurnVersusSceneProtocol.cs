@@ -14,6 +14,7 @@ public class TurnVersusSceneProtocol : SceneProtocol<TurnVersusScene>
             case PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAY: OnRecv_A_TURNVERSUS_MATCH_PLAY(reader); break;
             case PROTOCOL_TYPE.A_TURNVERSUS_MATCH_INFO: OnRecv_A_TURNVERSUS_MATCH_INFO(reader); break;
             case PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PUSH: Net.GProtocol.OnRecv_A_TURNVERSUS_MATCH_PUSH(reader); break;
+            case PROTOCOL_TYPE.E_TURNVERSUS_REWARD:     Net.GProtocol.OnRecv_E_TURNVERSUS_REWARD(reader); break;
             default: GlobalProtocol.OnRecvMessage(pType, reader); break;
         }
     }

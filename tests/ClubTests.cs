@@ -119,6 +119,36 @@ public class TurnVersusGameTests : OnlineTest
 		Assert.Equal(account.teamName, Label(box, "label_AwayTeam"));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
+
+	// A week played: at the next week the lobby opens the grade result box of the last week, whose
+	// grade's gold is paid; the new week starts over.
+	[Fact]
+	public void ANewWeekOpensTheLastWeeksGradeResultWithItsReward()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		GameServer.Account account = Login();
+		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
+		Singleton<SeasonManager>.Inst.Initialize();
+		AppScene.Load(SceneType.TurnVersusScene);
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
+		PlayTurn(tv);
+		int point = tv.gradePoint;
+		long gold = account.point;
+
+		server.versusWeeksAhead = 1;
+		UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
+		AppScene.Load(SceneType.TurnVersusScene);
+		TurnVersusGradeResultBoxUI box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusGradeResultBoxUI>()) != null, 30f));
+		TurnVersusActivePointGrade grade = TurnVersusActivePointGradeTBL.GetDataByPoint(point);
+		Assert.Equal(point.ToString(), Label(box, "label_point"));
+		Assert.Equal(gold + grade.RewardGold, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+		Assert.Equal(2, tv.weeklyNo);
+		Assert.Equal(0, tv.gradePoint);
+		Assert.Null(tv.weeklyResult);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
 }
 
 // A versus match from the versus scene: found by the game server and joined on the match server

@@ -1272,6 +1272,7 @@ namespace GameServer
 		public class TurnWeek
 		{
 			public int weeklyNo = 1;
+			public int season;					// the versus season (week) it is of
 			public int activePoint;
 			public int[] record = new int[8];
 		}
@@ -1300,6 +1301,7 @@ namespace GameServer
 				return;
 			}
 			TurnWeek week = GetTurnWeek(a);
+			SettleTurnWeek(session, a, week, enc);
 			BodyWriter w = new BodyWriter().Byte(0).Int(week.weeklyNo).Int(week.activePoint);
 			foreach (int r in week.record)
 				w.Int(r);
@@ -1318,6 +1320,34 @@ namespace GameServer
 			foreach (TurnMatch m in done)
 				w.UInt(m.idx).Str(m.oppName).Byte(m.oppTeamNo).Byte(0).Int(a.userKey).Int(m.oppKey).Short(m.awayScore).Short(m.homeScore);
 			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_USER_INFO, w, enc);
+		}
+
+		/// <summary>
+		/// A new week (the versus season's): the account's last week that it played (its activity
+		/// point and records) goes to it with the reward of its grade in TurnVersusActivePointGradeTBL
+		/// (E_TURNVERSUS_REWARD: gold and items paid), and the next week starts over.
+		/// </summary>
+		void SettleTurnWeek(Session session, Account a, TurnWeek week, byte enc)
+		{
+			if (week.season != VersusSeason && week.activePoint > 0)
+			{
+				string[] grade = ReadTable("TurnVersusActivePointGradeTBL").Find(r => int.Parse(r[2]) <= week.activePoint && week.activePoint <= int.Parse(r[3]));
+				int gold = int.Parse(grade[6]);
+				a.point += gold;
+				BodyWriter w = new BodyWriter().Int(week.weeklyNo).Int(week.activePoint);
+				foreach (int r in week.record)
+					w.Int(r);
+				w.Int(gold).Long(a.point);
+				List<int> items = new List<int> { 7, 9 }.FindAll(i => int.Parse(grade[i]) > 0);
+				w.Byte(items.Count);
+				foreach (int i in items)
+					w.Int(AddItem(a, int.Parse(grade[i]), int.Parse(grade[i + 1])).itemID).Int(int.Parse(grade[i + 1]));
+				session.Send(PROTOCOL_TYPE.E_TURNVERSUS_REWARD, w, enc);
+				week.weeklyNo++;
+				week.activePoint = 0;
+				week.record = new int[8];
+			}
+			week.season = VersusSeason;
 		}
 
 		/// <summary>

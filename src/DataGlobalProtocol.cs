@@ -38,6 +38,7 @@ Debug.LogWarning("##Network : " + type.ToString());
         case PROTOCOL_TYPE.A_USER_LINEUP:			OnRecv_A_USER_LINEUP(reader);				break;
         case PROTOCOL_TYPE.E_PACKAGE_OPEN:			OnRecv_E_PACKAGE_OPEN(reader);				break;
         case PROTOCOL_TYPE.E_MONEYPACK_OPEN:		OnRecv_E_MONEYPACK_OPEN(reader);			break;
+        case PROTOCOL_TYPE.E_PIECEBOX_OPEN:			OnRecv_E_PIECEBOX_OPEN(reader);				break;
         case PROTOCOL_TYPE.E_CARD_OPEN:				OnRecv_E_CARD_OPEN(reader);					break;
 		case PROTOCOL_TYPE.E_CONTENTS_NOTI:			OnRecv_E_CONTENTS_NOTI(reader);				break;
         case PROTOCOL_TYPE.E_CONTENTS_NOTI_EX:		OnRecv_E_CONTENTS_NOTI_EX(reader);			break;
@@ -165,6 +166,12 @@ Debug.LogWarning("##Network : " + type.ToString());
             return true;
 		}
         return false;
+	}
+	void OnRecv_E_PIECEBOX_OPEN(PacketRead reader)
+	{
+		Net.ItemOpenInfo openInfo = null;
+		if (Net.GProtocol.OnRecv_E_PIECEBOX_OPEN(reader, out openInfo).isOK)
+			OnOpen_RandomItemOpenInfo(openInfo);
 	}
     public void OnRecv_E_CARD_OPEN(PacketRead reader)
     {

@@ -31,7 +31,9 @@ public class EffectItemOpen : UIBase
 					continue;
 				if (text.Length > 0)
 					text.Append('\n');
-				text.AppendFormat("{0} x{1}", data.GetItemName(), item.itemCount);
+				// 선수 조각은 개수 자리에 그 선수의 ID 를 담는다 (조각 하나에 한 줄)
+				PlayerData player = (data.itemEffectCategory == (int)ITEM_EFFECT_CATEGORY.PlayerPiece) ? PlayerTBL.GetData(item.itemCount) : null;
+				text.AppendFormat((player != null) ? "{0} ({2})" : "{0} x{1}", data.GetItemName(), item.itemCount, (player != null) ? player.name : null);
 			}
 		}
 		UIUtil.SetLabel(label_Items, text.ToString());

@@ -59,4 +59,30 @@ public class MailTests : OnlineTest
 		Assert.Equal(cash, account.cash);
 		Assert.Equal(gold + GameServer.GameServer.WELCOME_MAIL_GOLD, account.point);
 	}
+
+	// 선수조각함: the account's piece boxes used from the inventory (their gold asked first) open into
+	// player pieces, shown by the item open effect; the gold is paid and the boxes are gone.
+	[Fact]
+	public void PieceBoxesUsedFromTheInventoryOpenIntoPlayerPieces()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		GameServer.Account account = Login();
+		long gold = account.point;
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Inventory();
+		InventoryGroupUI inventory = null;
+		Assert.True(PlayerLoop.RunUntil(() => (inventory = UnityEngine.Object.FindObjectOfType<InventoryGroupUI>()) != null, 30f));
+		ItemData box;
+		Assert.True(Singleton<ItemManager>.Inst.GetItemByUniqueID(5202, out box));
+		inventory.OnSelect(box);
+		inventory.OnUse();
+		UnityEngine.Object.FindObjectOfType<MessageBoxUI>().OnOk();
+
+		EffectItemOpen effect = null;
+		Assert.True(PlayerLoop.RunUntil(() => (effect = UnityEngine.Object.FindObjectOfType<EffectItemOpen>()) != null, 30f));
+		Assert.Equal(2 * GameServer.GameServer.PIECE_BOX_PIECES, effect.GetComponentsInChildren<UILabel>()[1].text.Split('\n').Length);
+		Assert.Equal(gold - 2 * GameCommonTBL.GetData(GameCommonData.PieceExchangeGold), Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
+		Assert.DoesNotContain(account.items, i => i.itemID == GameServer.GameServer.PIECE_BOX_ITEM_ID);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
 }

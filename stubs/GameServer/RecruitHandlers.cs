@@ -8,11 +8,12 @@ namespace GameServer
 	{
 		/// <summary>
 		/// What a new account holds for player recruit: some player pieces (exchanged for players
-		/// and in the item exchange).
+		/// and in the item exchange) and player piece boxes.
 		/// </summary>
 		public void AddRecruitDefaults()
 		{
 			items.Add(new Item { uniqueID = 5201, itemID = GameServer.PIECE_ITEM_ID, count = 25 });
+			items.Add(new Item { uniqueID = 5202, itemID = GameServer.PIECE_BOX_ITEM_ID, count = 2 });
 		}
 	}
 
@@ -36,6 +37,8 @@ namespace GameServer
 		const int AUCTION_COMMISSION = 10;		// % taken from the proceeds
 
 		public const int PIECE_ITEM_ID = 43000001;		// the player piece item (ItemTBL)
+		public const int PIECE_BOX_ITEM_ID = 43100001;	// the player piece box (ItemTBL)
+		public const int PIECE_BOX_PIECES = 3;	// pieces a box holds
 		const int PIECE_NEED = 10;				// pieces one exchange takes
 		const int PIECE_BUY_GOLD = 1000;		// gold one exchange costs
 		const int PIECE_TODAY_MAX = 5;			// exchanges a day
@@ -254,6 +257,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_PIECE_INFO, OnPieceInfo);
 			On(PROTOCOL_TYPE.R_PIECE_EXCHANGE, OnPieceExchange);
 			On(PROTOCOL_TYPE.R_PIECE_DAILYCOUNT_EXTEND, OnPieceDailyCountExtend);
+			On(PROTOCOL_TYPE.R_ITEM_USE, OnItemUse);
 
 			On(PROTOCOL_TYPE.R_TEAMCARD_OFFER_CHECK, OnTradeOfferCheck);
 			On(PROTOCOL_TYPE.R_TEAMCARD_TRADE, OnTrade);
@@ -890,6 +894,38 @@ namespace GameServer
 				w.Byte(slot).Int(PIECE_BUY_GOLD).Long(a.point).Int(playerID).Byte(0).Long(MarketPrice(playerID, 0)).UShort(s.pieceToday);	// today's exchanges
 			}
 			session.Send(PROTOCOL_TYPE.A_PIECE_EXCHANGE, w, enc);
+		}
+
+		/// <summary>
+		/// An item used from the inventory; the stand-in opens player piece boxes (ItemTBL's
+		/// PieceBox): each holds PIECE_BOX_PIECES pieces of a piece exchange slot's player, for
+		/// GameCommonTBL's PieceExchangeGold a box (the stand-in runs no player piece event), and the
+		/// pieces reach the client before the answer (E_PIECEBOX_OPEN). 1: no such item or not a box,
+		/// 2: not enough gold.
+		/// </summary>
+		void OnItemUse(Session session, BodyReader body, byte enc)
+		{
+			int uniqueID = body.Int();
+			int count = body.Int();
+			Account a = session.account;
+			Item item = a == null ? null : a.items.Find(x => x.uniqueID == uniqueID);
+			int gold = count * int.Parse(ReadTable("GameCommonTBL").Find(r => r[0] == "PieceExchangeGold")[1]);
+			int ret = 0;
+			if (item == null || item.itemID != PIECE_BOX_ITEM_ID || count < 1 || item.count < count) ret = 1;
+			else if (a.point < gold) ret = 2;
+			if (ret == 0)
+			{
+				a.point -= gold;
+				item.count -= count;
+				if (item.count == 0)
+					a.items.Remove(item);
+				AddItem(a, PIECE_ITEM_ID, count * PIECE_BOX_PIECES);
+				BodyWriter e = new BodyWriter().Int(PIECE_BOX_ITEM_ID).Byte(count);
+				for (int i = 0; i < count; i++)
+					e.Int(PiecePlayer(m_Random.Next(1, PIECE_SLOTS + 1))).UShort(PIECE_BOX_PIECES);
+				session.Send(PROTOCOL_TYPE.E_PIECEBOX_OPEN, e.Int(0).Long(a.point), enc);
+			}
+			session.Send(PROTOCOL_TYPE.A_ITEM_USE, new BodyWriter().Byte(ret).Int(uniqueID).Int(item == null ? 0 : item.count).Byte(0), enc);
 		}
 
 		void OnPieceDailyCountExtend(Session session, BodyReader body, byte enc)

@@ -58,6 +58,7 @@ Debug.LogWarning("##Network : " + type.ToString());
         case PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN:OnRecv_A_EXERCISE_INVITE_JOIN(reader);			break;
         case PROTOCOL_TYPE.E_EXERCISE_INVITE_DENY:OnRecv_E_EXERCISE_INVITE_DENY(reader);			break;
         case PROTOCOL_TYPE.E_EXERCISE_INFO:       OnRecv_E_EXERCISE_INFO(reader);					break;
+        case PROTOCOL_TYPE.E_VERSUS_CANCEL:       OnRecv_E_VERSUS_CANCEL(reader);					break;
 		case PROTOCOL_TYPE.E_FRIEND_REQUEST:						OnRecv_E_FRIEND_REQUEST(reader);			break;
 		case PROTOCOL_TYPE.A_FRIEND_REQUEST:						OnRecv_A_FRIEND_REQUEST(reader);			break;
 		case PROTOCOL_TYPE.E_DAILY_MISSION_CHECK: OnRecv_E_DAILY_MISSION_CHECK(reader);	break;
@@ -1763,5 +1764,17 @@ Debug.LogWarning("##Network : " + type.ToString());
         Singleton<VersusManager>.Inst.OnStatus(Versus.eStatus.FriendlyWait);
         if (AppScene.sceneType == SceneType.VersusScene) AppScene.Load(SceneType.MainMenuScene, true);
 		AppScene.Load(SceneType.VersusScene, 3);
+	}
+
+	// 기다리던 지명 대전이 없어졌다 (상대가 경기에 들기 전에 나갔다) : 경기 서버를 떠나고 알린 뒤 대전 화면에서 돌아간다.
+	void OnRecv_E_VERSUS_CANCEL(PacketRead reader)
+	{
+		Net.GProtocol.OnRecv_E_VERSUS_CANCEL(reader);
+		if (Singleton<VersusManager>.Inst.status != Versus.eStatus.FriendlyWait)
+			return;
+		Singleton<VersusManager>.Inst.OnStatus(Versus.eStatus.None);
+		Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
+		MessageUI.Active(Utility.GetString(912210), 1.5f, true);
+		if (AppScene.sceneType == SceneType.VersusScene) AppScene.BackOrMainMenu();
 	}
 }

@@ -113,6 +113,40 @@ public class FriendMatchTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// The friend on the device asks this client, which accepts in its friend scene's box; both are told their side.
+	void AcceptInvitation(FriendDevice device, out GameServer.Account host)
+	{
+		GameServer.Account me = Befriend("host-device", out host);
+		AppScene.Load(SceneType.FriendScene, 0);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
+		device.SignIn("host-device", "host-uid");
+		device.Send((ushort)PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND, new GameServer.BodyWriter().Int(me.userKey));
+		Assert.Equal(GameServer.GameServer.EXERCISE_OK, device.Expect((ushort)PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND).Byte());
+		FriendMatchAcceptBoxUI box = null;
+		Assert.True(PlayerLoop.RunUntil(() => (box = MainUI.GetUI<FriendMatchAcceptBoxUI>(UI.FriendMatchAcceptBoxUI)) != null && box.isActive, 10f));
+		Assert.Contains(Manage.Utility.GetStringFormat(912216, new object[] { host.teamName }), box.GetComponentsInChildren<UILabel>().Select(l => l.text));
+		box.OnAccept();
+		Assert.Equal(1, device.Expect((ushort)PROTOCOL_TYPE.E_EXERCISE_INFO).Byte());
+	}
+
+	[Fact]
+	public void AFriendWhoQuitsBeforeJoiningTheMatchDropsItAndTheWaitingUserIsToldAndLeaves()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		VersusManager versus = Singleton<VersusManager>.Inst;
+		using (FriendDevice device = new FriendDevice(server.Port))
+		{
+			GameServer.Account host;
+			AcceptInvitation(device, out host);
+			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.matchID != 0, 30f));
+		}
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
+		Assert.Equal(Manage.Utility.GetString(912210), MessageUI.main.message);
+		Assert.Equal(Versus.eStatus.None, versus.status);
+		Assert.False(Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.ASERVER));
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	// The friend who asked is at home and pitches first: its pitch, this client's batter judges it,
 	// and the next pitch comes once both devices' play is over.
 	[Fact]
@@ -120,22 +154,10 @@ public class FriendMatchTests : OnlineTest
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		GameServer.Account host;
-		GameServer.Account me = Befriend("host-device", out host);
-		AppScene.Load(SceneType.FriendScene, 0);
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
-
 		using (FriendDevice device = new FriendDevice(server.Port))
 		{
-			device.SignIn("host-device", "host-uid");
-			device.Send((ushort)PROTOCOL_TYPE.R_EXERCISE_INVITE_SEND, new GameServer.BodyWriter().Int(me.userKey));
-			Assert.Equal(GameServer.GameServer.EXERCISE_OK, device.Expect((ushort)PROTOCOL_TYPE.A_EXERCISE_INVITE_SEND).Byte());
-			FriendMatchAcceptBoxUI box = null;
-			Assert.True(PlayerLoop.RunUntil(() => (box = MainUI.GetUI<FriendMatchAcceptBoxUI>(UI.FriendMatchAcceptBoxUI)) != null && box.isActive, 10f));
-			Assert.Contains(Manage.Utility.GetStringFormat(912216, new object[] { host.teamName }), box.GetComponentsInChildren<UILabel>().Select(l => l.text));
-			box.OnAccept();
-
-			// Both are told their side; this client waits in the versus scene for the friendly match and joins it.
-			Assert.Equal(1, device.Expect((ushort)PROTOCOL_TYPE.E_EXERCISE_INFO).Byte());
+			// This client waits in the versus scene for the friendly match and joins it.
+			AcceptInvitation(device, out host);
 			VersusManager versus = Singleton<VersusManager>.Inst;
 			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.status == Versus.eStatus.FriendlyWait && versus.matchID != 0, 30f));
 			Assert.Equal(Versus.eModeType.Friendly, versus.curModeType);

@@ -208,6 +208,25 @@ namespace GameServer
 				session.Send(PROTOCOL_TYPE.E_VERSUS_MATCHING, new BodyWriter().Byte(0).UInt(m.id).StrA("127.0.0.1").UShort(MatchPort), enc);
 		}
 
+		/// <summary>
+		/// A user's last link to the game server closed (its app quit) before it joined its friendly
+		/// match on the match server: the match is dropped and the other user, who waits for it, is
+		/// told (E_VERSUS_CANCEL, 0: the other left).
+		/// </summary>
+		void DropFriendlyMatches(Account a)
+		{
+			if (a == null || SessionOf(a) != null)
+				return;
+			foreach (VersusMatch m in m_VersusMatches.Values.Where(v => v.friendly && !v.played
+				&& Enumerable.Range(0, 2).Any(i => v.users[i] == a && v.sessions[i] == null)).ToList())
+			{
+				m_VersusMatches.Remove(m.id);
+				Session other = SessionOf(m.users[m.users[0] == a ? 1 : 0]);
+				if (other != null)
+					other.Send(PROTOCOL_TYPE.E_VERSUS_CANCEL, new BodyWriter().Byte(0));
+			}
+		}
+
 		#endregion
 
 		readonly Dictionary<ushort, Handler> m_MatchHandlers = new Dictionary<ushort, Handler>();

@@ -83,11 +83,25 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 
 	public override bool OnBack()
 	{
-		// 친선전 대기 중이면 대기를 풀고 나간다
+		// 친선전 대기 중이면 서버에 대기를 물리고 그 답에 나간다 (못 보내면 대기를 풀고 바로)
 		if (versusMgr.status == Versus.eStatus.FriendlyWait)
+		{
+			if (Net.GProtocol.OnSend_R_VERSUS_CANCEL().isOK)
+				return true;
 			versusMgr.OnStatus(Versus.eStatus.None);
+		}
 
 		return base.OnBack();
+	}
+
+	/// <summary>
+	/// The wait taken back (A_VERSUS_CANCEL): out of the match server, and back.
+	/// </summary>
+	public void OnCanceled()
+	{
+		versusMgr.OnStatus(Versus.eStatus.None);
+		Singleton<NetworkManager>.Inst.Disconnect(SERVER_TYPE.ASERVER);
+		base.OnBack();
 	}
 
 	public override bool OnMove(int subScene)

@@ -15,7 +15,7 @@ public class VersusSceneProtocol : SceneProtocol<VersusScene>
 			case PROTOCOL_TYPE.A_VERSUS_INFO:		OnRecv_A_VERSUS_INFO(reader);		break;
 			case PROTOCOL_TYPE.A_VERSUS_HISTORY:	OnRecv_A_VERSUS_HISTORY(reader);	break;
 			case PROTOCOL_TYPE.A_VERSUS_JOIN:		OnRecv_A_VERSUS_JOIN(reader);		break;
-			case PROTOCOL_TYPE.A_VERSUS_CANCEL:		GProtocol.OnRecv_A_VERSUS_CANCEL(reader);	break;
+			case PROTOCOL_TYPE.A_VERSUS_CANCEL:		OnRecv_A_VERSUS_CANCEL(reader);		break;
 			case PROTOCOL_TYPE.E_VERSUS_MATCHING:	OnRecv_E_VERSUS_MATCHING(reader);	break;
 			case PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT:	OnRecv_E_VERSUS_REWARD_RESULT(reader);	break;
 			default:								GlobalProtocol.OnRecvMessage(pType, reader);	break;
@@ -34,6 +34,13 @@ public class VersusSceneProtocol : SceneProtocol<VersusScene>
 		Result result = GProtocol.OnRecv_A_VERSUS_JOIN(reader);
 		if (!result.isOK)
 			MessageUI.Active(912031, 1.5f);
+	}
+
+	// 0 : 대기하던 경기를 물렸다, 1 : 물릴 경기가 없었다 (어느 쪽이든 나간다)
+	void OnRecv_A_VERSUS_CANCEL(PacketRead reader)
+	{
+		GProtocol.OnRecv_A_VERSUS_CANCEL(reader);
+		if (scene != null) scene.OnCanceled();
 	}
 
 	void OnRecv_E_VERSUS_MATCHING(PacketRead reader)

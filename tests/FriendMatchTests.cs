@@ -129,21 +129,48 @@ public class FriendMatchTests : OnlineTest
 		Assert.Equal(1, device.Expect((ushort)PROTOCOL_TYPE.E_EXERCISE_INFO).Byte());
 	}
 
+	// This client has taken the device's invitation and waits in the versus scene: joined on the match server, ready.
+	VersusManager WaitForTheFriend(FriendDevice device)
+	{
+		VersusManager versus = Singleton<VersusManager>.Inst;
+		versus.SetMatchStatus(Match.MatchStatus.Max);
+		GameServer.Account host;
+		AcceptInvitation(device, out host);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.matchStatus == Match.MatchStatus.Ready, 30f));
+		return versus;
+	}
+
+	// The wait is over: back in the friend scene, off the match server.
+	static void AssertLeftTheWait(VersusManager versus)
+	{
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
+		Assert.Equal(Versus.eStatus.None, versus.status);
+		Assert.False(Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.ASERVER));
+	}
+
 	[Fact]
 	public void AFriendWhoQuitsBeforeJoiningTheMatchDropsItAndTheWaitingUserIsToldAndLeaves()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		VersusManager versus = Singleton<VersusManager>.Inst;
+		VersusManager versus;
+		using (FriendDevice device = new FriendDevice(server.Port))
+			versus = WaitForTheFriend(device);
+		AssertLeftTheWait(versus);
+		Assert.Equal(Manage.Utility.GetString(912210), MessageUI.main.message);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	[Fact]
+	public void TheBackKeyWhileWaitingForTheFriendTakesTheMatchBackAndTheFriendIsTold()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
 		using (FriendDevice device = new FriendDevice(server.Port))
 		{
-			GameServer.Account host;
-			AcceptInvitation(device, out host);
-			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.matchID != 0, 30f));
+			VersusManager versus = WaitForTheFriend(device);
+			AppMaster.OnBack();
+			Assert.Equal(0, device.Expect((ushort)PROTOCOL_TYPE.E_VERSUS_CANCEL).Byte());
+			AssertLeftTheWait(versus);
 		}
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is FriendScene, 30f));
-		Assert.Equal(Manage.Utility.GetString(912210), MessageUI.main.message);
-		Assert.Equal(Versus.eStatus.None, versus.status);
-		Assert.False(Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.ASERVER));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 

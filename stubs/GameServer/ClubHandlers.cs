@@ -1214,15 +1214,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The account's search taken back: its matches found and not yet joined on the match server
-		/// are dropped (0); with none, 1. (The client's cancel, GProtocol.OnSend_R_VERSUS_CANCEL, has no
-		/// caller yet.)
+		/// The account's search taken back (its versus screen left while it waits for its match): its
+		/// matches not yet under way are dropped (0); with none, 1.
 		/// </summary>
 		void OnVersusCancel(Session session, BodyReader body, byte enc)
 		{
-			List<uint> found = m_VersusMatches.Values.Where(m => m.user != null && m.user == session.account && m.sessions[1] == null).Select(m => m.id).ToList();
-			found.ForEach(id => m_VersusMatches.Remove(id));
-			session.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(found.Count > 0 ? 0 : 1), enc);
+			session.Send(PROTOCOL_TYPE.A_VERSUS_CANCEL, new BodyWriter().Byte(DropWaitingMatches(session.account) > 0 ? 0 : 1), enc);
 		}
 
 		#endregion

@@ -195,8 +195,8 @@ namespace GameServer
 				client.Close();
 				lock (m_Clients) m_Clients.Remove(client);
 				lock (m_Sessions) m_Sessions.Remove(session);
-				if (handlers == m_Handlers && session != null && m_Stop != null && !m_Stop.IsCancellationRequested)
-					lock (m_Lock) DropFriendlyMatches(session.account);
+				if (handlers == m_Handlers && session != null && SessionOf(session.account) == null && m_Stop != null && !m_Stop.IsCancellationRequested)
+					lock (m_Lock) DropWaitingMatches(session.account);
 			}
 		}
 

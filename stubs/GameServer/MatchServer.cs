@@ -209,22 +209,24 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A user's last link to the game server closed (its app quit) before it joined its friendly
-		/// match on the match server: the match is dropped and the other user, who waits for it, is
-		/// told (E_VERSUS_CANCEL, 0: the other left).
+		/// The account's matches not yet under way (a user of it has not joined on the match server)
+		/// are dropped, and the other user of each, who waits for it, is told (E_VERSUS_CANCEL, 0); the
+		/// count dropped. So goes a user's search taken back, and its app closed (its last game server link).
 		/// </summary>
-		void DropFriendlyMatches(Account a)
+		int DropWaitingMatches(Account a)
 		{
-			if (a == null || SessionOf(a) != null)
-				return;
-			foreach (VersusMatch m in m_VersusMatches.Values.Where(v => v.friendly && !v.played
-				&& Enumerable.Range(0, 2).Any(i => v.users[i] == a && v.sessions[i] == null)).ToList())
+			if (a == null)
+				return 0;
+			List<VersusMatch> dropped = m_VersusMatches.Values.Where(m => !m.played && m.users.Contains(a)
+				&& Enumerable.Range(0, 2).Any(i => m.users[i] != null && m.sessions[i] == null)).ToList();
+			foreach (VersusMatch m in dropped)
 			{
 				m_VersusMatches.Remove(m.id);
 				Session other = SessionOf(m.users[m.users[0] == a ? 1 : 0]);
 				if (other != null)
 					other.Send(PROTOCOL_TYPE.E_VERSUS_CANCEL, new BodyWriter().Byte(0));
 			}
+			return dropped.Count;
 		}
 
 		#endregion

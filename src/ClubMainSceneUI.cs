@@ -69,7 +69,7 @@ public class ClubMainSceneUI : UIBase
 			ClubMemberControllItemUI item = unit_MemberList.AddItem<ClubMemberControllItemUI>();
 			if (item == null) break;
 			item.Init();
-			item.Apply(clubMgr.myMemberInfo, members[i]);
+			item.Apply(members[i]);
 			item.onControll = onMemberControll;
 		}
 		unit_MemberList.Reposition();

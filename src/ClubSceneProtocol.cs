@@ -182,10 +182,7 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 	{
 		string userName;
 		int userKey;
-		Result result = GProtocol.OnRecv_A_CLUB_MEMBER_EXPEL(reader, out userName, out userKey);
-		if (result.server == 0)
-			clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
-		RefreshMain(result);
+		RefreshMain(GProtocol.OnRecv_A_CLUB_MEMBER_EXPEL(reader, out userName, out userKey));
 	}
 
 	void OnRecv_A_CLUB_JOIN_RECV_INFO(PacketRead reader)
@@ -197,10 +194,7 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 	void OnRecv_A_CLUB_JOIN_RECV_CONFIRM(PacketRead reader)
 	{
 		int userKey;
-		Result result = GProtocol.OnRecv_A_CLUB_JOIN_RECV_CONFIRM(reader, out userKey);
-		if (result.server == 0)
-			clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
-		RefreshMain(result);
+		RefreshMain(GProtocol.OnRecv_A_CLUB_JOIN_RECV_CONFIRM(reader, out userKey));
 	}
 
 	void OnRecv_A_CLUB_INFO_CHANGE(PacketRead reader)

@@ -849,8 +849,8 @@ Debug.LogWarning("##Network : " + type.ToString());
         case PROTOCOL_TYPE_CX.A_CLUB_NEWSFEED_INFO:   OnRecv_A_CLUB_NEWSFEED_INFO(reader);  break;
         case PROTOCOL_TYPE_CX.A_CLUB_REGIST_NOTICE:   OnRecv_A_CLUB_REGIST_NOTICE(reader);  break;
         case PROTOCOL_TYPE_CX.E_CLUB_NOTICE:          OnRecv_E_CLUB_NOTICE(reader);         break;
-        case PROTOCOL_TYPE_CX.E_CLUB_NEW_MEMBERJOIN:  Net.GProtocol.OnRecv_E_CLUB_NEW_MEMBERJOIN(reader);     OnClubMembersChanged(); break;
-        case PROTOCOL_TYPE_CX.E_CLUB_OTHER_MEMBER_EXPEL: Net.GProtocol.OnRecv_E_CLUB_OTHER_MEMBER_EXPEL(reader); OnClubMembersChanged(); break;
+        case PROTOCOL_TYPE_CX.E_CLUB_NEW_MEMBERJOIN:  Net.GProtocol.OnRecv_E_CLUB_NEW_MEMBERJOIN(reader);     ClubInterface.RefreshMainScene(); break;
+        case PROTOCOL_TYPE_CX.E_CLUB_OTHER_MEMBER_EXPEL: Net.GProtocol.OnRecv_E_CLUB_OTHER_MEMBER_EXPEL(reader); ClubInterface.RefreshMainScene(); break;
         default:                                                        OnRecv_UnknownProtocolCx(type);       break;
         }
     }
@@ -908,14 +908,6 @@ Debug.LogWarning("##Network : " + type.ToString());
         RefreshUI.Action(RefreshType.Club_Notice);
     }
     
-    // 다른 멤버의 가입, 추방 : 클럽 하우스의 멤버 목록을 새로 그린다.
-    void OnClubMembersChanged()
-    {
-        ClubManager clubMgr = Singleton<ClubManager>.Inst;
-        clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
-        ClubInterface.RefreshMainScene();
-    }
-
     void OnRecv_E_CLUB_REDBEAN_UPDATE(PacketRead reader)
     {
         byte kind = reader.ReadByte();

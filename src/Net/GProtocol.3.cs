@@ -57,6 +57,7 @@ namespace Net
 
                         clubMgr.userClub.members.Remove(joinUser.userKey);
                         clubMgr.userClub.members.Add(joinUser);
+                        clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
                         // Clamped at zero so a late or duplicate reply cannot drive the
                         // pending-request count negative.
                         clubMgr.joinRecvCount = Mathf.Max(0, clubMgr.joinRecvCount - 1);
@@ -279,6 +280,7 @@ namespace Net
                 userName = user.userName;
                 ExpelUserIndex = userKey;
                 clubMgr.userClub.members.Remove(userKey);
+                clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
                 // 누적 클럽 포인트
                 long point = reader.ReadInt64();
                 // A negative point means no value was sent, so the current clubPoint is kept. Zero

@@ -745,6 +745,7 @@ namespace Net {
 				member.authLevel = (ClubMemberLevel)reader.ReadByte();
 				member.nationNO = reader.ReadByte();
 				clubMgr.userClub.members.Add(member);
+				clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
 				return Result.OK;
 			}
 
@@ -755,6 +756,7 @@ namespace Net {
 		{
 			int userKey = reader.ReadInt32();
 			clubMgr.userClub.members.Remove(userKey);
+			clubMgr.clubBase.curMemberCnt = (uint)clubMgr.members.length;
 			return Result.OK;
 		}
 

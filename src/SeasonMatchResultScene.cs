@@ -160,7 +160,7 @@ public class SeasonMatchResultScene : SeasonSubScene
 		Match.GameResult result = userMatch.matchResult;
 		bool isAway = seasonMgr.IsUserTeam(userMatch.awayTeamID);
 		SeasonMatchRecordBoxUI.Open(result.gameSituation, isAway ? result.awayTeamRecord : result.homeTeamRecord,
-			isAway ? result.homeTeamRecord : result.awayTeamRecord, GetTeamName(userMatch.awayTeamID), GetTeamName(userMatch.homeTeamID));
+			isAway ? result.homeTeamRecord : result.awayTeamRecord, SeasonMatchResultUI.GetTeamName(userMatch.awayTeamID), SeasonMatchResultUI.GetTeamName(userMatch.homeTeamID));
 	}
 
 	/// <summary>
@@ -187,12 +187,6 @@ public class SeasonMatchResultScene : SeasonSubScene
 			results.Add(result);
 		}
 		SeasonMatchOtherRecordBoxUI.Open(results, seasonMgr.GetMatchPlaying().roundNumber);
-	}
-
-	static string GetTeamName(int teamID)
-	{
-		TeamListData data = TeamListTBL.GetData(teamID);
-		return (null != data) ? data.teamName : teamID.ToString();
 	}
 
 	// 선수 성장 페이지(경험치를 얻은 선수가 있을 때), 없으면 마지막.

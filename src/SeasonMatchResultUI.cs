@@ -134,7 +134,7 @@ public class SeasonMatchResultUI : UIBase
 		return isGrow;
 	}
 
-	static string GetTeamName(int teamID)
+	public static string GetTeamName(int teamID)
 	{
 		TeamListData data = TeamListTBL.GetData(teamID);
 		return (null != data) ? data.teamName : teamID.ToString();

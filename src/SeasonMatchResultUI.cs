@@ -128,9 +128,10 @@ public class SeasonMatchResultUI : UIBase
 		bool isGrow = uiGrow.Apply(reward);
 		uiGrow.SetActive(isGrow);
 		if (isGrow)
+		{
 			SetActivePickSlots(false);
-		if (isGrow)
 			uiGrow.onClickNext = OnClickNext;
+		}
 		return isGrow;
 	}
 

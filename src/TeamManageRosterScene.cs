@@ -106,7 +106,7 @@ public class TeamManageRosterScene : TeamManageSubScene
     void ApplyTeamDeck(Roster r)
     {
         List<TeamDeckData> decks = new List<TeamDeckData>();
-        foreach (TeamDeck.GroupType type in new TeamDeck.GroupType[] { TeamDeck.GroupType.Year, TeamDeck.GroupType.Team, TeamDeck.GroupType.PlayerKind, TeamDeck.GroupType.Enchant })
+        foreach (TeamDeck.GroupType type in TeamDeck.Utility.deckGroups)
         {
             List<TeamDeckData> group;
             TeamDeckTBL.GetTeamDeckList(type, out group);
@@ -114,15 +114,10 @@ public class TeamManageRosterScene : TeamManageSubScene
             decks.AddRange(group);
         }
         TeamDeck.IDs ids = (null != r) ? r.teamDeckIDs : new TeamDeck.IDs();
+        List<PlayerBase> players = (null != r) ? r.GetLineupPlayers() : null;
         foreach (TeamDeckData deck in decks)
-            deck.usableDeck = TeamDeck.Utility.IsEnableAtRoster(DeckIDs(new TeamDeck.IDs(), deck), rosterNo);
+            deck.usableDeck = null != players && TeamDeck.Utility.IsEnable(deck, players);
         uiRoster.ApplyTeamDeck(rosterNo, ids, decks);
-    }
-
-    static TeamDeck.IDs DeckIDs(TeamDeck.IDs ids, TeamDeckData deck)
-    {
-        ids.SetDeckID(deck);
-        return ids;
     }
 
     /// <summary>
@@ -145,7 +140,7 @@ public class TeamManageRosterScene : TeamManageSubScene
             return;
         }
         else
-            ids = DeckIDs(ids, deck);
+            ids.SetDeckID(deck);
         sceneProtocol.OnSend_R_TEAMDECK_REGIST(ids, (byte)rosterNo);
     }
 

@@ -9,7 +9,7 @@ namespace TeamDeck
 	/// </summary>
 	public static class Utility
 	{
-		static readonly GroupType[] deckGroups = { GroupType.Year, GroupType.Team, GroupType.PlayerKind, GroupType.Enchant };
+		public static readonly GroupType[] deckGroups = { GroupType.Year, GroupType.Team, GroupType.PlayerKind, GroupType.Enchant };
 
 		public static TeamDeckData FindTeamDeck(int uID)
 		{
@@ -38,7 +38,7 @@ namespace TeamDeck
 			return count;
 		}
 
-		static bool IsEnable(TeamDeckData data, IEnumerable<PlayerBase> players)
+		public static bool IsEnable(TeamDeckData data, IEnumerable<PlayerBase> players)
 		{
 			return null != data && null != data.deckTerms && data.deckTerms.count <= CountSatisfy(data, players);
 		}

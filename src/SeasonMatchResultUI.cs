@@ -128,13 +128,14 @@ public class SeasonMatchResultUI : UIBase
 		bool isGrow = uiGrow.Apply(reward);
 		uiGrow.SetActive(isGrow);
 		if (isGrow)
+		{
 			SetActivePickSlots(false);
-		if (isGrow)
 			uiGrow.onClickNext = OnClickNext;
+		}
 		return isGrow;
 	}
 
-	static string GetTeamName(int teamID)
+	public static string GetTeamName(int teamID)
 	{
 		TeamListData data = TeamListTBL.GetData(teamID);
 		return (null != data) ? data.teamName : teamID.ToString();

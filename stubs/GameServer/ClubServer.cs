@@ -7,11 +7,6 @@ using System.Net.Sockets;
 
 namespace GameServer
 {
-	public partial class Account
-	{
-		public string pid;				// the platform's player id (the login's third id): the club server knows the user by it
-	}
-
 	/// <summary>
 	/// The club server listens on 127.0.0.1 (port from the setting CLUB_SERVER_PORT, else a free
 	/// one), started with the first club connect of a member: the game server hands its address to a
@@ -88,7 +83,7 @@ namespace GameServer
 			string pid = body.StrA();
 			body.StrA(); body.Byte();			// version, market
 			int clubKey = body.Int();
-			Account a = m_Accounts.Values.FirstOrDefault(o => o.pid == pid && o.clubKey == clubKey);
+			Account a = m_Accounts.Values.FirstOrDefault(o => o.platformUID == pid && o.clubKey == clubKey);
 			if (MemberClub(a) == null)
 			{
 				session.Send(PROTOCOL_TYPE_CX.A_CLUB_USERJOIN, new BodyWriter().Byte(CLUB_REFUSED), enc);

@@ -130,7 +130,6 @@ namespace GameServer
 
 			Account a = GetAccount(userID);
 			session.account = a;
-			a.pid = platformUID;
 			a.ticket = NewTicket();
 			a.platformUID = platformUID;
 

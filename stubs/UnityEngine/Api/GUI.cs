@@ -78,7 +78,7 @@ namespace UnityEngine
 			s_Pressed = text;
 			foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>())
 			{
-				System.Reflection.MethodInfo onGUI = mb.GetType().GetMethod("OnGUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+				System.Reflection.MethodInfo onGUI = Runtime.Messages.Of(mb.GetType()).OnGUI;
 				if (onGUI != null && mb.isActiveAndEnabled) onGUI.Invoke(mb, null);
 				if (s_Pressed == null) return true;
 			}

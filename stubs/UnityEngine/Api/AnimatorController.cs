@@ -72,7 +72,7 @@ namespace UnityEngine
 					}
 					else if (w[0] == "behaviour")
 					{
-						Type t = FindType(w[2]);
+						Type t = FindType(w[2], typeof(StateMachineBehaviour));
 						if (t == null) throw new FormatException("no behaviour class " + w[2]);
 						g.behaviours.Add(new KeyValuePair<string, Type>(w[1], t));
 					}
@@ -105,12 +105,13 @@ namespace UnityEngine
 			return t;
 		}
 
-		static Type FindType(string name)
+		// The class of that name, of any loaded assembly, that is a kind of the given one (null: none).
+		internal static Type FindType(string name, Type kind)
 		{
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type t = a.GetType(name, false);
-				if (t != null && typeof(StateMachineBehaviour).IsAssignableFrom(t)) return t;
+				if (t != null && kind.IsAssignableFrom(t)) return t;
 			}
 			return null;
 		}

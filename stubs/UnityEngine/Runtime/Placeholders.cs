@@ -196,20 +196,13 @@ namespace UnityEngine.Runtime
 			GameObject atObject = at as GameObject ?? (at as Component)?.gameObject;
 			if (held.EndsWith("/")) return atObject != null ? Blank(f.FieldType, f.Name, atObject, depth, chain) : null;
 			GameObject go = other != null ? atObject : Blank(typeof(GameObject), f.Name, owner, depth, chain) as GameObject;
-			Type ct = other != null ? f.FieldType : FindType(held);
+			Type ct = other != null ? f.FieldType : AnimatorGraph.FindType(held, typeof(Component));
 			if (go == null || ct == null) return null;
 			var before = new List<Component>(go.GetComponents<Component>());
 			Component c = go.AddComponent(ct);
 			foreach (Component added in go.GetComponents<Component>())		// with those it requires, wired as a prefab of its own
 				if (!before.Contains(added)) Fill(added, 0, new List<Type> { added.GetType() });
 			return f.FieldType == typeof(GameObject) ? go : c;
-		}
-
-		static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				if (a.GetType(name, false) is Type t && typeof(Component).IsAssignableFrom(t)) return t;
-			return null;
 		}
 
 		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)

@@ -87,14 +87,7 @@ namespace UnityEngine.Runtime
 					if (cur is Array given) { FillEntries(given, f.Name, owner, depth, chain); continue; }
 					if (cur != null)
 					{
-						Type ct = cur.GetType();
-						if (IsSerializableType(ct) && depth < MaxDepth && !chain.Contains(ct))
-						{
-							chain.Add(ct);
-							FillObject(cur, ct, owner, depth + 1, chain);
-							chain.RemoveAt(chain.Count - 1);
-							if (ct.IsValueType) f.SetValue(target, cur);
-						}
+						if (FillInside(cur, owner, depth, chain) && cur.GetType().IsValueType) f.SetValue(target, cur);
 						continue;
 					}
 					object v = Held().TryGetValue(TypeKey(t) + "." + f.Name, out string held) ? BlankHeld(target, t, f, held, owner, depth, chain)
@@ -133,19 +126,28 @@ namespace UnityEngine.Runtime
 			}
 		}
 
+		// An object or (boxed) struct that is there already wired inside, as its prefab would be (false: not one to wire).
+		static bool FillInside(object cur, GameObject owner, int depth, List<Type> chain)
+		{
+			Type ct = cur.GetType();
+			if (!IsSerializableType(ct) || depth >= MaxDepth || chain.Contains(ct)) return false;
+			chain.Add(ct);
+			FillObject(cur, ct, owner, depth + 1, chain);
+			chain.RemoveAt(chain.Count - 1);
+			return true;
+		}
+
 		// Each null entry of a one-dimensional array filled as a single field would be; each struct entry wired inside.
 		static void FillEntries(Array a, string name, GameObject owner, int depth, List<Type> chain)
 		{
 			Type et = a.GetType().GetElementType();
-			if (a.Rank != 1 || et.IsArray || (et.IsValueType && (!IsSerializableType(et) || depth >= MaxDepth || chain.Contains(et)))) return;
+			if (a.Rank != 1 || et.IsArray || (et.IsValueType && !IsSerializableType(et))) return;
 			for (int i = 0; i < a.Length; i++)
 			{
 				if (et.IsValueType)
 				{
 					object entry = a.GetValue(i);
-					chain.Add(et);
-					FillObject(entry, et, owner, depth + 1, chain);
-					chain.RemoveAt(chain.Count - 1);
+					FillInside(entry, owner, depth, chain);
 					a.SetValue(entry, i);
 					continue;
 				}

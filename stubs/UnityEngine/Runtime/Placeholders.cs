@@ -87,14 +87,7 @@ namespace UnityEngine.Runtime
 					if (cur is Array given) { FillEntries(given, f.Name, owner, depth, chain); continue; }
 					if (cur != null)
 					{
-						Type ct = cur.GetType();
-						if (IsSerializableType(ct) && depth < MaxDepth && !chain.Contains(ct))
-						{
-							chain.Add(ct);
-							FillObject(cur, ct, owner, depth + 1, chain);
-							chain.RemoveAt(chain.Count - 1);
-							if (ct.IsValueType) f.SetValue(target, cur);
-						}
+						if (FillInside(cur, owner, depth, chain) && cur.GetType().IsValueType) f.SetValue(target, cur);
 						continue;
 					}
 					object v = Held().TryGetValue(TypeKey(t) + "." + f.Name, out string held) ? BlankHeld(target, t, f, held, owner, depth, chain)
@@ -133,19 +126,28 @@ namespace UnityEngine.Runtime
 			}
 		}
 
+		// An object or (boxed) struct that is there already wired inside, as its prefab would be (false: not one to wire).
+		static bool FillInside(object cur, GameObject owner, int depth, List<Type> chain)
+		{
+			Type ct = cur.GetType();
+			if (!IsSerializableType(ct) || depth >= MaxDepth || chain.Contains(ct)) return false;
+			chain.Add(ct);
+			FillObject(cur, ct, owner, depth + 1, chain);
+			chain.RemoveAt(chain.Count - 1);
+			return true;
+		}
+
 		// Each null entry of a one-dimensional array filled as a single field would be; each struct entry wired inside.
 		static void FillEntries(Array a, string name, GameObject owner, int depth, List<Type> chain)
 		{
 			Type et = a.GetType().GetElementType();
-			if (a.Rank != 1 || et.IsArray || (et.IsValueType && (!IsSerializableType(et) || depth >= MaxDepth || chain.Contains(et)))) return;
+			if (a.Rank != 1 || et.IsArray || (et.IsValueType && !IsSerializableType(et))) return;
 			for (int i = 0; i < a.Length; i++)
 			{
 				if (et.IsValueType)
 				{
 					object entry = a.GetValue(i);
-					chain.Add(et);
-					FillObject(entry, et, owner, depth + 1, chain);
-					chain.RemoveAt(chain.Count - 1);
+					FillInside(entry, owner, depth, chain);
 					a.SetValue(entry, i);
 					continue;
 				}
@@ -196,20 +198,13 @@ namespace UnityEngine.Runtime
 			GameObject atObject = at as GameObject ?? (at as Component)?.gameObject;
 			if (held.EndsWith("/")) return atObject != null ? Blank(f.FieldType, f.Name, atObject, depth, chain) : null;
 			GameObject go = other != null ? atObject : Blank(typeof(GameObject), f.Name, owner, depth, chain) as GameObject;
-			Type ct = other != null ? f.FieldType : FindType(held);
+			Type ct = other != null ? f.FieldType : AnimatorGraph.FindType(held, typeof(Component));
 			if (go == null || ct == null) return null;
 			var before = new List<Component>(go.GetComponents<Component>());
 			Component c = go.AddComponent(ct);
 			foreach (Component added in go.GetComponents<Component>())		// with those it requires, wired as a prefab of its own
 				if (!before.Contains(added)) Fill(added, 0, new List<Type> { added.GetType() });
 			return f.FieldType == typeof(GameObject) ? go : c;
-		}
-
-		static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				if (a.GetType(name, false) is Type t && typeof(Component).IsAssignableFrom(t)) return t;
-			return null;
 		}
 
 		static object Blank(Type ft, string name, GameObject owner, int depth, List<Type> chain)

@@ -9,7 +9,7 @@ namespace GameServer
 {
 	public partial class Account
 	{
-		public string pid;				// the platform's player id (the login's third id): the club server knows the user by it
+		public string pid;				// the platform's player id (the login's third id): the club and match servers know the user by it
 	}
 
 	/// <summary>

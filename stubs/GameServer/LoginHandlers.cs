@@ -132,7 +132,6 @@ namespace GameServer
 			session.account = a;
 			a.pid = platformUID;
 			a.ticket = NewTicket();
-			a.platformUID = platformUID;
 
 			BodyWriter w = new BodyWriter();
 			w.Byte(LOGIN_OK);

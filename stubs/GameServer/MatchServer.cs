@@ -14,7 +14,7 @@ namespace GameServer
 	/// room of two sides (0 away, 1 home), each with the user who plays it or none: the user of a
 	/// versus match found is at home (pitches first), the rival the game server found is away and
 	/// absent; a friendly match has the inviter at home and the invited friend away, both present.
-	/// Each user joins (R_USER_JOIN, named by the platform's user id) and gets both teams. The server
+	/// Each user joins (R_USER_JOIN, named by its player id) and gets both teams. The server
 	/// relays: a play a client sends (N_MATCH_SWING, N_MATCH_DEFENDER_THROW, ...) goes to the others
 	/// in the room as the matching E_MATCH_*, and a pitch starts for the room (E_MATCH_THROW) once
 	/// the pitcher's and the runners' halves are in. It moves the match's status on: all users
@@ -27,11 +27,6 @@ namespace GameServer
 	/// score (E_MATCH_GAME_SCORE), else the turn's end (E_MATCH_STATUS TurnEnd). At the end that
 	/// score goes into the user's versus records.
 	/// </summary>
-	public partial class Account
-	{
-		public string platformUID;		// the platform's user id of its sign-in (a match's join names it)
-	}
-
 	public partial class GameServer
 	{
 		public const int VERSUS_WIN_POINT = 20;
@@ -295,7 +290,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A user of the match joins its side (the side of the account the platform's user id names)
+		/// A user of the match joins its side (the side of the account its player id names)
 		/// and gets both sides: a user's team with its cards, the absent rival with the server's
 		/// side; an unknown match answers 2.
 		/// </summary>
@@ -308,7 +303,7 @@ namespace GameServer
 			VersusMatch m;
 			int side = -1;
 			if (m_VersusMatches.TryGetValue(matchID, out m) && !m.played)
-				side = Array.FindIndex(m.users, a => a != null && a.platformUID == pid && m.sessions[Array.IndexOf(m.users, a)] == null);
+				side = Array.FindIndex(m.users, a => a != null && a.pid == pid && m.sessions[Array.IndexOf(m.users, a)] == null);
 			if (side < 0)
 			{
 				session.Send((ushort)PROTOCOL_TYPE_AX.A_USER_JOIN, new BodyWriter().Byte(2).ToArray(), enc);

@@ -864,7 +864,7 @@ namespace GameServer
 				for (int i = 0; i < 14; i++)	// added stats
 					w.Byte(0);
 			}
-			List<Card> lineup = a.cards.FindAll(card => card.position != 0 || card.batNum != 0);
+			List<Card> lineup = Lineup(a);
 			w.Byte(lineup.Count);
 			foreach (Card card in lineup)
 				w.Byte(1).Byte(card.position).Byte(card.batNum).Int(card.uniqueID).Byte(0);

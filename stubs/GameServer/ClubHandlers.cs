@@ -269,6 +269,18 @@ namespace GameServer
 			return 1 + m_Clubs.Count(o => o.exp > c.exp);
 		}
 
+		// A list of clubs as the search and the requests sent read it: each club's detail and its equipped buffs (none).
+		void WriteClubList(BodyWriter w, List<Club> clubs)
+		{
+			w.Byte(clubs.Count);
+			foreach (Club c in clubs)
+			{
+				ClubDetail(w, c, ClubRanking(c));
+				for (int i = 0; i < 5; i++)
+					w.Int(0);
+			}
+		}
+
 		/// <summary>
 		/// Name (part of it, any case), level and join type filters (100: any), sorted by the
 		/// client's SortType, ten a page; the last page answers 1.
@@ -301,13 +313,7 @@ namespace GameServer
 			Account a = session.account;
 			BodyWriter w = new BodyWriter().Byte(last ? CLUB_LAST_PAGE : CLUB_OK);
 			w.Byte(0);							// invitations
-			w.Byte(shown.Count);
-			foreach (Club c in shown)
-			{
-				ClubDetail(w, c, ClubRanking(c));
-				for (int i = 0; i < 5; i++)		// equipped buffs
-					w.Int(0);
-			}
+			WriteClubList(w, shown);
 			List<Club> waiting = Asked(a);
 			w.Byte(waiting.Count);
 			foreach (Club c in waiting)
@@ -757,13 +763,8 @@ namespace GameServer
 		void OnClubJoinSendInfo(Session session, BodyReader body, byte enc)
 		{
 			List<Club> asked = Asked(session.account);
-			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(asked.Count).Byte(0).Byte(asked.Count);
-			foreach (Club c in asked)
-			{
-				ClubDetail(w, c, ClubRanking(c));
-				for (int i = 0; i < 5; i++)		// equipped buffs
-					w.Int(0);
-			}
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(asked.Count).Byte(0);
+			WriteClubList(w, asked);
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_SEND_INFO, w, enc);
 		}
 

@@ -139,17 +139,14 @@ namespace GameServer
 		/// </summary>
 		void OnExerciseJoin(Session session, BodyReader body, byte enc)
 		{
-			uint id = body.UInt();
-			Invitation inv = m_Invitations.Find(i => i.id == id && i.to == session.account);
-			m_Invitations.Remove(inv);
-			Session from = inv == null ? null : SessionOf(inv.from);
+			Session from = TakeInvitation(session, body);
 			session.Send(PROTOCOL_TYPE.A_EXERCISE_INVITE_JOIN, new BodyWriter().Byte(from != null ? EXERCISE_OK : EXERCISE_NOT_FOUND), enc);
 			if (from == null)
 				return;
 			StartMatchServer();
 			VersusMatch m = new VersusMatch { id = m_NextVersusMatch++, friendly = true };
-			m.users[0] = inv.to;
-			m.users[1] = inv.from;
+			m.users[0] = session.account;
+			m.users[1] = from.account;
 			m_VersusMatches[m.id] = m;
 			SendExerciseInfo(from, m, 1, enc);
 			SendExerciseInfo(session, m, 0, enc);
@@ -157,14 +154,18 @@ namespace GameServer
 
 		void OnExerciseDeny(Session session, BodyReader body, byte enc)
 		{
-			uint id = body.UInt();
-			Invitation inv = m_Invitations.Find(i => i.id == id && i.to == session.account);
-			if (inv == null)
-				return;
-			m_Invitations.Remove(inv);
-			Session from = SessionOf(inv.from);
+			Session from = TakeInvitation(session, body);
 			if (from != null)
 				from.Send(PROTOCOL_TYPE.E_EXERCISE_INVITE_DENY, new BodyWriter().Byte(EXERCISE_OK), enc);
+		}
+
+		// The invitation to the link's account that the body names, taken off the list: its inviter's link (null: none, or gone).
+		Session TakeInvitation(Session session, BodyReader body)
+		{
+			uint id = body.UInt();
+			Invitation inv = m_Invitations.Find(i => i.id == id && i.to == session.account);
+			m_Invitations.Remove(inv);
+			return inv == null ? null : SessionOf(inv.from);
 		}
 
 		/// <summary>

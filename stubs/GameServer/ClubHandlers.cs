@@ -230,7 +230,9 @@ namespace GameServer
 
 		Club FindClub(int key) { return m_Clubs.Find(c => c.key == key); }
 
-		static ClubMember FindMember(Club c, Account a) { return c == null || a == null ? null : c.members.Find(m => m.userKey == a.userKey); }
+		static ClubMember FindMember(Club c, Account a) { return a == null ? null : FindMember(c, a.userKey); }
+
+		static ClubMember FindMember(Club c, int userKey) { return c == null ? null : c.members.Find(m => m.userKey == userKey); }
 
 		BodyWriter ClubDetail(BodyWriter w, Club c, int ranking)
 		{
@@ -578,7 +580,7 @@ namespace GameServer
 		{
 			int userKey = body.Int();
 			Club c = MemberClub(session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			if (m == null)
 			{
 				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_INFO, new BodyWriter().Byte(2).Int(userKey), enc);
@@ -603,7 +605,7 @@ namespace GameServer
 			body.Byte();						// the asker's level (the server's own is used)
 			Club c = MemberClub(session.account);
 			ClubMember me = FindMember(c, session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			byte ret = CLUB_OK;
 			if (me == null || m == null)
 				ret = CLUB_NOT_MEMBER;
@@ -635,7 +637,7 @@ namespace GameServer
 			byte auth = body.Byte();
 			Club c = MemberClub(session.account);
 			ClubMember me = FindMember(c, session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			byte ret = CLUB_OK;
 			if (me == null || m == null || !AUTH_LIMIT.ContainsKey(auth) || !May(me, ClubAuthority.isModifyAuth) || me.auth >= m.auth
 				|| (me.auth >= auth && auth != LEVEL_MANAGER))

@@ -251,8 +251,9 @@ namespace GameServer
 				m_MatchHandlers[(ushort)n] = (s, b, enc) =>
 				{
 					byte[] play = b.Rest();
-					CountPlay(RoomOf(s), n, play);
-					SendRoom(RoomOf(s), s, e, play, enc);
+					VersusMatch room = RoomOf(s);
+					CountPlay(room, n, play);
+					SendRoom(room, s, e, play, enc);
 				};
 			}
 			m_MatchListener = Listen("VERSUS_MATCH_PORT", m_MatchHandlers, () => m_MatchListener = null);

@@ -230,7 +230,9 @@ namespace GameServer
 
 		Club FindClub(int key) { return m_Clubs.Find(c => c.key == key); }
 
-		static ClubMember FindMember(Club c, Account a) { return c == null || a == null ? null : c.members.Find(m => m.userKey == a.userKey); }
+		static ClubMember FindMember(Club c, Account a) { return a == null ? null : FindMember(c, a.userKey); }
+
+		static ClubMember FindMember(Club c, int userKey) { return c == null ? null : c.members.Find(m => m.userKey == userKey); }
 
 		BodyWriter ClubDetail(BodyWriter w, Club c, int ranking)
 		{
@@ -269,6 +271,18 @@ namespace GameServer
 			return 1 + m_Clubs.Count(o => o.exp > c.exp);
 		}
 
+		// A list of clubs as the search and the requests sent read it: each club's detail and its equipped buffs (none).
+		void WriteClubList(BodyWriter w, List<Club> clubs)
+		{
+			w.Byte(clubs.Count);
+			foreach (Club c in clubs)
+			{
+				ClubDetail(w, c, ClubRanking(c));
+				for (int i = 0; i < 5; i++)
+					w.Int(0);
+			}
+		}
+
 		/// <summary>
 		/// Name (part of it, any case), level and join type filters (100: any), sorted by the
 		/// client's SortType, ten a page; the last page answers 1.
@@ -301,13 +315,7 @@ namespace GameServer
 			Account a = session.account;
 			BodyWriter w = new BodyWriter().Byte(last ? CLUB_LAST_PAGE : CLUB_OK);
 			w.Byte(0);							// invitations
-			w.Byte(shown.Count);
-			foreach (Club c in shown)
-			{
-				ClubDetail(w, c, ClubRanking(c));
-				for (int i = 0; i < 5; i++)		// equipped buffs
-					w.Int(0);
-			}
+			WriteClubList(w, shown);
 			List<Club> waiting = Asked(a);
 			w.Byte(waiting.Count);
 			foreach (Club c in waiting)
@@ -572,7 +580,7 @@ namespace GameServer
 		{
 			int userKey = body.Int();
 			Club c = MemberClub(session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			if (m == null)
 			{
 				session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_INFO, new BodyWriter().Byte(2).Int(userKey), enc);
@@ -597,7 +605,7 @@ namespace GameServer
 			body.Byte();						// the asker's level (the server's own is used)
 			Club c = MemberClub(session.account);
 			ClubMember me = FindMember(c, session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			byte ret = CLUB_OK;
 			if (me == null || m == null)
 				ret = CLUB_NOT_MEMBER;
@@ -629,7 +637,7 @@ namespace GameServer
 			byte auth = body.Byte();
 			Club c = MemberClub(session.account);
 			ClubMember me = FindMember(c, session.account);
-			ClubMember m = c == null ? null : c.members.Find(o => o.userKey == userKey);
+			ClubMember m = FindMember(c, userKey);
 			byte ret = CLUB_OK;
 			if (me == null || m == null || !AUTH_LIMIT.ContainsKey(auth) || !May(me, ClubAuthority.isModifyAuth) || me.auth >= m.auth
 				|| (me.auth >= auth && auth != LEVEL_MANAGER))
@@ -757,13 +765,8 @@ namespace GameServer
 		void OnClubJoinSendInfo(Session session, BodyReader body, byte enc)
 		{
 			List<Club> asked = Asked(session.account);
-			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(asked.Count).Byte(0).Byte(asked.Count);
-			foreach (Club c in asked)
-			{
-				ClubDetail(w, c, ClubRanking(c));
-				for (int i = 0; i < 5; i++)		// equipped buffs
-					w.Int(0);
-			}
+			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Byte(asked.Count).Byte(0);
+			WriteClubList(w, asked);
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_SEND_INFO, w, enc);
 		}
 
@@ -864,7 +867,7 @@ namespace GameServer
 				for (int i = 0; i < 14; i++)	// added stats
 					w.Byte(0);
 			}
-			List<Card> lineup = a.cards.FindAll(card => card.position != 0 || card.batNum != 0);
+			List<Card> lineup = Lineup(a);
 			w.Byte(lineup.Count);
 			foreach (Card card in lineup)
 				w.Byte(1).Byte(card.position).Byte(card.batNum).Int(card.uniqueID).Byte(0);

@@ -130,8 +130,8 @@ namespace GameServer
 
 			Account a = GetAccount(userID);
 			session.account = a;
+			a.pid = platformUID;
 			a.ticket = NewTicket();
-			a.platformUID = platformUID;
 
 			BodyWriter w = new BodyWriter();
 			w.Byte(LOGIN_OK);

@@ -103,8 +103,9 @@ namespace Match
         protected override void OnUpdate(StateType state)
         {
             // 투구에서 그 공의 끝까지 (Control ~ HomeRun, TurnEnd)
-            if (hrPlayer != null && (StateType.Control <= state && state <= StateType.HomeRun || state == StateType.TurnEnd))
-                hrPlayer.SetPlaying(Mathf.Max(0.0f, hrPlayer.remainTime - Time.fixedDeltaTime), hrPlayer.concentrate);
+            HRDerbyPlayerEx player = (StateType.Control <= state && state <= StateType.HomeRun || state == StateType.TurnEnd) ? hrPlayer : null;
+            if (player != null)
+                player.SetPlaying(Mathf.Max(0.0f, player.remainTime - Time.fixedDeltaTime), player.concentrate);
 
             if (gameMgr.GetNextGameState() != StateType.None)
             {

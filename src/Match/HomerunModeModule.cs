@@ -107,11 +107,9 @@ namespace Match
             if (player != null)
                 player.SetPlaying(Mathf.Max(0.0f, player.remainTime - Time.fixedDeltaTime), player.concentrate);
 
+            // 이미 다른 상태가 예약되어 있으면 기다린다.
             if (gameMgr.GetNextGameState() != StateType.None)
-            {
-                base.OnUpdate(state);
                 return;
-            }
 
             switch (state)
             {

@@ -231,6 +231,14 @@ namespace Match
         }
 
         /// <summary>
+        /// 네트워크 경기의 점수는 경기 서버가 센다 (E_MATCH_GAME_SCORE) : 점수판만 새로 그린다.
+        /// </summary>
+        protected override void CountRuns()
+        {
+            gameMgr.gameInterface.OnRefreshScoreBoard();
+        }
+
+        /// <summary>
         /// 플레이가 끝났다 : 타석이 끝났으면 수비 쪽이 타자의 결과를 보내고, 서버에 알린 뒤 서버의 답을 기다린다.
         /// </summary>
         protected override void OnPlayEnd(bool turnOver)
@@ -614,14 +622,8 @@ namespace Match
         /// <summary>
         /// 홈을 밟은 (아웃이 아닌) 주자를 점수로 (홈런이면 모두) : 주자의 득점, 투수의 실점, 타자의 타점 (실책과 병살은 타점 없음).
         /// </summary>
-        protected void CountRuns()
+        protected virtual void CountRuns()
         {
-            // 네트워크 경기의 점수는 경기 서버가 센다 (E_MATCH_GAME_SCORE)
-            if (gameMgr.isNetworkGame)
-            {
-                gameMgr.gameInterface.OnRefreshScoreBoard();
-                return;
-            }
             AttackAIManager runnerMgr = gameMgr.playerMgr.runnerMgr;
             // 홈런은 타자와 누상의 주자가 모두 들어온다. 볼넷, 사구는 밀려서 홈이 주어진 주자가 들어온다.
             bool homerun = gameInfo.hitResult == HitResult.Homerun;

@@ -103,14 +103,13 @@ namespace Match
         protected override void OnUpdate(StateType state)
         {
             // 투구에서 그 공의 끝까지 (Control ~ HomeRun, TurnEnd)
-            if (hrPlayer != null && (StateType.Control <= state && state <= StateType.HomeRun || state == StateType.TurnEnd))
-                hrPlayer.SetPlaying(Mathf.Max(0.0f, hrPlayer.remainTime - Time.fixedDeltaTime), hrPlayer.concentrate);
+            HRDerbyPlayerEx player = (StateType.Control <= state && state <= StateType.HomeRun || state == StateType.TurnEnd) ? hrPlayer : null;
+            if (player != null)
+                player.SetPlaying(Mathf.Max(0.0f, player.remainTime - Time.fixedDeltaTime), player.concentrate);
 
+            // 이미 다른 상태가 예약되어 있으면 기다린다.
             if (gameMgr.GetNextGameState() != StateType.None)
-            {
-                base.OnUpdate(state);
                 return;
-            }
 
             switch (state)
             {

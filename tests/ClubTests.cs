@@ -161,17 +161,8 @@ public class VersusMatchTests : OnlineTest
 
 	public override void Dispose()
 	{
-		SetPlayOptions(false);
+		MatchPlayTests.SetPlayOptions(false);
 		base.Dispose();
-	}
-
-	// The game's own play options: the catcher picks the pitch and its course, fielders throw and
-	// runners run by themselves.
-	static void SetPlayOptions(bool on)
-	{
-		GameSetting.UpdateSetting(SettingType.PlayOptionCatcherLead, on);
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, on);
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, on);
 	}
 
 	[Fact]
@@ -185,7 +176,7 @@ public class VersusMatchTests : OnlineTest
 		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
 		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
 		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
-		SetPlayOptions(true);
+		MatchPlayTests.SetPlayOptions(true);
 		ui.OnClickStart();
 
 		// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
@@ -199,14 +190,7 @@ public class VersusMatchTests : OnlineTest
 		float limit = Time.time + 3600f;
 		while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
 		{
-			if (m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl)
-			{
-				MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
-				Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
-				pitcherUI.OnPressPitching();
-				PlayerLoop.RunFor(0.85f);
-				pitcherUI.OnReleasePitching();
-			}
+			MatchPlayTests.Pitch(m);
 			PlayerLoop.RunFrames(1);
 		}
 		Assert.Equal(Match.StateType.GameEnd, m.GetGameState());

@@ -46,13 +46,6 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	static string Label(Component ui, string name)
-	{
-		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
-			if (label.name == name) return label.text;
-		return null;
-	}
-
 	// One turn: the match start counts down into the match scene, the user's half is played to its
 	// end, the turn's reward shows in the match scene and the turn's result in the turn versus scene.
 	// True when the server ended the game.
@@ -63,15 +56,15 @@ public class TurnVersusGameTests : OnlineTest
 		GameTurnVersusResultUI rewardUI = null;
 		Assert.True(PlayerLoop.RunUntil(() => (rewardUI = UnityEngine.Object.FindObjectOfType<GameTurnVersusResultUI>()) != null, 600f));
 		Assert.Equal(Match.StateType.GameEnd, Match.Instance.gameMgr.GetGameState());
-		Assert.Equal("+" + tv.curInningPoint, Label(rewardUI, "label_Value"));
-		bool isEnd = Label(rewardUI, "label_Desc") == Manage.Utility.GetString(910334);
+		Assert.Equal("+" + tv.curInningPoint, MatchPlayTests.Label(rewardUI, "label_Value"));
+		bool isEnd = MatchPlayTests.Label(rewardUI, "label_Desc") == Manage.Utility.GetString(910334);
 		Match.GameScore score = Match.Instance.gameMgr.gameInfo.gameScore;
 		string away = score.awayScore.ToString(), home = score.homeScore.ToString();
 
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchResult, 60f));
 		TurnVersusMatchResultViewUI resultUI = UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>();
-		Assert.Equal(away, Label(resultUI, "label_awayScore"));
-		Assert.Equal(home, Label(resultUI, "label_homeScore"));
+		Assert.Equal(away, MatchPlayTests.Label(resultUI, "label_awayScore"));
+		Assert.Equal(home, MatchPlayTests.Label(resultUI, "label_homeScore"));
 		return isEnd;
 	}
 
@@ -115,8 +108,8 @@ public class TurnVersusGameTests : OnlineTest
 		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onInfo(history);
 		TurnVersusHistoryBoxUI box = null;
 		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusHistoryBoxUI>()) != null, 30f));
-		Assert.Equal(string.Format("{0} : {1}", history.awayTeamScore, history.homeTeamScore), Label(box, "label_Score"));
-		Assert.Equal(account.teamName, Label(box, "label_AwayTeam"));
+		Assert.Equal(string.Format("{0} : {1}", history.awayTeamScore, history.homeTeamScore), MatchPlayTests.Label(box, "label_Score"));
+		Assert.Equal(account.teamName, MatchPlayTests.Label(box, "label_AwayTeam"));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
@@ -142,7 +135,7 @@ public class TurnVersusGameTests : OnlineTest
 		TurnVersusGradeResultBoxUI box = null;
 		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusGradeResultBoxUI>()) != null, 30f));
 		TurnVersusActivePointGrade grade = TurnVersusActivePointGradeTBL.GetDataByPoint(point);
-		Assert.Equal(point.ToString(), Label(box, "label_point"));
+		Assert.Equal(point.ToString(), MatchPlayTests.Label(box, "label_point"));
 		Assert.Equal(gold + grade.RewardGold, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.Equal(2, tv.weeklyNo);
 		Assert.Equal(0, tv.gradePoint);

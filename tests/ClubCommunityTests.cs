@@ -5,19 +5,13 @@ using Xunit;
 // The club's community from the club house, over the club server: a member who logs in joins the
 // club server, a manager writes notices, a member pages the club's feed and sees the line the club
 // server pushes after a donation; an athlete's notice is refused.
-public class ClubCommunityTests : OnlineTest
+public class ClubCommunityTests : ClubSceneTest
 {
-	public ClubCommunityTests() : base(typeof(ClubScene)) { }
-
-	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
-
 	static Net.NetworkManager net { get { return Singleton<Net.NetworkManager>.Inst; } }
 
 	static ClubMainSceneUI House()
 	{
-		ClubScene scene = AppScene.scene as ClubScene;
-		bool inHouse = scene != null && scene.sceneMgr != null && scene.sceneMgr.top is ClubMainScene;
-		return inHouse ? Object.FindObjectOfType<ClubMainSceneUI>() : null;
+		return Top<ClubMainScene>() != null ? Object.FindObjectOfType<ClubMainSceneUI>() : null;
 	}
 
 	static ClubCommunityBoxUI OpenCommunity()
@@ -47,15 +41,9 @@ public class ClubCommunityTests : OnlineTest
 	[Fact]
 	public void AMemberLogsInThroughTheClubServerWritesNoticesAndSeesTheFeedLinePushedAfterADonation()
 	{
-		Login();
+		EnterSearch();
 		Assert.False(net.Connected(SERVER_TYPE.CSERVER));			// no club, no club server
-
-		AppScene.Load(SceneType.ClubScene);
-		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<ClubMenuButtonUI>() != null && clubMgr.searchInfo.lstResult != null, 30f));
-		Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
-		GameObject.Find("input_Name").GetComponent<UIInput>().value = "Rookies";
-		ClubCreateBoxUI.current.OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
+		Found("Rookies");
 		Assert.True(PlayerLoop.RunUntil(() => net.Connected(SERVER_TYPE.CSERVER) && !Packet.IsLock(PROTOCOL_TYPE_CX.R_CLUB_USERJOIN), 30f));
 
 		// the login of a member (the app started again): the club server's address, its user join,
@@ -92,12 +80,9 @@ public class ClubCommunityTests : OnlineTest
 	[Fact]
 	public void AnAthleteIsRefusedANoticeAndPagesTheClubsFeedNewestFirst()
 	{
-		Login();
-		AppScene.Load(SceneType.ClubScene);
-		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count == 4, 30f));
-		int seoul = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Seoul Sluggers");
-		Object.FindObjectsOfType<ClubSearchListItemUI>()[seoul].OnClickEnter();
-		Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		EnterSearch();
+		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 4, 30f));
+		Join("Seoul Sluggers");
 		Assert.True(PlayerLoop.RunUntil(() => House() != null && net.Connected(SERVER_TYPE.CSERVER) && !Packet.IsLock(PROTOCOL_TYPE_CX.R_CLUB_USERJOIN), 30f));
 
 		// an athlete's box offers no notice to write; one sent anyway is refused

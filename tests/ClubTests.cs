@@ -275,31 +275,58 @@ public class VersusScreenTests : OnlineTest
 	}
 }
 
-// The club house from the club scene: a user who joins a club from the search makes the daily check
-// and donates; the occupation opens from the club house with the week's stadiums and their
-// holders, and the club applies for the free one with the club points it costs.
-public class ClubOccupyTests : OnlineTest
+// What the club scene's tests share: the club manager, the club scene's sub scene on top, the login
+// into the club search, a club joined or founded from there.
+public abstract class ClubSceneTest : OnlineTest
 {
-	public ClubOccupyTests() : base(typeof(ClubScene)) { }
+	protected ClubSceneTest() : base(typeof(ClubScene)) { }
 
-	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
+	protected static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
-	internal static T Top<T>() where T : ClubSubScene
+	protected static T Top<T>() where T : ClubSubScene
 	{
 		ClubScene scene = AppScene.scene as ClubScene;
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
 	}
 
-	// The login, the club scene's search and a join to a club of the level the occupation asks for,
-	// which takes members at once; the club house's daily check pays the club its points.
-	GameServer.Account JoinAndCheckIn()
+	// The login and the club scene's search, its clubs listed.
+	protected GameServer.Account EnterSearch()
 	{
 		GameServer.Account account = Login();
 		AppScene.Load(SceneType.ClubScene);
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
-		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
+		return account;
+	}
+
+	// The search's row of that club entered and the join asked.
+	protected static void Join(string clubName)
+	{
+		int row = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == clubName);
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[row].OnClickEnter();
 		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+	}
+
+	// A club founded from the search's menu button, up to the create box's result.
+	protected static void Found(string clubName)
+	{
+		UnityEngine.Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
+		GameObject.Find("input_Name").GetComponent<UIInput>().value = clubName;
+		ClubCreateBoxUI.current.OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
+	}
+}
+
+// The club house from the club scene: a user who joins a club from the search makes the daily check
+// and donates; the occupation opens from the club house with the week's stadiums and their
+// holders, and the club applies for the free one with the club points it costs.
+public class ClubOccupyTests : ClubSceneTest
+{
+	// The login, the club scene's search and a join to a club of the level the occupation asks for,
+	// which takes members at once; the club house's daily check pays the club its points.
+	GameServer.Account JoinAndCheckIn()
+	{
+		GameServer.Account account = EnterSearch();
+		Join("Incheon Aces");
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_MYCLUB_INFO), 30f));
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
@@ -354,12 +381,8 @@ public class ClubOccupyTests : OnlineTest
 // The club's management from the club scene: a leader's club takes join requests, its members are
 // appointed and withdrawn through their rows' menus; a member of another club quits it, sees a club's
 // members from the search and takes a join request back.
-public class ClubManagementTests : OnlineTest
+public class ClubManagementTests : ClubSceneTest
 {
-	public ClubManagementTests() : base(typeof(ClubScene)) { }
-
-	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
-
 	static T Find<T>(System.Predicate<T> match) where T : UnityEngine.Object
 	{
 		return System.Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match);
@@ -385,24 +408,14 @@ public class ClubManagementTests : OnlineTest
 		return PlayerLoop.RunUntil(() => !Packet.IsLock(request), 30f);
 	}
 
-	void EnterSearch()
-	{
-		Login();
-		AppScene.Load(SceneType.ClubScene);
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
-	}
-
 	[Fact]
 	public void ALeaderTakesJoinRequestsAppointsAndWithdrawsMembersAsTheAuthorityTableAllows()
 	{
 		EnterSearch();
 		long gold = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD);
-		UnityEngine.Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
-		GameObject.Find("input_Name").GetComponent<UIInput>().value = "Rookies";
+		Found("Rookies");
 		ClubCreateBoxUI.current.OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
-		ClubCreateBoxUI.current.OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null, 30f));
 
 		// the setup box: a description and joins by approval, for the gold of the change table
 		ClubMainSceneUI house = UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>();
@@ -456,10 +469,8 @@ public class ClubManagementTests : OnlineTest
 	public void AMemberWithoutTheAuthorityIsRefusedQuitsSeesAClubsMembersAndTakesARequestBack()
 	{
 		EnterSearch();
-		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
-		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && clubMgr.members.length == 6, 30f));
+		Join("Incheon Aces");
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && clubMgr.members.length == 6, 30f));
 
 		// an athlete's menu of its manager offers no withdrawing or appointing; asked anyway, the server refuses
 		Club.User manager = Member(u => u.authLevel == ClubMemberLevel.Manager);
@@ -472,7 +483,7 @@ public class ClubManagementTests : OnlineTest
 		Assert.Equal(ClubMemberLevel.Athlete, other.authLevel);
 
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickQuit();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null, 30f));
 		Assert.False(clubMgr.isJoin);
 
 		// a search row's members: that club's, each row with its menu
@@ -482,9 +493,7 @@ public class ClubManagementTests : OnlineTest
 		Assert.NotNull(Find<ClubMemberControllItemUI>(r => r.currUser.userName == "Seoul 1"));
 
 		// a request to the club that approves joins, listed with the user's requests and taken back
-		int busan = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Busan Breakers");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[busan].OnClickEnter();
-		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		Join("Busan Breakers");
 		ClubSearchClubListUI list = UnityEngine.Object.FindObjectOfType<ClubSearchClubListUI>();
 		list.OnClickJoinSend();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 1 && clubMgr.searchInfo.lstResult[0].isWait, 30f));
@@ -517,7 +526,7 @@ public class ClubManagementTests : OnlineTest
 			EnterSearch();
 			Find<ClubSearchListItemUI>(r => r.isActive && r.GetComponentInChildren<UILabel>().text == "Rookies").OnClickEnter();
 			UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
-			Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.CSERVER), 30f));
+			Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.CSERVER), 30f));
 			PlayerLoop.RunFor(1f);		// its user join on the club server (asked and answered within a frame)
 
 			joiner.SignIn("joiner-device", "joiner-uid");

@@ -46,6 +46,18 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
+	// The login, the turn versus lobby and its find match button.
+	GameServer.Account FindMatch()
+	{
+		GameServer.Account account = Login();
+		// The stadium reads the season's series: only the season scene makes the season manager yet.
+		Singleton<SeasonManager>.Inst.Initialize();
+		AppScene.Load(SceneType.TurnVersusScene);
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
+		return account;
+	}
+
 	// One turn: the match start counts down into the match scene, the user's half is played to its
 	// end, the turn's reward shows in the match scene and the turn's result in the turn versus scene.
 	// True when the server ended the game.
@@ -72,15 +84,9 @@ public class TurnVersusGameTests : OnlineTest
 	public void ATurnVersusGameIsPlayedTurnByTurnEachTurnShowingItsResultAndReward()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		GameServer.Account account = Login();
+		GameServer.Account account = FindMatch();
 		long gold = account.point;
 		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
-
-		// The stadium reads the season's series: only the season scene makes the season manager yet.
-		Singleton<SeasonManager>.Inst.Initialize();
-		AppScene.Load(SceneType.TurnVersusScene);
-		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
-		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		uint matchIDx = (uint)tv.matchDataMgr.gameNo;
 
@@ -119,12 +125,8 @@ public class TurnVersusGameTests : OnlineTest
 	public void ANewWeekOpensTheLastWeeksGradeResultWithItsReward()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		GameServer.Account account = Login();
+		GameServer.Account account = FindMatch();
 		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
-		Singleton<SeasonManager>.Inst.Initialize();
-		AppScene.Load(SceneType.TurnVersusScene);
-		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
-		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
 		PlayTurn(tv);
 		int point = tv.gradePoint;
 		long gold = account.point;

@@ -65,6 +65,11 @@ public class TurnVersusGameTests : OnlineTest
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
+		// The half asks nothing of the server before its end: its frames run as fast as they can.
+		PlayerLoop.minFrameMilliseconds = 0;
+		bool ended = PlayerLoop.RunUntil(() => Match.Instance.gameMgr.GetGameState() == Match.StateType.GameEnd, 600f);
+		PlayerLoop.minFrameMilliseconds = 1;
+		Assert.True(ended);
 		GameTurnVersusResultUI rewardUI = null;
 		Assert.True(PlayerLoop.RunUntil(() => (rewardUI = UnityEngine.Object.FindObjectOfType<GameTurnVersusResultUI>()) != null, 600f));
 		Assert.Equal(Match.StateType.GameEnd, Match.Instance.gameMgr.GetGameState());

@@ -49,8 +49,7 @@ public class ClubCommunityTests : ClubSceneTest
 		// the login of a member (the app started again): the club server's address, its user join,
 		// then the main menu
 		net.Disconnect(SERVER_TYPE.CSERVER);
-		SignIn().OnClick_EnterGame();
-		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
+		Login();
 		Assert.True(net.Connected(SERVER_TYPE.CSERVER));
 		Assert.False(Packet.IsLock(PROTOCOL_TYPE_CX.R_CLUB_USERJOIN));
 

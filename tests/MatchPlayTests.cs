@@ -69,6 +69,14 @@ public class MatchPlayTests : OnlineTest
 		return true;
 	}
 
+	// The pitch comes in to the user's batter, who has not swung yet: a swing now (the bat's motion
+	// time before it) meets the ball in the middle of the contact zone.
+	static bool IsTimeToSwing(Match.GameManager m)
+	{
+		return m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
+			&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed;
+	}
+
 	[Fact]
 	public void ASeasonMatchIsPlayedToItsEndAndTheResultBoardShowsWhatTheMatchRecorded()
 	{
@@ -181,8 +189,7 @@ public class MatchPlayTests : OnlineTest
 		while (!(m.gameInfo.isHit && m.ballMgr.ballType == BallType.HitBall) && m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
 		{
 			Pitch(m);
-			if (m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
-				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			if (IsTimeToSwing(m))
 			{
 				MatchBatterUI batterUI = Object.FindObjectOfType<MatchBatterUI>();
 				Assert.True(batterUI.button_Swing.gameObject.activeInHierarchy);
@@ -224,8 +231,7 @@ public class MatchPlayTests : OnlineTest
 		while (m.GetGameState() != Match.StateType.Control && Time.time < limit)
 		{
 			Pitch(m);
-			if (m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
-				&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed)
+			if (IsTimeToSwing(m))
 				m.gameInterface.OnSwing(false);
 			PlayerLoop.RunFrames(1);
 		}

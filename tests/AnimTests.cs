@@ -113,11 +113,7 @@ public class AnimTests
 	{
 		PlayAIGame(gm =>
 		{
-			gm.gameForce.hitForce.isForceHit = true;
-			gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
-			gm.gameForce.hitForce.LHValue = 28.0f;
-			gm.gameForce.hitForce.LRValue = 0.0f;
-			gm.gameForce.hitForce.hitForce = 170.0f;   // km/h off the bat
+			ForceHit(gm, 28.0f, 0.0f, 170.0f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Match.Player batter = gm.attackTeam.curBatter;
 			Match.Player pitcher = gm.defenseTeam.pitcher;
@@ -147,11 +143,7 @@ public class AnimTests
 	{
 		PlayAIGame(gm =>
 		{
-			gm.gameForce.hitForce.isForceHit = true;
-			gm.gameForce.hitForce.hitPosition = new Vector3(0.0f, 0.8f, 0.0f);
-			gm.gameForce.hitForce.LHValue = -3.0f;
-			gm.gameForce.hitForce.LRValue = -15.0f;
-			gm.gameForce.hitForce.hitForce = 100.0f;
+			ForceHit(gm, -3.0f, -15.0f, 100.0f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Match.Player batter = gm.attackTeam.curBatter;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();

@@ -46,11 +46,16 @@ public class TurnVersusGameTests : OnlineTest
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.currentType : TurnVersusSubScene.Type.None;
 	}
 
-	static string Label(Component ui, string name)
+	// The login, the turn versus lobby and its find match button.
+	GameServer.Account FindMatch()
 	{
-		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
-			if (label.name == name) return label.text;
-		return null;
+		GameServer.Account account = Login();
+		// The stadium reads the season's series: only the season scene makes the season manager yet.
+		Singleton<SeasonManager>.Inst.Initialize();
+		AppScene.Load(SceneType.TurnVersusScene);
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
+		return account;
 	}
 
 	// One turn: the match start counts down into the match scene, the user's half is played to its
@@ -60,18 +65,23 @@ public class TurnVersusGameTests : OnlineTest
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
+		// The half asks nothing of the server before its end: its frames run as fast as they can.
+		PlayerLoop.minFrameMilliseconds = 0;
+		bool ended = PlayerLoop.RunUntil(() => Match.Instance.gameMgr.GetGameState() == Match.StateType.GameEnd, 600f);
+		PlayerLoop.minFrameMilliseconds = 1;
+		Assert.True(ended);
 		GameTurnVersusResultUI rewardUI = null;
 		Assert.True(PlayerLoop.RunUntil(() => (rewardUI = UnityEngine.Object.FindObjectOfType<GameTurnVersusResultUI>()) != null, 600f));
 		Assert.Equal(Match.StateType.GameEnd, Match.Instance.gameMgr.GetGameState());
-		Assert.Equal("+" + tv.curInningPoint, Label(rewardUI, "label_Value"));
-		bool isEnd = Label(rewardUI, "label_Desc") == Manage.Utility.GetString(910334);
+		Assert.Equal("+" + tv.curInningPoint, MatchPlayTests.Label(rewardUI, "label_Value"));
+		bool isEnd = MatchPlayTests.Label(rewardUI, "label_Desc") == Manage.Utility.GetString(910334);
 		Match.GameScore score = Match.Instance.gameMgr.gameInfo.gameScore;
 		string away = score.awayScore.ToString(), home = score.homeScore.ToString();
 
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchResult, 60f));
 		TurnVersusMatchResultViewUI resultUI = UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>();
-		Assert.Equal(away, Label(resultUI, "label_awayScore"));
-		Assert.Equal(home, Label(resultUI, "label_homeScore"));
+		Assert.Equal(away, MatchPlayTests.Label(resultUI, "label_awayScore"));
+		Assert.Equal(home, MatchPlayTests.Label(resultUI, "label_homeScore"));
 		return isEnd;
 	}
 
@@ -79,15 +89,9 @@ public class TurnVersusGameTests : OnlineTest
 	public void ATurnVersusGameIsPlayedTurnByTurnEachTurnShowingItsResultAndReward()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		GameServer.Account account = Login();
+		GameServer.Account account = FindMatch();
 		long gold = account.point;
 		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
-
-		// The stadium reads the season's series: only the season scene makes the season manager yet.
-		Singleton<SeasonManager>.Inst.Initialize();
-		AppScene.Load(SceneType.TurnVersusScene);
-		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
-		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		uint matchIDx = (uint)tv.matchDataMgr.gameNo;
 
@@ -115,8 +119,8 @@ public class TurnVersusGameTests : OnlineTest
 		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onInfo(history);
 		TurnVersusHistoryBoxUI box = null;
 		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusHistoryBoxUI>()) != null, 30f));
-		Assert.Equal(string.Format("{0} : {1}", history.awayTeamScore, history.homeTeamScore), Label(box, "label_Score"));
-		Assert.Equal(account.teamName, Label(box, "label_AwayTeam"));
+		Assert.Equal(string.Format("{0} : {1}", history.awayTeamScore, history.homeTeamScore), MatchPlayTests.Label(box, "label_Score"));
+		Assert.Equal(account.teamName, MatchPlayTests.Label(box, "label_AwayTeam"));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
@@ -126,12 +130,8 @@ public class TurnVersusGameTests : OnlineTest
 	public void ANewWeekOpensTheLastWeeksGradeResultWithItsReward()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		GameServer.Account account = Login();
+		GameServer.Account account = FindMatch();
 		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
-		Singleton<SeasonManager>.Inst.Initialize();
-		AppScene.Load(SceneType.TurnVersusScene);
-		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
-		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
 		PlayTurn(tv);
 		int point = tv.gradePoint;
 		long gold = account.point;
@@ -142,7 +142,7 @@ public class TurnVersusGameTests : OnlineTest
 		TurnVersusGradeResultBoxUI box = null;
 		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusGradeResultBoxUI>()) != null, 30f));
 		TurnVersusActivePointGrade grade = TurnVersusActivePointGradeTBL.GetDataByPoint(point);
-		Assert.Equal(point.ToString(), Label(box, "label_point"));
+		Assert.Equal(point.ToString(), MatchPlayTests.Label(box, "label_point"));
 		Assert.Equal(gold + grade.RewardGold, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.Equal(2, tv.weeklyNo);
 		Assert.Equal(0, tv.gradePoint);
@@ -161,17 +161,8 @@ public class VersusMatchTests : OnlineTest
 
 	public override void Dispose()
 	{
-		SetPlayOptions(false);
+		MatchPlayTests.SetPlayOptions(false);
 		base.Dispose();
-	}
-
-	// The game's own play options: the catcher picks the pitch and its course, fielders throw and
-	// runners run by themselves.
-	static void SetPlayOptions(bool on)
-	{
-		GameSetting.UpdateSetting(SettingType.PlayOptionCatcherLead, on);
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, on);
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, on);
 	}
 
 	[Fact]
@@ -185,7 +176,7 @@ public class VersusMatchTests : OnlineTest
 		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
 		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
 		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
-		SetPlayOptions(true);
+		MatchPlayTests.SetPlayOptions(true);
 		ui.OnClickStart();
 
 		// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
@@ -199,14 +190,7 @@ public class VersusMatchTests : OnlineTest
 		float limit = Time.time + 3600f;
 		while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
 		{
-			if (m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl)
-			{
-				MatchPitcherUI pitcherUI = Object.FindObjectOfType<MatchPitcherUI>();
-				Assert.True(pitcherUI.button_Pitch.gameObject.activeInHierarchy);
-				pitcherUI.OnPressPitching();
-				PlayerLoop.RunFor(0.85f);
-				pitcherUI.OnReleasePitching();
-			}
+			MatchPlayTests.Pitch(m);
 			PlayerLoop.RunFrames(1);
 		}
 		Assert.Equal(Match.StateType.GameEnd, m.GetGameState());
@@ -298,31 +282,58 @@ public class VersusScreenTests : OnlineTest
 	}
 }
 
-// The club house from the club scene: a user who joins a club from the search makes the daily check
-// and donates; the occupation opens from the club house with the week's stadiums and their
-// holders, and the club applies for the free one with the club points it costs.
-public class ClubOccupyTests : OnlineTest
+// What the club scene's tests share: the club manager, the club scene's sub scene on top, the login
+// into the club search, a club joined or founded from there.
+public abstract class ClubSceneTest : OnlineTest
 {
-	public ClubOccupyTests() : base(typeof(ClubScene)) { }
+	protected ClubSceneTest() : base(typeof(ClubScene)) { }
 
-	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
+	protected static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
 
-	internal static T Top<T>() where T : ClubSubScene
+	protected static T Top<T>() where T : ClubSubScene
 	{
 		ClubScene scene = AppScene.scene as ClubScene;
 		return scene != null && scene.sceneMgr != null ? scene.sceneMgr.top as T : null;
 	}
 
-	// The login, the club scene's search and a join to a club of the level the occupation asks for,
-	// which takes members at once; the club house's daily check pays the club its points.
-	GameServer.Account JoinAndCheckIn()
+	// The login and the club scene's search, its clubs listed.
+	protected GameServer.Account EnterSearch()
 	{
 		GameServer.Account account = Login();
 		AppScene.Load(SceneType.ClubScene);
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
-		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
+		return account;
+	}
+
+	// The search's row of that club entered and the join asked.
+	protected static void Join(string clubName)
+	{
+		int row = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == clubName);
+		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[row].OnClickEnter();
 		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+	}
+
+	// A club founded from the search's menu button, up to the create box's result.
+	protected static void Found(string clubName)
+	{
+		UnityEngine.Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
+		GameObject.Find("input_Name").GetComponent<UIInput>().value = clubName;
+		ClubCreateBoxUI.current.OnOK();
+		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
+	}
+}
+
+// The club house from the club scene: a user who joins a club from the search makes the daily check
+// and donates; the occupation opens from the club house with the week's stadiums and their
+// holders, and the club applies for the free one with the club points it costs.
+public class ClubOccupyTests : ClubSceneTest
+{
+	// The login, the club scene's search and a join to a club of the level the occupation asks for,
+	// which takes members at once; the club house's daily check pays the club its points.
+	GameServer.Account JoinAndCheckIn()
+	{
+		GameServer.Account account = EnterSearch();
+		Join("Incheon Aces");
 		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && !Packet.IsLock(PROTOCOL_TYPE.R_CLUB_MYCLUB_INFO), 30f));
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickDailyCheck();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.clubBase.clubPoint == GameServer.GameServer.CLUB_DAILY_CP, 30f));
@@ -377,12 +388,8 @@ public class ClubOccupyTests : OnlineTest
 // The club's management from the club scene: a leader's club takes join requests, its members are
 // appointed and withdrawn through their rows' menus; a member of another club quits it, sees a club's
 // members from the search and takes a join request back.
-public class ClubManagementTests : OnlineTest
+public class ClubManagementTests : ClubSceneTest
 {
-	public ClubManagementTests() : base(typeof(ClubScene)) { }
-
-	static ClubManager clubMgr { get { return Singleton<ClubManager>.Inst; } }
-
 	static T Find<T>(System.Predicate<T> match) where T : UnityEngine.Object
 	{
 		return System.Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match);
@@ -408,24 +415,14 @@ public class ClubManagementTests : OnlineTest
 		return PlayerLoop.RunUntil(() => !Packet.IsLock(request), 30f);
 	}
 
-	void EnterSearch()
-	{
-		Login();
-		AppScene.Load(SceneType.ClubScene);
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null && clubMgr.searchInfo.lstResult.Count > 0, 30f));
-	}
-
 	[Fact]
 	public void ALeaderTakesJoinRequestsAppointsAndWithdrawsMembersAsTheAuthorityTableAllows()
 	{
 		EnterSearch();
 		long gold = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.GOLD);
-		UnityEngine.Object.FindObjectOfType<ClubMenuButtonUI>().OnClick();
-		GameObject.Find("input_Name").GetComponent<UIInput>().value = "Rookies";
+		Found("Rookies");
 		ClubCreateBoxUI.current.OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubCreateBoxUI.current.state == ClubCreateBoxUI.State.Result, 30f));
-		ClubCreateBoxUI.current.OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null, 30f));
 
 		// the setup box: a description and joins by approval, for the gold of the change table
 		ClubMainSceneUI house = UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>();
@@ -479,10 +476,8 @@ public class ClubManagementTests : OnlineTest
 	public void AMemberWithoutTheAuthorityIsRefusedQuitsSeesAClubsMembersAndTakesARequestBack()
 	{
 		EnterSearch();
-		int aces = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Incheon Aces");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[aces].OnClickEnter();
-		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && clubMgr.members.length == 6, 30f));
+		Join("Incheon Aces");
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && clubMgr.members.length == 6, 30f));
 
 		// an athlete's menu of its manager offers no withdrawing or appointing; asked anyway, the server refuses
 		Club.User manager = Member(u => u.authLevel == ClubMemberLevel.Manager);
@@ -495,7 +490,7 @@ public class ClubManagementTests : OnlineTest
 		Assert.Equal(ClubMemberLevel.Athlete, other.authLevel);
 
 		UnityEngine.Object.FindObjectOfType<ClubMainSceneUI>().OnClickQuit();
-		Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null, 30f));
+		Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null && clubMgr.searchInfo.lstResult != null, 30f));
 		Assert.False(clubMgr.isJoin);
 
 		// a search row's members: that club's, each row with its menu
@@ -505,9 +500,7 @@ public class ClubManagementTests : OnlineTest
 		Assert.NotNull(Find<ClubMemberControllItemUI>(r => r.currUser.userName == "Seoul 1"));
 
 		// a request to the club that approves joins, listed with the user's requests and taken back
-		int busan = clubMgr.searchInfo.lstResult.FindIndex(c => c.clubBase.clubName == "Busan Breakers");
-		UnityEngine.Object.FindObjectsOfType<ClubSearchListItemUI>()[busan].OnClickEnter();
-		UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
+		Join("Busan Breakers");
 		ClubSearchClubListUI list = UnityEngine.Object.FindObjectOfType<ClubSearchClubListUI>();
 		list.OnClickJoinSend();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 1 && clubMgr.searchInfo.lstResult[0].isWait, 30f));
@@ -540,7 +533,7 @@ public class ClubManagementTests : OnlineTest
 			EnterSearch();
 			Find<ClubSearchListItemUI>(r => r.isActive && r.GetComponentInChildren<UILabel>().text == "Rookies").OnClickEnter();
 			UnityEngine.Object.FindObjectOfType<ClubEnterBoxUI>().OnOK();
-			Assert.True(PlayerLoop.RunUntil(() => ClubOccupyTests.Top<ClubMainScene>() != null && Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.CSERVER), 30f));
+			Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && Singleton<Net.NetworkManager>.Inst.Connected(SERVER_TYPE.CSERVER), 30f));
 			PlayerLoop.RunFor(1f);		// its user join on the club server (asked and answered within a frame)
 
 			joiner.SignIn("joiner-device", "joiner-uid");

@@ -187,14 +187,15 @@ public class OnlineModesTests : OnlineTest
 		options[1].OnClickSlot();
 		EventDelegate.Execute(GameObject.Find("Goods_0").transform.Find("button_Buy").GetComponent<UIButton>().onClick);
 		Assert.True(PlayerLoop.RunUntil(() => account.point == gold - 5000, 30f));
-		PlayerLoop.RunFrames(2);
+		// the server takes the gold before its answer reaches the client: wait for the answer's top bar
+		PlayerLoop.RunUntil(() => GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(gold - 5000), 5f);
 		Assert.Equal(Manage.Utility.GetMoneyText(gold - 5000), GameObject.Find("MainUI/MainTopUI/label_Gold").GetComponent<UILabel>().text);
 		Assert.Equal(stones + 6, Singleton<ItemManager>.Inst.GetItemByItemID(42100001).nStackCount);
 
 		Transform limited = GameObject.Find("Goods_1").transform;
 		EventDelegate.Execute(limited.Find("button_Buy").GetComponent<UIButton>().onClick);
 		Assert.True(PlayerLoop.RunUntil(() => account.point == gold - 8000, 30f));
-		PlayerLoop.RunFrames(2);
+		PlayerLoop.RunUntil(() => GameObject.Find("Goods_1")?.GetComponentInChildren<GoodsPriceUI>()?.transform.Find("label_Notice")?.GetComponent<UILabel>()?.text == Manage.Utility.GetString(936328), 5f);
 		Assert.Equal(Manage.Utility.GetString(936328), GameObject.Find("Goods_1").GetComponentInChildren<GoodsPriceUI>().transform.Find("label_Notice").GetComponent<UILabel>().text);
 		EventDelegate.Execute(GameObject.Find("Goods_1").transform.Find("button_Buy").GetComponent<UIButton>().onClick);
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("MainUI/MessageUI/label_Message")?.GetComponent<UILabel>().text == Manage.Utility.GetString(936348), 30f));

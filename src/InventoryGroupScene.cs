@@ -86,7 +86,8 @@ public class InventoryGroupScene : MailBoxSubScene
 	{
 		switch (category)
 		{
-			case ITEM_EFFECT_CATEGORY.PlayerEquip:	AppScene.Load(SceneType.TeamManageScene, 0); break;
+			case ITEM_EFFECT_CATEGORY.PlayerEquip:
+			case ITEM_EFFECT_CATEGORY.EquipUpgradeItem:	AppScene.Load(SceneType.TeamManageScene, 0); break;
 			case ITEM_EFFECT_CATEGORY.Uniform:		AppScene.Load(SceneType.TeamManageScene, 0); break;
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Gong.Platform;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,7 +10,7 @@ using Xunit;
 // mail box from the main menu and receives or throws away the welcome mails.
 public class MailTests : OnlineTest
 {
-	public MailTests() : base(typeof(MailBoxScene)) { }
+	public MailTests() : base(typeof(MailBoxScene), typeof(TeamManageScene)) { }
 
 	// The main menu's Mail button, up to the mail tab listing the account's welcome mails.
 	MailScene OpenMailBox()
@@ -83,6 +84,49 @@ public class MailTests : OnlineTest
 		Assert.Equal(gold - 2 * GameCommonTBL.GetData(GameCommonData.PieceExchangeGold), Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.Equal(account.point, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.DoesNotContain(account.items, i => i.itemID == GameServer.GameServer.PIECE_BOX_ITEM_ID);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// 선수팩: two Pitcher Packs bought in the gold shop and used from the inventory at once open into
+	// one card each of RulePackageTBL's players for the pack, shown by the card draft and held by the
+	// client; the packs are gone. An upgrade stone used then moves to team management.
+	[Fact]
+	public void PlayerPacksUsedFromTheInventoryOpenIntoTheirPlayersCards()
+	{
+		const int PACK = 41000901;
+		int exceptions = PlayerLoop.exceptionCount;
+		GameServer.Account account = Login();
+		int cards = account.cards.Count;
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Shop();
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_0") != null, 30f));
+		EventDelegate.Execute(GameObject.Find("MainUI/ShopPopUp/button_Tabs[1]").GetComponent<UIButton>().onClick);
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_2") != null, 30f));
+		for (int n = 1; n <= 2; n++)
+		{
+			EventDelegate.Execute(GameObject.Find("Goods_2").transform.Find("button_Buy").GetComponent<UIButton>().onClick);
+			Assert.True(PlayerLoop.RunUntil(() => Singleton<ItemManager>.Inst.GetItemByItemID(PACK)?.nStackCount == n, 30f));
+		}
+		ShopPopUp.main.OnClose();
+
+		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Inventory();
+		InventoryGroupUI inventory = null;
+		Assert.True(PlayerLoop.RunUntil(() => (inventory = UnityEngine.Object.FindObjectOfType<InventoryGroupUI>()) != null, 30f));
+		inventory.OnSelect(Singleton<ItemManager>.Inst.GetItemByItemID(PACK));
+		inventory.OnUse();
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<EffectCardDraft>() != null, 30f));
+		Assert.Equal(cards + 2, account.cards.Count);
+		foreach (GameServer.Card c in account.cards.Skip(cards))
+		{
+			Assert.Contains(RulePackageTBL.GetData(PACK), r => r.playerID == c.playerID);
+			Assert.NotNull(Singleton<CardManager>.Inst.FindCard(c.uniqueID));
+		}
+		Assert.DoesNotContain(account.items, i => i.itemID == PACK);
+
+		// An upgrade stone's move box leads where equipment goes: team management.
+		inventory.OnSelect(Singleton<ItemManager>.Inst.GetItemByItemID(GameServer.GameServer.TRANSCEND_STONE_ITEM));
+		inventory.OnUse();
+		MessageBoxUI.main.OnOk();
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is TeamManageScene, 30f));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }

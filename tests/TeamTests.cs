@@ -291,7 +291,8 @@ public class TeamManageScreenTests : OnlineTest
 		slotUI.OnClick_OpenItemList();
 		slotUI.itemList.OnTutorial_UsedItem(GameServer.GameServer.TRAINING_HELP_ITEM);
 		slotUI.itemList.OnClick_OKBtn();
-		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => !slot.isTraining, 30f));
+		// Finished by the item: shown as finished, its item list closed.
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slot.isComplete && !slotUI.itemList.gameObject.activeSelf, 30f));
 		Assert.Equal(2, account.items.Find(i => i.itemID == GameServer.GameServer.TRAINING_HELP_ITEM).count);
 		slotUI.OnClick_TrainingComplete();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slot.isEmpty, 30f));
@@ -321,7 +322,7 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.Equal(Manage.Utility.GetStringFormat(932132, Manage.Utility.GetString(932117), 2), set.uiSetStatIcons[0].label_Stat.text);
 	}
 
-	// Two pieces combined on the upgrade tab: once the effect has played, the result box shows the
+	// Three pieces combined on the upgrade tab: once the effect has played, the result box shows the
 	// piece made and the combine panel lists the pieces left.
 	[Fact]
 	public void CombineShowsItsResultAfterTheEffect()
@@ -335,15 +336,16 @@ public class TeamManageScreenTests : OnlineTest
 		EquipSelectEquipInfoItemUI[] pieces = Active<EquipCombineUI>().GetComponentsInChildren<EquipSelectEquipInfoItemUI>();
 		pieces[0].OnClickEquipSelect();
 		pieces[1].OnClickEquipSelect();
+		pieces[2].OnClickEquipSelect();
 		Active<EquipCombineUI>().OnCombine();
 		MessageBoxUI.main.OnOk();
-		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<EquipManager>.Inst.equips.Count == 3, 30f));
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<EquipManager>.Inst.equips.Count == 2, 30f));
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Active<MessageItemBoxExUI>(), 30f));
 		Assert.NotNull(Active<EquipCombineUI>());
-		Assert.Equal(3, Array.FindAll(Active<EquipCombineUI>().GetComponentsInChildren<EquipSelectEquipInfoItemUI>(), p => p.equipBase != null).Length);
+		Assert.Equal(2, Array.FindAll(Active<EquipCombineUI>().GetComponentsInChildren<EquipSelectEquipInfoItemUI>(), p => p.equipBase != null).Length);
 	}
 
-	// A piece absorbs another as experience; two pieces combine into a new one and are used up.
+	// A piece absorbs another as experience; three pieces combine into a new one and are used up.
 	[Fact]
 	public void EquipmentGainsExperienceFromMaterialAndCombinesIntoANewPiece()
 	{
@@ -358,12 +360,12 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.Equal(pieces[0].addExpPoint, pieces[0].exp);
 		Assert.Null(equips.FindEquip(pieces[1].uniqueID));
 
-		Assert.True(Net.GProtocol.OnSend_R_EQUIP_ITEM_MIX(new[] { pieces[2].uniqueID, pieces[3].uniqueID }).isOK);
+		Assert.True(Net.GProtocol.OnSend_R_EQUIP_ITEM_MIX(new[] { pieces[0].uniqueID, pieces[2].uniqueID, pieces[3].uniqueID }).isOK);
 		int made; List<int> used;
 		Assert.True(Net.GProtocol.OnRecv_A_EQUIP_ITEM_MIX(Answer(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX), out made, out used).isOK);
-		Assert.Equal(2, used.Count);
+		Assert.Equal(3, used.Count);
 		Assert.NotNull(equips.FindEquip(made));
-		Assert.Equal(2, equips.equips.Count);
+		Assert.Single(equips.equips);
 	}
 
 	// The team uniform is put on roster 1, then thrown away: the client's inventory holds none of it.

@@ -897,10 +897,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// An item used from the inventory; the stand-in opens player piece boxes (ItemTBL's
-		/// PieceBox): each holds PIECE_BOX_PIECES pieces of a piece exchange slot's player, for
+		/// An item used from the inventory; the stand-in opens player packs and player piece boxes.
+		/// A player pack (ItemTBL's PlayerPack) gives one card each of a player that RulePackageTBL
+		/// names for it, the cards reaching the client before the answer (E_CARD_OPEN). A piece box
+		/// (PieceBox) holds PIECE_BOX_PIECES pieces of a piece exchange slot's player, for
 		/// GameCommonTBL's PieceExchangeGold a box (the stand-in runs no player piece event), and the
-		/// pieces reach the client before the answer (E_PIECEBOX_OPEN). 1: no such item or not a box,
+		/// pieces reach the client before the answer (E_PIECEBOX_OPEN). 1: no such item or neither,
 		/// 2: not enough gold.
 		/// </summary>
 		void OnItemUse(Session session, BodyReader body, byte enc)
@@ -909,22 +911,35 @@ namespace GameServer
 			int count = body.Int();
 			Account a = session.account;
 			Item item = a == null ? null : a.items.Find(x => x.uniqueID == uniqueID);
-			int gold = count * int.Parse(ReadTable("GameCommonTBL").Find(r => r[0] == "PieceExchangeGold")[1]);
+			List<string[]> pack = ReadTable("RulePackageTBL").FindAll(r => item != null && r[1] == item.itemID.ToString());
+			int gold = pack.Count > 0 ? 0 : count * int.Parse(ReadTable("GameCommonTBL").Find(r => r[0] == "PieceExchangeGold")[1]);
 			int ret = 0;
-			if (item == null || item.itemID != PIECE_BOX_ITEM_ID || count < 1 || item.count < count) ret = 1;
+			if (item == null || (item.itemID != PIECE_BOX_ITEM_ID && pack.Count == 0) || count < 1 || item.count < count) ret = 1;
 			else if (a.point < gold) ret = 2;
-			if (ret == 0)
+			if (ret == 0 && pack.Count > 0)
+			{
+				item.count -= count;
+				BodyWriter e = new BodyWriter().Int(item.itemID).Byte(count);
+				for (int i = 0; i < count; i++)
+				{
+					string[] r = pack[m_Random.Next(pack.Count)];
+					Card c = AddCard(a, int.Parse(r[2]), int.Parse(r[3]));
+					WriteNewCard(e, c, BasePrice(c.playerID, c.enchant));
+				}
+				session.Send(PROTOCOL_TYPE.E_CARD_OPEN, e, enc);
+			}
+			else if (ret == 0)
 			{
 				a.point -= gold;
 				item.count -= count;
-				if (item.count == 0)
-					a.items.Remove(item);
 				AddItem(a, PIECE_ITEM_ID, count * PIECE_BOX_PIECES);
 				BodyWriter e = new BodyWriter().Int(PIECE_BOX_ITEM_ID).Byte(count);
 				for (int i = 0; i < count; i++)
 					e.Int(PiecePlayer(m_Random.Next(1, PIECE_SLOTS + 1))).UShort(PIECE_BOX_PIECES);
 				session.Send(PROTOCOL_TYPE.E_PIECEBOX_OPEN, e.Int(0).Long(a.point), enc);
 			}
+			if (ret == 0 && item.count == 0)
+				a.items.Remove(item);
 			session.Send(PROTOCOL_TYPE.A_ITEM_USE, new BodyWriter().Byte(ret).Int(uniqueID).Int(item == null ? 0 : item.count).Byte(0), enc);
 		}
 

@@ -525,9 +525,12 @@ namespace GameServer
 			session.Send(PROTOCOL_TYPE.A_TRAINING_INFO, w);
 		}
 
+		// The seconds left; a training past its end answers a negative time (TrainingSlotData.AdjustTime
+		// takes 0 for a slot not running).
 		static int Remain(TrainingSlot t)
 		{
-			return t.cardUID != 0 ? Math.Max(0, (int)Math.Ceiling((t.end - DateTime.Now).TotalSeconds)) : 0;
+			double left = (t.end - DateTime.Now).TotalSeconds;
+			return t.cardUID == 0 ? 0 : left > 0 ? (int)Math.Ceiling(left) : Math.Min(-1, (int)left);
 		}
 
 		/// <summary>
@@ -872,7 +875,7 @@ namespace GameServer
 				mats.Add(m);
 				worth += g.mixValue;
 			}
-			if (mats == null || mats.Count < 2)
+			if (mats == null || mats.Count < 3)
 			{
 				session.Send(PROTOCOL_TYPE.A_EQUIP_ITEM_MIX, new BodyWriter().Byte(1));
 				return;

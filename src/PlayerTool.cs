@@ -14,8 +14,11 @@ public class PlayerTool : MonoBehaviour
 	public int playerID;		// PlayerTBL
 	public int uniformID;		// TeamUniformTBL
 
+	// The tool's scene starts without the login, so the tables the player is built from are loaded
+	// here, as the stadium tools load theirs.
 	void Start()
 	{
+		AppData.Initialize();
 		Load(playerID, uniformID);
 	}
 

@@ -190,15 +190,13 @@ public class Modes2ToolTests : IDisposable
 		Assert.True(stadium.GetChild(0).gameObject.activeSelf);
 	}
 
-	// The scale tool's scene with its player tool set to a player of PlayerTBL: the tool player is built
+	// The scale tool's scene, whose player tool is set to a player of PlayerTBL: the tool player is built
 	// on the common model, whose bones the scale tool edits.
 	static ScaleTool LoadScaleToolScene()
 	{
-		Assert.True(AppData.Initialize());
 		PlayerLoop.AddScene("ScaleTool", new[] { typeof(ScaleTool) }, new[] { "Directional Light", "[Stadium]" });
 		SceneManager.LoadNow("ScaleTool");
 		ScaleTool tool = UnityEngine.Object.FindObjectOfType<ScaleTool>();
-		tool.playerTool.playerID = 10001;
 		PlayerLoop.RunFrames(1);
 		Assert.NotNull(tool.player);
 		return tool;

@@ -92,6 +92,7 @@ namespace UnityEngine.Runtime
 					}
 					object v = Held().TryGetValue(TypeKey(t) + "." + f.Name, out string held) ? BlankHeld(target, t, f, held, owner, depth, chain)
 						: f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
+					if (v != null && !f.FieldType.IsArray) SetPrefabValues(v, TypeKey(t) + "." + f.Name + ".");
 					if (v != null) f.SetValue(target, v);
 				}
 			}
@@ -106,23 +107,20 @@ namespace UnityEngine.Runtime
 			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
 			Array a = Array.CreateInstance(et, n);
 			FillEntries(a, f.Name, owner, depth, chain);
-			SetPrefabValues(a, TypeKey(f.DeclaringType) + "." + f.Name);
+			for (int i = 0; i < a.Length; i++)
+				if (a.GetValue(i) is object e) SetPrefabValues(e, TypeKey(f.DeclaringType) + "." + f.Name + "[" + i + "].");
 			return a;
 		}
 
-		// The values a prefab gave its array's entries that the code reads per entry (an item's type):
-		// src/Resources/Prefabs/FieldValues.txt, Type.field[i].member<TAB>value.
-		static void SetPrefabValues(Array a, string key)
+		// The values a prefab or scene gave an object at a field (a tool's player) or its array's entries that
+		// the code reads per entry (an item's type): src/Resources/Prefabs/FieldValues.txt,
+		// Type.field.member or Type.field[i].member<TAB>value.
+		static void SetPrefabValues(object e, string prefix)
 		{
-			for (int i = 0; i < a.Length; i++)
+			foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
 			{
-				object e = a.GetValue(i);
-				string prefix = key + "[" + i + "].";
-				foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
-				{
-					FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
-					if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-				}
+				FieldInfo m = v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+				if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Moves to the screen a link code names (banners, missions, quick menu, events): AppMoveTBL gives
-/// the scene and sub scene of each link type and sub type.
+/// the scene and sub scene of each link type and sub type, or with move type 1 the shop popup's
+/// shop type and tab (the shop is a popup over the current scene).
 /// </summary>
 public static class AppMove
 {
@@ -12,6 +13,12 @@ public static class AppMove
 		if (data == null)
 		{
 			Debug.LogWarningFormat("[AppMove] no move for link {0} / {1}", linkType, linkSubType);
+			return;
+		}
+
+		if (1 == data.moveType)
+		{
+			ShopPopUp.Open(data.sceneType, data.sceneSubType);
 			return;
 		}
 

@@ -157,18 +157,25 @@ public class Modes2ToolTests : IDisposable
 	}
 
 	// 디버그 도구 AppMoveTester: its GUI button "미션 명예의전당", pressed as the player's click presses
-	// it, moves by its link (AppMoveTBL 300/4) to the mission scene's hall of fame.
+	// it, moves by its link (AppMoveTBL 300/4) to the mission scene's hall of fame; "상점 골드충전"
+	// (800/601, a shop link) opens the shop popup on the charge shop's gold tab over that scene.
 	[Fact]
-	public void AppMoveTesterButtonMovesToTheMissionScenesHallOfFame()
+	public void AppMoveTesterButtonsMoveToTheHallOfFameAndOpenTheShopsGoldTab()
 	{
 		Assert.True(AppData.Initialize());
 		PlayerLoop.AddScene("MissionScene", typeof(MissionScene));
-		AppMoveTester.Build(new GameObject("AppMoveTester"));
+		GameObject app = new GameObject("AppMoveTester");
+		UnityEngine.Object.DontDestroyOnLoad(app);		// as the player's lasting app object holds it
+		AppMoveTester.Build(app);
 
 		Assert.True(GUI.Press("미션 명예의전당"));
 		PlayerLoop.RunFrames(3);
 		MissionScene mission = Assert.IsType<MissionScene>(AppScene.scene);
 		Assert.Equal(MissionSubScene.Type.HallofFame, mission.currentType);
+
+		Assert.True(GUI.Press("상점 골드충전"));
+		Assert.Equal(GoodsCategory.Gold, ShopPopUp.main.category);
+		Assert.Same(mission, AppScene.scene);
 	}
 
 	// 디버그 도구 StadiumViewer: its scene (with the stadium scene's light and root) lists each used

@@ -49,12 +49,13 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Draw("button", text);
-			if (s_Pressed == null || text != s_Pressed || !enabled) return false;
+			if (s_Pressed == null || text != s_Pressed || !enabled || s_Skip-- > 0) return false;
 			s_Pressed = null;
 			return true;
 		}
 
 		static string s_Pressed;
+		static int s_Skip;
 
 		// The labels and buttons the last frame's OnGUI drew (kind, text; a text drawn again, as an outline's copies, once),
 		// for the player's `screen`. Only the frame's repaint pass draws them; a press's pass does not.
@@ -72,9 +73,13 @@ namespace UnityEngine
 		}
 
 		// A press of the GUI button of that text: each active behaviour's OnGUI is run once, as the
-		// engine runs them for a mouse event, and the first Button drawn with that text returns true.
+		// engine runs them for a mouse event, and the first Button drawn with that text returns true
+		// (TEXT#N: the Nth, where buttons share a text).
 		public static bool Press(string text)
 		{
+			int hash = text.LastIndexOf('#');
+			s_Skip = 0;
+			if (hash > 0 && int.TryParse(text.Substring(hash + 1), out int n) && n > 0) { s_Skip = n - 1; text = text.Substring(0, hash); }
 			s_Pressed = text;
 			foreach (MonoBehaviour mb in Object.FindObjectsOfType<MonoBehaviour>())
 			{

@@ -40,6 +40,7 @@ public class PlayerDetailBoxUI : UIBase
 	[SerializeField] UILabel label_Name;
 	[SerializeField] UILabel label_Enchant;
 	[SerializeField] UILabel label_Price;
+	[SerializeField] PlayerDetailStateUI uiState;	// 장비, 스킬, 육성, 시세, 레벨, 계약 (보기만이면 버튼 없음)
 
 	public SetInfo setInfo { get; private set; }
 
@@ -133,6 +134,7 @@ public class PlayerDetailBoxUI : UIBase
 		UIUtil.SetLabel(label_Name, player.name);
 		UIUtil.SetLabel(label_Enchant, "+" + player.playerEnchant);
 		UIUtil.SetLabel(label_Price, Manage.Utility.GetMoneyText(player.price));
+		uiState.Apply(player, setInfo.isMine, setInfo.type != Type.DefaltOnly);
 	}
 
 	public override bool Shuts()

@@ -135,7 +135,7 @@ public class PlayerRecruitPlayerPieceScene : PlayerRecruitSubScene
     /// <param name="id">playerDB ID</param>
     private void OnPlayerDetail(int id)
     {
-        PlayerPiece.PiecePlayerInfo player = playerPieceMgr.playerPieceData.FindPiecePlayer(id);
+        PlayerPiece.PiecePlayerInfo player = playerPieceMgr.playerPieceData.pPlayerList.Find(x => x.playerUID == id);
         if (player == null)
         {
             return;

@@ -81,6 +81,9 @@ public class RecruitTests : OnlineTest
 
 		PlayerPieceManager piece = Singleton<PlayerPieceManager>.Inst;
 		PlayerPiece.PiecePlayerInfo slot = piece.playerPieceData.pPlayerList.First(x => x.isExchangeActive);
+		// The slot's player held long shows in the detail box only, no button to press.
+		Find<PlayerPieceListItem>("PlayerPieceListItem_0").GetComponentInChildren<SmallCardItem>().OnLongPress();
+		Assert.All(Find<PlayerDetailStateUI>("uiState").GetComponentsInChildren<UIButton>(), b => Assert.False(b.isEnabled));
 		int cards = account.cards.Count;
 		UnityEngine.Object.FindObjectsOfType<PlayerRecruitPlayerPieceSceneUI>()[0].OnClickExchange(slot.slotNo);
 		UnityEngine.Object.FindObjectsOfType<PlayerRecruitCommonPopupUI>()[0].OnClickOk();

@@ -145,6 +145,35 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1013) == null, 30f));
 	}
 
+	// A card held long on the enchant screen opens its detail box with its rows and buttons: the skill
+	// button's box, taken, gives the card a new skill for SkillChangeCostTBL's cash, shown at once; the
+	// equip button opens the equipment screen on that card.
+	[Fact]
+	public void DetailBoxDrawsACardsSkillAgainAndOpensItsEquipment()
+	{
+		Login();
+		PlayerBase player = Singleton<CardManager>.Inst.FindCard(1011);
+		TeamManageScene scene = TeamManage();
+		Click("button_Enchant");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerEnchantScene, 30f));
+		Array.Find(Active<PlayerEnchantMaterialListUI>().GetComponentsInChildren<SmallCardItem>(), c => c.uniqueID == 1011).OnLongPress();
+		PlayerDetailStateUI state = Active<PlayerDetailStateUI>();
+		UILabel skill = state.transform.Find("label_value[1]").GetComponent<UILabel>();
+		Assert.Equal("-", skill.text);
+		Assert.All(state.GetComponentsInChildren<UIButton>(), b => Assert.True(b.isEnabled));
+
+		long cash = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH);
+		state.OnSkill();
+		MessageBoxUI.main.OnOk();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => skill.text != "-", 30f));
+		Assert.Equal(Manage.Utility.GetString(SkillListTBL.GetData(player.skillUID).nameID), skill.text);
+		Assert.Equal(cash - SkillChangeCostTBL.GetData(player.cardKind).skillChangeCash, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_CASH));
+
+		state.OnEquip();
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Active<EquipManageSceneUI>() != null, 30f));
+		Assert.Equal(player.name, Active<EquipManageSceneUI>().transform.Find("label_PlayerName").GetComponent<UILabel>().text);
+	}
+
 	// The roster screen's Optimize sends the optimizer's lineup, the server checks and stores it,
 	// and once answered the screen shows it: each row of the order is the optimizer's batter.
 	[Fact]

@@ -11,6 +11,7 @@ namespace GameServer
 		public int enchant = 1;		// enchant steps start at 1
 		public byte position;		// PlayerPosition of the client (1 P, 2 C, ... 9 RF, 10 SP)
 		public byte batNum;			// batting order 1..9, 0 for pitchers
+		public int skill;			// SkillListTBL uID, 0: none
 	}
 
 	public class Item

@@ -203,7 +203,7 @@ namespace GameServer
 				w.Int(0).Int(0);				// training exp, point
 				w.Byte(3);						// recharters left
 				w.Byte(0);						// locked
-				w.Int(0);						// skill
+				w.Int(c.skill);					// skill
 				w.Long(1000);					// price
 				w.Byte(0);						// rental state
 				w.Int(0);						// enchant point

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the team manage answers (lineup, position and bench swaps, optimize, team deck, player enchant and its price, training, equipment on/off, enhance, transcend, combine, uniforms), from the account's state.
+// Stand-in for the game server: the team manage answers (lineup, position and bench swaps, optimize, team deck, player enchant and its price, a player's skill drawn again, training, equipment on/off, enhance, transcend, combine, uniforms), from the account's state.
 using System;
 using System.Collections.Generic;
 
@@ -136,6 +136,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_ROSTER_PURCHASE, OnRosterPurchase);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT, OnPlayerEnchant);
 			On(PROTOCOL_TYPE.R_TEAMCARD_ENCHANT_CARD_PRICE, OnEnchantCardPrice);
+			On(PROTOCOL_TYPE.R_TEAMCARD_SKILL_REGRANT, OnSkillRegrant);
 			On(PROTOCOL_TYPE.R_TRAINING_INFO, OnTrainingInfo);
 			On(PROTOCOL_TYPE.R_TRAINING_START, OnTrainingStart);
 			On(PROTOCOL_TYPE.R_TRAINING_END, OnTrainingEnd);
@@ -500,6 +501,36 @@ namespace GameServer
 			byte enchant = body.Byte();
 			BodyWriter w = new BodyWriter().Int(playerID).Byte(enchant).Long(CardPrice(enchant)).Byte(enchant + 1).Long(CardPrice(enchant + 1));
 			session.Send(PROTOCOL_TYPE.A_TEAMCARD_ENCHANT_CARD_PRICE, w);
+		}
+
+		/// <summary>
+		/// A card of the account gets a new skill of SkillListTBL, one of its side (a pitcher's raises a
+		/// pitcher's stat, a batter's a batter's), for the cash of SkillChangeCostTBL for its kind (the
+		/// answer tells only the cash left, so that is what it takes); refused: a card the account
+		/// does not hold, too little cash.
+		/// </summary>
+		void OnSkillRegrant(Session session, BodyReader body, byte enc)
+		{
+			int uID = body.Int();
+			Account a = session.account;
+			Card c = a != null ? FindCard(a, uID) : null;
+			string[] player = c != null ? FindRow("PlayerTBL", c.playerID) : null;
+			string[] cost = player != null ? FindRow("SkillChangeCostTBL", int.Parse(player[7])) : null;
+			if (cost == null || a.cash < int.Parse(cost[1]))
+			{
+				session.Send(PROTOCOL_TYPE.A_TEAMCARD_SKILL_REGRANT, new BodyWriter().Byte(cost == null ? 1 : ENCHANT_NOT_ENOUGH_CASH));
+				return;
+			}
+			bool pitcher = PlayerData.IsPitcherPosition((PlayerPosition)int.Parse(player[10]));
+			List<int> skills = ReadTable("SkillListTBL").FindAll(r =>
+			{
+				AddStatType stat = (AddStatType)int.Parse(r[7]);
+				return pitcher == (stat >= AddStatType.P_Control && stat <= AddStatType.P_Recovery || stat == AddStatType.P_AllStat) && int.Parse(r[0]) != c.skill;
+			}).ConvertAll(r => int.Parse(r[0]));
+			if (skills.Count > 0)
+				c.skill = skills[m_Random.Next(skills.Count)];
+			a.cash -= int.Parse(cost[1]);
+			session.Send(PROTOCOL_TYPE.A_TEAMCARD_SKILL_REGRANT, new BodyWriter().Byte(0).Int(c.uniqueID).Int(c.skill).Long(a.cash));
 		}
 
 		#endregion

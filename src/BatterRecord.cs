@@ -202,6 +202,7 @@ public class BatterRecord : IRecord, Net.PlayerRecord
 		objRecord.position = this.position;
 
 		objRecord.order = this.order;
+		objRecord.lineup = this.lineup;
 
 		int count = (int)Type.MAX;
 		for (int i = 0; i < count; ++i)
@@ -225,10 +226,10 @@ public class BatterRecord : IRecord, Net.PlayerRecord
 		return (left.teamID > right.teamID) ? 1 : (left.teamID < right.teamID) ? -1 : 0;
 	}
 
-	// 타순은 오름차순
+	// 타순은 오름차순, 같은 타순은 나온 차례로
 	public static int CompareByLineupNo(BatterRecord left, BatterRecord right)
 	{
-		return (left.order > right.order) ? 1 : (left.order < right.order) ? -1 : 0;
+		return (left.lineup != right.lineup) ? left.lineup.CompareTo(right.lineup) : left.order.CompareTo(right.order);
 	}
 
 	/// <summary>

@@ -159,7 +159,8 @@ public class GamePlayScene : MonoBehaviour, IScene
 	/// </summary>
 	void OnGameEnd(object[] args)
 	{
-		// 경기를 부른 컨텐츠(시즌)가 가져갈 결과 : 점수, 이닝 점수, 기록
+		// 경기를 부른 컨텐츠(시즌)가 가져갈 결과 : 점수, 이닝 점수, 기록, 승패 투수
+		Match.GameRecorder.OnGameEnd();
 		dataMgr.gameResult.GatherBy(gameMgr);
 		Debug.LogFormat("[GAME PLAY] game end : away {0} - home {1}", gameMgr.gameInfo.awayScore, gameMgr.gameInfo.homeScore);
 

@@ -121,15 +121,18 @@ public class SeasonMatchResultScene : SeasonSubScene
 				break;
 
 			case ResultPage.Grow:
-				resultPage = ResultPage.Finish;
-				break;
-
 			case ResultPage.Finish:
-				// 자동 진행 중이면 자동 진행이 다음 라운드를 연다.
-				if (!Singleton<Season.AutoPlayer>.Inst.isPlaying)
-					scene.OnNextRound(true);
+				Finish();
 				break;
 		}
+	}
+
+	// 마지막 페이지: 라운드를 마친다. 자동 진행 중이면 자동 진행이 Finish 를 보고 다음 라운드를 연다.
+	void Finish()
+	{
+		resultPage = ResultPage.Finish;
+		if (!Singleton<Season.AutoPlayer>.Inst.isPlaying)
+			scene.OnNextRound(true);
 	}
 
 	/// <summary>
@@ -200,7 +203,7 @@ public class SeasonMatchResultScene : SeasonSubScene
 		}
 		else
 		{
-			resultPage = ResultPage.Finish;
+			Finish();
 		}
 	}
 }

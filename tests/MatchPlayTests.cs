@@ -145,6 +145,9 @@ public class MatchPlayTests : OnlineTest
 		// through the result pages back to the season's main screen.
 		Assert.Equal(runs[0], userMatch.matchResult.awayScore);
 		Assert.Equal(runs[1], userMatch.matchResult.homeScore);
+		// A decided game's decision goes to the starting pitchers, as the season's randomly decided game gives it.
+		Assert.Equal(runs[0] == runs[1] ? 0 : (runs[0] > runs[1] ? awayStarter : homeStarter).playerID, userMatch.matchResult.winPitcherUID);
+		Assert.Equal(runs[0] == runs[1] ? 0 : (runs[0] > runs[1] ? homeStarter : awayStarter).playerID, userMatch.matchResult.losePitcherUID);
 		for (int i = 0; i < 8 && Object.FindObjectOfType<SeasonMainUI>() == null; ++i)
 		{
 			Click("button_Next");

@@ -275,6 +275,9 @@ public class SeasonPlayTests : OnlineTest
 		Dictionary<int, string> records = new Dictionary<int, string>();
 		foreach (Season.Team team in season.teamMgr.teams)
 			records[team.teamID] = TeamRecord(team);
+		List<Season.MatchInfo> round1 = new List<Season.MatchInfo>();
+		season.pennantRace.matchSchedule.GatherRoundMatches(1, ref round1);
+		Assert.Contains(round1, m => 0 != m.awayPitcherUID && 0 != m.homePitcherUID);
 
 		AppScene.Load(SceneType.MainMenuScene, true);
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => AppScene.scene is MainMenuScene, 30f));
@@ -284,6 +287,12 @@ public class SeasonPlayTests : OnlineTest
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != (again = season.pennantRace.matchSchedule.Find(1, mine.awayTeamID, mine.homeTeamID)) && again.isMatchEnd, 30f));
 		Assert.Equal(mine.awayTeamScore, again.awayTeamScore);
 		Assert.Equal(mine.homeTeamScore, again.homeTeamScore);
+		// The round's games keep their pitchers (the server holds what the client reported).
+		foreach (Season.MatchInfo game in round1)
+		{
+			Season.MatchInfo kept = season.pennantRace.matchSchedule.Find(1, game.awayTeamID, game.homeTeamID);
+			Assert.Equal(game.awayPitcherUID + " : " + game.homePitcherUID, kept.awayPitcherUID + " : " + kept.homePitcherUID);
+		}
 		Assert.Equal(6, season.teamMgr.teamCount);
 		foreach (Season.Team team in season.teamMgr.teams)
 			Assert.Equal(records[team.teamID], TeamRecord(team));
@@ -308,11 +317,38 @@ public class SeasonPlayTests : OnlineTest
 		Assert.Equal(Manage.Utility.GetStringFormat(data.stringID, played.goals, played.currCount, played.goals),
 			MatchPlayTests.Label(MainUI.GetUI<SeasonMatchMissionBoxUI>(UI.SeasonMatchMissionBoxUI), "label_MissionDesc"));
 
+		// The round's other games: a decided game names its two starting pitchers (the winner's and the loser's).
 		result.OnClickOtherRecord();
 		SeasonMatchOtherRecordBoxUI others = MainUI.GetUI<SeasonMatchOtherRecordBoxUI>(UI.SeasonMatchOtherRecordBoxUI);
-		Assert.Equal(season.GetMatchPlaying().roundMatches.Count - 1, System.Array.FindAll(others.GetComponentsInChildren<SeasonMatchOtherRecordListItemUI>(), i => i.name != "goPrefab").Length);
+		SeasonMatchOtherRecordListItemUI[] rows = System.Array.FindAll(others.GetComponentsInChildren<SeasonMatchOtherRecordListItemUI>(), i => i.name != "goPrefab");
+		Assert.Equal(season.GetMatchPlaying().roundMatches.Count - 1, rows.Length);
+		List<string> pitchers = new List<string>(System.Array.ConvertAll(rows, r => MatchPlayTests.Label(r, "label_NameAway") + " : " + MatchPlayTests.Label(r, "label_NameHome")));
+		foreach (Season.MatchPlay play in season.GetMatchPlaying().roundMatches)
+		{
+			Match.GameResult game = play.matchResult;
+			if (game.awayScore == game.homeScore)
+				continue;
+			Assert.Equal(Starter(game.awayTeamRecord), game.awayPitcherUID);
+			Assert.Equal(Starter(game.homeTeamRecord), game.homePitcherUID);
+			if (!play.isUserMatch)
+				Assert.Contains(PlayerTBL.GetData(game.awayPitcherUID).name + " : " + PlayerTBL.GetData(game.homePitcherUID).name, pitchers);
+		}
+
+		// The game's records: the batter tab lists the user's lineup in batting order, each with his records.
 		result.OnClickRecord();
-		Assert.True(MainUI.IsActiveUI(UI.SeasonMatchResultRecordBoxUI));
+		SeasonMatchRecordBoxUI recordBox = MainUI.GetUI<SeasonMatchRecordBoxUI>(UI.SeasonMatchResultRecordBoxUI);
+		UnityEngine.PlayerLoop.RunFrames(1);
+		System.Array.Find(recordBox.GetComponentsInChildren<UIToggle>(), t => t.name == "toggle_Batter").value = true;
+		MatchPlayerRecordListItemUI[] batters = recordBox.uiBatterRec.GetComponentsInChildren<MatchPlayerRecordListItemUI>();
+		Season.MatchPlay mine = season.GetUserMatchPlay();
+		TeamRecord myRecord = season.IsUserTeam(mine.awayTeamID) ? mine.matchResult.awayTeamRecord : mine.matchResult.homeTeamRecord;
+		for (int lineup = 0; lineup < 9; lineup++)
+		{
+			BatterRecord batter = myRecord.batterRecords.Find(b => b.lineup == lineup && b.order == 1);
+			Assert.Equal((lineup + 1).ToString(), MatchPlayTests.Label(batters[lineup], "label_Idx"));
+			Assert.Equal(PlayerTBL.GetData(batter.playerUID).name, MatchPlayTests.Label(batters[lineup], "label_Name"));
+			Assert.Equal(batter.AB.ToString(), System.Array.FindAll(batters[lineup].GetComponentsInChildren<UILabel>(), l => l.name == "label_Value")[1].text);
+		}
 
 		result.OnNextPage();
 		SeasonMatchResultMVPBoxUI mvpBox = MainUI.GetUI<SeasonMatchResultMVPBoxUI>(UI.SeasonMatchResultMVPBoxUI);
@@ -327,6 +363,18 @@ public class SeasonPlayTests : OnlineTest
 		Assert.Equal(Manage.Utility.GetItemName(reward, true), MatchPlayTests.Label(slots[1], "label_ItemName"));
 		Assert.NotEqual(MatchPlayTests.Label(slots[0], "label_ItemName"), MatchPlayTests.Label(slots[1], "label_ItemName"));
 		Assert.NotEqual(MatchPlayTests.Label(slots[2], "label_ItemName"), MatchPlayTests.Label(slots[1], "label_ItemName"));
+
+		// Next: the players' growth (if any); from the last page one Next leads back to the season.
+		result.OnNextPage();
+		if (SeasonMatchResultScene.Page.ResultGrow == result.page)
+			result.OnNextPage();
+		Assert.True(RunUntilState(SeasonSubScene.Type.SeasonMain));
+	}
+
+	// The starting pitcher of a team's game records (the first to pitch).
+	static int Starter(TeamRecord record)
+	{
+		return record.pitcherRecords.Find(p => p.order == 1).playerUID;
 	}
 
 	// The season missions follow the games: a user's player whose records of the pennant race reach a

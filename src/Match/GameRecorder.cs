@@ -70,6 +70,22 @@ namespace Match
             savePitcherUID = savePID;
         }
 
+        /// <summary>
+        /// 경기 끝 : 서버가 정해 주지 않는 (대전이 아닌) 경기의 승패는 시즌의 무작위 경기처럼 양 팀 선발 투수에게 (선수 ID, 화면이 표에서 찾는다)
+        /// </summary>
+        public static void OnGameEnd()
+        {
+            if (inst == null || inst.gameMgr == null || inst.gameMgr.isNetworkGame || inst.winPitcherUID != 0)
+                return;
+            GameInfo info = inst.gameMgr.gameInfo;
+            if (info.awayScore == info.homeScore)
+                return;
+            Team winner = info.awayScore > info.homeScore ? inst.gameMgr.awayTeam : inst.gameMgr.homeTeam;
+            Team loser = winner == inst.gameMgr.awayTeam ? inst.gameMgr.homeTeam : inst.gameMgr.awayTeam;
+            inst.winPitcherUID = winner.teamInfo.startPitcher != null ? winner.teamInfo.startPitcher.playerID : 0;
+            inst.losePitcherUID = loser.teamInfo.startPitcher != null ? loser.teamInfo.startPitcher.playerID : 0;
+        }
+
         void ResetInning()
         {
             inningPitcherRecord.Reset();

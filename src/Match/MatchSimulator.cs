@@ -22,6 +22,7 @@ namespace Match
         public void Start()
         {
             Play();
+            GameRecorder.OnGameEnd();
             // 끝난 경기의 점수와 기록을 데이터 매니저의 경기 결과로 남긴다 (시즌이 순위에 넣는다)
             Instance.dataMgr.gameResult.GatherBy(gameMgr);
         }

@@ -33,6 +33,7 @@ namespace GameServer
 			public int round;		// 1-based
 			public int awayID, homeID;
 			public int awayScore, homeScore;
+			public int awayPitcher, homePitcher;	// the decided game's pitchers as the client reports them
 			public bool isEnd;
 		}
 
@@ -241,7 +242,7 @@ namespace GameServer
 		/// <summary>
 		/// A finished game goes into both teams' records (and streaks) once.
 		/// </summary>
-		static void ApplyResult(SeasonState s, int round, int homeID, int awayID, int homeScore, int awayScore)
+		static void ApplyResult(SeasonState s, int round, int homeID, int awayID, int homeScore, int awayScore, int homePitcher, int awayPitcher)
 		{
 			SeasonMatch m = s.matches.Find(x => x.round == round && x.homeID == homeID && x.awayID == awayID);
 			if (m == null || m.isEnd)
@@ -249,6 +250,8 @@ namespace GameServer
 			m.isEnd = true;
 			m.homeScore = homeScore;
 			m.awayScore = awayScore;
+			m.homePitcher = homePitcher;
+			m.awayPitcher = awayPitcher;
 
 			SeasonTeam home, away;
 			if (!s.teams.TryGetValue(homeID, out home) || !s.teams.TryGetValue(awayID, out away))
@@ -284,9 +287,9 @@ namespace GameServer
 				int awayID = body.Int();
 				int homeScore = body.UShort();
 				int awayScore = body.UShort();
-				body.Int();		// home pitcher
-				body.Int();		// away pitcher
-				ApplyResult(s, round, homeID, awayID, homeScore, awayScore);
+				int homePitcher = body.Int();
+				int awayPitcher = body.Int();
+				ApplyResult(s, round, homeID, awayID, homeScore, awayScore, homePitcher, awayPitcher);
 			}
 
 			s.roundIndex++;
@@ -453,7 +456,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Results of the finished rounds, away team first as the client reads them (MatchInfo.Result).
+		/// Results of the finished rounds, away team first as the client reads them (MatchInfo.Result, then ResultEx: the pitchers).
 		/// </summary>
 		void OnSeasonRound(Session session, BodyReader body, byte enc)
 		{
@@ -461,7 +464,7 @@ namespace GameServer
 			List<SeasonMatch> ended = (s != null) ? s.matches.FindAll(m => m.isEnd) : new List<SeasonMatch>();
 			BodyWriter w = new BodyWriter().Byte(1).UShort(ended.Count);
 			foreach (SeasonMatch m in ended)
-				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.awayScore).Short(m.homeScore).Int(0).Int(0);
+				w.Byte(m.round).Int(m.awayID).Int(m.homeID).Short(m.awayScore).Short(m.homeScore).Int(m.awayPitcher).Int(m.homePitcher);
 			session.Send(PROTOCOL_TYPE.A_SEASON_ROUND, w, enc);
 		}
 

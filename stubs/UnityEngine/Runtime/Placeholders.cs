@@ -93,6 +93,7 @@ namespace UnityEngine.Runtime
 					object v = Held().TryGetValue(TypeKey(t) + "." + f.Name, out string held) ? BlankHeld(target, t, f, held, owner, depth, chain)
 						: f.FieldType.IsArray ? BlankArray(f, owner, depth, chain) : Blank(f.FieldType, f.Name, owner, depth, chain);
 					if (v != null) f.SetValue(target, v);
+					if (v is Component fc) SetPrefabValues(fc, TypeKey(t) + "." + f.Name + ".", depth, chain);
 				}
 			}
 		}
@@ -106,23 +107,28 @@ namespace UnityEngine.Runtime
 			ArraySizes().TryGetValue(TypeKey(f.DeclaringType) + "." + f.Name, out int n);
 			Array a = Array.CreateInstance(et, n);
 			FillEntries(a, f.Name, owner, depth, chain);
-			SetPrefabValues(a, TypeKey(f.DeclaringType) + "." + f.Name);
+			for (int i = 0; i < a.Length; i++)
+				SetPrefabValues(a.GetValue(i), TypeKey(f.DeclaringType) + "." + f.Name + "[" + i + "].", depth, chain);
 			return a;
 		}
 
-		// The values a prefab gave its array's entries that the code reads per entry (an item's type):
-		// src/Resources/Prefabs/FieldValues.txt, Type.field[i].member<TAB>value.
-		static void SetPrefabValues(Array a, string key)
+		// The values a prefab gave the object at a field or an array's entry that the code reads (an item's
+		// type, a list's kind): src/Resources/Prefabs/FieldValues.txt, Type.field.member or Type.field[i].member<TAB>value;
+		// and of a component at a field, the lengths its arrays have there (ArraySizes.txt, Type.field.array<TAB>length).
+		static void SetPrefabValues(object e, string prefix, int depth, List<Type> chain)
 		{
-			for (int i = 0; i < a.Length; i++)
+			foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
 			{
-				object e = a.GetValue(i);
-				string prefix = key + "[" + i + "].";
-				foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
-				{
-					FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
-					if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-				}
+				FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+				if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+			}
+			foreach (KeyValuePair<string, int> n in ArraySizes())
+			{
+				FieldInfo m = e is Component c && n.Key.StartsWith(prefix) ? c.GetType().GetField(n.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+				if (m == null || !m.FieldType.IsArray) continue;
+				Array a = Array.CreateInstance(m.FieldType.GetElementType(), n.Value);
+				FillEntries(a, m.Name, ((Component)e).gameObject, depth + 1, chain);
+				m.SetValue(e, a);
 			}
 		}
 

@@ -5,7 +5,7 @@ using Net;
 /// While the club scene is alive it owns the network receive callback: the answers to the club
 /// search, creation, member list, member menus, join requests, setup, level up, daily check,
 /// donation and occupation update the club manager and refresh the sub-scene on top; a finished
-/// join moves the user into the club house, a quit back to the search. Anything else goes to
+/// join moves the user into the club house, a quit or a withdrawal back to the search. Anything else goes to
 /// GlobalProtocol.
 /// </summary>
 public class ClubSceneProtocol : SceneProtocol<ClubScene>
@@ -23,6 +23,7 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 			case PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV:	OnRecv_A_CLUB_ATTENDANCE_RECV(reader);	break;
 			case PROTOCOL_TYPE.A_CLUB_MONEY_DONATION:	OnRecv_A_CLUB_MONEY_DONATION(reader);	break;
 			case PROTOCOL_TYPE.E_CLUB_JOIN_FINISH:		OnRecv_E_CLUB_JOIN_FINISH(pType, reader);	break;
+			case PROTOCOL_TYPE.E_CLUB_EXPELLED:			OnRecv_E_CLUB_EXPELLED(pType, reader);	break;
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_INTO:		OnRecv_A_CLUB_OCCUPY_INFO(reader);		break;
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_DETAIL:	OnRecv_A_CLUB_OCCUPY_DETAIL(reader);	break;
 			case PROTOCOL_TYPE.A_CLUB_OCCUPY_REGIST:	OnRecv_A_CLUB_OCCUPY_REGIST(reader);	break;
@@ -311,6 +312,16 @@ public class ClubSceneProtocol : SceneProtocol<ClubScene>
 		scene.AdjustScene();
 		if (Top<ClubMainScene>() == null)
 			scene.sceneMgr.Push(ClubSubScene.Type.Main);
+	}
+
+	/// <summary>
+	/// The global handler leaves the club; a user withdrawn meanwhile goes back to the search.
+	/// </summary>
+	void OnRecv_E_CLUB_EXPELLED(PROTOCOL_TYPE pType, PacketRead reader)
+	{
+		GlobalProtocol.OnRecvMessage(pType, reader);
+		if (scene != null && !clubMgr.isJoin && Top<ClubSearchScene>() == null)
+			scene.sceneMgr.Change(ClubSubScene.Type.Search);
 	}
 
 	void OnRecv_A_CLUB_OCCUPY_INFO(PacketRead reader)

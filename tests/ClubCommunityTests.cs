@@ -14,7 +14,7 @@ public class ClubCommunityTests : ClubSceneTest
 		return Top<ClubMainScene>() != null ? Object.FindObjectOfType<ClubMainSceneUI>() : null;
 	}
 
-	static ClubCommunityBoxUI OpenCommunity()
+	internal static ClubCommunityBoxUI OpenCommunity()
 	{
 		House().OnClickCommunity();
 		Assert.True(PlayerLoop.RunUntil(() => !Packet.IsLock(PROTOCOL_TYPE_CX.R_CLUB_COMMUNITY_INFO), 30f));
@@ -22,7 +22,7 @@ public class ClubCommunityTests : ClubSceneTest
 	}
 
 	// The texts the box shows (its notices and the feed lines of its page).
-	static string[] Shown(ClubCommunityBoxUI box)
+	internal static string[] Shown(ClubCommunityBoxUI box)
 	{
 		return box.GetComponentsInChildren<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text).ToArray();
 	}

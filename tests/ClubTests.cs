@@ -382,6 +382,10 @@ public class ClubOccupyTests : ClubSceneTest
 		Assert.True(occupy.At(stadiums[2]).isUserOccupy);
 		Assert.Equal(1, occupy.At(stadiums[2]).joinCount);
 		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - ClubOccupyDefineTBL.GetData(ClubOccupyDefine.Apply_CP), clubMgr.clubBase.clubPoint);
+
+		// the info box names the rank rewards (the first rank's first)
+		UnityEngine.Object.FindObjectOfType<ClubOccupyMainSceneUI>().OnClickInfo();
+		Assert.Equal("Player Piece x5", MatchPlayTests.Label(UnityEngine.Object.FindObjectOfType<ClubInfomationBoxUI>(), "label_Reward"));
 	}
 }
 
@@ -469,6 +473,12 @@ public class ClubManagementTests : ClubSceneTest
 		Menu(third.userName, ClubMemberControllMenuType.Withdraw);
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.members.length == 2, 30f));
 		Assert.Equal(GameServer.GameServer.CLUB_DAILY_CP - GameServer.GameServer.CLUB_KICK_CP, clubMgr.clubBase.clubPoint);
+
+		// the club's feed tells the appointments and the withdrawal
+		ClubCommunityBoxUI box = ClubCommunityTests.OpenCommunity();
+		box.OnNewsFeedTab();
+		Assert.True(PlayerLoop.RunUntil(() => ClubCommunityTests.Shown(box).Contains("Free Agent 3 was withdrawn from the club."), 30f));
+		Assert.Contains(string.Format("Free Agent 1 was appointed {0}.", Club.Utility.GetAuthName(ClubMemberLevel.HeadCoach)), ClubCommunityTests.Shown(box));
 		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
 	}
 
@@ -506,6 +516,34 @@ public class ClubManagementTests : ClubSceneTest
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 1 && clubMgr.searchInfo.lstResult[0].isWait, 30f));
 		UnityEngine.Object.FindObjectOfType<ClubSearchListItemUI>().OnClickEnter();
 		Assert.True(PlayerLoop.RunUntil(() => clubMgr.searchInfo.lstResult.Count == 0, 30f));
+		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
+	}
+
+	// Another device founds a club that approves joins: its leader takes in the user's request from
+	// the search, and the user's client goes into the club house; withdrawn, it goes back to the search.
+	[Fact]
+	public void AUserTakenInByAnotherDevicesLeaderEntersTheClubHouseAndLeavesItWhenWithdrawn()
+	{
+		using (FriendMatchTests.FriendDevice founder = new FriendMatchTests.FriendDevice(server.Port))
+		{
+			founder.SignIn("founder-device", "founder-uid");
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_CREATE, new GameServer.BodyWriter().Byte(70).Str("Rookies").Str("").Int(0).Byte((byte)Club.JoinType.Approval).Byte(0).Byte(0));
+			founder.Expect((ushort)PROTOCOL_TYPE.A_CLUB_CREATE);
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_ATTENDANCE_RECV, new GameServer.BodyWriter());	// the club points a withdrawal costs
+			founder.Expect((ushort)PROTOCOL_TYPE.A_CLUB_ATTENDANCE_RECV);
+
+			GameServer.Account me = EnterSearch();
+			Join("Rookies");
+			PlayerLoop.RunFor(1f);		// the request (a notify: nothing answers it)
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_JOIN_RECV_CONFIRM, new GameServer.BodyWriter().Int(me.userKey).Byte((byte)ClubMemberLevel.Manager));
+			Assert.Equal(GameServer.GameServer.CLUB_OK, founder.Expect((ushort)PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM).Byte());
+			Assert.True(PlayerLoop.RunUntil(() => Top<ClubMainScene>() != null && MatchPlayTests.Label(MainTopUI.main, "label_ClubName") == "Rookies", 30f));
+
+			founder.Send((ushort)PROTOCOL_TYPE.R_CLUB_MEMBER_EXPEL, new GameServer.BodyWriter().Int(me.userKey).Byte((byte)ClubMemberLevel.Manager));
+			Assert.True(PlayerLoop.RunUntil(() => Top<ClubSearchScene>() != null, 30f));
+			Assert.False(clubMgr.isJoin);
+			Assert.Null(MatchPlayTests.Label(MainTopUI.main, "label_ClubName"));
+		}
 		Assert.True(PlayerLoop.exceptionCount == 0, PlayerLoop.lastException?.ToString());
 	}
 

@@ -129,9 +129,18 @@ namespace GameServer
 		readonly List<ClubMember> m_FreeAgents = new List<ClubMember>();
 		readonly Dictionary<Account, VersusRecord[]> m_Versus = new Dictionary<Account, VersusRecord[]>();
 		readonly List<Ranker>[] m_Rankers = { new List<Ranker>(), new List<Ranker>() };
-		// The versus season is the week (from Sunday); a test may move the server's calendar on by whole weeks.
+		// The versus season is the week (from Sunday), moved on by whole weeks by the setting SERVER_WEEKS_AHEAD
+		// (read from the player's settings file each time: the server runs on while it is moved) and by a test.
 		public int versusWeeksAhead;
-		int VersusSeason { get { return (int)((DateTime.Now.Date - new DateTime(2000, 12, 31)).TotalDays / 7) + versusWeeksAhead; } }
+		int VersusSeason { get { return (int)((DateTime.Now.Date - new DateTime(2000, 12, 31)).TotalDays / 7) + versusWeeksAhead + WeeksAhead(); } }
+
+		static int WeeksAhead()
+		{
+			string file = Environment.GetEnvironmentVariable("PLAYER_SETTINGS") ?? System.IO.Path.Combine(AppContext.BaseDirectory, "player.settings");
+			string line = System.IO.File.Exists(file) ? System.IO.File.ReadLines(file).Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("SERVER_WEEKS_AHEAD=")) : null;
+			int weeks;
+			return line != null && int.TryParse(line.Substring(line.IndexOf('=') + 1), out weeks) ? weeks : 0;
+		}
 
 		partial void RegisterClubHandlers()
 		{
@@ -597,7 +606,7 @@ namespace GameServer
 
 		/// <summary>
 		/// A member of a lower level withdrawn by one whose level may (ClubAuthorityTBL), at the
-		/// club points it costs.
+		/// club points it costs; the member is told (E_CLUB_EXPELLED) when connected.
 		/// </summary>
 		void OnClubMemberExpel(Session session, BodyReader body, byte enc)
 		{
@@ -622,6 +631,10 @@ namespace GameServer
 			m.account.clubKey = 0;
 			c.clubPoint -= CLUB_KICK_CP;
 			PushToClub(c, PROTOCOL_TYPE_CX.E_CLUB_OTHER_MEMBER_EXPEL, new BodyWriter().Int(userKey), session.account);
+			AddFeed(c, FEED_MEMBER, m.name, FEED_MEMBER_EXPELLED, 0);
+			Session expelled = SessionOf(m.account);
+			if (expelled != null)
+				expelled.Send(PROTOCOL_TYPE.E_CLUB_EXPELLED, new BodyWriter().Int(userKey));
 			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_EXPEL, new BodyWriter().Byte(CLUB_OK).Int(userKey).Long(c.clubPoint), enc);
 		}
 
@@ -651,6 +664,7 @@ namespace GameServer
 			}
 			if (auth == LEVEL_MANAGER)
 				me.auth = m.auth;
+			AddFeed(c, FEED_MEMBER_LEVEL, m.name, m.auth, auth);
 			m.auth = auth;
 			session.Send(PROTOCOL_TYPE.A_CLUB_MEMBER_LEVEL_CHANGE, new BodyWriter().Byte(CLUB_OK).Int(userKey).Byte(me.auth).Byte(m.auth), enc);
 		}
@@ -669,6 +683,7 @@ namespace GameServer
 			{
 				c.members.Remove(me);
 				a.clubKey = 0;
+				AddFeed(c, FEED_MEMBER, me.name, FEED_MEMBER_LEFT, 0);
 				if (c.members.Count == 0)
 				{
 					m_Clubs.Remove(c);
@@ -704,8 +719,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A request taken in: the player joins as an athlete while the club has room (refused: 1
-		/// no such request, 2 the player joined another club meanwhile, 5 the club is full, 6 the
+		/// A request taken in: the player joins as an athlete while the club has room, told
+		/// (E_CLUB_JOIN_FINISH) when connected (refused: 1 no such request, 2 the player joined
+		/// another club meanwhile, 5 the club is full, 6 the
 		/// confirming member's level may not).
 		/// </summary>
 		void OnClubJoinRecvConfirm(Session session, BodyReader body, byte enc)
@@ -732,6 +748,9 @@ namespace GameServer
 			}
 			asking.joinTime = UnixNow();
 			ClubJoined(c, asking, session.account);
+			Session joined = SessionOf(asking.account);
+			if (joined != null)
+				joined.Send(PROTOCOL_TYPE.E_CLUB_JOIN_FINISH, new BodyWriter().Byte(CLUB_OK).Int(c.key));
 			BodyWriter w = new BodyWriter().Byte(CLUB_OK).Int(userKey).Str(asking.name).Byte(asking.teamNo).Byte(asking.nation).Byte(asking.auth);
 			session.Send(PROTOCOL_TYPE.A_CLUB_JOIN_RECV_CONFIRM, w, enc);
 		}

@@ -29,7 +29,9 @@ namespace GameServer
 		public const int CLUB_FEED_PAGE_SIZE = 5;
 
 		// Club.NewsFeeds.FeedType of the client
-		public const byte FEED_LEVEL_UP = 0, FEED_DONATE = 3, FEED_MEMBER = 4, FEED_ATTENDANCE = 6, FEED_NEW_NOTICE = 9;
+		public const byte FEED_LEVEL_UP = 0, FEED_DONATE = 3, FEED_MEMBER = 4, FEED_ATTENDANCE = 6, FEED_NEW_NOTICE = 9, FEED_MEMBER_LEVEL = 10;
+		// A member line's value: 0 and 1 a join (the client's one text), 2 a member who left, 3 one withdrawn
+		public const int FEED_MEMBER_LEFT = 2, FEED_MEMBER_EXPELLED = 3;
 
 		public class ClubNotice
 		{

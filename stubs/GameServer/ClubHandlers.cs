@@ -721,8 +721,7 @@ namespace GameServer
 		/// <summary>
 		/// A request taken in: the player joins as an athlete while the club has room, told
 		/// (E_CLUB_JOIN_FINISH) when connected (refused: 1 no such request, 2 the player joined
-		/// another club meanwhile, 5 the club is full, 6 the
-		/// confirming member's level may not).
+		/// another club meanwhile, 5 the club is full, 6 the confirming member's level may not).
 		/// </summary>
 		void OnClubJoinRecvConfirm(Session session, BodyReader body, byte enc)
 		{

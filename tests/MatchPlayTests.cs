@@ -69,12 +69,12 @@ public class MatchPlayTests : OnlineTest
 		return true;
 	}
 
-	// The pitch comes in to the user's batter, who has not swung yet: a swing now (the bat's motion
-	// time before it) meets the ball in the middle of the contact zone.
+	// The pitch comes in to the user's batter, who has not swung yet: a swing now, 0.73 s after the ball
+	// left the hand as the README times it, meets a pitch of about 120 to 140 km/h.
 	static bool IsTimeToSwing(Match.GameManager m)
 	{
 		return m.GetGameState() == Match.StateType.Throw && m.attackTeam.isControl && !m.gameInfo.isSwing
-			&& m.ballMgr.pitchRatio >= 0.88f - Singleton<GameGlobal>.Inst.hitMotionTime / m.gameInfo.ballSpeed;
+			&& m.ballMgr.pitchRatio * m.gameInfo.ballSpeed >= 0.73f;
 	}
 
 	[Fact]

@@ -60,12 +60,10 @@ public class ScenesTests : OnlineTest
 		Assert.Equal(GameServer.GameServer.HR_FREE_TICKETS - 1, me.hrFreeTickets);
 		Assert.True(me.hrPlaying);
 		UnityEngine.Random.InitState(6);
-		// every ball the bat meets goes out (the play module's forced hit): the record screen counts them
-		AnimTests.ForceHit(Match.Instance.gameMgr, 28f, 0f, 170f);
 
 		Match.HRDerbyPlayerEx hrPlayer = Match.Instance.dataMgr.hrDerby.GetPlayerRound().GetUserPlayer();
 		float clock = hrPlayer.remainTime;
-		int pitches = 0, hits = 0;
+		int pitches = 0, met = 0, hits = 0;
 		float shown = 0f;
 		Match.StateType last = Match.StateType.None;
 		float limit = Time.time + 600f;
@@ -83,11 +81,12 @@ public class ScenesTests : OnlineTest
 					// the record screen took the set's home runs in before this ball (at its PitchAndSteal)
 					Assert.Equal(hrPlayer.totalCount.ToString(), MatchPlayTests.Label(UnityEngine.Object.FindObjectOfType<GameHRModeRecordUI>(), "label_HRCount"));
 				}
-				if (last == Match.StateType.TurnEnd && m.gameInfo.isHit) ++hits;
+				if (last == Match.StateType.TurnEnd && m.gameInfo.isHit) ++met;
+				if (last == Match.StateType.TurnEnd && m.gameInfo.hitResult == Match.HitResult.Homerun) ++hits;
 				Assert.True(hrPlayer.remainTime <= clock);
 				clock = hrPlayer.remainTime;
 			}
-			// The swing as the README times it: 2 s after the swing button shows (it meets the fastball).
+			// The swing as the README times it: 2 s after the swing button shows (it meets the fastball and the P3).
 			if (m != null && m.GetGameState() == Match.StateType.Throw && !m.gameInfo.isSwing && Time.time - shown >= 2f - 0.01f)
 			{
 				MatchControlButtonItem swing = UnityEngine.Object.FindObjectOfType<MatchBatterUI>().button_Swing;
@@ -100,7 +99,8 @@ public class ScenesTests : OnlineTest
 		// combos) was sent at the end and is the account's best.
 		Assert.True(AppScene.scene is HomerunScene);
 		Assert.Equal(0f, hrPlayer.remainTime);
-		Assert.True(10 < pitches);
+		Assert.True(5 < pitches);
+		Assert.True(pitches < 2 * met);
 		Assert.True(0 < hits);
 		Assert.Equal(hits, hrPlayer.totalCount);
 		Assert.True(1 < hrPlayer.maxCombo);

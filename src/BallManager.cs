@@ -158,9 +158,9 @@ public class BallManager
 	}
 
 	/// <summary>
-	/// 송구 : 던지는 손에서 dir 방향으로, 상하 각도 LH, 초속 speed.
+	/// 송구 : 던지는 손에서 dir 방향으로, 상하 각도 LH, 힘 force (초속 x 공의 질량 : 수비수는 송구 속도 x 0.145 를 넘긴다).
 	/// </summary>
-	public void MakeThrowBall(Vector3 start, Vector3 dir, float LH, float speed, bool bMoveCatch = false)
+	public void MakeThrowBall(Vector3 start, Vector3 dir, float LH, float force, bool bMoveCatch = false)
 	{
 		if (ballPhysics == null)
 			return;
@@ -172,7 +172,7 @@ public class BallManager
 		if (dir.sqrMagnitude > 0.0f)
 			ballPhysics.SetRotation(Quaternion.LookRotation(dir.normalized));
 		ballPhysics.SetLHDegree(LH);
-		ballPhysics.AddForce(speed * ballPhysics.GetMass(), false, true, true);
+		ballPhysics.AddForce(force, false, true, true);
 		ballObject.transform.position = start;
 		ballType = BallType.ThrowBall;
 	}
@@ -237,8 +237,8 @@ public class BallManager
 			case BallType.HitBall:
 			case BallType.ThrowBall:
 				{
-					float time = ballPhysics.GetLiveTime() + Time.deltaTime;
-					ballPhysics.SetLiveTime(time);
+					float time = ballPhysics.GetActionTime() + Time.deltaTime;
+					ballPhysics.SetActionTime(time);
 					ballObject.transform.position = ballPhysics.GetPosition(time);
 					if (ballType == BallType.HitBall)
 						ReportHitBall(time);

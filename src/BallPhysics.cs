@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 공의 궤적 계산 : 출발(AddForce) 때 첫 비행, 땅에 닿은 뒤의 바운드들, 그리고 구르기까지 한 번에 만든다.
-/// 시간은 공이 출발한 뒤의 초 (live time 이 지금 시각). 수비 AI 는 이 궤적으로 착지점, 도달 시간, 펜스 플레이를 계산하고,
+/// 시간은 공이 출발한 뒤의 초 (action time 이 지금 시각, live time 은 공이 멈추는 때). 수비 AI 는 이 궤적으로 착지점, 도달 시간, 펜스 플레이를 계산하고,
 /// 타구 판정(홈런, 인정 2루타)은 펜스를 넘는 구간으로 정해진다.
 /// </summary>
 public class BallPhysics : MonoBehaviour
@@ -69,9 +69,11 @@ public class BallPhysics : MonoBehaviour
 	public float GetStartTime() { return m_fStartTime; }
 	public void SetActionTime(float time) { m_fActionTime = time; }
 	public float GetActionTime() { return m_fActionTime; }
-	public float GetLiveTime() { return m_fLiveTime; }
+	// 공의 수명 (멈추는 시간, 실책이 궤적을 바꾸면 SetLiveTime) : 정하지 않았으면 (음수) 마지막 구간의 끝
+	public float GetLiveTime() { return m_fLiveTime < 0.0f ? GetEndTime() : m_fLiveTime; }
 	public void SetLiveTime(float time) { m_fLiveTime = time; }
-	public void SetAliveTime(float time) { m_fLiveTime = time; }
+	// 출발한 뒤 지난 시간 (지금) 은 action time
+	public void SetAliveTime(float time) { m_fActionTime = time; }
 	#endregion
 
 	/// <summary>
@@ -84,7 +86,8 @@ public class BallPhysics : MonoBehaviour
 		foreach (BallRollItem item in m_RollItems) item.Initialize();
 
 		m_fOrigVel = force / Mathf.Max(0.0001f, m_fMass);
-		m_fLiveTime = 0.0f;
+		m_fActionTime = 0.0f;
+		m_fLiveTime = -1.0f;
 
 		BallBounceItem first = m_BounceItems[0];
 		first.SetMass(m_fMass);
@@ -268,7 +271,7 @@ public class BallPhysics : MonoBehaviour
 
 	public bool IsImpacted()
 	{
-		return m_BounceItems[0].GetUseItem() && m_fLiveTime >= m_BounceItems[0].GetEndTime();
+		return m_BounceItems[0].GetUseItem() && m_fActionTime >= m_BounceItems[0].GetEndTime();
 	}
 	#endregion
 
@@ -294,9 +297,9 @@ public class BallPhysics : MonoBehaviour
 	public Vector3 CalcPosition(float time) { return GetPosition(time); }
 
 	/// <summary>
-	/// 지금(live time) 공의 위치
+	/// 지금(action time) 공의 위치
 	/// </summary>
-	public Vector3 GetPosition() { return GetPosition(m_fLiveTime); }
+	public Vector3 GetPosition() { return GetPosition(m_fActionTime); }
 
 	public float GetImpactTime(int index)
 	{

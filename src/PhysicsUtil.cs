@@ -107,7 +107,7 @@ public class PhysicsUtil
     }
 
     /// <summary>
-    /// If the ball's position at its current live time is already nearer the world origin than the
+    /// If the ball's position where it stops (its live time) is already nearer the world origin than the
     /// player, that position is returned as is. Otherwise the player is projected onto the ball's
     /// direction line from the origin.
     /// </summary>
@@ -164,7 +164,7 @@ public class PhysicsUtil
     }
 
     /// <summary>
-    /// 지금(live time)부터 첫 착지까지 날아가는 공이 선수에게 가장 가까이 지나는 점과 그 공 시간.
+    /// 지금(action time)부터 첫 착지까지 날아가는 공이 선수에게 가장 가까이 지나는 점과 그 공 시간.
     /// 공이 움직이지 않거나 이미 착지했으면 false.
     /// </summary>
     public static bool GetNearestPosition(BallPhysics ball, Vector3 playerPos, out Vector3 vNearestPos, out float fballTime)
@@ -175,7 +175,7 @@ public class PhysicsUtil
         if (first == null || first.GetUseItem() == false)
             return false;
 
-        float start = ball.GetLiveTime();
+        float start = ball.GetActionTime();
         float end = first.GetEndTime();
         if (start >= end)
             return false;

@@ -155,7 +155,9 @@ public class MatchPlayTests : OnlineTest
 	}
 
 	// The pause menu's switch to simulation, pressed while the user is to pitch, takes effect at once:
-	// the AI pitches that ball and plays the match on to its end.
+	// the AI pitches that ball and plays the match on to its end. The catcher fields only balls at the
+	// plate (a grounder past it goes to the fielders on its way), and a home run clears the bases: the
+	// batter and the runners it drove in, still rounding the bases, are not left on them for the next batter.
 	[Fact]
 	public void SwitchingToSimulationAtTheUsersPitchPlaysTheMatchOnToItsEnd()
 	{
@@ -166,7 +168,33 @@ public class MatchPlayTests : OnlineTest
 		Object.FindObjectOfType<MatchGameMenuUI>().OnReserve_Simul();
 		Assert.Equal(Match.PlayModuleType.SingleAI, m.curModuleType);
 		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.ThrowStart, 5f), State());
-		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.GameEnd, 3600f), State());
+		Match.StateType last = Match.StateType.None;
+		bool homerun = false;
+		int homeruns = 0, leftOnBase = 0, catcherFarCatches = 0;
+		BallType ballType = BallType.Common;
+		Vector3 ball = Vector3.zero;
+		Assert.True(PlayerLoop.RunUntil(() =>
+		{
+			Match.StateType state = m.GetGameState();
+			if (ballType == BallType.HitBall && m.ballMgr.ballType == BallType.CatchBall && m.defenseAIMgr.GET_CATCH_PLAYER_FOR_JUDGE == E_PLAYER_POSITION.ePP_C
+				&& Vector3.Distance(ball, m.ballMgr.GetBallPos()) > 10f)
+				++catcherFarCatches;
+			ballType = m.ballMgr.ballType;
+			ball = m.ballMgr.GetBallPos();
+			if (last == Match.StateType.TurnEnd && state != last && homerun && state != Match.StateType.GameEnd)
+			{
+				++homeruns;
+				for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_RUNNER_1B; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
+					leftOnBase += m.playerMgr.runnerMgr.GetRunner(pos) != null ? 1 : 0;
+			}
+			if (state == Match.StateType.TurnEnd)
+				homerun = m.gameInfo.hitResult == Match.HitResult.Homerun;
+			last = state;
+			return state == Match.StateType.GameEnd;
+		}, 3600f), State());
+		Assert.Equal(0, catcherFarCatches);
+		Assert.True(0 < homeruns);
+		Assert.Equal(0, leftOnBase);
 		Assert.True(m.gameInfo.gameScore.IsGameEnd(3) || m.gameInfo.gameScore.IsGameEnd(0));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}

@@ -712,6 +712,7 @@ namespace Match
 
         /// <summary>
         /// 타석이 끝나면 살아서 베이스에 선 주자(타자 주자 포함)를 그 베이스의 주자로 다시 세운다.
+        /// 점수로 센 주자 (홈런의 타자와 주자는 아직 베이스를 도는 중이어도) 는 세우지 않는다.
         /// </summary>
         protected void SettleRunners()
         {
@@ -720,7 +721,7 @@ namespace Match
             for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
             {
                 PlayerAIAttack runner = runnerMgr.GetRunner(pos);
-                if (runner != null && !runner.isOut && !runner.isScore && runner.targetBase >= 1 && runner.targetBase <= 3)
+                if (runner != null && !runner.isOut && !runner.isScore && !scoredRunners.Contains(runner) && runner.targetBase >= 1 && runner.targetBase <= 3)
                     onBase[runner.targetBase] = runner.m_Player.playerID;
             }
             gameMgr.playerMgr.ClearRunner();

@@ -314,6 +314,8 @@ namespace Match
                     break;
 
                 case StateType.BatterAdmission:
+                // 타석 처음의 교체 (OnTurnEnd 의 CheckPlayerChange) 는 BatterAdmission 없이 PlayerStatusView 로 가므로 여기서 타석을 연다.
+                case StateType.ChangePlayer:
                     OnEnterAtBat();
                     break;
 

@@ -99,7 +99,7 @@ public class MailTests : OnlineTest
 		int cards = account.cards.Count;
 		((MainMenuScene)AppScene.scene).sceneUI.OnClick_Shop();
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_0") != null, 30f));
-		EventDelegate.Execute(GameObject.Find("MainUI/ShopPopUp/button_Tabs[1]").GetComponent<UIButton>().onClick);
+		Click("MainUI/ShopPopUp/button_Tabs[1]");
 		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Goods_2") != null, 30f));
 		for (int n = 1; n <= 2; n++)
 		{

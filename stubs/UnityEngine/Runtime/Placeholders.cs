@@ -117,9 +117,10 @@ namespace UnityEngine.Runtime
 		// and of a component at a field, the lengths its arrays have there (ArraySizes.txt, Type.field.array<TAB>length).
 		static void SetPrefabValues(object e, string prefix, int depth, List<Type> chain)
 		{
-			foreach (KeyValuePair<string, string> v in s_FieldValues ??= ReadPairs("Prefabs/FieldValues"))
+			if (e == null || !ValuePrefixes().Contains(prefix)) return;
+			foreach (KeyValuePair<string, string> v in s_FieldValues)
 			{
-				FieldInfo m = e != null && v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
+				FieldInfo m = v.Key.StartsWith(prefix) ? e.GetType().GetField(v.Key.Substring(prefix.Length), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) : null;
 				if (m != null) m.SetValue(e, m.FieldType.IsEnum ? Enum.Parse(m.FieldType, v.Value) : Convert.ChangeType(v.Value, m.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			foreach (KeyValuePair<string, int> n in ArraySizes())
@@ -176,6 +177,20 @@ namespace UnityEngine.Runtime
 			foreach (var pair in ReadPairs("Prefabs/ArraySizes"))
 				if (int.TryParse(pair.Value, out int n)) sizes[pair.Key] = n;
 			return s_ArraySizes = sizes;
+		}
+
+		// The Type.field. (or Type.field[i].) that a FieldValues or ArraySizes line names before its member: the
+		// only prefixes SetPrefabValues has anything for, so that the other fields of each placeholder skip both lists.
+		static HashSet<string> s_ValuePrefixes;
+		static HashSet<string> ValuePrefixes()
+		{
+			if (s_ValuePrefixes != null) return s_ValuePrefixes;
+			var prefixes = new HashSet<string>();
+			foreach (string key in (s_FieldValues ??= ReadPairs("Prefabs/FieldValues")).Keys)
+				prefixes.Add(key.Substring(0, key.LastIndexOf('.') + 1));
+			foreach (string key in ArraySizes().Keys)
+				prefixes.Add(key.Substring(0, key.LastIndexOf('.') + 1));
+			return s_ValuePrefixes = prefixes;
 		}
 
 		// What a prefab holds at a field (src/Resources/Prefabs/Held.txt): Type.field<TAB>what.

@@ -60,7 +60,8 @@ public abstract class OnlineTest : IDisposable
 	{
 		SceneManager.LoadNow("LoginScene");
 		PlayerLoop.RunFrames(3);
-		LoginSceneUI loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene);
+		LoginSceneUI loginUI = null;
+		Assert.True(PlayerLoop.RunUntil(() => (loginUI = MainUI.GetUI<LoginSceneUI>(UI.LoginScene)) != null, 30f));
 		// The device's guest of an earlier login signs in again by itself (the reconnect login);
 		// only a first login shows the channel buttons.
 		if (loginUI.uiSelectChannel.activeSelf)

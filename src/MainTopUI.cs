@@ -24,6 +24,7 @@ public class MainTopUI : UIBase
 		if (ui == null) return null;
 
 		ui.isSubMenu = isSubMenu;
+		UIUtil.SetLabel(ui.label_TeamName, Singleton<UserBase>.Inst.TeamName);
 		ui.ApplyMoney(Singleton<UserBase>.Inst);
 		ui.ApplyClub();
 		return ui;

@@ -100,6 +100,8 @@ public class PlayerTradeScene : TeamManageSubScene
             this.uiTradeScene.onDetailTargetList = this.OnClickPlayerDetail;
             this.uiTradeScene.onSout = this.OnClickScout;
             this.uiTradeScene.onShop = this.OnClickShop;
+            // ActivePlayerTradeUI ran Init before the detail callbacks were set: Init again copies them.
+            this.uiTradeScene.Init();
         }
 
         this.filterType = PositionFilterType.PosAll;

@@ -9,6 +9,8 @@ public class TeamManageScene : SceneRoot<TeamManageSceneProtocol, TeamManageScen
 {
     public UserBase userBase { get { return Singleton<UserBase>.Inst; } }
 
+    protected override bool isCleanUIs { get { return true; } }
+
     protected override void OnInitialize()
     {
         sceneMgr = new TeamManageSceneManager();

@@ -79,7 +79,7 @@ public class TrainingScene : TeamManageSubScene
 
     /// <summary>
     /// A slot's buttons: unlock, player pick, help items (opened on the slot, used through the
-    /// server), finish and cancel.
+    /// server), finish and cancel; its player's card held long opens his detail box.
     /// </summary>
     void WireSlot(TrainingListItemUI slotUI)
     {
@@ -89,6 +89,7 @@ public class TrainingScene : TeamManageSubScene
         slotUI.onClickUseItem = (x, items) => sceneProtocol.OnSend_R_TRAINING_USE_ITEM(x, items);
         slotUI.onClickTrainingComplete = OnClickSlot;
         slotUI.onClickTrainingCancel = OnClickCancel;
+        slotUI.onPlayerDetail = x => PlayerDetailBoxUI.Open(x, true, (byte)PLAYER_DETAIL_BOX_TYPE.NONE, PlayerDetailBoxUI.Type.Defalut, 63);
     }
 
     void OnClickUnLock(byte slotIndex)

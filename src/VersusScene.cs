@@ -40,6 +40,7 @@ public class VersusScene : SceneRoot<VersusSceneProtocol, VersusSceneUI>
 		{
 			versusMgr.tempVsReward = false;
 			VersusWeeklyRewardBoxUI.Open(info);
+			MainTopUI.RefreshMyMoney();
 		}
 	}
 

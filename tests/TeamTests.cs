@@ -111,6 +111,25 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.Equal(new[] { account.cards[22].uniqueID }, Array.FindAll(Array.ConvertAll(Active<PlayerTradeSceneUI>().GetComponentsInChildren<CardUI>(), c => c.uniqueID), u => u != 0));
 	}
 
+	// A card held long in either list of the trade screen, the cards to trade and those picked, opens
+	// its detail box.
+	[Fact]
+	public void TradeScreenCardsHeldLongOpenTheirDetailBox()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Trade");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerTradeScene, 30f));
+		SmallCardItem[] cards = Array.FindAll(Active<PlayerTradeRosterListUI>().GetComponentsInChildren<SmallCardItem>(), c => c.uniqueID != 0);
+		cards[0].OnLongPress();
+		Assert.Same(cards[0].playerBase, PlayerDetailBoxUI.main.setInfo.mainPlayer);
+
+		PlayerDetailBoxUI.main.Shuts();
+		cards[1].OnClick();
+		Array.Find(Active<PlayerTradeTargetListUI>().GetComponentsInChildren<SmallCardItem>(), c => c.uniqueID == cards[1].uniqueID).OnLongPress();
+		Assert.Same(cards[1].playerBase, PlayerDetailBoxUI.main.setInfo.mainPlayer);
+	}
+
 	// From the roster screen's enchant button, cards tapped in the list: an enchant with no material
 	// is refused by the screen's own check (nothing is sent); with a target and a material it is sent, and the
 	// answer leaves the material used up and the target one step up, or on a failure without
@@ -331,6 +350,24 @@ public class TeamManageScreenTests : OnlineTest
 		((TrainingScene)scene.sceneMgr.currentScene).uiTraining.FindSlot(3).OnClick_Unlock();
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => null != Singleton<TrainingManager>.Inst.GetDataBySlotIDx(3), 30f));
 		Assert.Equal(cash - Singleton<TrainingOpenCostTBL>.Inst.GetStartCost(), account.cash);
+	}
+
+	// The card of the player in a training slot, held long, opens his detail box.
+	[Fact]
+	public void TrainingSlotsCardHeldLongOpensItsPlayersDetailBox()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Training");
+		// The slots of this login's answer, not of an earlier test's.
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is TrainingScene && !Packet.IsLock(PROTOCOL_TYPE.R_TRAINING_INFO), 30f));
+		TrainingListItemUI slotUI = ((TrainingScene)scene.sceneMgr.currentScene).uiTraining.FindSlot(1);
+		slotUI.OnClick_SelectPlayer();
+		Click("button_Player2");
+		TrainingSlotData slot = Singleton<TrainingManager>.Inst.GetDataBySlotIDx(1);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slot.isTraining, 30f));
+		slotUI.transform.Find("cardPos").GetComponentInChildren<SmallCardItem>().OnLongPress();
+		Assert.Same(slot.player, PlayerDetailBoxUI.main.setInfo.mainPlayer);
 	}
 
 	// A set piece put on from the equipment screen: the screen shows the set he has on, one piece

@@ -155,6 +155,27 @@ public class AnimTests
 		});
 	}
 
+	// A grounder through the left side into the outfield: the batter reaches first and holds there, as the
+	// left fielder's throw would beat him to second (his run, less the runner table's allowance in seconds,
+	// is longer than the throw): a single, no run, the batter on first for the next batter.
+	[Fact]
+	public void A_batter_holds_at_first_where_the_throw_would_beat_him_to_second()
+	{
+		PlayAIGame(gm =>
+		{
+			ForceHit(gm, -1.0f, -20.0f, 175.0f);
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
+			Match.Player batter = gm.attackTeam.curBatter;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(GameSituationType.HIT, gm.gameSituation.FindFromDesc(batter.playerID, InningType.Top).situation);
+			Assert.Equal(0, gm.gameInfo.outCount);
+			Assert.Equal(0, gm.gameInfo.awayScore);
+			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(batter.playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B).playerID);
+			Assert.Null(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B));
+		});
+	}
+
 	// Bases loaded and the batter hit by the pitch: every runner is forced one base on, the runner
 	// from third scores (the batter's run batted in), and the next batter faces the bases loaded again.
 	[Fact]

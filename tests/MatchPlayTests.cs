@@ -274,6 +274,38 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// In a played match (its catches real-time, by the fielders' catch motions) a runner on first and the AI
+	// batter's drive into the left-center gap: the left fielder throws to the shortstop, the relay man, whose
+	// catch ends (the base catch motion hands him on to his wait with the ball) and, the runner heading home,
+	// he throws to the plate.
+	[Fact]
+	public void TheRelayMansCatchEndsAndHeThrowsHomeAsTheRunnerGoesThere()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl, 600f), State());
+		m.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B, m.attackTeam.batters[(m.attackTeam.curBattingOrder + 8) % 9].playerID);
+		m.gameInterface.OnReset();
+		AnimTests.ForceHit(m, 15f, -25f, 170f);
+		PlayerAIAttack runner = m.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B);
+		DefenseAI relay = m.defenseAIMgr.GetDefensePlayer(E_PLAYER_POSITION.ePP_SS);
+		bool relayed = false, waited = false;
+		float limit = Time.time + 60f;
+		while (relay.CurAction != DEFENSE_ACTION.eDR_THROW_BALL && m.GetGameState() != Match.StateType.TurnEnd && Time.time < limit)
+		{
+			Pitch(m);
+			relayed |= relay.CurAction == DEFENSE_ACTION.eDR_CATCH_THROW_BALL && relay.ActionBase == DEFENSE_ACTION_BASE.Relay;
+			waited |= relayed && relay.CurAction == DEFENSE_ACTION.eDR_CATCH_BALL_DELAY_WAIT;
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(relayed && waited, State());
+		Assert.Equal(DEFENSE_ACTION.eDR_THROW_BALL, relay.CurAction);
+		Assert.Equal(E_PLAYER_POSITION.ePP_C, m.defenseAIMgr.ThrowTargetPlayer);
+		Assert.Equal(4, runner.targetBase);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	static string State()
 	{
 		Match.GameManager m = Match.Instance.gameMgr;

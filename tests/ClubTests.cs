@@ -59,12 +59,13 @@ public class TurnVersusGameTests : OnlineTest
 	}
 
 	// One turn: the match start counts down into the match scene, the user's half is played to its
-	// end, the turn's reward shows in the match scene and the turn's result in the turn versus scene.
-	// True when the server ended the game.
-	static bool PlayTurn(TurnVersusManager tv)
+	// end (atStart: what happens to the match once it has started), the turn's reward shows in the match
+	// scene and the turn's result in the turn versus scene. True when the server ended the game.
+	static bool PlayTurn(TurnVersusManager tv, System.Action<Match.GameManager> atStart = null)
 	{
 		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
 		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
+		atStart?.Invoke(Match.Instance.gameMgr);
 		// The half asks nothing of the server before its end: its frames run as fast as they can.
 		PlayerLoop.minFrameMilliseconds = 0;
 		bool ended = PlayerLoop.RunUntil(() => Match.Instance.gameMgr.GetGameState() == Match.StateType.GameEnd, 600f);
@@ -124,14 +125,48 @@ public class TurnVersusGameTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
-	// A week played: at the next week the lobby opens the grade result box of the last week, whose
-	// grade's gold is paid; the new week starts over.
+	// The rival's starter tires in the user's half (its stamina under the floor of AIPlayerChangeConstTBL):
+	// at the at-bat's end the rival's AI brings in the first reliever of its bullpen (RP_1), the server
+	// takes the change, the half goes on to its end, and the game's next turn has the reliever on the mound.
 	[Fact]
-	public void ANewWeekOpensTheLastWeeksGradeResultWithItsReward()
+	public void TheRivalsTiredStarterIsRelievedAndTheTurnEnds()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		FindMatch();
+		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.MatchStart, 30f));
+		uint matchIDx = (uint)tv.matchDataMgr.gameNo;
+		Match.Team rival = null;
+		Match.Player reliever = null;
+		PlayTurn(tv, m =>
+		{
+			rival = m.homeTeam;
+			reliever = rival.pitchers[(int)Match.Define.E_TeamPitcher.RP_1];
+			rival.pitcher.StaminaRate = 0.2f;
+		});
+		Assert.Same(reliever, rival.pitcher);
+
+		UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
+		Assert.True(PlayerLoop.RunUntil(() => tv.GetMatchInfo(matchIDx) != null, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().onPlay(tv.GetMatchInfo(matchIDx));
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is GamePlayScene && ((GamePlayScene)AppScene.scene).isStarted, 60f));
+		Assert.Equal(reliever.playerID, Match.Instance.gameMgr.homeTeam.pitcher.playerID);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// Two games going at once, a turn each: each turn's half goes to the game it was played in, and at the
+	// next week the lobby opens the grade result box of the last week, counting both turns' points and
+	// batting, whose grade's gold is paid; the new week starts over.
+	[Fact]
+	public void TwoGamesTurnsGoToTheirOwnGamesAndANewWeekOpensTheGradeResultOfBoth()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		GameServer.Account account = FindMatch();
 		TurnVersusManager tv = Singleton<TurnVersusManager>.Inst;
+		PlayTurn(tv);
+		UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
+		Assert.True(PlayerLoop.RunUntil(() => SubScene() == TurnVersusSubScene.Type.Main, 30f));
+		UnityEngine.Object.FindObjectOfType<TurnVersusMainUI>().OnClickFindMatch();
 		PlayTurn(tv);
 		int point = tv.gradePoint;
 		long gold = account.point;
@@ -142,7 +177,9 @@ public class TurnVersusGameTests : OnlineTest
 		TurnVersusGradeResultBoxUI box = null;
 		Assert.True(PlayerLoop.RunUntil(() => (box = UnityEngine.Object.FindObjectOfType<TurnVersusGradeResultBoxUI>()) != null, 30f));
 		TurnVersusActivePointGrade grade = TurnVersusActivePointGradeTBL.GetDataByPoint(point);
-		Assert.Equal(point.ToString(), MatchPlayTests.Label(box, "label_point"));
+		Assert.Equal((2 * GameServer.GameServer.TURNVERSUS_INNING_POINT).ToString(), MatchPlayTests.Label(box, "label_point"));
+		// No swing: the box's strikeouts (its second row) are both halves' three outs.
+		Assert.Equal("6", MatchPlayTests.Label(box.GetComponentsInChildren<TurnVersusGradeResultListItem>()[1], "label_count"));
 		Assert.Equal(gold + grade.RewardGold, Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT));
 		Assert.Equal(2, tv.weeklyNo);
 		Assert.Equal(0, tv.gradePoint);

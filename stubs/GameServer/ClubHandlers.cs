@@ -180,6 +180,7 @@ namespace GameServer
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INFO, OnTurnVersusMatchInfo);
 			On(PROTOCOL_TYPE.N_TURNVERSUS_MATCH_TURN_END, OnTurnVersusTurnEnd);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_INNING_END, OnTurnVersusInningEnd);
+			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PLAYER_CHANGE, OnTurnVersusPlayerChange);
 			On(PROTOCOL_TYPE.R_TURNVERSUS_MATCH_PUSH, OnTurnVersusPush);
 		}
 
@@ -1277,6 +1278,7 @@ namespace GameServer
 			public Dictionary<long, int>[] records = { new Dictionary<long, int>(), new Dictionary<long, int>(), new Dictionary<long, int>(), new Dictionary<long, int>() };
 			public List<int[]> situations = new List<int[]>();
 			public int[] decision = new int[3];
+			public List<int[]> changes = new List<int[]>();		// side (0 away, 1 home), out and in player IDs, in order
 
 			public int awayScore { get { return halves.Where(h => h[1] == INNING_TOP).Sum(h => h[2]); } }
 			public int homeScore { get { return halves.Where(h => h[1] == INNING_BOTTOM).Sum(h => h[2]); } }
@@ -1292,6 +1294,7 @@ namespace GameServer
 
 		readonly List<TurnMatch> m_TurnMatches = new List<TurnMatch>();
 		readonly Dictionary<Account, TurnWeek> m_TurnWeeks = new Dictionary<Account, TurnWeek>();
+		readonly Dictionary<Account, TurnMatch> m_OpenTurns = new Dictionary<Account, TurnMatch>();	// the game the account's last play opened
 		uint m_NextTurnMatch = 5001;
 
 		TurnWeek GetTurnWeek(Account a)
@@ -1378,15 +1381,39 @@ namespace GameServer
 					w.Int(0);
 				// Both positions are the player's own: a pitcher's position is not a batting one and
 				// a fielder's not a pitching one, so each side takes only its own players.
-				bool isBatter = c.batNum > 0;
-				w.Byte(c.position).Byte(isBatter ? 255 : pitcher++);
-				w.Byte(c.position).Byte(isBatter ? c.batNum - 1 : 255);
+				w.Byte(c.position).Byte(PitcherSlot(c, ref pitcher));
+				w.Byte(c.position).Byte(BatterSlot(c));
 			}
 		}
 
 		/// <summary>
+		/// A card's slot in the pitchers the client's team reads (E_TeamPitcher): a starting pitcher the
+		/// next of the rotation (SP_1 first), a reliever the bullpen slot it holds (its batNum 1..6: RP_1
+		/// to RP_5, then CP); 255 for a batter.
+		/// </summary>
+		static byte PitcherSlot(Card c, ref int starters)
+		{
+			if (c.position == POS_SP)
+				return (byte)starters++;
+			return IsPitcherPosition(c) ? (byte)((int)Match.Define.E_TeamPitcher.RP_1 - 1 + c.batNum) : POS_NONE;
+		}
+
+		// A card's batting index (its batting order, a bench player's past the nine); 255 for a pitcher.
+		static byte BatterSlot(Card c)
+		{
+			return c.batNum > 0 && !IsPitcherPosition(c) ? (byte)(c.batNum - 1) : POS_NONE;
+		}
+
+		static bool IsPitcherPosition(Card c)
+		{
+			return POS_SP <= c.position && c.position <= POS_CP;
+		}
+
+		/// <summary>
 		/// The server's side of every turn versus game: team 2 of the player table, its nine at
-		/// their main positions (C to RF, then DH) and its first starting pitcher.
+		/// their main positions (C to RF, then DH), its first starting pitcher and the relievers the
+		/// season's lineup table gives team 2 (RP_1 to RP_5, the closer last; 0: an empty slot), each
+		/// in its bullpen slot as a made team's are.
 		/// </summary>
 		static List<Card> OpponentCards()
 		{
@@ -1395,6 +1422,10 @@ namespace GameServer
 			for (int i = 0; i < positions.Length; i++)
 				cards.Add(new Card { uniqueID = 7001 + i, playerID = 10016 + i, position = positions[i], batNum = (byte)(i + 1) });
 			cards.Add(new Card { uniqueID = 7010, playerID = 10025, position = 10, batNum = 0 });
+			string[] relievers = ReadTable("SeasonTeamLineupTBL").Find(r => r[0] == "2")[6].Split(';');
+			for (int i = 0; i < relievers.Length; i++)
+				if (relievers[i] != "0")
+					cards.Add(new Card { uniqueID = 7011 + i, playerID = int.Parse(relievers[i]), position = i == relievers.Length - 1 ? POS_CP : POS_RP, batNum = (byte)(i + 1) });
 			return cards;
 		}
 
@@ -1427,6 +1458,7 @@ namespace GameServer
 			BodyWriter w = new BodyWriter().Byte(0);
 			w.Byte(m.started ? 0 : 1);			// 0: a game going on
 			m.started = true;
+			m_OpenTurns[a] = m;
 			w.UInt(m.idx).Byte(m.inning).Byte(m.half);
 			w.Str(a.teamName).Str(m.oppName).Int(a.userKey).Int(m.oppKey);
 			w.Byte(a.teamNo).Byte(m.oppTeamNo).Byte(a.nation).Byte(0);
@@ -1452,7 +1484,13 @@ namespace GameServer
 		static void WriteTurnRecords(BodyWriter w, TurnMatch m)
 		{
 			w.Byte(0).Byte(0);					// stat bonuses
-			w.Byte(0).Byte(0);					// player changes
+			for (int side = 0; side < 2; side++)
+			{
+				List<int[]> changes = m.changes.FindAll(c => c[0] == side);
+				w.Byte(changes.Count);
+				foreach (int[] c in changes)
+					w.Int(m.changes.IndexOf(c) + 1).Int(c[1]).Int(c[2]);
+			}
 			foreach (Dictionary<long, int> list in m.records)
 			{
 				w.Byte(list.Count);
@@ -1503,9 +1541,32 @@ namespace GameServer
 				w.Byte(h[0]).Byte(h[1]).Short(h[2]);
 		}
 
+		// The game of the user's turn: the one its last R_TURNVERSUS_MATCH_PLAY opened (a turn's packets carry no game number).
 		TurnMatch PlayingTurn(Account a)
 		{
-			return a == null ? null : m_TurnMatches.Find(m => m.user == a && m.started && !m.ended && m.half == INNING_TOP);
+			TurnMatch m;
+			return a != null && m_OpenTurns.TryGetValue(a, out m) && !m.ended && m.half == INNING_TOP ? m : null;
+		}
+
+		/// <summary>
+		/// A side's player changes in the user's turn (the rival's AI changing its pitcher): kept with
+		/// the game, in order, for the play data of its next turns, and answered as asked (out and in
+		/// players in pairs); with no turn going on, 1.
+		/// </summary>
+		void OnTurnVersusPlayerChange(Session session, BodyReader body, byte enc)
+		{
+			TurnMatch m = PlayingTurn(session.account);
+			byte side = body.Byte();
+			byte count = body.Byte();
+			BodyWriter w = new BodyWriter().Byte(0).Byte(side).Byte(count);
+			for (int i = 0; i < count; i++)
+			{
+				int outID = body.Int(), inID = body.Int();
+				w.Int(outID).Int(inID);
+				if (m != null)
+					m.changes.Add(new[] { side, outID, inID });
+			}
+			session.Send(PROTOCOL_TYPE.A_TURNVERSUS_MATCH_PLAYER_CHANGE, m != null ? w : new BodyWriter().Byte(1), enc);
 		}
 
 		/// <summary>

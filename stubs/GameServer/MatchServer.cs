@@ -355,10 +355,9 @@ namespace GameServer
 			int pitcher = 0;
 			foreach (Card c in cards)
 			{
-				bool isBatter = c.batNum > 0;
 				w.Int(c.uniqueID).Int(c.playerID).Byte(c.enchant).Int(0).Int(0).Byte(0).UShort(100).Byte(2);
-				w.Byte(c.position).Byte(isBatter ? 255 : pitcher++);
-				w.Byte(c.position).Byte(isBatter ? c.batNum - 1 : 255);
+				w.Byte(c.position).Byte(PitcherSlot(c, ref pitcher));
+				w.Byte(c.position).Byte(BatterSlot(c));
 				for (int i = 0; i < 14; i++)
 					w.Byte(0);
 				for (int i = 0; i < 6; i++)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Gong.Platform;
 using UnityEngine;
@@ -151,10 +152,11 @@ public class TurnVersusGameTests : OnlineTest
 	}
 }
 
-// A versus match from the versus scene: found by the game server and joined on the match server
-// stand-in, where the rival is absent; the match is played in the match scene by the user's team
-// (its pitcher by the pitch button) against the rival's team played by this client's AI, and the
+// Versus matches from the versus scene, one after another: each found by the game server and joined
+// on the match server stand-in, where the rival is absent; played in the match scene by the user's
+// team (its pitcher by the pitch button) against the rival's team played by this client's AI, and the
 // score it ended with is shown at its end and goes into the versus records the versus screen shows.
+// The play options set for the first match are the device's settings and stay on for the second.
 public class VersusMatchTests : OnlineTest
 {
 	public VersusMatchTests() : base(typeof(VersusScene), typeof(GamePlayScene)) { }
@@ -166,60 +168,66 @@ public class VersusMatchTests : OnlineTest
 	}
 
 	[Fact]
-	public void AVersusMatchIsPlayedInTheMatchSceneAndItsScoreGoesIntoTheRecordsTheVersusScreenShows()
+	public void VersusMatchesArePlayedInARowInTheMatchSceneAndTheirScoresGoIntoTheRecordsTheVersusScreenShows()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		Login();
 		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
-		VersusSceneUI ui = null;
-		Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
 		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
-		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
-		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
+		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT;
+		int[] counts = new int[3];		// win, draw, lose
 		MatchPlayTests.SetPlayOptions(true);
-		ui.OnClickStart();
-
-		// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
-		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
-		Match.GameManager m = Match.Instance.gameMgr;
-		Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
-		Assert.True(m.gameInfo.mainClient);
-		Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
-		Assert.StartsWith("Rival", m.awayTeam.teamName);
-		Random.InitState(5);
-		float limit = Time.time + 3600f;
-		while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
+		for (int game = 1; game <= 2; game++)
 		{
-			MatchPlayTests.Pitch(m);
-			PlayerLoop.RunFrames(1);
+			VersusSceneUI ui = null;
+			Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+			Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
+			Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
+			ui.OnClickStart();
+
+			// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
+			Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
+			Match.GameManager m = Match.Instance.gameMgr;
+			Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
+			Assert.True(m.gameInfo.mainClient);
+			Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
+			Assert.StartsWith("Rival", m.awayTeam.teamName);
+			Random.InitState(5);
+			float limit = Time.time + 3600f;
+			while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
+			{
+				MatchPlayTests.Pitch(m);
+				PlayerLoop.RunFrames(1);
+			}
+			Assert.Equal(Match.StateType.GameEnd, m.GetGameState());
+			int away = m.gameInfo.awayScore, home = m.gameInfo.homeScore;
+			// The rule's one inning: the match goes on past an inning only if it is tied after it.
+			Match.GameScore score = m.gameInfo.gameScore;
+			for (int i = 1, a = 0, h = 0; i < score.inning; i++)
+				Assert.Equal(a += score.awayInningScore.GetScore(i), h += score.homeInningScore.GetScore(i));
+
+			// Its end: the middle score board shows both scores and the user's result.
+			MatchEndMiddleScoreboardUI board = null;
+			Assert.True(PlayerLoop.RunUntil(() => (board = Object.FindObjectOfType<MatchEndMiddleScoreboardUI>()) != null, 5f));
+			Assert.Equal(new[] { away.ToString(), home.ToString() }, System.Array.FindAll(board.GetComponentsInChildren<UILabel>(), l => l.name.StartsWith("label_teamScore")).Select(l => l.text));
+			Assert.Equal(home > away ? "ICON_WIN" : home < away ? "ICON_LOSE" : "ICON_DRAW", board.GetComponentsInChildren<UISprite>().First(s => s.name == "sprite_result").spriteName);
+
+			// Back on the versus screen: the result in the records (the win, draw and lose counts) and the point.
+			point = home > away ? point + GameServer.GameServer.VERSUS_WIN_POINT : home < away ? point - GameServer.GameServer.VERSUS_LOSE_POINT : point;
+			counts[home > away ? 0 : home == away ? 1 : 2]++;
+			Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == game && Object.FindObjectOfType<VersusSceneUI>() != null, 60f));
+			Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
+			Assert.Equal(counts.Select(c => c.ToString()),
+				System.Array.FindAll(Object.FindObjectOfType<VersusModeDetailInfoUI>().GetComponentsInChildren<UILabel>(), l => l.name == "label_Count").Select(l => l.text));
+			Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
+
+			// The match history asked again after it: the rival and the score, the user's runs first.
+			Assert.True(PlayerLoop.RunUntil(() => info.vsHistory.matchResultPoints.Count == game, 30f));
+			Versus.MatchPoint played = info.vsHistory.matchResultPoints[game - 1];
+			Assert.Equal(m.awayTeam.teamName, played.vsTeamName);
+			Assert.Equal(home, played.homeScore);
+			Assert.Equal(away, played.awayScore);
 		}
-		Assert.Equal(Match.StateType.GameEnd, m.GetGameState());
-		int away = m.gameInfo.awayScore, home = m.gameInfo.homeScore;
-		// The rule's one inning: the match goes on past an inning only if it is tied after it.
-		Match.GameScore score = m.gameInfo.gameScore;
-		for (int i = 1, a = 0, h = 0; i < score.inning; i++)
-			Assert.Equal(a += score.awayInningScore.GetScore(i), h += score.homeInningScore.GetScore(i));
-
-		// Its end: the middle score board shows both scores and the user's result.
-		MatchEndMiddleScoreboardUI board = null;
-		Assert.True(PlayerLoop.RunUntil(() => (board = Object.FindObjectOfType<MatchEndMiddleScoreboardUI>()) != null, 5f));
-		Assert.Equal(new[] { away.ToString(), home.ToString() }, System.Array.FindAll(board.GetComponentsInChildren<UILabel>(), l => l.name.StartsWith("label_teamScore")).Select(l => l.text));
-		Assert.Equal(home > away ? "ICON_WIN" : home < away ? "ICON_LOSE" : "ICON_DRAW", board.GetComponentsInChildren<UISprite>().First(s => s.name == "sprite_result").spriteName);
-
-		// Back on the versus screen: the result in the records (the win, draw and lose counts) and the point.
-		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT + (home > away ? GameServer.GameServer.VERSUS_WIN_POINT : home < away ? -GameServer.GameServer.VERSUS_LOSE_POINT : 0);
-		Assert.True(PlayerLoop.RunUntil(() => info.rateInfo.nWinCount + info.rateInfo.nDrawCount + info.rateInfo.nLoseCount == 1 && Object.FindObjectOfType<VersusSceneUI>() != null, 60f));
-		Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
-		Assert.Equal(new[] { home > away ? "1" : "0", home == away ? "1" : "0", home < away ? "1" : "0" },
-			System.Array.FindAll(Object.FindObjectOfType<VersusModeDetailInfoUI>().GetComponentsInChildren<UILabel>(), l => l.name == "label_Count").Select(l => l.text));
-		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("label_NowRankPoint").GetComponent<UILabel>().text == Manage.Utility.GetMoneyText(point) + " P", 30f));
-
-		// The match history asked again after it: the rival and the score, the user's runs first.
-		Assert.True(PlayerLoop.RunUntil(() => info.vsHistory.matchResultPoints.Count == 1, 30f));
-		Versus.MatchPoint played = info.vsHistory.matchResultPoints[0];
-		Assert.Equal(m.awayTeam.teamName, played.vsTeamName);
-		Assert.Equal(home, played.homeScore);
-		Assert.Equal(away, played.awayScore);
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }
@@ -256,15 +264,24 @@ public class VersusScreenTests : OnlineTest
 		Assert.Equal("Roster B", GameObject.Find("button_Roster").GetComponentInChildren<UILabel>().text);
 	}
 
+	// A new week opens the weekly reward box with the last season's result of each mode: the action
+	// mode, played five games at 1500 points (Gold class), shows its class's reward in the box's class
+	// row, which is what is paid (the top bar's gold, the item); the simulation mode, not played, none.
 	[Fact]
-	public void ANewWeekOpensTheWeeklyRewardBoxWithTheLastSeasonsResult()
+	public void ANewWeekOpensTheWeeklyRewardBoxWithTheLastSeasonsResultAndPaysTheClassRewardItShows()
 	{
-		Login();
+		GameServer.Account account = Login();
+		GameServer.GameServer.VersusRecord record = server.GetVersus(account, 0);
+		record.lose = GameServer.GameServer.VERSUS_WEEKLY_GAMES;
+		record.point = 1500;
 		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
 		VersusManager vs = Singleton<VersusManager>.Inst;
 		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<VersusSceneUI>() != null && vs.vsAction.rateInfo.currRankUser > 0, 30f));
 		int season = vs.seasonNo, rank = vs.vsAction.rateInfo.currRankUser;
 		Assert.Null(Object.FindObjectOfType<VersusWeeklyRewardBoxUI>());
+		long goldBefore = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT);
+		Assert.Equal(Manage.Utility.GetMoneyText(goldBefore), GameObject.Find("label_Gold").GetComponent<UILabel>().text);
+		Dictionary<int, int> itemsBefore = account.items.ToDictionary(i => i.itemID, i => i.count);
 
 		server.versusWeeksAhead = 1;
 		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
@@ -273,9 +290,17 @@ public class VersusScreenTests : OnlineTest
 		Assert.Same(vs.vsAction, box.curInfo);
 		Assert.Equal(season, box.curInfo.resultInfo.seasonNo);
 		Assert.Equal(rank, box.curInfo.resultInfo.rank_Point);
-		Assert.Equal(0, box.curInfo.resultInfo.playCount);
-		Assert.Empty(box.curInfo.rewardInfo.GetTotalRewardItem());		// no games: no weekly gold
 		Assert.Equal(season + 1, vs.seasonNo);
+		Assert.Equal(0, vs.vsSimulation.resultInfo.playCount);
+		Assert.Empty(vs.vsSimulation.rewardInfo.GetTotalRewardItem());		// no games: no reward
+
+		// The class row (the list's first) shows what is paid: the gold the top bar gained, the item the account got.
+		long paid = Singleton<UserBase>.Inst.GetMoney(E_GAME_MONEY.eGM_POINT) - goldBefore;
+		Assert.Equal(Manage.Utility.GetMoneyText(goldBefore + paid), GameObject.Find("label_Gold").GetComponent<UILabel>().text);
+		string[] shown = System.Array.FindAll(box.GetComponentInChildren<VersusWeeklyRewardListItem>().GetComponentsInChildren<UILabel>(), l => l.name == "label_ItemName" && l.text != "").Select(l => l.text).ToArray();
+		Assert.Equal(Manage.Utility.GetItemName(new ItemUnit(GameServer.GameServer.ITEM_GOLD, (int)paid), true), shown[0]);
+		int itemID = box.curInfo.rewardInfo.rewardItems[1].item.itemID;
+		Assert.Equal(Manage.Utility.GetItemName(new ItemUnit(itemID, account.items.Single(i => i.itemID == itemID).count - itemsBefore.GetValueOrDefault(itemID)), true), shown[1]);
 
 		box.OnClose();
 		Assert.Equal(EffectVersusGrade.Type.NewWeek, Object.FindObjectOfType<EffectVersusGrade>().type);

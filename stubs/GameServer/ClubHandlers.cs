@@ -26,7 +26,6 @@ namespace GameServer
 		public const int CLUB_PAGE_SIZE = 10;
 		public const int VERSUS_DEFAULT_POINT = 1000;
 		public const int VERSUS_WEEKLY_GAMES = 5;			// playCountForDefaultReward
-		public const int VERSUS_WEEKLY_GOLD = 5000;			// rewardGoldWeekly
 
 		// Club answer codes.
 		public const byte CLUB_OK = 0;
@@ -1038,7 +1037,7 @@ namespace GameServer
 						point = 3200 - 300 * i + 50 * mode, prevRanking = i + 2, maxSuccessive = 8 - i, homerun = 20 - 2 * i, strikeOut = 30 - 3 * i });
 		}
 
-		VersusRecord GetVersus(Account a, int mode)
+		public VersusRecord GetVersus(Account a, int mode)
 		{
 			VersusRecord[] records;
 			if (!m_Versus.TryGetValue(a, out records))
@@ -1123,9 +1122,9 @@ namespace GameServer
 
 		/// <summary>
 		/// A new versus season (week): the account's last season in each mode (games, point and
-		/// ranks) and its reward (the weekly gold of VersusDefineTBL for a mode played
-		/// VERSUS_WEEKLY_GAMES games or more) go to it (E_VERSUS_REWARD_RESULT); the new season's
-		/// records start over.
+		/// ranks) and its reward (for a mode played VERSUS_WEEKLY_GAMES games or more, its class's
+		/// gold and items in VersusNewWeeklyResultRewardTBL, as RewardInfo.Type.PlayCount: the weekly
+		/// reward box's class row) go to it (E_VERSUS_REWARD_RESULT); the new season's records start over.
 		/// </summary>
 		void SettleVersusSeason(Session session, Account a, byte enc)
 		{
@@ -1134,7 +1133,7 @@ namespace GameServer
 			if (season == VersusSeason)
 				return;
 			BodyWriter w = new BodyWriter().Int(season);
-			List<int> rewarded = new List<int>();
+			List<int[]> rewards = new List<int[]>();		// mode, item, count
 			for (int mode = 0; mode < 2; mode++)
 			{
 				VersusRecord v = records[mode];
@@ -1145,16 +1144,23 @@ namespace GameServer
 				v.prevStrikeOut = RankOf(a, mode, 3);
 				w.Byte(mode).Int(games).Int(v.point).Int(v.prevRank).Int(v.prevSuccessive).Int(v.prevHomerun).Int(v.prevStrikeOut);
 				if (games >= VERSUS_WEEKLY_GAMES)
-					rewarded.Add(mode);
+				{
+					string[] group = ReadTable("VersusUserGroupPointTBL").Find(r => int.Parse(r[1]) == mode && int.Parse(r[6]) <= v.point && v.point <= int.Parse(r[7]));
+					string[] row = ReadTable("VersusNewWeeklyResultRewardTBL").Find(r => int.Parse(r[1]) == mode && r[2] == "0" && r[3] == group[2]);
+					rewards.Add(new[] { mode, ITEM_GOLD, int.Parse(row[5]) });
+					for (int i = 6; i <= 8; i += 2)
+						if (int.Parse(row[i]) > 0)
+							rewards.Add(new[] { mode, int.Parse(row[i]), int.Parse(row[i + 1]) });
+				}
 				v.win = v.draw = v.lose = v.successive = v.maxSuccessive = v.homerun = v.strikeOut = 0;
 				v.matches.Clear();
 				v.season = VersusSeason;
 			}
-			w.Byte(rewarded.Count);
-			foreach (int mode in rewarded)
+			w.Byte(rewards.Count);
+			foreach (int[] r in rewards)
 			{
-				w.Byte(mode).Byte(0).Int(ITEM_GOLD).Int(VERSUS_WEEKLY_GOLD);		// RewardInfo.Type.PlayCount
-				a.point += VERSUS_WEEKLY_GOLD;
+				w.Byte(r[0]).Byte(0).Int(r[1]).Int(r[2]);		// RewardInfo.Type.PlayCount
+				PayItem(a, r[1], r[2]);
 			}
 			w.Long(a.point);
 			session.Send(PROTOCOL_TYPE.E_VERSUS_REWARD_RESULT, w, enc);

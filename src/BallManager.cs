@@ -140,8 +140,8 @@ public class BallManager
 
 	#region 타구, 송구
 	/// <summary>
-	/// 타구 : 맞은 자리에서 상하(LH), 좌우(LR) 각도와 힘(타구 속도 km/h : GameConfigTBL 의 Hit_*_Power, 슬라이스 표의
-	/// BATTING_SPEED 와 같은 단위)으로 출발한다. 휘는 타구(slice)는 좌우 각도를 휘는 만큼 돌려 떨어지는 자리를 맞춘다.
+	/// 타구 : 맞은 자리에서 상하(LH), 좌우(LR) 각도와 힘(타구 힘 : 초속을 RevertForce 하고 질량을 곱한 값, 실책 공과
+	/// 펜스 캐치 타구가 쓰는 단위 : 300 이면 초속 35 m)으로 출발한다. 휘는 타구(slice)는 좌우 각도를 휘는 만큼 돌려 떨어지는 자리를 맞춘다.
 	/// </summary>
 	public void MakeHitBall(Vector3 hitPos, float LH, float LR, float force, bool slice, float sliceAngle, float slicePoint)
 	{
@@ -153,7 +153,7 @@ public class BallManager
 		ballPhysics.SetStartPos(hitPos);
 		ballPhysics.SetLHDegree(LH);
 		ballPhysics.SetLRDegree(slice ? LR + sliceAngle * slicePoint : LR);
-		ballPhysics.AddForce(force / 3.6f * ballPhysics.GetMass(), true, true, true);
+		ballPhysics.AddForce(PhysicsUtil.ConvertForce(force), true, true, true);
 		destroyTime = -1.0f;
 	}
 

@@ -48,7 +48,7 @@ public class AnimTests
 		return gm;
 	}
 
-	// The play module's forced hit: each ball the bat meets leaves at these angles and speed (km/h)
+	// The play module's forced hit: each ball the bat meets leaves at these angles and hit force (300: 35 m/s)
 	internal static void ForceHit(GameManager gm, float lh, float lr, float force)
 	{
 		gm.gameForce.Start();
@@ -113,7 +113,7 @@ public class AnimTests
 	{
 		PlayAIGame(gm =>
 		{
-			ForceHit(gm, 28.0f, 0.0f, 170.0f);
+			ForceHit(gm, 28.0f, 0.0f, 404.3f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Match.Player batter = gm.attackTeam.curBatter;
 			Match.Player pitcher = gm.defenseTeam.pitcher;
@@ -143,7 +143,7 @@ public class AnimTests
 	{
 		PlayAIGame(gm =>
 		{
-			ForceHit(gm, -3.0f, -15.0f, 100.0f);
+			ForceHit(gm, -3.0f, -15.0f, 237.8f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Match.Player batter = gm.attackTeam.curBatter;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
@@ -163,7 +163,7 @@ public class AnimTests
 	{
 		PlayAIGame(gm =>
 		{
-			ForceHit(gm, -1.0f, -20.0f, 175.0f);
+			ForceHit(gm, -1.0f, -20.0f, 416.2f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.ThrowStart; ++f) Frame();
 			Match.Player batter = gm.attackTeam.curBatter;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();

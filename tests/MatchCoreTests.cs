@@ -37,4 +37,19 @@ public class MatchCoreTests
 			if (light != null) Object.Destroy(light);
 		}
 	}
+
+	// A batted ball's force is in the first commit's unit (a speed RevertForce'd, times the ball's mass):
+	// the force the fence catch solves for a ball to come down 60 m out in 3 s (PhysicsUtil, as
+	// PlayerManager hands it to MakeHitBall) lands it there, short only by the air's drag.
+	[Fact]
+	public void A_hit_force_solved_for_a_distance_and_time_lands_the_ball_there()
+	{
+		BallManager ballMgr = new BallManager();
+		ballMgr.Initialize();
+		PhysicsUtil.CalcDegreeAndVel_ByTime_HitBall(0.0f, 60.0f, 3.0f, out float force, out float degreeLH);
+		ballMgr.MakeHitBall(Vector3.zero, degreeLH, 0.0f, force, false, 0.0f, 0.0f);
+		Assert.InRange(ballMgr.ballPhysics.GetImpactTime(0), 2.5f, 3.0f);
+		Assert.InRange(ballMgr.ballPhysics.GetImpactPosition(0).magnitude, 48.0f, 60.0f);
+		Object.Destroy(ballMgr.ballObject);
+	}
 }

@@ -257,7 +257,7 @@ public class MatchPlayTests : OnlineTest
 		int exceptions = PlayerLoop.exceptionCount;
 		StartSeasonMatch();
 		Match.GameManager m = Match.Instance.gameMgr;
-		AnimTests.ForceHit(m, 38f, 46f, 130f);
+		AnimTests.ForceHit(m, 38f, 46f, 309.1f);
 		float limit = Time.time + 600f;
 		while (m.GetGameState() != Match.StateType.Control && Time.time < limit)
 		{
@@ -287,7 +287,7 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl, 600f), State());
 		m.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B, m.attackTeam.batters[(m.attackTeam.curBattingOrder + 8) % 9].playerID);
 		m.gameInterface.OnReset();
-		AnimTests.ForceHit(m, 15f, -25f, 170f);
+		AnimTests.ForceHit(m, 15f, -25f, 404.3f);
 		PlayerAIAttack runner = m.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B);
 		DefenseAI relay = m.defenseAIMgr.GetDefensePlayer(E_PLAYER_POSITION.ePP_SS);
 		bool relayed = false, waited = false;

@@ -165,27 +165,33 @@ public class VersusMatchTests : OnlineTest
 		base.Dispose();
 	}
 
-	[Fact]
-	public void AVersusMatchIsPlayedInTheMatchSceneAndItsScoreGoesIntoTheRecordsTheVersusScreenShows()
+	// The login, the versus screen (the versus info of the default point), its one inning rule and its start:
+	// the match scene, the user's team at home played by the user, the absent rival's by this client's AI.
+	Match.GameManager StartMatch()
 	{
-		int exceptions = PlayerLoop.exceptionCount;
 		Login();
 		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
 		VersusSceneUI ui = null;
 		Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
-		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
-		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, info.rateInfo.currSeasonCurrPoint);
+		Assert.Equal(GameServer.GameServer.VERSUS_DEFAULT_POINT, Singleton<VersusManager>.Inst.vsAction.rateInfo.currSeasonCurrPoint);
 		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
 		MatchPlayTests.SetPlayOptions(true);
 		ui.OnClickStart();
-
-		// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
 		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
 		Match.GameManager m = Match.Instance.gameMgr;
 		Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
 		Assert.True(m.gameInfo.mainClient);
 		Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
 		Assert.StartsWith("Rival", m.awayTeam.teamName);
+		return m;
+	}
+
+	[Fact]
+	public void AVersusMatchIsPlayedInTheMatchSceneAndItsScoreGoesIntoTheRecordsTheVersusScreenShows()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		Match.GameManager m = StartMatch();
+		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
 		Random.InitState(5);
 		float limit = Time.time + 3600f;
 		while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
@@ -220,6 +226,33 @@ public class VersusMatchTests : OnlineTest
 		Assert.Equal(m.awayTeam.teamName, played.vsTeamName);
 		Assert.Equal(home, played.homeScore);
 		Assert.Equal(away, played.awayScore);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The rival's batter (each ball the AI's batters meet forced out of the park) hits a home run off the
+	// user's pitcher: the match server counts it and ends the at-bat with the bases empty, and so does this
+	// client: the batter, still rounding the bases, is not put on one for the next batter.
+	[Fact]
+	public void AHomeRunLeavesTheBasesEmptyForTheNextBatterAsTheMatchServerHasThem()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		Match.GameManager m = StartMatch();
+		AnimTests.ForceHit(m, 28f, 0f, 170f);
+		Random.InitState(5);
+		bool homerun = false;
+		float limit = Time.time + 600f;
+		while (!(homerun && m.GetGameState() == Match.StateType.PitchAndSteal) && Time.time < limit)
+		{
+			MatchPlayTests.Pitch(m);
+			PlayerLoop.RunFrames(1);
+			homerun |= m.GetGameState() == Match.StateType.HomeRun;
+		}
+		Assert.True(homerun && m.GetGameState() == Match.StateType.PitchAndSteal);
+		Assert.True(m.gameInfo.awayScore > 0);
+		for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_RUNNER_1B; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
+			Assert.Null(m.playerMgr.GetPlayer(pos));
+		m.gameInterface.OnGameExit(Match.GameMode.Versus, m.curModuleType);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene, 30f));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }

@@ -174,10 +174,12 @@ public class FriendMatchTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
-	// The friend who asked is at home and pitches first: its pitch, this client's batter judges it,
-	// and the next pitch comes once both devices' play is over.
-	[Fact]
-	public void AnInvitationIsAcceptedInTheFriendSceneAndTheMatchIsPlayedByBothUsers()
+	static ushort ax(PROTOCOL_TYPE_AX t) { return (ushort)t; }
+
+	// This client takes the invitation of the friend who asks (at home, on the match server device: the
+	// match's host), both join the match and start it: this client's batter faces the host's pitcher first.
+	// The play given is played, then the pause popup's exit leaves the match for the versus scene.
+	void PlayTheHostsMatch(Action<FriendDevice, Match.GameManager> play)
 	{
 		int exceptions = PlayerLoop.exceptionCount;
 		GameServer.Account host;
@@ -191,7 +193,6 @@ public class FriendMatchTests : OnlineTest
 
 			using (FriendDevice match = new FriendDevice(server.MatchPort))
 			{
-				ushort ax(PROTOCOL_TYPE_AX t) { return (ushort)t; }
 				match.Send(ax(PROTOCOL_TYPE_AX.R_USER_JOIN), new GameServer.BodyWriter().UInt(versus.matchID).StrA("host-uid").StrA("1.0.0").Byte(0));
 				Assert.Equal(0, match.Expect(ax(PROTOCOL_TYPE_AX.A_USER_JOIN)).Byte());
 				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.Ready));
@@ -206,31 +207,75 @@ public class FriendMatchTests : OnlineTest
 				Assert.True(m.awayTeam.isControl && m.attackTeam == m.awayTeam);
 				Assert.False(m.homeTeam.isControl || m.homeTeam.isAI);
 				Assert.Equal(host.teamName, m.homeTeam.teamName);
+				play(match, m);
 
-				// The host's pitch, as its client works it out (the pitcher's first pitch type), at the zone's middle.
-				Match.GameInfo g = m.gameInfo;
-				g.pitchID = 0;
-				m.OnSelectPitchType();
-				GameServer.BodyWriter pitch = new GameServer.BodyWriter().Int(g.pitchID);
-				foreach (float f in new[] { g.ballSpeed, g.ballMovement, g.releaseRate, g.throwForce, 0f, 0f })
-					pitch.Int(System.BitConverter.SingleToInt32Bits(f));
-				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_PREPARE2THROW_PITCHER_COMPLETE), pitch.Byte((int)Match.PitchRelease.Normal).Byte((int)Match.BaseType.Max).Bool(false));
-				match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROW));
-
-				// This client's batter takes it and judges it; it waits for the host's play to be over too.
-				Match.HitResult called = (Match.HitResult)match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND)).Byte();
-				Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.InPlayEnd, 30f));
-				Assert.Equal(called == Match.HitResult.Strike ? 1 : 0, g.strikeCount);
-				Assert.Equal(1, g.strikeCount + g.ballCount);
-				Assert.False(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 2f));
-				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.InPlayEnd));
-				Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 10f));
-
-				// The pause popup's exit leaves the match for the versus scene.
 				m.gameInterface.OnGameExit(Match.GameMode.Versus, m.curModuleType);
 				Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene, 30f));
 			}
 		}
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The host's pitch, as its client works it out (the pitcher's first pitch type), at the zone's middle;
+	// once this client's runners have answered it, the pitch starts for both.
+	static void Pitch(FriendDevice match, Match.GameManager m)
+	{
+		Match.GameInfo g = m.gameInfo;
+		g.pitchID = 0;
+		m.OnSelectPitchType();
+		GameServer.BodyWriter pitch = new GameServer.BodyWriter().Int(g.pitchID);
+		foreach (float f in new[] { g.ballSpeed, g.ballMovement, g.releaseRate, g.throwForce, Match.Utility.strikeZoneCenter.x, Match.Utility.strikeZoneCenter.y })
+			pitch.Int(System.BitConverter.SingleToInt32Bits(f));
+		match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_PREPARE2THROW_PITCHER_COMPLETE), pitch.Byte((int)Match.PitchRelease.Normal).Byte((int)Match.BaseType.Max).Bool(false));
+		match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROW));
+	}
+
+	// The friend who asked is at home and pitches first: its pitch, this client's batter judges it,
+	// and the next pitch comes once both devices' play is over.
+	[Fact]
+	public void AnInvitationIsAcceptedInTheFriendSceneAndTheMatchIsPlayedByBothUsers()
+	{
+		PlayTheHostsMatch((match, m) =>
+		{
+			Match.GameInfo g = m.gameInfo;
+			Pitch(match, m);
+
+			// This client's batter takes it and judges it; it waits for the host's play to be over too.
+			Match.HitResult called = (Match.HitResult)match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND)).Byte();
+			Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.InPlayEnd, 30f));
+			Assert.Equal(called == Match.HitResult.Strike ? 1 : 0, g.strikeCount);
+			Assert.Equal(1, g.strikeCount + g.ballCount);
+			Assert.False(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 2f));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.InPlayEnd));
+			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 10f));
+		});
+	}
+
+	// This client's batter hits a home run (its met ball forced out of the park) and the at-bat ends; the
+	// host's device, a step ahead, pitches to the next batter while this client still shows his admission:
+	// the pitch starts here past the pitch's wait (PitchAndSteal), and the batter, who has not swung at it,
+	// takes it and judges it, as the host waits for.
+	[Fact]
+	public void APitchFromTheDeviceAheadComesToTheNextBatterWithoutTheLastAtBatsSwing()
+	{
+		PlayTheHostsMatch((match, m) =>
+		{
+			Match.GameInfo g = m.gameInfo;
+			AnimTests.ForceHit(m, 28f, 0f, 170f);
+			Pitch(match, m);
+			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Throw && m.ballMgr.pitchRatio >= 0.69f, 10f));
+			m.gameInterface.OnSwing(false);
+			// The host's device ends its play once its home run is played out: this client's shows it too.
+			Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.TurnEnd && m.GetGameState() == Match.StateType.HomeRun, 60f));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));
+			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.BatterAdmission, 30f));
+
+			// The host's pitch comes while this client's frames still show the admission (they take their time now).
+			PlayerLoop.minFrameMilliseconds = 20;
+			Pitch(match, m);
+			match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND));
+			Assert.False(g.isHit);
+			Assert.Equal(1, g.strikeCount + g.ballCount);
+		});
 	}
 }

@@ -12,7 +12,7 @@ public class MatchPlayTests : OnlineTest
 	public override void Dispose()
 	{
 		SetPlayOptions(false);
-		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, false);
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoTracking, true);
 		base.Dispose();
 	}
 

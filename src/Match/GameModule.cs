@@ -619,6 +619,8 @@ namespace Match
             GameRecorder.OnEnterAtBat(gameMgr.attackTeam.curBatter, gameMgr.defenseTeam.pitcher);
             outsAtBat = gameInfo.outCount;
             scoredRunners.Clear();
+            // 지난 타석의 결과 (스윙, 타격) 를 지운다 : 네트워크 경기에서 앞선 상대 기기의 투구가 오면 첫 투구는 PitchAndSteal 없이 ThrowWait 로 간다.
+            gameInfo.ResetResult();
         }
 
         /// <summary>
@@ -714,7 +716,7 @@ namespace Match
 
         /// <summary>
         /// 타석이 끝나면 살아서 베이스에 선 주자(타자 주자 포함)를 그 베이스의 주자로 다시 세운다.
-        /// 점수로 센 주자 (홈런의 타자와 주자는 아직 베이스를 도는 중이어도) 는 세우지 않는다.
+        /// 홈런의 타자와 주자는 (아직 베이스를 도는 중이어도, 점수를 서버가 세는 네트워크 경기에서도) 세우지 않는다.
         /// </summary>
         protected void SettleRunners()
         {
@@ -723,7 +725,7 @@ namespace Match
             for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_BATTER; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
             {
                 PlayerAIAttack runner = runnerMgr.GetRunner(pos);
-                if (runner != null && !runner.isOut && !runner.isScore && !scoredRunners.Contains(runner) && runner.targetBase >= 1 && runner.targetBase <= 3)
+                if (runner != null && !runner.isOut && !runner.isScore && gameInfo.hitResult != HitResult.Homerun && runner.targetBase >= 1 && runner.targetBase <= 3)
                     onBase[runner.targetBase] = runner.m_Player.playerID;
             }
             gameMgr.playerMgr.ClearRunner();

@@ -539,6 +539,7 @@ namespace GameServer
 				m.bottom = !m.bottom;
 			}
 			int runs = m.runs;
+			Log.WriteLine("[GameServer] at-bat: runs {0} score {1}:{2} bases {3}", runs, m.awayScore, m.homeScore, string.Concat(m.bases.Skip(1).Select(b => b ? 1 : 0)));
 			m.NewAtBat();
 			if (runs > 0)
 				SendRoom(m, null, PROTOCOL_TYPE_AX.E_MATCH_GAME_SCORE, new[] { (byte)m.awayScore, (byte)m.homeScore }, enc);

@@ -204,31 +204,43 @@ public class VersusMatchTests : OnlineTest
 		base.Dispose();
 	}
 
+	// The versus screen (the versus info of the point it holds), its one inning rule and its start: the match
+	// scene, the user's team at home played by the user, the absent rival's by this client's AI.
+	Match.GameManager StartMatch()
+	{
+		VersusSceneUI ui = null;
+		Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+		Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
+		ui.OnClickStart();
+		Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
+		Match.GameManager m = Match.Instance.gameMgr;
+		Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
+		Assert.True(m.gameInfo.mainClient);
+		Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
+		Assert.StartsWith("Rival", m.awayTeam.teamName);
+		return m;
+	}
+
+	// The login and the action mode's versus screen, the play options set once (the device keeps them).
+	void OpenVersus()
+	{
+		Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		MatchPlayTests.SetPlayOptions(true);
+	}
+
 	[Fact]
 	public void VersusMatchesArePlayedInARowInTheMatchSceneAndTheirScoresGoIntoTheRecordsTheVersusScreenShows()
 	{
 		int exceptions = PlayerLoop.exceptionCount;
-		Login();
-		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		OpenVersus();
 		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
 		int point = GameServer.GameServer.VERSUS_DEFAULT_POINT;
 		int[] counts = new int[3];		// win, draw, lose
-		MatchPlayTests.SetPlayOptions(true);
 		for (int game = 1; game <= 2; game++)
 		{
-			VersusSceneUI ui = null;
-			Assert.True(PlayerLoop.RunUntil(() => (ui = Object.FindObjectOfType<VersusSceneUI>()) != null && ui.setInfo != null, 30f));
+			Match.GameManager m = StartMatch();
 			Assert.Equal(point, info.rateInfo.currSeasonCurrPoint);
-			Object.FindObjectOfType<VersusModeDetailInfoUI>().OnClick_ChangeRule_Inn1();
-			ui.OnClickStart();
-
-			// The match scene: the user's team at home played by the user, the absent rival's by this client's AI.
-			Assert.True(PlayerLoop.RunUntil(() => Match.Instance.gameMgr != null && Match.Instance.gameMgr.GetGameState() == Match.StateType.MatchInfo, 30f));
-			Match.GameManager m = Match.Instance.gameMgr;
-			Assert.Equal(Match.PlayModuleType.Network, m.curModuleType);
-			Assert.True(m.gameInfo.mainClient);
-			Assert.True(m.homeTeam.isControl && m.awayTeam.isAI);
-			Assert.StartsWith("Rival", m.awayTeam.teamName);
 			Random.InitState(5);
 			float limit = Time.time + 3600f;
 			while (m.GetGameState() != Match.StateType.GameEnd && Time.time < limit)
@@ -265,6 +277,34 @@ public class VersusMatchTests : OnlineTest
 			Assert.Equal(home, played.homeScore);
 			Assert.Equal(away, played.awayScore);
 		}
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
+	// The rival's batter (each ball the AI's batters meet forced out of the park) hits a home run off the
+	// user's pitcher: the match server counts it and ends the at-bat with the bases empty, and so does this
+	// client: the batter, still rounding the bases, is not put on one for the next batter.
+	[Fact]
+	public void AHomeRunLeavesTheBasesEmptyForTheNextBatterAsTheMatchServerHasThem()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		OpenVersus();
+		Match.GameManager m = StartMatch();
+		AnimTests.ForceHit(m, 28f, 0f, 404.3f);
+		Random.InitState(5);
+		bool homerun = false;
+		float limit = Time.time + 600f;
+		while (!(homerun && m.GetGameState() == Match.StateType.PitchAndSteal) && Time.time < limit)
+		{
+			MatchPlayTests.Pitch(m);
+			PlayerLoop.RunFrames(1);
+			homerun |= m.GetGameState() == Match.StateType.HomeRun;
+		}
+		Assert.True(homerun && m.GetGameState() == Match.StateType.PitchAndSteal);
+		Assert.True(m.gameInfo.awayScore > 0);
+		for (E_PLAYER_POSITION pos = E_PLAYER_POSITION.ePP_RUNNER_1B; pos <= E_PLAYER_POSITION.ePP_RUNNER_3B; ++pos)
+			Assert.Null(m.playerMgr.GetPlayer(pos));
+		m.gameInterface.OnGameExit(Match.GameMode.Versus, m.curModuleType);
+		Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene, 30f));
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 }

@@ -127,8 +127,9 @@ public class TurnVersusGameTests : OnlineTest
 	}
 
 	// The rival's starter tires in the user's half (its stamina under the floor of AIPlayerChangeConstTBL):
-	// at the at-bat's end the rival's AI brings in the first reliever of its bullpen (RP_1), the server
-	// takes the change, the half goes on to its end, and the game's next turn has the reliever on the mound.
+	// at the at-bat's end the rival's AI brings in the first reliever of its bullpen (RP_1), who pitches in
+	// his role (not the starter's), the server takes the change, the half goes on to its end, and the
+	// game's next turn has the reliever on the mound.
 	[Fact]
 	public void TheRivalsTiredStarterIsRelievedAndTheTurnEnds()
 	{
@@ -146,6 +147,7 @@ public class TurnVersusGameTests : OnlineTest
 			rival.pitcher.StaminaRate = 0.2f;
 		});
 		Assert.Same(reliever, rival.pitcher);
+		Assert.Equal(PlayerPosition.RP, reliever.position);
 
 		UnityEngine.Object.FindObjectOfType<TurnVersusMatchResultViewUI>().OnClickNext();
 		Assert.True(PlayerLoop.RunUntil(() => tv.GetMatchInfo(matchIDx) != null, 30f));

@@ -96,6 +96,33 @@ public class SeasonTests
 		return season;
 	}
 
+	// The round's other games take each AI team's starter from its rotation (Season.Team.starter, its
+	// game count over five starters) and the season's lineup table (TeamFactory, then the match's team):
+	// in five games in a row every AI team sends out a starting pitcher in his role, another each game.
+	[Fact]
+	public void ASeasonAITeamStartsAStarterInEachOfFiveGamesInARow()
+	{
+		SeasonManager season = StartSeason();
+		foreach (Season.Team team in season.teamMgr.teams)
+		{
+			if (team.isUserTeam) continue;
+			HashSet<int> starters = new HashSet<int>();
+			for (int game = 0; game < 5; game++)
+			{
+				team.SetGameCount(game);
+				Match.DataManager data = season.matchDataMgr;
+				Assert.True(data.Initialize());
+				Assert.True(TeamFactory.BuildSeasonAITeam(data, FieldType.Away, team.teamID, team.starter));
+				Match.Team onField = new Match.Team();
+				onField.Initialize(data.teamMgr.awayTeam);
+				Assert.Equal(PlayerPosition.SP, onField.pitcher.position);
+				Assert.Equal(PlayerPosition.SP, onField.pitcher.playerBase.mainPosition);
+				starters.Add(onField.pitcher.playerID);
+			}
+			Assert.Equal(5, starters.Count);
+		}
+	}
+
 	// A season of the first level: its teams and schedule are made, the first round's games are
 	// played (each home team wins), and the standings take the round in: winners 1-0 above the
 	// losers 0-1.

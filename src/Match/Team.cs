@@ -76,7 +76,8 @@ namespace Match
                 GameManager mgr = gameMgr;
                 if (mgr == null)
                     return true;
-                if (!mgr.isManualGame)
+                // 시뮬레이션(관전)으로 바꾸기가 예약되면 화면은 타석 끝에 바뀌고, 선수는 그때부터 AI 가 움직인다
+                if (!mgr.isManualGame || mgr.gameModule.nextModuleType != mgr.curModuleType)
                     return false;
                 PlayStyle style = (mgr.gameInfo != null) ? mgr.gameInfo.playStyle : PlayStyle.All;
                 if (style == PlayStyle.Attack && mgr.defenseTeam == this) return false;
@@ -240,7 +241,7 @@ namespace Match
         }
 
         /// <summary>
-        /// 교체 : 들어오는 선수가 나가는 선수의 자리(타순, 수비 위치, 투수)를 이어받는다. 나간 선수는 다시 나오지 못한다.
+        /// 교체 : 들어오는 선수가 나가는 선수의 자리(타순, 수비 위치, 투수)를 이어받는다 (투수는 자기 보직 그대로). 나간 선수는 다시 나오지 못한다.
         /// </summary>
         public bool ChangePlayer(int outPlayerID, int inPlayerID)
         {
@@ -255,7 +256,8 @@ namespace Match
             if (ob >= 0 && ib >= 0) { batters[ob] = inPlayer; batters[ib] = outPlayer; }
             if (op >= 0 && ip >= 0) { pitchers[op] = inPlayer; pitchers[ip] = outPlayer; }
             else if (op >= 0 && ob < 0 && ib >= 0) { pitchers[op] = inPlayer; }
-            LineupData.SwapPlayer(outPlayer.lineupData, inPlayer.lineupData);
+            if (op >= 0 && ip >= 0) LineupData.SwapPitcher(outPlayer.lineupData, inPlayer.lineupData);
+            else LineupData.SwapPlayer(outPlayer.lineupData, inPlayer.lineupData);
 
             bool bPitcher = (outPlayer == pitcher);
             if (bPitcher)

@@ -43,11 +43,12 @@ namespace GameServer
 		/// </summary>
 		public void AddTeamDefaults()
 		{
-			// The bench (six batters) and the bullpen (six pitchers) a full lineup takes.
+			// The bench (six batters) and the bullpen (six pitchers) a full lineup takes, the last of them
+			// (10015, a closer in PlayerTBL) its closer, as the season's lineup table puts the closer last.
 			for (int i = 0; i < 6; i++)
 			{
 				cards.Add(new Card { uniqueID = 1011 + i, playerID = 10016 + i, position = 13, batNum = (byte)(10 + i) });
-				cards.Add(new Card { uniqueID = 1021 + i, playerID = 10010 + i, position = 11, batNum = (byte)(1 + i) });
+				cards.Add(new Card { uniqueID = 1021 + i, playerID = 10010 + i, position = (byte)(i == 5 ? 12 : 11), batNum = (byte)(1 + i) });
 			}
 			for (int i = 0; i < 3; i++)
 				cards.Add(new Card { uniqueID = 1031 + i, playerID = 10022 + i });

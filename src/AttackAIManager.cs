@@ -252,6 +252,10 @@ public class AttackAIManager
         for (int i = 0; i <= BASE_H; ++i)
             if (i != nBase && m_OnBase[i] == ePosition) m_OnBase[i] = E_PLAYER_POSITION.ePP_NONE;
         m_AheadBase[idx] = nBase;
+        // 네트워크 경기 : 주루를 정한 (공격 쪽) 기기가 상대 기기에 알린다 (그 기기의 주자는 이 메시지로 뛴다).
+        PlayerAIAttack runner = m_Runner[idx];
+        if (Match.Instance.gameMgr.isNetworkGame && runner.targetBase >= 1)
+            Match.Instance.matchProtocol.OnSend_N_MATCH_ATTACKER_CHANGE_TOBASE(ePosition, (runner.isBack ? E_RUN_STATE.Return1B : E_RUN_STATE.RunTo1B) + (runner.targetBase - 1));
     }
 
     /// <summary>
@@ -474,14 +478,14 @@ public class AttackAIManager
     }
 
     /// <summary>
-    /// 상대(네트워크)가 정한 진루 : 목표 베이스를 그대로 고정한다.
+    /// 상대(네트워크)가 정한 진루 : 그 베이스까지 뛴다 (앞선 상대 기기가 두 베이스 앞을 알려 오면 베이스마다 이어 뛴다).
     /// </summary>
     public void SetBaseRun_Network(E_PLAYER_POSITION ePosition, int nTargetBase)
     {
         PlayerAIAttack runner = GetRunner(ePosition);
         if (runner == null || runner.isOut) return;
         bool bBack = nTargetBase <= runner.currentBase;
-        SetBaseRun(ePosition, nTargetBase, bBack, true, true);
+        SetBaseRun(ePosition, nTargetBase, bBack, false, true);
     }
 
     /// <summary>

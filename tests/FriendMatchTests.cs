@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -48,6 +49,16 @@ public class FriendMatchTests : OnlineTest
 			Tuple<ushort, byte[]> packet = null;
 			Assert.True(PlayerLoop.RunUntil(() => received.TryDequeue(out packet) && packet.Item1 == type, 30f), "no " + type);
 			return new GameServer.BodyReader(packet.Item2);
+		}
+
+		// The packets of that type come so far (the others passed over).
+		public List<GameServer.BodyReader> Received(ushort type)
+		{
+			List<GameServer.BodyReader> bodies = new List<GameServer.BodyReader>();
+			Tuple<ushort, byte[]> packet;
+			while (received.TryDequeue(out packet))
+				if (packet.Item1 == type) bodies.Add(new GameServer.BodyReader(packet.Item2));
+			return bodies;
 		}
 
 		public void Dispose() { link.Close(); }
@@ -249,6 +260,38 @@ public class FriendMatchTests : OnlineTest
 			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.InPlayEnd));
 			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal, 10f));
 		});
+	}
+
+	// This client's batter hits into the gap and its auto running takes him on past first (no fielder
+	// of the host's moves). Each leg goes to the host's device, whose report of the base reached is
+	// what the server counts: after the at-bat this client keeps its runners as the server does.
+	[Fact]
+	public void TheBattersRunPastFirstGoesToThePitchersDeviceAndBothKeepTheServersBases()
+	{
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, true);
+		try
+		{
+			PlayTheHostsMatch((match, m) =>
+			{
+				AnimTests.ForceHit(m, 10f, -30f, 380f);
+				Pitch(match, m);
+				Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Throw && m.ballMgr.pitchRatio >= 0.69f, 10f));
+				m.gameInterface.OnSwing(false);
+				Assert.True(PlayerLoop.RunUntil(() => m.gameInfo.matchStatus == Match.MatchStatus.TurnEnd, 60f));
+
+				int reached = 1;
+				foreach (GameServer.BodyReader run in match.Received(ax(PROTOCOL_TYPE_AX.E_MATCH_ATTACKER_CHANGE_TOBASE)))
+					if (run.Byte() == 0)
+						reached = run.Byte() - (int)E_RUN_STATE.RunTo1B + 1;
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_ATTACKER_BASE_REACH), new GameServer.BodyWriter().Byte(0).Byte((int)E_RUN_STATE.RunTo1B + reached - 1).Byte(reached));
+				match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));
+				Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.BatterAdmission, 30f));
+				for (int b = 1; b <= 3; b++)
+					Assert.Equal(b == reached, m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + b - 1) != null);
+				Assert.Equal(reached == 4 ? 1 : 0, m.gameInfo.awayScore);
+			});
+		}
+		finally { GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, false); }
 	}
 
 	// This client's batter hits a home run (its met ball forced out of the park) and the at-bat ends; the

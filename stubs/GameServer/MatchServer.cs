@@ -37,7 +37,7 @@ namespace GameServer
 		const byte MATCH_INTRO = 0, MATCH_READY = 2, MATCH_START = 3, MATCH_INPLAY_END = 7, MATCH_TURN_END = 9, MATCH_END = 13;
 		const byte PLAYER_INIT = 0, PLAYER_PLAY = 4, PLAYER_VIEW = 5;
 		const byte HIT_BALLS = 4, HIT_STRIKEOUT = 5, HIT_BY_PITCH = 6;
-		const byte SITUATION_HR = 4, SITUATION_SAC = 9, SITUATION_SO = 13, SITUATION_GO = 14, SITUATION_AO = 15, SITUATION_GDP = 16, SITUATION_TP = 17;
+		const byte SITUATION_2B = 2, SITUATION_HR = 4, SITUATION_SAC = 9, SITUATION_SO = 13, SITUATION_GO = 14, SITUATION_AO = 15, SITUATION_GDP = 16, SITUATION_TP = 17;
 		// A friendly match's stadium (the first of StadiumTBL).
 		public const int FRIENDLY_STADIUM = 200001;
 
@@ -485,6 +485,9 @@ namespace GameServer
 					byte situation = play[1 + 4 + 2];		// count, then the batter's: player id, inning, half, situation
 					if (situation == SITUATION_HR)
 						m.homerun = true;
+					else if (situation == SITUATION_2B && m.roleBase[0] == 0)		// a ground rule double: no base reached, each runner two bases on
+						for (int role = 3; role >= 0; role--)
+							Reach(m, role, role + 2);
 					else if (new[] { SITUATION_SO, SITUATION_GO, SITUATION_AO, SITUATION_SAC, SITUATION_GDP, SITUATION_TP }.Contains(situation))
 						Out(m, 0);
 					break;

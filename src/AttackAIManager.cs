@@ -226,6 +226,9 @@ public class AttackAIManager
         int idx = ConvertType2Index(ePosition);
         if (idx == -1) return;
         m_AheadBase[idx] = nBase;
+        // 네트워크 경기 : 귀루 (태그업 / 홀드 귀루) 도 진루처럼 상대 기기에 알린다.
+        if (Match.Instance.gameMgr.isNetworkGame && nBase >= 1 && m_Runner[idx].GetActionStatus() == AttackStatus.returnbase)
+            Match.Instance.matchProtocol.OnSend_N_MATCH_ATTACKER_CHANGE_TOBASE(ePosition, E_RUN_STATE.Return1B + (nBase - 1));
     }
 
     /// <summary>
@@ -255,7 +258,7 @@ public class AttackAIManager
         // 네트워크 경기 : 주루를 정한 (공격 쪽) 기기가 상대 기기에 알린다 (그 기기의 주자는 이 메시지로 뛴다).
         PlayerAIAttack runner = m_Runner[idx];
         if (Match.Instance.gameMgr.isNetworkGame && runner.targetBase >= 1)
-            Match.Instance.matchProtocol.OnSend_N_MATCH_ATTACKER_CHANGE_TOBASE(ePosition, (runner.isBack ? E_RUN_STATE.Return1B : E_RUN_STATE.RunTo1B) + (runner.targetBase - 1));
+            Match.Instance.matchProtocol.OnSend_N_MATCH_ATTACKER_CHANGE_TOBASE(ePosition, (runner.isBack || runner.targetBase <= runner.currentBase ? E_RUN_STATE.Return1B : E_RUN_STATE.RunTo1B) + (runner.targetBase - 1));
     }
 
     /// <summary>

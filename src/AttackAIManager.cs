@@ -657,11 +657,15 @@ public class AttackAIManager
                 if (runner == null || runner.isOut) continue;
                 runner.isForce = false;
                 runner.mustBase = -1;
-                if (runner.isTagUpReady) continue;
+                if (runner.isTagUpReady || runner.isScore) continue;
                 if (runner.currentBase != runner.startBase || runner.GetActionStatus() == AttackStatus.run)
                 {
+                    // 귀루 주루 (run, isBack) 는 현재 베이스로 간다 : 다음 베이스를 밟았어도 현재 베이스를 원래 베이스로 되돌려 뛰게 한다.
                     runner.isMustReturnBase = true;
-                    SetBaseRun(ConvertIndex2Type(i), runner.startBase, true);
+                    runner.SetDefaultPositionBase();
+                    runner.SetRunDirection(false);
+                    runner.SetTargetBase(runner.startBase);
+                    runner.SetActionStatus(AttackStatus.run, true);
                 }
             }
             return;

@@ -176,6 +176,33 @@ public class AnimTests
 		});
 	}
 
+	// A runner on first and a pop-up to the right side: the runner, forced on at the hit, touches second
+	// before the second baseman's catch and must go back to first: he runs back across the diamond and
+	// stands on first for the next batter (he stayed on second), the batter out.
+	[Fact]
+	public void A_runner_who_touched_second_before_a_fly_is_caught_goes_back_to_first()
+	{
+		PlayAIGame(gm =>
+		{
+			ForceHit(gm, 35.0f, 0.0f, 300.0f);
+			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
+			gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B, gm.attackTeam.batters[8].playerID);
+			PlayerAIAttack runner = gm.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B);
+			bool touched = false;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
+			{
+				Frame();
+				touched |= runner.currentBase == 2 && !gm.playerMgr.runnerMgr.isCatch;
+			}
+			Assert.True(touched);
+			Assert.Equal(HitResult.FlyOut, gm.gameInfo.hitResult);
+			Assert.Equal(1, gm.gameInfo.outCount);
+			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(gm.attackTeam.batters[8].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B).playerID);
+			Assert.Null(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B));
+		});
+	}
+
 	// Bases loaded and the batter hit by the pitch: every runner is forced one base on, the runner
 	// from third scores (the batter's run batted in), and the next batter faces the bases loaded again.
 	[Fact]

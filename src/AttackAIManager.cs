@@ -603,7 +603,7 @@ public class AttackAIManager
 
     #region 타구 / 포구
     /// <summary>
-    /// 타격 순간 : 페어 타구면 타자와 강제진루 주자는 뛰고, 뜬공이면 나머지 주자는 태그업으로 베이스에 붙는다.
+    /// 타격 순간 : 페어 타구면 타자와 강제진루 주자는 뛰고, 뜬공이면 강제진루 주자는 짧은 전진 (halfway), 나머지 주자는 태그업으로 베이스에 붙는다.
     /// 파울이면 모두 귀루.
     /// </summary>
     public void OnHitRunnerState(bool bHit, bool bFoul, HITBALL_CATCH_TYPE eType)
@@ -628,9 +628,13 @@ public class AttackAIManager
             PlayerAIAttack runner = m_Runner[i];
             if (runner == null || runner.isOut) continue;
 
-            if (i == 0 || runner.isForce || !bTagupScene)
+            if (i == 0 || !bTagupScene)
             {
                 SetBaseRun(ConvertIndex2Type(i), runner.currentBase + 1);
+            }
+            else if (runner.isForce)
+            {
+                runner.SetActionStatus(AttackStatus.halfway);    // 밀어내기 주자는 짧은 전진 : 떨어지면 진루, 잡히면 귀루
             }
             else
             {
@@ -641,7 +645,7 @@ public class AttackAIManager
 
     /// <summary>
     /// 포구 (bCatch = 노바운드 포구) : 뜬공 아웃이면 떠난 주자는 원래 베이스로 돌아가 태그업해야 한다.
-    /// 떨어뜨렸으면 태그업 대기 주자도 출발한다.
+    /// 떨어뜨렸으면 태그업 대기 주자와 짧은 전진 주자도 출발한다.
     /// </summary>
     public void OnCatchRunnerState(bool bCatch, HITBALL_CATCH_TYPE eType)
     {
@@ -658,10 +662,11 @@ public class AttackAIManager
                 runner.isForce = false;
                 runner.mustBase = -1;
                 if (runner.isTagUpReady || runner.isScore) continue;
-                if (runner.currentBase != runner.startBase || runner.GetActionStatus() == AttackStatus.run)
+                if (runner.currentBase != runner.startBase || runner.GetActionStatus() == AttackStatus.run || runner.isHalfWay)
                 {
-                    // 귀루 주루 (run, isBack) 는 현재 베이스로 간다 : 다음 베이스를 밟았어도 현재 베이스를 원래 베이스로 되돌려 뛰게 한다.
                     runner.isMustReturnBase = true;
+                    if (runner.isHalfWay) { runner.SetActionStatus(AttackStatus.returnbase); continue; }    // 태깅에 의한 귀루
+                    // 귀루 주루 (run, isBack) 는 현재 베이스로 간다 : 다음 베이스를 밟았어도 현재 베이스를 원래 베이스로 되돌려 뛰게 한다.
                     runner.SetDefaultPositionBase();
                     runner.SetRunDirection(false);
                     runner.SetTargetBase(runner.startBase);
@@ -676,8 +681,8 @@ public class AttackAIManager
         for (int i = 1; i < SLOT_COUNT; ++i)
         {
             PlayerAIAttack runner = m_Runner[i];
-            if (runner == null || runner.isOut || !runner.isTagUpReady) continue;
-            runner.isTagUpReady = false;
+            if (runner == null || runner.isOut || !(runner.isTagUpReady || runner.isHalfWay)) continue;
+            runner.isTagUpReady = runner.isHalfWay = false;
             SetBaseRun(ConvertIndex2Type(i), runner.currentBase + 1);
         }
     }

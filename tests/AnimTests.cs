@@ -176,30 +176,33 @@ public class AnimTests
 		});
 	}
 
-	// A runner on first and a pop-up to the right side: the runner, forced on at the hit, touches second
-	// before the second baseman's catch and must go back to first: he runs back across the diamond and
-	// stands on first for the next batter (he stayed on second), the batter out.
+	// The bases loaded, one out and a pop-up to the right side: the forced runners go part of the way on
+	// (halfway) and, on the catch, back to their bases (the runner from third had scored before the catch),
+	// the batter out: no run, and the next batter faces the bases loaded with two out.
 	[Fact]
-	public void A_runner_who_touched_second_before_a_fly_is_caught_goes_back_to_first()
+	public void Forced_runners_go_halfway_on_a_fly_and_back_to_their_bases_on_the_catch()
 	{
 		PlayAIGame(gm =>
 		{
 			ForceHit(gm, 35.0f, 0.0f, 300.0f);
 			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
-			gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B, gm.attackTeam.batters[8].playerID);
-			PlayerAIAttack runner = gm.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B);
-			bool touched = false;
+			gm.gameInfo.SetOutCount(1);
+			for (int i = 0; i < 3; ++i)
+				gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i, gm.attackTeam.batters[6 + i].playerID);
+			int halfway = 0;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
 			{
 				Frame();
-				touched |= runner.currentBase == 2 && !gm.playerMgr.runnerMgr.isCatch;
+				for (int i = 0; i < 3; ++i)
+					if (gm.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i).GetActionStatus() == AttackStatus.halfway) halfway |= 1 << i;
 			}
-			Assert.True(touched);
+			Assert.Equal(7, halfway);
 			Assert.Equal(HitResult.FlyOut, gm.gameInfo.hitResult);
-			Assert.Equal(1, gm.gameInfo.outCount);
+			Assert.Equal(2, gm.gameInfo.outCount);
 			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();
-			Assert.Equal(gm.attackTeam.batters[8].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B).playerID);
-			Assert.Null(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B));
+			Assert.Equal(0, gm.gameInfo.awayScore);
+			for (int i = 0; i < 3; ++i)
+				Assert.Equal(gm.attackTeam.batters[6 + i].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B + i).playerID);
 		});
 	}
 

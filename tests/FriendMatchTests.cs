@@ -241,6 +241,16 @@ public class FriendMatchTests : OnlineTest
 		match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROW));
 	}
 
+	// The host's pitch, and this client's batter swings at it as it comes: the ball he meets leaves at
+	// these angles and hit force.
+	static void HitThePitch(FriendDevice match, Match.GameManager m, float lh, float lr, float force)
+	{
+		AnimTests.ForceHit(m, lh, lr, force);
+		Pitch(match, m);
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Throw && m.ballMgr.pitchRatio >= 0.69f, 10f));
+		m.gameInterface.OnSwing(false);
+	}
+
 	// The friend who asked is at home and pitches first: its pitch, this client's batter judges it,
 	// and the next pitch comes once both devices' play is over.
 	[Fact]
@@ -273,10 +283,7 @@ public class FriendMatchTests : OnlineTest
 		{
 			PlayTheHostsMatch((match, m) =>
 			{
-				AnimTests.ForceHit(m, 10f, -30f, 380f);
-				Pitch(match, m);
-				Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Throw && m.ballMgr.pitchRatio >= 0.69f, 10f));
-				m.gameInterface.OnSwing(false);
+				HitThePitch(match, m, 10f, -30f, 380f);
 				Assert.True(PlayerLoop.RunUntil(() => m.gameInfo.matchStatus == Match.MatchStatus.TurnEnd, 60f));
 
 				int reached = 1;
@@ -304,10 +311,7 @@ public class FriendMatchTests : OnlineTest
 		PlayTheHostsMatch((match, m) =>
 		{
 			Match.GameInfo g = m.gameInfo;
-			AnimTests.ForceHit(m, 28f, 0f, 404.3f);
-			Pitch(match, m);
-			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.Throw && m.ballMgr.pitchRatio >= 0.69f, 10f));
-			m.gameInterface.OnSwing(false);
+			HitThePitch(match, m, 28f, 0f, 404.3f);
 			// The host's device ends its play once its home run is played out: this client's shows it too.
 			Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.TurnEnd && m.GetGameState() == Match.StateType.HomeRun, 60f));
 			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));

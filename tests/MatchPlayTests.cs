@@ -157,6 +157,22 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// The user's pitch held as a touch holds the pitch button (UICamera's press, 0.85 s of frames, its
+	// release): the gauge shows its best band and the pitch goes as Best.
+	[Fact]
+	public void APitchHeldToTheGaugesBestBandIsReleasedAsBest()
+	{
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.PitchAndSteal && m.defenseTeam.isControl, 600f), State());
+		GameObject button = Object.FindObjectOfType<MatchPitcherUI>().button_Pitch.gameObject;
+		UICamera.Press(button);
+		PlayerLoop.RunFor(0.85f);
+		Assert.NotNull(GameObject.Find("MainUI/MatchPitcherUI/PitchGaugeUI/sprite_Best"));
+		UICamera.Release(button);
+		Assert.Equal(Match.PitchRelease.Best, m.gameInfo.pitchRelease);
+	}
+
 	// The pause menu's switch to simulation, pressed while the user is to pitch, takes effect at once:
 	// the AI pitches that ball and plays the match on to its end. The catcher fields only balls at the
 	// plate (a grounder past it goes to the fielders on its way), and a home run clears the bases: the

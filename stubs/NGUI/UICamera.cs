@@ -56,21 +56,38 @@ public class UICamera : MonoBehaviour
 	// A tap on the object, as a touch would make it: press, release, then click.
 	public static void Click(GameObject go)
 	{
+		Press(go);
+		Release(go);
+	}
+
+	// A touch put down on the object and held (OnPress(true)) until Release lifts it; frames run between them.
+	public static void Press(GameObject go)
+	{
 		if (go == null) return;
 		var touch = new MouseOrTouch { current = go, pressed = go };
-		MouseOrTouch prev = currentTouch;
-		currentTouch = touch;
 		activeTouches.Add(touch);
+		Send(touch, "OnPress", true);
+	}
+
+	// Lifts the touch held on the object: OnPress(false), then the click, as NGUI sends them when a touch
+	// ends over what it pressed (to an object hidden since, nothing).
+	public static void Release(GameObject go)
+	{
+		MouseOrTouch touch = activeTouches.Find(t => t.pressed == go);
+		if (touch == null) return;
 		try
 		{
-			Notify(go, "OnPress", true);
-			Notify(go, "OnPress", false);
-			Notify(go, "OnClick", null);
+			Send(touch, "OnPress", false);
+			Send(touch, "OnClick", null);
 		}
-		finally
-		{
-			activeTouches.Remove(touch);
-			currentTouch = prev;
-		}
+		finally { activeTouches.Remove(touch); }
+	}
+
+	static void Send(MouseOrTouch touch, string funcName, object obj)
+	{
+		MouseOrTouch prev = currentTouch;
+		currentTouch = touch;
+		try { Notify(touch.pressed, funcName, obj); }
+		finally { currentTouch = prev; }
 	}
 }

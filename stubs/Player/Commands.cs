@@ -33,6 +33,12 @@ class Commands
 				Click(line.Substring(line.IndexOf(' ') + 1).Trim());
 				PlayerLoop.Step();
 				break;
+			case "press":
+			case "release":
+				if (parts.Length < 2) { m_Out.WriteLine("usage: " + cmd + " NAME"); break; }
+				Touch(cmd == "press", line.Substring(line.IndexOf(' ') + 1).Trim());
+				PlayerLoop.Step();
+				break;
 			case "type":
 				if (parts.Length < 2) { m_Out.WriteLine("usage: type NAME TEXT"); break; }
 				Type(parts[1], parts.Length > 2 ? parts[2] : "");
@@ -55,7 +61,7 @@ class Commands
 				Application.Quit();
 				return false;
 			default:
-				m_Out.WriteLine("unknown command: " + cmd + " (click NAME, type NAME TEXT, key KEY, wait SECONDS, screen, quit)");
+				m_Out.WriteLine("unknown command: " + cmd + " (click NAME, press NAME, release NAME, type NAME TEXT, key KEY, wait SECONDS, screen, quit)");
 				break;
 		}
 		return true;
@@ -63,11 +69,12 @@ class Commands
 
 	// The active object of that name (the last one made, as the topmost window is the newest), or by path;
 	// NAME#N is the Nth of them in `screen` order (rows of a list share one name).
-	static GameObject FindActive(string name)
+	static GameObject FindActive(string name) => Find(AllActive(), name);
+	static GameObject Find(IEnumerable<GameObject> objects, string name)
 	{
 		int nth = Nth(ref name);
 		var found = new List<GameObject>();
-		foreach (GameObject go in AllActive())
+		foreach (GameObject go in objects)
 			if (go.name == name || PathOf(go).EndsWith("/" + name)) found.Add(go);
 		if (nth > 0) return nth <= found.Count ? found[nth - 1] : null;
 		return found.Count > 0 ? found[found.Count - 1] : null;
@@ -112,6 +119,19 @@ class Commands
 		if (tap != null) tap.Invoke(null, new object[] { go });
 		else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
+
+	// A touch held on the object (press) until it is lifted (release: its click, as a tap's end makes it),
+	// frames running between them (`wait`). The release lifts the touch off what it pressed, shown or not.
+	void Touch(bool press, string name)
+	{
+		GameObject go = press ? FindActive(name) : FindHeld(name);
+		if (go == null) { m_Out.WriteLine(press ? "no active object named " + name : name + " is not pressed"); return; }
+		Component button = Widget(go, "UIButton");
+		if (press && button != null && Get(button, "isEnabled") is bool on && !on) { m_Out.WriteLine("button " + name + " is disabled"); return; }
+		if (press) UICamera.Press(go);
+		else UICamera.Release(go);
+	}
+	static GameObject FindHeld(string name) => Find(UICamera.activeTouches.ConvertAll(touch => touch.pressed).FindAll(go => go != null), name);
 
 	// The prefabs that wired a button's onClick to its screen's handler (EventDelegate target + method
 	// name) are not here: `click OnClick_Close` calls that handler on the newest active screen that has it.

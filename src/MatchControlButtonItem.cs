@@ -85,10 +85,11 @@ public class MatchControlButtonItem : UIBase
 	#region IGameStateUI
 	public void OnEnter(StateType state)
 	{
-		// 상태가 바뀌면 눌린 채로 남지 않는다.
-		isPressed = false;
 		if (onActive != null)
 			onActive(this, state);
+		// 꺼진 버튼은 눌린 채로 남지 않는다 (켜진 채로 상태가 바뀌면 누름이 이어진다 : 투구 모션에서 누른 번트).
+		if (!gameObject.activeSelf)
+			isPressed = false;
 	}
 
 	public void OnUpdate(StateType state)

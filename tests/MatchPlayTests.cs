@@ -265,6 +265,39 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// The user's batter holds the batter screen's left bunt button (a touch put down in the pitcher's motion):
+	// let go as the ball leaves the hand, the batter takes the pitch; held until the pitch is over, the bat
+	// meets the ball at the bunt point as a bunt.
+	[Fact]
+	public void AUsersBuntHeldAsTheBallComesIsABunt()
+	{
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		GameObject bunt = null;
+		int pitches = 0;
+		while (!(m.attackTeam.isControl && m.gameInfo.isHit) && pitches < 10 && m.GetGameState() != Match.StateType.GameEnd)
+		{
+			Pitch(m);
+			MatchBatterUI batterUI = Object.FindObjectOfType<MatchBatterUI>();
+			Match.StateType state = m.GetGameState();
+			if (bunt == null && state == Match.StateType.ThrowStart && batterUI != null && batterUI.button_LBunt.gameObject.activeInHierarchy)
+				UICamera.Press(bunt = batterUI.button_LBunt.gameObject);
+			else if (bunt != null && (state != Match.StateType.ThrowStart && state != Match.StateType.Throw || pitches == 0 && state == Match.StateType.Throw))
+			{
+				UICamera.Release(bunt);
+				bunt = null;
+				if (pitches++ == 0)
+				{
+					Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() != Match.StateType.Throw, 5f), State());
+					Assert.False(m.gameInfo.isSwing);
+				}
+			}
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(m.attackTeam.isControl && m.gameInfo.isHit, State());
+		Assert.Contains(m.gameInfo.swingType, new[] { Match.SwingType.BuntSwing, Match.SwingType.BuntFoul });
+	}
+
 	// A fly caught in foul ground down the right field line (the play module's forced hit) is the
 	// batter's out: the right fielder who caught it returns the ball and the play ends.
 	[Fact]

@@ -435,7 +435,10 @@ namespace Match
                         else
                             gameMgr.gameInterface.OnSwing(true);
                     }
-                    // 사람 타자의 스윙 (타격 버튼) 도 그 때부터 잰다.
+                    // 사람 타자가 번트 버튼을 누르고 있으면 공이 번트 지점 (AI 번트처럼 0.9 - buntTiming / ballSpeed) 에 올 때 번트한다.
+                    if (!aiSwung && gameInfo.isBuntReady && gameMgr.attackTeam.isControl && gameMgr.ballMgr.pitchRatio >= 0.9f - Singleton<GameGlobal>.Inst.buntTiming / gameInfo.ballSpeed)
+                        gameMgr.gameInterface.OnBunt();
+                    // 사람 타자의 스윙 (타격 버튼, 번트) 도 그 때부터 잰다.
                     if (!aiSwung && gameInfo.isSwing && !gameMgr.attackTeam.isAI)
                     {
                         aiSwung = true;

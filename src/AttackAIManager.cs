@@ -419,7 +419,7 @@ public class AttackAIManager
     }
 
     /// <summary>
-    /// 이번 플레이에서 득점했거나 (홈인정 대기 포함) 홈으로 뛰고 있는 주자 수 (끝내기 판단)
+    /// 이번 플레이에서 홈을 밟아 득점이 인정된 주자 수 (보류중인 주자 제외, 끝내기 판단)
     /// </summary>
     public int GetScoreRunner()
     {
@@ -428,7 +428,7 @@ public class AttackAIManager
         {
             PlayerAIAttack runner = m_Runner[i];
             if (runner == null || runner.isOut) continue;
-            if (runner.isScore || runner.targetBase >= BASE_H) ++count;
+            if (runner.isScore && !workRunner.Contains(ConvertIndex2Type(i))) ++count;
         }
         return count;
     }
@@ -621,6 +621,7 @@ public class AttackAIManager
 
         CheckForcePlayer();
         bTagupScene = IsFly(eType) && CurrentOutCount() < 2;
+        if (m_Runner[0] != null) m_Runner[0].isJudgeResultWait = IsFly(eType);    // 뜬공 : 타자는 포구/낙구까지 홈인정 대기
 
         // 뒤 주자부터 진루 시작
         for (int i = 0; i < SLOT_COUNT; ++i)
@@ -676,8 +677,14 @@ public class AttackAIManager
             return;
         }
 
-        // 안타 (떨어진 공) : 태그업 대기중인 주자 출발
+        // 안타 (떨어진 공) : 태그업 대기중인 주자 출발, 베이스에 선 타자는 홈인정 대기 끝 (보류 득점 인정)
         bTagupScene = false;
+        PlayerAIAttack batter = m_Runner[0];
+        if (batter != null && batter.isJudgeResultWait)
+        {
+            batter.isJudgeResultWait = false;
+            if (batter.isBaseReach) batter.CheckOnBaseReach();
+        }
         for (int i = 1; i < SLOT_COUNT; ++i)
         {
             PlayerAIAttack runner = m_Runner[i];

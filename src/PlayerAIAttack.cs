@@ -3016,8 +3016,8 @@ public class PlayerAIAttack : PlayerAI
 
 	/// <summary>
 	/// Decides when a base touch is reported to the judge. Non-batters wait until the batter is out
-	/// or has settled on base; a runner touching home while the batter is still running is parked
-	/// in workRunner with isScore false.
+	/// or has settled on base; a runner touching home while the batter is still running (or his fly
+	/// is still in the air) is parked in workRunner with isScore false.
 	/// </summary>
 	public void CheckOnBaseReach()
 	{
@@ -3049,7 +3049,7 @@ public class PlayerAIAttack : PlayerAI
 			if (m_Player.playerRole != E_PLAYER_POSITION.ePP_BATTER)		//타자 이닟 경우 주자 상황.
 			{
 				PlayerAIAttack tBatter = m_Manager.GetRunner(E_PLAYER_POSITION.ePP_BATTER);
-				if (null != tBatter && false == tBatter.isOut && false == tBatter.isBaseReach)	//타자 존재하는데 살았음.
+				if (null != tBatter && false == tBatter.isOut && (false == tBatter.isBaseReach || tBatter.isJudgeResultWait))	//타자 존재하는데 살았음 (홈인정 대기 포함).
 				{
 					if ( ((int)BaseType.Base_H) <= m_Player.aiAttack.currentBase )
 					{

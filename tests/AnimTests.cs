@@ -59,6 +59,15 @@ public class AnimTests
 		gm.gameForce.hitForce.hitForce = force;
 	}
 
+	// The batter up (his status shown): the outs, and runners (the 7th to 9th batters) on these bases
+	static void BatterUp(GameManager gm, int outs, params int[] bases)
+	{
+		for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
+		gm.gameInfo.SetOutCount(outs);
+		foreach (int b in bases)
+			gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + (b - 1), gm.attackTeam.batters[5 + b].playerID);
+	}
+
 	internal static void Frame()
 	{
 		Match.Instance.Update();
@@ -185,10 +194,7 @@ public class AnimTests
 		PlayAIGame(gm =>
 		{
 			ForceHit(gm, 35.0f, 0.0f, 300.0f);
-			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
-			gm.gameInfo.SetOutCount(1);
-			for (int i = 0; i < 3; ++i)
-				gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i, gm.attackTeam.batters[6 + i].playerID);
+			BatterUp(gm, 1, 1, 2, 3);
 			int halfway = 0;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
 			{
@@ -206,6 +212,58 @@ public class AnimTests
 		});
 	}
 
+	// Two out, the bases loaded and a high fly to center: the runners run at the hit, the runner from third
+	// touches home while the batter runs to first and the runner from second while he stands on it, both
+	// before the catch, the third out: no run on the board, the score or the records, and no hit.
+	[Fact]
+	public void Runs_that_touched_home_before_a_fly_caught_for_the_third_out_do_not_count()
+	{
+		PlayAIGame(gm =>
+		{
+			ForceHit(gm, 60.0f, 0.0f, 320.0f);
+			BatterUp(gm, 2, 1, 2, 3);
+			int home = 0;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
+			{
+				Frame();
+				for (int i = 2; i <= 3 && !gm.playerMgr.runnerMgr.isCatch; ++i)
+					if (gm.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_BATTER + i).currentBase == 4) home |= 1 << i;
+			}
+			Assert.Equal(12, home);
+			Assert.Equal(HitResult.FlyOut, gm.gameInfo.hitResult);
+			Assert.Equal(3, gm.gameInfo.outCount);
+			Assert.Equal(0, gm.gameInfo.awayScore);
+			Assert.Equal(0, gm.gameInfo.gameScore.GetInningScore(1, InningType.Top));
+			Assert.Equal(0, Total(gm.awayTeam, BatterRecord.Type.Runs, BatterRecord.Type.RBI, BatterRecord.Type.Hit1));
+			Assert.Equal(0, gm.defenseTeam.pitcher.recorder.pitcherRecord.GetRecord(PitcherRecord.Type.PRuns));
+		});
+	}
+
+	// The bottom of the ninth, tied, two out, runners on first and third and a high fly to center: the runner
+	// from third touches home while the ball is in the air, then the runner from first reaches second; the
+	// catch is the third out. The game is not won on the fly: no walk-off (Score), and the half ends tied.
+	[Fact]
+	public void A_fly_in_the_air_in_the_bottom_of_the_ninth_is_no_walk_off()
+	{
+		PlayAIGame(gm =>
+		{
+			ForceHit(gm, 60.0f, 0.0f, 320.0f);
+			BatterUp(gm, 2, 1, 3);
+			gm.gameInfo.SetInning(9);
+			gm.gameInfo.SetInningType(InningType.Bottom);
+			bool walkOff = false;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
+			{
+				Frame();
+				walkOff |= gm.GetGameState() == StateType.Score;
+			}
+			Assert.False(walkOff);
+			Assert.Equal(HitResult.FlyOut, gm.gameInfo.hitResult);
+			Assert.Equal(3, gm.gameInfo.outCount);
+			Assert.Equal(0, gm.gameInfo.homeScore);
+		});
+	}
+
 	// Bases loaded and the batter hit by the pitch: every runner is forced one base on, the runner
 	// from third scores (the batter's run batted in), and the next batter faces the bases loaded again.
 	[Fact]
@@ -214,9 +272,7 @@ public class AnimTests
 		PlayAIGame(gm =>
 		{
 			gm.gameForce.pitchForce.isHitByPitch = true;
-			for (int f = 0; f < 3000 && gm.GetGameState() != StateType.PlayerStatusView; ++f) Frame();
-			for (int i = 0; i < 3; ++i)
-				gm.playerMgr.CreateRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i, gm.attackTeam.batters[6 + i].playerID);
+			BatterUp(gm, 0, 1, 2, 3);
 			Match.Player fromThird = gm.attackTeam.batters[8];
 			Match.Player batter = gm.attackTeam.curBatter;
 

@@ -62,6 +62,7 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
 			// MaxValue marks "delay not set yet". The delay clip checks for it so the catch delay
 			// and the throw are scheduled only once.
 			m_Player.aiDefense.HitCatchDelayTime = float.MaxValue;
+			bErrorCatch = false;
             Vector3 targetOnFloor = m_Player.GetPosition();
             targetOnFloor.y = 0.0f;
 			switch (CatchActionEnumValue[nIndex])
@@ -97,8 +98,8 @@ public class PlayerDefenderStateCatch : PlayerStateMachineBase
         nIndex = System.Array.IndexOf(CatchDelayMotion, stateInfo.fullPathHash);
         if (nIndex != -1)
         {
-            // bErrorCatch is never reset in the code shown. Once set, later delay clips on this
-            // instance skip all of the logic below.
+            // bErrorCatch (a bad throw caught) skips the logic below for this catch only: each catch's
+            // reach clip clears it.
             if (m_Player.aiDefense.CurAction == DEFENSE_ACTION.eDR_JUMP_CATCH_THROW_ERROR_BALL || m_Player.aiDefense.CurAction == DEFENSE_ACTION.eDR_MOVE_CATCH_THROW_ERROR_BALL)
             {
                 bErrorCatch = true;

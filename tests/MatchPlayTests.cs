@@ -355,6 +355,34 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// Auto throw off (the default), a fly to the user's right fielder: first's throw button, pressed before the
+	// catch, waits for it, and the throw starts as his catch motion ends (its delay clip sets when). The re-throw of a
+	// fielder left holding the ball took it mid-catch, at the start not yet set (float.MaxValue), and it never went.
+	[Fact]
+	public void AThrowPressedBeforeAFlyIsCaughtStartsWhenTheCatchEnds()
+	{
+		int exceptions = PlayerLoop.exceptionCount;
+		StartSeasonMatch();
+		GameSetting.UpdateSetting(SettingType.PlayOptionAutoThrow, false);
+		Match.GameManager m = Match.Instance.gameMgr;
+		AnimTests.ForceHit(m, 35f, 20f, 300f);
+		float limit = Time.time + 600f;
+		while (!(m.defenseTeam.isControl && m.gameInfo.isHit) && Time.time < limit)
+		{
+			Pitch(m);
+			PlayerLoop.RunFrames(1);
+		}
+		Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("button_Base1") != null, 2f), State());
+		Click("button_Base1");
+		Assert.False(m.defenseAIMgr.BallCatchDone);
+		DefenseAI rf = m.defenseAIMgr.GetDefensePlayer(E_PLAYER_POSITION.ePP_RF);
+		Assert.True(PlayerLoop.RunUntil(() => m.defenseAIMgr.BallCatchDone, 20f), State());
+		Assert.Equal(E_PLAYER_POSITION.ePP_RF, m.defenseAIMgr.CatchPlayerPosition);
+		Assert.True(PlayerLoop.RunUntil(() => rf.CurAction == DEFENSE_ACTION.eDR_THROW_BALL, 1f), State());
+		Assert.Equal(E_PLAYER_POSITION.ePP_1B, m.defenseAIMgr.ThrowTargetPlayer);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	static string State()
 	{
 		Match.GameManager m = Match.Instance.gameMgr;

@@ -476,9 +476,11 @@ namespace Match
                     if (gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.hitResult == HitResult.GroundDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
                     // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 (직접 베이스로 뛰어 태그하러 간 외야수처럼)
-                    // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다
+                    // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다. 잡는 동작 중에는 아니다 : 그 딜레이 클립이 송구 시작
+                    // (HitCatchDelayTime, 그 전에는 float.MaxValue)을 정하고 예약된 송구를 던진다
                     else if (gameMgr.defenseAIMgr.BallCatchDone && gameMgr.defenseAIMgr.ThrowTargetPlayer == E_PLAYER_POSITION.ePP_NONE
-                        && gameMgr.ballMgr.ballType == BallType.CatchBall && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd() && stateTime >= rethrowTime)
+                        && gameMgr.ballMgr.ballType == BallType.CatchBall && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd() && stateTime >= rethrowTime
+                        && gameMgr.defenseAIMgr.GetDefensePlayer(gameMgr.defenseAIMgr.CatchPlayerPosition)?.GetValueDelegate(DefenseValueType.OnCatchMotion) != true)
                     {
                         rethrowTime = stateTime + RETHROW_TIME;
                         gameMgr.defenseAIMgr.MakeDefenseSenario_ThrowBall();

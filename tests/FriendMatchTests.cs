@@ -301,19 +301,22 @@ public class FriendMatchTests : OnlineTest
 		finally { GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, false); }
 	}
 
-	// This client's batter hits a home run (its met ball forced out of the park) and the at-bat ends; the
-	// host's device, a step ahead, pitches to the next batter while this client still shows his admission:
-	// the pitch starts here past the pitch's wait (PitchAndSteal), and the batter, who has not swung at it,
+	// This client's batter hits into the field; the host's device counts him on second (its base reach, its
+	// batter's result) and ends the at-bat. A step ahead, it pitches to the next batter while this client still
+	// shows his admission: the pitch starts here past the pitch's wait (PitchAndSteal), clean (no swing of the
+	// last at-bat, the ball back in the pitcher's hand), with the runner as the server counts him, and the batter
 	// takes it and judges it, as the host waits for.
 	[Fact]
-	public void APitchFromTheDeviceAheadComesToTheNextBatterWithoutTheLastAtBatsSwing()
+	public void APitchFromTheDeviceAheadAfterAPlayInTheFieldStartsCleanWithTheServersRunners()
 	{
 		PlayTheHostsMatch((match, m) =>
 		{
 			Match.GameInfo g = m.gameInfo;
-			HitThePitch(match, m, 28f, 0f, 404.3f);
-			// The host's device ends its play once its home run is played out: this client's shows it too.
-			Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.TurnEnd && m.GetGameState() == Match.StateType.HomeRun, 60f));
+			int batter = m.attackTeam.curBatter.playerID;
+			HitThePitch(match, m, 10f, -30f, 380f);
+			Assert.True(PlayerLoop.RunUntil(() => g.matchStatus == Match.MatchStatus.TurnEnd, 60f));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_ATTACKER_BASE_REACH), new GameServer.BodyWriter().Byte(0).Byte((int)E_RUN_STATE.RunTo2B).Byte(2));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_SITUATION), new GameServer.BodyWriter().Byte(1).Int(batter).Byte(1).Byte(0).Byte((int)Match.GameSituationType.HIT_2B).Int(0).Byte(0));
 			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));
 			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.BatterAdmission, 30f));
 
@@ -323,6 +326,8 @@ public class FriendMatchTests : OnlineTest
 			match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND));
 			Assert.False(g.isHit);
 			Assert.Equal(1, g.strikeCount + g.ballCount);
+			Assert.Null(m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B));
+			Assert.Equal(batter, m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B).playerID);
 		});
 	}
 }

@@ -162,8 +162,8 @@ namespace Match
 
         MatchProtocol matchProtocol { get { return Instance.matchProtocol; } }
 
-        // 이번 플레이의 끝을 서버에 알렸다
-        bool playEndSent;
+        // 이번 플레이의 끝을 서버에 알렸다, 다음 투구의 PitchAndSteal 을 지났다
+        bool playEndSent, pitchReset;
 
         protected override void OnEnter(StateType state)
         {
@@ -183,7 +183,18 @@ namespace Match
                         matchProtocol.OnSend_N_MATCH_PREPARE2THROW_PITCHER_COMPLETE();
                         matchProtocol.OnSend_N_MATCH_PREPARE2THROW_BATTER_COMPLETE();
                     }
+                    // 앞선 상대 기기의 투구가 타석, 이닝 이동 중에 (PitchAndSteal 전에) 왔다 : 타석을 열고 투구마다의 초기화를 여기서 한다.
+                    else if (!pitchReset)
+                    {
+                        OnEnterAtBat();
+                        base.OnEnter(StateType.PitchAndSteal);
+                    }
+                    pitchReset = false;
                     return;
+
+                case StateType.PitchAndSteal:
+                    pitchReset = true;
+                    break;
 
                 case StateType.ThrowStart:
                     playEndSent = false;
@@ -624,8 +635,6 @@ namespace Match
             GameRecorder.OnEnterAtBat(gameMgr.attackTeam.curBatter, gameMgr.defenseTeam.pitcher);
             outsAtBat = gameInfo.outCount;
             scoredRunners.Clear();
-            // 지난 타석의 결과 (스윙, 타격) 를 지운다 : 네트워크 경기에서 앞선 상대 기기의 투구가 오면 첫 투구는 PitchAndSteal 없이 ThrowWait 로 간다.
-            gameInfo.ResetResult();
         }
 
         /// <summary>

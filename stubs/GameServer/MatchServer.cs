@@ -24,7 +24,8 @@ namespace GameServer
 	/// plays: the runners each at-bat (a base reached, an out, a strike out, a walk pushing them on,
 	/// the batter's result: a fly out, a home run), the outs and the runs. When every user's play is
 	/// over, the next pitch comes (E_MATCH_PREPARE2THROW), or the at-bat ends: with runs, the new
-	/// score (E_MATCH_GAME_SCORE), else the turn's end (E_MATCH_STATUS TurnEnd). At the end that
+	/// score (E_MATCH_GAME_SCORE), else the turn's end (E_MATCH_STATUS TurnEnd). The next at-bat's
+	/// first pitch brings its runners to the room first (E_MATCH_RUNNER_INFO). At the end that
 	/// score goes into the user's versus records.
 	/// </summary>
 	public partial class GameServer
@@ -63,19 +64,25 @@ namespace GameServer
 			public bool played;
 			public int awayScore, homeScore;
 
-			// The count: the half inning, its outs and the bases taken; each at-bat's runners (0 the batter,
-			// 1..3 those on first to third when it began) and the base each stands on (-1 out, 4 home), its runs.
+			// The count: the half inning, its outs, the bases taken and their runners' player ids; each at-bat's runners
+			// (0 the batter, 1..3 those on first to third when it began), their ids and the base each stands on
+			// (-1 out, 4 home), its runs; whether its runners have gone to the room (at its first pitch).
 			public int inning = 1, outs, runs;
-			public bool bottom, homerun;
+			public bool bottom, homerun, runnersSent;
 			public readonly bool[] bases = new bool[4];
+			public readonly int[] baseID = new int[4];
 			public readonly int[] roleBase = { 0, -1, -1, -1 };
+			public readonly int[] roleID = new int[4];
 
 			public void NewAtBat()
 			{
 				roleBase[0] = 0;
 				for (int b = 1; b <= 3; b++)
+				{
 					roleBase[b] = bases[b] ? b : -1;
-				homerun = false;
+					roleID[b] = baseID[b];
+				}
+				homerun = runnersSent = false;
 				runs = 0;
 			}
 
@@ -438,6 +445,8 @@ namespace GameServer
 				return;
 			if (pitch != null)
 			{
+				if (!m.runnersSent)
+					SendRunners(m, enc);
 				m.pitch = pitch;
 				SendRoom(m, session, PROTOCOL_TYPE_AX.E_MATCH_PREPARE2THROW_PITCHER_COMPLETE, NO_BODY, enc);
 			}
@@ -483,6 +492,7 @@ namespace GameServer
 					break;
 				case PROTOCOL_TYPE_AX.N_MATCH_SITUATION:
 					byte situation = play[1 + 4 + 2];		// count, then the batter's: player id, inning, half, situation
+					m.roleID[0] = BitConverter.ToInt32(play, 1);
 					if (situation == SITUATION_HR)
 						m.homerun = true;
 					else if (situation == SITUATION_2B && m.roleBase[0] == 0)		// a ground rule double: no base reached, each runner two bases on
@@ -533,7 +543,10 @@ namespace GameServer
 				if (m.homerun && m.roleBase[role] >= 0 && m.roleBase[role] < 4)
 					Run(m, role);
 			for (int b = 1; b <= 3; b++)
+			{
 				m.bases[b] = m.outs < 3 && m.roleBase.Contains(b);
+				m.baseID[b] = m.bases[b] ? m.roleID[Array.IndexOf(m.roleBase, b)] : 0;
+			}
 			if (m.outs >= 3)
 			{
 				m.outs = 0;
@@ -547,6 +560,17 @@ namespace GameServer
 				SendRoom(m, null, PROTOCOL_TYPE_AX.E_MATCH_GAME_SCORE, new[] { (byte)m.awayScore, (byte)m.homeScore }, enc);
 			else
 				SendRoom(m, null, PROTOCOL_TYPE_AX.E_MATCH_STATUS, new[] { MATCH_TURN_END }, enc);
+		}
+
+		/// <summary>
+		/// An at-bat's first pitch: its runners as the server has them go to the room first (E_MATCH_RUNNER_INFO: the
+		/// runners' player ids on first to third, the inning and half), so that each device bats and pitches with them.
+		/// </summary>
+		static void SendRunners(VersusMatch m, byte enc)
+		{
+			m.runnersSent = true;
+			BodyWriter w = new BodyWriter().Int(m.baseID[1]).Int(m.baseID[2]).Int(m.baseID[3]).Byte(m.inning).Byte(m.bottom ? 1 : 0);
+			SendRoom(m, null, PROTOCOL_TYPE_AX.E_MATCH_RUNNER_INFO, w.ToArray(), enc);
 		}
 
 		void RecordVersus(VersusMatch m)

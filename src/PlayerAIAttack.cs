@@ -1375,12 +1375,20 @@ public class PlayerAIAttack : PlayerAI
 
         listOverRunMove.Clear();
 
-        // A ground-rule double always settles the runner two bases past its start, whatever base
-        // it touched.
+        // A ground-rule double always settles the runner two bases past its start (home at most),
+        // whatever base it touched.
         if (Match.Instance.gameMgr.gameInfo.hitResult == HitResult.GroundDouble)
         {
-            targetBase = startBase + 2;
-            nextBase = startBase + 2;
+            targetBase = Mathf.Min(startBase + 2, (int)BaseType.Base_H);
+            nextBase = targetBase;
+
+            // Given the two bases (AttackAIManager.OnGroundDouble) while running to the first of them: runs on.
+            if (isLimitRun && currentBase < targetBase)
+            {
+                m_Player.runState = Utility.GetNextRunState(m_Player.runState);
+                SetActionStatus(AttackStatus.run);
+                return;
+            }
         }
         else
         {

@@ -290,6 +290,35 @@ public class AnimTests
 		});
 	}
 
+	// Bases loaded and a ball that bounces over the fence: a ground-rule double, each runner two bases on,
+	// whether the ball goes out as they run (a drive: the runner from second, on his way to third, runs on)
+	// or after they stopped on the next base (a high fly: the play waits for it). The runners from second and
+	// third score (the batter's two runs batted in), the runner from first stands on third, the batter on second.
+	[Theory]
+	[InlineData(15.0f, 404.3f)]
+	[InlineData(45.0f, 360.0f)]
+	public void A_ground_rule_double_moves_every_runner_two_bases_and_scores_those_who_pass_home(float lh, float force)
+	{
+		PlayAIGame(gm =>
+		{
+			ForceHit(gm, lh, 0.0f, force);
+			BatterUp(gm, 0, 1, 2, 3);
+			Match.Player batter = gm.attackTeam.curBatter;
+			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f) Frame();
+			Assert.Equal(HitResult.GroundDouble, gm.gameInfo.hitResult);
+			Assert.Equal(2, gm.gameInfo.awayScore);
+			Assert.Equal(2, gm.gameInfo.gameScore.GetInningScore(1, InningType.Top));
+			Assert.Equal(2, batter.recorder.batterRecord.GetRecord(BatterRecord.Type.RBI));
+			for (int i = 7; i <= 8; ++i)
+				Assert.Equal(1, gm.attackTeam.batters[i].recorder.batterRecord.GetRecord(BatterRecord.Type.Runs));
+
+			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();
+			Assert.Null(gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_1B));
+			Assert.Equal(batter.playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B).playerID);
+			Assert.Equal(gm.attackTeam.batters[6].playerID, gm.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_3B).playerID);
+		});
+	}
+
 	// The team's batters' records of these kinds, summed
 	static int Total(Team team, params BatterRecord.Type[] types)
 	{

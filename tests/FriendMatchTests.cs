@@ -330,4 +330,24 @@ public class FriendMatchTests : OnlineTest
 			Assert.Equal(batter, m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_RUNNER_2B).playerID);
 		});
 	}
+
+	// The host's device ends the at-bat after this client's batter took a pitch and, a step ahead, pitches to the
+	// next batter while this client still shows the at-bat's end: the pitch goes to the next batter in the order.
+	[Fact]
+	public void APitchFromTheDeviceAheadAtTheAtBatsEndGoesToTheNextBatter()
+	{
+		PlayTheHostsMatch((match, m) =>
+		{
+			int batter = m.attackTeam.curBatter.playerID;
+			Pitch(match, m);
+			match.Expect(ax(PROTOCOL_TYPE_AX.E_MATCH_THROWEND));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));
+			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.TurnEnd, 30f));
+
+			PlayerLoop.minFrameMilliseconds = 20;
+			Pitch(match, m);
+			Assert.NotEqual(batter, m.attackTeam.curBatter.playerID);
+			Assert.Equal(m.attackTeam.curBatter.playerID, m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_BATTER).playerID);
+		});
+	}
 }

@@ -164,6 +164,8 @@ namespace Match
 
         // 이번 플레이의 끝을 서버에 알렸다, 다음 투구의 PitchAndSteal 을 지났다
         bool playEndSent, pitchReset;
+        // 끝난 타석의 공격 팀 : 다음 타자를 세우기 (OnTurnEnd) 전이다
+        Team endedTeam;
 
         protected override void OnEnter(StateType state)
         {
@@ -184,16 +186,30 @@ namespace Match
                         matchProtocol.OnSend_N_MATCH_PREPARE2THROW_BATTER_COMPLETE();
                     }
                     // 앞선 상대 기기의 투구가 타석, 이닝 이동 중에 (PitchAndSteal 전에) 왔다 : 타석을 열고 투구마다의 초기화를 여기서 한다.
+                    // 지난 타석의 끝 (Score, TurnEnd) 에 왔으면 먼저 그 공격 팀의 타순을 넘기고 다음 타자를 세운다 (주자와 공수 교대는 투구 앞의 E_MATCH_RUNNER_INFO).
                     else if (!pitchReset)
                     {
+                        if (endedTeam != null)
+                        {
+                            gameInfo.ResetCount();
+                            endedTeam.NextBatter();
+                            NewBatter();
+                        }
                         OnEnterAtBat();
                         base.OnEnter(StateType.PitchAndSteal);
                     }
                     pitchReset = false;
+                    endedTeam = null;
                     return;
 
                 case StateType.PitchAndSteal:
                     pitchReset = true;
+                    break;
+
+                case StateType.Score:
+                case StateType.TurnEnd:
+                    if (endedTeam == null)
+                        endedTeam = gameMgr.attackTeam;
                     break;
 
                 case StateType.ThrowStart:
@@ -215,6 +231,13 @@ namespace Match
             }
         }
 
+        protected override void OnExit(StateType state)
+        {
+            // 다음 타자를 세웠다 (OnTurnEnd) : 투구나 늦게 죽은 홈런 공 (BallDead) 이 끊은 것이 아니다
+            if (state == StateType.TurnEnd && gameMgr.GetNextGameState() != StateType.ThrowWait && gameMgr.GetNextGameState() != StateType.HomeRun)
+                endedTeam = null;
+        }
+
         protected override void OnUpdate(StateType state)
         {
             switch (state)
@@ -233,6 +256,9 @@ namespace Match
                         return;
                     break;
                 case StateType.HomeRun:
+                    // 서버가 타석을 끝낸 (Score, TurnEnd) 뒤에 공이 죽어 (BallDead) 온 홈런 : 다시 Score, TurnEnd 로
+                    if (endedTeam != null)
+                        break;
                     if (stateTime > STAGE_TIME)
                         OnPlayEnd(true);
                     return;

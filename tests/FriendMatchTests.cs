@@ -301,6 +301,26 @@ public class FriendMatchTests : OnlineTest
 		finally { GameSetting.UpdateSetting(SettingType.PlayOptionAutoRunning, false); }
 	}
 
+	// This client's batter hits a home run. The host's fielders are the host's: this client plays it out till the
+	// ball is dead (HomeRun) before it ends its play, and the host's device's end of the at-bat, which comes at once
+	// (this client's frames take their time now), brings the server's score and the next batter.
+	[Fact]
+	public void AHomeRunIsPlayedOutBeforeThePlaysEndAndTheScoreBringsTheNextBatter()
+	{
+		PlayTheHostsMatch((match, m) =>
+		{
+			int batter = m.attackTeam.curBatter.playerID;
+			HitThePitch(match, m, 28f, 0f, 404.3f);
+			Assert.True(PlayerLoop.RunUntil(() => m.gameInfo.matchStatus == Match.MatchStatus.TurnEnd, 60f));
+			PlayerLoop.minFrameMilliseconds = 20;
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_SITUATION), new GameServer.BodyWriter().Byte(1).Int(batter).Byte(1).Byte(0).Byte((int)Match.GameSituationType.HR).Int(0).Byte(0));
+			match.Send(ax(PROTOCOL_TYPE_AX.N_MATCH_STATUS), new GameServer.BodyWriter().Byte((int)Match.MatchStatus.TurnEnd));
+			Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() == Match.StateType.BatterAdmission, 30f));
+			Assert.Equal(1, m.gameInfo.awayScore);
+			Assert.NotEqual(batter, m.attackTeam.curBatter.playerID);
+		});
+	}
+
 	// This client's batter hits into the field; the host's device counts him on second (its base reach, its
 	// batter's result) and ends the at-bat. A step ahead, it pitches to the next batter while this client still
 	// shows his admission: the pitch starts here past the pitch's wait (PitchAndSteal), clean (no swing of the

@@ -233,8 +233,8 @@ namespace Match
 
         protected override void OnExit(StateType state)
         {
-            // 다음 타자를 세웠다 (OnTurnEnd) : 투구나 늦게 죽은 홈런 공 (BallDead) 이 끊은 것이 아니다
-            if (state == StateType.TurnEnd && gameMgr.GetNextGameState() != StateType.ThrowWait && gameMgr.GetNextGameState() != StateType.HomeRun)
+            // 다음 타자를 세웠다 (OnTurnEnd) : 투구가 끊은 것이 아니다
+            if (state == StateType.TurnEnd && gameMgr.GetNextGameState() != StateType.ThrowWait)
                 endedTeam = null;
         }
 
@@ -256,9 +256,6 @@ namespace Match
                         return;
                     break;
                 case StateType.HomeRun:
-                    // 서버가 타석을 끝낸 (Score, TurnEnd) 뒤에 공이 죽어 (BallDead) 온 홈런 : 다시 Score, TurnEnd 로
-                    if (endedTeam != null)
-                        break;
                     if (stateTime > STAGE_TIME)
                         OnPlayEnd(true);
                     return;
@@ -509,8 +506,9 @@ namespace Match
 
                 case StateType.Control:
                     // 주자가 모두 멈추고 공이 투수에게 돌아가면 (또는 세 번째 아웃, 파울) 플레이 끝.
-                    // 인정 2루타는 공이 죽어 (BallDead) 두 베이스가 주어진 뒤, 주자가 안전 진루를 마치면 끝.
-                    if (gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.turnResult == TurnResult.GroundRuleDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
+                    // 인정 2루타는 공이 죽어 (BallDead) 두 베이스가 주어진 뒤, 주자가 안전 진루를 마치면 끝. 홈런은 공이 죽으면 (BallDead) HomeRun 으로 간다 :
+                    // 상대 기기가 수비하는 타자 쪽 기기의 IsEnableTurnEnd 는 주자만 본다.
+                    if (gameInfo.hitResult != HitResult.Homerun && gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.turnResult == TurnResult.GroundRuleDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
                     // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 (직접 베이스로 뛰어 태그하러 간 외야수처럼)
                     // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다. 잡는 동작 중에는 아니다 : 그 딜레이 클립이 송구 시작

@@ -46,7 +46,7 @@ public enum E_DEF_CATCH_TYPE_NEW
     FLY1,
     FLY2,
     JUMP,
-    FENSE_JUMP1,
+    FENSE_JUMP1 = 1301,     // DefenseAI's fence jump (eDR_FENCE_JUMP_CATCH) sets 1301 / 1302 as its catch type
     FENSE_JUMP2,
-    HAND,
+    HAND = 45,
 }

@@ -323,6 +323,25 @@ public class MatchPlayTests : OnlineTest
 		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
 	}
 
+	// A high fly to center coming down over the fence at a height the center fielder can reach (the play
+	// module's forced hit, each pitch until his jump at the fence is to catch it; missed, it is a home run):
+	// he jumps at the fence, catches it for the batter's out and the play ends.
+	[Fact]
+	public void AFlyAtTheFenceIsCaughtByTheCenterFieldersJumpAndThePlayEnds()
+	{
+		StartSeasonMatch();
+		Match.GameManager m = Match.Instance.gameMgr;
+		AnimTests.ForceHit(m, 40f, 5f, 364f);
+		int exceptions = PlayerLoop.exceptionCount;
+		Assert.True(PlayerLoop.RunUntil(() => !Pitch(m) && m.GetGameState() == Match.StateType.Control
+			&& m.defenseAIMgr.GetDefensePlayer(E_PLAYER_POSITION.ePP_CF).CurAction == DEFENSE_ACTION.eDR_FENCE_JUMP_CATCH, 600f), State());
+		Assert.True(PlayerLoop.RunUntil(() => m.GetGameState() != Match.StateType.Control, 40f), State());
+		Assert.Equal(E_PLAYER_POSITION.ePP_CF, m.defenseAIMgr.CatchPlayerPosition);
+		Assert.Equal(Match.HitResult.FlyOut, m.gameInfo.hitResult);
+		Assert.Equal(1, m.gameInfo.outCount);
+		Assert.True(exceptions == PlayerLoop.exceptionCount, PlayerLoop.lastException?.ToString());
+	}
+
 	// In a played match (its catches real-time, by the fielders' catch motions) a runner on first and the AI
 	// batter's drive into the left-center gap: the left fielder throws to the shortstop, the relay man, whose
 	// catch ends (the base catch motion hands him on to his wait with the ball) and, the runner heading home,

@@ -1216,10 +1216,13 @@ namespace Match
             gameInfo.isHitByPitch = gameInfo.hitResult == HitResult.HitByPitch;
             gameInfo.isHit = gameInfo.IsHit(gameInfo.swingType) && gameInfo.isHitByPitch == false;
 
-            // The defense AI is stopped and its clock reset before the received actions are
-            // applied, so no local decision runs over them.
-            gameMgr.defenseAIMgr.Play = false;
+            // The defense AI and its fielders are stopped (they start at the hit, as on the
+            // swinging device) and its clock reset before the received actions are applied, so no
+            // local decision runs over them; no catch is made yet (a return throw of the last play
+            // may have been caught after the pitch's reset).
+            gameMgr.defenseAIMgr.SetPlay(false);
             gameMgr.defenseAIMgr.CurTime = 0.0f;
+            gameMgr.defenseAIMgr.BallCatchDone = false;
             if (gameInfo.isHit)
             {
                 gameMgr.ballMgr.MakeHitBall(gameInfo.hitPos, gameInfo.LHValue, gameInfo.LRValue, gameInfo.hitForce, gameInfo.hitSlice, gameInfo.sliceAngle, gameInfo.slicePoint);

@@ -370,4 +370,19 @@ public class FriendMatchTests : OnlineTest
 			Assert.Equal(m.attackTeam.curBatter.playerID, m.playerMgr.GetPlayer(E_PLAYER_POSITION.ePP_BATTER).playerID);
 		});
 	}
+
+	// This client's batter lifts a foul fly that a fielder catches. The host's fielders are the host's, and its
+	// device ends the at-bat on its catch: this client waits for its own catch too and ends its play with the out
+	// counted, so that both devices change halves on the same out.
+	[Fact]
+	public void AFoulFlyIsPlayedOutTillItIsCaughtAndItsOutCounted()
+	{
+		PlayTheHostsMatch((match, m) =>
+		{
+			HitThePitch(match, m, 60f, -48f, 250f);
+			Assert.True(PlayerLoop.RunUntil(() => m.gameInfo.matchStatus == Match.MatchStatus.TurnEnd || m.gameInfo.matchStatus == Match.MatchStatus.InPlayEnd, 60f));
+			Assert.Equal(Match.MatchStatus.TurnEnd, m.gameInfo.matchStatus);
+			Assert.Equal(1, m.gameInfo.outCount);
+		});
+	}
 }

@@ -507,8 +507,9 @@ namespace Match
                 case StateType.Control:
                     // 주자가 모두 멈추고 공이 투수에게 돌아가면 (또는 세 번째 아웃, 파울) 플레이 끝.
                     // 인정 2루타는 공이 죽어 (BallDead) 두 베이스가 주어진 뒤, 주자가 안전 진루를 마치면 끝. 홈런은 공이 죽으면 (BallDead) HomeRun 으로 간다 :
-                    // 상대 기기가 수비하는 타자 쪽 기기의 IsEnableTurnEnd 는 주자만 본다.
-                    if (gameInfo.hitResult != HitResult.Homerun && gameMgr.playerMgr.IsEnableTurnEnd() || (gameInfo.turnResult == TurnResult.GroundRuleDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
+                    // 상대 기기가 수비하는 타자 쪽 기기의 IsEnableTurnEnd 는 주자만 본다 : 야수가 잡을 파울 플라이는 공이 잡힐 (아웃을 셀) 때까지 기다린다.
+                    if (gameInfo.hitResult != HitResult.Homerun && gameMgr.playerMgr.IsEnableTurnEnd() && !(gameInfo.isFoul && gameInfo.hitResult == HitResult.FlyOut && gameMgr.ballMgr.ballType == BallType.HitBall)
+                        || (gameInfo.turnResult == TurnResult.GroundRuleDouble && gameMgr.playerMgr.runnerMgr.IsEnableTurnEnd()))
                         gameMgr.SetGameState(StateType.ControlEnd);
                     // 주자가 모두 멈췄는데 공을 잡은 야수가 던질 곳 없이 들고 있으면 (직접 베이스로 뛰어 태그하러 간 외야수처럼)
                     // 송구를 다시 정한다 : 외야수는 공을 투수에게 돌려준다. 잡는 동작 중에는 아니다 : 그 딜레이 클립이 송구 시작

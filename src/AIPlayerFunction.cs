@@ -541,7 +541,7 @@ public class AIPlayerFunction{
 			else
 			{
 				desPos.x = Random.Range (fStart_X, fEnd_X);
-				desPos.y = Random.Range (fStart_Y, fEnd_Y - fControlWidth);
+				desPos.y = Random.Range (fEnd_Y, fEnd_Y - fControlWidth);
 			}
 
 			break;

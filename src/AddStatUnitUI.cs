@@ -37,7 +37,7 @@ public class AddStatUnitUI : UIBase
         // The player stats run first because they assign each StatAdd row's stat type, which
         // SetStatAdd then reads.
         SetPlayerStat(setInfo.selPlayer);
-        // Assumes a selected player; with none, Clone is called on null.
+        // With no selected player, the preview rows are hidden.
         SetStatAdd(setInfo); // 임시 복제 선수 생성
     }
 
@@ -117,6 +117,7 @@ public class AddStatUnitUI : UIBase
     /// 장비시스템에 불가능 한 변경을 야기 하지 않는다.</summary>
     private void SetStatAdd(PlayerEquipManage.SetInfo setInfo)
     {
+        if (setInfo.selPlayer == null) { ResetAddStat(); return; }
         PlayerBase clonePlayer = setInfo.selPlayer.Clone();
         if (setInfo.isEQData)
         {

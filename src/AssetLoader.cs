@@ -102,7 +102,17 @@ public class AssetLoader : UnmanagedObject
 
     public static T LoadAsset<T>(string bundlePath, string assetName) where T : UnityEngine.Object
     {
-        // Always loads through Resources, whatever the patch mode.
+        // Patch mode reads from downloaded bundles; otherwise, or when the bundle fails to load,
+        // the asset is loaded through Resources.
+        if (Config.isPatchMode == true)
+        {
+            UnityEngine.AssetBundle bundle = LoadAssetBundle(bundlePath);
+            if (bundle != null)
+            {
+                return bundle.LoadAsset<T>(assetName);
+            }
+        }
+
         return Resources.Load<T>(GetAssetPath(bundlePath, assetName));
     }
 
@@ -203,8 +213,8 @@ public class AssetLoader : UnmanagedObject
             assetName = assetName.Remove(assetName.Length - 1);
         }
 
-        // Path.Combine uses the platform separator, so on some platforms the key can contain '\'.
-        return Path.Combine(bundlePath, assetName);
+        // Resources keys always use '/' as the separator.
+        return bundlePath + "/" + assetName;
     }
 
     public static string GetAbsoluteBundlePath(string bundlePath)

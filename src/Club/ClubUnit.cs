@@ -345,6 +345,7 @@ namespace Club
                 if (lstBuff[i].data.uID == uID)
                 {
                     lstBuff.Remove(lstBuff[i]);
+                    i--;
                 }
             }
         }

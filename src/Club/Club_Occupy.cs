@@ -747,8 +747,8 @@ namespace Club
         }
 
         /// <summary>
-        /// Checks fields 1..parties.Count in turn and returns from the first team found, even when
-        /// the user is not in it. Teams for later fields are never searched.
+        /// Checks fields 1..parties.Count in turn and returns the local user from the first team
+        /// that contains it.
         /// </summary>
         OccupyUser Find()
         {
@@ -759,7 +759,8 @@ namespace Club
                     OccupyParty party    = myClub.At_Party( i + 1 );
                     if (null != party)
                     {
-                        return party.At( UserBase.Inst.nUserKey );
+                        OccupyUser user = party.At( UserBase.Inst.nUserKey );
+                        if (null != user) { return user; }
                     }
                 }
             }

@@ -52,7 +52,7 @@ namespace Club
             
             if( field.newMatchTimer.isExpire )
             {
-                for( int i = 0; i < party.users.Count; i ++ ) res = party.users[i].isMaxGame;
+                for( int i = 0; i < party.users.Count; i ++ ) res |= party.users[i].isMaxGame;
             }
 
             return res;

@@ -181,7 +181,12 @@ namespace Club
                     }
                 }
 
-                if( !isFind ) lstUsers.Remove( lstUsers[i] );
+                if( !isFind )
+                {
+                    if (dicCount.ContainsKey(lstUsers[i].authLevel))
+                        dicCount[lstUsers[i].authLevel]--;
+                    lstUsers.Remove( lstUsers[i] );
+                }
 			}
 		}
 

@@ -36,10 +36,11 @@ public class ClubOccupyBatterInfoUI : VersusHistoryRecordGroupUI, IState
 	{
 		SetTitle(912102);
 
-		// With no data, the header tags are still built but the list is left untouched. records
-		// keeps whatever was assigned by the previous Apply.
+		// With no data, the header tags are still built and records becomes an empty list, so no
+		// rows from the previous Apply remain.
 		if (teamRecord == null || teamRecord.batterRecords == null)
 		{
+			records = new List<BatterRecord>();
 			RefreshRecordTitle();
 			return;
 		}

@@ -51,8 +51,6 @@ public class CollectionDetailCardItem : UIBase
 
 		// References are dropped so a later Init reloads the card prefab.
 		item_DualCard	  = null;
-		label_Price 	  = null;
-		button_BandButton = null;
 	}
 
 	public void Apply(PlayerBase playerBase, bool bHaveCard)

@@ -39,7 +39,7 @@ public partial class DefenseAI : PlayerAI // for Defense
 				// Aims 3 units past the catch point along the line from the origin, so the backup
 				// stands behind the catcher rather than on the ball.
 				m_TargetPos = Utility.ExtendVector(Vector3.zero, m_Manager.BallCatchTargetPosition, 3f);
-				float dist = Calc_ReachDist_WithAccelerate(ReachTime);
+				float dist = Calc_ReachDist_WithAccelerate(ReachTime - StartTime);
 				// Shortens or lengthens the path to the distance reachable in ReachTime; the
 				// fielder stops wherever that distance ends, not at the extended point.
 				m_TargetPos = Utility.SetVectorDist(m_vOrigPos, m_TargetPos, dist);
@@ -678,8 +678,8 @@ public partial class DefenseAI : PlayerAI // for Defense
 						m_TargetPos = Utility.SetVectorDist(Vector3.zero, posDir,
 							Vector3.Distance(Vector3.zero, posDir) / 3f);
 						float dir = Calc_ReachTime_WithAccelerate(Vector3.Distance(m_vOrigPos, m_TargetPos));
-						if (dir > ReachTime) {
-							float reachDist = Calc_ReachDist_WithAccelerate(ReachTime - StartTime);
+						if (dir - StartTime > ReachTime) {
+							float reachDist = Calc_ReachDist_WithAccelerate(ReachTime);
 							m_TargetPos = m_vOrigPos + Vector3.Normalize(m_TargetPos - m_vOrigPos) * reachDist;
 						}
 						ReachTime = Calc_ReachTime_WithAccelerate(Vector3.Distance(m_vOrigPos, m_TargetPos));

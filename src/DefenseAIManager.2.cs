@@ -960,7 +960,7 @@ public partial class DefenseAIManager
             {
                 if (player != tmpCatchPlayerPos)
                 {
-                    float newCatchTime = CheckBackupTime(Ball, player, 0f, GetDefensePlayer(player).Position);
+                    float newCatchTime = CheckBackupTime(Ball, player, fErrorTime, GetDefensePlayer(player).Position);
 
                     if (newCatchTime < CatchTargetTime)
                     {

@@ -166,7 +166,7 @@ public partial class DefenseAIManager
                 return true;
             }
         }
-        else if (fReachTime + fToBase + DefenseConst_No_TBL.Default_Tag_Timing < RunTime) // Tag 모션 재생시간 안의 여유 시간 체크
+        else if (fReachTime + DefenseConst_No_TBL.Default_Tag_Timing < RunTime) // Tag 모션 재생시간 안의 여유 시간 체크
         {
             return true;
         }

@@ -441,7 +441,7 @@ public partial class DefenseAIManager
                     Setup_Defender_RunTo_Base( CatchPlayerPosition, throwPlayer.Position, target, BaseReachTargetTime, arriveDelayTime, RecieveRole, !checkBackup );
 
                     if (gameMgr.isNetworkGame)
-                        Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_RUN_TO_BASE( CatchPlayerPosition, throwPlayer.Position, target, BaseReachTargetTime, arriveDelayTime, RecieveRole, false );
+                        Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_RUN_TO_BASE( CatchPlayerPosition, throwPlayer.Position, target, BaseReachTargetTime, arriveDelayTime, RecieveRole, !checkBackup );
                 }
                 else
                 {
@@ -641,7 +641,7 @@ public partial class DefenseAIManager
                         {
                             // Description : 이동하며 송구하기
                             PlayerAIAttack aheadRunnerBase = GetBaseAheadRunner(target);
-                            bool bOk = CalculateMoveThrow(CatchPlayerPosition, RecieveRole, targetPosition, throwStartTime, aheadRunnerBase, out Vector3 vLandingPos, out float fLandingTime, out float fResultAngle, out float fResultPower);
+                            bool bOk = CalculateMoveThrow(CatchPlayerPosition, RecieveRole, targetPosition, throwStartTime, aheadRunnerBase, out Vector3 vLandingPos, out float fLandingTime, out float fResultPower, out float fResultAngle);
 
                             if (bOk)
                             {
@@ -651,11 +651,11 @@ public partial class DefenseAIManager
                                 if (aheadRunnerBase != null && !aheadRunnerBase.isBaseCatchOutState)
                                     catchType = MOVE_CATCH_TYPE.Tag;
 
-                                Setup_Defender_Throw(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, fLandingTime, fResultPower, fResultAngle, 
+                                Setup_Defender_Throw(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, fLandingTime, fResultAngle, fResultPower, 
                                     catchType, bMirroring, THROW_ERROR_TYPE.none);
 
                                 if (gameMgr.isNetworkGame)
-                                    Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_THROW(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, throwAngle, throwPower, (byte)catchType, 0, fLandingTime, bMirroring);
+                                    Match.Instance.matchProtocol.OnSend_N_MATCH_DEFENDER_THROW(CatchPlayerPosition, ThrowTargetPlayer, target, vLandingPos, throwStartTime - CurTime, fResultAngle, fResultPower, (byte)catchType, 0, fLandingTime, bMirroring);
 
                                 return;
                             }

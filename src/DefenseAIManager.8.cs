@@ -51,8 +51,8 @@ public partial class DefenseAIManager
         }
 
         // The bounce list holds two entries per bounce item (first and second catchable window).
-        // Starting at 1 skips the first window of the first usable bounce.
-        for (int i = 1; i < listBall.Count; ++i)
+        // Every window is checked, starting with the first window of the first usable bounce.
+        for (int i = 0; i < listBall.Count; ++i)
         {
             if (listBall[i] == null)
                 continue;
@@ -71,8 +71,8 @@ public partial class DefenseAIManager
 
             for (int loop = 0; loop < 10; ++loop)
             {
-                // With i starting at 1 this condition never holds; the first segment point of
-                // every window is checked.
+                // The first segment point of the first window is skipped; every other window
+                // checks its first point.
                 if (i == 0 && loop == 0)
                 {
                     continue;

@@ -373,7 +373,8 @@ public partial class DefenseAIManager
         {
             // This starts at 1, so the pitcher's object stays active in home run modes.
             for (int i = 1; i < (this.m_DefensePlayerList).Length; ++i)
-                this.m_DefensePlayerList[i].m_Player.playerObject.SetActive(false);
+                if (this.m_DefensePlayerList[i] != null)
+                    this.m_DefensePlayerList[i].m_Player.playerObject.SetActive(false);
         }
 
         for (int i = 0; i < (int)this.m_DefensePlayerList.Length; i++)
@@ -810,11 +811,12 @@ public partial class DefenseAIManager
         // throw is in the air. This loop reads all nine slots.
         for (int i = 0; i < this.m_DefensePlayerList.Length; i++)
         {
-            if (i + (int)E_PLAYER_POSITION.ePP_P != (int)m_CatchPlayer_ForJudge)
+            if (i + (int)E_PLAYER_POSITION.ePP_P != (int)m_CatchPlayer_ForJudge && m_DefensePlayerList[i] != null)
                 m_DefensePlayerList[i].Event_BallThrow();
         }
 
-        playerMgr.SetJudgementWait((int)GetDefensePlayer(this.ThrowTargetPlayer).ActionBase);
+        if (GetDefensePlayer(this.ThrowTargetPlayer) != null)
+            playerMgr.SetJudgementWait((int)GetDefensePlayer(this.ThrowTargetPlayer).ActionBase);
 
         this.gameMgr.commentaryMgr.PlayCommentary(CommentatorSoundType.DefenderThrow, 0);
 

@@ -12,8 +12,8 @@ public class DefenseMotionController : MonoBehaviour
 
 	public void Reset()
 	{
-		// Stopping by name only reaches coroutines started with that same string name.
-		StopCoroutine("MotionTriggerFuncs");
+		// Stops every pending delayed motion trigger started on this component.
+		StopAllCoroutines();
 	}
 
 	/// <summary>

@@ -25,7 +25,7 @@ public class DefenseMoveAccel : DefenseMove
 		m_StartPos.y = 0f;
 		m_EndPos.y = 0f;
 		m_AccelEndTime = StartTime + AccelTime;
-		if (m_AccelEndTime <= 0f)
+		if (AccelTime <= 0f)
 		{
 			m_AccelEndPos = m_StartPos;
 		}

@@ -23,7 +23,7 @@ public class DefenseMoveController : MonoBehaviour
 	public void Reset()
 	{
 		CurMove = null;
-		StopCoroutine("MoveFunction");
+		StopAllCoroutines();
 		base.enabled = false;
 		// Blocks any move whose start delay is still pending from starting after this reset.
 		bHardReset = true;

@@ -151,6 +151,7 @@ public class EquipCombineMainUI : UIBase
     public override void Clear()
     {
         Reset();
+        isEffectPlay = false;
 
         if (null != endAniCheck)
         {
@@ -186,6 +187,8 @@ public class EquipCombineMainUI : UIBase
 
     public void OnEndCombinePlay()
     {
+        isEffectPlay = false;
+
         if (null != equipData)
         {
             int ItemID = equipData.itemID;
@@ -216,7 +219,7 @@ public class EquipCombineMainUI : UIBase
         // is dropped.
         for (int EquipIndex = 0; EquipIndex < ui_EquipItems.Length; ++EquipIndex)
         {
-            if (false == ui_EquipItems[EquipIndex].isSelected)
+            if (true == ui_EquipItems[EquipIndex].isSelected)
             {
                 SetEquipItem(EquipIndex, itemID);
                 return;

@@ -68,13 +68,12 @@ public class EquipSelectEquipInfosWrapItemsUI : UIBase
         int iCount          = ( null != lstData ) ? lstData.Count : 0;
         // Shows at most one item per slot; extra data is dropped and slots without data stay
         // hidden after Reset.
-        int iMin            = Mathf.Min( iCount, slotCount );
+        int iMin            = Mathf.Min( iCount, Mathf.Min( slotCount, ( null != itemEquipInfos ) ? itemEquipInfos.Count : 0 ) );
         if ( 0 < iMin )
         {
             for ( int i = 0; i < iMin; i++ )
             {                
-                // This indexes itemEquipInfos by slot, which assumes Init created an item for
-                // every root.
+                // This indexes itemEquipInfos by slot, limited to the items Init created.
                 itemEquipInfos[i].SetActive(true);
                 itemEquipInfos[i].Apply(lstData[i]);
             }

@@ -86,9 +86,9 @@ public class EventPopupUI : UIBase
     {
         ClearEventPopup();
 
-        // Only a null list shows the empty message; an empty non-null list takes the else branch
-        // and shows the center panel with no items and nothing selected.
-        if (eventPopupList.events == null)
+        // A null or empty list shows the empty message; otherwise the center panel is shown
+        // with the first item selected.
+        if (eventPopupList.events == null || eventPopupList.events.Count == 0)
         {
             OnDataNone();
         }

@@ -31,7 +31,7 @@ public class GameHRModeBuffItem : UIBase
 		{
 			effectAniCheck.onEvent.Clear();
 			// Clear before adding so that repeated Init calls do not stack duplicate handlers.
-			effectAniCheck.AddEvent(this, "EnfEffect");
+			effectAniCheck.AddEvent(this, "EndEffect");
 		}
 	}
 	public override void Clear()

@@ -44,6 +44,7 @@ public class GameSimulLineupUI : UIBase, Match.IGameStateUI
 		public void Apply(Player batter) {
 			if(item_lineup != null) {
 				item_lineup.Apply(batter, batter.sBatterRec, true);
+				item_lineup.SetSelected(false);
 			}
 			
 			// Apply snaps the row back to its unselected position and stops the tween, so a later

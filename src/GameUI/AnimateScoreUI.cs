@@ -43,7 +43,7 @@ namespace GameUI
                 item_Score[i].Start(list[i]);
                 // Slot 0 always shows, so a score of 0 still displays "0"; higher slots show only
                 // when they hold a digit.
-                item_Score[i].SetActive((i == 0) || (list[i] > 0));
+                item_Score[i].SetActive((i == 0) || (list[i] >= 0));
             }
             Reposition();
         }
@@ -58,7 +58,7 @@ namespace GameUI
             int[] list = SeperateScore(score);
             
             for (int i = 0; i < item_Score.Length; ++i) {
-                item_Score[i].SetActive((i == 0) || (list[i] > 0));
+                item_Score[i].SetActive((i == 0) || (list[i] >= 0));
                 item_Score[i].Apply(list[i]);
 
                 // isChanged compares whole scores, so every active slot animates when the score

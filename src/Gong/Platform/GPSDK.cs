@@ -449,9 +449,9 @@ public class GPSDK : MonoBehaviour
 		if( keyFacebookID.Length > 0 ) user.facebookID = keyFacebookID;
 		if( keyGooglePlusID.Length > 0 ) user.googlePlusID = keyGooglePlusID;
 		if( keyGooglePlayID.Length > 0 ) user.googlePlayID = keyGooglePlayID;
-		// Any non-empty isLinked value sets true, including the text "false" or "0". Only a
+		// A non-empty isLinked value sets true unless it is "false" (any case) or "0". A
 		// missing or empty value gives false.
-		if( keyIsLinked.Length > 0 ) user.isLinked = true;
+		if( keyIsLinked.Length > 0 && keyIsLinked.ToLower() != "false" && keyIsLinked != "0" ) user.isLinked = true;
 		else user.isLinked = false;
 		
 		print("[GPSDK] user uid : " + user.uid);

@@ -133,11 +133,12 @@ public class InventoryGroupUI : UIBase
 		nullItemGroup.SetActive (false);
 		
 		int selectIdx = -1;
+		int firstIdx = -1;
 		for(int i = 0; i < dataList.Count; ++i)
 		{
 			ItemTBLData tblData = ItemTBL.GetData(dataList[i].nItemID);
-			// An item with no table row is skipped in the grid, but its index still counts, so
-			// dataList[0] or dataList[selectIdx] may still be an entry without a table row.
+			// An item with no table row is skipped in the grid, and only items shown in the grid
+			// can be selected below.
 			if(tblData == null)
 			{
 				Debug.LogError(string.Format("아이템이 없습니다.{0}",dataList[i].nItemID.ToString()));
@@ -146,6 +147,10 @@ public class InventoryGroupUI : UIBase
 			GameObject go = pool.AddChild(grid.gameObject);			
 			InventoryListItem item = go.GetComponent<InventoryListItem>();
 			item.Apply(dataList[i], OnSelect);
+			if(firstIdx == -1)
+			{
+				firstIdx = i;
+			}
 			
 			// The earlier selection is matched by reference, so it survives a refresh only when
 			// the caller passes the same ItemData objects again; otherwise the first item is
@@ -158,7 +163,10 @@ public class InventoryGroupUI : UIBase
 
 		if(selectIdx == -1)
 		{
-			OnSelect( dataList[0]);
+			if(firstIdx != -1)
+			{
+				OnSelect( dataList[firstIdx]);
+			}
 		}
 		else
 		{

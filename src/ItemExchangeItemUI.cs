@@ -66,19 +66,19 @@ public class ItemExchangeItemUI : UIDragScrollView
     /// </summary>
     private void SetItemInfo()
     {
-        // If the material has no table row this returns early and the reward side is not drawn
-        // either.
+        // If the material has no table row the material side is skipped and the reward side is
+        // still drawn.
         if (null != this.uiSrcItem)
         {
             ItemTBLData tblData = ItemTBL.GetData(this.data.MaterialUID[0]);
-            if (tblData == null)
-                return;
-
-            this.uiSrcItem.SetToolTip(null);
-            this.uiSrcItem.SetViewer(new ItemUnitUI.Viewer(false, true));
-            this.uiSrcItem.SetItemIconPrefab(new UIResc(AppResc.uiItemIcon64), false);
-            this.uiSrcItem.Apply(new ItemUnit(this.data.MaterialUID[0], this.data.MaterailCount[0]), false);
-            UIUtil.SetLabel(this.label_SrcItemName, tblData.itemName);
+            if (tblData != null)
+            {
+                this.uiSrcItem.SetToolTip(null);
+                this.uiSrcItem.SetViewer(new ItemUnitUI.Viewer(false, true));
+                this.uiSrcItem.SetItemIconPrefab(new UIResc(AppResc.uiItemIcon64), false);
+                this.uiSrcItem.Apply(new ItemUnit(this.data.MaterialUID[0], this.data.MaterailCount[0]), false);
+                UIUtil.SetLabel(this.label_SrcItemName, tblData.itemName);
+            }
         }
 
         if (null != this.uiDstItem)

@@ -226,6 +226,7 @@ public class Joystick
                         {
                             inputData.deltaPosition = Vector2.zero;
                             inputData.controllerDir = StickDirections.None;
+                            inputData.fingerID = touch.fingerId;
                         }
 
                         // The touch begin callback fires even when dragging is disabled; it then

@@ -223,9 +223,9 @@ public class Joystick_N
                     // single touch 사용 중이면, return
                     if (caches.isDragStart == true)
                     {
-                        // Returns rather than breaks, so touches after this one are also skipped
-                        // for the frame.
-                        return;
+                        // Breaks rather than returns, so touches after this one are still handled
+                        // this frame.
+                        break;
                     }
 
                     // check touch area

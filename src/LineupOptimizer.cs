@@ -367,8 +367,8 @@ public class LineupOptimizer
         List<PlayerBase> pitcherList = new List<PlayerBase>();
         foreach( PlayerBase baseData in baseList )
         {
-            // Unlike BatterOptimize, the unfiltered input list is what the passes below filter and
-            // remove from, so the caller's list loses every pitcher that gets placed.
+            // As in BatterOptimize, the passes below filter and remove from this copy, so the
+            // caller's list is not shrunk.
             if( baseData.IsPitcher() ) pitcherList.Add( baseData );
         }
         List<OptimizerData> orderList = new List<OptimizerData>();
@@ -388,7 +388,7 @@ public class LineupOptimizer
             else                inputPosition = PlayerPosition.CP;
 
             // 1차 main 포지션일 경우.
-            tempList = instance.FilterByPosition( baseList, inputPosition );
+            tempList = instance.FilterByPosition( pitcherList, inputPosition );
             tempList.Sort( CompareForPitcher );
             if( tempList.Count <= 0 ) continue;
 
@@ -400,11 +400,11 @@ public class LineupOptimizer
                     data = new OptimizerData( tempList[ k ], inputPosition, lineupIndex[ i ] );
                     instance.playerUniqueIds.Add( tempList[ k ].playerNO );
                     tempOrderDic.Add( lineupIndex[ i ], data );
-                    baseList.Remove( tempList[ k ] );
+                    pitcherList.Remove( tempList[ k ] );
                     break;
                 }
                 else
-                    baseList.Remove( tempList[ k ] );
+                    pitcherList.Remove( tempList[ k ] );
             }
         }
 
@@ -418,7 +418,7 @@ public class LineupOptimizer
             else if( i < 10 )   inputPosition = PlayerPosition.RP;
             else                inputPosition = PlayerPosition.CP;
 
-            tempList = instance.FilterByAvailablePosition( baseList, inputPosition );
+            tempList = instance.FilterByAvailablePosition( pitcherList, inputPosition );
             tempList.Sort( CompareForPitcher );
             if( tempList.Count <= 0 ) continue;
 
@@ -430,11 +430,11 @@ public class LineupOptimizer
                     data = new OptimizerData( tempList[ k ], inputPosition, lineupIndex[ i ] );
                     instance.playerUniqueIds.Add( tempList[ k ].playerNO );
                     tempOrderDic.Add( lineupIndex[ i ], data );
-                    baseList.Remove( tempList[ k ] );
+                    pitcherList.Remove( tempList[ k ] );
                     break;
                 }
                 else
-                    baseList.Remove( tempList[ k ] );
+                    pitcherList.Remove( tempList[ k ] );
             }
         }
         
@@ -445,22 +445,22 @@ public class LineupOptimizer
 
             PlayerPosition inputPosition = PlayerPosition.SP;
             if( i < 5 )         inputPosition = PlayerPosition.SP;
-            else if( i < 9 )   inputPosition = PlayerPosition.RP;
+            else if( i < 10 )   inputPosition = PlayerPosition.RP;
             else                inputPosition = PlayerPosition.CP;
 
-            baseList.Sort( CompareForPitcher );
-            while( baseList.Count > 0 )
+            pitcherList.Sort( CompareForPitcher );
+            while( pitcherList.Count > 0 )
             {
-                if( !instance.playerUniqueIds.Contains( baseList[ 0 ].playerNO ) )
+                if( !instance.playerUniqueIds.Contains( pitcherList[ 0 ].playerNO ) )
                 {
-                    data = new OptimizerData( baseList[ 0 ], inputPosition, lineupIndex[ i ] );
-                    instance.playerUniqueIds.Add( baseList[ 0 ].playerNO );
+                    data = new OptimizerData( pitcherList[ 0 ], inputPosition, lineupIndex[ i ] );
+                    instance.playerUniqueIds.Add( pitcherList[ 0 ].playerNO );
                     tempOrderDic.Add( lineupIndex[ i ], data );
-                    baseList.Remove( baseList[ 0 ] );
+                    pitcherList.Remove( pitcherList[ 0 ] );
                     break;
                 }
                 else
-                    baseList.Remove( baseList[ 0 ] );
+                    pitcherList.Remove( pitcherList[ 0 ] );
             }
         }
 

@@ -47,12 +47,13 @@ public class LineupViewCardItemUI : UIBase
 	{
 		// Clears the mark first so a cell with no player (uniqueID 0) never stays selected from an
 		// earlier use.
-		uiCard.SetSelected(false, Card.SelectType.Dest);
+		if(null != uiCard)
+			uiCard.SetSelected(false, Card.SelectType.Dest);
 
 		if(uniqueID <= 0)
 			return;
 		
-		// Assumes Apply has run; uiCard is dereferenced without a null check.
+		// uiCard is set here, since uniqueID is 0 until a card has been created.
 		uiCard.SetSelected(setInfo.selPlayers.Contains(uniqueID), Card.SelectType.Dest);
 	}
 

@@ -61,11 +61,10 @@ public class LoginStateCDNCheck : LoginState
             LoadServerConfig();
             LoadAppConfig();
 
-            ConfigrationSetting();
-    
-            // Runs even when a loader has already forced Error, so the resulting state depends on
-            // how the manager handles this second change.
-            ChangeState(LoginSceneSeq.Authentication);       //미리 스타트        
+            // Moves on only when the configs are set and no update is required; a loader failure
+            // has already switched to Error.
+            if (ConfigrationSetting() && appConfig != null)
+                ChangeState(LoginSceneSeq.Authentication);       //미리 스타트        
         }        
     }
 
@@ -80,10 +79,14 @@ public class LoginStateCDNCheck : LoginState
         yield return AsyncLoadJson(Garlania.Service.Patch.E_CONFIG_JSON.ServerConfigJson, Garlania.Service.Patch.URL.serverConfigURL);
         yield return AsyncLoadJson(Garlania.Service.Patch.E_CONFIG_JSON.AppConfigJson, Garlania.Service.Patch.URL.appConfigURL);
 
-        // On a false result the coroutine stops with no state change, leaving the player on the
-        // current message or the update prompt.
+        // A missing market or server config switches to Error; a required update stops here and
+        // leaves the player on the update prompt.
         if (ConfigrationSetting() == false)
+        {
+            if (marketConfig == null || serverConfig == null)
+                ChangeState(LoginSceneSeq.Error, true);
             yield break;
+        }
 
         if (loadComplete)
             ChangeState(LoginSceneSeq.Authentication);
@@ -223,13 +226,10 @@ public class LoginStateCDNCheck : LoginState
         //필수 업데이트 체크
         if (!string.IsNullOrEmpty(marketConfig.mustUpdate))
         {
-            // Versions are compared as their digits joined, e.g. 1.2.10 gives 1210 and 1.3.0 gives
-            // 130, so versions with different digit widths compare wrongly; int.Parse throws on
+            // Versions are compared component by component as numbers; int.Parse throws on
             // non-numeric text.
-            int curVersion = int.Parse(BuildConfig.VersionName.Replace(".", string.Empty));
-            int receiveMustVersion = int.Parse(marketConfig.mustUpdate.Replace(".", string.Empty));
             // Uses <=, so a build that matches the must-update version is blocked too.
-            if (curVersion <= receiveMustVersion)
+            if (CompareVersion(BuildConfig.VersionName, marketConfig.mustUpdate) <= 0)
             {
                 sceneUI.UpdateStateMsg(marketConfig.mustUpdateMessage);
 
@@ -245,6 +245,20 @@ public class LoginStateCDNCheck : LoginState
         Singleton<Net.NetworkManager>.Inst.UpdateAddress(SERVER_TYPE.GSERVER, serverConfig.serverAddress, ushort.Parse(serverConfig.serverPort));
 
         return true;
+    }
+
+    private static int CompareVersion(string a, string b)
+    {
+        string[] x = a.Split('.');
+        string[] y = b.Split('.');
+        for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+        {
+            int p = i < x.Length ? int.Parse(x[i]) : 0;
+            int q = i < y.Length ? int.Parse(y[i]) : 0;
+            if (p != q)
+                return p.CompareTo(q);
+        }
+        return 0;
     }
 
     #endregion

@@ -443,7 +443,8 @@ namespace Match
         {
             teamRecord = new TeamRecord(teamData.userID, teamData.teamID, (teamData.streakRecords != null) ? true : false); 
 
-            SetPlayerOrder(teamData);
+            if(SetPlayerOrder(teamData) == false)
+                return false;
 
             // Each of the 9 lineup slots walks its chain of players by order 1, 2, 3… until a gap;
             // a slot with a missing order number loses every later substitute.

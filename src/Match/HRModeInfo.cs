@@ -73,7 +73,7 @@ namespace Match
 			if (isBurning) {
 				// Dividing by timeScale counts burning time in real seconds, so slow motion does
 				// not stretch it; a timeScale of 0 would give an infinite or undefined step.
-				burningTime -= Time.deltaTime / Time.timeScale;
+				if (Time.timeScale > 0.0f) burningTime -= Time.deltaTime / Time.timeScale;
 				if (burningTime < 0.0f) {
 					isBurning = false;
 					tweenValue.Stop ();

@@ -20,18 +20,23 @@ namespace Match
 
         public MonoBehaviour gcLoad { get; private set; }
 
+        private Coroutine loadRoutine;
+
         public override bool Loading()
         {
-            gcLoad.StartCoroutine(LoadAsync());
+            loadRoutine = gcLoad.StartCoroutine(LoadAsync());
 
             return true;
         }
 
         public override void Break()
         {
-            // The coroutine passed here is a fresh one, not the running instance, so the running
-            // load may carry on.
-            gcLoad.StopCoroutine(LoadAsync());
+            // Stops the running load instance, if any.
+            if (loadRoutine != null)
+            {
+                gcLoad.StopCoroutine(loadRoutine);
+                loadRoutine = null;
+            }
 
             base.Break();
         }

@@ -20,6 +20,7 @@ namespace UnityEngine
 			return r is IEnumerator e ? Coroutines.Start(this, e, methodName) : null;
 		}
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.m_Routine == routine);
+		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_MethodName == methodName);
 		public void StopAllCoroutines() => Coroutines.StopAll(this);
 

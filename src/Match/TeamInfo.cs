@@ -96,11 +96,11 @@ namespace Match
         }
 
         /// <summary>
-        /// Unlike the lineup lookups, this does not skip null entries.
+        /// Like the lineup lookups, this skips null entries.
         /// </summary>
         public PlayerBase FindPlayer(int playerID) {
             for(int i = 0; i < players.Length; i++) {
-                if(players[i].playerID == playerID)
+                if(players[i] != null && players[i].playerID == playerID)
                     return players[i];
             }
             return null;

@@ -234,9 +234,11 @@ public class MatchGameMenuUI : UIBase, Match.IGameStateUI
 		switch( currModuleType )
 		{
 		case Match.PlayModuleType.SingleAI:
+		case Match.PlayModuleType.ClubOccupyAI:
 			return ButtonState.Simulation;
 		case Match.PlayModuleType.SingleView:
 		case Match.PlayModuleType.NetworkView:
+		case Match.PlayModuleType.ClubOccupyView:
 			return ButtonState.View;
 		default:
 			return ButtonState.Manual;

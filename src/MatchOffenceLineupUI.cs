@@ -76,6 +76,15 @@ public class MatchOffenceLineupUI : UIBase ,Match.IGameStateUI
 			                   this.team.pitcher.sPitcherRec, false);
 		}
 
+		if( item_lineupPlayers != null )
+		{
+			for( int i=0; i<item_lineupPlayers.Length; ++i )
+			{
+				if( item_lineupPlayers[i] != null ) item_lineupPlayers[i].SetSelected(false);
+			}
+		}
+		selectedIDx = 0;
+
 		NextSelect();
 	}
 
@@ -90,8 +99,8 @@ public class MatchOffenceLineupUI : UIBase ,Match.IGameStateUI
 		CancelInvoke("NextSelect");
 
 		if( item_lineupPlayers == null ) return;
-		// Stops once every slot has been shown; selectedIDx is never reset, so a later Apply does
-		// not restart the cycle.
+		// Stops once every slot has been shown; Apply resets selectedIDx, so a later Apply
+		// restarts the cycle.
 		if( item_lineupPlayers.Length <= selectedIDx ) return;
 
 		// Only the previous slot is deselected, since slots advance one at a time.

@@ -307,6 +307,7 @@ public class MatchResultGroupUI : UIBase
         groupMyTeamRec.Clear();
         groupVersusGrade.Clear();
         groupVersusEffGrade.Clear();
+        groupVersusPointGrade.Clear();
         groupClubOccupyResult.Clear();
 
         base.Clear();

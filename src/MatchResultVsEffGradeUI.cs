@@ -378,7 +378,7 @@ public class MatchResultVsEffGradeUI : UIBase
 		private void SetGapRank() {
 			bool bNotGap = ( prevRank == currRank );
 			if ( bNotGap )	UIUtil.SetLabel(label_GapRanking, string.Empty);
-			else			UIUtil.SetLabel(label_GapRanking, prevRank - currRank);
+			else			UIUtil.SetLabel(label_GapRanking, gapRank.ToString());
 		}
 
 		private void SetNoneDesc() {
@@ -492,7 +492,7 @@ public class MatchResultVsEffGradeUI : UIBase
 		public void Execute() {
 			currTime += Time.deltaTime / Time.timeScale;
 			if ( delayTime <= currTime )
-				SetActive(true);
+				OnNextStep();
 		}
 		public void Exit() {}
 		#endregion IState

@@ -418,12 +418,12 @@ public class MatchResultVsPointGradeUI : UIBase
 		{
 			// Both checks are inclusive, so reaching the threshold exactly already plays the
 			// promotion or demotion animation.
-			if (vsPointData.UpgradePoint <= currPoint)
+			if (vsPointData != null && vsPointData.UpgradePoint <= currPoint)
 			{
 				anim_Upgrade.enabled = true;
 				anim_Upgrade.Play();
 			}
-			if (currPoint <= vsPointData.DegradePoint)
+			if (vsPointData != null && currPoint <= vsPointData.DegradePoint)
 			{
 				anim_Degrade.enabled = true;
 				anim_Degrade.Play();

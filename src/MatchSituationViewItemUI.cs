@@ -359,7 +359,7 @@ public class MatchSituationViewItemUI : UIBase
             return;
         }
 
-        var item = lstSituationItem[wrapIndex];
+        var item = go.GetComponent<MatchSituationInfoUI>();
         var info = lstSituationData[-realIndex];
         if (null == item
             || null == info)

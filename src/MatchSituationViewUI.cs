@@ -118,10 +118,11 @@ public class MatchSituationViewUI : UIBase
 
         Reset();
 
-        // Reset has already run, so an empty situation clears the stored data, although the cells
-        // still show what they displayed before.
+        // Reset has already run, so an empty situation clears the stored data, and SetList hides
+        // the cells that displayed it before.
         if (situation.count < 1)
         {
+            SetList();
             return;
         }
 
@@ -336,10 +337,10 @@ public class MatchSituationViewUI : UIBase
         )
         {
             UIUtil.SetActive( goNoticeScrollTop, isActive );
-            // Turning the notice off hides only the top object before returning; the bottom one is
-            // left as it is.
+            // Turning the notice off hides both the top and the bottom object before returning.
             if( false == isActive )
             {
+                UIUtil.SetActive( goNoticeScrollBottom, isActive );
                 return;
             }
             TweenAlpha tweenAlpha = goNoticeScrollTop.GetComponent<TweenAlpha>();

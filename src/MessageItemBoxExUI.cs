@@ -192,15 +192,16 @@ public class MessageItemBoxExUI : UIBase {
 
 
 	/// <summary>
-	/// Here the callback runs before it is cleared, so a handler stored during the callback is
-	/// wiped afterwards.
+	/// Here the callback is cleared before it runs, so a handler stored during the callback is
+	/// kept.
 	/// </summary>
 	private void	OnMessage(MsgID msgID) {
 		SetActive(false);
 
 		if(null != this.onMessage) {
-			this.onMessage(msgID);
+			dgMsgInvoke handler = this.onMessage;
 			this.onMessage	= null;
+			handler(msgID);
 		}
 	}
 

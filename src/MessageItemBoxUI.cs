@@ -213,8 +213,9 @@ public class MessageItemBoxUI : UIBase {
 		SetActive(false);
 
 		if(null != this.onMessage) {
-			this.onMessage(msgID);
+			dgMsgInvoke handler = this.onMessage;
 			this.onMessage	= null;
+			handler(msgID);
 		}
 	}
 

@@ -248,6 +248,7 @@ namespace Net {
 				// scan. The scan does not stop early, so the last match in list wins.
 				if (cachedInfo == null || cachedInfo.uniqueID != uniqueID)
 				{
+					cachedInfo = null;
 					foreach (Match.xPlayerData info in list)
 					{
 						if (info.uniqueID == uniqueID) {

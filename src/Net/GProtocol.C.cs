@@ -231,6 +231,8 @@ namespace Net
 			BatterRecord myBatterRecord = null;
 			if (homerunRankers.GetMyRanker(seasonMgr.userTeamID, ref myRankerIndex, ref myBatterRecord) == false) {
 				Debug.LogError("!!!--ERROR--!!!"); Debug.Break();
+				Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_START);
+				WaitingUI.Active(false);
 				return new Result(0, 1002);
 			}
 
@@ -247,6 +249,8 @@ namespace Net
 				// myBatterRecord is reused to hold each AI ranker in turn.
 				if (homerunRankers.GetAIRanker(i, ref myBatterRecord) == false) {
 					Debug.LogError("!!!--ERROR--!!!"); Debug.Break();
+					Packet.Unlock(PROTOCOL_TYPE.R_SEASON_HRDERBY_START);
+					WaitingUI.Active(false);
 					return new Result(0, 1003);
 				}
 
@@ -337,7 +341,7 @@ namespace Net
 					{
 						// This lookup is keyed by uniqueID, whereas the loop above keys GetPlayer
 						// by ranker number.
-						Match.HRDerbyPlayer ranker = players.GetPlayer(uniqueID);
+						Match.HRDerbyPlayer ranker = players.FindPlayer(uniqueID);
 						if (ranker != null)
 						{
 							uniqueID2 = uniqueID;
@@ -528,7 +532,7 @@ namespace Net
 			if (userRound != null && userRound.isResult && userRound.isDraw)
 			{
 				// 재경기
-				writer.Serialize(0);
+				writer.Serialize((byte)0);
 			}
 			else
 			{ 

@@ -315,9 +315,9 @@ public class NetworkSocket
 			send.SendStream.Write(encryptData, 0, encryptData.Length);
 			break;
 		case PACKET_ENCRYPT_TYPE.pET_XOR:
-			// Uses SendCount + 1 because the count is only incremented below, so the key matches
+			// Uses the next sequence value because the count is only incremented below, so the key matches
 			// the sequence that goes out.
-			encryptData = m_Cipher.DecryptXOR(writedata, (byte)(SendCount + 1));
+			encryptData = m_Cipher.DecryptXOR(writedata, (byte)(SendCount < NetworkConstants.MAX_PACKET_SEQUENCE ? SendCount + 1 : 1));
 			send.SendStream.Write(encryptData, 0, encryptData.Length);
 			break;
 		default:

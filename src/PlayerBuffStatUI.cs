@@ -176,8 +176,7 @@ public class PlayerBuffStatUI : MonoBehaviour
         }
         else
         {
-            // In equipment mode SetBuffStat calls statUnit.Get without a null check, so a null
-            // statUnit here throws on the first row.
+            // In equipment mode a null statUnit shows zero adds on every row.
             transformtype type = (null != statUnit) ? transformtype.none : transformtype.buff;
             transform.localPosition = position[(int)type];
 
@@ -260,7 +259,7 @@ public class PlayerBuffStatUI : MonoBehaviour
         UIUtil.SetActive(stateColor[index], true);
         UIUtil.SetActive(itemValue[index], true);
 
-        int addStatValue = statUnit.Get(statType);
+        int addStatValue = (null != statUnit) ? statUnit.Get(statType) : 0;
 
         int playerStatVlaue = (null != player) ? player.GetStat(statType) : 0;
         int totalStatValue = Mathf.Min(addStatValue + playerStatVlaue, (int)Singleton<GameGlobal>.Inst.maxStatusLimit);

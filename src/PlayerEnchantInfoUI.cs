@@ -237,7 +237,7 @@ public class PlayerEnchantInfoUI : UIBase
 
 		// material.playerEnchant is used as a 1-based index into enchantPerValue, so a material at
 		// +1 reads slot 0; a material at +0 or below, or past the table's end, yields 0 chance.
-		if (material.playerEnchant - 1 < data.enchantPerValue.Length)
+		if (0 < material.playerEnchant && material.playerEnchant - 1 < data.enchantPerValue.Length)
 			return data.enchantPerValue[material.playerEnchant - 1];
 
 		return 0;

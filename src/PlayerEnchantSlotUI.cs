@@ -138,6 +138,8 @@ public class PlayerEnchantSlotUI : UIBase
             uiTarget.Apply(targetPB);
             (uiTarget.transform).localPosition = Vector3.zero;
             (uiTarget.transform).localScale = Vector3.one;
+            uiTarget.onClickUID = onClickTargetCard;
+            uiTarget.onPressEvent = OnDetail;
         }
     }
 
@@ -162,8 +164,8 @@ public class PlayerEnchantSlotUI : UIBase
             uiMaterial.Apply(materialPB);
             uiMaterial.transform.localPosition = Vector3.zero;
             uiMaterial.transform.localScale = Vector3.one;
-            // Handlers are set again on every refresh. The target card has no click handler set
-            // here.
+            // Handlers are set again on every refresh. The target card's handlers are set in
+            // Refresh_TargetCard.
             uiMaterial.onClickUID = onClickMaterialCard;
             uiMaterial.onPressEvent = OnDetail;
         }

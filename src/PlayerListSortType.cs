@@ -50,13 +50,13 @@ public class PlayerListSortType
         // hidden, so their leftover colour is never seen.
         if (bActive)
         {
-            uiName.color = CustomColor.Color_12;
-            uiArrowUp.color = CustomColor.Color_12;
-            uiArrowDown.color = CustomColor.Color_12;
+            if (uiName != null) uiName.color = CustomColor.Color_12;
+            if (uiArrowUp != null) uiArrowUp.color = CustomColor.Color_12;
+            if (uiArrowDown != null) uiArrowDown.color = CustomColor.Color_12;
         }
         else
         {
-            uiName.color = CustomColor.Basic_SubTitle;
+            if (uiName != null) uiName.color = CustomColor.Basic_SubTitle;
         }
     }
 

@@ -2374,8 +2374,8 @@ public class PlayerManager
         }
     }
     /// <summary>
-    /// Returns early when an effect that was never played is ended; the comment above gives the
-    /// reason. An early return on the batter also skips the pitcher.
+    /// Skips ending an effect that was never played; the comment above gives the reason. The
+    /// batter and the pitcher are checked separately.
     /// </summary>
     public void ActiveSetItemEffect(bool bActive, bool bPlay = false, bool bEnd = false)
     {
@@ -2383,15 +2383,13 @@ public class PlayerManager
         {
             // 셋아이템은 붙이지 않을 경우 끝날 때 파티클컨트롤러가 비활성화되어 문제가 될 수 있다.
             // 항상붙는 셋파츠의 경우 해당 체크 하지 않음.
-            if (attackTeam.curBatter.parts.alwaysActive == false && bEnd == true && attackTeam.curBatter.parts.playSetEffect == false)
+            if (!(attackTeam.curBatter.parts.alwaysActive == false && bEnd == true && attackTeam.curBatter.parts.playSetEffect == false))
             {
-                return;
-            }
-
-            attackTeam.curBatter.parts.playSetEffect = bActive;
-            if (bPlay == true)
-            {
-                attackTeam.curBatter.parts.ActiveSetItemEffectEnd(bEnd);
+                attackTeam.curBatter.parts.playSetEffect = bActive;
+                if (bPlay == true)
+                {
+                    attackTeam.curBatter.parts.ActiveSetItemEffectEnd(bEnd);
+                }
             }
         }
         if ( defenseTeam.pitcher != null && defenseTeam.pitcher.parts != null )

@@ -96,6 +96,8 @@ public class PlayerParts
             }
         }
 
+        ResetPants();
+
         // The bone table must be filled before LoadScaleData, which looks bones up by name.
         LoadBiped();
         ActivePlayerRoleParts(true);
@@ -163,9 +165,9 @@ public class PlayerParts
             if (!player.bTool)
                 Match.Instance.gameMgr.resourceCacheMgr.CheckEquipParts(player.playerBase, player.isPitcher, player.setEquipIDs, goodsUse, out hashAtkEquips, out hashDefEquips, out setList);
 
-            // The set-part list is built only once. Later calls keep the first registration,
-            // because nothing here clears equipSetPartsList.
-            if (equipSetPartsList.Count == 0 && setList.Count > 0)
+            // The set-part list is rebuilt on every call from the parts equipped now.
+            equipSetPartsList.Clear();
+            if (setList.Count > 0)
                 RegEquipSetPartsList();
         }
 

@@ -136,7 +136,7 @@ public class PlayerPriceManager : Singleton<PlayerPriceManager>
             }
         }
 
-        return 0 >= lstReq.Count ? true : false;
+        return (null == lstReq || 0 >= lstReq.Count) ? true : false;
     }
 
     public class PriceComparer : IEqualityComparer<PriceKey>

@@ -1032,11 +1032,13 @@ public class PlayerRecruitSceneProtocol : IProtocol
                     return;
                 }
 
-                // This runs even when no piece is found for the slot, so a null pPiecePlayerInfo
-                // reaches UpdateExchange; only a found entry with a different player returns
-                // early.
-                pPiecePlayerInfo.UpdateExchange();
-                this.playerPieceScene.RefreshByPlayerPiece(pPiecePlayerInfo);
+                // This runs only when a piece is found for the slot; a found entry with a different
+                // player has already returned early.
+                if (pPiecePlayerInfo != null)
+                {
+                    pPiecePlayerInfo.UpdateExchange();
+                    this.playerPieceScene.RefreshByPlayerPiece(pPiecePlayerInfo);
+                }
 
                 PlayerBase playerBase = PlayerFactory.BuildNewCard(info.playerUID, (int)info.btEnchant, 0, false);
                 if (playerBase != null)

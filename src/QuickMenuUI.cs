@@ -70,6 +70,7 @@ public class QuickMenuUI : UIBase
             uiTable.repositionNow = true;
         }
         lstItem.Clear();
+        isInit = false;
     }
 
     /// <summary>

@@ -515,14 +515,11 @@ public class ResourceCacheManager
 	}
 	
 	/// <summary>
-	/// Players are gathered before the uniform; a missing server uniform is replaced by the team
-	/// table's default, and that default is written back into teamInfo.
+	/// Players are gathered after the uniform id is resolved; a missing server uniform is replaced
+	/// by the team table's default, and that default is written back into teamInfo.
 	/// </summary>
 	public void PreLoadTeamResource(Match.Team team, bool bHome)	//팀 단위 사용 리소스 로드
 	{
-		PreLoadPlayerResource(team, true, bHome);
-		PreLoadPlayerResource(team, false, bHome);
-		
 		int uniformid = bHome ? team.teamInfo.homeUniformID : team.teamInfo.awayUniformID;
 		
 		TeamUniformData	uniform = TeamUniformTBL.GetData(uniformid);
@@ -539,7 +536,11 @@ public class ResourceCacheManager
 				team.teamInfo.awayUniformID = team_data.teamUniform[0];
 			}
 			uniform = TeamUniformTBL.GetData(bHome ? team.teamInfo.homeUniformID : team.teamInfo.awayUniformID);
+			PreLoadBackNumber(bHome ? team.teamInfo.homeUniformID : team.teamInfo.awayUniformID);
 		}
+		
+		PreLoadPlayerResource(team, true, bHome);
+		PreLoadPlayerResource(team, false, bHome);
 		
 		PreLoadUniform(uniform);
 	}

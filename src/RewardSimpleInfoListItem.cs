@@ -18,13 +18,18 @@ public class RewardSimpleInfoListItem : UIBase
     private UISprite                            sprite_GradeIcon;
     [SerializeField]
     private Unit.ItemUnitUX                     uxRewardItem;
+
+    private bool                                isGradeApplied;
     
     public void Start()
     {
         UIUtil.SetLabel(label_GradeEmpty, 912079);
         // The empty grade label starts hidden; the VersusInfo Apply turns it on only for unranked
         // users.
-        UIUtil.SetActive(label_GradeEmpty, false);
+        if (!isGradeApplied)
+        {
+            UIUtil.SetActive(label_GradeEmpty, false);
+        }
     }
 
     public void Init(UIResc item_prefab)
@@ -39,6 +44,7 @@ public class RewardSimpleInfoListItem : UIBase
 
     public void Apply(VersusInfo vsInfo)
     {
+        isGradeApplied = true;
         // The reward item slot is hidden because this row shows only the grade.
         UIUtil.SetActive(uxRewardItem.goItemRoot, false);
 
@@ -76,6 +82,9 @@ public class RewardSimpleInfoListItem : UIBase
         // Reward rows hide the grade icon because the same pooled object may earlier have been
         // used as the grade row.
         go_GradeIcon.SetActive(false);
+        UIUtil.SetActive(sprite_GradeIcon, false);
+        UIUtil.SetActive(label_GradeEmpty, false);
+        UIUtil.SetActive(uxRewardItem.goItemRoot, true);
 
         if (null != uxRewardItem.gcItemUnit)
         {

@@ -239,6 +239,8 @@ public class UserRosterInfo
 
         List<PlayerBase> pitcher = GetLineupPitchers( rosterNo );
         List<PlayerBase> batter = GetLineupBatters(rosterNo);
+        if (pitcher == null || batter == null)
+            return null;
 
         for( int i = 0; i < pitcher.Count; ++i )
         {

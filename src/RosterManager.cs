@@ -96,7 +96,7 @@ public class RosterManager : Singleton<RosterManager> {
 
     /// <summary>
     /// Pitchers come first, then batters. A roster number that does not resolve gives null lists,
-    /// and the loops below then throw instead of returning an empty result.
+    /// which the loops below skip, so an empty result is returned.
     /// </summary>
     public List<PlayerBase> GetLineupPlayer(int rosterNo) {
         List<PlayerBase> resultList = new List<PlayerBase>();
@@ -104,12 +104,12 @@ public class RosterManager : Singleton<RosterManager> {
         List<PlayerBase> pitcherList = GetLineupPitchers(rosterNo);
         List<PlayerBase> batterList = GetLineupBatters(rosterNo);
 
-        for (int i = 0; i < pitcherList.Count; ++i)
+        for (int i = 0; pitcherList != null && i < pitcherList.Count; ++i)
         {
             resultList.Add(pitcherList[i]);
         }
 
-        for (int i = 0; i < batterList.Count; ++i)
+        for (int i = 0; batterList != null && i < batterList.Count; ++i)
         {
             resultList.Add(batterList[i]);
         }

@@ -355,6 +355,11 @@ public class ScaleTool : MonoBehaviour
             ScaleToolData data;
             if (hashOrig.TryGetValue(item.Key, out data))
             {
+                ScaleToolData def;
+                if (hashDefault.TryGetValue(item.Key, out def))
+                {
+                    data = def;
+                }
                 if (data.vPos != item.Value.transform.localPosition || item.Value.transform.localScale != Vector3.one)
                 {
                     listChange.Add(item.Key);
@@ -561,7 +566,7 @@ public class ScaleTool : MonoBehaviour
             switch (nAnimationType)
             {
                 case 0: szPlayAnimation = "B_wait"; break;
-                case 1: szPlayAnimation = "P_wait_1"; break;
+                case 1: szPlayAnimation = "B_L_wait"; break;
             }
 
             this.animator.Play(szPlayAnimation);

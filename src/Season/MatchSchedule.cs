@@ -29,7 +29,8 @@ namespace Season
         // 초기화
         public void Reset(int totalMatchCount)
         {
-            // maxRoundNo is not reset here, so it keeps its value across a Reset.
+            // maxRoundNo starts again from 0 for the new schedule.
+            maxRoundNo = 0;
             matchInfos = new List<MatchInfo>(totalMatchCount);
         }
 

@@ -321,8 +321,7 @@ namespace Season
 
 		/// <summary>
 		/// Compacts prevRanking and ranking into competition-style ranks, so equal values share the
-		/// position where they first appear. Only the first team of each tied run is updated, so
-		/// the others keep their original value.
+		/// position where they first appear. Every team of a tied run gets that same position.
 		/// </summary>
 		public bool Adjust()
 		{
@@ -347,8 +346,8 @@ namespace Season
 				{
 					prevRank = index;
 					curPrevRank = team.prevRanking;
-					team.ApplyPrevRanking(prevRank);
 				}
+				team.ApplyPrevRanking(prevRank);
 			}
 
 			// 등위 계산 처리
@@ -367,10 +366,11 @@ namespace Season
 				{
 					prevRank = index;
 					curRank = team.ranking;
-					// Only the first team of each tied run is written, so it alone gets
-					// prevRanking shifted and games behind recomputed.
-					team.ApplyTeamRanking(topRankTeam, prevRank);
 				}
+				// Every team of a tied run gets the run's rank and games behind recomputed,
+				// keeping the compacted prevRanking.
+				team.ApplyTeamRanking(prevRank);
+				team.ApplyGameBehind(topRankTeam);
 			}
 			return true;
 		}

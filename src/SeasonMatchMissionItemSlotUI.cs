@@ -64,7 +64,7 @@ public class SeasonMatchMissionItemSlotUI : UIBase {
             // 아이템도 획득
             this.SetAchieveUIs("S_ICON_002", CustomColor.Color_20);
 
-        } else if(currData.missionCombo < mission.prevMission.comboCount) {
+        } else if(currData.missionCombo <= mission.prevMission.comboCount) {
             // 이미 완료 했던 경우
             this.SetAchieveUIs(string.Empty, CustomColor.Color_20);
 

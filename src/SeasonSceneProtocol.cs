@@ -389,8 +389,6 @@ public class SeasonSceneProtocol : IProtocol
                 }
 
 
-                // This Open runs on every path of case 1, after the branches above.
-                PlayerRecharterBoxUI.Open(checkPlayers);
                 break;
             // Server code 3 shows alert 911173. The postseason start handler uses the same code.
             case 3:

@@ -204,17 +204,17 @@ public class Spline
 
 
         // Away from the final segments, y and z are replaced by a correction that adjusts each
-        // step by how much the next step grows relative to the current one. This division has no
-        // guard against two waypoints sharing the same y or z.
+        // step by how much the next step grows relative to the current one. When two waypoints
+        // share the same y or z, the correction for that axis is zero.
         if (intRatio < m_OrigNumPoints - 2)
         {
             float windG = 0.0f;
             float ratio = fDelta * (m_OrigNumPoints - 1) - intRatio;
-            windG = (m_OrigPoints[intRatio + 2].z - m_OrigPoints[intRatio + 1].z) / (m_OrigPoints[intRatio + 1].z - m_OrigPoints[intRatio].z) - 1;
+            windG = (m_OrigPoints[intRatio + 1].z == m_OrigPoints[intRatio].z) ? 0.0f : (m_OrigPoints[intRatio + 2].z - m_OrigPoints[intRatio + 1].z) / (m_OrigPoints[intRatio + 1].z - m_OrigPoints[intRatio].z) - 1;
 
             onPoint.z = m_OrigPoints[intRatio].z + ratio * (m_OrigPoints[intRatio + 1].z - m_OrigPoints[intRatio].z) * (1 - windG * .5f * (1 - ratio));
             
-            windG = (m_OrigPoints[intRatio + 2].y - m_OrigPoints[intRatio + 1].y) / (m_OrigPoints[intRatio + 1].y - m_OrigPoints[intRatio].y) - 1;
+            windG = (m_OrigPoints[intRatio + 1].y == m_OrigPoints[intRatio].y) ? 0.0f : (m_OrigPoints[intRatio + 2].y - m_OrigPoints[intRatio + 1].y) / (m_OrigPoints[intRatio + 1].y - m_OrigPoints[intRatio].y) - 1;
 
             onPoint.y = m_OrigPoints[intRatio].y + ratio * (m_OrigPoints[intRatio + 1].y - m_OrigPoints[intRatio].y) * (1 - windG * .5f * (1 - ratio));            
         }

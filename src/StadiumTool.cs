@@ -251,12 +251,14 @@ public class StadiumTool : MonoBehaviour
             return;
 
         // Reapplies table colours onto every matching object and material pair. A stadium with
-        // fewer than three graded children leaves null slots, and pair.Value[j] would then be
-        // dereferenced on a null.
+        // fewer than three graded children leaves null slots, and those slots are skipped.
         foreach(KeyValuePair<int, StadiumColor[]> pair in hashColor)
         {
             for(int j = 0 ; j < pair.Value.Length ; j++)
             {
+                if(null == pair.Value[j])
+                    continue;
+
                 StadiumColor tblColor = StadiumOptionColorTBL.GetData(pair.Value[j].stadiumID, pair.Value[j].graphic);
 
                 if(tblColor != null)
@@ -461,9 +463,11 @@ public class StadiumTool : MonoBehaviour
                                             childMesh.sharedMaterials[z].name.Equals("Default-Material"))
                                             continue;
 
-                                        // ExportMaterialProperty can return null. The line writer
-                                        // then dereferences that element.
-                                        materials.Add(ExportMaterialProperty(child.gameObject.name, childMesh.sharedMaterials[z]));
+                                        // ExportMaterialProperty can return null. Such a material
+                                        // is left out of the list.
+                                        StadiumMaterial material = ExportMaterialProperty(child.gameObject.name, childMesh.sharedMaterials[z]);
+                                        if(null != material)
+                                            materials.Add(material);
                                     }
                                 }
 
@@ -493,7 +497,9 @@ public class StadiumTool : MonoBehaviour
                                 if(meshRender.sharedMaterials[z].name.Equals("Default-Material"))
                                     continue;
 
-                                materials.Add(ExportMaterialProperty(transObj.gameObject.name, meshRender.sharedMaterials[z]));
+                                StadiumMaterial material = ExportMaterialProperty(transObj.gameObject.name, meshRender.sharedMaterials[z]);
+                                if(null != material)
+                                    materials.Add(material);
                             }
                         }
 
@@ -602,9 +608,9 @@ public class StadiumTool : MonoBehaviour
                     continue;
 
                 // Drops entries whose object no longer exists at this level and then removes the
-                // fixed names. Both steps change hashColor in place. Index i is treated as the
-                // graphics level, which matches only when grades were found in order 0, 1, 2.
-                pair.Value[i].colorData = CheckColorObject(i, pair.Key, pair.Value[i].colorData);
+                // fixed names. Both steps change hashColor in place. The entry's own graphic
+                // field gives the graphics level.
+                pair.Value[i].colorData = CheckColorObject(pair.Value[i].graphic, pair.Key, pair.Value[i].colorData);
                 pair.Value[i].colorData = CheckOldColor(pair.Value[i].colorData);
                 pair.Value[i].colorCount = pair.Value[i].colorData.Count;
 
@@ -655,8 +661,8 @@ public class StadiumTool : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null when the material path or the shader row cannot be resolved. Callers add that
-    /// result as is.
+    /// Returns null when the material path or the shader row cannot be resolved. Callers skip a
+    /// null result.
     /// </summary>
     public StadiumMaterial ExportMaterialProperty(string szGo, Material mtrl)
     {
@@ -710,7 +716,7 @@ public class StadiumTool : MonoBehaviour
                         stadiumMaterial.ptOffset[i] = mtrl.GetTextureOffset(shaderData.textureName[i]);
                         // The texture path lookup uses the original material name, not the
                         // rewritten export name.
-                        stadiumMaterial.szTexture[i] = GetTexturePathExport(mtrl.name, i, shaderData.name) + texture.name;
+                        stadiumMaterial.szTexture[i] = null != texture ? GetTexturePathExport(mtrl.name, i, shaderData.name) + texture.name : string.Empty;
                     }
 
                     // Only one colour is read for each material, and it is stored in slot 0
@@ -873,9 +879,9 @@ public class StadiumTool : MonoBehaviour
             {
                 for(int i = 0 ; i < pair.Value.Length ; i++)
                 {
-                    // A null slot in the colour array would throw here if it comes before the
-                    // matching level.
-                    if(pair.Value[i].graphic == (int)GameSetting.gQuality)
+                    // A stadium with fewer than three graded children leaves null slots, and
+                    // those slots are skipped.
+                    if(null != pair.Value[i] && pair.Value[i].graphic == (int)GameSetting.gQuality)
                     {
                         pair.Value[i].colorData.Clear();
 

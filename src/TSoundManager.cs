@@ -377,11 +377,14 @@ public class TSoundManager<ESound> where ESound : struct, IComparable, IConverti
 
         volume = value;
 
+        if (!isValid)
+            return;
+
         foreach (var info in sounds)
         {
-            // Only playing sources are updated; stopped ones pick up the new volume in their next
-            // Play.
-            if (null != info.Value && info.Value.audio.isPlaying)
+            // Every source is updated, so paused ones resume at the new volume; stopped ones also
+            // get it again in their next Play.
+            if (null != info.Value)
                 info.Value.audio.volume = info.Value.volume * volume;
         }
     }

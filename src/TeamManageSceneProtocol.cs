@@ -1428,7 +1428,9 @@ public class TeamManageSceneProtocol : IProtocol {
 			Manage.Utility.RefreshPlayerPrice (playerID, nowEnchantValue, nowRankPrice);
 			RefreshUI.Action (RefreshType.PlayerEnchant_PlayerPrice);
 			var upgradeScene = sceneMgr.currentObject as PlayerEnchantScene;
-			upgradeScene.Apply_NextPlayerPrice (nextRankPrice);
+			if (upgradeScene != null) {
+				upgradeScene.Apply_NextPlayerPrice (nextRankPrice);
+			}
 
 		}
     }

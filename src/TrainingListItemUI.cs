@@ -267,6 +267,7 @@ public class TrainingListItemUI : UIBase
     void Apply_SlotState( TrainingSlotData data )
     {
         Setup_State();
+        base.StopCoroutine( "CheckTrainingState" );
     
         // Clears leftovers from the slot's previous data before deciding which view to show.
         activeSlot.Clear();
@@ -290,7 +291,7 @@ public class TrainingListItemUI : UIBase
             UIUtil.SetActive(btn_Clear, true);
             activeSlot.Apply(data);
             // The polling coroutine runs only while time remains; string-named start lets
-            // StopCoroutine by name work, and each Apply with time left starts another.
+            // StopCoroutine by name work, and each Apply stops the previous one first.
             if(0 < data.expireTimer.totalSeconds)
             {
                 base.StartCoroutine( "CheckTrainingState", data );

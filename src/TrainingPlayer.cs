@@ -135,6 +135,7 @@ public class PlayerTraining
     /// </summary>
     public bool CalculateInformation(int index, int value)
     {
+        int prevAddValue = GetStatPoint(index).stat.statAddValue;
         GetStatPoint(index).stat.AddStatValue(value);
         if (0 < value)
         {
@@ -144,6 +145,7 @@ public class PlayerTraining
         }
         else
         {
+            if (prevAddValue < 1) return false;
             CalNeedPoint(index);           
             totalUsePoint -= GetStatPoint(index).needPoint;
             // Returns false once no added amount is left, showing that the stat cannot be lowered

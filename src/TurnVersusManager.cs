@@ -128,6 +128,9 @@ public partial class TurnVersusManager : Singleton<TurnVersusManager>
 		// Saves the choice to PlayerPrefs as well as the field, so RegLoad picks it up in later
 		// sessions.
 		TurnVersus.Utility.playRoster	= playRoster = selRoster;
+
+		if (matchDataMgr != null)
+			matchDataMgr.SetPlayRoster(playRoster);
 	}
 
 	public void SetWeeklyResult(WeeklyResult result)

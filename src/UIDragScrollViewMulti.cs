@@ -82,7 +82,7 @@ public class UIDragScrollViewMulti : MonoBehaviour
         if (scrollView != null)
         {
             scrollView.panel.ParentHasChanged();
-            scrollViewParent = scrollView.panel.parentPanel.GetComponent<UIScrollView>();
+            scrollViewParent = scrollView.panel.parentPanel != null ? scrollView.panel.parentPanel.GetComponent<UIScrollView>() : null;
         }
     }
 
@@ -131,6 +131,12 @@ public class UIDragScrollViewMulti : MonoBehaviour
     {
         if (scrollView && NGUITools.GetActive(this))
         {
+            if (scrollViewParent == null)
+            {
+                scrollView.Drag();
+                return;
+            }
+
             if (angle == -1)
             {
                 // Angle from +x, without sign. Strictly between 45 and 135 counts as vertical and

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class UILabelEffectData
@@ -112,8 +113,8 @@ public class UILabelOptionTBL : Singleton<UILabelOptionTBL>, ITable
             data.effect.colorB = int.Parse(row[col++]);
             data.effect.colorA = int.Parse(row[col++]);
 
-            float spacingX = float.Parse(row[col++]);
-            float spacingY = float.Parse(row[col++]);
+            float spacingX = float.Parse(row[col++], CultureInfo.InvariantCulture);
+            float spacingY = float.Parse(row[col++], CultureInfo.InvariantCulture);
             data.effect.spacing = new Vector2(spacingX, spacingY);
 
             data.gradation = new UILabelGradationData();

@@ -51,6 +51,9 @@ namespace Unit
 
         void Awake()
         {
+            if (isInit)
+                return;
+
             lst = new List<GameObject>();
             onClickFilter = new EventDelegate(OnClickFilter);
             onClickSound = new EventDelegate(OnClickSound);
@@ -138,7 +141,7 @@ namespace Unit
 
         void ClearPool()
         {
-            if (goPool.Remove(grid.gameObject))
+            if (null != goPool && goPool.Remove(grid.gameObject))
                 grid.Reposition();
 
             if (null != lst)

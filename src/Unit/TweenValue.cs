@@ -56,7 +56,7 @@ namespace Unit
 				// time.
 				this.deltaValue += Time.deltaTime / Time.timeScale * this.timeValue;
 				this.deltaValue = Mathf.Min(this.deltaValue, 1f);
-				float num = Mathf.Lerp(this.startValue, this.endValue, this.deltaValue);
+				float num = this.deltaValue >= 1f ? this.endValue : Mathf.Lerp(this.startValue, this.endValue, this.deltaValue);
 				bool flag2 = num == this.endValue;
 				if (flag2)
 				{

@@ -43,10 +43,10 @@ public class UserTeamInfo
 
 		UserTeamInfo teamInfo = new UserTeamInfo(_lineupInfo, _vsRankInfo);
 
-		// Keyed by the user index read through rosterInfo, which is unset on this overload, so
-		// this path depends on what rosterInfo returns here.
-		userCache.Add(teamInfo.userIndex, teamInfo);
-		Debug.LogFormat("[CACHE.({0})] UserTeamInfo Make : ({1}).{2}", userCache.Count.ToString("000"), teamInfo.userIndex, teamInfo.userName);
+		// Keyed by the user index from the lineup and rank data, since rosterInfo is unset on
+		// this overload.
+		userCache.Add(_lineupInfo.userIndex, teamInfo);
+		Debug.LogFormat("[CACHE.({0})] UserTeamInfo Make : ({1}).{2}", userCache.Count.ToString("000"), _lineupInfo.userIndex, _vsRankInfo.userName);
 
 		return teamInfo;
 	}

@@ -87,10 +87,9 @@ namespace Versus
         {
             for (int index = 0; index < rewards.Count; ++index) {
                 if (rewards[index].itemID == reward.itemID) {
-                    // The merge adds into the ItemUnit object held in the list, which is the same
-                    // object stored in a GoalResult or RewardItemEx, so calling the total twice
-                    // adds the counts twice.
-                    rewards[index].AddCount(reward.itemCount);
+                    // ItemUnit is a value type: the merged count is written back into the list, and
+                    // the items stored in a GoalResult or RewardItemEx keep their own counts.
+                    rewards[index] = new ItemUnit(reward.itemID, rewards[index].itemCount + reward.itemCount);
                     return;
                 }
             }

@@ -67,6 +67,8 @@ public class cheat_batter : cheatBase
 		if (PlayerPrefs.HasKey ("slicePoint"))
 			slicePoint = PlayerPrefs.GetFloat ("slicePoint");
 
+		if (hashHitpos == null)
+			hashHitpos = new Dictionary<string, cheatHitPos> ();
 		if (hitPosLog == null)
 			hitPosLog = new List<cheatHitPos> ();
 		hitPosLog.Clear ();

@@ -56,13 +56,13 @@ public class cheat_runner : cheatBase
 	
 	/// <summary>
 	/// Counts back through a nine-slot batting order (0 to 8). Batting order 0 with nCheck = -2
-	/// gives 9 - 2 - 1 = 6.
+	/// gives 9 + 0 - 2 = 7.
 	/// </summary>
 	public int CheckRunnerSlotIndex (int nCheck)
 	{
 		int nBattingOrder = gameMgr.attackTeam.curBattingOrder;
 		if (nBattingOrder + nCheck < 0) {
-			return (9 + nCheck - 1);
+			return (9 + nBattingOrder + nCheck);
 		} else if (nBattingOrder + nCheck > 8) {
 			// For the negative offsets used here this branch is not reached, since order plus a
 			// negative offset cannot exceed 8.

@@ -353,12 +353,17 @@ public class g_NetManager : MonoBehaviour
 		}
 		else if (pType == (ushort)PROTOCOL_SYSTEM.NET_CHANGE_RESUME_CONNECTION_STATE)
 		{
-			// One resume reply clears the shared flag, although each server's own state is cleared
-			// on its own.
+			// Each server's own state is cleared on its own; the shared flag is cleared once no
+			// server is still waiting for its resume reply.
 			bOnResumeConnectionStatus = false;
-			GPSDK.PushLog("ResumeConnectionStatus = " + bOnResumeConnectionStatus);
 			if (_networkmanager != null)
+			{
 				_networkmanager.OnResumeConnectionStateSuccess(_ServerType);
+				bOnResumeConnectionStatus = _networkmanager.GetResumeConnectionState(SERVER_TYPE.GSERVER) ||
+					_networkmanager.GetResumeConnectionState(SERVER_TYPE.ASERVER) ||
+					_networkmanager.GetResumeConnectionState(SERVER_TYPE.CSERVER);
+			}
+			GPSDK.PushLog("ResumeConnectionStatus = " + bOnResumeConnectionStatus);
 		}
 	}
 

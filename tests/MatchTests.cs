@@ -106,4 +106,15 @@ public class MatchTests
             Assert.True(UnityEngine.Vector3.Distance(points[i], pos) < 0.01f, "waypoint " + i + ": " + pos);
         }
     }
+
+    [Fact]
+    public void The_AIs_high_strike_goes_along_the_top_edge_of_the_zone()
+    {
+        UnityEngine.Rect zone = Utility.strikeZoneSize;
+        for (int i = 0; i < 10; ++i)
+        {
+            UnityEngine.Vector3 pos = new AIPlayerFunction().CalcAIPitchingPositionByConner(PitchCourse.Up, 0.05f, AIPitchSideType.Outside);
+            Assert.InRange(pos.y, zone.yMax - 0.051f, zone.yMax + 0.001f);
+        }
+    }
 }

@@ -308,7 +308,7 @@ public class MatchSituationViewUI : UIBase
             return;
         }
 
-        var item = lstViewItem[wrapIndex];
+        var item = go.GetComponent<MatchSituationViewItemUI>();
         var info = lstViewInfo[realIndex];
         if (null == item
             || null == info)

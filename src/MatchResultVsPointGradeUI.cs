@@ -724,8 +724,7 @@ public class MatchResultVsPointGradeUI : UIBase
 
 		private float currTime = 0;
 		/// <summary>
-		/// Nothing in Execute advances this state, so after the badge shows no later step starts
-		/// from here.
+		/// Execute advances this state once the badge has shown for this many unscaled seconds.
 		/// </summary>
 		private float delayTime = 1.5f;
 
@@ -749,6 +748,9 @@ public class MatchResultVsPointGradeUI : UIBase
 
 		public void Execute()
 		{
+			currTime += UnityEngine.Time.deltaTime / UnityEngine.Time.timeScale;
+			if (delayTime <= currTime)
+				OnNextStep();
 		}
 
 		public void Exit()

@@ -112,8 +112,8 @@ namespace Club
         }
 
         /// <summary>
-        /// Removing while counting up skips the element that slides into the removed index, so two
-        /// adjacent entries with the same key leave one behind.
+        /// Removes every entry with the key; the index steps back after a removal, so the entry that
+        /// slides into its place is checked too.
         /// </summary>
         public void Remove(int _userKey)
         {
@@ -122,6 +122,7 @@ namespace Club
                 if (users[i].userKey == _userKey)
                 {
                     users.Remove(users[i]);
+                    i--;
                 }
             }
         }

@@ -356,10 +356,11 @@ namespace Net
 				int nStatCalc = reader.ReadByte();
 
 				// Consecutive entries for the same player reuse the last match. Otherwise the list
-				// is scanned, and the last item with that ID wins. An ID that is not found keeps
-				// the previous pInfo and can give its stat to that player.
+				// is scanned, and the last item with that ID wins. An ID that is not found leaves
+				// pInfo null, and its stat is dropped.
 				if(pInfo == null || pInfo.uniqueID != uniqueID)
 				{
+					pInfo = null;
 					foreach(Match.xPlayerData item in list)
 					{
 						if(item.uniqueID == uniqueID)

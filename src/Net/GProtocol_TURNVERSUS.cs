@@ -556,8 +556,8 @@ namespace Net
                 if ((null == findedPlayer) || (findedPlayer.uniqueID != selectedUniqueIdx))
                 {
                     // No break, so with duplicate uniqueIDs the last match wins. An unknown id
-                    // leaves the previous player in findedPlayer, and that player gets the stat if
-                    // it is still set.
+                    // leaves findedPlayer null, and its stat is dropped.
+                    findedPlayer = null;
                     foreach (var player in list)
                     {
                         if (player.uniqueID == selectedUniqueIdx)

@@ -211,6 +211,16 @@ public class TeamManageScreenTests : OnlineTest
 			Assert.Equal(string.Format("{0}. {1} {2}", x.lineupIndex + 1, x.position, x.playerBase.name), row(x));
 	}
 
+	// The optimizer's pitching staff takes pitchers only: the account's fewer than eleven pitchers
+	// leave slots empty, and no batter, starter or not, fills them.
+	[Fact]
+	public void OptimizerPutsOnlyPitchersOnThePitchingStaff()
+	{
+		Login();
+		List<OptimizerData> lineup = LineupOptimizer.AllOptimize(Singleton<CardManager>.Inst.GetPlayers(), true);
+		Assert.All(lineup.FindAll(x => PlayerPosition.SP <= x.position && x.position <= PlayerPosition.CP), x => Assert.True(x.playerBase.IsPitcher()));
+	}
+
 	// Two batters picked on the roster screen, one row and then another, change places in the
 	// order, each keeping his position: the first row shows the one who batted second.
 	[Fact]

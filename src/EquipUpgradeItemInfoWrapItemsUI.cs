@@ -56,7 +56,7 @@ public class EquipUpgradeItemInfoWrapItemsUI : UIBase
         int iMaxData = (null != lstData ? lstData.Count : 0);
         // Only as many items as there are slots are shown; extra entries in lstData are dropped,
         // e.g. 7 items with 5 slots shows the first 5.
-        int iCount = Mathf.Min(iMaxData, slotCount);
+        int iCount = Mathf.Min(iMaxData, Mathf.Min(slotCount, (null != itemEquipInfos) ? itemEquipInfos.Count : 0));
 
         if (0 >= iCount)
             return;

@@ -164,6 +164,21 @@ public class TeamManageScreenTests : OnlineTest
 		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => Singleton<CardManager>.Inst.FindCard(1013) == null, 30f));
 	}
 
+	// The target card tapped in its slot (as the list's card is) takes it out again: the slot is empty.
+	[Fact]
+	public void EnchantTargetTappedInItsSlotIsTakenOut()
+	{
+		Login();
+		TeamManageScene scene = TeamManage();
+		Click("button_Enchant");
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => scene.sceneMgr.currentScene is PlayerEnchantScene, 30f));
+		Array.Find(Active<PlayerEnchantMaterialListUI>().GetComponentsInChildren<CardUI>(), c => c.uniqueID == 1011).OnClick();
+		Func<CardUI> slotCard = () => Array.Find(Active<PlayerEnchantSlotUI>().GetComponentsInChildren<CardUI>(), c => c.uniqueID == 1011);
+		Assert.True(UnityEngine.PlayerLoop.RunUntil(() => slotCard() != null, 30f));
+		slotCard().OnClick();
+		Assert.Null(slotCard());
+	}
+
 	// A card held long on the enchant screen opens its detail box with its rows and buttons: the skill
 	// button's box, taken, gives the card a new skill for SkillChangeCostTBL's cash, shown at once; the
 	// equip button opens the equipment screen on that card.

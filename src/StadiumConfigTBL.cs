@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -23,7 +24,7 @@ public class StadiumConfigTBL : Singleton<StadiumConfigTBL>, ITable
 			string szName = data[iter++];
 			if (szName == "blendSpeed")
 			{
-				config.blendSpeed = float.Parse(data[iter++]);
+				config.blendSpeed = float.Parse(data[iter++], CultureInfo.InvariantCulture);
 				continue;
 			}
 			StadiumLightData light = szName == "night" ? config.nightData : config.dayData;
@@ -31,9 +32,9 @@ public class StadiumConfigTBL : Singleton<StadiumConfigTBL>, ITable
 			light.equatorColor		= ReadColor(data, ref iter);
 			light.groundColor		= ReadColor(data, ref iter);
 			light.lightColor		= ReadColor(data, ref iter);
-			light.lightIntensity	= float.Parse(data[iter++]);
-			light.shadowStrength	= float.Parse(data[iter++]);
-			light.vecLightRotation	= new Vector3(float.Parse(data[iter++]), float.Parse(data[iter++]), float.Parse(data[iter++]));
+			light.lightIntensity	= float.Parse(data[iter++], CultureInfo.InvariantCulture);
+			light.shadowStrength	= float.Parse(data[iter++], CultureInfo.InvariantCulture);
+			light.vecLightRotation	= new Vector3(float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture));
 		}
 		reader.Close();
 		configData = config;
@@ -42,7 +43,7 @@ public class StadiumConfigTBL : Singleton<StadiumConfigTBL>, ITable
 
 	static Color ReadColor(string[] data, ref int iter)
 	{
-		return new Color(float.Parse(data[iter++]), float.Parse(data[iter++]), float.Parse(data[iter++]));
+		return new Color(float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture));
 	}
 
 	public void Destroy()

@@ -25,7 +25,7 @@ public class ManageEnchantPerTBL : DicTBL<ManageEnchantPerTBL, int, EnchantPerDa
 		data.enchantMoney	= int.Parse(cols[index++]);
 		data.enchantPerValue	= new double[cols.Length - index];
 		for (int i = 0; i < data.enchantPerValue.Length; ++i)
-			data.enchantPerValue[i] = double.Parse(cols[index++]);
+			data.enchantPerValue[i] = double.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
 
 		dicData[data.cardKind * 1000 + data.enchant] = data;
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -33,7 +34,7 @@ public class StadiumOptionTBL : DicTBL<StadiumOptionTBL, long, StadiumOption>
 				mtrl.szShader	= data[iter++];
 				mtrl.valueCount	= int.Parse(data[iter++]);
 				mtrl.fValue		= new float[mtrl.valueCount];
-				for (int k = 0; k < mtrl.valueCount; ++k) mtrl.fValue[k] = float.Parse(data[iter++]);
+				for (int k = 0; k < mtrl.valueCount; ++k) mtrl.fValue[k] = float.Parse(data[iter++], CultureInfo.InvariantCulture);
 				mtrl.nTextureCnt	= int.Parse(data[iter++]);
 				mtrl.Color		= new Color[mtrl.nTextureCnt];
 				mtrl.ptTiling	= new Vector2[mtrl.nTextureCnt];
@@ -41,9 +42,9 @@ public class StadiumOptionTBL : DicTBL<StadiumOptionTBL, long, StadiumOption>
 				mtrl.szTexture	= new string[mtrl.nTextureCnt];
 				for (int k = 0; k < mtrl.nTextureCnt; ++k)
 				{
-					mtrl.Color[k] = new Color(float.Parse(data[iter++]), float.Parse(data[iter++]), float.Parse(data[iter++]), float.Parse(data[iter++]));
-					mtrl.ptTiling[k] = new Vector2(float.Parse(data[iter++]), float.Parse(data[iter++]));
-					mtrl.ptOffset[k] = new Vector2(float.Parse(data[iter++]), float.Parse(data[iter++]));
+					mtrl.Color[k] = new Color(float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture));
+					mtrl.ptTiling[k] = new Vector2(float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture));
+					mtrl.ptOffset[k] = new Vector2(float.Parse(data[iter++], CultureInfo.InvariantCulture), float.Parse(data[iter++], CultureInfo.InvariantCulture));
 					mtrl.szTexture[k] = data[iter++];
 				}
 				obj.materials[j] = mtrl;

@@ -38,7 +38,7 @@ public class ScaleDataTBL : DicTBL<ScaleDataTBL, int, ScaleData>
 				string[] c = pair.Value[i];
 				data.szName[i] = c[1];
 				for(int k = 0; k < 6; ++k)
-					data.fValue[i, k] = float.Parse(c[2 + k]);
+					data.fValue[i, k] = float.Parse(c[2 + k], System.Globalization.CultureInfo.InvariantCulture);
 				data.localPos[i]	= new Vector3(data.fValue[i, 0], data.fValue[i, 1], data.fValue[i, 2]);
 				data.localScale[i]	= new Vector3(data.fValue[i, 3], data.fValue[i, 4], data.fValue[i, 5]);
 			}

@@ -32,9 +32,9 @@ public class EquipSetEffectTBL : GroupTBL<EquipSetEffectTBL, int, EquipSetEffect
 		data.partsUID				= int.Parse(cols[index++]);
 		data.itemEffectTexture		= cols[index++];
 		data.partsEffectRimColor	= ReadColor(cols, ref index);
-		data.partsEffectRimPower	= float.Parse(cols[index++]);
+		data.partsEffectRimPower	= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
 		data.itemEffectTintColor	= ReadColor(cols, ref index);
-		data.itemEffectSize			= float.Parse(cols[index++]);
+		data.itemEffectSize			= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
 
 		AddData(data.setID, data);
 	}

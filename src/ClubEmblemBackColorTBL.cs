@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class EmblemBackColorData
 {
@@ -60,9 +61,9 @@ public class ClubEmblemBackColorTBL : Singleton<ClubEmblemBackColorTBL>, ITable
 			// Only r, g and b come from the file, and alpha is always forced to 1. Values are
 			// stored as read, without clamping.
 			data.color		= new Color();
-			data.color.r	= float.Parse(cols[index++]);
-			data.color.g	= float.Parse(cols[index++]);
-			data.color.b	= float.Parse(cols[index++]);
+			data.color.r	= float.Parse(cols[index++], CultureInfo.InvariantCulture);
+			data.color.g	= float.Parse(cols[index++], CultureInfo.InvariantCulture);
+			data.color.b	= float.Parse(cols[index++], CultureInfo.InvariantCulture);
 			data.color.a	= 1f;
 
 			// A duplicate uID throws and stops the load.

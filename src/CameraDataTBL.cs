@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -21,23 +22,23 @@ public class CameraDataTBL : ListTBL<CameraDataTBL, CameraData>
 		data.level				= (CameraLevel)int.Parse(cols[index++]);
 		data.position			= ReadVector(cols, ref index);
 		data.rotation			= ReadVector(cols, ref index);
-		data.fov				= float.Parse(cols[index++]);
-		data.near				= float.Parse(cols[index++]);
-		data.far				= float.Parse(cols[index++]);
+		data.fov				= float.Parse(cols[index++], CultureInfo.InvariantCulture);
+		data.near				= float.Parse(cols[index++], CultureInfo.InvariantCulture);
+		data.far				= float.Parse(cols[index++], CultureInfo.InvariantCulture);
 		data.activeName			= int.Parse(cols[index++]) != 0;
 		data.activeCatcherArm	= int.Parse(cols[index++]) != 0;
 		data.animationClip		= cols[index++];
 		data.offset				= ReadVector(cols, ref index);
-		data.damping			= float.Parse(cols[index++]);
+		data.damping			= float.Parse(cols[index++], CultureInfo.InvariantCulture);
 
 		lstData.Add(data);
 	}
 
 	static Vector3 ReadVector(string[] cols, ref int index)
 	{
-		float x = float.Parse(cols[index++]);
-		float y = float.Parse(cols[index++]);
-		float z = float.Parse(cols[index++]);
+		float x = float.Parse(cols[index++], CultureInfo.InvariantCulture);
+		float y = float.Parse(cols[index++], CultureInfo.InvariantCulture);
+		float z = float.Parse(cols[index++], CultureInfo.InvariantCulture);
 		return new Vector3(x, y, z);
 	}
 

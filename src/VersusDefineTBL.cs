@@ -56,7 +56,7 @@ public class VersusDefineTBL : CellTBL<VersusDefineTBL>
 		d.topRankGradeNo			= int.Parse(cols[index++]);
 		d.fullcountPitchingMin		= int.Parse(cols[index++]);
 		d.fullcountPitchingMax		= int.Parse(cols[index++]);
-		d.matchingSceneCount		= float.Parse(cols[index++]);
+		d.matchingSceneCount		= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
 		defineData = d;
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -42,13 +43,13 @@ public class TutorialGameConfigTBL : Singleton<TutorialGameConfigTBL>, ITable
             data.index = int.Parse(row[col++]);
             data.pitchType = int.Parse(row[col++]);
             data.pitchrelease = int.Parse(row[col++]);
-            data.pitcharriveX = float.Parse(row[col++]);
-            data.pitcharriveY = float.Parse(row[col++]);
+            data.pitcharriveX = float.Parse(row[col++], CultureInfo.InvariantCulture);
+            data.pitcharriveY = float.Parse(row[col++], CultureInfo.InvariantCulture);
             data.swing = int.Parse(row[col++]);
-            data.lhvalue = float.Parse(row[col++]);
-            data.lrvalue = float.Parse(row[col++]);
-            data.hitfroce = float.Parse(row[col++]);
-            data.StealDelay = float.Parse(row[col++]);
+            data.lhvalue = float.Parse(row[col++], CultureInfo.InvariantCulture);
+            data.lrvalue = float.Parse(row[col++], CultureInfo.InvariantCulture);
+            data.hitfroce = float.Parse(row[col++], CultureInfo.InvariantCulture);
+            data.StealDelay = float.Parse(row[col++], CultureInfo.InvariantCulture);
            
             listdata.Add(data);
         }

@@ -53,8 +53,8 @@ public class ClubChangeTBL : Singleton<ClubChangeTBL>, ITable
 			data.uID		= int.Parse(cols[index++]);
 			// float.Parse uses the current culture, so the decimal separator in the file must
 			// match it.
-			data.GoldCount	= float.Parse(cols[index++]);
-			data.DiaCount	= float.Parse(cols[index++]);
+			data.GoldCount	= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
+			data.DiaCount	= float.Parse(cols[index++], System.Globalization.CultureInfo.InvariantCulture);
 
 			lstData.Add(data);
 		}

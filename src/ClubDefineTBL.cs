@@ -39,7 +39,7 @@ public class ClubDefineTBL : Singleton<ClubDefineTBL>, ITable
 		{
 			for(int i = 0; i < cols.Length; ++i)
 			{
-				if(!AddData(i, float.Parse(cols[i])))
+				if(!AddData(i, float.Parse(cols[i], System.Globalization.CultureInfo.InvariantCulture)))
 				{
 					Debug.LogErrorFormat("[TBL] {0} : data({1}) add failed!", ToString(), (ClubDefine)i);
 				}

@@ -77,6 +77,35 @@ public class Modes2Tests : IDisposable
 		File.Delete(Garlania.Service.Patch.PatchDir.resourcesJsonPath);
 	}
 
+	// 필수 업데이트: the CDN's must-update version 0.9.10 is older than the build's 1.0.0, so the login
+	// asks for no update and goes on to the server login.
+	[Fact]
+	public void AnOlderMustUpdateVersionWithATwoDigitPartLetsTheLoginGoOn()
+	{
+		string src = Path.Combine(AppContext.BaseDirectory, "cdn"), cdn = Path.Combine(Path.GetTempPath(), "cdn-" + Guid.NewGuid().ToString("N"));
+		foreach (string file in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(file.Replace(src, cdn)));
+			File.Copy(file, file.Replace(src, cdn));
+		}
+		string market = Path.Combine(cdn, "config", "market_config.json");
+		File.WriteAllText(market, File.ReadAllText(market).Replace("\"mustUpdate\": \"\"", "\"mustUpdate\": \"0.9.10\""));
+		GameServer.GameServer cdnServer = new GameServer.GameServer(0, 0, cdn) { Log = TextWriter.Null };
+		cdnServer.Start();
+		try
+		{
+			Environment.SetEnvironmentVariable("PATCH_MODE", "1");
+			Environment.SetEnvironmentVariable("CDN_ROOT", cdnServer.CdnRoot);
+			SceneManager.LoadNow("LoginScene");
+			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<LoginScene>()?.stateMgr?.currentState == LoginSceneSeq.Authentication));
+		}
+		finally
+		{
+			cdnServer.Stop();
+			Directory.Delete(cdn, true);
+		}
+	}
+
 	// 디버그 도구 NetTest: its GUI button "Connect" connects to the game server the settings name and
 	// sends the user connect; once connected the button is no longer drawn.
 	[Fact]

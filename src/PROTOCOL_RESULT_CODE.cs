@@ -1,4 +1,4 @@
-// 트레이드 제안 packet 결과 코드 (GProtocol.11).
+// 트레이드 제안 packet 결과 코드 (GProtocol.TradeTraining).
 public enum PROTOCOL_RESULT_CODE : byte
 {
     NET_RESULT_OK = 0,

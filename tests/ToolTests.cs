@@ -5,11 +5,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("PlayerLoop")]
-public class Modes2Tests : IDisposable
+public class PatchAndNetTestTests : IDisposable
 {
 	readonly GameServer.GameServer server;
 
-	public Modes2Tests()
+	public PatchAndNetTestTests()
 	{
 		PlayerLoop.Reset();
 		PacketChecker.UnlockAll();
@@ -125,9 +125,9 @@ public class Modes2Tests : IDisposable
 
 // The tutorial and the debug tools, with no server.
 [Collection("PlayerLoop")]
-public class Modes2ToolTests : IDisposable
+public class ToolTests : IDisposable
 {
-	public Modes2ToolTests()
+	public ToolTests()
 	{
 		PlayerLoop.Reset();
 	}

@@ -10,16 +10,14 @@ public static class BuildConfig
 	{
 		get
 		{
-			bool flag = UnityEngine.Application.platform == RuntimePlatform.Android;
 			BuildMarket result;
-			if (flag)
+			if (UnityEngine.Application.platform == RuntimePlatform.Android)
 			{
 				result = BuildMarket.GooglePlay;
 			}
 			else
 			{
-				bool flag2 = UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer;
-				if (flag2)
+				if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer)
 				{
 					result = BuildMarket.AppStore;
 				}

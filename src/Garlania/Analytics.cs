@@ -44,8 +44,7 @@ namespace Garlania
 			// Cleared first, so ClientIP stays empty whenever the lookup is skipped, fails or
 			// times out.
 			Analytics.mClientIP = string.Empty;
-			bool flag = Config.isCYVERA;
-			if (flag)
+			if (Config.isCYVERA)
 			{
 				WWW www = new WWW("https://activeuser.example/api/ip_country.php");
 				float startTime = Time.time;
@@ -54,8 +53,7 @@ namespace Garlania
 				// error.
 				while (Time.time <= startTime + 3f)
 				{
-					bool flag2 = !string.IsNullOrEmpty(www.error);
-					if (flag2)
+					if (!string.IsNullOrEmpty(www.error))
 					{
 						break;
 					}
@@ -68,8 +66,7 @@ namespace Garlania
 					yield return 0;
 				}
 				// The reply must be JSON with an "ip" string field.
-				bool flag3 = www.isDone && !string.IsNullOrEmpty(retJson);
-				if (flag3)
+				if (www.isDone && !string.IsNullOrEmpty(retJson))
 				{
 					JsonData jsonData = JsonMapper.ToObject(retJson);
 					Analytics.mClientIP = (string)jsonData["ip"];

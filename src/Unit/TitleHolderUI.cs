@@ -14,8 +14,7 @@ namespace Unit
 		/// </summary>
 		public new void Apply(PlayerRecRank rank)
 		{
-			bool flag = this.titleHolders == null || 0 >= this.titleHolders.Length;
-			if (!flag)
+			if (this.titleHolders != null && 0 < this.titleHolders.Length)
 			{
 				for (int i = 0; i < this.titleHolders.Length; i++)
 				{

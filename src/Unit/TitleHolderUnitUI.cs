@@ -20,23 +20,20 @@ namespace Unit
 		public void Apply(PlayerRecRank rank)
 		{
 			int ranking = rank.GetRanking(enum_Type);
-			bool flag = gameObject != null;
-			if (flag)
+			if (gameObject != null)
 			{
 				// A rank of zero or below hides the badge, but the label and colour are still
 				// written while it is hidden.
 				UIUtil.SetActive(gameObject, (0 >= ranking) ? false : true);
 			}
-			bool flag2 = label_Rank != null;
-			if (flag2)
+			if (label_Rank != null)
 			{
 				UIUtil.SetLabel(label_Rank, Manage.Utility.GetStringFormat(900414, new object[]
 				{
 					ranking
 				}), null);
 			}
-			bool flag3 = sprite_Rank != null;
-			if (flag3)
+			if (sprite_Rank != null)
 			{
 				UIUtil.SetColor(sprite_Rank, GetColorByRanking(ranking));
 			}
@@ -48,30 +45,26 @@ namespace Unit
 		/// </summary>
 		private Color GetColorByRanking(int ranking)
 		{
-			bool flag = ranking == 1;
 			Color result;
-			if (flag)
+			if (ranking == 1)
 			{
 				result = new Color(0.8784314f, 0.6627451f, 0.3019608f);
 			}
 			else
 			{
-				bool flag2 = ranking == 2;
-				if (flag2)
+				if (ranking == 2)
 				{
 					result = new Color(0.7529412f, 0.8235294f, 0.8862745f);
 				}
 				else
 				{
-					bool flag3 = ranking == 3;
-					if (flag3)
+					if (ranking == 3)
 					{
 						result = new Color(0.59607846f, 0.42745098f, 0.29411766f);
 					}
 					else
 					{
-						bool flag4 = ranking >= 4 && ranking <= 5;
-						if (flag4)
+						if (ranking >= 4 && ranking <= 5)
 						{
 							result = new Color(0.6f, 0.6156863f, 0.64705884f);
 						}

@@ -99,23 +99,19 @@ namespace Unit
 			// plain home run text.
 			case GameSituationType.HR:
 			{
-				bool flag = extraValue == 1;
-				if (flag)
+				if (extraValue == 1)
 				{
 					return Manage.Utility.GetString(900388);
 				}
-				bool flag2 = extraValue == 2;
-				if (flag2)
+				if (extraValue == 2)
 				{
 					return Manage.Utility.GetString(900389);
 				}
-				bool flag3 = extraValue == 3;
-				if (flag3)
+				if (extraValue == 3)
 				{
 					return Manage.Utility.GetString(900390);
 				}
-				bool flag4 = extraValue == 4;
-				if (flag4)
+				if (extraValue == 4)
 				{
 					return Manage.Utility.GetString(900391);
 				}

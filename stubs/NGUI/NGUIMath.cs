@@ -33,8 +33,7 @@ public static class NGUIMath
 			}
 		}
 		if (!any) return new Bounds(Vector3.zero, Vector3.zero);
-		var b = new Bounds((min + max) * 0.5f, max - min);
-		return b;
+		return new Bounds((min + max) * 0.5f, max - min);
 	}
 
 	// How far a rect must move to sit inside the area (or cover it, when larger).

@@ -73,8 +73,7 @@ public class UIPanel : UIRect
 	public Vector2 GetViewSize()
 	{
 		if (mClipping != UIDrawCall.Clipping.None) return new Vector2(mClipRange.z, mClipRange.w);
-		Vector2 s = NGUITools.screenSize;
-		return s;
+		return NGUITools.screenSize;
 	}
 
 	public override void ParentHasChanged() { }

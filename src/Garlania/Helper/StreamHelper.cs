@@ -14,15 +14,13 @@ namespace Garlania.Helper
 		{
 			try
 			{
-				bool flag = bytes == null || 0 >= bytes.Length;
-				if (flag)
+				if (bytes == null || 0 >= bytes.Length)
 				{
 					Debug.LogError("[StreamHelper - SaveToLocal] Save Bytes is null or empty");
 				}
 				else
 				{
-					bool flag2 = string.IsNullOrEmpty(pathToSave);
-					if (flag2)
+					if (string.IsNullOrEmpty(pathToSave))
 					{
 						Debug.LogError("[StreamHelper - SaveToLocal] Invalid Path");
 					}
@@ -57,16 +55,14 @@ namespace Garlania.Helper
 		{
 			try
 			{
-				bool flag = string.IsNullOrEmpty(pathToDelete);
-				if (flag)
+				if (string.IsNullOrEmpty(pathToDelete))
 				{
 					Debug.LogError("[StreamHelper - DeleteFromLocal] Invalid Path");
 				}
 				else
 				{
 					// A missing file is logged as an error but does not throw.
-					bool flag2 = !File.Exists(pathToDelete);
-					if (flag2)
+					if (!File.Exists(pathToDelete))
 					{
 						Debug.LogError("[StreamHelper - DeleteFromLocal] File is Not Exist");
 					}
@@ -91,8 +87,7 @@ namespace Garlania.Helper
 		{
 			try
 			{
-				bool flag = string.IsNullOrEmpty(filePath);
-				if (flag)
+				if (string.IsNullOrEmpty(filePath))
 				{
 					Debug.LogError("[StreamHelper - WriteText] Invalid Path");
 				}

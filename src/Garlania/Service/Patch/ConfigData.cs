@@ -15,8 +15,7 @@ namespace Garlania.Service.Patch
 			try
 			{
 				T t = JsonMapper.ToObject<T>(json);
-				bool flag = t == null;
-				if (flag)
+				if (t == null)
 				{
 					throw new Exception("[ConfigData] jsonClass is Null!");
 				}
@@ -33,9 +32,8 @@ namespace Garlania.Service.Patch
 		/// </summary>
 		public T GetConfigJson<T>(E_CONFIG_JSON type) where T : ConfigJson
 		{
-			bool flag = !this.m_dicJson.ContainsKey(type.ToString());
 			T result;
-			if (flag)
+			if (!this.m_dicJson.ContainsKey(type.ToString()))
 			{
 				result = (T)((object)null);
 			}

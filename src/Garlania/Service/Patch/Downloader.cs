@@ -14,8 +14,7 @@ namespace Garlania.Service.Patch
 		{
 			get
 			{
-				bool flag = Downloader.instance == null;
-				if (flag)
+				if (Downloader.instance == null)
 				{
 					Downloader.instance = new Downloader();
 				}
@@ -47,8 +46,7 @@ namespace Garlania.Service.Patch
 		/// </summary>
 		public IEnumerator Download(List<string> patchURL, int maxRequestCount = 3)
 		{
-			bool flag = patchURL == null;
-			if (flag)
+			if (patchURL == null)
 			{
 				this.OnError("[PatchManager - Download] patchURL list is null");
 				yield break;
@@ -62,14 +60,12 @@ namespace Garlania.Service.Patch
 				// Every slot visit yields one frame.
 				for (int i = 0; i < this.requests.Length; i++)
 				{
-					bool flag2 = this.requests[i] == null && patchURL.Count > downloadIdx;
-					if (flag2)
+					if (this.requests[i] == null && patchURL.Count > downloadIdx)
 					{
 						this.requests[i] = new UnityWebRequest();
 						this.requests[i] = UnityWebRequest.Get(patchURL[downloadIdx]);
 						downloadIdx++;
-						bool flag3 = this.requests[i] == null;
-						if (flag3)
+						if (this.requests[i] == null)
 						{
 							this.OnError("[PatchManager - Download] UnityWebRequest is null");
 							yield break;
@@ -95,8 +91,7 @@ namespace Garlania.Service.Patch
 					bool isDone = this.requests[i].isDone;
 					if (isDone)
 					{
-						bool flag4 = this.onComplete != null;
-						if (flag4)
+						if (this.onComplete != null)
 						{
 							string[] array = this.requests[i].url.Split(new char[]
 							{
@@ -105,8 +100,7 @@ namespace Garlania.Service.Patch
 							// The key is the last path segment, e.g. ".../bundles/ui.unity3d"
 							// gives "ui.unity3d"; a URL without '/' gives null.
 							string key = (array.Length > 1) ? array[array.Length - 1] : null;
-							bool flag5 = this.onComplete != null;
-							if (flag5)
+							if (this.onComplete != null)
 							{
 								// Runs before Dispose, while the download handler still holds the
 								// data.
@@ -120,8 +114,7 @@ namespace Garlania.Service.Patch
 					}
 					else
 					{
-						bool flag6 = this.onUpdateProgress != null;
-						if (flag6)
+						if (this.onUpdateProgress != null)
 						{
 							// Reports this one request's bytes, not a running total.
 							this.onUpdateProgress(this.requests[i].downloadedBytes);
@@ -141,15 +134,13 @@ namespace Garlania.Service.Patch
 			{
 				for (int i = 0; i < this.requests.Length; i++)
 				{
-					bool flag = this.requests[i] != null;
-					if (flag)
+					if (this.requests[i] != null)
 					{
 						this.requests[i].Dispose();
 					}
 				}
 			}
-			bool flag2 = this.onError != null;
-			if (flag2)
+			if (this.onError != null)
 			{
 				this.onError(msg);
 			}

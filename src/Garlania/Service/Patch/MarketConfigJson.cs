@@ -15,8 +15,7 @@ namespace Garlania.Service.Patch
 		{
 			for (int i = 0; i < this.market_config_list.Count; i++)
 			{
-				bool flag = this.market_config_list[i].buildMarket.Equals(market.ToString());
-				if (flag)
+				if (this.market_config_list[i].buildMarket.Equals(market.ToString()))
 				{
 					return this.market_config_list[i];
 				}

@@ -23,9 +23,8 @@ namespace Garlania.Service.Patch
 		{
 			get
 			{
-				bool flag = this.resourcesJson == null || this.resourcesJson.assetBundleList == null;
 				int result;
-				if (flag)
+				if (this.resourcesJson == null || this.resourcesJson.assetBundleList == null)
 				{
 					result = 0;
 				}
@@ -44,9 +43,8 @@ namespace Garlania.Service.Patch
 		{
 			get
 			{
-				bool flag = this.resourcesJson == null || this.resourcesJson.assetBundleList == null;
 				ResourcesData.AssetBundleData result;
-				if (flag)
+				if (this.resourcesJson == null || this.resourcesJson.assetBundleList == null)
 				{
 					result = null;
 				}
@@ -54,8 +52,7 @@ namespace Garlania.Service.Patch
 				{
 					for (int i = 0; i < this.resourcesJson.assetBundleList.Count; i++)
 					{
-						bool flag2 = this.resourcesJson.assetBundleList[i].bundleName.Equals(bundleName);
-						if (flag2)
+						if (this.resourcesJson.assetBundleList[i].bundleName.Equals(bundleName))
 						{
 							return this.resourcesJson.assetBundleList[i];
 						}
@@ -70,9 +67,8 @@ namespace Garlania.Service.Patch
 		{
 			get
 			{
-				bool flag = this.resourcesJson == null || this.resourcesJson.assetBundleList == null;
 				ResourcesData.AssetBundleData result;
-				if (flag)
+				if (this.resourcesJson == null || this.resourcesJson.assetBundleList == null)
 				{
 					result = null;
 				}
@@ -88,11 +84,9 @@ namespace Garlania.Service.Patch
 		public void Add(ResourcesData.AssetBundleData data)
 		{
 			// A bundle whose name is already present is ignored, so names stay unique.
-			bool flag = this.HasBundleName(data.bundleName);
-			if (!flag)
+			if (!this.HasBundleName(data.bundleName))
 			{
-				bool flag2 = this.resourcesJson.assetBundleList == null;
-				if (flag2)
+				if (this.resourcesJson.assetBundleList == null)
 				{
 					this.resourcesJson.assetBundleList = new List<ResourcesData.AssetBundleData>();
 				}
@@ -106,8 +100,7 @@ namespace Garlania.Service.Patch
 		public void Remove(string bundleName)
 		{
 			ResourcesData.AssetBundleData assetBundleData = this[bundleName];
-			bool flag = assetBundleData != null;
-			if (flag)
+			if (assetBundleData != null)
 			{
 				this.resourcesJson.assetBundleList.Remove(assetBundleData);
 			}
@@ -120,8 +113,7 @@ namespace Garlania.Service.Patch
 			int count = this.count;
 			while (i < count)
 			{
-				bool flag = this[i].bundleName.Equals(bundleName);
-				if (flag)
+				if (this[i].bundleName.Equals(bundleName))
 				{
 					return true;
 				}

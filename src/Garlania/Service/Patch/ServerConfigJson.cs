@@ -15,9 +15,8 @@ namespace Garlania.Service.Patch
 		/// </summary>
 		public ServerConfigJson.ServerConfig GetConfig(string serverType)
 		{
-			bool flag = this.config_list == null;
 			ServerConfigJson.ServerConfig result;
-			if (flag)
+			if (this.config_list == null)
 			{
 				result = null;
 			}
@@ -27,8 +26,7 @@ namespace Garlania.Service.Patch
 				for (int i = 0; i < this.config_list.Count; i++)
 				{
 					// The type comparison is ordinal and case-sensitive.
-					bool flag2 = this.config_list[i].type.Equals(serverType);
-					if (flag2)
+					if (this.config_list[i].type.Equals(serverType))
 					{
 						serverConfig = this.config_list[i];
 					}

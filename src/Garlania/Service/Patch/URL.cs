@@ -12,8 +12,7 @@ namespace Garlania.Service.Patch
 		{
 			get
 			{
-				bool flag = string.IsNullOrEmpty(URL.mRootURL);
-				if (flag)
+				if (string.IsNullOrEmpty(URL.mRootURL))
 				{
 					throw new Exception("[PATCH] Must need to set Root URL!");
 				}

@@ -463,7 +463,7 @@ public partial class DefenseAI : PlayerAI
 	public BALL_CATCH_DIRECTION GetBallCatchLR(float fTime)
 	{
 		float x = this.ballMgr.ballPhysics.GetPosition(fTime).x;
-		if ((double)x > (double)this.m_vOrigPos.x)
+		if (x > this.m_vOrigPos.x)
 		{
 			return (!this.m_Player.isLeftHand) ? BALL_CATCH_DIRECTION.ForeHand : BALL_CATCH_DIRECTION.BackHand;
 		}

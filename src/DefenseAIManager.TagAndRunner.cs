@@ -252,7 +252,7 @@ public partial class DefenseAIManager
 		m_PacketThrowTargetBase = TargetBase;
 		m_fPacketThrowStartTime = fTargetTime;
 
-		this.CatchType = (BALL_CATCH_TYPE)(RunAndTag ? BALL_CATCH_TYPE.PitcherRunAndTag : BALL_CATCH_TYPE.PitcherCovering);
+		this.CatchType = RunAndTag ? BALL_CATCH_TYPE.PitcherRunAndTag : BALL_CATCH_TYPE.PitcherCovering;
 
 		m_baseReachDone = false;
 

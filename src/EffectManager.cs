@@ -64,7 +64,7 @@ public class EffectManager : MonoBehaviour
 		if (effects[(int)type] != null)
 			Object.Destroy(effects[(int)type]);
 
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		go.transform.parent = transform;
 		effects[(int)type] = go;
 		Object.Destroy(go, EFFECT_LIFE_TIME);

@@ -40,7 +40,7 @@ public class GameObjectPool : MonoBehaviour
 
 		for (int i = 0; i < count; ++i)
 		{
-			GameObject go = (GameObject)Object.Instantiate(prefab);
+			GameObject go = Object.Instantiate(prefab);
 			go.name = prefab.name;
 			GameObjectUtil.AttachObject(gameObject, go);
 			go.SetActive(false);

@@ -20,7 +20,7 @@ public class ItemToolTip : Singleton<ItemToolTip>, Unit.ItemUnitUI.ToolTip
 		{
 			GameObject goPrefab = new UIResc("Common/ItemToolTip").GetObject();
 			if (goPrefab == null) return;
-			tip = ((GameObject)Object.Instantiate(goPrefab)).GetComponent<ToolTip>();
+			tip = Object.Instantiate(goPrefab).GetComponent<ToolTip>();
 			if (tip == null) return;
 		}
 

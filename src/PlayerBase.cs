@@ -38,7 +38,7 @@ public class PlayerBase
 
         public static float GetPercent(int point)
         {
-            return (float)point * 100f / (float)enchantMaxPoint;
+            return point * 100f / enchantMaxPoint;
         }
     }
 

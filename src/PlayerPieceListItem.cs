@@ -108,7 +108,7 @@ public class PlayerPieceListItem : UIBase
     private UIColor GetColorByExchange()
     {
         return piecePlayerInfo.pExcInfo.IsExchangeActive ?
-                (UIColor)CustomColor.Color_07 : (UIColor)CustomColor.Color_10;
+                CustomColor.Color_07 : CustomColor.Color_10;
     }
 
     private void SetExchangeActive()

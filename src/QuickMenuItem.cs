@@ -118,7 +118,7 @@ public class QuickMenuItem : UIBase
     {
         if (sprite_BackGround != null)
         {
-            Color color = itemType == type.Sub ? new Color(46f / 255f, 57f / 255f, 71f / 255f) : ContentsColorTBL.GetColor((int)7);
+            Color color = itemType == type.Sub ? new Color(46f / 255f, 57f / 255f, 71f / 255f) : ContentsColorTBL.GetColor(7);
             UIUtil.SetColor(sprite_BackGround, color);
         }
     }
@@ -144,7 +144,7 @@ public class QuickMenuItem : UIBase
             {
                 if(isOpen)
                 {
-                    UIUtil.SetColor(sprite_Arrow, ContentsColorTBL.GetColor((int)7));
+                    UIUtil.SetColor(sprite_Arrow, ContentsColorTBL.GetColor(7));
                     sprite_Arrow.transform.localScale = new Vector3(1f, -1f, 1f);
                 }
                 else
@@ -201,7 +201,7 @@ public class QuickMenuItem : UIBase
 
             case type.Sub:
             case type.Quick:
-                color = ContentsColorTBL.GetColor((int)7);
+                color = ContentsColorTBL.GetColor(7);
                 break;
         }
         SetLabel(stringID, color);

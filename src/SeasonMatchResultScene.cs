@@ -178,8 +178,8 @@ public class SeasonMatchResultScene : SeasonSubScene
 				continue;
 
 			SeasonMatchOtherRecordBoxUI.Result result = new SeasonMatchOtherRecordBoxUI.Result();
-			result.awayTeamNo = (int)Manage.Utility.GetTeamNoFromTeamID(play.awayTeamID);
-			result.homeTeamNo = (int)Manage.Utility.GetTeamNoFromTeamID(play.homeTeamID);
+			result.awayTeamNo = Manage.Utility.GetTeamNoFromTeamID(play.awayTeamID);
+			result.homeTeamNo = Manage.Utility.GetTeamNoFromTeamID(play.homeTeamID);
 			result.awayScore = play.matchResult.awayScore;
 			result.homeScore = play.matchResult.homeScore;
 			result.winPitcherID = play.matchResult.winPitcherUID;

@@ -61,7 +61,7 @@ public class UIBGMManager : TSoundManager<BGMSoundType>
         if (null == data)
             return;
 
-        AudioClip clip = (AudioClip)Resources.Load<AudioClip> (string.Format("Sound/{0}", data.filepath));
+        AudioClip clip = Resources.Load<AudioClip> (string.Format("Sound/{0}", data.filepath));
         if (null != clip)
             Add(type, clip, data.adjustVolume / 100.0f, data.loop);
     }

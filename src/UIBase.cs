@@ -46,7 +46,7 @@ public class UIBase : MonoBehaviour
 			return null;
 		}
 
-		GameObject go = (GameObject)Object.Instantiate(goPrefab);
+		GameObject go = Object.Instantiate(goPrefab);
 		go.name = goPrefab.name;
 		if (isKeepTransform)
 		{

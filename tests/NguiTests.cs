@@ -37,7 +37,7 @@ public class NguiTests
 	public void ControlTimerShowsTheSecondsLeftThenWaiting()
 	{
 		PlayerLoop.Reset();
-		var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Match/ControlTimerUI"));
+		var go = Object.Instantiate(Resources.Load<GameObject>("Match/ControlTimerUI"));
 		ControlTimerUI timer = go.GetComponent<ControlTimerUI>();
 		UILabel time = go.transform.Find("label_Time").GetComponent<UILabel>();
 		GameObject waiting = go.transform.Find("label_Waiting").gameObject;

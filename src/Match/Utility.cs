@@ -478,7 +478,7 @@ namespace Match
 				collisionPos = hInfo.point;
 				// pickAttr is null when the hit object carries no Attribute component, even though
 				// this returns true.
-				pickAttr = ((Component)hInfo.transform).gameObject.GetComponent<Attribute>();
+				pickAttr = hInfo.transform.gameObject.GetComponent<Attribute>();
 				v3PickedNormal = hInfo.normal;
 				return true;
 			}
@@ -500,7 +500,7 @@ namespace Match
 			                    Vector3.Distance(startPos, endPos), ObjectMask) )
 			{
 				collisionPos = hInfo.point;
-				pickAttr = ((Component)hInfo.transform).gameObject.GetComponent<Attribute>();
+				pickAttr = hInfo.transform.gameObject.GetComponent<Attribute>();
 				v3PickedNormal = hInfo.normal;
 				return true;
 			}

@@ -99,7 +99,7 @@ namespace Unit
                         break;
                     // Equipment badges carry only the grade icon; the type and value labels are
                     // passed null.
-                    this.option[type].ApplyEquip(Manage.Utility.GetEquipGradeIconName(tblData), (string)null, (string)null);
+                    this.option[type].ApplyEquip(Manage.Utility.GetEquipGradeIconName(tblData), null, null);
                     break;
             }
         }
@@ -109,7 +109,7 @@ namespace Unit
             if (this.onActive == null)
                 return;
             // Tooltip anchor falls back to this GameObject when no tip root is assigned.
-            this.onActive(null != (UnityEngine.Object)this.goTipRoot ? this.goTipRoot : this.gameObject);
+            this.onActive(null != this.goTipRoot ? this.goTipRoot : this.gameObject);
         }
 
         public void OnBreak()
@@ -129,7 +129,7 @@ namespace Unit
         public void SetCollider(bool enable)
         {
             // Does nothing when no collider is assigned.
-            if (!((UnityEngine.Object)null != (UnityEngine.Object)this.collider))
+            if (!(null != this.collider))
                 return;
             this.collider.enabled = enable;
         }
@@ -158,15 +158,15 @@ namespace Unit
             public void ApplyEquip(string bg, string optionType, string value)
             {
                 Equip.Utility.SetEquipGrade(this.sprite_BG, this.CheckEmpty(bg) ? string.Empty : bg, false);
-                UIUtil.SetLabel(this.label_Type, this.CheckEmpty(optionType) ? string.Empty : optionType, (UIColor)null);
-                UIUtil.SetLabel(this.label_Value, this.CheckEmpty(value) ? string.Empty : value, (UIColor)null);
+                UIUtil.SetLabel(this.label_Type, this.CheckEmpty(optionType) ? string.Empty : optionType, null);
+                UIUtil.SetLabel(this.label_Value, this.CheckEmpty(value) ? string.Empty : value, null);
             }
 
             public void Apply(string bg, string optionType, string value)
             {
                 UIUtil.SetSprite(this.sprite_BG, this.CheckEmpty(bg) ? string.Empty : bg, false);
-                UIUtil.SetLabel(this.label_Type, this.CheckEmpty(optionType) ? string.Empty : optionType, (UIColor)null);
-                UIUtil.SetLabel(this.label_Value, this.CheckEmpty(value) ? string.Empty : value, (UIColor)null);
+                UIUtil.SetLabel(this.label_Type, this.CheckEmpty(optionType) ? string.Empty : optionType, null);
+                UIUtil.SetLabel(this.label_Value, this.CheckEmpty(value) ? string.Empty : value, null);
             }
 
             /// <summary>

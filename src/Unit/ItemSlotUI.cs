@@ -25,14 +25,14 @@ namespace Unit
         public void FindUIs()
         {
             this.label_Name = GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Label_ItemName");
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.label_Name)
+            if (null == this.label_Name)
                 this.label_Name = GameObjectUtil.FindChildInComponent<UILabel>(this.transform);
             this.texture_Icon = GameObjectUtil.FindChildComponentByName<UITexture>(this.transform, "Texture_ItemIcon");
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.texture_Icon)
+            if (null == this.texture_Icon)
                 this.texture_Icon = GameObjectUtil.FindChildInComponent<UITexture>(this.transform);
             this.spriteBG = GameObjectUtil.FindChildComponentByName<UISprite>(this.transform, "Sprite_BG");
             // Runs only when no child named Sprite_BG exists.
-            if (!((UnityEngine.Object)null == (UnityEngine.Object)this.spriteBG))
+            if (!(null == this.spriteBG))
                 return;
             this.spriteBG = GameObjectUtil.FindChildInComponent<UISprite>(this.transform);
         }
@@ -43,11 +43,11 @@ namespace Unit
         /// </summary>
         public void Apply(int uID, int count, bool bNameMark, bool bShowBG = false)
         {
-            UIUtil.SetLabel(this.label_Name, Manage.Utility.GetItemName(uID, count, bNameMark), (UIColor)null);
+            UIUtil.SetLabel(this.label_Name, Manage.Utility.GetItemName(uID, count, bNameMark), null);
             UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(uID), false);
-            if (!((UnityEngine.Object)null != (UnityEngine.Object)this.spriteBG))
+            if (!(null != this.spriteBG))
                 return;
-            ((Component)this.spriteBG).gameObject.SetActive(bShowBG);
+            this.spriteBG.gameObject.SetActive(bShowBG);
         }
 
         public void Apply(ItemUnitEx item, bool bNameMark, bool bShowBG = false)
@@ -61,11 +61,11 @@ namespace Unit
         /// </summary>
         public void Apply(string szIcon, string szName, bool bNameMark, bool bShowBG = false)
         {
-            UIUtil.SetLabel(this.label_Name, szName, (UIColor)null);
+            UIUtil.SetLabel(this.label_Name, szName, null);
             UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(szIcon), false);
-            if (!((UnityEngine.Object)null != (UnityEngine.Object)this.spriteBG))
+            if (!(null != this.spriteBG))
                 return;
-            ((Component)this.spriteBG).gameObject.SetActive(bShowBG);
+            this.spriteBG.gameObject.SetActive(bShowBG);
         }
 
         /// <summary>
@@ -75,17 +75,17 @@ namespace Unit
         public static bool ApplyItem(GameObject root, int uID, int count = 0, bool bNameMark = true, bool bShowBG = false)
         {
             ItemSlotUI gcSlot = GameObjectUtil.FindChildInComponent<ItemSlotUI>(root.transform);
-            if ((UnityEngine.Object)null == (UnityEngine.Object)gcSlot)
+            if (null == gcSlot)
             {
                 gcSlot = root.AddComponent<ItemSlotUI>();
                 // FindUIs must run on a freshly added slot; otherwise its widget fields stay empty
                 // and Apply sets nothing.
-                if ((UnityEngine.Object)null != (UnityEngine.Object)gcSlot)
+                if (null != gcSlot)
                     gcSlot.FindUIs();
                 // Logged and reported as false so callers can tell no slot could be created.
-                if ((UnityEngine.Object)null == (UnityEngine.Object)gcSlot)
+                if (null == gcSlot)
                 {
-                    Debug.LogErrorFormat("[ItemSlotUI] apply({0},{1}) is failed", (object)uID, (object)count);
+                    Debug.LogErrorFormat("[ItemSlotUI] apply({0},{1}) is failed", uID, count);
                     return false;
                 }
             }
@@ -97,7 +97,7 @@ namespace Unit
         {
             // A destroyed or missing MonoBehaviour returns false instead of touching its
             // gameObject.
-            if ((UnityEngine.Object)null == (UnityEngine.Object)root)
+            if (null == root)
                 return false;
             return ItemSlotUI.ApplyItem(root.gameObject, uID, count, bNameMark, bShowBG);
         }
@@ -109,7 +109,7 @@ namespace Unit
 
         public static bool ApplyItem(MonoBehaviour root, ItemUnitEx item, bool bNameMark, bool bShowBG = false)
         {
-            if ((UnityEngine.Object)null == (UnityEngine.Object)root)
+            if (null == root)
                 return false;
             return ItemSlotUI.ApplyItem(root.gameObject, item.itemID, item.itemCount, bNameMark, bShowBG);
         }
@@ -121,24 +121,24 @@ namespace Unit
         public static bool ApplyItem(GameObject root, string szIcon, string szName = null, bool bNameMark = true, bool bShowBG = false)
         {
             ItemSlotUI gcSlot = GameObjectUtil.FindChildInComponent<ItemSlotUI>(root.transform);
-            if ((UnityEngine.Object)null == (UnityEngine.Object)gcSlot)
+            if (null == gcSlot)
             {
                 gcSlot = root.AddComponent<ItemSlotUI>();
-                if ((UnityEngine.Object)null != (UnityEngine.Object)gcSlot)
+                if (null != gcSlot)
                     gcSlot.FindUIs();
             }
-            if ((UnityEngine.Object)null != (UnityEngine.Object)gcSlot)
+            if (null != gcSlot)
             {
                 gcSlot.Apply(szIcon, szName, bNameMark, bShowBG);
                 return true;
             }
-            Debug.LogErrorFormat("[ItemSlotUI] apply({0},{1}) is failed", (object)szIcon, (object)szName);
+            Debug.LogErrorFormat("[ItemSlotUI] apply({0},{1}) is failed", szIcon, szName);
             return false;
         }
 
         public static bool ApplyItem(MonoBehaviour root, string szIcon, string szName = null, bool bNameMark = true, bool bShowBG = false)
         {
-            if ((UnityEngine.Object)null == (UnityEngine.Object)root)
+            if (null == root)
                 return false;
             return ItemSlotUI.ApplyItem(root.gameObject, szIcon, szName, bNameMark, bShowBG);
         }

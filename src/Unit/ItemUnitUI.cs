@@ -32,18 +32,18 @@ namespace Unit
         public static ItemUnitUI Active(GameObject root, bool active = true)
         {
             ItemUnitUI unitItem = GameObjectUtil.FindChildInComponent<ItemUnitUI>(root.transform);
-            if ((UnityEngine.Object)null == (UnityEngine.Object)unitItem)
+            if (null == unitItem)
             {
                 unitItem = root.AddComponent<ItemUnitUI>();
-                if ((UnityEngine.Object)null != (UnityEngine.Object)unitItem)
+                if (null != unitItem)
                     unitItem.FindUIs();
-                if ((UnityEngine.Object)null == (UnityEngine.Object)unitItem)
+                if (null == unitItem)
                 {
-                    UnityEngine.Debug.LogError((object)"[UI] Unit.ItemUnitUI active failed!");
-                    return (ItemUnitUI)null;
+                    UnityEngine.Debug.LogError("[UI] Unit.ItemUnitUI active failed!");
+                    return null;
                 }
             }
-            if ((UnityEngine.Object)null != (UnityEngine.Object)unitItem)
+            if (null != unitItem)
                 unitItem.SetActive(active);
             return unitItem;
         }
@@ -51,7 +51,7 @@ namespace Unit
         public static ItemUnitUI Apply(GameObject goParent, ItemUnit item, Action onClick = null)
         {
             ItemUnitUI itemUnitUi = ItemUnitUI.Active(goParent, true);
-            if ((UnityEngine.Object)itemUnitUi != (UnityEngine.Object)null)
+            if (itemUnitUi != null)
             {
                 itemUnitUi.Apply(item, false);
                 itemUnitUi.onClick = onClick;
@@ -66,7 +66,7 @@ namespace Unit
         public static ItemUnitUI Apply(GameObject goParent, ItemUnit item, ItemUnitUI.Viewer viewer, ItemUnitUI.ToolTip tooltip = null, Action onClick = null)
         {
             ItemUnitUI itemUnitUi = ItemUnitUI.Active(goParent, true);
-            if ((UnityEngine.Object)itemUnitUi != (UnityEngine.Object)null)
+            if (itemUnitUi != null)
             {
                 itemUnitUi.SetViewer(viewer);
                 itemUnitUi.SetToolTip(tooltip, false);
@@ -82,7 +82,7 @@ namespace Unit
         public static ItemUnitUI Apply(GameObject goParent, ItemUnit item, ItemUnitUI.Viewer viewer, UIResc icon, ItemUnitUI.ToolTip tooltip = null, Action onClick = null)
         {
             ItemUnitUI itemUnitUi = ItemUnitUI.Active(goParent, true);
-            if ((UnityEngine.Object)itemUnitUi != (UnityEngine.Object)null)
+            if (itemUnitUi != null)
             {
                 itemUnitUi.SetViewer(viewer);
                 itemUnitUi.SetToolTip(tooltip, false);
@@ -104,9 +104,9 @@ namespace Unit
         /// </summary>
         private void InitItemIcon()
         {
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.unit_ItemIcon && (UnityEngine.Object)null != (UnityEngine.Object)this.root_ItemIcon && this.item_IconPrefab.isValid)
+            if (null == this.unit_ItemIcon && null != this.root_ItemIcon && this.item_IconPrefab.isValid)
                 this.unit_ItemIcon = UIBase.MakeUI<ItemIconUI>(this.root_ItemIcon, this.item_IconPrefab, true, false);
-            if (!((UnityEngine.Object)null != (UnityEngine.Object)this.unit_ItemIcon))
+            if (!(null != this.unit_ItemIcon))
                 return;
             // Handlers are reassigned on every call, so repeated calls replace rather than stack
             // them.
@@ -124,22 +124,22 @@ namespace Unit
         /// </summary>
         public void FindUIs()
         {
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.root_ItemIcon)
+            if (null == this.root_ItemIcon)
             {
                 this.root_ItemIcon = GameObjectUtil.FindChildByName(this.gameObject, "Root_ItemIcon");
-                if ((UnityEngine.Object)null == (UnityEngine.Object)this.root_ItemIcon)
+                if (null == this.root_ItemIcon)
                     this.root_ItemIcon = this.gameObject;
             }
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.label_ItemName)
+            if (null == this.label_ItemName)
             {
                 this.label_ItemName = GameObjectUtil.FindChildComponentByName<UILabel>(this.transform, "Label_ItemName");
-                if ((UnityEngine.Object)null == (UnityEngine.Object)this.label_ItemName)
+                if (null == this.label_ItemName)
                     this.label_ItemName = GameObjectUtil.FindChildInComponent<UILabel>(this.transform);
             }
-            if ((UnityEngine.Object)null == (UnityEngine.Object)this.sprite_Backgroud)
+            if (null == this.sprite_Backgroud)
             {
                 this.sprite_Backgroud = GameObjectUtil.FindChildComponentByName<UISprite>(this.transform, "Sprite_BG");
-                if ((UnityEngine.Object)null == (UnityEngine.Object)this.sprite_Backgroud)
+                if (null == this.sprite_Backgroud)
                     this.sprite_Backgroud = GameObjectUtil.FindChildInComponent<UISprite>(this.transform);
             }
             this.InitItemIcon();
@@ -164,11 +164,11 @@ namespace Unit
             this.item_IconPrefab = resc;
             // On reload the old icon is detached and hidden but not destroyed, and a new one is
             // built from the new prefab.
-            if (isReload && (UnityEngine.Object)null != (UnityEngine.Object)this.unit_ItemIcon)
+            if (isReload && null != this.unit_ItemIcon)
             {
-                this.unit_ItemIcon.transform.parent = (Transform)null;
+                this.unit_ItemIcon.transform.parent = null;
                 this.unit_ItemIcon.SetActive(false);
-                this.unit_ItemIcon = (ItemIconUI)null;
+                this.unit_ItemIcon = null;
             }
             this.InitItemIcon();
         }
@@ -176,11 +176,11 @@ namespace Unit
         public void Apply(ItemUnit item, bool enableOption = false)
         {
             this.item_Unit = item;
-            if ((UnityEngine.Object)this.unit_ItemIcon != (UnityEngine.Object)null)
+            if (this.unit_ItemIcon != null)
                 this.unit_ItemIcon.Apply(this.item_Unit.itemID, enableOption);
             // The name is shown with its extra part unless the viewer asks for the value only.
-            UIUtil.SetLabel(this.label_ItemName, Manage.Utility.GetItemName(this.item_Unit, !this.item_Viewer.isOnlyValue), (UIColor)null);
-            UIUtil.SetActive((MonoBehaviour)this.sprite_Backgroud, this.item_Viewer.isActiveBG);
+            UIUtil.SetLabel(this.label_ItemName, Manage.Utility.GetItemName(this.item_Unit, !this.item_Viewer.isOnlyValue), null);
+            UIUtil.SetActive(this.sprite_Backgroud, this.item_Viewer.isActiveBG);
         }
 
         public void OnShowToolTip(GameObject goTipRoot)
@@ -189,7 +189,7 @@ namespace Unit
                 return;
             // A negative tipShowTime means no time limit, passed as float.MaxValue; for example -1
             // becomes float.MaxValue and 2.5 stays 2.5.
-            this.item_ToolTip.Show(this.item_Unit, (UnityEngine.Object)null != (UnityEngine.Object)goTipRoot ? goTipRoot : this.gameObject, 0.0f <= this.item_Viewer.tipShowTime ? this.item_Viewer.tipShowTime : float.MaxValue);
+            this.item_ToolTip.Show(this.item_Unit, null != goTipRoot ? goTipRoot : this.gameObject, 0.0f <= this.item_Viewer.tipShowTime ? this.item_Viewer.tipShowTime : float.MaxValue);
         }
 
         public void OnHideToolTip()

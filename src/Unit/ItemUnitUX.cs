@@ -18,7 +18,7 @@ namespace Unit
         /// </summary>
         public void Init(UIResc rcItem, bool active)
         {
-            if (!((UnityEngine.Object)this.gcItemUnit == (UnityEngine.Object)null))
+            if (!(this.gcItemUnit == null))
                 return;
             this.gcItemUnit = UIBase.MakeUI<ItemUnitUI>(this.goItemRoot, rcItem, active, false);
         }
@@ -29,16 +29,16 @@ namespace Unit
         /// </summary>
         public void Init(UIResc rcItem, ItemUnitUI.ToolTip tooltip = null)
         {
-            if ((UnityEngine.Object)this.gcItemUnit == (UnityEngine.Object)null)
+            if (this.gcItemUnit == null)
                 this.gcItemUnit = UIBase.MakeUI<ItemUnitUI>(this.goItemRoot, rcItem, true, false);
-            if (!((UnityEngine.Object)this.gcItemUnit != (UnityEngine.Object)null))
+            if (!(this.gcItemUnit != null))
                 return;
             this.gcItemUnit.SetToolTip(tooltip, false);
         }
 
         public void Apply(ItemUnit item, bool check = true, bool enableOption = false)
         {
-            if ((UnityEngine.Object)this.gcItemUnit == (UnityEngine.Object)null)
+            if (this.gcItemUnit == null)
                 return;
             // With check set, an invalid item hides the root; when the root is inactive the unit
             // is left untouched.

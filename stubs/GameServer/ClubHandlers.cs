@@ -97,7 +97,7 @@ namespace GameServer
 			public int occupyApplied;						// the stadium the club applied for this week
 
 			public byte maxMembers { get { return (byte)(CLUB_MIN_MEMBERS + 5 * (level - 1)); } }
-			public byte overall { get { return (byte)(members.Count == 0 ? 0 : members.Sum(m => (int)m.overall) / members.Count); } }
+			public byte overall { get { return (byte)(members.Count == 0 ? 0 : members.Sum(m => m.overall) / members.Count); } }
 		}
 
 		public class VersusRecord
@@ -1592,7 +1592,7 @@ namespace GameServer
 			m.awayBatter = body.Byte();
 			m.lastRuns = runs;
 			m.halves.RemoveAll(h => h[0] == m.inning && h[1] == INNING_TOP);
-			m.halves.Add(new[] { m.inning, (int)INNING_TOP, runs });
+			m.halves.Add(new[] { m.inning, INNING_TOP, runs });
 			Array.Clear(m.turnRecord, 0, m.turnRecord.Length);
 
 			for (int list = 0; list < m.records.Length; list++)
@@ -1657,11 +1657,11 @@ namespace GameServer
 			}
 			m.decision = decision;
 			if (!m.halves.Exists(h => h[0] == m.inning && h[1] == INNING_TOP))
-				m.halves.Add(new[] { m.inning, (int)INNING_TOP, 0 });
+				m.halves.Add(new[] { m.inning, INNING_TOP, 0 });
 
 			bool lastInning = m.inning >= TURNVERSUS_INNINGS;
 			int homeRuns = (lastInning && m.homeScore > m.awayScore) ? 0 : m_Random.Next(0, 3);
-			m.halves.Add(new[] { m.inning, (int)INNING_BOTTOM, homeRuns });
+			m.halves.Add(new[] { m.inning, INNING_BOTTOM, homeRuns });
 
 			int gold = TURNVERSUS_INNING_GOLD * m.inning;		// TurnVersusInningResultItemTBL of the inning played
 			bool end = clientEnd || (lastInning && m.awayScore != m.homeScore) || m.inning >= TURNVERSUS_INNINGS + TURNVERSUS_EXTRA_INNINGS;

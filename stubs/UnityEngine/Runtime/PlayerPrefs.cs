@@ -25,7 +25,7 @@ namespace UnityEngine
 						if (p.Length < 3) continue;
 						string v = Uri.UnescapeDataString(p[2]);
 						s_Values[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-							: p[1] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+							: p[1] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : v;
 					}
 				}
 				return s_Values;

@@ -76,6 +76,7 @@ namespace GameServer
 				m_ClubHandlers[(ushort)PROTOCOL_TYPE_CX.R_CLUB_COMMUNITY_INFO] = OnClubCommunityInfo;
 				m_ClubHandlers[(ushort)PROTOCOL_TYPE_CX.R_CLUB_REGIST_NOTICE] = OnClubRegistNotice;
 				m_ClubHandlers[(ushort)PROTOCOL_TYPE_CX.R_CLUB_NEWSFEED_INFO] = OnClubNewsFeedInfo;
+				m_ClubHandlers[(ushort)PROTOCOL_SYSTEM.NET_CHANGE_RESUME_CONNECTION_STATE] = OnResume;
 				m_ClubListener = Listen("CLUB_SERVER_PORT", m_ClubHandlers, () => { m_ClubListener = null; m_ClubLinks.Clear(); });
 				Log.WriteLine("[GameServer] club 127.0.0.1:{0}", ClubPort);
 			}

@@ -247,6 +247,7 @@ namespace GameServer
 			if (m_MatchListener != null || m_Stop == null)
 				return;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.R_USER_JOIN] = OnMatchUserJoin;
+			m_MatchHandlers[(ushort)PROTOCOL_SYSTEM.NET_CHANGE_RESUME_CONNECTION_STATE] = OnResume;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.N_MATCH_STATUS] = OnMatchStatus;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.N_PLAYER_STATUS] = OnMatchPlayerStatus;
 			m_MatchHandlers[(ushort)PROTOCOL_TYPE_AX.N_MATCH_PREPARE2THROW_PITCHER_COMPLETE] = (s, b, e) => OnMatchPitchHalf(s, b.Rest(), null, e);

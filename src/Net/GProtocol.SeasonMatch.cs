@@ -797,14 +797,14 @@ namespace Net
                 {
                     int type = reader.ReadByte();
                     int subID = reader.ReadInt32();
-                    int num = reader.ReadInt32();
+                    int count = reader.ReadInt32();
 
                     // Only type 0 (pick item) and type 1 (combo item) are applied; other types are
                     // read and ignored, which keeps the stream aligned.
                     switch (type)
                     {
-                        case 0x00: rewardInfo.SetPickItem(subID, num); break;
-                        case 0x01: rewardInfo.SetComboItem(subID, num); break;
+                        case 0x00: rewardInfo.SetPickItem(subID, count); break;
+                        case 0x01: rewardInfo.SetComboItem(subID, count); break;
                     }
                 }
 
@@ -827,8 +827,8 @@ namespace Net
                 for (int i = 0; i < (int)usedItemNum; i++)
                 {
                     int uID = reader.ReadInt32();
-                    int num = reader.ReadInt32();
-                    rewardInfo.AddDecoItem(uID, num);
+                    int count = reader.ReadInt32();
+                    rewardInfo.AddDecoItem(uID, count);
                 }
 
                 info.rewardInfo = rewardInfo;

@@ -47,8 +47,8 @@ namespace Net
             // The friend list is cleared first, so an empty answer (count 0) leaves the list
             // empty.
             friendMgr.Clear();
-            byte num = reader.ReadByte();
-            for (int i = 0; i < num; ++i)
+            byte count = reader.ReadByte();
+            for (int i = 0; i < count; ++i)
             {
                 FriendData friendData = new FriendData();
                 friendData.friendTeamNo = reader.ReadByte();

@@ -183,12 +183,12 @@ namespace Garlania.AssetBundle
                     return null;
                 }
 
-                T obj = bundle.LoadAsset<T>(assetName);
+                T asset = bundle.LoadAsset<T>(assetName);
                 // A null result from LoadAsset is cached as well, so later calls return null
                 // without retrying.
-                m_loadedObject.Add(absolutePath, obj);
+                m_loadedObject.Add(absolutePath, asset);
 
-                return obj;
+                return asset;
             }
             catch (Exception ex)
             {

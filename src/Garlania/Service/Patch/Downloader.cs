@@ -93,13 +93,13 @@ namespace Garlania.Service.Patch
 					{
 						if (this.onComplete != null)
 						{
-							string[] array = this.requests[i].url.Split(new char[]
+							string[] segments = this.requests[i].url.Split(new char[]
 							{
 								'/'
 							});
 							// The key is the last path segment, e.g. ".../bundles/ui.unity3d"
 							// gives "ui.unity3d"; a URL without '/' gives null.
-							string key = (array.Length > 1) ? array[array.Length - 1] : null;
+							string key = (segments.Length > 1) ? segments[segments.Length - 1] : null;
 							if (this.onComplete != null)
 							{
 								// Runs before Dispose, while the download handler still holds the

@@ -184,11 +184,11 @@ public class GuideMarkUI : UIBase
 	{
         for (int i = 0; i < lstMarkRCs.Count; ++i)
 		{
-			bool b = false;
+			bool visible = false;
             UIUtil.SetActive(lstMarkRCs[i], true);
-			b = lstMarkRCs[i].gameObject.activeInHierarchy;
+			visible = lstMarkRCs[i].gameObject.activeInHierarchy;
             UIUtil.SetActive(lstMarkRCs[i], false);
-			if(b && viewDepth < lstMarkRCs[i].depth)
+			if(visible && viewDepth < lstMarkRCs[i].depth)
 			{
 				return true;
 			}			

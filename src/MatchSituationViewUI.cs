@@ -174,16 +174,16 @@ public class MatchSituationViewUI : UIBase
             }
             
             /// 경기가 종료 됐거나 현재 타석 이닝 아닌 이닝이면
-            var list = situation.GetListToInning(k+1, Match.InningType.Top);
-            if (null != list)
+            var topList = situation.GetListToInning(k+1, Match.InningType.Top);
+            if (null != topList)
             {
-                lstViewInfo.Add(list);
+                lstViewInfo.Add(topList);
             }
 
-            var list2 = situation.GetListToInning(k+1, Match.InningType.Bottom);
-            if (null != list2)
+            var bottomList = situation.GetListToInning(k+1, Match.InningType.Bottom);
+            if (null != bottomList)
             {
-                lstViewInfo.Add(list2);
+                lstViewInfo.Add(bottomList);
             }
         }
 

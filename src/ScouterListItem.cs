@@ -113,8 +113,8 @@ public class ScouterListItem : UIBase
         {
             // Scrolling runs only while the wrap content is active, which Apply arranges only when
             // there are more than three emblems.
-            var flag = this.uiScrollView.isActiveAndEnabled && this.uiWrapContent.isActiveAndEnabled;
-            if (flag == true)
+            var canScroll = this.uiScrollView.isActiveAndEnabled && this.uiWrapContent.isActiveAndEnabled;
+            if (canScroll == true)
             {
                 // Scrolls by half of the frame time, so the speed stays the same at any frame
                 // rate.

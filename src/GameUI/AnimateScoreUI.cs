@@ -108,19 +108,19 @@ namespace GameUI
             if (item_Score == null)
                 return null;
 
-            int num = score;
-            int[] list = new int[item_Score.Length];
+            int remaining = score;
+            int[] digits = new int[item_Score.Length];
 
-            for (int i = 0; i < list.Length; ++i) {
-                if (num > 0) {
-                    list[i] = num % 10;
-                    num = num / 10;
+            for (int i = 0; i < digits.Length; ++i) {
+                if (remaining > 0) {
+                    digits[i] = remaining % 10;
+                    remaining = remaining / 10;
                 } else {
                     // A zero or negative score leaves slot 0 as 0 and the rest as -1.
-                    list[i] = (i == 0) ? 0 : -1;
+                    digits[i] = (i == 0) ? 0 : -1;
                 }
             }
-            return list;
+            return digits;
         }
     }
 

@@ -164,9 +164,9 @@ public class EquipBase
 
     private int  GetExpPercent(float value)
     {
-        float num = value * (float)Math.Pow(10, 0) * (float)100;
+        float percent = value * (float)Math.Pow(10, 0) * (float)100;
 
-        int outNum = (int)num;
+        int outNum = (int)percent;
 
         double temp = Math.Pow(10, 0);
 

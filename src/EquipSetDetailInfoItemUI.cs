@@ -87,11 +87,11 @@ public class EquipSetStatIconItemUI : UIBase
     /// </summary>
     public void Apply(PlayerBase player, EquipSetData _eqSet, int type)
     {
-        bool flag = (type < _eqSet.setDatas.Count);
-        SetActive(flag);
-        if(flag)
+        bool hasTier = (type < _eqSet.setDatas.Count);
+        SetActive(hasTier);
+        if(hasTier)
         {
-            setUnit = flag ? _eqSet.setDatas[type] : null;
+            setUnit = hasTier ? _eqSet.setDatas[type] : null;
             SetEquip _setEquip = player.equipment.GetSetEquip(_eqSet.uID);
             SetOption(label_Stat);
             SetOptionBG(sprite_StatBG, _setEquip);
@@ -102,9 +102,9 @@ public class EquipSetStatIconItemUI : UIBase
     #region Private Method
     void SetOption(UILabel ui)
     {
-        bool flag = (null != setUnit);
-        SetActive(flag);
-        if (flag)
+        bool hasUnit = (null != setUnit);
+        SetActive(hasUnit);
+        if (hasUnit)
         {
             UIUtil.SetLabel(ui, Manage.Utility.GetStringFormat(932132, GetAddStatName(setUnit.addStats.statType), setUnit.addStats.statValue));
         }
@@ -116,8 +116,8 @@ public class EquipSetStatIconItemUI : UIBase
         {
             // A tier is lit when the pieces worn reach its required count, e.g. a 3-piece tier
             // lights once 3 or more are worn.
-            bool flag = (setUnit.setCount <= setEquip.setUnitData.setCount);
-            UIUtil.SetColor(ui, flag ? ContentsColorTBL.GetColor(20) : ContentsColorTBL.GetColor(9));
+            bool lit = (setUnit.setCount <= setEquip.setUnitData.setCount);
+            UIUtil.SetColor(ui, lit ? ContentsColorTBL.GetColor(20) : ContentsColorTBL.GetColor(9));
         }
         else
         {

@@ -1076,7 +1076,7 @@ public class PlayerParts
         TeamColorData dataFrontStroke2 = TeamColorTBL.GetData(uniform.nStroke2ColorFront);
         TeamColorData dataNameStrokeCol = TeamColorTBL.GetData(uniform.nameStrokeColor);
 
-        int num = player.playerBase.playerData.backNO;
+        int backNO = player.playerBase.playerData.backNO;
 
         #region.......
 
@@ -1086,7 +1086,7 @@ public class PlayerParts
             {
                 if(DateTime.Now.Day == 15)
                 {
-                    num = 42;
+                    backNO = 42;
                 }
             }
         }
@@ -1099,27 +1099,27 @@ public class PlayerParts
 
         // Back number 1000 uses its own "21000" texture, and it goes on both the left and right
         // materials.
-        if (num == 1000)
+        if (backNO == 1000)
         {
             backNumTextureName = string.Format("{0}{1}/{2}{3}{4}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "21000");
             backNumTextureName2 = backNumTextureName;
         }
-        else if (num > 99)
+        else if (backNO > 99)
         {
-            // For numbers above 99 the left texture takes num / 10 and the right texture takes num
+            // For numbers above 99 the left texture takes backNO / 10 and the right texture takes backNO
             // % 100, padded to two digits by "D2".
-            int number10 = num / 10;
-            int number = num % 100;
+            int number10 = backNO / 10;
+            int number = backNO % 100;
 
             backNumTextureName = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "310", number10);
             backNumTextureName2 = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "320", number.ToString("D2"));
         }
-        else if (num > 9)
+        else if (backNO > 9)
         {
             // Two-digit numbers split into tens and units, each drawn from the "2100" texture set.
             // For example, 37 gives 3 on the left material and 7 on the right.
-            int number10 = num / 10;
-            int number = num % 10;
+            int number10 = backNO / 10;
+            int number = backNO % 10;
 
             backNumTextureName = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "2100", number10);
             backNumTextureName2 = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "2100", number);
@@ -1129,7 +1129,7 @@ public class PlayerParts
             // A single digit uses the same texture on both sides. num1Texture then shifts the left
             // materials by -0.35 and the right materials by +0.35 in U, so the halves line up as
             // one centred digit.
-            backNumTextureName = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "2100", num);
+            backNumTextureName = string.Format("{0}{1}/{2}{3}{4}{5}", ResourcePathConfig.g_PathPlayerTextureBackNumber, uniform.fontType, "BNM", uniform.fontType, "2100", backNO);
             backNumTextureName2 = backNumTextureName;
 
             num1Texture = true;

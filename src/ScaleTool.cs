@@ -476,11 +476,11 @@ public class ScaleTool : MonoBehaviour
             // of 5–9 logs an error, and the file then lives only in customData. A prefix that is
             // not a number sends the file to customHashEtc.
             string[] szSplit = refInfo[idx].name.Split('_');
-            int num;
-            if (int.TryParse(szSplit[0], out num) == true)
+            int prefix;
+            if (int.TryParse(szSplit[0], out prefix) == true)
             {
                 // 가장 앞자리가 0은 국내, 1은 일본, 2 중국, 3 대만, 4 기타, 그 이후는 DLC
-                switch ((num / 100000) % 10)
+                switch ((prefix / 100000) % 10)
                 {
                     case 0: customHash10.Add(sData); break;
                     case 1: customHash11.Add(sData); break;

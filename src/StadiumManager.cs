@@ -514,7 +514,7 @@ public class StadiumManager
 			//홈런존에서는 이미 만들어져있음
 			break;
 		default:			
-			GameObject obj;
+			GameObject postObject;
 			//포스트 아닐때만
 			if(!(Singleton<SeasonManager>.Inst.seriesType == SeasonSeries.PostSeason_A ||
 				Singleton<SeasonManager>.Inst.seriesType == SeasonSeries.PostSeason_B ||
@@ -522,9 +522,9 @@ public class StadiumManager
 				Singleton<SeasonManager>.Inst.seriesType == SeasonSeries.PostSeason_S))
 			{
 				// Outside the post-season series, the post-season object is hidden.
-				if(hashStadiumObject.TryGetValue("POST_OBJ_01", out obj)) 
+				if(hashStadiumObject.TryGetValue("POST_OBJ_01", out postObject)) 
 				{
-					obj.SetActive(false);
+					postObject.SetActive(false);
 				}
 			}
 			
@@ -943,13 +943,13 @@ public class StadiumManager
 		// A slot named Default-Material is left null.
 		if(mat.szMaterial.Equals("Default-Material")) return null;
 		
-		UnityEngine.Object obj1 = AssetLoader.LoadAsset<UnityEngine.Object>(path, bundle);
-		if(null == obj1)
+		UnityEngine.Object asset = AssetLoader.LoadAsset<UnityEngine.Object>(path, bundle);
+		if(null == asset)
 		{
 			return null;
 		}
 		
-		Material m = UnityEngine.Object.Instantiate(obj1) as Material;
+		Material m = UnityEngine.Object.Instantiate(asset) as Material;
 		
 		ShaderData outs = ShaderTBL.GetData(m.shader.name);
 		if(null != m && outs != null)

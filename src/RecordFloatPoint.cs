@@ -58,11 +58,11 @@ public class Int32RecordPointList
 	/// </summary>
 	public int GetPoint(int value)
 	{
-		foreach(Int32RecordPoint obj in this.lstPoint)
+		foreach(Int32RecordPoint band in this.lstPoint)
 		{
-			if(obj.IsRange(value))
+			if(band.IsRange(value))
 			{
-				return obj.point;
+				return band.point;
 			}
 		}
 		return 0;
@@ -123,11 +123,11 @@ public class FloatRecordPointList
 
     public int GetPoint(float value)
     {
-        foreach (FloatRecordPoint obj in this.lstPoint)
+        foreach (FloatRecordPoint band in this.lstPoint)
         {
-            if (obj.IsRange(value))
+            if (band.IsRange(value))
             {
-                return obj.point;
+                return band.point;
             }
         }
         return 0;

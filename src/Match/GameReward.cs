@@ -72,22 +72,22 @@ namespace Match {
             addExpList = null;
         }
 
-        public void CopyTo(GameReward obj) {
-            obj.eventGoldRate = this.eventGoldRate;
-            obj.eventExpRate = this.eventExpRate;
+        public void CopyTo(GameReward target) {
+            target.eventGoldRate = this.eventGoldRate;
+            target.eventExpRate = this.eventExpRate;
 
-            obj.matchPoint = this.matchPoint;
-            obj.activePoint = this.activePoint;
-            obj.additionPoint = this.additionPoint;
-            obj.missionPoint = this.missionPoint;
-            obj.mvpPoint = this.mvpPoint;
+            target.matchPoint = this.matchPoint;
+            target.activePoint = this.activePoint;
+            target.additionPoint = this.additionPoint;
+            target.missionPoint = this.missionPoint;
+            target.mvpPoint = this.mvpPoint;
 
-            obj.pickItem = this.pickItem;
-            obj.decoItems = this.decoItems;
-            obj.comboItem = this.comboItem;
+            target.pickItem = this.pickItem;
+            target.decoItems = this.decoItems;
+            target.comboItem = this.comboItem;
 
-            obj.actionPoint = this.actionPoint;
-            obj.addExpList = this.addExpList;
+            target.actionPoint = this.actionPoint;
+            target.addExpList = this.addExpList;
         }
 
         public void SetEventRate(int goldRate,int expRate) {

@@ -390,7 +390,7 @@ public class GPSDK : MonoBehaviour
 		if( userJSON.Length <= 0 ) return null;
 		
 		// Assumes the JSON is an object. A key missing from it reads as null and is skipped.
-		System.Collections.IDictionary obj = (System.Collections.IDictionary)Json.Deserialize(userJSON);
+		System.Collections.IDictionary fields = (System.Collections.IDictionary)Json.Deserialize(userJSON);
 		
 		string keyID = string.Empty;
         string keyPlatformUID = string.Empty;
@@ -411,24 +411,24 @@ public class GPSDK : MonoBehaviour
         string keyGooglePlusID = string.Empty;
         string keyGooglePlayID = string.Empty;
 		
-		if( obj["id"] != null ) keyID = obj["id"].ToString ();
-		if( obj["platformUID"] != null ) keyPlatformUID = obj["platformUID"].ToString ();
-		if( obj["provider"] != null ) keyProvider = obj["provider"].ToString ();
-		if( obj["gameID"] != null ) keyGameID = obj["gameID"].ToString ();
-		if( obj["email"] != null ) keyEmail = obj["email"].ToString ();
-		if( obj["name"] != null ) keyName = obj["name"].ToString ();
-		if( obj["pictureURL"] != null ) keyPictureURL = obj["pictureURL"].ToString ();
-		if( obj["gender"] != null ) keyGender = obj["gender"].ToString ();
-		if( obj["market"] != null ) keyMarket = obj["market"].ToString ();
-		if( obj["accessToken"] != null ) keyAccessToken = obj["accessToken"].ToString ();
-		if( obj["refreshToken"] != null ) keyRefreshToken = obj["refreshToken"].ToString ();
-        if( obj["locale"] != null ) keyLocale = obj["locale"].ToString ();
-        if( obj["pushToken"] != null ) keyPushToken = obj["pushToken"].ToString ();
-        if( obj["gameToken"] != null ) keyGameToken = obj["gameToken"].ToString ();
-		if( obj["isLinked"] != null ) keyIsLinked = obj["isLinked"].ToString ();
-		if( obj["facebookID"] != null ) keyFacebookID = obj["facebookID"].ToString ();
-		if( obj["googlePlusID"] != null ) keyGooglePlusID = obj["googlePlusID"].ToString ();
-		if( obj["googlePlayID"] != null ) keyGooglePlayID = obj["googlePlayID"].ToString ();
+		if( fields["id"] != null ) keyID = fields["id"].ToString ();
+		if( fields["platformUID"] != null ) keyPlatformUID = fields["platformUID"].ToString ();
+		if( fields["provider"] != null ) keyProvider = fields["provider"].ToString ();
+		if( fields["gameID"] != null ) keyGameID = fields["gameID"].ToString ();
+		if( fields["email"] != null ) keyEmail = fields["email"].ToString ();
+		if( fields["name"] != null ) keyName = fields["name"].ToString ();
+		if( fields["pictureURL"] != null ) keyPictureURL = fields["pictureURL"].ToString ();
+		if( fields["gender"] != null ) keyGender = fields["gender"].ToString ();
+		if( fields["market"] != null ) keyMarket = fields["market"].ToString ();
+		if( fields["accessToken"] != null ) keyAccessToken = fields["accessToken"].ToString ();
+		if( fields["refreshToken"] != null ) keyRefreshToken = fields["refreshToken"].ToString ();
+        if( fields["locale"] != null ) keyLocale = fields["locale"].ToString ();
+        if( fields["pushToken"] != null ) keyPushToken = fields["pushToken"].ToString ();
+        if( fields["gameToken"] != null ) keyGameToken = fields["gameToken"].ToString ();
+		if( fields["isLinked"] != null ) keyIsLinked = fields["isLinked"].ToString ();
+		if( fields["facebookID"] != null ) keyFacebookID = fields["facebookID"].ToString ();
+		if( fields["googlePlusID"] != null ) keyGooglePlusID = fields["googlePlusID"].ToString ();
+		if( fields["googlePlayID"] != null ) keyGooglePlayID = fields["googlePlayID"].ToString ();
 		
 		// Only non-empty values overwrite GPUser, so absent or empty fields keep the GPUser
 		// defaults.

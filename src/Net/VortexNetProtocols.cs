@@ -426,17 +426,17 @@ namespace Net
 
         public static Result OnRecv_E_EXERCISE_MATCHSTART(PacketRead reader)
         {
-            byte result = reader.ReadByte();
+            byte count = reader.ReadByte();
             // The first byte is a count of battery entries. Items whose card is not found are
             // still read, which keeps the stream aligned.
-            for(int i = 0; i < result;++i)
+            for(int i = 0; i < count;++i)
             {
                 int itemindex = reader.ReadInt32();
                 int remain_battery = reader.ReadByte();
-                PlayerBase base5 = Manage.Utility.FindPlayerCard(itemindex);
-                if (base5 != null)
+                PlayerBase card = Manage.Utility.FindPlayerCard(itemindex);
+                if (card != null)
                 {
-                    base5.remainRecharter = remain_battery;
+                    card.remainRecharter = remain_battery;
                 }
             }
             return Result.OK;

@@ -757,7 +757,7 @@ public partial class DefenseAIManager
 
         // Every fielder is switched along with the manager, so none keep running after AI play
         // stops.
-        for (int loop = 0; loop < (int) m_DefensePlayerList.Length; loop++)
+        for (int loop = 0; loop < m_DefensePlayerList.Length; loop++)
         {
             m_DefensePlayerList[loop].SetPlay(bPlay);
         }

@@ -377,7 +377,7 @@ public partial class DefenseAIManager
                     this.m_DefensePlayerList[i].m_Player.playerObject.SetActive(false);
         }
 
-        for (int i = 0; i < (int)this.m_DefensePlayerList.Length; i++)
+        for (int i = 0; i < this.m_DefensePlayerList.Length; i++)
 		{
             if (m_DefensePlayerList[i] != null)
                 this.m_DefensePlayerList[i].SetDefenseManager(this);
@@ -461,7 +461,7 @@ public partial class DefenseAIManager
 
         // Slots may be null, so each is checked before its action and per-turn error count are
         // cleared.
-        for (int i = 0; i < (int)this.m_DefensePlayerList.Length; i++)
+        for (int i = 0; i < this.m_DefensePlayerList.Length; i++)
 		{
             if (this.m_DefensePlayerList[i] != null) // 이동료 땜에 null 체크
             {

@@ -49,30 +49,26 @@ namespace Unit
 
 		public void Update()
 		{
-			bool flag = !this.isPlaying;
-			if (!flag)
+			if (this.isPlaying)
 			{
 				// Dividing by timeScale undoes its scaling of deltaTime, so the tween runs in real
 				// time.
 				this.deltaValue += Time.deltaTime / Time.timeScale * this.timeValue;
 				this.deltaValue = Mathf.Min(this.deltaValue, 1f);
 				float num = this.deltaValue >= 1f ? this.endValue : Mathf.Lerp(this.startValue, this.endValue, this.deltaValue);
-				bool flag2 = num == this.endValue;
-				if (flag2)
+				if (num == this.endValue)
 				{
 					// Stopped before onFinish so the callback can start a new Play. The final
 					// frame calls only onFinish, never onPlaying.
 					this.Stop();
-					bool flag3 = this.onFinish != null;
-					if (flag3)
+					if (this.onFinish != null)
 					{
 						this.onFinish(num);
 					}
 				}
 				else
 				{
-					bool flag4 = this.onPlaying != null;
-					if (flag4)
+					if (this.onPlaying != null)
 					{
 						this.onPlaying(num);
 					}

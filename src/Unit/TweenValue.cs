@@ -55,22 +55,22 @@ namespace Unit
 				// time.
 				this.deltaValue += Time.deltaTime / Time.timeScale * this.timeValue;
 				this.deltaValue = Mathf.Min(this.deltaValue, 1f);
-				float num = this.deltaValue >= 1f ? this.endValue : Mathf.Lerp(this.startValue, this.endValue, this.deltaValue);
-				if (num == this.endValue)
+				float value = this.deltaValue >= 1f ? this.endValue : Mathf.Lerp(this.startValue, this.endValue, this.deltaValue);
+				if (value == this.endValue)
 				{
 					// Stopped before onFinish so the callback can start a new Play. The final
 					// frame calls only onFinish, never onPlaying.
 					this.Stop();
 					if (this.onFinish != null)
 					{
-						this.onFinish(num);
+						this.onFinish(value);
 					}
 				}
 				else
 				{
 					if (this.onPlaying != null)
 					{
-						this.onPlaying(num);
+						this.onPlaying(value);
 					}
 				}
 			}

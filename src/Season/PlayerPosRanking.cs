@@ -242,7 +242,7 @@ namespace Season
                     else
                     {
                         // 타자 포지션만
-                        if (info.position == PlayerPosition.P || info.position == PlayerPosition.SP || info.position == PlayerPosition.RP || info.position == PlayerPosition.CP) { continue; }
+                        if (PlayerData.IsPitcherPosition(info.position)) { continue; }
                     }
                 }
 

@@ -307,6 +307,7 @@ public class NetworkSocket
 
 		byte[] writedata = send._buff;
 		byte[] encryptData = null;
+		IncSendCount();
 
 		switch (send.eENC)
 		{
@@ -315,9 +316,8 @@ public class NetworkSocket
 			send.SendStream.Write(encryptData, 0, encryptData.Length);
 			break;
 		case PACKET_ENCRYPT_TYPE.pET_XOR:
-			// Uses the next sequence value because the count is only incremented below, so the key matches
-			// the sequence that goes out.
-			encryptData = m_Cipher.DecryptXOR(writedata, (byte)(SendCount < NetworkConstants.MAX_PACKET_SEQUENCE ? SendCount + 1 : 1));
+			// The key is the sequence that goes out, as the receive side keys by its count.
+			encryptData = m_Cipher.DecryptXOR(writedata, (byte)SendCount);
 			send.SendStream.Write(encryptData, 0, encryptData.Length);
 			break;
 		default:
@@ -333,7 +333,6 @@ public class NetworkSocket
 
 		// packet size 계산
 		uiSize = (ushort)(encryptData.Length + NetworkConstants.HEADER_SIZE);
-		IncSendCount();
 		btSequence = (byte)SendCount;
 	}
 

@@ -128,11 +128,11 @@ public class PlayerExp
     }
 
     /// <summary>
-    /// The use count stops at zero but addExpData still drops, so extra calls at zero push totalExp
-    /// below the card's own experience.
+    /// An item whose use count is already zero is left as it is, and so is the experience.
     /// </summary>
     public void CalculateSub(int index)
     {
+        if (GetExpPoint(index).itemUseCount <= 0) return;
         GetExpPoint(index).AddItemUseCount(-1);
         addExpData -= GetExpPoint(index).expValue;
         totalExp = playerBase.trainingEXP + addExpData;

@@ -32,6 +32,21 @@ public class TeamTests
 		Assert.True(top.isTranscendMax);
 		Assert.False(top.isTranscend);
 	}
+
+	// An experience item taken back once more than it was put in leaves the card's experience as it is.
+	[Fact]
+	public void ExpItemTakenBackPastZeroLeavesTheCardsExperience()
+	{
+		PlayerExp exp = new PlayerExp { playerBase = new PlayerBase(1, (PlayerData)null) { trainingEXP = 500 } };
+		exp.Reset();
+		exp.listExpPoint.Add(new ExpPoint(3, 0, 100, 1));
+		exp.CalculateAdd(0);
+		Assert.Equal(600, exp.totalExp);
+		exp.CalculateSub(0);
+		exp.CalculateSub(0);
+		Assert.Equal(0, exp.GetExpPoint(0).itemUseCount);
+		Assert.Equal(500, exp.totalExp);
+	}
 }
 
 // The team manage screens reached from the main menu by the player's clicks, against the server

@@ -317,15 +317,15 @@ namespace Season
         }
 
         /// <summary>
-        /// Runs a full headless simulation. Exceptions are logged and swallowed, so callers always
-        /// get true, even when the simulation failed partway.
+        /// Runs a full headless simulation. An exception is logged, the match instance destroyed and
+        /// false returned.
         /// </summary>
         public static bool ApplySimulation(Match.DataManager matchMgr)
         {
             try
             {
                 // The order matters: Initialize, then Loading, then the simulator run, then
-                // Destroy. Destroy is skipped if an earlier step throws.
+                // Destroy.
                 Match.Instance.Initialize(matchMgr, null, true);
                 Match.Instance.Loading();
                 Match.Instance.matchSimulator.Start();
@@ -334,6 +334,8 @@ namespace Season
             catch(Exception _e)
             {
                 Debug.LogError(_e.ToString());
+                Match.Instance.Destroy();
+                return false;
             }
             return true;
         }

@@ -282,6 +282,17 @@ public class SeasonPlayTests : OnlineTest
 			Assert.Equal(1, team.rankInfo.gameCount);
 	}
 
+	// A headless simulation that fails partway (a match whose teams were never set) tells its caller
+	// so, and leaves no match behind.
+	[Fact]
+	public void AFailedSimulationIsReportedAndLeavesNoMatchBehind()
+	{
+		Match.DataManager match = new Match.DataManager(Match.GameMode.Season);
+		match.Initialize();
+		Assert.False(Season.Utility.ApplySimulation(match));
+		Assert.Null(Match.Instance.gameMgr);
+	}
+
 	static string TeamRecord(Season.Team team)
 	{
 		return string.Format("{0}-{1}-{2} {3}", team.rankInfo.winCount, team.rankInfo.loseCount, team.rankInfo.drawCount, team.rankInfo.winContinue);

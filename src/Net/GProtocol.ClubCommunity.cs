@@ -145,6 +145,8 @@ namespace Net {
 			PacketWriter writer = Singleton<NetworkManager>.Inst.PacketEx(PROTOCOL_TYPE.R_CLUB_OCCUPY_MATCH_END, PACKET_ENCRYPT_TYPE.pET_NONE);
 			writer.Serialize(stadiumID);
 			writer.Serialize(matchID);
+			writer.Serialize(homeScore);
+			writer.Serialize(awayScore);
 			return writer.SendPacketEx(false) ? Result.OK : Result.Failed;
 		}
 

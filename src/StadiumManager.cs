@@ -938,10 +938,10 @@ public class StadiumManager
 		string path = string.Empty;
 		string bundle = string.Empty;
 		
-		GetBundleName(mat.szMaterial,out path, out bundle);
-		
 		// A slot named Default-Material is left null.
 		if(mat.szMaterial.Equals("Default-Material")) return null;
+		
+		GetBundleName(mat.szMaterial,out path, out bundle);
 		
 		UnityEngine.Object asset = AssetLoader.LoadAsset<UnityEngine.Object>(path, bundle);
 		if(null == asset)

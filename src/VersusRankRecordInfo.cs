@@ -21,11 +21,10 @@ public class VersusRankRecordInfo
 	{
 		if (ranks != null && (int)type < ranks.Length)
 		{
-			ranks[(int)type] = rank;
-			// Setting UserRank also copies it to prevRank, so prevRank always equals the last user
-			// rank written.
+			// Setting UserRank keeps the user rank it replaces in prevRank.
 			if (type == Versus.eRankRecordType.UserRank)
-				prevRank = rank;
+				prevRank = ranks[(int)type];
+			ranks[(int)type] = rank;
 
 			return true;
 		}

@@ -343,6 +343,23 @@ public class VersusScreenTests : OnlineTest
 		Assert.Equal("Roster B", GameObject.Find("button_Roster").GetComponentInChildren<UILabel>().text);
 	}
 
+	// The versus screen opened again after the user's point has passed two rankers: the new rank, and the
+	// one it replaced as the previous rank (the rank change the match result's grade shows).
+	[Fact]
+	public void AVersusRankThatChangesKeepsTheOneBeforeAsThePreviousRank()
+	{
+		GameServer.Account account = Login();
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		VersusInfo info = Singleton<VersusManager>.Inst.vsAction;
+		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType<VersusSceneUI>() != null && info.nowRank > 0, 30f));
+		int rank = info.nowRank;
+
+		server.GetVersus(account, 0).point = 1500;
+		AppScene.Load(SceneType.VersusScene, (int)Versus.eModeType.Action);
+		Assert.True(PlayerLoop.RunUntil(() => info.nowRank == rank - 2, 30f));
+		Assert.Equal(rank, info.rateInfo.currRankPrev);
+	}
+
 	// A new week opens the weekly reward box with the last season's result of each mode: the action
 	// mode, played five games at 1500 points (Gold class), shows its class's reward in the box's class
 	// row, which is what is paid (the top bar's gold, the item); the simulation mode, not played, none.

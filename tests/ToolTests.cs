@@ -226,6 +226,15 @@ public class ToolTests : IDisposable
 		Assert.True(stadium.GetChild(0).gameObject.activeSelf);
 	}
 
+	// A stadium option's material slot named Default-Material (a name without a folder) is left without a
+	// material.
+	[Fact]
+	public void AStadiumOptionSlotNamedDefaultMaterialIsLeftWithoutAMaterial()
+	{
+		StadiumObject obj = new StadiumObject { nMaterialCnt = 1, materials = new[] { new StadiumMaterial { szMaterial = "Default-Material" } } };
+		Assert.Null(new StadiumManager().SetMaterial(210019, obj, 0));
+	}
+
 	// The scale tool's scene, whose player tool is set to a player of PlayerTBL: the tool player is built
 	// on the common model, whose bones the scale tool edits.
 	static ScaleTool LoadScaleToolScene()

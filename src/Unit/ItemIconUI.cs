@@ -39,7 +39,7 @@ namespace Unit
             // as they were.
             if (tblData == null)
                 return;
-            this.Apply_Texture(tblData.uID);
+            this.Apply_Texture(tblData.itemIcon);
             // With fewer than three option slots only the texture is updated and every badge keeps
             // its old state.
             if (this.option == null || this.option.Length < 3)
@@ -63,9 +63,9 @@ namespace Unit
             }
         }
 
-        private void Apply_Texture(int itemID)
+        private void Apply_Texture(int iconID)
         {
-            UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(itemID), false);
+            UIUtil.SetTexture(this.texture_Icon, Manage.Utility.GetItemIcon(iconID), false);
         }
 
         private bool Check_EquipItem(ItemTBLData tblData)

@@ -64,7 +64,7 @@ public class TrainingHelpItemUI : UIDragScrollView
 	//----------------------------------------------------------------------
     public void Set_ItemIcon( ItemTBLData data )
     {
-        UIUtil.SetTexture( texture_Item, Manage.Utility.GetItemIcon(data.uID), false );
+        UIUtil.SetTexture( texture_Item, Manage.Utility.GetItemIcon(data.itemIcon), false );
         Equip.Utility.SetEquipGrade( sprite_Grade,Manage.Utility.GetEquipGradeIconName(data), true );
     }
 

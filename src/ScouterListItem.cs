@@ -253,6 +253,9 @@ public class ScouterListItem : UIBase
         SetTitle();
         SetScoutIcon();
 
+        //active
+        SetActiveInfo(false);
+
         var eventInfo = scoutMgr.GetEventInfo();
         if (null == eventInfo)
         {
@@ -289,9 +292,6 @@ public class ScouterListItem : UIBase
         //스페셜
         SetSpecialInfo(false);
 
-        //active
-        SetActiveInfo(false);
-
         //카드 엠블렘
         SetCardEmblemInfo();
 
@@ -315,6 +315,9 @@ public class ScouterListItem : UIBase
         SetDefaultUI();
         SetTitle();
         SetScoutIcon();
+
+        //active
+        SetActiveInfo(0 < scouterInfo.nExpireSecond ? true : false);
 
         var eventInfo = scoutMgr.GetEventInfo();
         if (null == eventInfo)
@@ -352,9 +355,6 @@ public class ScouterListItem : UIBase
 
         //스페셜
         SetSpecialInfo(false);
-
-        //active
-        SetActiveInfo(0 < scouterInfo.nExpireSecond ? true : false);
 
         //카드 엠블렘
         SetCardEmblemInfo();
@@ -470,8 +470,7 @@ public class ScouterListItem : UIBase
     public void SetCostInfo(bool isFreeScouter, int time = 0)
     {
         // Skipped while the scout is running because the cost group is hidden. ApplyDefault and
-        // Apply call this before SetActiveInfo, so the check sees the group's state from the last
-        // refresh.
+        // Apply call SetActiveInfo first, so the check sees the group's new state.
         if (go_ActiveGroup.activeSelf)
             return;
 

@@ -66,10 +66,8 @@ public class ItemExchangeBoxUI : UIBase
         {
             instance.Apply(data);
             instance.onExchangeAction = onExchange;
+            instance.SetActive(true);
         }
-
-        // instance is dereferenced here even when ActiveUI returned null.
-        instance.SetActive(true);
 
         return instance;
 	}

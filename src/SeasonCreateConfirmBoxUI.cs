@@ -25,10 +25,8 @@ public class SeasonCreateConfirmBoxUI : UIBase
         {
             ui.Apply(level);
             ui.onMessage = onMsg;
+            ui.SetActive(true);
         }
-
-        // Called even when ui is null, so a failed ActiveUI throws here.
-        ui.SetActive(true);
 
         return ui;
     }

@@ -46,11 +46,9 @@ public class MatchHitResultUI : UIBase ,Match.IGameStateUI
 			
 			for( int i=0; i<item_Results.Length; i++ )
 			{
-				// This call runs before the null check below, so a null entry in item_Results
-				// throws here.
-				item_Results[i].SetActive(false);
 				if( item_Results[i] != null )
 				{
+					item_Results[i].SetActive(false);
 					// Each item is tagged with the attacking team's ID, not the player's own team.
 					item_Results[i].Set(player, gameMgr.attackTeam.teamInfo.teamID);
 					

@@ -90,6 +90,7 @@ public class SeasonAwardRankItemUI : UIBase
 	public void Apply(UnitEnum.PlayerRecord recordType, List<Season.TopRankerInfo> playerList)
 	{
 		currRecordType = recordType;
+		playerID = 0;
 
 		SetDefaultUI();
 		SetTitle();
@@ -156,6 +157,7 @@ public class SeasonAwardRankItemUI : UIBase
 
 				if (i == 0)
 				{
+					playerID = pb.playerID;
 					SetTopRankPlayerCard(pb);
 				}
 			}
@@ -184,7 +186,6 @@ public class SeasonAwardRankItemUI : UIBase
 	{
 		if (onClickPlayerDetail != null)
 		{
-			// playerID is never assigned here, so the callback gets its default value.
 			onClickPlayerDetail(playerID);
 		}
 	}

@@ -174,7 +174,7 @@ public class SeasonResultMVPAwardPageUI : UIBase
                 case 2: type = isPitcher ? UnitEnum.PlayerRecord.Hr_A : UnitEnum.PlayerRecord.Run; break;
                 case 3: type = isPitcher ? UnitEnum.PlayerRecord.Inn : UnitEnum.PlayerRecord.Hr; break;
                 case 4: type = isPitcher ? UnitEnum.PlayerRecord.Whip : UnitEnum.PlayerRecord.Bo; break;
-                case 5: type = isPitcher ? UnitEnum.PlayerRecord.Rbi : UnitEnum.PlayerRecord.Slg; break;
+                case 5: type = isPitcher ? UnitEnum.PlayerRecord.P_ERA : UnitEnum.PlayerRecord.Slg; break;
             }
             uiPlayerRec.SetType(index, type);
         }

@@ -213,6 +213,34 @@ public class SeasonTests
 		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
 		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
 	}
+
+	// The awards' batter page lists each record's top five: a click on its home run list asks for
+	// the detail of the leader (his player ID, not 0), and once the page turns to the pitchers (none
+	// with a record), that list's click asks for none.
+	[Fact]
+	public void ARecordsRankingClickedAsksForItsLeadersDetail()
+	{
+		SeasonManager season = StartSeason();
+		BatterRecord record = new BatterRecord(30016, 30016, 4);
+		record.SetRecord(BatterRecord.Type.Game, 10);
+		record.SetRecord(BatterRecord.Type.Bat, 40);
+		record.SetRecord(BatterRecord.Type.Homerun, 30);
+		record.SetBaseInfo(3, (int)PlayerPosition.C);
+		season.teamMgr.FindTeam(4).recordInfo.InsertBatterRecord(record, true);
+		Assert.True(season.RefreshAwardPlayers(true));
+
+		var page = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Season/SeasonResultPlayerAwardPageUI")).GetComponent<SeasonResultPlayerAwardPageUI>();
+		page.Init();
+		int asked = -1;
+		page.GetComponentInChildren<SeasonAwardRankScrollViewUI>().onClickPlayerDetail = id => asked = id;
+		page.ApplyResult(false);
+		page.GetComponentsInChildren<SeasonAwardRankItemUI>()[(int)SeasonBatterAwardType.B_Homerun].OnClickValueListItem();
+		Assert.Equal(30016, asked);
+
+		page.ApplyResult(true);
+		page.GetComponentsInChildren<SeasonAwardRankItemUI>()[(int)SeasonBatterAwardType.B_Homerun].OnClickValueListItem();
+		Assert.Equal(0, asked);
+	}
 }
 
 // The season as a player walks it from the main menu: the game modes, the season's level list, a

@@ -241,6 +241,30 @@ public class SeasonTests
 		page.GetComponentsInChildren<SeasonAwardRankItemUI>()[(int)SeasonBatterAwardType.B_Homerun].OnClickValueListItem();
 		Assert.Equal(0, asked);
 	}
+
+	// The season MVP's page for a pitcher shows his pitching record (27 innings), and the sixth is his ERA (6 runs in
+	// 27 innings: 2.00), not a batter's RBI.
+	[Fact]
+	public void TheMVPPageOfAPitcherShowsHisERA()
+	{
+		SeasonManager season = StartSeason();
+		int pitcher = SeasonTeamLineupTBL.GetData(3, true).startingPitcher[0];
+		PitcherRecord record = new PitcherRecord(pitcher, pitcher, 3);
+		record.SetRecord(PitcherRecord.Type.Game, 5);
+		record.SetRecord(PitcherRecord.Type.Outs, 81);
+		record.SetRecord(PitcherRecord.Type.PRuns, 6);
+		record.SetBaseInfo(0, (int)PlayerPosition.SP);
+		season.teamMgr.FindTeam(3).recordInfo.InsertPitcherRecord(record, true);
+		Assert.True(season.RefreshAwardPlayers(true));
+
+		var page = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Season/SeasonResultMVPAwardPageUI")).GetComponent<SeasonResultMVPAwardPageUI>();
+		page.Init();
+		page.ApplyResult(Season.PlayerAwardType.Season_MVP);
+		Unit.RecordUI sixth = page.GetComponentInChildren<Unit.PlayerRecordUI>().records[5];
+		Assert.Equal("ERA", sixth.label_Name.text);
+		Assert.Equal("2.00", sixth.label_Value.text);
+		Assert.Equal("27", page.GetComponentInChildren<Unit.PlayerRecordUI>().records[3].label_Value.text);
+	}
 }
 
 // The season as a player walks it from the main menu: the game modes, the season's level list, a

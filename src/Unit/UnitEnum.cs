@@ -52,19 +52,19 @@ namespace UnitEnum
 		P_WHIP,
 		P_ALL,
 
-		// 시즌 수상 부문
-		Bat,		// 타율
-		Hr,			// 홈런
-		Rbi,		// 타점
-		Run,		// 득점
-		Slg,		// 장타율
-		Bo,			// 출루율
-		Wobba,		// 타자 wOBA
-		Bao,		// 피안타율
-		Whip,
-		Inn,		// 이닝
-		Hr_A,		// 피홈런
-		Wobpa,		// 투수 wOBA
+		// 시즌 수상 부문 : 위의 기록과 같은 값이면 그 기록 칸으로 보인다
+		Bat = B_AVG,		// 타율
+		Hr = B_Homerun,		// 홈런
+		Rbi = B_RBI,		// 타점
+		Run = B_Runs,		// 득점
+		Slg = B_SLG,		// 장타율
+		Bo = B_OBP,			// 출루율
+		Wobba = P_ALL + 1,	// 타자 wOBA
+		Bao = P_OBA,		// 피안타율
+		Whip = P_WHIP,
+		Inn = P_Inning,		// 이닝
+		Hr_A = P_PHomerun,	// 피홈런
+		Wobpa,				// 투수 wOBA
 	}
 
 	// 선수 능력치 : 투수 능력치는 8 아래, 타자 능력치는 8 부터 (PlayerStatCompareUI)

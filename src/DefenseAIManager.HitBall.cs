@@ -235,7 +235,7 @@ public partial class DefenseAIManager
 				bError = false;
 			}
 
-			GetDefensePlayer(CatchPlayerPosition).SetAction(bError ? DEFENSE_ACTION.eDR_MUF_FLY_BALL : DEFENSE_ACTION.eDR_JUMP_CATCH, targetPos, fTargetTime, DEFENSE_ACTION.eDR_NONE);
+			GetDefensePlayer(CatchPlayerPosition).SetAction(bError ? DEFENSE_ACTION.eDR_MUF_FLY_BALL : DEFENSE_ACTION.eDR_CATCH_FLY_BALL, targetPos, fTargetTime, DEFENSE_ACTION.eDR_NONE);
 
 			CatchTargetTime = fTargetTime;
 

@@ -187,7 +187,8 @@ public class AnimTests
 
 	// The bases loaded, one out and a pop-up to the right side: the forced runners go part of the way on
 	// (halfway) and, on the catch, back to their bases (the runner from third had scored before the catch),
-	// the batter out: no run, and the next batter faces the bases loaded with two out.
+	// the batter out: no run, and the next batter faces the bases loaded with two out. The easy fly is
+	// taken by the fielder's fly catch, not a jump.
 	[Fact]
 	public void Forced_runners_go_halfway_on_a_fly_and_back_to_their_bases_on_the_catch()
 	{
@@ -196,13 +197,17 @@ public class AnimTests
 			ForceHit(gm, 35.0f, 0.0f, 300.0f);
 			BatterUp(gm, 1, 1, 2, 3);
 			int halfway = 0;
+			bool flyCatch = false;
 			for (int f = 0; f < 6000 && gm.GetGameState() != StateType.TurnEnd; ++f)
 			{
 				Frame();
 				for (int i = 0; i < 3; ++i)
 					if (gm.playerMgr.runnerMgr.GetRunner(E_PLAYER_POSITION.ePP_RUNNER_1B + i).GetActionStatus() == AttackStatus.halfway) halfway |= 1 << i;
+				DefenseAI catcher = gm.defenseAIMgr.GetDefensePlayer(gm.defenseAIMgr.CatchPlayerPosition);
+				flyCatch |= catcher != null && catcher.CurAction == DEFENSE_ACTION.eDR_CATCH_FLY_BALL;
 			}
 			Assert.Equal(7, halfway);
+			Assert.True(flyCatch);
 			Assert.Equal(HitResult.FlyOut, gm.gameInfo.hitResult);
 			Assert.Equal(2, gm.gameInfo.outCount);
 			for (int f = 0; f < 3000 && gm.GetGameState() == StateType.TurnEnd; ++f) Frame();

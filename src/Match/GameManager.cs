@@ -1925,10 +1925,9 @@ namespace Match
 
                         maxRatio += (splineOffset / 5.0f);
                     }
+                    break;
                 }
 
-                // This step also runs after refinement, so the ratio found ends about one
-                // step past the crossing point.
                 maxRatio += (splineOffset);
             }
 

@@ -10,7 +10,9 @@ public class MatchCoreTests
 {
 	// An AI game between two season teams, played by the local module: the screens of the start
 	// pass by themselves and the home starter faces the away leadoff batter with the AI's pitch
-	// decided (taken pitches already counted, never a fourth ball or third strike before the call).
+	// decided (taken pitches already counted, never a fourth ball or third strike before the call). The AI
+	// batter's swing is timed to meet this pitch at the first point (to a fifth of the scan's step) that is
+	// his timing's distance from the release.
 	[Fact]
 	public void An_AI_game_of_two_season_teams_comes_to_its_first_pitch()
 	{
@@ -30,6 +32,12 @@ public class MatchCoreTests
 			Assert.Equal(data.teamMgr.homeTeam.startPitcher.playerID, gm.defenseTeam.pitcher.playerID);
 			Assert.InRange(gm.gameInfo.ballCount, 0, GameInfo.BALL_MAX - 1);
 			Assert.InRange(gm.gameInfo.strikeCount, 0, GameInfo.STRIKE_MAX - 1);
+
+			gm.CalcAIHitRatio();
+			float contact = gm.gameInfo.hitRatio + Singleton<GameGlobal>.Inst.hitMotionTime / gm.gameInfo.ballSpeed;
+			float plane = GameConfigTBL.GetData(GameConfigType.ThrowDistance) - 1.0f;
+			Assert.True(Mathf.Abs(gm.ballMgr.splineBall.FindPosition(contact + 0.0001f).z - plane) >= gm.gameInfo.aiHitTiming);
+			Assert.True(Mathf.Abs(gm.ballMgr.splineBall.FindPosition(contact - 0.0011f).z - plane) < gm.gameInfo.aiHitTiming);
 		}
 		finally
 		{

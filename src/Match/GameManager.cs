@@ -2158,7 +2158,7 @@ namespace Match
 
         public void PlayHomerunEffect()
         {
-            if(GameSetting.gQuality == GameSetting.GrapicQuality.Low)
+            if(GameSetting.gQuality == GameSetting.GrapicQuality.Low || effectMgr == null)
                 return;
 
             if (stadiumMgr.stadiumData.isDome == false && gameInfo.inning >= 5 && stadiumMgr.stadiumData.HRFirePath.Length > 5)

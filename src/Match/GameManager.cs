@@ -901,7 +901,8 @@ namespace Match
                         // effects.
                         if (ballMgr.ballPhysics.GetBallBounceItem(0).GetImapctMeshAttribute() == MeshAttribute.TG_Target)
                         {
-                            effectMgr.PlayEffectByPos(EffectType.CollisionTarget, ballMgr.ballPhysics.GetBallBounceItem(0).GetImpactPos());
+                            if (effectMgr != null)
+                                effectMgr.PlayEffectByPos(EffectType.CollisionTarget, ballMgr.ballPhysics.GetBallBounceItem(0).GetImpactPos());
                             gameSound.PlaySound(EffectSoundType.HitBump);
                         }
                     }

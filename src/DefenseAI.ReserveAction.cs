@@ -115,15 +115,13 @@ public partial class DefenseAI : PlayerAI
 				ActionBase = ForcedNextActionTargetBase;
 				SetAction(ForcedNextAction, ForcedNextTargetPos, ForcedNextActionTargetTime, CurAction);
 				ForceNextAction();
-				// Both branches set the same catch type, so run-and-tag is recorded as
-				// run-and-step here.
 				if (CurAction == DEFENSE_ACTION.eDR_BASE_RUN_AND_STEP)
 				{
 					m_Manager.CatchType = BALL_CATCH_TYPE.BASE_RUN_AND_STEP;
 				}
 				else
 				{
-					m_Manager.CatchType = BALL_CATCH_TYPE.BASE_RUN_AND_STEP;
+					m_Manager.CatchType = BALL_CATCH_TYPE.BaseStep_Tag;
 				}
 				m_Manager.ThrowTargetPlayer = E_PLAYER_POSITION.ePP_NONE;
 			}

@@ -196,10 +196,12 @@ public class FriendMatchTests : OnlineTest
 		GameServer.Account host;
 		using (FriendDevice device = new FriendDevice(server.Port))
 		{
-			// This client waits in the versus scene for the friendly match and joins it.
-			AcceptInvitation(device, out host);
+			// This client waits in the versus scene for the friendly match and joins it (ready: its own join is answered,
+			// so the match id is this match's, not the last one's).
 			VersusManager versus = Singleton<VersusManager>.Inst;
-			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.status == Versus.eStatus.FriendlyWait && versus.matchID != 0, 30f));
+			versus.SetMatchStatus(Match.MatchStatus.Max);
+			AcceptInvitation(device, out host);
+			Assert.True(PlayerLoop.RunUntil(() => AppScene.scene is VersusScene && versus.status == Versus.eStatus.FriendlyWait && versus.matchStatus == Match.MatchStatus.Ready, 30f));
 			Assert.Equal(Versus.eModeType.Friendly, versus.curModeType);
 
 			using (FriendDevice match = new FriendDevice(server.MatchPort))

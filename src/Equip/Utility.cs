@@ -179,7 +179,7 @@ namespace Equip
                     case EquipFilterType.All: return true;
                     case EquipFilterType.Pitcher: return eqData.isPitcher;
                     case EquipFilterType.Batter: return eqData.isBatter;
-                    case EquipFilterType.BatterGuard: return (EquipType.BatterGuard == eqData.enum_EquipType || EquipType.ElbowGuard == eqData.enum_EquipType || EquipType.AnkleGuard == eqData.enum_EquipType);
+                    case EquipFilterType.BatterGuard: return EquipFilterType.BatterGuard == GetFilterTypeByEquipType(eqData.enum_EquipType);
                     default:
                         return (Utility.GetEquipTypeByFilterType(setInfo.equipFilterType) == eqData.enum_EquipType);
                 }
@@ -207,7 +207,7 @@ namespace Equip
                         return !setInfo.selPlayer.isPitcher && eqData.isBatter;
                     case EquipFilterType.BatterGuard:
                         return !setInfo.selPlayer.isPitcher && eqData.isBatter
-                            && (EquipType.BatterGuard == eqData.enum_EquipType || EquipType.ElbowGuard == eqData.enum_EquipType || EquipType.AnkleGuard == eqData.enum_EquipType);
+                            && EquipFilterType.BatterGuard == GetFilterTypeByEquipType(eqData.enum_EquipType);
                     default:
                         {
                             bool isEquipFilter = ((setInfo.selPlayer.isPitcher && eqData.isPitcher) ||
@@ -233,8 +233,7 @@ namespace Equip
                     case EquipFilterType.Batter:
                         return _eqBase.isBatter;
                     case EquipFilterType.BatterGuard:
-                        return (EquipType.BatterGuard == _eqBase.enum_EquipType || EquipType.ElbowGuard == _eqBase.enum_EquipType ||
-                            EquipType.AnkleGuard == _eqBase.enum_EquipType);
+                        return EquipFilterType.BatterGuard == GetFilterTypeByEquipType(_eqBase.enum_EquipType);
                     default:
                         return Utility.GetEquipTypeByFilterType(filter) == _eqBase.enum_EquipType;
                 }

@@ -199,19 +199,23 @@ public class SeasonTests
 		int[] players = { 30001, 30016, 30031 };
 		int[] homeRuns = { 12, 30, 7 };
 		for (int i = 0; i < teams.Length; i++)
-		{
-			BatterRecord record = new BatterRecord(players[i], players[i], teams[i]);
-			record.SetRecord(BatterRecord.Type.Game, 10);
-			record.SetRecord(BatterRecord.Type.Bat, 40);
-			record.SetRecord(BatterRecord.Type.Hit1, 8);
-			record.SetRecord(BatterRecord.Type.Homerun, homeRuns[i]);
-			record.SetBaseInfo(3, (int)PlayerPosition.C);
-			season.teamMgr.FindTeam(teams[i]).recordInfo.InsertBatterRecord(record, true);
-		}
+			InsertCatchersRecord(season, teams[i], players[i], homeRuns[i]);
 
 		Assert.True(season.RefreshAwardPlayers(true));
 		Assert.Equal(30016, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 1).playerID);
 		Assert.Equal(30001, season.playerAwardMgr.GetPlayerAwardInfo(Season.PlayerAwardType.Batter_Homerun, 2).playerID);
+	}
+
+	// A catcher's season record in his team's records: 10 games, 40 at bats, 8 singles and the home runs given.
+	static void InsertCatchersRecord(SeasonManager season, int team, int player, int homeRuns)
+	{
+		BatterRecord record = new BatterRecord(player, player, team);
+		record.SetRecord(BatterRecord.Type.Game, 10);
+		record.SetRecord(BatterRecord.Type.Bat, 40);
+		record.SetRecord(BatterRecord.Type.Hit1, 8);
+		record.SetRecord(BatterRecord.Type.Homerun, homeRuns);
+		record.SetBaseInfo(3, (int)PlayerPosition.C);
+		season.teamMgr.FindTeam(team).recordInfo.InsertBatterRecord(record, true);
 	}
 
 	// The awards' batter page lists each record's top five: a click on its home run list asks for
@@ -221,12 +225,7 @@ public class SeasonTests
 	public void ARecordsRankingClickedAsksForItsLeadersDetail()
 	{
 		SeasonManager season = StartSeason();
-		BatterRecord record = new BatterRecord(30016, 30016, 4);
-		record.SetRecord(BatterRecord.Type.Game, 10);
-		record.SetRecord(BatterRecord.Type.Bat, 40);
-		record.SetRecord(BatterRecord.Type.Homerun, 30);
-		record.SetBaseInfo(3, (int)PlayerPosition.C);
-		season.teamMgr.FindTeam(4).recordInfo.InsertBatterRecord(record, true);
+		InsertCatchersRecord(season, 4, 30016, 30);
 		Assert.True(season.RefreshAwardPlayers(true));
 
 		var page = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Season/SeasonResultPlayerAwardPageUI")).GetComponent<SeasonResultPlayerAwardPageUI>();
